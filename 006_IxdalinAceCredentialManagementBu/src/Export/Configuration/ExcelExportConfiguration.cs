@@ -1,0 +1,29 @@
+namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Export.Configuration
+{
+    public class ExcelExportConfiguration : ExportConfiguration
+    {
+        public int DefaultColumnWidth { get; set; } = 25;
+
+        public ExcelExportConfiguration()
+        {
+        }
+
+        /// <summary>
+        /// Copies the shared settings. SheetName and ColumnsWidth stay unset.
+        /// </summary>
+        public ExcelExportConfiguration(ExportConfiguration exportConfiguration)
+        {
+            MaxSourceRowCount = exportConfiguration.MaxSourceRowCount;
+            AllowHeaderRow = exportConfiguration.AllowHeaderRow;
+            IncludedFields = exportConfiguration.IncludedFields;
+            ConvertFieldValueToString = exportConfiguration.ConvertFieldValueToString;
+            GetHeader = exportConfiguration.GetHeader;
+        }
+
+        public string SheetName { get; set; }
+        /// <summary>
+        /// Widths by column position. When null, DefaultColumnWidth applies to all.
+        /// </summary>
+        public int[] ColumnsWidth { get; set; }
+    }
+}

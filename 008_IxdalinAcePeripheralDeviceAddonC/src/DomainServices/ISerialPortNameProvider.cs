@@ -1,0 +1,6 @@
+namespace Ixdalin.Ace.PeripheralDeviceAddon.Card.DomainServices;
+
+internal interface ISerialPortNameProvider
+{
+    public string[] GetPortNames();
+}

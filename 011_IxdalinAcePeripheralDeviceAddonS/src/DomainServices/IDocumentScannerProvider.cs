@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Ixdalin.Ace.PeripheralDeviceAddon.Scanner.DomainServices;
+
+public interface IDocumentScannerProvider
+{
+    /// <summary>
+    /// Names returned here are the values expected by ConnectAsync.
+    /// </summary>
+    public List<string> GetAvailableScannerNames();
+}

@@ -1,0 +1,37 @@
+using AutoMapper;
+using Ixdalin.VALVOZA.BackupRestore.Models;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.BackupRestoreHistoryAggregate;
+using Ixdalin.VALVOZA.Domain.Models;
+
+namespace Ixdalin.VALVOZA.BackupRestore.Infrastructure.AutoMapper;
+
+public sealed class BackupRestoreProfile : Profile
+{
+    public BackupRestoreProfile()
+    {
+        // The source is a tuple of the stored settings and the concurrency token bytes, so callers
+        // must pass both; the folder is blanked unless custom folders are enabled.
+        _ = this.CreateMap<(BackupConfiguration, byte[]), BackupConfigurationModel>()
+               .ForMember(x => x.IsCustomBackupFolder, opt => opt.MapFrom(src => src.Item1.IsCustomBackupFolder))
+               .ForMember(x => x.CustomBackupFolder, opt => opt.MapFrom(src => src.Item1.IsCustomBackupFolder ? src.Item1.CustomBackupFolder : string.Empty))
+               .ForMember(x => x.BackupInterval, opt => opt.MapFrom(src => src.Item1.BackupInterval))
+               .ForMember(x => x.RetentionPolicyInterval, opt => opt.MapFrom(src => src.Item1.RetentionPolicyInterval))
+               .ForMember(x => x.ConcurrencyToken, opt => opt.MapFrom(src => src.Item2))
+               .ReverseMap().ForAllMembers(opt => opt.Ignore());
+
+        // Members are filled only by the constructor expression; ForAllMembers Ignore stops
+        // AutoMapper from overwriting or validating them afterwards.
+        _ = this.CreateMap<BackupRestoreHistory, BackupRestoreHistoryModel>().ConstructUsing(src => new BackupRestoreHistoryModel
+        {
+            CreationTime = src.HistoryTime,
+            ActionType = src.Action.ToString(),
+            ErrorLocalizationKey = src.ErrorLocalizationKey,
+            ErrorMessage = src.ErrorMessage,
+            Acknowledged = src.Acknowledged,
+            HistoryId = src.Id,
+            Username = src.Username,
+            ConcurrencyToken = src.RowVersion,
+            BackupDate = src.BackupDate
+        }).ForAllMembers(opt => opt.Ignore());
+    }
+}

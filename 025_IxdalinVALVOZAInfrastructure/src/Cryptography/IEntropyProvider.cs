@@ -1,0 +1,8 @@
+namespace Ixdalin.VALVOZA.Infrastructure.Cryptography;
+
+public interface IEntropyProvider
+{
+    byte[] Entropy { get; }
+
+    ReadOnlySpan<byte> GenerateRandomBytes(uint numberOfBytes);
+}

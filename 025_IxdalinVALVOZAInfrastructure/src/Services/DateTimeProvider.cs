@@ -1,0 +1,8 @@
+using System;
+
+namespace Ixdalin.VALVOZA.Infrastructure.Services;
+
+internal sealed class DateTimeProvider : IDateTimeProvider
+{
+    public DateTimeOffset DateTimeOffsetUtcNow => DateTimeOffset.UtcNow;
+}

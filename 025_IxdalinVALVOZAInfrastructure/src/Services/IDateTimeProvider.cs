@@ -1,0 +1,6 @@
+namespace Ixdalin.VALVOZA.Infrastructure.Services;
+
+public interface IDateTimeProvider
+{
+    DateTimeOffset DateTimeOffsetUtcNow { get; }
+}

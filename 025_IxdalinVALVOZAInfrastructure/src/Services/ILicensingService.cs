@@ -1,0 +1,8 @@
+using Ixdalin.VALVOZA.Infrastructure.Models;
+
+namespace Ixdalin.VALVOZA.Infrastructure.Services;
+
+public interface ILicensingService
+{
+    Task<LicenseModel> GetLicenseAsync(CancellationToken cancellationToken);
+}

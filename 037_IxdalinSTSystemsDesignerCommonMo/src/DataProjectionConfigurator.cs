@@ -1,0 +1,7 @@
+namespace Ixdalin.ST.SystemsDesigner.Common.Model
+{
+    public class DataProjectionConfigurator
+    {
+        public IDataProjectionService Service { get; set; }
+    }
+}

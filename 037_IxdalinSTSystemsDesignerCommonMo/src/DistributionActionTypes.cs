@@ -1,0 +1,13 @@
+namespace Ixdalin.ST.SystemsDesigner.Common.Model
+{
+    /// <summary>
+    /// What a distribution step increases; None leaves quantities unchanged.
+    /// </summary>
+    public enum DistributionActionTypes
+    {
+        None,
+        IncreaseSelf,
+        IncreaseParent,
+        IncreaseAuxParent,
+    }
+}

@@ -1,0 +1,16 @@
+namespace Ixdalin.ST.SystemsDesigner.Common.Model
+{
+    using System.Collections.Generic;
+    using Ixdalin.ST.SystemsDesigner.Foundation;
+
+    public interface IProgressReporterFactory
+    {
+        IProgressReporter CreateProgressReporter(string operationDescription);
+
+        /// <summary>
+        /// Each reporter maps to a double weight, which sets its share of the combined progress.
+        /// </summary>
+        IProgressReporter CreateMultiOperationProgressReporter(
+            Dictionary<IProgressReporter, double> reporters);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Ixdalin.ST.SystemsDesigner.Common.Model
+{
+    /// <summary>
+    /// A plain paragraph carrying only its text.
+    /// </summary>
+    public class TextParagraph : FormattedTextItem
+    {
+    }
+}

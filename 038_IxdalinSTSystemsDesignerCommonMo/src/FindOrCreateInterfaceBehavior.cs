@@ -1,0 +1,31 @@
+using Ixdalin.ST.SystemsDesigner.Foundation;
+using System;
+
+#nullable enable
+namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp;
+
+internal class FindOrCreateInterfaceBehavior : IRuntimeInterfaceBehavior
+{
+  private IRuntimeHelper _runtimeHelper;
+
+  public FindOrCreateInterfaceBehavior(IRuntimeHelper runtimeHelper) => this._runtimeHelper = runtimeHelper;
+
+  public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
+  {
+    ArgumentChecker.ThrowIfNullFast((object) node);
+    ArgumentChecker.ThrowIfNullFast((object) interfaceInfo);
+    Node node1 = this._runtimeHelper.FindAvailable(node, interfaceInfo, context, true);
+    if (node1 != null)
+      this._runtimeHelper.Connect(node, interfaceInfo, node1, context);
+    else
+    {
+      // A new node can only be created when the interface lists exactly one product; otherwise
+      // this throws.
+      if (interfaceInfo.Products.Count != 1)
+        throw new InvalidOperationException();
+      // The created node takes the requesting node's count.
+      node1 = this._runtimeHelper.CreateNewAndConnect(interfaceInfo.Products[0], node.Count, interfaceInfo, node, context);
+    }
+    return node1 != null;
+  }
+}

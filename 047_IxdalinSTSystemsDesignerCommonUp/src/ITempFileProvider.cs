@@ -1,0 +1,7 @@
+namespace Ixdalin.ST.SystemsDesigner.Common.Updater
+{
+    public interface ITempFileProvider
+    {
+        string GetTempFileName(string fileNameFormat);
+    }
+}

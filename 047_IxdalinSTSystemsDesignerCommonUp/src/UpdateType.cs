@@ -1,0 +1,8 @@
+namespace Ixdalin.ST.SystemsDesigner.Common.Updater
+{
+    public enum UpdateType
+    {
+        Exe,
+        Pdf
+    }
+}

@@ -1,0 +1,13 @@
+namespace Ixdalin.ST.SystemsDesigner.Foundation
+{
+    /// <summary>
+    /// Interface for starup log provider.
+    /// </summary>
+    public interface IStartupLogProvider
+    {
+        /// <summary>
+        /// Gets the content of the startup log.
+        /// </summary>
+        string Content { get; }
+    }
+}

@@ -1,0 +1,19 @@
+namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums
+{
+    /// <summary>
+    /// Inside object enum
+    /// </summary>
+    public enum StatusInOutEnum
+    {
+        /// <summary>
+        /// Presence states of a visitor; values are implicit, so the order sets their numbers.
+        /// </summary>
+        Arriving,
+
+        InHouse,
+
+        OutHouse,
+
+        Departured
+    };
+}

@@ -1,0 +1,12 @@
+namespace Ixdalin.Ace.VisitorManagement.Common.Enums
+{
+    /// <summary>
+    /// Failure is zero, so an unset value reads as failure.
+    /// </summary>
+    public enum ResultCode
+    {
+        Failure = 0,
+
+        Success = 1
+    }
+}

@@ -1,0 +1,423 @@
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces.QrCode;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Searching;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.QrCodes;
+using Ixdalin.Ace.VisitorManagement.Common.Enums;
+using Ixdalin.Ace.VisitorManagement.Common.Exceptions;
+using Ixdalin.Ace.VisitorManagement.Common.Helpers;
+using Ixdalin.Ace.VisitorManagement.Common.Models;
+using Ixdalin.Ace.VisitorManagement.Data;
+using Ixdalin.Ace.VisitorManagement.Data.Models;
+using Ixdalin.Ace.VisitorManagement.Data.Models.Enums;
+using HarmonyHelper.Common.Enums;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Logging;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using VisitCardType = Ixdalin.Ace.VisitorManagement.Data.Models.Enums.VisitCardType;
+
+namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services;
+
+public partial class VisitService : BaseService<VisitService>, IVisitService
+{
+    public async Task<ResultModel<VisitShort>> AssignmentTempCardsAsync(Guid visitId, IList<CardInfo> cards,
+        string userID)
+    {
+        try
+        {
+            // An empty or null list changes nothing and returns the visit as it is. If the visit
+            // does not exist, this returns success with a null value, not the not-found result
+            // below.
+            if (null == cards || !cards.Any())
+                return ResultModel<VisitShort>.SuccessModelResult(
+                    await dbContext.Visits.Where(v => v.VisitID == visitId).ToVisitShort<VisitShort>().FirstOrDefaultAsync(),
+                    ErrorCode.NoError);
+
+            var visit = await dbContext.Visits
+                .Include(v => v.Visitor)
+                .Include(v => v.TempCards)
+                .ThenInclude(cc => cc.Card)
+                .Where(v => v.VisitID == visitId)
+                .FirstOrDefaultAsync();
+            // Not found is signalled through IsNotFound on a failure result, so callers can tell
+            // it apart from a general error.
+            if (null == visit)
+            {
+                var errorMessage = $"Visit {visitId} not found";
+                Logger.LogInformation(errorMessage);
+                var notFoundResult = ResultModel<VisitShort>.FailureModelResult(ErrorCode.GeneralException, errorMessage);
+                notFoundResult.IsNotFound = true;
+                return notFoundResult;
+            }
+
+            // Existing cards are loaded in one query by distinct ACE ID. Cards created inside the
+            // loop are not added to cardDBs, so a duplicate ACE ID in the input would add a second
+            // Card row.
+            var aceIDs = cards.Select(c => c.ACECardID).Distinct().ToList();
+            var cardDBs = await dbContext.Cards
+                .Where(c => aceIDs.Contains(c.ACECardID)).ToListAsync();
+            foreach (var card in cards)
+            {
+                var cardDB = cardDBs.FirstOrDefault(c => c.ACECardID == card.ACECardID);
+                if (null == cardDB)
+                {
+                    cardDB = new Data.Models.Card
+                    {
+                        ACECardID = card.ACECardID,
+                        CardID = Guid.NewGuid(),
+                        CardTypeID = card.CardTypeID,
+                        MobileInvite = card.MobileInvite,
+                        MobileEmail = card.MobileEmail
+                    };
+                    dbContext.Add(cardDB);
+                }
+
+                cardDB.Number = card.Number;
+                cardDB.CODEDATA = card.CODEDATA;
+                cardDB.CODEDATA2 = card.CODEDATA2;
+                // Temp cards are matched through their loaded Card, so a card already linked to
+                // this visit is only refreshed and never linked twice.
+                var tempCard = visit.TempCards
+                    .FirstOrDefault(c => c.Card.ACECardID == card.ACECardID);
+                if (null == tempCard)
+                {
+                    tempCard = new Data.Models.TempCard
+                    {
+                        CardID = cardDB.CardID,
+                        CreationDate = DateTimeOffset.UtcNow,
+                        TempCardID = Guid.NewGuid(),
+                        VisitID = visitId
+                    };
+                    dbContext.Add(tempCard);
+                }
+            }
+
+            visit.UpdateDate = DateTimeOffset.UtcNow;
+            await dbContext.SaveChangesAsync();
+
+            return ResultModel<VisitShort>.SuccessModelResult(
+                await dbContext.Visits.Where(v => v.VisitID == visitId).ToVisitShort<VisitShort>().FirstOrDefaultAsync(),
+                ErrorCode.NoError);
+        }
+        catch (Exception ex)
+        {
+            Logger.LogError(ex, ex.Message);
+            return ResultModel<VisitShort>.FailureModelResult(ErrorCode.GeneralException, ex.Message);
+        }
+    }
+
+    public async Task<ResultModel<VisitShort>> ReAssignmentCardsAsync(Guid visitId, IList<CardInfo> cards,
+        string userID)
+    {
+        try
+        {
+            var visit = await dbContext.Visits
+                .Include(v => v.Visitor)
+                .Include(v => v.VisitCards)
+                .ThenInclude(cc => cc.Card)
+                .Where(v => v.VisitID == visitId)
+                .FirstOrDefaultAsync();
+            if (null == visit)
+            {
+                var errorMessage = $"Visit {visitId} not found";
+                Logger.LogInformation(errorMessage);
+                var notFoundResult = ResultModel<VisitShort>.FailureModelResult(ErrorCode.GeneralException, errorMessage);
+                notFoundResult.IsNotFound = true;
+                return notFoundResult;
+            }
+
+            // Every existing visit card is deactivated first. Cards still in the new list are
+            // switched back on below, so any card missing from the list stays inactive after the
+            // save.
+            foreach (var card in visit.VisitCards) card.IsActive = false;
+            cards ??= new List<CardInfo>();
+
+            // Deassignment receives the same cards that are about to be assigned. It runs before
+            // the new assignments are made.
+            await DeassignmentCardsAsync(cards.Select(n => new Models.Visits.VisitCard
+                {
+                    CardNumber = n.Number, CodeData = n.CODEDATA, CodeData2 = n.CODEDATA2, CardTypeID = n.CardTypeID
+                })
+                .ToList(), visitId, userID);
+
+
+            var aceIDs = cards.Select(c => c.ACECardID).Distinct().ToList();
+            var cardDBs = await dbContext.Cards
+                .Where(c => aceIDs.Contains(c.ACECardID)).ToListAsync();
+            foreach (var card in cards)
+            {
+                var cardDB = cardDBs.Where(c => c.ACECardID == card.ACECardID).FirstOrDefault();
+                if (null == cardDB)
+                {
+                    cardDB = new Data.Models.Card
+                    {
+                        ACECardID = card.ACECardID,
+                        CardID = Guid.NewGuid()
+                    };
+                    dbContext.Add(cardDB);
+                }
+
+                cardDB.Number = card.Number;
+                cardDB.CODEDATA = card.CODEDATA;
+                cardDB.CODEDATA2 = card.CODEDATA2;
+                var visitCard = visit.VisitCards
+                    .Where(c => c.Card.ACECardID == card.ACECardID).FirstOrDefault();
+                if (null == visitCard)
+                {
+                    visitCard = new Data.Models.VisitCard
+                    {
+                        CardID = cardDB.CardID,
+                        CreationDate = DateTimeOffset.UtcNow,
+                        VisitCardID = Guid.NewGuid(),
+                        VisitID = visitId
+                    };
+                    dbContext.Add(visitCard);
+                }
+
+                // Only a card that goes from inactive to active updates the last-assignment time
+                // and user. Re-sending a card that is already assigned leaves them unchanged. This
+                // time is local (DateTimeOffset.Now), while the other timestamps here use UTC.
+                if (!visitCard.IsActive)
+                {
+                    visitCard.IsActive = true;
+                    visit.AssignmentLastCardTime = DateTimeOffset.Now;
+                    visit.AssignmentLastCardUserID = userID;
+                }
+            }
+
+            // Entering with cards moves the visit to In and marks it as the visitor's active
+            // visit. Visits already In or Unknown keep their status. The else branch runs only
+            // when the list is empty, and it checks the visitor out unless the visit allows
+            // check-in without a card. PreCheckIn and already CheckedOut visits are left as they
+            // are.
+            if (cards.Any() && visit.StatusInOutID != (short) StatusInOut.In &&
+                visit.StatusInOutID != (short) StatusInOut.Unknown)
+            {
+                visit.LastUpdateStatusInOutTime = DateTimeOffset.UtcNow;
+                visit.StatusInOutID = (short) StatusInOut.In;
+                visit.LastUpdateStatusInOutTimeUserID = userID;
+                visit.Visitor.ActiveVisitID = visit.VisitID;
+            }
+            else if (!cards.Any() && !(visit.IsCheckInWithoutCard ?? false) &&
+                     visit.StatusInOutID != (short) StatusInOut.CheckedOut &&
+                     visit.StatusInOutID != (short) StatusInOut.PreCheckIn)
+            {
+                visit.LastUpdateStatusInOutTime = DateTimeOffset.UtcNow;
+                visit.StatusInOutID = (short) StatusInOut.CheckedOut;
+                visit.LastUpdateStatusInOutTimeUserID = userID;
+                visit.Visitor.ActiveVisitID = null;
+            }
+
+            visit.UpdateDate = DateTimeOffset.UtcNow;
+            await dbContext.SaveChangesAsync();
+            
+            return ResultModel<VisitShort>.SuccessModelResult(
+                await dbContext.Visits.Where(v => v.VisitID == visitId).ToVisitShort<VisitShort>().FirstOrDefaultAsync(),
+                ErrorCode.NoError);
+        }
+        catch (Exception ex)
+        {
+            Logger.LogError(ex, ex.Message);
+            return ResultModel<VisitShort>.FailureModelResult(ErrorCode.GeneralException, ex.Message);
+        }
+    }
+
+    public async Task<ResultModel<DuplicateVisit>> CheckDuplicatesAsync(VisitEdit model)
+    {
+        try
+        {
+            // Visitors without a unique ID and external visitors are never checked, and the result
+            // is success with a null payload. Callers must treat null as "no duplicate".
+            if (string.IsNullOrEmpty(model.Visitor.UniqueID) || model.Visitor.IsExternal == true) return ResultModel<DuplicateVisit>.SuccessModelResult(null, ErrorCode.NoError);
+
+            var query = dbContext.Visits.Where(v => v.VisitorID == model.VisitorID &&
+                                                  (v.StatusInOutID == (int)StatusInOut.PreCheckIn ||
+                                                   v.StatusInOutID == (int)StatusInOut.Out ||
+                                                   v.StatusInOutID == (int)StatusInOut.CheckedOut ||
+                                                   v.StatusInOutID == (int)StatusInOut.Unknown ||
+                                                   v.StatusInOutID == (int)StatusInOut.In ||
+                                                   v.StatusInOutID == (int)StatusInOut.ReCheckIn) &&
+                                                   v.VisitID != model.Id);
+            // Only the first matching visit, in database order, is examined. Other overlapping
+            // visits for the same visitor are not reported.
+            var visit = await query.FirstOrDefaultAsync();
+            if (visit == null) return ResultModel<DuplicateVisit>.SuccessModelResult(null, ErrorCode.NoError);
+
+            var result = new DuplicateVisit
+            {
+                Id = visit.VisitID,
+                HostTitle = visit.Host?.Title ?? visit.Visitor.Host.Title,
+                LocationFrom = visit.Location.Title ?? string.Empty,
+                PlannedStart = visit.PlannedStart + visit.OffsetPlannedStart,
+                PlannedEnd = visit.PlannedEnd + visit.OffsetPlannedEnd,
+                Status = visit.StatusInOutID,
+                IsDuplicate = false
+            };
+
+            var currentVisit = await dbContext.Visits.FirstOrDefaultAsync(v => v.VisitID == model.Id);
+            // The match counts as the archive visit when its ID equals the edited visit's stored
+            // ID. A missing current visit is replaced by a new Visit, so the comparison still runs
+            // without a null check.
+            result.IsArchiveVisit = visit.VisitID == (currentVisit ?? new Data.Models.Visit()).VisitID;
+            if (result.IsArchiveVisit) result.IsDuplicate = true;
+            else result.IsDuplicate = (model.PlannedStart + model.OffsetPlannedStart < visit.PlannedEnd + visit.OffsetPlannedEnd) && (visit.PlannedStart + visit.OffsetPlannedStart < model.PlannedEnd + model.OffsetPlannedEnd);
+
+            return ResultModel<DuplicateVisit>.SuccessModelResult(result, ErrorCode.NoError);
+        }
+        catch (Exception ex)
+        {
+            Logger.LogError(ex, ex.Message);
+            return ResultModel<DuplicateVisit>.FailureModelResult(ErrorCode.GeneralException, ex.Message);
+        }
+    }
+
+    public async Task<ResultModel<DashboardSummary>> DashboardAsync(int buildingCapacity)
+    {
+        try
+        {
+            var countryVisitQuery = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOut.In || v.StatusInOutID == (int)StatusInOut.ReCheckIn || v.StatusInOutID == (int)StatusInOut.PreCheckIn);
+
+            // The restriction counts are split by visitor kind. Country visitor restrictions apply
+            // to external visitors and employee restrictions to internal ones, and both run over
+            // the same In, ReCheckIn and PreCheckIn set.
+            var totalCheckInRestrictionVisit = countryVisitQuery.Where(v => v.Country.IsCheckInRestrictionForVisitor == true && v.Visitor.IsExternal == true).Count();
+            var totalCheckInRestrictionEmployee = countryVisitQuery.Where(v => v.Country.IsCheckInRestrictionForEmployee == true && v.Visitor.IsExternal == false).Count();
+            // Counts PreCheckIn visits that have at least one inactive visit card.
+            var totalCheckInOutsidePlanned = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOut.PreCheckIn && v.VisitCards.Any(c=> !c.IsActive)).Count();
+            var dashboardSummary = new DashboardSummary
+            {
+                TotalCheckedIn = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOut.In).Count(),
+                TotalCheckedOut = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOut.Out).Count(),
+                TotalPlannedCheckIn = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOut.PreCheckIn).Count(),
+                TotalRestrictionCheckIn = totalCheckInRestrictionVisit + totalCheckInRestrictionEmployee,
+                TotalCheckInOutsidePlanned = totalCheckInOutsidePlanned
+            };
+
+            // Integer division truncates, so 7 checked in with a capacity of 30 gives 23, not
+            // 23.33. A capacity of zero throws DivideByZeroException, which is caught and returned
+            // as a failure.
+            dashboardSummary.TotalPercentageCheckedIn = dashboardSummary.TotalCheckedIn * 100 / buildingCapacity;
+            return ResultModel<DashboardSummary>.SuccessModelResult(dashboardSummary, ErrorCode.NoError);
+        }
+        catch (Exception ex)
+        {
+            Logger.LogError(ex, ex.Message);
+            return ResultModel<DashboardSummary>.FailureModelResult(ErrorCode.GeneralException, ex.Message);
+        }
+    }
+
+    public async Task<ResultModel<IList<string>>> GetVisitorTitlesAsync()
+    {
+        try
+        {
+            // Deleted visits and visits already under the retention policy are excluded, so titles
+            // of purged visitors do not appear. Distinct is applied in the database.
+            var titles = await dbContext.Visits.Where(v => v.IsDelete == false && v.WasAppliedRetentionPolicy == false && !string.IsNullOrEmpty(v.Visitor.Title)).Select(t => t.Visitor.Title).Distinct().ToListAsync();
+            return ResultModel<IList<string>>.SuccessModelResult(titles, ErrorCode.NoError);
+        }
+        catch (Exception ex)
+        {
+            Logger.LogError(ex, ex.Message);
+            return ResultModel<IList<string>>.FailureModelResult(ErrorCode.GeneralException, ex.Message);
+        }
+    }
+
+    public async Task<ResultModel<Guid?>> CheckSignedLegalDocumentAsync(string uniqueID, Guid legalDocumentID)
+    {
+        try
+        {
+            var currentDateTime = DateTimeOffset.UtcNow;
+            // A signature counts only while its file has no expiration date or the date is still
+            // in the future. With no match, FirstOrDefaultAsync yields an empty Guid, not null,
+            // because FileID is selected directly.
+            var legalDoc = await dbContext.VisitorFiles.Where(v => v.Visitor.UniqueID == uniqueID && v.File.LegalDocumentID == legalDocumentID).Where(ff => !ff.File.ExpirationDate.HasValue || ff.File.ExpirationDate > currentDateTime).Select(vv => vv.FileID).FirstOrDefaultAsync();
+            return ResultModel<Guid?>.SuccessModelResult(legalDoc, ErrorCode.NoError);
+        }
+        catch (Exception ex)
+        {
+            Logger.LogError(ex, ex.Message);
+            return ResultModel<Guid?>.FailureModelResult(ErrorCode.GeneralException, ex.Message);
+        }
+    }
+
+    public async Task<ResultSyncDataFromACE> SyncDataFromACEAsync(List<AceUpdateVisitor> data)
+    {
+        try
+        {
+            if (data is null) return null;
+            var result = new ResultSyncDataFromACE();
+            result.Peoples = new List<AceCreateVisitor>();
+
+            foreach (var v in data)
+            {
+                // These copy the internal settings onto the incoming item's own fields, which are
+                // null when there are no settings. ManageVisitorAceAsync receives this updated
+                // item below.
+                v.validPeriodicity = v.InternalSettings?.ValidPeriodicity;
+                v.validFrom = v.InternalSettings?.ValidFrom;
+                v.validTo = v.InternalSettings?.ValidTo;
+
+                var visitor = await dbContext.Visitors.Where(vs => vs.UniqueID == v.AceID).FirstOrDefaultAsync();
+                // Unknown IDs and external visitors are skipped, so only internal visitors are
+                // synced back.
+                if (visitor == null || visitor.IsExternal == true) continue;
+
+                var activeVisit = await dbContext.Visits.Where(av => av.VisitorID == visitor.VisitorID && !av.IsDelete && !av.WasAppliedRetentionPolicy).FirstOrDefaultAsync();
+                // The query already filters out deleted visits, so activeVisit is either null or
+                // not deleted here.
+                if (activeVisit?.IsDelete==true) continue;
+
+                result.Peoples.Add(new AceCreateVisitor
+                {
+                    AceID = v.AceID,
+                    firstName = v.firstName,
+                    lastName = v.lastName,
+                    legalConfirmationID = v.legalConfirmationID,
+                    companyName = v.companyName,
+                    visitFrom = v.visitFrom,
+                    visitTo = v.visitTo,
+                    visitorTypeID = v.visitorTypeID,
+                    InternalSettings = new AceInternalSettings
+                    {
+                        InternalId = v.InternalSettings?.InternalId,
+                        ValidFrom = v.InternalSettings?.ValidFrom,
+                        ValidPeriodicity = v.InternalSettings?.ValidPeriodicity,
+                        ValidTo = v.InternalSettings?.ValidTo,
+                        LegalDocuments = v.InternalSettings?.LegalDocuments
+                    }
+                });
+               
+                // InternalSettings is dereferenced without a null check here, unlike the lines
+                // above. A null InternalSettings throws, and the catch below then returns null for
+                // the whole batch.
+                if (!string.IsNullOrEmpty(v.InternalSettings.LegalDocuments) || !string.IsNullOrEmpty(v.InternalSettings.ValidPeriodicity) 
+                    || v.InternalSettings.ValidFrom != null || v.InternalSettings.ValidTo != null)
+                {
+                    await ManageVisitorAceAsync(visitor, AceVisitorType.Updated, v, visitor.VisitorID);
+
+                    if (activeVisit != null) await AddVisitorFileAsync(activeVisit, false);
+                }
+            }
+
+
+            return result;
+        }
+        catch (UnauthorizedException uaEx)
+        {
+            // Authorization failures are rethrown to the caller. Any other error is logged and
+            // makes the method return null, the same as null input.
+            throw uaEx;
+        }
+        catch (Exception ex)
+        {
+            Logger.LogError(ex, ex.Message);
+            return null;
+        }
+    }
+}

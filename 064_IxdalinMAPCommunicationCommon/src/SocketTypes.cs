@@ -1,0 +1,37 @@
+using System;
+
+namespace Ixdalin.MAP.Communication.Common
+{
+    /// <summary>
+    /// This enumeration is used to reference an enumerated connected socket type by the
+    /// MHAPI client. Length = 1 byte.
+    /// </summary>
+    [Serializable]
+    public enum SocketTypes : byte
+    {
+        /// <summary>
+        /// This value identifies the real time connection.
+        /// </summary>
+        RealTime = 0x00,
+        /// <summary>
+        /// This value identifies the user database connection.
+        /// </summary>
+        UserDB = 0x01,
+        /// <summary>
+        /// This value identifies the history database connection.
+        /// </summary>
+        HistoryDB = 0x02,
+        /// <summary>
+        /// This value identifies the language database connection.
+        /// </summary>
+        LanguageDB = 0x03,
+        /// <summary>
+        /// This value identifies the reporting format database connection.
+        /// </summary>
+        ReportingFormatDB = 0x04,
+        /// <summary>
+        /// This value identifies the discovery connection.
+        /// </summary>
+        Discovery = 0x05, // This should be the last. It is assumed to be of value devision by 1
+    }
+}

@@ -1,0 +1,760 @@
+namespace Ixdalin.Ace.VisitorManagement.Data.Migrations {
+    using System;
+    using Microsoft.EntityFrameworkCore;
+    using Microsoft.EntityFrameworkCore.Infrastructure;
+    using Microsoft.EntityFrameworkCore.Metadata;
+    using Microsoft.EntityFrameworkCore.Migrations;
+
+    [DbContext(typeof(VMContext))]
+    [Migration("20201020123935_AddVisitorWelcomePageKeys")]
+    public class AddVisitorWelcomePageKeys : Migration {
+        /// <summary>
+        /// Up and Down are a pair. Each row added here has to be removed by Down under the same
+        /// Group and Key, or a rollback leaves orphaned settings behind.
+        /// </summary>
+        protected override void Up(MigrationBuilder migrationBuilder) {
+            // The table key is the pair Group and Key. Running this insert against a database that
+            // already holds either row fails with a duplicate key error, and the migration is not
+            // retried per row.
+            migrationBuilder.InsertData(
+                table: "ConfigurationSystems",
+                columns: new[] { "Group", "Key", "AdditionalValue", "Value" },
+                values: new object[] { "visitor", "VisitorRegistrationWithVisitorId", null, "1" }
+            );
+            migrationBuilder.InsertData(
+               table: "ConfigurationSystems",
+               columns: new[] { "Group", "Key", "AdditionalValue", "Value" },
+               values: new object[] { "visitor", "VisitorRegistrationWithoutVisitorId", null, "1" }
+           );
+        }
+
+        /// <summary>
+        /// Rows are deleted in the reverse order of their insertion. Each delete matches on the
+        /// full composite key, so it touches only the one "visitor" row and leaves same-named keys
+        /// in other groups alone.
+        /// </summary>
+        protected override void Down(MigrationBuilder migrationBuilder) {
+            migrationBuilder.DeleteData(
+                table: "ConfigurationSystems",
+                keyColumns: new[] { "Group", "Key" },
+                keyValues: new[] { "visitor", "VisitorRegistrationWithoutVisitorId" }
+            );
+            migrationBuilder.DeleteData(
+                table: "ConfigurationSystems",
+                keyColumns: new[] { "Group", "Key" },
+                keyValues: new[] { "visitor", "VisitorRegistrationWithVisitorId" }
+            );
+        }
+
+        /// <summary>
+        /// This is the model snapshot EF Core compares against when it builds the next migration.
+        /// It is never run as DDL, so editing it does not change the database, but it has to
+        /// describe the schema exactly as it stands after Up.
+        /// </summary>
+        protected override void BuildTargetModel(ModelBuilder modelBuilder) {
+            modelBuilder
+                .HasAnnotation("ProductVersion", "3.1.2")
+                .HasAnnotation("Relational:MaxIdentifierLength", 128)
+                .HasAnnotation("SqlServer:ValueGenerationStrategy", SqlServerValueGenerationStrategy.IdentityColumn);
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.Card", b => {
+                // For a Guid key with ValueGeneratedOnAdd, EF Core generates the value on the
+                // client when the entity is added. The database does not supply a default.
+                b.Property<Guid>("CardID")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<string>("ACECardID")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("Number")
+                    .HasColumnType("nvarchar(max)");
+
+                b.HasKey("CardID");
+
+                b.ToTable("Cards");
+            });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.ConfigurationSystem", b => {
+                // Group and Key are capped at 120 characters because they form the primary key.
+                // SQL Server cannot index an nvarchar(max) column.
+                b.Property<string>("Group")
+                    .HasMaxLength(120)
+                    .HasColumnType("nvarchar(120)");
+
+                b.Property<string>("Key")
+                    .HasMaxLength(120)
+                    .HasColumnType("nvarchar(120)");
+
+                // AdditionalValue is nullable. Only a few seed rows set it, and every other row
+                // stores null.
+                b.Property<string>("AdditionalValue")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("Value")
+                    .HasColumnType("nvarchar(max)");
+
+                b.HasKey("Group", "Key");
+
+                b.ToTable("ConfigurationSystems");
+
+                // The seed rows give the expected content of the table after this migration.
+                // Removing or changing an entry makes the next migration emit a delete or update
+                // for that row. The same Key may appear under "receptionist" and "host" with
+                // different values, because uniqueness covers only the pair.
+                b.HasData(
+                    new { Group = "general", Key = "ReceptionistFirstSave", Value = "0" },
+                    new { Group = "receptionist", Key = "CanAssignmentCard", Value = "1" },
+                    new { Group = "host", Key = "CanAssignmentCard", Value = "0" },
+                    new { Group = "receptionist", Key = "BlacklistingEnabled", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingCalloutText", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingExemptCalloutText", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingBlacklistedBy", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingCanRemove", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingCanExempt", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingReasonEnabled", Value = "1", AdditionalValue = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingReasonDialogEnabled", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingReasonDialogHintText", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingReasonDialogLableText", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingReasonDialogModaleText", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingReasonDialogTextField", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingSuccessDialogEnabled", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingSuccessDialogModaleText", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingWarningDialogEnabled", Value = "1" },
+                    new { Group = "receptionist", Key = "BlacklistingWarningDialogModaleText", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataDeleteSuccessDialogEnabled", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataDeleteSuccessDialogModaleText", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataDeleteWarningDialogEnabled", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataDeleteWarningDialogModaleText", Value = "1" },
+                    new { Group = "general", Key = "IxdalinSupergraphic", Value = "1" },
+                    new { Group = "general", Key = "IxdalinLogo", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataPhoto", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataUploadPhoto", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataCapturePhoto", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataIdentityDocumentArea", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataIdentityDocumentAreaHeader", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataScanDocument", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataDocument", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataDocumentNumber", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataNationality", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataDateOfIssue", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataDateOfExpiry", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataGeneralInformationArea", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataGeneralInformationAreaHeader", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataTitle", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataGender", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataVisitorId", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataFirstName", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataLastName", Value = "1", AdditionalValue = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataCompany", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataDateOfBirth", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataLicensePlateNumber", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataStreetAndNumber", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataZipCode", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataCity", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataCountry", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataPhoneNumber", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataEmail", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataNotes", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataDocumentArea", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataDocumentAreaHeader", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataNdaSigned", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataOtherDocsSigned", Value = "1" },
+                    new { Group = "receptionist", Key = "PersonalDataTermsOfUseSigned", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitCurrentVisitArea", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitCurrentVisitAreaHeader", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitAccessProfile", Value = "1", AdditionalValue = "1" },
+                    new { Group = "receptionist", Key = "VisitHost", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitExpectedArrival", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitExpectedDeparture", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitLocation", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitBaggage", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitReason", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitExtendedDoorOpeningTimes", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitAttendant", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitArrival", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitDeparture", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitNotes", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitVisitorCardsArea", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitVisitorCardsAreaHeader", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitShowAllVisits", Value = "1" },
+                    new { Group = "receptionist", Key = "VisitShowListedCards", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataPhoto", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataUploadPhoto", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataCapturePhoto", Value = "0" },
+                    new { Group = "host", Key = "PersonalDataIdentityDocumentArea", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataIdentityDocumentAreaHeader", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataScanDocument", Value = "0" },
+                    new { Group = "host", Key = "PersonalDataDocument", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataDocumentNumber", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataNationality", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataDateOfIssue", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataDateOfExpiry", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataGeneralInformationArea", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataGeneralInformationAreaHeader", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataTitle", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataGender", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataVisitorId", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataFirstName", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataLastName", Value = "1", AdditionalValue = "1" },
+                    new { Group = "host", Key = "PersonalDataCompany", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataDateOfBirth", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataLicensePlateNumber", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataStreetAndNumber", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataZipCode", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataCity", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataCountry", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataPhoneNumber", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataEmail", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataNotes", Value = "1" },
+                    new { Group = "host", Key = "PersonalDataDocumentArea", Value = "0" },
+                    new { Group = "host", Key = "PersonalDataDocumentAreaHeader", Value = "0" },
+                    new { Group = "host", Key = "PersonalDataNdaSigned", Value = "0" },
+                    new { Group = "host", Key = "PersonalDataOtherDocsSigned", Value = "0" },
+                    new { Group = "host", Key = "PersonalDataTermsOfUseSigned", Value = "0" },
+                    new { Group = "host", Key = "VisitCurrentVisitArea", Value = "1" },
+                    new { Group = "host", Key = "VisitCurrentVisitAreaHeader", Value = "1" },
+                    new { Group = "host", Key = "VisitAccessProfile", Value = "1", AdditionalValue = "1" },
+                    new { Group = "host", Key = "VisitHost", Value = "1" },
+                    new { Group = "host", Key = "VisitExpectedArrival", Value = "1" },
+                    new { Group = "host", Key = "VisitExpectedDeparture", Value = "1" },
+                    new { Group = "host", Key = "VisitLocation", Value = "1" },
+                    new { Group = "host", Key = "VisitBaggage", Value = "1" },
+                    new { Group = "host", Key = "VisitReason", Value = "1" },
+                    new { Group = "host", Key = "VisitExtendedDoorOpeningTimes", Value = "1" },
+                    new { Group = "host", Key = "HostDashboard", Value = "1" },
+                    new { Group = "host", Key = "HostPreRegistrationWithVisitorId", Value = "1" },
+                    new { Group = "host", Key = "HostPreRegistrationWithoutVisitorId", Value = "1" },
+                    new { Group = "visitor", Key = "VisitorAdvAuthEnabled", Value = "1" },
+                    new { Group = "visitor", Key = "VisitorAdvAuthQuestion", Value = "1" },
+                    new { Group = "visitor", Key = "VisitorAdvAuthNoteTitle", Value = "1" },
+                    new { Group = "visitor", Key = "VisitorAdvAuthNoteHelpText", Value = "1" },
+                    new { Group = "visitor", Key = "VisitorRegistrationWithVisitorId", Value = "1" },
+                    new { Group = "visitor", Key = "VisitorRegistrationWithoutVisitorId", Value = "1" }
+                );
+            });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.ConfigurationSystemText", b => {
+                b.Property<string>("Group")
+                    .HasMaxLength(120)
+                    .HasColumnType("nvarchar(120)");
+
+                b.Property<string>("Key")
+                    .HasMaxLength(120)
+                    .HasColumnType("nvarchar(120)");
+
+                b.Property<string>("Language")
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                // IsEnabled is a non-nullable bit, so every text row has to set it explicitly. A
+                // missing value would be stored as false.
+                b.Property<bool>("IsEnabled")
+                    .HasColumnType("bit");
+
+                b.Property<string>("Value")
+                    .HasColumnType("nvarchar(max)");
+
+                // Language is part of the key, so one Group and Key can have one text per
+                // language. Adding a language adds rows and leaves existing ones unchanged.
+                b.HasKey("Group", "Key", "Language");
+
+                b.ToTable("ConfigurationSystemTexts");
+            });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.File", b => {
+                b.Property<Guid>("FileID")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<string>("Comment")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("ContentType")
+                    .HasColumnType("nvarchar(max)");
+
+                // Both dates are nullable. The SQL Server datetime type only accepts years from
+                // 1753 onward, so writing DateTime.MinValue into any datetime column in this model
+                // fails on save.
+                b.Property<DateTime?>("CreationDate")
+                    .HasColumnType("datetime");
+
+                b.Property<DateTime?>("ExpirationDate")
+                    .HasColumnType("datetime");
+
+                b.Property<string>("OriginalName")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("PathName")
+                    .HasColumnType("nvarchar(max)");
+
+                // Size is a 32-bit int, so a file of 2,147,483,648 bytes or more cannot be stored
+                // without overflow.
+                b.Property<int>("Size")
+                    .HasColumnType("int");
+
+                b.HasKey("FileID");
+
+                b.ToTable("Files");
+            });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.PreviewConfigurationSystem", b => {
+                b.Property<string>("Group")
+                    .HasMaxLength(120)
+                    .HasColumnType("nvarchar(120)");
+
+                b.Property<string>("Key")
+                    .HasMaxLength(120)
+                    .HasColumnType("nvarchar(120)");
+
+                b.Property<string>("PersonID")
+                    .HasMaxLength(120)
+                    .HasColumnType("nvarchar(120)");
+
+                b.Property<string>("AdditionalValue")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("Value")
+                    .HasColumnType("nvarchar(max)");
+
+                // PersonID extends the key of the configuration table. Each person can hold their
+                // own preview copy of any Group and Key without affecting the live row in
+                // ConfigurationSystems.
+                b.HasKey("Group", "Key", "PersonID");
+
+                b.ToTable("PreviewConfigurationSystems");
+            });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.PreviewConfigurationSystemText", b => {
+                b.Property<string>("Group")
+                    .HasMaxLength(120)
+                    .HasColumnType("nvarchar(120)");
+
+                b.Property<string>("Key")
+                    .HasMaxLength(120)
+                    .HasColumnType("nvarchar(120)");
+
+                b.Property<string>("Language")
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("PersonID")
+                    .HasMaxLength(120)
+                    .HasColumnType("nvarchar(120)");
+
+                b.Property<bool>("IsEnabled")
+                    .HasColumnType("bit");
+
+                b.Property<string>("Value")
+                    .HasColumnType("nvarchar(max)");
+
+                // This uses the same pattern as ConfigurationSystemTexts, with PersonID added, so
+                // preview texts are per person and per language.
+                b.HasKey("Group", "Key", "Language", "PersonID");
+
+                b.ToTable("PreviewConfigurationSystemTexts");
+            });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.Visit", b => {
+                b.Property<Guid>("VisitID")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<string>("ACEAttendantPersonID")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("ACEHostPersonID")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("AdditionalLastName")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<bool>("AdvancedAccessNeeded")
+                    .HasColumnType("bit");
+
+                b.Property<DateTime?>("Arrival")
+                    .HasColumnType("datetime");
+
+                b.Property<string>("AttendantFirstName")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("AttendantLastName")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("Baggage")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("CarLicenceNumber")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("City")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("CompanyName")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("Country")
+                    .HasColumnType("nvarchar(max)");
+
+                // CreationDate and UpdateDate are required, unlike the other dates on Visit. An
+                // unset DateTime is 0001-01-01, which the datetime column rejects.
+                b.Property<DateTime>("CreationDate")
+                    .HasColumnType("datetime");
+
+                b.Property<string>("CreatorUserID")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<DateTime?>("DateOfBirth")
+                    .HasColumnType("datetime");
+
+                b.Property<DateTime?>("DeletedDate")
+                    .HasColumnType("datetime");
+
+                b.Property<string>("DeletedUserID")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<DateTime?>("Departure")
+                    .HasColumnType("datetime");
+
+                b.Property<DateTime?>("DocumentDateOfExpiry")
+                    .HasColumnType("datetime");
+
+                b.Property<DateTime?>("DocumentDateOfIssue")
+                    .HasColumnType("datetime");
+
+                b.Property<string>("DocumentNumber")
+                    .HasColumnType("nvarchar(max)");
+
+                // DocumentTypeID and GenderID are plain nullable ints. No relationship for them is
+                // declared in this model, so the database does not check their values.
+                b.Property<int?>("DocumentTypeID")
+                    .HasColumnType("int");
+
+                b.Property<string>("Email")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<DateTime?>("ExemptBlacklistDate")
+                    .HasColumnType("datetime");
+
+                b.Property<string>("ExemptBlacklistedByUserID")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<DateTime?>("ExpArrival")
+                    .HasColumnType("datetime");
+
+                b.Property<DateTime?>("ExpDeparture")
+                    .HasColumnType("datetime");
+
+                b.Property<bool>("ExtOpenTime")
+                    .HasColumnType("bit");
+
+                // Visit carries its own name, address and document columns alongside VisitorID. A
+                // change to one of these columns does not appear on other visits of the same
+                // visitor.
+                b.Property<string>("FirstName")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<int?>("GenderID")
+                    .HasColumnType("int");
+
+                b.Property<string>("HostFirstName")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("HostLastName")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<bool>("IsDelete")
+                    .HasColumnType("bit");
+
+                // IsExemptBlacklist is nullable, unlike IsBlacklist on Visitor. Null is a third
+                // state distinct from false, and queries comparing with false do not match null
+                // rows.
+                b.Property<bool?>("IsExemptBlacklist")
+                    .HasColumnType("bit");
+
+                b.Property<bool>("IsPreRegister")
+                    .HasColumnType("bit");
+
+                b.Property<string>("LastName")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<DateTime?>("LastUpdateStatusApproveTime")
+                    .HasColumnType("datetime");
+
+                b.Property<string>("LastUpdateStatusApproveUserID")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<DateTime?>("LastUpdateStatusInOutTime")
+                    .HasColumnType("datetime");
+
+                b.Property<string>("LastUpdateStatusInOutTimeUserID")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("Location")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("MaidenName")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("Nationality")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<bool>("NdaSigned")
+                    .HasColumnType("bit");
+
+                b.Property<string>("Notes")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("PhoneMobile")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<Guid?>("PhotoID")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<string>("Reason")
+                    .HasColumnType("nvarchar(max)");
+
+                // Both status IDs are required ints with no relationship declared, so a new visit
+                // row stores 0 unless a value is set.
+                b.Property<int>("StatusApproveID")
+                    .HasColumnType("int");
+
+                b.Property<int>("StatusInOutID")
+                    .HasColumnType("int");
+
+                b.Property<string>("StreetHouseNo")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<bool>("TermsOfUseSigned")
+                    .HasColumnType("bit");
+
+                b.Property<string>("Title")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<DateTime>("UpdateDate")
+                    .HasColumnType("datetime");
+
+                b.Property<string>("VisitorClassID")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("VisitorClassName")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<Guid>("VisitorID")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<bool>("WasAppliedRetentionPolicy")
+                    .HasColumnType("bit");
+
+                b.Property<string>("ZipCode")
+                    .HasColumnType("nvarchar(max)");
+
+                b.HasKey("VisitID");
+
+                // CreationDate is indexed together with the two foreign keys, which keeps
+                // date-range queries over Visits from scanning the whole table.
+                b.HasIndex("CreationDate");
+
+                b.HasIndex("PhotoID");
+
+                b.HasIndex("VisitorID");
+
+                b.ToTable("Visits");
+            });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.VisitCard", b => {
+                b.Property<Guid>("VisitCardID")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<Guid?>("BadgeID")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<Guid>("CardID")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<DateTime>("CreationDate")
+                    .HasColumnType("datetime");
+
+                b.Property<bool>("IsActive")
+                    .HasColumnType("bit");
+
+                b.Property<string>("Layout")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<Guid>("VisitID")
+                    .HasColumnType("uniqueidentifier");
+
+                b.HasKey("VisitCardID");
+
+                b.HasIndex("BadgeID");
+
+                b.HasIndex("CardID");
+
+                b.HasIndex("VisitID");
+
+                b.ToTable("VisitCards");
+            });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.Visitor", b => {
+                b.Property<Guid>("VisitorID")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("uniqueidentifier");
+
+                // ACEVisitorID and UniqueID are limited to 450 characters so they can be indexed.
+                // At 2 bytes per character that gives 900 bytes, within the SQL Server index key
+                // size limit. The indexes are not unique, so duplicate values are allowed.
+                b.Property<string>("ACEVisitorID")
+                    .HasColumnType("nvarchar(450)");
+
+                b.Property<DateTime?>("BlacklistDate")
+                    .HasColumnType("datetime");
+
+                b.Property<string>("BlacklistReason")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("BlacklistedByUserFullName")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("BlacklistedByUserID")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("DeletedUserID")
+                    .HasColumnType("nvarchar(max)");
+
+                // IsDelete is a flag, so a deleted visitor stays in the table and queries have to
+                // filter on it themselves.
+                b.Property<bool>("IsBlacklist")
+                    .HasColumnType("bit");
+
+                b.Property<bool>("IsDelete")
+                    .HasColumnType("bit");
+
+                b.Property<string>("Notes")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("UniqueID")
+                    .HasColumnType("nvarchar(450)");
+
+                b.HasKey("VisitorID");
+
+                b.HasIndex("ACEVisitorID");
+
+                b.HasIndex("UniqueID");
+
+                b.ToTable("Visitors");
+            });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.VisitorFile", b => {
+                b.Property<Guid>("VisitorFileID")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("uniqueidentifier");
+
+                // FileID and VisitID are required. Each of the three document links to Visitor is
+                // optional, so one VisitorFile row can be tied to any combination of them.
+                b.Property<Guid>("FileID")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<Guid?>("NonDisclosureAgreementID")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<Guid?>("OtherDocumentID")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<Guid?>("TermsOfUseID")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<Guid>("VisitID")
+                    .HasColumnType("uniqueidentifier");
+
+                b.HasKey("VisitorFileID");
+
+                b.HasIndex("FileID");
+
+                b.HasIndex("NonDisclosureAgreementID");
+
+                b.HasIndex("OtherDocumentID");
+
+                b.HasIndex("TermsOfUseID");
+
+                b.HasIndex("VisitID");
+
+                b.ToTable("VisitorFiles");
+            });
+
+            // Relationships are configured in a second pass, after every entity has been declared,
+            // so each HasOne target already exists in the model.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.Visit", b => {
+                // No delete behavior is given for Photo, so deleting a Visitor or Visit does not
+                // remove the linked File row.
+                b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.File", "Photo")
+                    .WithMany()
+                    .HasForeignKey("PhotoID");
+
+                // Deleting a Visitor cascades to all of its Visits. Through the Visit cascades
+                // below, it also removes their VisitCards and VisitorFiles.
+                b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.Visitor", "Visitor")
+                    .WithMany("Visits")
+                    .HasForeignKey("VisitorID")
+                    .OnDelete(DeleteBehavior.Cascade)
+                    .IsRequired();
+            });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.VisitCard", b => {
+                b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.File", "Badge")
+                    .WithMany()
+                    .HasForeignKey("BadgeID");
+
+                // Deleting a Card removes every VisitCard that used it, including those on past
+                // visits.
+                b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.Card", "Card")
+                    .WithMany("VisitCards")
+                    .HasForeignKey("CardID")
+                    .OnDelete(DeleteBehavior.Cascade)
+                    .IsRequired();
+
+                // A VisitCard cannot outlive its Visit. Together with the Card cascade above, this
+                // gives VisitCards two cascade paths.
+                b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.Visit", "Visit")
+                    .WithMany("VisitCards")
+                    .HasForeignKey("VisitID")
+                    .OnDelete(DeleteBehavior.Cascade)
+                    .IsRequired();
+            });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.VisitorFile", b => {
+                // Deleting a File removes the VisitorFile rows that point at it, while Photo and
+                // Badge references to the same File are configured without a cascade.
+                b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.File", "File")
+                    .WithMany()
+                    .HasForeignKey("FileID")
+                    .OnDelete(DeleteBehavior.Cascade)
+                    .IsRequired();
+
+                // The three document links all target Visitor, each with its own collection on
+                // Visitor. None of them declares a delete behavior, so they do not cascade from
+                // Visitor.
+                b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.Visitor", "NonDisclosureAgreement")
+                    .WithMany("NonDisclosureAgreements")
+                    .HasForeignKey("NonDisclosureAgreementID");
+
+                b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.Visitor", "OtherDocument")
+                    .WithMany("OtherDocuments")
+                    .HasForeignKey("OtherDocumentID");
+
+                b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.Visitor", "TermsOfUse")
+                    .WithMany("TermsOfUses")
+                    .HasForeignKey("TermsOfUseID");
+
+                // WithMany has no collection here, so Visit exposes no navigation to its
+                // VisitorFiles. They can only be reached by querying on VisitID.
+                b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.Visit", "Visit")
+                    .WithMany()
+                    .HasForeignKey("VisitID")
+                    .OnDelete(DeleteBehavior.Cascade)
+                    .IsRequired();
+            });
+#pragma warning restore 612, 618
+        }
+    }
+}

@@ -1,0 +1,1129 @@
+using System;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+
+namespace Ixdalin.Ace.VisitorManagement.Data.Migrations
+{
+    /// <summary>
+    /// Entity Framework Core finds this migration through these two attributes. The DbContext
+    /// attribute ties it to VMContext. The Migration attribute gives the identifier that is stored
+    /// in the migrations history table, and that identifier's sort order fixes when this migration
+    /// runs relative to the others.
+    /// </summary>
+    [DbContext(typeof(VMContext))]
+    [Migration("20220805142019_VisitAuthFromUntil")]
+    public class VisitAuthFromUntil : Migration
+    {
+        /// <summary>
+        /// Adds the optional authorisation window to every visit. Both columns are nullable, so
+        /// existing rows need no default value and keep null for both ends after the upgrade.
+        /// </summary>
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // A null AuthFrom means no start time is stored for the visit. Since the column allows
+            // null, adding it to a table that already holds rows does not fail.
+            migrationBuilder.AddColumn<DateTimeOffset>(
+                name: "AuthFrom",
+                table: "Visits",
+                nullable: true);
+
+            // A null AuthUntil means no end time is stored. Nothing in the schema requires
+            // AuthUntil to be later than AuthFrom, so any ordering rule must be enforced outside
+            // the database.
+            migrationBuilder.AddColumn<DateTimeOffset>(
+                name: "AuthUntil",
+                table: "Visits",
+                nullable: true);
+        }
+
+        /// <summary>
+        /// Reverses Up exactly. Dropping the columns discards any authorisation times saved since
+        /// the upgrade, and rolling forward again brings the columns back as null, not with their
+        /// old values.
+        /// </summary>
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            // The two columns are independent, so they can be dropped in either order. Both must
+            // go for the table to match the model of the previous migration again.
+            migrationBuilder.DropColumn(
+                name: "AuthFrom",
+                table: "Visits");
+
+            migrationBuilder.DropColumn(
+                name: "AuthUntil",
+                table: "Visits");
+        }
+
+        /// <summary>
+        /// Records the complete model as it stands after this migration. The tooling compares it
+        /// with the current model to work out the next migration, so it has to agree with the
+        /// columns that Up creates. AuthFrom and AuthUntil appear here on Visit as nullable
+        /// datetimeoffset.
+        /// </summary>
+        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        {
+#pragma warning disable 612, 618
+            // The 128-character identifier limit and identity-column value generation apply to the
+            // whole model. Every key in this model is a Guid or a string, so the identity strategy
+            // only takes effect if an integer key is generated on add.
+            modelBuilder
+                .HasAnnotation("ProductVersion", "3.1.11")
+                .HasAnnotation("Relational:MaxIdentifierLength", 128)
+                .HasAnnotation("SqlServer:ValueGenerationStrategy", SqlServerValueGenerationStrategy.IdentityColumn);
+
+            // Card has no foreign keys of its own. VisitCards point at it, and deleting a card
+            // cascades to those link rows.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.Card", b =>
+                {
+                    b.Property<Guid>("CardID")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<string>("ACECardID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("CODEDATA")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("CODEDATA2")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("CODEDATA3")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("CODEDATA4")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<int>("CardTypeID")
+                        .HasColumnType("int");
+
+                    b.Property<string>("MobileEmail")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("MobileInvite")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("Number")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.HasKey("CardID");
+
+                    b.ToTable("Cards");
+                });
+
+            // Holds configuration as Group plus Key pairs with free-text values. The composite key
+            // means the same Key can appear once per Group, for example CanAssignmentCard under
+            // both receptionist and host, but a duplicate Group and Key pair would break the seed
+            // insert.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.ConfigurationSystem", b =>
+                {
+                    // Part of the primary key. The 120-character limit keeps the composite key
+                    // within SQL Server's index key size, which nvarchar(max) could not take part
+                    // in.
+                    b.Property<string>("Group")
+                        .HasColumnType("nvarchar(120)")
+                        .HasMaxLength(120);
+
+                    b.Property<string>("Key")
+                        .HasColumnType("nvarchar(120)")
+                        .HasMaxLength(120);
+
+                    b.Property<string>("AdditionalValue")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("Value")
+                        .HasColumnType("nvarchar(max)");
+
+                    // The seed rows below rely on this key. Each anonymous object must carry both
+                    // Group and Key, and the pair must be unique.
+                    b.HasKey("Group", "Key");
+
+                    b.ToTable("ConfigurationSystems");
+
+                    // These rows are seed data that the migrations insert, update or delete when
+                    // this list changes. Editing a value here and adding a new migration rewrites
+                    // that row in existing databases, replacing whatever an administrator had set.
+                    // Values are strings, so flags are stored as the text "0" or "1".
+                    b.HasData(
+                        new { Group = "general", Key = "ReceptionistFirstSave", Value = "0" },
+                        new { Group = "receptionist", Key = "CanAssignmentCard", Value = "1" },
+                        new { Group = "host", Key = "CanAssignmentCard", Value = "0" },
+                        new { Group = "receptionist", Key = "BlacklistingEnabled", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingCalloutText", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingExemptCalloutText", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingBlacklistedBy", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingCanRemove", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingCanExempt", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingReasonEnabled", Value = "1", AdditionalValue = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingReasonDialogEnabled", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingReasonDialogHintText", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingReasonDialogLableText", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingReasonDialogModaleText", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingReasonDialogTextField", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingSuccessDialogEnabled", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingSuccessDialogModaleText", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingWarningDialogEnabled", Value = "1" },
+                        new { Group = "receptionist", Key = "BlacklistingWarningDialogModaleText", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataDeleteSuccessDialogEnabled", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataDeleteSuccessDialogModaleText", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataDeleteWarningDialogEnabled", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataDeleteWarningDialogModaleText", Value = "1" },
+                        new { Group = "general", Key = "IxdalinSupergraphic", Value = "1" },
+                        new { Group = "general", Key = "IxdalinLogo", Value = "1" },
+                        new { Group = "general", Key = "RetentionPeriodDays", Value = "365" },
+                        new { Group = "general", Key = "DefaultDocumentExpPeriodDays", Value = "365" },
+                        new { Group = "general", Key = "DefaultDocumentWarningPeriodDays", Value = "30" },
+                        new { Group = "general", Key = "BuildingCapacity", Value = "100" },
+                        new { Group = "general", Key = "DocumentUploadMode", Value = "1" },
+                        new { Group = "general", Key = "ar-EG", Value = "{\"value\": \"0\", \"name\": \"Arabic (Egypt)\", \"templates\": {\"dateTemplate\": \"dd/MM/yyyy\", \"timeTemplate\": \"hh:mm a\"}}" },
+                        new { Group = "general", Key = "de-DE", Value = "{\"value\": \"1\", \"name\": \"German (Germany)\", \"templates\": {\"dateTemplate\": \"dd.MM.yyyy\", \"timeTemplate\": \"HH:mm\"}}" },
+                        new { Group = "general", Key = "en-US", Value = "{\"value\":\"1\", \"name\":\"English (United States)\",\"templates\": {\"dateTemplate\":\"MM/dd/yyyy\",\"timeTemplate\":\"hh:mm a\"}}" },
+                        new { Group = "general", Key = "es-AR", Value = "{\"value\": \"0\", \"name\": \"Spanish (Argentina)\", \"templates\": {\"dateTemplate\": \"dd/MM/yyyy\", \"timeTemplate\": \"HH:mm a\"}}" },
+                        new { Group = "general", Key = "fr-FR", Value = "{\"value\": \"0\", \"name\": \"French (France)\", \"templates\": {\"dateTemplate\": \"dd/MM/yyyy\", \"timeTemplate\": \"HH:mm a\"}}" },
+                        new { Group = "general", Key = "hu-HU", Value = "{\"value\": \"0\", \"name\": \"Hungarian (Hungary)\", \"templates\": {\"dateTemplate\": \"yyyy. MM. dd.\", \"timeTemplate\": \"HH:mm\"}}" },
+                        new { Group = "general", Key = "ja-JP", Value = "{\"value\": \"0\", \"name\": \"Japanese (Japan)\", \"templates\": {\"dateTemplate\": \"yyyy/MM/dd\", \"timeTemplate\": \"HH:mm\"}}" },
+                        new { Group = "general", Key = "nl-NL", Value = "{\"value\": \"0\", \"name\": \"Dutch (Netherlands)\", \"templates\": {\"dateTemplate\": \"dd-MM-yyyy\", \"timeTemplate\": \"HH:mm\"}}" },
+                        new { Group = "general", Key = "pl-PL", Value = "{\"value\": \"0\", \"name\": \"Polish (Poland)\", \"templates\": {\"dateTemplate\": \"yyyy-MM-dd\", \"timeTemplate\": \"HH:mm\"}}" },
+                        new { Group = "general", Key = "pt-BR", Value = "{\"value\": \"0\", \"name\": \"Portuguese (Brazil)\", \"templates\": {\"dateTemplate\": \"dd/MM/yyyy\", \"timeTemplate\": \"HH:mm\"}}" },
+                        new { Group = "general", Key = "ro-RO", Value = "{\"value\": \"0\", \"name\": \"Romanian (Romania)\", \"templates\": {\"dateTemplate\": \"dd.MM.yyyy\", \"timeTemplate\": \"HH:mm\"}}" },
+                        new { Group = "general", Key = "ru-RU", Value = "{\"value\": \"0\", \"name\": \"Russian (Russia)\", \"templates\": {\"dateTemplate\": \"dd.MM.yyyy\", \"timeTemplate\": \"HH:mm\"}}" },
+                        new { Group = "general", Key = "tr-TR", Value = "{\"value\": \"0\", \"name\": \"Turkish (Turkey)\", \"templates\": { \"dateTemplate\": \"dd.MM.yyyy\", \"timeTemplate\": \"HH:mm\"}}" },
+                        new { Group = "general", Key = "zh-CN", Value = "{\"value\": \"0\", \"name\": \"Chinese (Simplified, China)\", \"templates\": { \"dateTemplate\": \"yyyy/MM/dd\", \"timeTemplate\": \"HH:mm\"}}" },
+                        new { Group = "general", Key = "zh-TW", Value = "{\"value\": \"0\", \"name\": \"Chinese (Traditional, Taiwan)\", \"templates\": { \"dateTemplate\": \"yyyy/MM/dd\", \"timeTemplate\": \"HH:mm\"}}" },
+                        new { Group = "general", Key = "SmtpServer", Value = "1", AdditionalValue = "" },
+                        new { Group = "general", Key = "SmtpPort", Value = "1", AdditionalValue = "465" },
+                        new { Group = "general", Key = "SmtpSecureConnectionType", Value = "2" },
+                        new { Group = "general", Key = "SmtpUsername", Value = "" },
+                        new { Group = "general", Key = "SmtpSender", Value = "" },
+                        new { Group = "general", Key = "SmtpPassword" },
+                        new { Group = "general", Key = "EmailTemplateOptions", Value = "" },
+                        new { Group = "general", Key = "EmailTemplateSubject", Value = "1", AdditionalValue = "" },
+                        new { Group = "general", Key = "EmailTemplateCarbonCopy", Value = "" },
+                        new { Group = "general", Key = "EmailTemplateBindCarbonCopy", Value = "" },
+                        new { Group = "general", Key = "EmailTemplateAttachCalendar", Value = "0" },
+                        new { Group = "receptionist", Key = "PersonalDataPhoto", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataUploadPhoto", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataCapturePhoto", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataIdentityDocumentArea", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataIdentityDocumentAreaHeader", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataScanDocument", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataDocument", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataDocumentNumber", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataNationality", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataDateOfIssue", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataDateOfExpiry", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataGeneralInformationArea", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataGeneralInformationAreaHeader", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataTitle", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataGender", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataVisitorId", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataFirstName", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataLastName", Value = "1", AdditionalValue = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataPatronymic", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataCompany", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataDateOfBirth", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataLicensePlateNumber", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataStreetAndNumber", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataZipCode", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataCity", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataCountry", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataPhoneNumber", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataEmail", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataNotes", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataDocumentArea", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataDocumentAreaHeader", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataNdaSigned", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataOtherDocsSigned", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataTermsOfUseSigned", Value = "1" },
+                        new { Group = "receptionist", Key = "PersonalDataVisitorPassArea", Value = "0" },
+                        new { Group = "receptionist", Key = "PersonalDataVisitorBadgeArea", Value = "0" },
+                        new { Group = "receptionist", Key = "VisitCurrentVisitArea", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitCurrentVisitAreaHeader", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitAccessProfile", Value = "1", AdditionalValue = "1" },
+                        new { Group = "receptionist", Key = "VisitHost", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitExpectedArrival", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitExpectedDeparture", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitNotedArrival", Value = "0" },
+                        new { Group = "receptionist", Key = "VisitNotedDeparture", Value = "0" },
+                        new { Group = "receptionist", Key = "VisitLocation", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitBaggage", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitReason", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitExtendedDoorOpeningTimes", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitAttendant", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitArrival", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitDeparture", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitNotes", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitVisitorCardsArea", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitVisitorCardsAreaHeader", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitCheckInWithoutCard", Value = "0" },
+                        new { Group = "receptionist", Key = "VisitShowAllVisits", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitShowListedCards", Value = "1" },
+                        new { Group = "receptionist", Key = "VisitSentEmailToVisitor", Value = "0" },
+                        new { Group = "receptionist", Key = "VisitSentEmailToHostAboutCheckIn", Value = "0" },
+                        new { Group = "host", Key = "PersonalDataPhoto", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataUploadPhoto", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataCapturePhoto", Value = "0" },
+                        new { Group = "host", Key = "PersonalDataIdentityDocumentArea", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataIdentityDocumentAreaHeader", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataScanDocument", Value = "0" },
+                        new { Group = "host", Key = "PersonalDataDocument", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataDocumentNumber", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataNationality", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataDateOfIssue", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataDateOfExpiry", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataGeneralInformationArea", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataGeneralInformationAreaHeader", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataTitle", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataGender", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataVisitorId", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataFirstName", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataLastName", Value = "1", AdditionalValue = "1" },
+                        new { Group = "host", Key = "PersonalDataPatronymic", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataCompany", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataDateOfBirth", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataLicensePlateNumber", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataStreetAndNumber", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataZipCode", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataCity", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataCountry", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataPhoneNumber", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataEmail", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataNotes", Value = "1" },
+                        new { Group = "host", Key = "PersonalDataDocumentArea", Value = "0" },
+                        new { Group = "host", Key = "PersonalDataDocumentAreaHeader", Value = "0" },
+                        new { Group = "host", Key = "PersonalDataNdaSigned", Value = "0" },
+                        new { Group = "host", Key = "PersonalDataOtherDocsSigned", Value = "0" },
+                        new { Group = "host", Key = "PersonalDataTermsOfUseSigned", Value = "0" },
+                        new { Group = "host", Key = "VisitCurrentVisitArea", Value = "1" },
+                        new { Group = "host", Key = "VisitCurrentVisitAreaHeader", Value = "1" },
+                        new { Group = "host", Key = "VisitAccessProfile", Value = "1", AdditionalValue = "1" },
+                        new { Group = "host", Key = "VisitHost", Value = "1" },
+                        new { Group = "host", Key = "VisitExpectedArrival", Value = "1" },
+                        new { Group = "host", Key = "VisitExpectedDeparture", Value = "1" },
+                        new { Group = "host", Key = "VisitNotedArrival", Value = "0" },
+                        new { Group = "host", Key = "VisitNotedDeparture", Value = "0" },
+                        new { Group = "host", Key = "VisitLocation", Value = "1" },
+                        new { Group = "host", Key = "VisitBaggage", Value = "1" },
+                        new { Group = "host", Key = "VisitReason", Value = "1" },
+                        new { Group = "host", Key = "VisitExtendedDoorOpeningTimes", Value = "1" },
+                        new { Group = "host", Key = "VisitSentEmailToVisitor", Value = "0" },
+                        new { Group = "host", Key = "VisitSentEmailToHostAboutCheckIn", Value = "0" },
+                        new { Group = "host", Key = "HostDashboard", Value = "1" },
+                        new { Group = "host", Key = "HostPreRegistrationWithVisitorId", Value = "1" },
+                        new { Group = "host", Key = "HostPreRegistrationWithoutVisitorId", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorAdvAuthDialogEnabled", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorAdvAuthEnabled", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorAdvAuthQuestion", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorAdvAuthNoteTitle", Value = "0" },
+                        new { Group = "visitor", Key = "VisitorAdvAuthNoteHelpText", Value = "0" },
+                        new { Group = "visitor", Key = "VisitorScanOptionEnabled", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorScanOptionTitle", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorScanOptionScanBtnHelpText", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorScanOptionManualEnterHelpText", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorCheckInCounterEnabled", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorCheckInCounterInfo", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorCheckInEnabled", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorCheckInHeader", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorCheckInSelfEnabled", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorCheckInSelfInfo", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorGoodbyeEnabled", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorGoodbyeCallout", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorGoodbyeBadgeReception", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorGoodbyeGoodDay", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorGoodbyeInfo", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorGoodbye", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorGoodbyePrintoutReception", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorReceptionAdvAuthCallout", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorReceptionAdvAuthEnabled", Value = "1", AdditionalValue = "1" },
+                        new { Group = "visitor", Key = "VisitorReceptionAdvAuthInfo", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorReceptionBlacklistEnabled", Value = "1", AdditionalValue = "1" },
+                        new { Group = "visitor", Key = "VisitorReceptionBlacklistCallout", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorReceptionBlacklistInfo", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorReceptionVisitorEnabled", Value = "1", AdditionalValue = "1" },
+                        new { Group = "visitor", Key = "VisitorReceptionCheckInCallout", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorReceptionCheckInInfo", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorReceptionEnabled", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorCapturePhotoEnabled", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorCapturePhotoHeader", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorCapturePhotoNextButtonHover", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataCapturePhoto", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorNDAEnabled", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorNDADialogEnabled", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorNDAHeaderHelp", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorNDAHeader", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorNDANextButtonHover", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorNDANoteHelpText", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorNDANoteTitle", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorNDASigningHeaderHelp", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorNDAHeaderLink", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorNDASignature", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorNDAUseSignaturePad", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorRegistrationWithVisitorId", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorRegistrationWithoutVisitorId", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorWelcome", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorEnterYourVisitorId", Value = "1" },
+                        new { Group = "visitor", Key = "VisitorNeedHelp", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataIdentityDocumentArea", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataIdentityDocumentAreaHeader", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataScanDocument", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataDocument", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataDocumentNumber", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataAcceptTermsOfUse", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataNationality", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataDateOfIssue", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataDateOfExpiry", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataGeneralInformationArea", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataGeneralInformationAreaHeader", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataTitle", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataGender", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataVisitorId", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataFirstName", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataLastName", Value = "1", AdditionalValue = "1" },
+                        new { Group = "visitor", Key = "PersonalDataPatronymic", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataCompany", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataDateOfBirth", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataLicensePlateNumber", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataStreetAndNumber", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataZipCode", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataCity", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataCountry", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataContactInformationArea", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataContactInformationAreaHeader", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataPhoneNumber", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataEmail", Value = "1" },
+                        new { Group = "visitor", Key = "VisitCurrentVisitArea", Value = "1" },
+                        new { Group = "visitor", Key = "VisitCurrentVisitAreaHeader", Value = "1" },
+                        new { Group = "visitor", Key = "VisitReason", Value = "1" },
+                        new { Group = "visitor", Key = "VisitBaggage", Value = "1" },
+                        new { Group = "visitor", Key = "VisitExpectedDeparture", Value = "1" },
+                        new { Group = "visitor", Key = "VisitAccessProfile", Value = "1" },
+                        new { Group = "visitor", Key = "PersonalDataDocumentArea", Value = "1" },
+                        new { Group = "visitor", Key = "VisitVisitorHost", Value = "0" },
+                        new { Group = "general", Key = "Yptokey_BackendConnectionEnabled", Value = "0" },
+                        new { Group = "general", Key = "Yptokey_Account", Value = "1", AdditionalValue = string.Empty },
+                        new { Group = "general", Key = "Yptokey_Password", Value = "1", AdditionalValue = string.Empty },
+                        new { Group = "general", Key = "Yptokey_ServerPassword", Value = "1", AdditionalValue = string.Empty },
+                        new { Group = "general", Key = "Yptokey_SDKbackend", Value = "1", AdditionalValue = string.Empty },
+                        new { Group = "general", Key = "Yptokey_CompanyName", Value = "1", AdditionalValue = string.Empty },
+                        new { Group = "general", Key = "Yptokey_RegServerAddress", Value = "1", AdditionalValue = string.Empty },
+                        new { Group = "general", Key = "Yptokey_DelegatorAddress", Value = "1", AdditionalValue = string.Empty },
+                        new { Group = "general", Key = "Yptokey_OrgSmartContractAddress", Value = "1", AdditionalValue = string.Empty },
+                        new { Group = "general", Key = "Ixdalin_BackendUrl", Value = "1", AdditionalValue = string.Empty },
+                        new { Group = "general", Key = "Ixdalin_BackendConnectionEnabled", Value = "0" },
+                        new { Group = "general", Key = "MA_Ixdalin_Installer_companyName", Value = "1" },
+                        new { Group = "general", Key = "MA_Ixdalin_Installer_firstName", Value = "1" },
+                        new { Group = "general", Key = "MA_Ixdalin_Installer_lastName", Value = "1" },
+                        new { Group = "general", Key = "MA_Ixdalin_Installer_email", Value = "1" },
+                        new { Group = "general", Key = "MA_Ixdalin_Installer_phoneNumber", Value = "1" },
+                        new { Group = "general", Key = "MA_Ixdalin_Installer_notes", Value = "1" },
+                        new { Group = "general", Key = "MA_Yptokey_Installer_companyName", Value = "1" },
+                        new { Group = "general", Key = "MA_Yptokey_Installer_firstName", Value = "1" },
+                        new { Group = "general", Key = "MA_Yptokey_Installer_lastName", Value = "1" },
+                        new { Group = "general", Key = "MA_Yptokey_Installer_email", Value = "1" },
+                        new { Group = "general", Key = "MA_Yptokey_Installer_phoneNumber", Value = "1" },
+                        new { Group = "general", Key = "MA_Yptokey_Installer_notes", Value = "1" }
+                    );
+                });
+
+            // Stores the per-language text for a configuration entry. The key adds Language to
+            // Group and Key, so each entry can have one row per language. No seed rows are defined
+            // here.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.ConfigurationSystemText", b =>
+                {
+                    b.Property<string>("Group")
+                        .HasColumnType("nvarchar(120)")
+                        .HasMaxLength(120);
+
+                    b.Property<string>("Key")
+                        .HasColumnType("nvarchar(120)")
+                        .HasMaxLength(120);
+
+                    // Part of the key. The 50-character limit keeps the three-column key
+                    // indexable.
+                    b.Property<string>("Language")
+                        .HasColumnType("nvarchar(50)")
+                        .HasMaxLength(50);
+
+                    b.Property<bool>("IsEnabled")
+                        .HasColumnType("bit");
+
+                    b.Property<string>("Value")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.HasKey("Group", "Key", "Language");
+
+                    b.ToTable("ConfigurationSystemTexts");
+                });
+
+            // Each email template may point to a File. Deleting that file is not configured to
+            // cascade, so the template rows keep the reference.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.EmailTemplate", b =>
+                {
+                    b.Property<Guid>("EmailTemplateID")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<string>("BindCarbonCopy")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("CarbonCopy")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<int>("EmailTemplateTypeID")
+                        .HasColumnType("int");
+
+                    b.Property<Guid?>("FileID")
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<string>("Subject")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.HasKey("EmailTemplateID");
+
+                    b.HasIndex("FileID");
+
+                    b.ToTable("EmailTemplates");
+
+                    // The four seeded templates use fixed Guids so that later migrations can find
+                    // and update the same rows. EmailTemplateTypeID values 0 to 3 each appear
+                    // once.
+                    b.HasData(
+                        new { EmailTemplateID = new Guid("972b28c7-e7a4-4500-9667-c24f6a808123"), EmailTemplateTypeID = 0, Subject = "Mobile Access invitation" },
+                        new { EmailTemplateID = new Guid("415dcd07-5419-4f83-a8a3-60820f6c9d89"), EmailTemplateTypeID = 1, Subject = "Setup Access invitation" },
+                        new { EmailTemplateID = new Guid("a7e36c8d-df18-4d4b-b06b-6dd04342df37"), EmailTemplateTypeID = 2, Subject = "Visit invitation" },
+                        new { EmailTemplateID = new Guid("753bd024-72f8-4551-abe9-2a15081d6fe1"), EmailTemplateTypeID = 3, Subject = "Visitor arrival" }
+                    );
+                });
+
+            // A File can belong to a LegalDocument through an optional key. Other tables point at
+            // File as a photo, badge, signature or attached file.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.File", b =>
+                {
+                    b.Property<Guid>("FileID")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<string>("Comment")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("ContentType")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<DateTimeOffset?>("CreationDate")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<DateTimeOffset?>("ExpirationDate")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<byte[]>("FileValue")
+                        .HasColumnType("varbinary(max)");
+
+                    b.Property<Guid?>("LegalDocumentID")
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<string>("OriginalName")
+                        .HasColumnType("nvarchar(max)");
+
+                    // Size is an int, so the column cannot hold values above int.MaxValue.
+                    b.Property<int>("Size")
+                        .HasColumnType("int");
+
+                    b.HasKey("FileID");
+
+                    b.HasIndex("LegalDocumentID");
+
+                    b.ToTable("Files");
+                });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.LegalDocument", b =>
+                {
+                    b.Property<Guid>("LegalDocumentID")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<DateTimeOffset>("CreationDate")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<byte[]>("FileValue")
+                        .HasColumnType("varbinary(max)");
+
+                    b.Property<bool>("IsActiveVersion")
+                        .HasColumnType("bit");
+
+                    b.Property<int>("LegalDocumentTypeID")
+                        .HasColumnType("int");
+
+                    b.Property<string>("Name")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("VersionNumber")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.HasKey("LegalDocumentID");
+
+                    b.ToTable("LegalDocuments");
+                });
+
+            // A per-person copy of ConfigurationSystem. PersonID joins the key, so each person can
+            // hold their own value for any Group and Key pair.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.PreviewConfigurationSystem", b =>
+                {
+                    b.Property<string>("Group")
+                        .HasColumnType("nvarchar(120)")
+                        .HasMaxLength(120);
+
+                    b.Property<string>("Key")
+                        .HasColumnType("nvarchar(120)")
+                        .HasMaxLength(120);
+
+                    b.Property<string>("PersonID")
+                        .HasColumnType("nvarchar(120)")
+                        .HasMaxLength(120);
+
+                    b.Property<string>("AdditionalValue")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("Value")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.HasKey("Group", "Key", "PersonID");
+
+                    b.ToTable("PreviewConfigurationSystems");
+                });
+
+            // A per-person copy of ConfigurationSystemText, keyed by Group, Key, Language and
+            // PersonID.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.PreviewConfigurationSystemText", b =>
+                {
+                    b.Property<string>("Group")
+                        .HasColumnType("nvarchar(120)")
+                        .HasMaxLength(120);
+
+                    b.Property<string>("Key")
+                        .HasColumnType("nvarchar(120)")
+                        .HasMaxLength(120);
+
+                    b.Property<string>("Language")
+                        .HasColumnType("nvarchar(50)")
+                        .HasMaxLength(50);
+
+                    b.Property<string>("PersonID")
+                        .HasColumnType("nvarchar(120)")
+                        .HasMaxLength(120);
+
+                    b.Property<bool>("IsEnabled")
+                        .HasColumnType("bit");
+
+                    b.Property<string>("Value")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.HasKey("Group", "Key", "Language", "PersonID");
+
+                    b.ToTable("PreviewConfigurationSystemTexts");
+                });
+
+            // Each setting is a Guid with a binary value. Nothing in the schema describes what the
+            // bytes contain.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.Setting", b =>
+                {
+                    b.Property<Guid>("SettingID")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<byte[]>("Value")
+                        .HasColumnType("varbinary(max)");
+
+                    b.HasKey("SettingID");
+
+                    b.ToTable("Settings");
+                });
+
+            // A visit belongs to exactly one visitor, and removing that visitor cascades to the
+            // visit. Soft deletion through IsDelete, DeletedDate and DeletedUserID sits alongside
+            // that hard cascade.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.Visit", b =>
+                {
+                    b.Property<Guid>("VisitID")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<string>("ACEAttendantPersonID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("ACEHostPersonID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<bool>("AdvancedAccessNeeded")
+                        .HasColumnType("bit");
+
+                    b.Property<DateTimeOffset?>("Arrival")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<DateTimeOffset?>("AssignmentLastCardTime")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<string>("AssignmentLastCardUserID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("AttendantFirstName")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("AttendantLastName")
+                        .HasColumnType("nvarchar(max)");
+
+                    // These two columns must stay in step with the AddColumn calls in Up. Removing
+                    // them here without a matching migration would make the next generated
+                    // migration drop them.
+                    b.Property<DateTimeOffset?>("AuthFrom")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<DateTimeOffset?>("AuthUntil")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<string>("Baggage")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("BlacklistReason")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<DateTimeOffset>("CreationDate")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<string>("CreatorUserID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<DateTimeOffset?>("DeletedDate")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<string>("DeletedUserID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<DateTimeOffset?>("Departure")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<DateTimeOffset?>("ExemptBlacklistDate")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<string>("ExemptBlacklistedByUserID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<DateTimeOffset?>("ExpArrival")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<DateTimeOffset?>("ExpDeparture")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<bool>("ExtOpenTime")
+                        .HasColumnType("bit");
+
+                    b.Property<bool>("HideVisitorHostIndication")
+                        .HasColumnType("bit");
+
+                    b.Property<string>("HostEmail")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("HostFirstName")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("HostLastName")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<bool?>("IsCheckInWithoutCard")
+                        .HasColumnType("bit");
+
+                    b.Property<bool>("IsDelete")
+                        .HasColumnType("bit");
+
+                    b.Property<bool?>("IsExemptBlacklist")
+                        .HasColumnType("bit");
+
+                    b.Property<bool>("IsSelfRegister")
+                        .HasColumnType("bit");
+
+                    b.Property<DateTimeOffset?>("LastUpdateStatusApproveTime")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<string>("LastUpdateStatusApproveUserID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<DateTimeOffset?>("LastUpdateStatusInOutTime")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<string>("LastUpdateStatusInOutTimeUserID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("Location")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<bool>("NdaSigned")
+                        .HasColumnType("bit");
+
+                    b.Property<DateTimeOffset?>("NdaSignedExpirationDate")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<DateTimeOffset?>("NotedArrival")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<DateTimeOffset?>("NotedDeparture")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<string>("Notes")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("Reason")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<bool>("SentEmailToHostAboutCheckIn")
+                        .HasColumnType("bit");
+
+                    b.Property<int>("StatusApproveID")
+                        .HasColumnType("int");
+
+                    b.Property<int>("StatusInOutID")
+                        .HasColumnType("int");
+
+                    b.Property<bool>("TermsOfUseSigned")
+                        .HasColumnType("bit");
+
+                    b.Property<DateTimeOffset?>("TermsOfUseSignedExpirationDate")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<DateTimeOffset>("UpdateDate")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<string>("VisitorClassID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("VisitorClassName")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("VisitorHost")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<Guid>("VisitorID")
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<bool>("WasAppliedRetentionPolicy")
+                        .HasColumnType("bit");
+
+                    b.Property<int>("WrongFillData")
+                        .HasColumnType("int");
+
+                    b.HasKey("VisitID");
+
+                    b.HasIndex("VisitorID");
+
+                    // A covering index for lists filtered on deletion and status and ordered by
+                    // creation date. The included columns let such a query read expected and
+                    // actual times and VisitorID without looking up the base row. Any new column
+                    // that such a query reads, for example AuthFrom, is not covered until it is
+                    // added here.
+                    b.HasIndex("IsDelete", "StatusInOutID", "StatusApproveID", "CreationDate")
+                        .HasAnnotation("SqlServer:Include", new[] { "ExpArrival", "ExpDeparture", "VisitorID", "Arrival", "Departure" });
+
+                    // Supports finding a visitor's visits by deletion state, whether the retention
+                    // policy has been applied, and UpdateDate.
+                    b.HasIndex("IsDelete", "VisitorID", "WasAppliedRetentionPolicy", "UpdateDate");
+
+                    b.ToTable("Visits");
+                });
+
+            // Links a card to a visit, with an optional badge file. Deleting either the card or
+            // the visit deletes the link row.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.VisitCard", b =>
+                {
+                    b.Property<Guid>("VisitCardID")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<Guid?>("BadgeID")
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<Guid>("CardID")
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<DateTimeOffset>("CreationDate")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<bool>("IsActive")
+                        .HasColumnType("bit");
+
+                    b.Property<string>("Layout")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<Guid>("VisitID")
+                        .HasColumnType("uniqueidentifier");
+
+                    b.HasKey("VisitCardID");
+
+                    b.HasIndex("BadgeID");
+
+                    b.HasIndex("CardID");
+
+                    b.HasIndex("VisitID");
+
+                    b.ToTable("VisitCards");
+                });
+
+            // Holds the visitor record. ACEVisitorID and UniqueID are nvarchar(450) rather than
+            // nvarchar(max) so that they fit in the indexes further down.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.Visitor", b =>
+                {
+                    b.Property<Guid>("VisitorID")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<string>("ACELockoutID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("ACEUpdateDate")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("ACEVisitorID")
+                        .HasColumnType("nvarchar(450)");
+
+                    // This is a plain column with no configured relationship, so the database does
+                    // not check that it points at an existing visit.
+                    b.Property<Guid?>("ActiveVisitID")
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<DateTimeOffset?>("BlacklistDate")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<string>("BlacklistReason")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("BlacklistedByUserFullName")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("BlacklistedByUserID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("CarLicenceNumber")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("City")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("CompanyName")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("Country")
+                        .HasColumnType("nvarchar(max)");
+
+                    // These dates use datetime without an offset, unlike the datetimeoffset
+                    // columns elsewhere, so no time zone is stored with them.
+                    b.Property<DateTime?>("DateOfBirth")
+                        .HasColumnType("datetime");
+
+                    b.Property<DateTimeOffset?>("DeletedDate")
+                        .HasColumnType("datetimeoffset");
+
+                    b.Property<string>("DeletedUserID")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<DateTime?>("DocumentDateOfExpiry")
+                        .HasColumnType("datetime");
+
+                    b.Property<DateTime?>("DocumentDateOfIssue")
+                        .HasColumnType("datetime");
+
+                    b.Property<string>("DocumentNumber")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("DocumentOtherName")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<int?>("DocumentTypeID")
+                        .HasColumnType("int");
+
+                    b.Property<string>("Email")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("FirstName")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<int?>("GenderID")
+                        .HasColumnType("int");
+
+                    b.Property<bool>("IsBlacklist")
+                        .HasColumnType("bit");
+
+                    b.Property<bool>("IsDelete")
+                        .HasColumnType("bit");
+
+                    b.Property<string>("LastName")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("MaidenName")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("Nationality")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("Notes")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("Patronymic")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("PhoneMobile")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<Guid?>("PhotoID")
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<string>("StreetHouseNo")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("Title")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.Property<string>("UniqueID")
+                        .HasColumnType("nvarchar(450)");
+
+                    b.Property<string>("ZipCode")
+                        .HasColumnType("nvarchar(max)");
+
+                    b.HasKey("VisitorID");
+
+                    b.HasIndex("PhotoID");
+
+                    // These lookup indexes are not unique, so two visitors with the same
+                    // ACEVisitorID or UniqueID are not rejected by the database.
+                    b.HasIndex("IsDelete", "ACEVisitorID");
+
+                    b.HasIndex("IsDelete", "UniqueID");
+
+                    b.ToTable("Visitors");
+                });
+
+            // Links a stored file to both a visit and a visitor, with an optional signature file.
+            // Deleting the file, the visit or the visitor removes the link row.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.VisitorFile", b =>
+                {
+                    b.Property<Guid>("VisitorFileID")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<Guid>("FileID")
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<Guid?>("SignatureID")
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<Guid>("VisitID")
+                        .HasColumnType("uniqueidentifier");
+
+                    b.Property<int>("VisitorFileTypeID")
+                        .HasColumnType("int");
+
+                    b.Property<Guid>("VisitorID")
+                        .HasColumnType("uniqueidentifier");
+
+                    b.HasKey("VisitorFileID");
+
+                    b.HasIndex("FileID");
+
+                    b.HasIndex("SignatureID");
+
+                    b.HasIndex("VisitID");
+
+                    b.HasIndex("VisitorID");
+
+                    b.ToTable("VisitorFiles");
+                });
+
+            // The optional foreign key gets no OnDelete setting here. Deleting a referenced File
+            // is governed by the delete action recorded in the database schema, not by this block.
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.EmailTemplate", b =>
+                {
+                    b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.File", "File")
+                        .WithMany()
+                        .HasForeignKey("FileID");
+                });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.File", b =>
+                {
+                    b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.LegalDocument", "LegalDocument")
+                        .WithMany()
+                        .HasForeignKey("LegalDocumentID");
+                });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.Visit", b =>
+                {
+                    // The key is required, and the cascade removes a visitor's visits when the
+                    // visitor row is deleted.
+                    b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.Visitor", "Visitor")
+                        .WithMany("Visits")
+                        .HasForeignKey("VisitorID")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+                });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.VisitCard", b =>
+                {
+                    b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.File", "Badge")
+                        .WithMany()
+                        .HasForeignKey("BadgeID");
+
+                    // Both required links cascade, so a VisitCard row disappears if either its
+                    // card or its visit is removed.
+                    b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.Card", "Card")
+                        .WithMany("VisitCards")
+                        .HasForeignKey("CardID")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+
+                    b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.Visit", "Visit")
+                        .WithMany("VisitCards")
+                        .HasForeignKey("VisitID")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+                });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.Visitor", b =>
+                {
+                    b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.File", "Photo")
+                        .WithMany()
+                        .HasForeignKey("PhotoID");
+                });
+
+            modelBuilder.Entity("Ixdalin.Ace.VisitorManagement.Data.Models.VisitorFile", b =>
+                {
+                    // VisitorFile can be reached by cascade from File, Visit and Visitor, and
+                    // Visit itself cascades from Visitor. SQL Server rejects foreign keys that
+                    // create multiple cascade paths to the same table, so the schema that is
+                    // actually applied must avoid such paths even though the model lists cascades
+                    // here.
+                    b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.File", "File")
+                        .WithMany("VisitorFiles")
+                        .HasForeignKey("FileID")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+
+                    // The signature link is optional and has no cascade, unlike the required File
+                    // link above.
+                    b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.File", "Signature")
+                        .WithMany()
+                        .HasForeignKey("SignatureID");
+
+                    b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.Visit", "Visit")
+                        .WithMany()
+                        .HasForeignKey("VisitID")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+
+                    b.HasOne("Ixdalin.Ace.VisitorManagement.Data.Models.Visitor", "Visitor")
+                        .WithMany("VisitorFiles")
+                        .HasForeignKey("VisitorID")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+                });
+#pragma warning restore 612, 618
+        }
+    }
+}

@@ -1,0 +1,33 @@
+namespace Ixdalin.DVR.DVRProxy
+{
+    using System;
+    using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
+    using Ixdalin.VideoSDKs.DVR.DVRProxy.Playback;
+
+    public class DeleteRangeAsync : ModifyRangeAsync, IDeleteRangeAsync
+    {
+        public void DeleteRange(IArchive archive, int trasactionId, DateTime From, DateTime To)
+        {
+            // align time range
+            DateTime from = new DateTime(From.Year, From.Month, From.Day, 0, 0, 0, 0, DateTimeKind.Local);
+            DateTime to = new DateTime(To.Year, To.Month, To.Day, 23, 59, 59, 999, DateTimeKind.Local);
+
+            // start thread
+            StartThread(archive, trasactionId, from, to, "DeleteRangeThread");
+        }
+
+        protected override void ModifyRange()
+        {
+            IArchive archive = this.Archive;
+            if (archive == null)
+            {
+                throw new NullReferenceException("archive");
+            }
+            else
+            {
+                Task = archive.DeleteRange(from, to);
+            }
+        }
+
+    }
+}

@@ -1,0 +1,54 @@
+namespace Ixdalin.MessageBroker.Contracts.RequestResponse.Persons
+{
+    using System;
+
+    using Ixdalin.MessageBroker.Contracts.Payloads;
+
+    /// <summary>
+    /// Request to create a person; unlike the employee request, the birth date has no offset.
+    /// </summary>
+    public class AddPersonRequest : IRequest
+    {
+        /// <summary>
+        ///     Gets or sets the name of the first.
+        /// </summary>
+        /// <value>The name of the first.</value>
+        public string FirstName { get; set; }
+
+        /// <summary>
+        ///     Gets or sets the name of the last.
+        /// </summary>
+        /// <value>The name of the last.</value>
+        public string LastName { get; set; }
+
+        /// <summary>
+        ///     Gets or sets the date of birth.
+        /// </summary>
+        /// <value>The date of birth.</value>
+        public DateTime? DateOfBirth { get; set; }
+
+        /// <summary>
+        ///     Gets or sets the type of the person.
+        /// </summary>
+        /// <value>The type of the person.</value>
+        public string PersonClassId { get; set; }
+
+        /// <summary>
+        ///     Gets or sets the company identifier.
+        /// </summary>
+        /// <value>The company identifier.</value>
+        public string CompanyId { get; set; }
+
+        /// <summary>
+        ///     Gets or sets the division identifier.
+        /// </summary>
+        /// <value>The division identifier.</value>
+        public string DivisionId { get; set; }
+
+        /// <summary>
+        ///     Gets or sets the user context.
+        /// </summary>
+        /// <value>The user context.</value>
+        public UserContext UserContext { get; set; }
+    }
+}

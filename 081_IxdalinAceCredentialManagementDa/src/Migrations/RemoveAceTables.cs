@@ -1,0 +1,8 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
+{
+    public partial class RemoveAceTables : Migration
+    {
+    }
+}

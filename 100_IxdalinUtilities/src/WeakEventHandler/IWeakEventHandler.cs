@@ -1,0 +1,15 @@
+using System;
+
+namespace Ixdalin.Utilities.WeakEventHandler
+{
+    /// <summary>
+    /// Handler is the delegate attached to the event source. Target is the subscriber, or null once
+    /// it has been collected.
+    /// </summary>
+    internal interface IWeakEventHandler<TEventArgs> : ICleanableWeakEventHandler where TEventArgs : EventArgs
+    {
+        EventHandler<TEventArgs> Handler { get; }
+
+        object Target { get; }
+    }
+}
