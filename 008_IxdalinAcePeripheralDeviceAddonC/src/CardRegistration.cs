@@ -8,7 +8,7 @@ namespace Ixdalin.Ace.PeripheralDeviceAddon.Card;
 public static class CardRegistration
 {
     /// <summary>
-    /// Two ICardReaderService implementations are registered, so resolving a single instance yields
+    /// Three ICardReaderService implementations are registered, so resolving a single instance yields
     /// only the last one (AdmittoReaderService); every reader is only picked up through
     /// IEnumerable&lt;ICardReaderService&gt;.
     /// </summary>
@@ -19,6 +19,7 @@ public static class CardRegistration
         // Readers are transient, so each service that gets resolved owns its own reader instance
         // and disposes it.
         services.AddTransient<IOmniKeyReader, OmniKeyReader>();
+        services.AddTransient<ICardReaderService, Services.CardServiceMock>();
         services.AddTransient<ICardReaderService, AdmittoReaderService>();
         services.AddTransient<IAdmittoReader, AdmittoReader>();
         services.AddTransient<ISerialPortNameProvider, SerialPortNameProvider>();

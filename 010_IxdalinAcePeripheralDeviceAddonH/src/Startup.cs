@@ -1,11 +1,14 @@
 using Ixdalin.Ace.PeripheralDeviceAddon.Card;
 using Ixdalin.Ace.PeripheralDeviceAddon.Common.Models;
+using Ixdalin.Ace.PeripheralDeviceAddon.Hardware.Common;
 using Ixdalin.Ace.PeripheralDeviceAddon.Hardware.Hubs;
 using Ixdalin.Ace.PeripheralDeviceAddon.Hardware.Services;
 using Ixdalin.Ace.PeripheralDeviceAddon.Scanner;
+using Ixdalin.Ace.PeripheralDeviceAddon.Scanner.DomainServices;
 using Ixdalin.Ace.PeripheralDeviceAddon.Signature;
 using Ixdalin.Ace.PeripheralDeviceAddon.Signature.Interfaces;
 using Ixdalin.Ace.PeripheralDeviceAddon.Signature.Services;
+using Ixdalin.Ace.PeripheralDeviceAddon.Scanner.Services;
 using Microsoft.Extensions.Configuration;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -29,6 +32,13 @@ public class Startup
         {
             CardRegistration.RegisterServices(services);
             ScannerRegistration.RegisterServices(services);
+
+            // With DevicesMock:Scanner on, the simulated scanner stands in for the ARH reader.
+            if (Configuration.GetSection("DevicesMock").Get<DevicesMockConfig>()?.Scanner == true)
+            {
+                services.AddTransient<IDocumentScannerProvider, ScannerServiceMock>();
+                services.AddTransient<IArhDocumentScanner, ScannerServiceMock>();
+            }
 
             // Both implementations are registered under distinct generic interfaces so each one
             // can be resolved on its own.

@@ -11,3 +11,10 @@ public interface ICardService
     ResultModel ReadCard(Action<Model.Card> sendCardNumber);
     ResultModel Disconnect();
 }
+
+/// <summary>
+/// Lets each reader implementation be registered and resolved on its own.
+/// </summary>
+public interface ICardService<T> : ICardService
+{
+}

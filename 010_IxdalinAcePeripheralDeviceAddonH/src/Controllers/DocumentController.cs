@@ -3,6 +3,8 @@ using Microsoft.AspNetCore.Mvc;
 
 namespace Ixdalin.Ace.PeripheralDeviceAddon.Hardware.Controllers
 {
+    using Common = Ixdalin.Ace.PeripheralDeviceAddon.Common;
+
     [ApiController]
     [Route("api/[controller]")]
     public class DocumentController : Controller

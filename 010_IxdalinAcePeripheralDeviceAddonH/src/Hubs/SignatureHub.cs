@@ -3,6 +3,8 @@ using Microsoft.AspNetCore.SignalR;
 
 namespace Ixdalin.Ace.PeripheralDeviceAddon.Hardware.Hubs;
 
+using Common = Ixdalin.Ace.PeripheralDeviceAddon.Common;
+
 public class SignatureHub : Hub
 {
     protected ILogger<SignatureHub> Logger { get; private set; }

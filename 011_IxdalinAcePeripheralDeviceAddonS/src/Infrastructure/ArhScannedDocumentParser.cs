@@ -32,14 +32,14 @@ internal sealed class ArhScannedDocumentParser
                 var field = document.GetField(fieldReference);
                 var scanDataField = new ScanDataField
                                     {
-                                        FieldId = fieldReference.Id,
-                                        Status = field.GetStatus(),
+                                        FieldId = (ScanDataFieldId)fieldReference.Id,
+                                        Status = (ScanDataFieldStatus)field.GetStatus(),
                                         Value = fieldReference.Id switch
                                         {
-                                            FieldId.DateTimeInMachineReadableZone => ParseDate(fieldReference, field),
-                                            FieldId.DateOfBirth => ParseDate(fieldReference, field),
-                                            FieldId.ExpirationDate => ParseDate(fieldReference, field),
-                                            FieldId.MachineReadableZone => ParseImage(field),
+                                            FieldId.IssueDate => ParseDate(fieldReference, field),
+                                            FieldId.BirthDate => ParseDate(fieldReference, field),
+                                            FieldId.ExpiryDate => ParseDate(fieldReference, field),
+                                            FieldId.Face => ParseImage(field),
                                             _ => ParseDefaultField(field),
                                         },
                                     };

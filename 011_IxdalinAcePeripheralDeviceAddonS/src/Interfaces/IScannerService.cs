@@ -24,3 +24,13 @@ namespace Ixdalin.Ace.PeripheralDeviceAddon.Scanner.Interfaces
         public ResultModel Start(string connectionId);
     }
 }
+
+namespace Ixdalin.Ace.PeripheralDeviceAddon.Scanner.Interfaces
+{
+    /// <summary>
+    /// Lets each scanner implementation be registered and resolved on its own.
+    /// </summary>
+    public interface IScannerService<T> : IScannerService
+    {
+    }
+}

@@ -10,4 +10,8 @@ public enum ScannerState
     Connected,
     Scanning,
     Analyzing,
+    Authenticated,
+    DocumentReadAccepted,
+    ImageTransferred,
+    TextTransferred,
 }

@@ -23,7 +23,8 @@ public enum CardScanFailureReason
     /// <summary>
     /// Numeric values are part of the contract; keep them stable when adding reasons.
     /// </summary>
-    NoReaderConnected = 1
+    NoReaderConnected = 1,
+    NoFailure = 2
 }
 
 public class ScannedCard

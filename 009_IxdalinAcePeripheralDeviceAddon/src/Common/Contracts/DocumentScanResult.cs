@@ -26,5 +26,6 @@ public enum DocumentScanFailureReason
     /// <summary>
     /// Numeric values are part of the contract; keep them stable.
     /// </summary>
-    NoScannerConnected = 1
+    NoScannerConnected = 1,
+    NotFound = NoScannerConnected
 }

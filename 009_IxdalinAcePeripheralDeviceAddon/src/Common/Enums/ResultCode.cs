@@ -6,5 +6,6 @@ public enum ResultCode
     /// Failure is 0, so a default or unset ResultCode reads as failure.
     /// </summary>
     Failure = 0,
-    Success = 1
+    Success = 1,
+    Error = Failure
 }
