@@ -56,8 +56,6 @@ public class DocumentReaderDevice : IDisposable
             throw new DeviceIsDisconnected("No document reader is in use");
         }
     }
-
-    internal void RaiseScanFinished(int page) => ScanFinished?.Invoke(this, new PageEventArgs(page));
 }
 
 /// <summary>
