@@ -107,6 +107,13 @@ namespace Ixdalin.Utilities
 		{
 			ServiceEndpoint endpoint = base.CreateDescription();
 
+			// Mono's ChannelFactory<T>(Type) constructor calls this before the constructors here have set the
+			// configuration; they call InitializeEndpoint again afterwards.
+			if (configuration == null)
+			{
+				return endpoint;
+			}
+
 			if (endpointConfigurationName != null)
 			{
 				endpoint.Name = endpointConfigurationName;
