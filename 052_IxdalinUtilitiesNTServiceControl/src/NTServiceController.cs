@@ -217,6 +217,7 @@ namespace Ixdalin.Utilities.NTServiceController
 
         private void WaitForStartAndSignalRunning()
         {
+            serviceController.WaitForStatus(ServiceControllerStatus.Running);
             if(isDebugEnabled) logger.Debug("Service changed status to running sending event");
             if (ServiceRunning != null)
                 ServiceRunning(ServiceName);
@@ -239,8 +240,7 @@ namespace Ixdalin.Utilities.NTServiceController
         {
             if(isDebugEnabled) logger.Debug("Starting NT Service Controller and Waiting for Status Running");
             serviceController.Start(args);
-            // The event is raised as soon as the start request is sent. Nothing waits for the
-            // service to reach Running, so handlers may see StartPending.
+            // Blocks until the service reports Running, then raises the event.
             WaitForStartAndSignalRunning();
         }
 
