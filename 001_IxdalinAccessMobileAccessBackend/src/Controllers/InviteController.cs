@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Mvc;
 using Ixdalin.Access.MobileAccessBackend.BusinessLibrary.Interfaces;
 using Ixdalin.Access.MobileAccessBackend.BusinessLibrary.Models;
 using Ixdalin.Access.MobileAccessBackend.Common.Models;
-using static Ixdalin.Access.MobileAccessBackend.Configuration.Configuration;
+using Ixdalin.Access.MobileAccessBackend.Configuration.Configuration;
 
 namespace Ixdalin.Access.MobileAccessBackend.Controllers;
 
@@ -21,7 +21,7 @@ public class InviteController(ILogger<InviteController> logger, IInviteService i
 {
     private readonly IInviteService _inviteService = inviteService;
 
-    [ApiSegment(ApiSegment.AdminApi)]
+    [ApiSegment(ApiSegment.BackChannel)]
     [HttpPut("CreateCardholder", Name = "CreateCardholderInvite")]
     public Task<ResultModel<InviteDto>> CreateCardholderInvite(string publicMobileAccessUrl, string aceCardNumber, string aceCardCodeData, string aceCardCodeData2, string aceCardCodeData3, string aceCardCodeData4)
     {
@@ -30,14 +30,14 @@ public class InviteController(ILogger<InviteController> logger, IInviteService i
         return _inviteService.CreateCardholderInviteAsync(publicMobileAccessUrl, aceCardNumber, aceCardCodeData, aceCardCodeData2, aceCardCodeData3, aceCardCodeData4, CurrentUserInfo.Username);
     }
 
-    [ApiSegment(ApiSegment.AdminApi)]
+    [ApiSegment(ApiSegment.BackChannel)]
     [HttpPut("CreateInstaller", Name = "CreateInstallerInvite")]
     public Task<ResultModel<InviteDto>> CreateInstallerInvite(string publicMobileAccessUrl, string firstName, string lastName, string companyName, string email, string phoneNumber, string notes)
     {
         return _inviteService.CreateInstallerInviteAsync(publicMobileAccessUrl, firstName, lastName, companyName, email, phoneNumber, notes, CurrentUserInfo.Username);
     }
 
-    [ApiSegment(ApiSegment.AdminApi)]
+    [ApiSegment(ApiSegment.BackChannel)]
     [HttpPost("EditInstaller/{inviteId:guid}", Name = "EditInstallerInvite")]
     public Task<ResultModel<InviteDto>> EditInstallerInvite(string publicMobileAccessUrl, [FromRoute] Guid inviteId, string firstName, string lastName, string companyName, string email, string phoneNumber, string notes)
     {
@@ -45,14 +45,14 @@ public class InviteController(ILogger<InviteController> logger, IInviteService i
         return _inviteService.EditInstallerInvite(publicMobileAccessUrl, inviteId, firstName, lastName, companyName, email, phoneNumber, notes);
     }
 
-    [ApiSegment(ApiSegment.AdminApi)]
+    [ApiSegment(ApiSegment.BackChannel)]
     [HttpGet("{inviteId}", Name = "GetInviteById")]
     public Task<ResultModel<InviteDto>> GetInviteById(Guid inviteId, string publicMobileAccessUrl)
     {
         return _inviteService.GetInviteAsync(publicMobileAccessUrl, inviteId);
     }
 
-    [ApiSegment(ApiSegment.AdminApi)]
+    [ApiSegment(ApiSegment.BackChannel)]
     [HttpPost(Name = "QueryInvites")]
     public Task<ResultModel<List<InviteDto>>> QueryInvites([FromBody] SearchInviteModel model, string publicMobileAccessUrl)
     {
@@ -63,7 +63,7 @@ public class InviteController(ILogger<InviteController> logger, IInviteService i
     /// The cancellation token is bound by ASP.NET Core to the request abort signal, so a dropped
     /// connection can stop the delete.
     /// </summary>
-    [ApiSegment(ApiSegment.AdminApi)]
+    [ApiSegment(ApiSegment.BackChannel)]
     [HttpDelete("{inviteId}", Name = "DeleteInviteById")]
     public Task<ResultModel> DeleteInviteById(Guid inviteId, CancellationToken cancellationToken)
     {
@@ -75,7 +75,7 @@ public class InviteController(ILogger<InviteController> logger, IInviteService i
     /// on.
     /// </summary>
     [AllowAnonymous]
-    [ApiSegment(ApiSegment.MobileAccessApi)]
+    [ApiSegment(ApiSegment.FrontChannel)]
     [HttpPost("Accept", Name = "AcceptInvite")]
     public Task<ResultModel<AcceptCredentialResponse>> AcceptInvite([FromBody] InviteAcceptRequest model, CancellationToken cancellationToken)
     {
@@ -87,7 +87,7 @@ public class InviteController(ILogger<InviteController> logger, IInviteService i
     /// a list of strings.
     /// </summary>
     [AllowAnonymous]
-    [ApiSegment(ApiSegment.MobileAccessApi)]
+    [ApiSegment(ApiSegment.FrontChannel)]
     [HttpPost("CheckValidity", Name = "CheckDeviceThumbprintsValidity")]
     public Task<ResultModel<List<string>>> CheckDeviceThumbprintsValidity([FromBody] string[] deviceThumbprints)
     {

@@ -281,9 +281,9 @@ public class InviteService : BaseService<InviteService>, IInviteService
             return ResultModel<AcceptCredentialResponse>.SuccessModelResult(acceptCredential);
         }
 
-        // Only an invite in the Created state can be accepted, so each invite is signed for at
+        // Only an invite in the New state can be accepted, so each invite is signed for at
         // most one device. A second accept attempt gets "WrongInviteUsed".
-        if (invite.InviteStatus != InviteStatus.Created)
+        if (invite.InviteStatus != InviteStatus.New)
         {
             acceptCredential.ErrorCode = "WrongInviteUsed";
             return ResultModel<AcceptCredentialResponse>.SuccessModelResult(acceptCredential);
@@ -326,9 +326,9 @@ public class InviteService : BaseService<InviteService>, IInviteService
         }
 
         // The status, subject and notification token are set only after signing succeeds. A failed
-        // signing therefore leaves the invite in Created so it can be accepted again.
+        // signing therefore leaves the invite in New so it can be accepted again.
         invite.DeviceCertificateSubject = certificateForSign;
-        invite.InviteStatus = InviteStatus.Used;
+        invite.InviteStatus = InviteStatus.Accepted;
         invite.NotificationToken = model.NotificationToken;
         _dbContext.Invites.Attach(invite);
 
@@ -361,7 +361,7 @@ public class InviteService : BaseService<InviteService>, IInviteService
         // Returns the subset of the given thumbprints that still belong to an accepted invite.
         // Thumbprints of deleted invites, or unknown ones, drop out. An empty array yields an
         // empty list.
-        var result = await _dbContext.Invites.Where(a => a.InviteStatus == InviteStatus.Used && deviceThumbprints.Contains(a.DeviceCertificateThumbprint)).ToListAsync(default);
+        var result = await _dbContext.Invites.Where(a => a.InviteStatus == InviteStatus.Accepted && deviceThumbprints.Contains(a.DeviceCertificateThumbprint)).ToListAsync(default);
         return ResultModel<List<string>>.SuccessModelResult(result.Select(a => a.DeviceCertificateThumbprint).ToList());
     }
 
