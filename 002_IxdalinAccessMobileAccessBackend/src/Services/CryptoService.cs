@@ -64,7 +64,14 @@ namespace Ixdalin.Access.MobileAccessBackend.BusinessLibrary.Services
                 notBefore = certificateCA.NotBefore;
             }
 
-            return request.Create(certificateCA, notBefore, certificateCA.NotAfter, serialNumber);
+            // The phone's key may be RSA or EC, so the signature follows the CA's own key.
+            using var caRsaKey = certificateCA.GetRSAPrivateKey();
+            using var caEcKey = caRsaKey == null ? certificateCA.GetECDsaPrivateKey() : null;
+            var signatureGenerator = caRsaKey != null
+                ? X509SignatureGenerator.CreateForRSA(caRsaKey, RSASignaturePadding.Pkcs1)
+                : X509SignatureGenerator.CreateForECDsa(caEcKey);
+
+            return request.Create(certificateCA.SubjectName, signatureGenerator, notBefore, certificateCA.NotAfter, serialNumber);
         }
 
         public string ConvertToString(X509Certificate2 certificate)

@@ -1,6 +1,7 @@
 using Ixdalin.Access.MobileAccessBackend.Data.Models;
 using Ixdalin.Access.MobileAccessBackend.Data.Models.Enums;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace Ixdalin.Access.MobileAccessBackend.Data;
 
@@ -23,6 +24,17 @@ public class BackendContext(DbContextOptions<BackendContext> options) : DbContex
     /// DBSet of Setting  in MAB Data.
     /// </summary>
     public virtual DbSet<Setting> Settings { get; set; }
+
+    /// <inheritdoc />
+    protected override void ConfigureConventions(ModelConfigurationBuilder configurationBuilder)
+    {
+        // SQLite cannot compare or order DateTimeOffset text; stored as a number, the invite dates
+        // can be filtered there as on SQL Server.
+        if (Database.IsSqlite())
+        {
+            configurationBuilder.Properties<DateTimeOffset>().HaveConversion<DateTimeOffsetToBinaryConverter>();
+        }
+    }
 
     /// <inheritdoc />
     protected override void OnModelCreating(ModelBuilder modelBuilder)
