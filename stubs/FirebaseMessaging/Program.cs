@@ -1,2 +1,7 @@
 // Stand-in for Firebase Cloud Messaging (push to phones): see FirebaseMessagingHost.cs.
-Stubs.FirebaseMessaging.FirebaseMessagingHost.Create(args).Run();
+namespace Stubs.FirebaseMessaging;
+
+internal static class Program
+{
+    private static void Main(string[] args) => FirebaseMessagingHost.Create(args).Run();
+}
