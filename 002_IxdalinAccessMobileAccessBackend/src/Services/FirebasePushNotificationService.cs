@@ -26,7 +26,8 @@ namespace Ixdalin.Access.MobileAccessBackend.BusinessLibrary.Services
         {
             _httpClient = httpClient;
             _config = config.Value;
-            _credential = new Lazy<ITokenAccess>(() => CredentialFactory.FromFile<ServiceAccountCredential>(_config.CredentialFile).ToGoogleCredential().CreateScoped(MessagingScope));
+            // Read at the first push; a missing key file is tried again at the next one.
+            _credential = new Lazy<ITokenAccess>(() => CredentialFactory.FromFile<ServiceAccountCredential>(_config.CredentialFile).ToGoogleCredential().CreateScoped(MessagingScope), LazyThreadSafetyMode.PublicationOnly);
         }
 
         /// <summary>
