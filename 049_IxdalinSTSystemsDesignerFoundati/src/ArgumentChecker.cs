@@ -39,7 +39,7 @@ namespace Ixdalin.ST.SystemsDesigner.Foundation
         /// Throw if input object is null or not
         /// </summary>
         /// <param name="obj">Object to be validated</param>
-        public static void ThrowIfNullFast([ValidatedNotNull]object obj)
+        public static void ThrowIfNullFast([ValidatedNotNull]this object obj)
         {
             // Skips expression compilation, but the exception always names "obj" rather than the
             // caller's parameter.

@@ -68,5 +68,10 @@ namespace Ixdalin.ST.SystemsDesigner.Foundation
         ///  show ok
         /// </summary>
         Ok = 64,
+
+        /// <summary>
+        /// Continue button
+        /// </summary>
+        Continue = 128,
     }
 }

@@ -6,6 +6,16 @@ namespace Ixdalin.ST.SystemsDesigner.Foundation.IO.IFC.Model
     public enum ProjectType
     {
         IFC,
-        Default
+        Default,
+
+        /// <summary>
+        /// A fire detection project, kept as an IFC file.
+        /// </summary>
+        FireDetection,
+
+        /// <summary>
+        /// The project kind that external callers save; the same as FireDetection.
+        /// </summary>
+        Project = FireDetection
     }
 }
