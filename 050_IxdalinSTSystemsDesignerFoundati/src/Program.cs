@@ -4,12 +4,9 @@ using System.Linq;
 using Autofac;
 using Ixdalin.ST.SystemsDesigner.Foundation.IO;
 using Ixdalin.ST.SystemsDesigner.Foundation.Imp.IO;
-using Ixdalin.ST.SystemsDesigner.Foundation.Presentation;
 using Ixdalin.ST.SystemsDesigner.Foundation.Imp.TextResources;
 using Ixdalin.ST.SystemsDesigner.Foundation.IO.IFC;
 using Ixdalin.ST.SystemsDesigner.Foundation.Imp.IO.IFC;
-using Ixdalin.ST.SystemsDesigner.Foundation.Imp.IO.IFC.Adapters;
-using Ixdalin.ST.SystemsDesigner.Foundation.Imp.IO.IFC.Services;
 using Microsoft.Win32;
 
 namespace Ixdalin.ST.SystemsDesigner.Foundation.Imp
@@ -61,6 +58,9 @@ namespace Ixdalin.ST.SystemsDesigner.Foundation.Imp
             builder.RegisterType<BackgroundThreadService>().As<IBackgroundThreadService>().WithParameter(new TypedParameter(typeof(int), BackgroundThreadServiceCapacity)).SingleInstance();
             builder.RegisterCollection<ErrorEntry>("ErrorsCollection");
             builder.RegisterGeneric(typeof(ModelCollectionFactory<>)).As(typeof(IModelCollectionFactory<>)).SingleInstance();
+            builder.RegisterGeneric(typeof(ViewModelCollection<,>)).InstancePerDependency();
+            builder.RegisterGeneric(typeof(ViewModelDispatchedCollection<,>)).InstancePerDependency();
+            builder.RegisterGeneric(typeof(ViewModelCollectionFactory<,>)).SingleInstance();
             builder.RegisterType<DispatcherWrapper>().As<IDispatcherWrapper>().SingleInstance();
             builder.RegisterType<ExcelReader>().As<IExcelReader>().SingleInstance();
 
