@@ -75,7 +75,7 @@ internal class NewVersionUpdateEntry : UpdateEntry
             }
             catch (UpdateServiceException ex)
             {
-                var popup = new ConfirmationPopup(ex.Message, null, PopupResults.OK, _logger) { MinWidth = 350 };
+                var popup = new ConfirmationPopup(ex.Message, null, PopupResults.Ok, _logger) { MinWidth = 350 };
                 await _popupManager.ShowDialog(popup);
             }
             catch (Win32Exception ex)

@@ -193,12 +193,12 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Projects.UI
                 return false;
             }
 
-            PopupResults results = await ShowConfirmationPopup(message, question, PopupResults.SaveAndDontShowAgain | PopupResults.DontSaveAndDontShowAgain);
-            if (results == PopupResults.SaveAndDontShowAgain)
+            PopupResults results = await ShowConfirmationPopup(message, question, PopupResults.SaveDontShow | PopupResults.DontSaveDontShow);
+            if (results == PopupResults.SaveDontShow)
             {
                 _config.Set(true, saveDontShowAgainConfigKey);
             }
-            else if (results == PopupResults.DontSaveAndDontShowAgain)
+            else if (results == PopupResults.DontSaveDontShow)
             {
                 _config.Set(true, dontSaveDontShowAgainConfigKey);
             }

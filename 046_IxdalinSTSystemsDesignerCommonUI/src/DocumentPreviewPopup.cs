@@ -27,7 +27,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
 
         public FixedDocumentSequence Viewer { get; set; }
 
-        public void Close(PopupResults results = PopupResults.None)
+        public void Close(PopupResults results = PopupResults.Close)
         {
             // Throws NullReferenceException if nothing subscribed to Closed.
             Closed(this, new PopupClosedEventArgs(results));

@@ -8,7 +8,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
     public class ErrorPopup : ConfirmationPopup
     {
         public ErrorPopup(string message, ILogger logger)
-            : base(message, null, PopupResults.OK, logger)
+            : base(message, null, PopupResults.Ok, logger)
         {
         }
     }

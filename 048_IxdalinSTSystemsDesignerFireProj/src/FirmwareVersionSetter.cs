@@ -97,7 +97,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
         private void CreatePopup(string message, string question)
         {
-            var popup = new ConfirmationPopup(message, question, PopupResults.OKCancel, this._logger) { MinWidth = 500 };
+            var popup = new ConfirmationPopup(message, question, PopupResults.Ok | PopupResults.Cancel, this._logger) { MinWidth = 500 };
             Task<PopupResults> task = this._popupManager.ShowDialog(popup);
             // The continuation runs off the UI thread without awaiting, so PropertyChanged returns
             // before the user answers.
