@@ -5,7 +5,6 @@ using System.Linq;
 using JetBrains.Annotations;
 using Ixdalin.ST.SystemsDesigner.Common.Model.Imp.TextResources;
 using Ixdalin.ST.SystemsDesigner.Foundation;
-using Ixdalin.ST.SystemsDesigner.Foundation.DesignTime;
 
 namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 
-using Ixdalin.ST.SystemsDesigner.Foundation.WeakReferenceWrappers;
 
 namespace Ixdalin.ST.SystemsDesigner.Common.UI.Model
 {
