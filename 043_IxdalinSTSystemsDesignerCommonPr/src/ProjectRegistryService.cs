@@ -135,8 +135,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Projects.Imp
                     Projects = Projects.ToList()
                 };
 
-                // Writes at the stream's current position, which follows the earlier read, and
-                // does not truncate the file.
+                // The serializer rewrites the whole file, replacing what was read at start.
                 _serializer.Serialize(_stream, data, true);
             }
             catch (StreamSerializerException ex)
