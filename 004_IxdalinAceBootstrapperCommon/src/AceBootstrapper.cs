@@ -24,7 +24,40 @@ namespace Ixdalin.Ace.Bootstrapper.Common
 		{
 			BootstrapperDispatcher = Dispatcher.CurrentDispatcher;
 			BootstrapperModel model = new BootstrapperModel(this, new DefaultInstallStrategy(InstallSpecification), new DefaultBundleProvider());
-			string[] commandLineArgs = base.Command.GetCommandLineArgs();
+			ApplyCommandLineArguments(model, base.Command.GetCommandLineArgs());
+			if (base.Command.Display == Display.Passive || base.Command.Display == Display.Full)
+			{
+				Window = new InstallerShell(new InstallerViewModel(model), Title);
+				// Closing the window shuts down the dispatcher, which lets Dispatcher.Run return
+				// so Quit is reached.
+				Window.Closed += delegate
+				{
+					BootstrapperDispatcher.InvokeShutdown();
+				};
+				if (!string.IsNullOrEmpty(Title))
+				{
+					Window.Title = Title;
+				}
+				Window.Show();
+				Dispatcher.Run();
+			}
+			else
+			{
+				model.Initialize();
+				model.StartDetectPhase();
+				// Silent runs block here until OnApplyComplete signals; if apply never completes,
+				// Run never returns.
+				_applyCompletedEvent.WaitOne();
+			}
+			model.Quit();
+		}
+
+		/// <summary>
+		/// Hands the command line's key=value arguments to the engine's variables; exclude=... names
+		/// packages the install strategy skips.
+		/// </summary>
+		protected void ApplyCommandLineArguments(BootstrapperModel model, string[] commandLineArgs)
+		{
 			foreach (string commandLineArg in commandLineArgs)
 			{
 				// Split on every '=', so a value that itself contains '=' gives more than two
@@ -77,31 +110,6 @@ namespace Ixdalin.Ace.Bootstrapper.Common
 					base.Engine.StringVariables[text] = text2;
 				}
 			}
-			if (base.Command.Display == Display.Passive || base.Command.Display == Display.Full)
-			{
-				Window = new InstallerShell(new InstallerViewModel(model), Title);
-				// Closing the window shuts down the dispatcher, which lets Dispatcher.Run return
-				// so Quit is reached.
-				Window.Closed += delegate
-				{
-					BootstrapperDispatcher.InvokeShutdown();
-				};
-				if (!string.IsNullOrEmpty(Title))
-				{
-					Window.Title = Title;
-				}
-				Window.Show();
-				Dispatcher.Run();
-			}
-			else
-			{
-				model.Initialize();
-				model.StartDetectPhase();
-				// Silent runs block here until OnApplyComplete signals; if apply never completes,
-				// Run never returns.
-				_applyCompletedEvent.WaitOne();
-			}
-			model.Quit();
 		}
 
 		protected override void OnApplyComplete(ApplyCompleteEventArgs args)

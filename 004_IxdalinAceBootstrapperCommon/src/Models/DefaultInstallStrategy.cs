@@ -401,7 +401,7 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Models
                                 // Skip, unless the package is an optional prerequisite.
                                 planStates.Add(PlannedState.Update);
                                 break;
-                            case RelatedOperation.Removal:
+                            case RelatedOperation.Remove:
                                 planStates.Add(PlannedState.Skip);
                                 planStates.Add(PlannedState.Uninstall);
                                 break;

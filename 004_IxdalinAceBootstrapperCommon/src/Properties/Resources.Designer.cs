@@ -796,5 +796,77 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Properties {
                 return ResourceManager.GetString("Validation_ValueTooLong", resourceCulture);
             }
         }
+        
+        public static string Context_Distributed_Backend {
+            get {
+                return ResourceManager.GetString("Context_Distributed_Backend", resourceCulture);
+            }
+        }
+        
+        public static string Context_Distributed_CompanionWizard {
+            get {
+                return ResourceManager.GetString("Context_Distributed_CompanionWizard", resourceCulture);
+            }
+        }
+        
+        public static string DistributedACSCreateFile_ErrorAmsBisNotFound {
+            get {
+                return ResourceManager.GetString("DistributedACSCreateFile_ErrorAmsBisNotFound", resourceCulture);
+            }
+        }
+        
+        public static string DistributedACSCreateFile_ErrorIdentityServerNotFound {
+            get {
+                return ResourceManager.GetString("DistributedACSCreateFile_ErrorIdentityServerNotFound", resourceCulture);
+            }
+        }
+        
+        public static string DistributedACSCreateFile_ErrorIxdalinCertificateNotFound {
+            get {
+                return ResourceManager.GetString("DistributedACSCreateFile_ErrorIxdalinCertificateNotFound", resourceCulture);
+            }
+        }
+        
+        public static string DistributedACSCreateFile_ErrorIxdalinCertificateToolNotFound {
+            get {
+                return ResourceManager.GetString("DistributedACSCreateFile_ErrorIxdalinCertificateToolNotFound", resourceCulture);
+            }
+        }
+        
+        public static string DistributedACSCreateFile_ErrorIxdalinRootCertificateNotFound {
+            get {
+                return ResourceManager.GetString("DistributedACSCreateFile_ErrorIxdalinRootCertificateNotFound", resourceCulture);
+            }
+        }
+        
+        public static string InstallerView_Confirm {
+            get {
+                return ResourceManager.GetString("InstallerView_Confirm", resourceCulture);
+            }
+        }
+        
+        public static string MacConfigDmsNameError {
+            get {
+                return ResourceManager.GetString("MacConfigDmsNameError", resourceCulture);
+            }
+        }
+        
+        public static string MacConfigDmsPortError {
+            get {
+                return ResourceManager.GetString("MacConfigDmsPortError", resourceCulture);
+            }
+        }
+        
+        public static string MacConfigTwinMacModeError {
+            get {
+                return ResourceManager.GetString("MacConfigTwinMacModeError", resourceCulture);
+            }
+        }
+        
+        public static string Validation_InvalidIPAddress {
+            get {
+                return ResourceManager.GetString("Validation_InvalidIPAddress", resourceCulture);
+            }
+        }
     }
 }

@@ -11,7 +11,7 @@ using Ixdalin.Ace.Bootstrapper.Common.Utils;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
-using BootstrapperPackageStates = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.PackageStates;
+using BootstrapperPackageStates = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.PackageState;
 
 namespace Ixdalin.Ace.Bootstrapper.Common.ViewModels
 {

@@ -106,11 +106,10 @@ namespace Ixdalin.Ace.Bootstrapper.Common.ViewModels
 				return false;
 			}
 
-			// The page is shown only when the package is requested to be cached, local or present.
+			// The page is shown only when the package is requested to be cached or present.
 			switch (_package.RequestState)
 			{
 				case RequestState.Cache:
-				case RequestState.Local:
 				case RequestState.Present:
 					return true;
 				default:

@@ -1,5 +1,4 @@
 using Ixdalin.Ace.Bootstrapper.Common.ViewModels;
-using MaterialDesignThemes.Wpf;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

@@ -1,0 +1,12 @@
+namespace Ixdalin.Ace.Bootstrapper.Common.Utils
+{
+    public enum ConfigurationFileResultEnum
+    {
+        Success,
+        AmsBisNotFound,
+        IdentityServerNotFound,
+        IxdalinCertificateToolNotFound,
+        IxdalinCertificateNotFound,
+        IxdalinRootCertificateNotFound
+    }
+}
