@@ -6,6 +6,8 @@ using System.Linq;
 using System.Windows;
 using Microsoft.Win32;
 
+[assembly: Microsoft.Tools.WindowsInstallerXml.Bootstrapper.BootstrapperApplication(typeof(Ixdalin.Ace.Bootstrapper.Client.AceClientBootstrapper))]
+
 namespace Ixdalin.Ace.Bootstrapper.Client;
 
 public class AceClientBootstrapper : AceBootstrapper

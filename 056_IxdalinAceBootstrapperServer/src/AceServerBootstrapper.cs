@@ -3,6 +3,8 @@ using Ixdalin.Ace.Bootstrapper.Common.Models;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using System.Collections.Generic;
 
+[assembly: Microsoft.Tools.WindowsInstallerXml.Bootstrapper.BootstrapperApplication(typeof(Ixdalin.Ace.Bootstrapper.Server.AceServerBootstrapper))]
+
 namespace Ixdalin.Ace.Bootstrapper.Server
 {
     public class AceServerBootstrapper : AceBootstrapper

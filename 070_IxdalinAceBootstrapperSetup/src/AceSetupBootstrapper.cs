@@ -2,6 +2,8 @@ using Ixdalin.Ace.Bootstrapper.Common;
 using Ixdalin.Ace.Bootstrapper.Common.Models;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 
+[assembly: Microsoft.Tools.WindowsInstallerXml.Bootstrapper.BootstrapperApplication(typeof(Ixdalin.Ace.Bootstrapper.Setup.AceSetupBootstrapper))]
+
 namespace Ixdalin.Ace.Bootstrapper.Setup
 {
     public class AceSetupBootstrapper : AceBootstrapper

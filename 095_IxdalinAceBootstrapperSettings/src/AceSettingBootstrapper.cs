@@ -1,6 +1,8 @@
 using Ixdalin.Ace.Bootstrapper.Common;
 using Ixdalin.Ace.Bootstrapper.Common.Models;
 
+[assembly: Microsoft.Tools.WindowsInstallerXml.Bootstrapper.BootstrapperApplication(typeof(Ixdalin.Ace.Bootstrapper.Settings.AceSettingBootstrapper))]
+
 namespace Ixdalin.Ace.Bootstrapper.Settings {
     public class AceSettingBootstrapper : AceBootstrapper {
         public AceSettingBootstrapper() : base() {
