@@ -106,6 +106,67 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Models
         }
 
         /// <summary>
+        /// Hands the command line's key=value arguments to the engine's variables; exclude=... names
+        /// packages the install strategy skips.
+        /// </summary>
+        public void ApplyCommandLineArguments(string[] commandLineArgs)
+        {
+            var engine = _application.Engine;
+            foreach (string commandLineArg in commandLineArgs)
+            {
+                // Split on every '=', so a value that itself contains '=' gives more than two
+                // parts and the whole argument is skipped.
+                string[] array = commandLineArg.Split('=');
+                if (array.Length != 2)
+                {
+                    engine.Log(LogLevel.Error, "[ACE] Invalid command line argument: " + commandLineArg);
+                    continue;
+                }
+                string text = array[0];
+                string text2 = array[1];
+                if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(text2))
+                {
+                    engine.Log(LogLevel.Error, "[ACE] Invalid command line argument: " + commandLineArg);
+                }
+                else if (string.Equals("exclude", text.ToLowerInvariant()))
+                {
+                    // Entries are split on commas or semicolons and added as given, so empty
+                    // entries from doubled separators are kept.
+                    string[] array2 = text2.Split(',', ';');
+                    if (array2.Length != 0)
+                    {
+                        InstallStrategy.ExcludePackageIds.AddRange(array2);
+                    }
+                }
+                else
+                {
+                    CommandLineArguments.Add(text, text2);
+                    string text3 = "<not set>";
+                    if (engine.StringVariables.Contains(text))
+                    {
+                        text3 = engine.StringVariables[text];
+                    }
+                    else if (engine.SecureStringVariables.Contains(text))
+                    {
+                        text3 = "*****";
+                    }
+                    string text4 = text2;
+                    // Any key containing "password", in any case, has both its old and new values
+                    // masked in the log, even when the old value is a plain string variable.
+                    if (text.IndexOf("password", 0, StringComparison.OrdinalIgnoreCase) != -1)
+                    {
+                        text3 = "*****";
+                        text4 = "*****";
+                    }
+                    engine.Log(LogLevel.Standard, "Using '" + text + "' from command line: " + text3 + " > " + text4);
+                    // The value is written as a plain string variable, even when the old value was
+                    // a secure string variable.
+                    engine.StringVariables[text] = text2;
+                }
+            }
+        }
+
+        /// <summary>
         /// Reads the bundle, hands the model to the install strategy and listens to the engine.
         /// </summary>
         public void Initialize()

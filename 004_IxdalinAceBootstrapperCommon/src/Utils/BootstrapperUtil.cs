@@ -15,12 +15,11 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Utils
 
         /// <summary>
         /// Reads the bundle and its packages from the BootstrapperApplicationData.xml that the
-        /// engine puts beside the bootstrapper application's assembly.
+        /// engine puts in the bootstrapper application's folder (the application base of its domain).
         /// </summary>
         public static Bundle ParseBootstrapperApplicationData()
         {
-            var folder = Path.GetDirectoryName(typeof(BootstrapperUtil).Assembly.Location);
-            var path = Path.Combine(folder ?? string.Empty, DataFileName);
+            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, DataFileName);
             if (!File.Exists(path))
             {
                 throw new AceBootstrapperException(AceBootstrapperErrorCode.InitializationFailed);

@@ -89,7 +89,7 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Utils
 
             if (string.Equals(CreateCertificate, "true", StringComparison.OrdinalIgnoreCase))
             {
-                var tool = Path.Combine(Path.GetDirectoryName(typeof(ConfigurationFileWorker).Assembly.Location) ?? string.Empty, CertificateToolName);
+                var tool = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, CertificateToolName);
                 if (!File.Exists(tool))
                 {
                     return ConfigurationFileResultEnum.IxdalinCertificateToolNotFound;
