@@ -87,12 +87,15 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Models
             return engine.StringVariables[name];
         }
 
+        /// <summary>
+        /// Sets a string variable of the engine; a null value is written as an empty string.
+        /// </summary>
         public void UpdateStringVariable(string name, string value)
         {
             var engine = _application?.Engine;
             if (engine != null)
             {
-                engine.StringVariables[name] = value;
+                engine.StringVariables[name] = value ?? string.Empty;
             }
         }
 
