@@ -21,6 +21,7 @@ namespace Ixdalin.Ace.Bootstrapper.Common
             DataContext = viewModel;
             Title = title;
             SourceInitialized += OnSourceInitialized;
+            viewModel.CloseRequested += (sender, args) => Close();
         }
 
         private void OnSourceInitialized(object sender, EventArgs e)

@@ -47,6 +47,11 @@ namespace Ixdalin.Ace.Bootstrapper.Common.ViewModels
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>
+        /// Raised when the installer is done with its window (finish, cancel, or a passive run's end).
+        /// </summary>
+        public event EventHandler CloseRequested;
+
         public WpfContext WpfContext { get; }
 
         public DelegateCommand NextCommand { get; }
@@ -166,7 +171,7 @@ namespace Ixdalin.Ace.Bootstrapper.Common.ViewModels
                     StatusText = GetSummary();
                     if (_model.Display != Display.Full)
                     {
-                        AceBootstrapper.Window?.Close();
+                        CloseRequested?.Invoke(this, EventArgs.Empty);
                     }
 
                     break;
@@ -206,7 +211,7 @@ namespace Ixdalin.Ace.Bootstrapper.Common.ViewModels
         {
             if (IsFinished)
             {
-                AceBootstrapper.Window?.Close();
+                CloseRequested?.Invoke(this, EventArgs.Empty);
                 return;
             }
 
@@ -258,7 +263,7 @@ namespace Ixdalin.Ace.Bootstrapper.Common.ViewModels
                 _model.Status = ErrorInstallUserExit;
             }
 
-            AceBootstrapper.Window?.Close();
+            CloseRequested?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
