@@ -77,6 +77,40 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Tests
         }
 
         [Fact]
+        public void SqlConfigPageChecksInstanceAndHandsTheServerToTheEngine()
+        {
+            Engine.Variables["SqlServer"] = "db-host";
+            var page = new SqlConfigPage(_package, _run.Model, _installer);
+            page.Initialize();
+            Assert.False(page.IsLocalDatabase);
+
+            page.SqlInstance = "1nvalid-name";
+            Assert.False(page.ValidatePage());
+            Assert.Equal("Invalid instance name", Error(page, nameof(page.SqlInstance)));
+            page.SqlInstance = "ACE_2022";
+            page.SqlUserName = " sa ";
+            page.SqlPassword = UtilTests.Secure("pw");
+            Assert.True(page.ValidatePage());
+            page.CommitPage();
+
+            Assert.Equal("db-host", Engine.Variables["SqlServer"]);
+            Assert.Equal("ACE_2022", Engine.Variables["SqlInstance"]);
+            Assert.Equal("sa", Engine.Variables["SqlUserName"]);
+            Assert.Equal("pw", Engine.Variables["SqlPassword"]);
+        }
+
+        [Fact]
+        public void SqlConnectionTestReportsAnUnreachableServer()
+        {
+            var page = new SqlConfigPage(_package, _run.Model, _installer) { IsLocalDatabase = false, SqlServer = "localhost,1", SqlUserName = "sa" };
+
+            page.TestConnectionAsync().Wait(TimeSpan.FromSeconds(30));
+
+            Assert.True(page.IsConnectionFailed);
+            Assert.Equal("Sql connection failed", page.ConnectionStatus);
+        }
+
+        [Fact]
         public void XProtectPageIsShownOnlyWhenThePackageIsPlanned()
         {
             Engine.Variables["PluginInstallFolder"] = @"C:\MIPPlugins\AmsPlugin\";

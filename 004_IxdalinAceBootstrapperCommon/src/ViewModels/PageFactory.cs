@@ -53,6 +53,11 @@ namespace Ixdalin.Ace.Bootstrapper.Common.ViewModels
                 pages.Add(new CommonConfigPage(package, model, installerViewModel));
             }
 
+            if (model.GetStringVariable("SqlServer") != null)
+            {
+                pages.Add(new SqlConfigPage(package, model, installerViewModel));
+            }
+
             if (model.GetStringVariable("DMSNAME") != null)
             {
                 pages.Add(new MacConfigPage(package, model, installerViewModel));

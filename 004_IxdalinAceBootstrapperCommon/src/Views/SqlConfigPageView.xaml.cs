@@ -18,5 +18,13 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Views
         /// Returns null when DataContext is unset or is not a SqlConfigPage; callers must check.
         /// </summary>
         public SqlConfigPage ViewModel => DataContext as SqlConfigPage;
+
+        private void OnPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            if (ViewModel != null)
+            {
+                ViewModel.SqlPassword = ((PasswordBox)sender).SecurePassword;
+            }
+        }
     }
 }
