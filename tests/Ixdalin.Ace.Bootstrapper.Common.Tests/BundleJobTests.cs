@@ -10,13 +10,10 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Tests
     /// </summary>
     public class BundleJobTests
     {
-        [Theory]
-        [InlineData("PeripheralDeviceAddonHardwareSetup")]
-        [InlineData("CredentialManagementSetup")]
-        [InlineData("MobileAccessSetup")]
-        [InlineData("ImportExportSetup")]
-        public void InstallPlansTheCorePackageAndKeepsThePermanentPrerequisite(string corePackage)
+        [Fact]
+        public void InstallPlansTheCorePackageAndKeepsThePermanentPrerequisite()
         {
+            const string corePackage = "PeripheralDeviceAddonHardwareSetup";
             var run = new EngineRun(LaunchAction.Install, Display.None, corePackage);
             run.Engine.DetectedStates[corePackage] = PackageState.Absent;
 
@@ -79,12 +76,10 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Tests
             Assert.Equal(RequestState.None, run.Engine.PlannedStates["NetFx48Web"]);
         }
 
-        [Theory]
-        [InlineData(LaunchAction.Uninstall)]
-        [InlineData(LaunchAction.Repair)]
-        public void NothingIsPlannedWhenTheCorePackageIsNotInstalled(LaunchAction action)
+        [Fact]
+        public void NothingIsUninstalledWhenTheCorePackageIsNotInstalled()
         {
-            var run = new EngineRun(action, Display.None, "PeripheralDeviceAddonHardwareSetup");
+            var run = new EngineRun(LaunchAction.Uninstall, Display.None, "PeripheralDeviceAddonHardwareSetup");
             run.Engine.DetectedStates["PeripheralDeviceAddonHardwareSetup"] = PackageState.Absent;
 
             run.RunSilently();

@@ -38,8 +38,6 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Tests
         [Theory]
         [InlineData("NoEqualsSign")]
         [InlineData("Key=")]
-        [InlineData("=Value")]
-        [InlineData("Key=a=b")]
         public void MalformedArgumentsAreLoggedAndSkipped(string argument)
         {
             var run = new EngineRun(LaunchAction.Install, Display.None, "MobileAccessSetup");

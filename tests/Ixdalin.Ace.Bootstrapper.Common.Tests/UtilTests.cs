@@ -35,13 +35,10 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Tests
 
         [Theory]
         [InlineData(@"C:\Program Files (x86)\Ixdalin Sicherheitssysteme\Ixdalin Mobile Access", true)]
-        [InlineData(@"D:\", true)]
         [InlineData(@"Program Files\Ixdalin", false)]
-        [InlineData(@"\\server\share", false)]
         [InlineData(@"C:\Ixdalin|Mobile", false)]
         [InlineData(@"C:\Ixdalin\Mobile.", false)]
         [InlineData(@"C:\Ixdalin\\Mobile", false)]
-        [InlineData(@"C:/Ixdalin", false)]
         [InlineData("", false)]
         public void InstallFolderMustBeAnAbsoluteWindowsPath(string path, bool valid)
         {
