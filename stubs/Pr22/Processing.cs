@@ -17,7 +17,14 @@ public enum FieldSource
 public enum FieldId
 {
     All = 0,
+    Composite1 = 1,
+    Composite2 = 2,
+    Givenname = 102,
+    Surname = 103,
     BirthDate = 113,
+    Nationality = 119,
+    Sex = 120,
+    DocumentNumber = 130,
     IssueDate = 135,
     ExpiryDate = 136,
     Face = 400,

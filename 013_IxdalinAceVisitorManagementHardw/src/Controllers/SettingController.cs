@@ -31,9 +31,9 @@ namespace Ixdalin.Ace.VisitorManagement.Hardware.Controllers
             var contentRootPath = HostingEnvironment.ContentRootPath;
             // The path is built with a backslash, so this lookup only matches on Windows;
             // elsewhere the assembly version is always returned.
-            if (File.Exists(contentRootPath + "\\BuildNumber.txt"))
+            if (System.IO.File.Exists(contentRootPath + "\\BuildNumber.txt"))
             {
-                string buildNumber = File.ReadAllText(contentRootPath + "\\BuildNumber.txt").Trim();
+                string buildNumber = System.IO.File.ReadAllText(contentRootPath + "\\BuildNumber.txt").Trim();
                 // An empty or whitespace-only file falls back to the assembly version rather than
                 // returning a blank version.
                 if (!string.IsNullOrEmpty(buildNumber))

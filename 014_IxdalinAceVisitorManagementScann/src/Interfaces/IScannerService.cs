@@ -19,4 +19,11 @@ namespace Ixdalin.Ace.VisitorManagement.Scanner.Interfaces
         ResultModel Start(string connectionId);
         ResultModel Disconnect(string connectionId);
     }
+
+    /// <summary>
+    /// Lets each scanner implementation be registered and resolved on its own.
+    /// </summary>
+    public interface IScannerService<T> : IScannerService
+    {
+    }
 }
