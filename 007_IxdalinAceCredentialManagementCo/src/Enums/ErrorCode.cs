@@ -145,6 +145,89 @@ namespace Ixdalin.Ace.CredentialManagement.Common.Enums
 		BulkDeleteWarning = 103,
 		BulkDeleteUnable = 104,
 		FileCanNotBeEmpty = 105,
+
+		/// <summary>
+		/// Names the services and controllers use for codes defined above; each has the number of
+		/// the code it names.
+		/// </summary>
+		Success = NoError,
+		HostNotFound = NoSuchHostKnown,
+		NotAuthenticateUsernamePassword = AuthenticationInvalidCredentials,
+		NotSecureConnectError = EstablishSSLorTLSConnection,
+		ServerNotSupportAuthentication = NotSupportAthentification,
+		InvalidRecipientEmail = InvalidAddress,
+		ConnectionTimedOut = SocketTimeOut,
+		GeneralSocketException = SocketGeneralException,
+		RegistrationServerIsNotAvailable = MobileAccessBackendUnavailable,
+		MobileAccessNotConfigured = MobileBackendNotConfigured,
+		MobileAccessLicenceNotActive = ErrorLicenseMobile,
+		MobileAccessLimitExceeded = ErrorLicenseMaxLicense,
+		GeneralError = ErrorGeneral,
+		PersonWasChangedByOtherUser = ConcurrentDataChange,
+		PersonDeletedInAMS = PersonHasBeenDeleted,
+		PersonNotFoundError = PersonNotFound,
+		PersonNotFoundInAMS = AMSPersonNotFound,
+		NotFoundPersonsForBulkDelete = BulkDeleteNotFound,
+		WasDeletedUsers = BulkDeleteSuccessful,
+		WasDeletedSpecificUsers = BulkDeleteWarning,
+		BulkDeletingUsers = BulkDeleteUnable,
+
+		/// <summary>
+		/// SMTP outcomes without a code above take 21 to 29.
+		/// </summary>
+		SmtpServerDrop = 21,
+		MessageNotAccepted = 22,
+		UnknowSmtpExchangeEx = 23,
+		GeneralSentEmailException = 24,
+
+		/// <summary>
+		/// Mobile access outcomes take 36 to 39.
+		/// </summary>
+		MobileAccessGeneral = 36,
+		SendMobileAccessFailed = 37,
+		Identify = 38,
+		AssignMobileEmptyEmailsParam = 39,
+
+		/// <summary>
+		/// Request and server failures take 61 to 69.
+		/// </summary>
+		General = 61,
+		BadRequest = 62,
+		InternalServerError = 63,
+		ServerSideException = 64,
+		UnhandledException = 65,
+		UnexpectedError = 66,
+		DBError = 67,
+		DataBaseOperationFailed = 68,
+		ModelIsNull = 69,
+
+		/// <summary>
+		/// Person and card outcomes of the access engine take 77 to 99.
+		/// </summary>
+		PersonIsNotFoundInACE = 77,
+		PersonNotFoundInAceDb = 78,
+		AceDataChangedOnExternalSite = 79,
+		CouldNotModifyLockout = 80,
+		CardDataMissing = 81,
+		EmptyPersonModel = 82,
+		EmptyDataNotSent = 83,
+		ErrorWhenAssignmentCardsFromAceDb = 84,
+		ErrorWhenDeassignmentCardsFromAceDb = 85,
+		NoCardsForAssignmentWereFoundInAceDb = 86,
+		NoCardsForDeassignmentWereFoundInAceDb = 87,
+		SomeCardsForAssignmentWereNotFound = 88,
+
+		/// <summary>
+		/// File outcomes without a code above take 106 to 109.
+		/// </summary>
+		FileNotFoundError = 106,
+		WrongFile = 107,
+
+		/// <summary>
+		/// A result whose outcome is not classified.
+		/// </summary>
+		Undefined = 110,
+
 		
 	}
 }

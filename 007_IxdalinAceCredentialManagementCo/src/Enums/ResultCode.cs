@@ -13,6 +13,20 @@ namespace Ixdalin.Ace.CredentialManagement.Common.Enums
 		/// <summary>
 		/// Operation is success
 		/// </summary>
-		Success = 1
+		Success = 1,
+
+		/// <summary>
+		/// Other names the services use for the two outcomes
+		/// </summary>
+		Failed = Failure,
+		Error = Failure,
+		OK = Success,
+		Ok = Success,
+		ACE_OK = Success,
+
+		/// <summary>
+		/// Outcome not known yet
+		/// </summary>
+		Undefined = 2
 	}
 }

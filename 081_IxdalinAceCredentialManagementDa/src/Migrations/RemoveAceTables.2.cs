@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(CMContext))]
-    [Migration("20230425143933_RemoveAceTables")]
     public partial class RemoveAceTables : Migration
     {
         /// <inheritdoc />
@@ -98,8 +96,7 @@ namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
                     // refers to this constraint by name must use PK_MasterAccessGroup, and the
                     // same holds for the other keys below.
                     table.PrimaryKey("PK_MasterAccessGroup", x => x.AccessGroupId);
-                },
-                collation: "Japanese_CI_AS");
+                });
 
             // UpdateDateTime here and in the other tables is datetime, which rounds to steps of 0,
             // 3 or 7 milliseconds. For example, 10:15:30.002 is stored as 10:15:30.003, so an
@@ -216,8 +213,7 @@ namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
                     // UnitCode is a tinyint key, so this table holds at most 256 rows, numbered 0
                     // to 255.
                     table.PrimaryKey("PK_MasterAcu", x => x.UnitCode);
-                },
-                collation: "Japanese_CI_AS");
+                });
 
             // CardholderGroup is nchar(16), so a shorter name comes back padded with spaces to 16
             // characters. This differs from the nvarchar(16) names in AccessGroupMaster and
@@ -238,8 +234,7 @@ namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
                 {
                     // CardholderGroupId is the key, so group names may repeat across rows.
                     table.PrimaryKey("PK_MasterCardholderGroup", x => x.CardholderGroupId);
-                },
-                collation: "Japanese_CI_AS");
+                });
 
             // CardholderGroupId matches the char(12) key of CardholderGroupMaster, but it is held
             // by value only. No foreign key is created, so a cardholder can name a group that has
@@ -262,8 +257,7 @@ namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
                     // The key name uses "Personal" rather than "Cardholder"; references to this
                     // constraint by name must use PK_MasterPersonal.
                     table.PrimaryKey("PK_MasterPersonal", x => x.CardholderId);
-                },
-                collation: "Japanese_CI_AS");
+                });
 
             // UnitCode has the same tinyint type as the ACUMaster key but no foreign key is
             // created. The database accepts a unit code with no matching ACUMaster row.
@@ -284,8 +278,7 @@ namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
                     // CredentialId is the only key column, so each credential appears once here,
                     // however many cardholders link to it.
                     table.PrimaryKey("PK_MasterCredential", x => x.CredentialId);
-                },
-                collation: "Japanese_CI_AS");
+                });
 
             // TimeSetId matches the TimeSetMaster key type but is held by value only, with no
             // foreign key. The timeout columns are int, while RingingModeBuzzerOutputTime,
@@ -380,8 +373,7 @@ namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
                     // DoorId alone is the key, so two doors may share a name; only the id must be
                     // unique, compared without regard to case.
                     table.PrimaryKey("PK_MasterDoor", x => x.DoorId);
-                },
-                collation: "Japanese_CI_AS");
+                });
 
             // No constraints are given, so this table has no primary key and accepts identical
             // rows. A row can only be picked out by its column values. Unlike the other tables,
@@ -440,8 +432,7 @@ namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
                     // Group ids compare case-insensitively, so "og1" and "OG1" cannot both be
                     // stored.
                     table.PrimaryKey("PK_MasterOperatorGroup", x => x.OperatorGroupId);
-                },
-                collation: "Japanese_CI_AS");
+                });
 
             // OperatorGroupId matches the char(12) key of OperatorGroupMaster, with no foreign key
             // between them. Priority and OperationManagement are tinyint, so they range from 0 to
@@ -483,8 +474,7 @@ namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
                     // OperatorId alone is the key, compared without regard to case or trailing
                     // spaces.
                     table.PrimaryKey("PK_MasterOperator", x => x.OperatorId);
-                },
-                collation: "Japanese_CI_AS");
+                });
 
             // CardholderId and CredentialId have the same char(12) type as the keys of
             // CardholderMaster and CredentialMaster. No foreign key ties them, so links to missing
@@ -505,8 +495,7 @@ namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
                     // given pair can appear only once. AccessGroupId is outside the key, so each
                     // pair carries exactly one access group.
                     table.PrimaryKey("PK_MasterPersonalCredential", x => new { x.CardholderId, x.CredentialId });
-                },
-                collation: "Japanese_CI_AS");
+                });
 
             // SchedulerInformation is nullable here, while the Information columns of the other
             // master tables are NOT NULL. The day columns are tinyint and each holds 0 to 255.
@@ -547,8 +536,7 @@ namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
                     // SchedulerId alone is the key; TimeSetMaster points here through its
                     // SchedulerId column by value only.
                     table.PrimaryKey("PK_MasterScheduler", x => x.SchedulerId);
-                },
-                collation: "Japanese_CI_AS");
+                });
 
             // SchedulerId matches the SchedulerMaster key type, but no foreign key is created. A
             // time set may name a scheduler that has no row, and deleting a scheduler leaves its
@@ -569,8 +557,7 @@ namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
                     // TimeSetId is the value that AccessGroupMaster, DoorMaster and OperatorMaster
                     // store in their own TimeSetId columns, where the type is char(12).
                     table.PrimaryKey("PK_MasterTimeSet", x => x.TimeSetId);
-                },
-                collation: "Japanese_CI_AS");
+                });
         }
     }
 }
