@@ -7,5 +7,11 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Enums
     {
         PlasticCard,
         MobileAccess,
+
+        /// <summary>
+        /// Names the services use for the two card types
+        /// </summary>
+        Card = PlasticCard,
+        Mobile = MobileAccess,
     }
 }

@@ -7,6 +7,11 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Enums
     {
         ExportToExcel,
         ExportToCSVSemicolonDelimited,
-        ExportToCSVCommaDelimited
+        ExportToCSVCommaDelimited,
+
+        /// <summary>
+        /// Name the export file naming uses for the Excel export
+        /// </summary>
+        XLSX = ExportToExcel
     }
 }

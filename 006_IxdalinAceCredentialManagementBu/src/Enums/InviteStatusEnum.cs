@@ -16,6 +16,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Enums
         /// <summary>
         /// Invitatation mail were sent and mobile app access and mobile app are not use
         /// </summary>
-        Deleted
+        Deleted,
+        Revoked
     }
 }

@@ -17,5 +17,6 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Enums
         /// Other Document
         /// </summary>
         OtherDocument,
+        Policies,
     }
 }

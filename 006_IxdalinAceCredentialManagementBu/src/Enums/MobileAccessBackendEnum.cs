@@ -8,5 +8,6 @@ public enum MobileAccessBackendEnum
     /// <summary>
     /// Ixdalin
     /// </summary>
-    Ixdalin = 0x1
+    Ixdalin = 0x1,
+    Gallagher = 0x2
 }

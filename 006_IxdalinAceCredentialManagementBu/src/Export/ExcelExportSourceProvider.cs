@@ -156,7 +156,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Export
             writer.WriteEndElement();
             writer.Close();
 
-            document.Close();
+            document.Dispose();
         }
 
         private string GetStringValue(T item, PropertyInfo propertyInfo)

@@ -57,5 +57,73 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Helpers
                 }
             }
         }
+            /// <summary>
+        /// First column of every row of the query, converted to T.
+        /// </summary>
+        public static async Task<List<T>> GetListAsync<T>(this SqlConnection sqlConnection, string sqlQuery, params SqlParameter[] parameters)
+        {
+            bool isOpen = sqlConnection.State == System.Data.ConnectionState.Open;
+            if (!isOpen)
+            {
+                await sqlConnection.OpenAsync();
+            }
+
+            try
+            {
+                var command = new SqlCommand(sqlQuery, sqlConnection);
+                command.Parameters.AddRange(parameters);
+                var result = new List<T>();
+                using (var reader = await command.ExecuteReaderAsync())
+                {
+                    while (await reader.ReadAsync())
+                    {
+                        result.Add(reader.GetFieldValue<T>(0));
+                    }
+                }
+                return result;
+            }
+            finally
+            {
+                if (!isOpen)
+                {
+                    sqlConnection.Close();
+                }
+            }
+        }
+
+        /// <summary>
+        /// First column of the first row the batch returns; a batch that returns no rows gives the
+        /// number of rows it changed.
+        /// </summary>
+        public static async Task<T> ExecuteSqlScalarAsync<T>(this SqlConnection sqlConnection, string sqlQuery, params SqlParameter[] parameters)
+        {
+            bool isOpen = sqlConnection.State == System.Data.ConnectionState.Open;
+            if (!isOpen)
+            {
+                await sqlConnection.OpenAsync();
+            }
+
+            try
+            {
+                var command = new SqlCommand(sqlQuery, sqlConnection);
+                command.Parameters.AddRange(parameters);
+                using (var reader = await command.ExecuteReaderAsync())
+                {
+                    if (await reader.ReadAsync())
+                    {
+                        return (T)Convert.ChangeType(reader.GetValue(0), typeof(T));
+                    }
+                    await reader.CloseAsync();
+                    return (T)Convert.ChangeType(reader.RecordsAffected, typeof(T));
+                }
+            }
+            finally
+            {
+                if (!isOpen)
+                {
+                    sqlConnection.Close();
+                }
+            }
+        }
     }
 }

@@ -33,7 +33,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Interfaces
         /// test mail.
         /// </summary>
         Task<ResultModel> SendEmailByTemplateOption(string email, CultureInfo cultureInfo,
-            EmailUserTemplate options, string dateTimeTemplate, IFormFile testFile, bool isTestEmail);
+            EmailUserTemplate options, string dateTimeTemplate, IFormFile testFile = null, bool isTestEmail = false);
         
         /// <summary>
         /// Returns the default template for the given type and culture.

@@ -1128,7 +1128,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
             {
                 var errorMessage = $"[ACE SDK] Fetch data [CARDS] got the result [{result}]";
                 Logger?.LogError(errorMessage);
-                return ResultModel<IList<CardInfo>>.FailureModelResult(errorCode: ErrorCode.ServerSideException, message: errorMessage);
+                return ResultModel<IList<CardInfo>>.FailureModelResult(errorCode: ErrorCode.ServerSideException, errorMessage);
             }
 
             var cardInfoList = new List<CardInfo>();
@@ -1407,7 +1407,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
 
                             cardInfoRemoved.Add(card);
                             //remove mobile cards from ACE
-                            if (card.CardTypeID == CardTypeEnum.Mobile)
+                            if (card.CardTypeID == (int)CardTypeEnum.Mobile)
                             {
                                 IAceCards aceCard = ObjectBuilder.GetACECards(ae);
                                 if (aceCard.Get(card.ACECardID) == API_RETURN_CODES_CS.eOK)
@@ -1915,7 +1915,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
                         default:
                             string errorMessage = $"[ACE SDK] Fetch data [ACEPersons] got the result [{result}]";
                             Logger?.LogError(errorMessage);
-                            return ResultModel.FailureResult(errorCode: ErrorCode.ServerSideException, message: errorMessage);
+                            return ResultModel.FailureResult(errorCode: ErrorCode.ServerSideException, errorMessage);
                         case API_RETURN_CODES_CS.eRecordDeleted:
                             return ResultModel.SuccessResult();
                     }

@@ -1,5 +1,4 @@
 using Ixdalin.Ace.CredentialManagement.Common;
-using Ixdalin.Ace.CredentialManagement.Common.Dto;
 using Ixdalin.Ace.CredentialManagement.Common.Enums;
 using Ixdalin.Ace.CredentialManagement.Data;
 using MailKit.Net.Smtp;

@@ -1,4 +1,3 @@
-using Ixdalin.Ace.CredentialManagement.BusinessLibrary.CommonModels;
 using Ixdalin.Ace.CredentialManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.CredentialManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.AceSDK;
@@ -13,15 +12,11 @@ using Ixdalin.Ace.CredentialManagement.Data.Models;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using System.Globalization;
-using Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.RetentionPolicy;
 using Ixdalin.Ace.CredentialManagement.BusinessLibrary.Enums;
 using System.Reflection;
 using System.Resources;
 using Microsoft.Data.SqlClient;
-using Ixdalin.Ace.CredentialManagement.Data.Models.Extend;
 using Microsoft.Extensions.DependencyInjection;
-using Ixdalin.Ace.CredentialManagement.Common.Models.EmailService;
-using Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.Mobile;
 
 namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
 {
@@ -352,7 +347,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
         }
 
         /// <inheritdoc cref="IPersonService.DeassignmentCardsAsync(IList{PersonCard}, Guid?, string)"/>
-        public async Task<ResultModel<List<string>>> DeassignmentCardsAsync(IList<PersonCard> numbers, Guid? skipPersonId, string userID)
+        public async Task<ResultModel<List<string>>> DeassignmentCardsAsync(IList<Models.Persons.PersonCard> numbers, Guid? skipPersonId, string userID)
         {
             try
             {
@@ -460,7 +455,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
 
                         if (personCard == null)
                         {
-                            personCard = new PersonCard()
+                            personCard = new Data.Models.PersonCard()
                             {
                                 CardID = dbCard.CardID,
                                 CreationDate = DateTimeOffset.UtcNow,
@@ -581,7 +576,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
 
                     if (personCard == null)
                     {
-                        personCard = new PersonCard()
+                        personCard = new Data.Models.PersonCard()
                         {
                             CardID = dbCard.CardID,
                             CreationDate = DateTimeOffset.UtcNow,

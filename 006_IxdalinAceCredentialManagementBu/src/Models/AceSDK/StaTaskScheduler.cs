@@ -70,8 +70,10 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.AceSDK
 
 
 
-            // The apartment state must be set before Start, or the call throws.
-            thread.SetApartmentState(ApartmentState.STA);
+            // The apartment state must be set before Start, or the call throws. Apartments exist
+            // on Windows only; elsewhere the call throws, so the thread runs without one.
+            if (OperatingSystem.IsWindows())
+                thread.SetApartmentState(ApartmentState.STA);
             // Background, so an undisposed scheduler does not keep the process alive.
             thread.IsBackground = true;
             thread.Start();

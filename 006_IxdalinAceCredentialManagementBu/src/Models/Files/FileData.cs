@@ -1,6 +1,7 @@
 using Ixdalin.Ace.CredentialManagement.Data.Models;
 using System;
 using System.Text.Json.Serialization;
+using File = Ixdalin.Ace.CredentialManagement.Data.Models.File;
 
 namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.Files
 {
