@@ -114,6 +114,11 @@ namespace Ixdalin.Ace.CredentialManagement.Common
             }
         }
 
+        /// <summary>
+        /// Operating system of the server that answers the request.
+        /// </summary>
+        public string ServerName => Environment.OSVersion.VersionString;
+
         public string Language
         {
             get

@@ -38,7 +38,7 @@ namespace Ixdalin.Ace.CredentialManagement.Common
             if (!string.IsNullOrWhiteSpace(userID))
             {
                 var resultUserInfo = await AceService.GetUserInfoAsync(userID);
-                if (resultUserInfo.ResultCode == Common.Enums.ResultCode.ACE_OK)
+                if (resultUserInfo.ResultCode == ResultCode.ACE_OK)
                 {
                     claims.Add(new Claim("UserId", resultUserInfo.Model.UserID ?? ""));
                     claims.Add(new Claim("PersonId", resultUserInfo.Model.PersonID ?? ""));
@@ -87,7 +87,7 @@ namespace Ixdalin.Ace.CredentialManagement.Common
                 // An admin with a stored preview role gets the admin role replaced by that role
                 // plus the IsActivePreviewMode flag.
                 var configuration = await ConfigurationService.GetPreviewConfigurationRoleAsync(personID);
-                if (configuration.ResultCode == Common.Enums.ResultCode.ACE_OK)
+                if (configuration.ResultCode == ResultCode.ACE_OK)
                 {
                     if (configuration.Model != null)
                     {

@@ -14,12 +14,12 @@ namespace Ixdalin.Ace.CredentialManagement.Common
             if (roles is null || !roles.Any()) // no roles' restriction
                 return;
 
-            // Roles take their enum names and are joined with commas, so names must match the role
-            // claim values that ClaimsTransformer adds.
-            Roles = string.Join(',', roles.Select(x =>
+            // Roles are the names of the role claims that ClaimsTransformer adds (ACSAdministrator,
+            // Operator) whose flags include an asked role, joined with commas.
+            Roles = string.Join(',', roles.SelectMany(x =>
             {
-                return x.ToString();
-            }));
+                return new[] { UserRoleEnum.ACSAdministrator, UserRoleEnum.Operator }.Where(claimRole => claimRole.HasFlag(x)).Select(claimRole => claimRole.ToString());
+            }).Distinct());
         }
     }
 }

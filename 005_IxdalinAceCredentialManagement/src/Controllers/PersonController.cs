@@ -14,7 +14,7 @@ using Ixdalin.Ace.CredentialManagement.Common.Hubs;
 using Ixdalin.Ace.CredentialManagement.Common.Models;
 using Ixdalin.Ace.CredentialManagement.Data.Models;
 using Ixdalin.Ace.CredentialManagement.Dtos;
-using Ixdalin.Ace.CredentialManagement.Extensions;
+using PersonCard = Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.Persons.PersonCard;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Options;

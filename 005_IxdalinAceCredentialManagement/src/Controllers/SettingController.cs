@@ -154,7 +154,7 @@ namespace Ixdalin.Ace.CredentialManagement.Controllers
             Logger.LogInformation("[Custom] Get list of persons. Search: {Search} ACEUserID: {AceUserId}", search, CurrentUserInfo.ACEUserID);
             var result = await _aceService.GetPersonsAsync(search);
             if (result.ResultCode != ResultCode.Success) 
-                return ResultModel<IList<AcePersonShort>>.FailureModelResult(error: result.Errors.FirstOrDefault());
+                return ResultModel<IList<AcePersonShort>>.FailureModelResult(result.Errors.FirstOrDefault());
             return result;
         }
 
@@ -206,7 +206,7 @@ namespace Ixdalin.Ace.CredentialManagement.Controllers
         [HttpGet("LegalDocument/{documentType}/download/{fileName}.pdf")]
         public async Task<IActionResult> DownloadLegalDocument(LegalDocumentTypeEnum documentType = LegalDocumentTypeEnum.Policies)
         {
-            var result = await _configurationService.GetLegalDocumentAsync(documentType, rewriteCache: true);
+            var result = await _configurationService.GetLegalDocumentAsync(documentType, withFileValue: true);
             if (result.IsNotFound || result.ResultCode == ResultCode.Failure || result.Model.FileValue == null || result.Model.FileValue.Length == 0)
             {
                 return NotFound();

@@ -2,6 +2,7 @@ using System;
 
 using Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.Persons;
 using Ixdalin.Ace.CredentialManagement.Data.Models;
+using PersonCard = Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.Persons.PersonCard;
 
 namespace Ixdalin.Ace.CredentialManagement.Dtos;
 
@@ -41,8 +42,8 @@ public class PersonCardDto
             codeData: CodeData,
             codeData2: CodeData2,
             cardType: (BusinessLibrary.Enums.CardTypeEnum)CardTypeID,
-            cardTypeE: cardTypeEParseResult,
-            cardVariation: cardVariationsEParseResult,
+            aceCardType: cardTypeEParseResult,
+            aceCardVariation: cardVariationsEParseResult,
             codeLength: CodeLength);
 
         return personCard;

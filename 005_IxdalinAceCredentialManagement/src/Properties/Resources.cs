@@ -3606,5 +3606,14 @@ namespace Ixdalin.Ace.CredentialManagement.Properties {
                 return ResourceManager.GetString("ZipCode", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Ixdalin backend connection enabled.
+        /// </summary>
+        public static string Ixdalin_BackendConnectionEnabled {
+            get {
+                return ResourceManager.GetString("Ixdalin_BackendConnectionEnabled", resourceCulture);
+            }
+        }
     }
 }

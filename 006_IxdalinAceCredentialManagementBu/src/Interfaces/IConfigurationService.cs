@@ -57,7 +57,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Interfaces
         /// <summary>
         /// Get LegalDocument
         /// </summary>
-        Task<ResultModel<FileData>> GetLegalDocumentAsync(LegalDocumentTypeEnum documentType, bool withFileValue);
+        Task<ResultModel<FileData>> GetLegalDocumentAsync(LegalDocumentTypeEnum documentType, bool withFileValue = true);
         
         /// <summary>
         /// Save LegalDocument
