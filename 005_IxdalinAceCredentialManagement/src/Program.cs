@@ -66,6 +66,8 @@ services.AddAuthentication(JwtBearerDefaults.AuthenticationScheme)
         options.TokenValidationParameters = new TokenValidationParameters
         {
             ValidateAudience = false,
+            // The identity server names itself by its authority URL.
+            ValidIssuer = identityServer?.authority?.TrimEnd('/'),
             IssuerValidator = Ixdalin.Ace.CredentialManagement.Common.IssuerValidator.ValidateIssuer
         };
     });

@@ -1,6 +1,8 @@
 using Ixdalin.Ace.CredentialManagement.Data.Models;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using System;
 using Microsoft.Extensions.DependencyInjection;
 using System.Linq;
 using System.Threading;
@@ -32,6 +34,19 @@ namespace Ixdalin.Ace.CredentialManagement.Data
         public virtual DbSet<Models.Person> Persons { get; set; }
         public virtual DbSet<Models.PersonCard> PersonCards { get; set; }
         public virtual DbSet<PersonAuthorization> PersonAuthorizations { get; set; }
+
+        /// <summary>
+        /// SQLite cannot compare or order DateTimeOffset values in queries; on SQLite they are
+        /// stored as a binary number (ticks with offset) instead.
+        /// </summary>
+        protected override void ConfigureConventions(ModelConfigurationBuilder configurationBuilder)
+        {
+            if (Database.ProviderName == "Microsoft.EntityFrameworkCore.Sqlite")
+            {
+                configurationBuilder.Properties<DateTimeOffset>().HaveConversion<DateTimeOffsetToBinaryConverter>();
+                configurationBuilder.Properties<DateTimeOffset?>().HaveConversion<DateTimeOffsetToBinaryConverter>();
+            }
+        }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

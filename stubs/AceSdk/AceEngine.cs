@@ -114,6 +114,14 @@ INSERT OR IGNORE INTO CARDUSAGETYPES VALUES ('FF00011A00000001','1'),('FF00011A0
                 using var command = connection.CreateCommand();
                 command.CommandText = Schema;
                 command.ExecuteNonQuery();
+                // The engine's own records (users and their rights, persons, cards ...) can be
+                // loaded at start from a SQL script named by the ACESDK_SEED_SQL setting.
+                string seed = Environment.GetEnvironmentVariable("ACESDK_SEED_SQL");
+                if (!string.IsNullOrEmpty(seed))
+                {
+                    command.CommandText = System.IO.File.ReadAllText(seed);
+                    command.ExecuteNonQuery();
+                }
             }
             return connection;
         }
