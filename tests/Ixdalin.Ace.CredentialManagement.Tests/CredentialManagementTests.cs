@@ -164,4 +164,28 @@ public class CredentialManagementTests : IClassFixture<CredentialManagementFacto
             await Task.Delay(100);
         Assert.Contains(factory.Logs.Lines, l => l.Contains("Error while working on retention InvalidCastException"));
     }
+
+    [Fact]
+    public async Task Retention_AnonymisesPersonsDeletedInAceBeforeTheRetentionPeriod_Only()
+    {
+        factory.CreateClient();
+        using var scope = factory.Services.CreateScope();
+        var db = scope.ServiceProvider.GetRequiredService<CMContext>();
+        var old = new Data.Models.Person { PersonID = Guid.NewGuid(), ACEPersonID = "00000000000000D1", LastName = "Gone", FirstName = "Greta", City = "Berlin", IsDelete = true, UpdateDate = DateTimeOffset.UtcNow.AddDays(-400), CreationDate = DateTimeOffset.UtcNow.AddDays(-800) };
+        var recent = new Data.Models.Person { PersonID = Guid.NewGuid(), ACEPersonID = "00000000000000D2", LastName = "Recent", IsDelete = true, UpdateDate = DateTimeOffset.UtcNow.AddDays(-10), CreationDate = DateTimeOffset.UtcNow.AddDays(-800) };
+        db.Persons.AddRange(old, recent);
+        await db.SaveChangesAsync();
+
+        int cleared = await scope.ServiceProvider.GetRequiredService<IRetentionPolicy>().ClearDataAsync(365);
+
+        db.ChangeTracker.Clear();
+        var oldAfter = await db.Persons.SingleAsync(p => p.PersonID == old.PersonID);
+        var recentAfter = await db.Persons.SingleAsync(p => p.PersonID == recent.PersonID);
+        Assert.Equal(1, cleared);
+        Assert.True(oldAfter.WasAppliedRetentionPolicy);
+        Assert.Equal(("****", "****", "****"), (oldAfter.LastName, oldAfter.FirstName, oldAfter.City));
+        Assert.NotNull(oldAfter.DeletedDate);
+        Assert.Equal("Recent", recentAfter.LastName);
+        Assert.False(recentAfter.WasAppliedRetentionPolicy);
+    }
 }
