@@ -1,11 +1,22 @@
-// Stand-in for the ACE SDK (W32_ACEInterface): the record objects ACEPersons, ACECards and ACECompanies.
-// Each one loads a record with Get, exposes its fields as properties and writes them back with Add or
-// Update, against the in-memory engine of AceEngine.cs.
+// Stand-in for the ACE SDK (W32_ACEInterface): the record objects ACEPersons, ACEVisitors, ACECards and
+// ACECompanies on their common base ACEObject. Each one loads a record with Get, exposes its fields as
+// properties and writes them back with Add or Update, against the in-memory engine of AceEngine.cs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 
-public class ACECompanies
+/// <summary>
+/// A record of the access engine: loaded with Get, written with Add (new record) or Update, removed with Delete.
+/// </summary>
+public abstract class ACEObject
+{
+    public abstract API_RETURN_CODES_CS Get(string objectId);
+    public abstract API_RETURN_CODES_CS Add();
+    public abstract API_RETURN_CODES_CS Update();
+    public abstract API_RETURN_CODES_CS Delete();
+}
+
+public class ACECompanies : ACEObject
 {
     private readonly AccessEngine engine;
     private string companyId;
@@ -20,7 +31,7 @@ public class ACECompanies
 
     public string GetCompanyId() => companyId;
 
-    public API_RETURN_CODES_CS Get(string objectId)
+    public override API_RETURN_CODES_CS Get(string objectId)
     {
         if (engine.CheckLogged() != API_RETURN_CODES_CS.eOK)
             return API_RETURN_CODES_CS.eNotLoggedIn;
@@ -33,7 +44,7 @@ public class ACECompanies
         return row["DATEDELETED"] == null ? API_RETURN_CODES_CS.eOK : API_RETURN_CODES_CS.eRecordDeleted;
     }
 
-    public API_RETURN_CODES_CS Add()
+    public override API_RETURN_CODES_CS Add()
     {
         if (engine.CheckLogged() != API_RETURN_CODES_CS.eOK)
             return API_RETURN_CODES_CS.eNotLoggedIn;
@@ -45,7 +56,7 @@ public class ACECompanies
         return API_RETURN_CODES_CS.eOK;
     }
 
-    public API_RETURN_CODES_CS Update()
+    public override API_RETURN_CODES_CS Update()
     {
         if (engine.CheckLogged() != API_RETURN_CODES_CS.eOK)
             return API_RETURN_CODES_CS.eNotLoggedIn;
@@ -53,9 +64,18 @@ public class ACECompanies
             ("@id", companyId), ("@no", COMPANYNO), ("@name", NAME), ("@now", AceDatabase.Now));
         return count == 1 ? API_RETURN_CODES_CS.eOK : API_RETURN_CODES_CS.eRecordNotFound;
     }
+
+    public override API_RETURN_CODES_CS Delete()
+    {
+        if (engine.CheckLogged() != API_RETURN_CODES_CS.eOK)
+            return API_RETURN_CODES_CS.eNotLoggedIn;
+        int count = AceDatabase.Execute("UPDATE COMPANIES SET DATEDELETED = @now WHERE COMPANYID = @id AND DATEDELETED IS NULL",
+            ("@id", companyId), ("@now", AceDatabase.Now));
+        return count == 1 ? API_RETURN_CODES_CS.eOK : API_RETURN_CODES_CS.eRecordNotFound;
+    }
 }
 
-public class ACECards
+public class ACECards : ACEObject
 {
     private readonly AccessEngine engine;
     private string cardId;
@@ -76,7 +96,7 @@ public class ACECards
 
     public string GetCardId() => cardId;
 
-    public API_RETURN_CODES_CS Get(string objectId)
+    public override API_RETURN_CODES_CS Get(string objectId)
     {
         if (engine.CheckLogged() != API_RETURN_CODES_CS.eOK)
             return API_RETURN_CODES_CS.eNotLoggedIn;
@@ -96,7 +116,7 @@ public class ACECards
     }
 
     /// <summary>Adds an active card (not yet assigned to a person); the card number must be free.</summary>
-    public API_RETURN_CODES_CS Add()
+    public override API_RETURN_CODES_CS Add()
     {
         if (engine.CheckLogged() != API_RETURN_CODES_CS.eOK)
             return API_RETURN_CODES_CS.eNotLoggedIn;
@@ -111,7 +131,18 @@ public class ACECards
         return API_RETURN_CODES_CS.eOK;
     }
 
-    public API_RETURN_CODES_CS Delete()
+    public override API_RETURN_CODES_CS Update()
+    {
+        if (engine.CheckLogged() != API_RETURN_CODES_CS.eOK)
+            return API_RETURN_CODES_CS.eNotLoggedIn;
+        int count = AceDatabase.Execute(@"UPDATE CARDS SET CARDNO = @no, CODEDATA = @c1, CODEDATA2 = @c2, CODEDATA3 = @c3, CODEDATA4 = @c4,
+            CODELEN = @len, CODETYPE = @type, CODEVAR = @var, DATEUPDATED = @now WHERE CARDID = @id AND DATEDELETED IS NULL",
+            ("@id", cardId), ("@no", CARDNO), ("@c1", CODEDATA), ("@c2", CODEDATA2), ("@c3", CODEDATA3), ("@c4", CODEDATA4),
+            ("@len", (int)CODELEN), ("@type", (int)CODETYPE), ("@var", (int)CODEVAR), ("@now", AceDatabase.Now));
+        return count == 1 ? API_RETURN_CODES_CS.eOK : API_RETURN_CODES_CS.eRecordNotFound;
+    }
+
+    public override API_RETURN_CODES_CS Delete()
     {
         if (engine.CheckLogged() != API_RETURN_CODES_CS.eOK)
             return API_RETURN_CODES_CS.eNotLoggedIn;
@@ -121,10 +152,10 @@ public class ACECards
     }
 }
 
-public class ACEPersons
+public class ACEPersons : ACEObject
 {
     private readonly AccessEngine engine;
-    private string personId;
+    protected string personId;
     private DateTime created, updated, deleted;
 
     public ACEPersons(AccessEngine ae)
@@ -161,7 +192,7 @@ public class ACEPersons
     /// <summary>DateTime.MinValue while the person is not deleted.</summary>
     public DateTime GetDateDeleted() => deleted;
 
-    public API_RETURN_CODES_CS Get(string objectId)
+    public override API_RETURN_CODES_CS Get(string objectId)
     {
         if (engine.CheckLogged() != API_RETURN_CODES_CS.eOK)
             return API_RETURN_CODES_CS.eNotLoggedIn;
@@ -184,8 +215,11 @@ public class ACEPersons
         return API_RETURN_CODES_CS.eOK;
     }
 
-    /// <summary>Adds a new person (class E, employee) from the current field values.</summary>
-    public API_RETURN_CODES_CS Add()
+    /// <summary>Person class of new records: E (employee).</summary>
+    protected virtual string PersonClass => "E";
+
+    /// <summary>Adds a new person of <see cref="PersonClass"/> from the current field values.</summary>
+    public override API_RETURN_CODES_CS Add()
     {
         if (engine.CheckLogged() != API_RETURN_CODES_CS.eOK)
             return API_RETURN_CODES_CS.eNotLoggedIn;
@@ -193,13 +227,13 @@ public class ACEPersons
             return API_RETURN_CODES_CS.API_RC_INVALID_PARAMS;
         personId = AceDatabase.NewId();
         created = DateTime.UtcNow;
-        AceDatabase.Execute("INSERT INTO PERSONS (PERSID, PERSCLASS, DATECREATED) VALUES (@id, 'E', @now)", ("@id", personId), ("@now", AceDatabase.Now));
+        AceDatabase.Execute("INSERT INTO PERSONS (PERSID, PERSCLASS, DATECREATED) VALUES (@id, @class, @now)", ("@id", personId), ("@class", PersonClass), ("@now", AceDatabase.Now));
         AceDatabase.Execute("INSERT INTO ACPERSONS (PERSID, DATECREATED) VALUES (@id, @now)", ("@id", personId), ("@now", AceDatabase.Now));
         Write(false);
         return API_RETURN_CODES_CS.eOK;
     }
 
-    public API_RETURN_CODES_CS Update()
+    public override API_RETURN_CODES_CS Update()
     {
         var found = Loaded();
         if (found != API_RETURN_CODES_CS.eOK)
@@ -209,7 +243,7 @@ public class ACEPersons
     }
 
     /// <summary>Marks the person deleted and takes its cards back.</summary>
-    public API_RETURN_CODES_CS Delete()
+    public override API_RETURN_CODES_CS Delete()
     {
         var found = Loaded();
         if (found != API_RETURN_CODES_CS.eOK)
@@ -368,7 +402,7 @@ public class ACEPersons
         return count == 1 ? API_RETURN_CODES_CS.eOK : API_RETURN_CODES_CS.eRecordNotFound;
     }
 
-    private API_RETURN_CODES_CS Loaded()
+    protected API_RETURN_CODES_CS Loaded()
     {
         if (engine.CheckLogged() != API_RETURN_CODES_CS.eOK)
             return API_RETURN_CODES_CS.eNotLoggedIn;
@@ -382,9 +416,7 @@ public class ACEPersons
 
     private void Write(bool stamp)
     {
-        string dob = DATEOFBIRTH == null || DATEOFBIRTH.m_iYear == 0
-            ? "00/00/0000"
-            : $"{DATEOFBIRTH.m_iMonth:00}/{DATEOFBIRTH.m_iDay:00}/{DATEOFBIRTH.m_iYear:0000}";
+        string dob = DateText(DATEOFBIRTH);
         AceDatabase.Execute(@"UPDATE PERSONS SET PERSNO = @persno, PERSCLASSID = @classid, FIRSTNAME = @first, LASTNAME = @last,
             ADDITIONALLASTNAME = @add, EMAIL = @email, DATEOFBIRTH = @dob, NUMBERPLATE = @plate, CITY = @city, COUNTRY = @country,
             COMPANYID = @company, PHONEMOBILE = @phone, GRADE = @grade, ZIPCODE = @zip, STREETHOUSENO = @street, REMARK = @remark,
@@ -398,13 +430,17 @@ public class ACEPersons
             ("@id", personId), ("@from", Time(AUTHFROM)), ("@until", Time(AUTHUNTIL)), ("@stamp", stamp), ("@now", AceDatabase.Now));
     }
 
-    private static string Time(DateTime value) =>
+    internal static string Time(DateTime value) =>
         value == DateTime.MinValue ? null : value.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 
-    private static DateTime ParseTime(string value) =>
+    internal static DateTime ParseTime(string value) =>
         value == null ? DateTime.MinValue : DateTime.Parse(value, CultureInfo.InvariantCulture);
 
-    private static ACEDateT ParseDateOfBirth(string value)
+    internal static string DateText(ACEDateT date) => date == null || date.m_iYear == 0
+        ? "00/00/0000"
+        : $"{date.m_iMonth:00}/{date.m_iDay:00}/{date.m_iYear:0000}";
+
+    internal static ACEDateT ParseDateOfBirth(string value)
     {
         if (value == null || value == "00/00/0000")
             return new ACEDateT();

@@ -86,3 +86,28 @@ public class ACELockoutInfo
     public string Id { get; set; }
     public string Reason { get; set; }
 }
+
+/// <summary>A yes/no field of an engine record.</summary>
+public class ACEBoolT
+{
+    public bool m_bValue;
+
+    public ACEBoolT()
+    {
+    }
+
+    public ACEBoolT(bool value)
+    {
+        m_bValue = value;
+    }
+}
+
+/// <summary>Document a visitor was identified by.</summary>
+public enum ACEVisitorIdentifyT
+{
+    IdentifiedNone = 0,
+    IdentifiedByPassport = 1,
+    IdentifiedByIdentityCard = 2,
+    IdentifiedByDriverLicense = 3,
+    IdentifiedByOther = 4,
+}
