@@ -152,6 +152,15 @@ public class CredentialManagementTests : IClassFixture<CredentialManagementFacto
     }
 
     [Fact]
+    public async Task PersonHub_AcceptsClients_ForSyncNotifications()
+    {
+        var response = await factory.ClientFor("admin").PostAsync("/personHub/negotiate?negotiateVersion=1", null);
+
+        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+        Assert.Contains("connectionToken", await response.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task Worker_ReadsSeededRetentionPeriod_AndReportsTheSqlServerOnlyStep()
     {
         factory.CreateClient();
