@@ -84,6 +84,13 @@ namespace Ixdalin.MAP.Communication.Common
         ReportingFormatDatabaseConnectionRequest = 166,
         SetHeartbeatPeriod = 176,
         RequestMapPanelType = 183,
+
+        // The database a DatabaseConnection reply answers is named by the request code that asked
+        // for it.
+        UserDatabase = UserDatabaseConnectionRequest,
+        HistoryDatabase = HistoryDatabaseConnectionRequest,
+        LanguageDatabase = LanguageDatabaseConnectionRequest,
+        ReportingFormatDatabase = ReportingFormatDatabaseConnectionRequest,
     }
 
     /// <summary>
@@ -212,7 +219,10 @@ namespace Ixdalin.MAP.Communication.Common
     public enum AckTypes : byte
     {
         Failed = 0,
-        Successful = 1
+        Successful = 1,
+
+        DNAK = Failed,
+        ACK = Successful
     }
 
     public enum ActiveStateTypes : byte
@@ -223,7 +233,17 @@ namespace Ixdalin.MAP.Communication.Common
     public enum ConditionTypes : byte
     {
         Restored = 0,
-        Active = 1
+        Active = 1,
+
+        // Set (1) and clear (0) under the names the bypass and block commands use.
+        Off = Restored,
+        On = Active,
+        UnBypass = Restored,
+        Bypass = Active,
+        ConditionTypeContactsDeblocked = Restored,
+        ConditionTypeContactsBlocked = Active,
+        ConditionTypeContactsNotBypassed = Restored,
+        ConditionTypeContactsBypassed = Active
     }
 
     public enum DeactivateConditionTypes : byte
@@ -247,7 +267,13 @@ namespace Ixdalin.MAP.Communication.Common
         CustomArmInstant = 6,
         AllArmDelayZero = 7,
         PartialArmDelayZero = 8,
-        CustomArmDelayZero = 9
+        CustomArmDelayZero = 9,
+
+        Disarmed = Disarm,
+        /// <summary>
+        /// Full arming: all areas, with the exit delay.
+        /// </summary>
+        Full = AllArmDelay
     }
 
     public enum EntryDelayConditionTypes : byte
@@ -291,7 +317,9 @@ namespace Ixdalin.MAP.Communication.Common
     public enum DatabaseConnectionTypes : byte
     {
         NotGranted = 0x00,
-        Granted = 0x01
+        Granted = 0x01,
+
+        Denied = NotGranted
     }
     /// <summary>
     /// Codes from 1 to 19 are numbered implicitly in order, so inserting an entry in that run

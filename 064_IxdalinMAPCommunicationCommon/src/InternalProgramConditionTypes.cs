@@ -14,5 +14,8 @@ namespace Ixdalin.MAP.Communication.Common
         /// Internal program is enabled.
         /// </summary>
         Enabled = 0x01,
+
+        Deactivated = Disabled,
+        Activated = Enabled,
     }
 }

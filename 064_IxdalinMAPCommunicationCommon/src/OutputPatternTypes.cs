@@ -103,5 +103,14 @@ namespace Ixdalin.MAP.Communication.Common
         /// </summary>
         SOLRITRO_TORLARA,
 
+        /// <summary>
+        /// Speaker pattern without the pulsing of the others; appended after the last one.
+        /// </summary>
+        NoCoughing,
+
+        // Names the object model uses: On is a steady output, and a panel report of the Invalid
+        // pattern means the output is not connected.
+        On = SteadyPattern,
+        NotConnected = Invalid,
     }
 }

@@ -35,6 +35,24 @@ namespace Ixdalin.MAP.Communication.Common
         Timeout,
         Unknown,
         NotAuthorized,
-        
+
+        // Replies of the database sockets that have no code above; appended, so the numbers above
+        // stay.
+        InvalidValue,
+        ItemNotFound,
+        DataTooLong,
+
+        // The names the database sockets use for the codes above: Success is "OK", and Data is any
+        // line that is no status, that is a data row.
+        Success = Ok,
+        Data = Unknown,
+        MissingArguments = ErrorMissingArguments,
+        Failure = ErrorFailure,
+        FileOpen = ErrorFileOpen,
+        FileCreate = ErrorFileCreate,
+        NoData = ErrorNoData,
+        InvalidTokenLength = ErrorInvalidTokenLength,
+        InvalidHexadecimal = ErrorInvalidHexadecimal,
+        MaxDBSizeReached = ErrorDatabaseMaximumSizeReached,
     }
 }

@@ -33,5 +33,29 @@ namespace Ixdalin.MAP.Communication.Common
         /// This value identifies the discovery connection.
         /// </summary>
         Discovery = 0x05, // This should be the last. It is assumed to be of value devision by 1
+
+        // The same sockets under the names the protocol client (Connection, DatabaseConnectionProtocol),
+        // the gateway and the object model use for them.
+        REALTIME = RealTime,
+        USER_DATABASE = UserDB,
+        HISTORY_DATABASE = HistoryDB,
+        LANGUAGE_DATABASE = LanguageDB,
+        REPORTING_FORMAT_DATABASE = ReportingFormatDB,
+        DISCOVERY = Discovery,
+        User = UserDB,
+        History = HistoryDB,
+        Language = LanguageDB,
+        ReportingFormat = ReportingFormatDB,
+        UserDatabase = UserDB,
+        RealtimeSocket = RealTime,
+        UserdatabaseSocket = UserDB,
+
+        // Ports a connection record carries beside the panel sockets above; the protocol client
+        // opens none of them.
+        Video = 0x06,
+        SecondaryVideo = 0x07,
+        ContactId = 0x08,
+        ConfigFile = 0x09,
+        Command = 0x0A,
     }
 }

@@ -7,6 +7,11 @@ namespace Ixdalin.MAP.Communication.Common
     {
         Fail = 0,
         NotActive = 1,
-        Active = 2
+        Active = 2,
+
+        /// <summary>
+        /// What a system-user state query holds until the panel answers: no state, that is Fail.
+        /// </summary>
+        LOGOUT = Fail
     }
 }

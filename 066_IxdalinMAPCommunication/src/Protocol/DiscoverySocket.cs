@@ -1,4 +1,3 @@
-using Ixdalin.MAP.Communication.Protocol.Packets;
 using System;
 using System.Collections.Generic;
 using System.Text;

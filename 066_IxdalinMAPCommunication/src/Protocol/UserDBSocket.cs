@@ -23,6 +23,11 @@ namespace Ixdalin.MAP.Communication.Protocol
         static readonly log4net.ILog m_Logger = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         #endregion
 
+        /// <summary>
+        /// Separates the data rows of one reply (DatabaseSocket joins them with 0x05).
+        /// </summary>
+        private readonly char recordSeparator = '\x05';
+
 
         /// <summary>
         /// Internal, so instances are created only inside this assembly.
