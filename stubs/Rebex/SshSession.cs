@@ -1,7 +1,7 @@
 // Stand-in for Rebex SSH's Rebex.Net.SshSession (Rebex needs a paid licence and is not used): the members the MAP
 // protocol client calls, handing on to SSH.NET. Rebex connects and authenticates in two steps, SSH.NET in one: Connect
-// runs one SSH handshake to learn the server and its host key (the fingerprint), Authenticate opens the session that is
-// used, and refuses a server whose host key differs from the one seen by Connect.
+// runs an SSH key exchange only, to learn the server's host key (the fingerprint); Authenticate opens the session that
+// is used, and refuses a server whose host key differs from the one seen by Connect.
 using System;
 using System.Net;
 using System.Net.Sockets;
@@ -56,21 +56,24 @@ namespace Rebex.Net
         {
             m_RemoteEndPoint = serverEndPoint;
 
-            // The handshake ends at the user authentication, which no user name is known for yet.
-            using (SshClient probe = new SshClient(CreateConnectionInfo(String.Empty, new NoneAuthenticationMethod(String.Empty))))
+            // The handshake is stopped once the host key is in, before any user authentication
+            // (SSH.NET needs a user name, which never goes on the wire here).
+            using (SshClient probe = new SshClient(CreateConnectionInfo("probe", new NoneAuthenticationMethod("probe"))))
             {
-                probe.HostKeyReceived += (sender, e) => m_Fingerprint = new SshFingerprint(e.FingerPrint, e.HostKey);
+                probe.HostKeyReceived += (sender, e) =>
+                {
+                    m_Fingerprint = new SshFingerprint(e.FingerPrint, e.HostKey);
+                    e.CanTrust = false;
+                };
                 try
                 {
                     probe.Connect();
                     probe.Disconnect();
                 }
-                catch (SshAuthenticationException)
-                {
-                }
                 catch (Exception ex)
                 {
-                    throw SshException.From(ex);
+                    if (m_Fingerprint == null)
+                        throw SshException.From(ex);
                 }
             }
 
