@@ -37,5 +37,19 @@ namespace Ixdalin.VideoSDK.GCALib
         [System.Runtime.InteropServices.DispIdAttribute(3)]
         void CancelConnect(
                     [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string URL);
+
+        /// <summary>
+        /// Time in milliseconds a connection attempt may take before it ends with creTimedOut.
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(4)]
+        int DefaultTimeout {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [System.Runtime.InteropServices.DispIdAttribute(4)]
+            get;
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [System.Runtime.InteropServices.DispIdAttribute(4)]
+            [param: System.Runtime.InteropServices.InAttribute()]
+            set;
+        }
     }
 }

@@ -37,5 +37,15 @@ namespace Ixdalin.VideoSDK.GCALib
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispIdAttribute(8)]
         void ClearProgIDFilter();
+
+        /// <summary>
+        /// True from StartDetect until the detection run ends or StopDetect is called.
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(9)]
+        bool IsDetecting {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [System.Runtime.InteropServices.DispIdAttribute(9)]
+            get;
+        }
     }
 }

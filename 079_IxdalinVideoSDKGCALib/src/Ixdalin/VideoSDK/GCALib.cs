@@ -176,6 +176,19 @@ namespace Ixdalin.VideoSDK.Device {
         [DispId(3)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void CancelConnect([In()] [MarshalAs(UnmanagedType.BStr)] string URL);
+
+        [DispId(4)]
+        public virtual extern int DefaultTimeout {
+            [DispId(4)]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [DispId(4)]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In()]
+            set;
+        }
+
+        public virtual extern event Ixdalin.VideoSDK.GCALib._IDeviceConnectorEvents_ConnectResultEventHandler ConnectResult;
     }
     
     [ComImport()]
@@ -208,6 +221,15 @@ namespace Ixdalin.VideoSDK.Device {
         [DispId(8)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void ClearProgIDFilter();
+
+        [DispId(9)]
+        public virtual extern bool IsDetecting {
+            [DispId(9)]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+
+        public virtual extern event Ixdalin.VideoSDK.GCALib._IDeviceFinderEvents_DeviceDetectedEventHandler DeviceDetected;
     }
     
     [ComImport()]
