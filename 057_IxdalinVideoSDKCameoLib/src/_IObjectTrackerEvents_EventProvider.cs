@@ -5,7 +5,7 @@ namespace Ixdalin.VideoSDK.CameoLib
     using System.Runtime.InteropServices;
     using ComTypes = System.Runtime.InteropServices.ComTypes;
 
-	internal sealed class _IObjectTrackerEvents_EventProvider : _IObjectTrackerEvents_Event , IDisposable
+	internal sealed partial class _IObjectTrackerEvents_EventProvider : _IObjectTrackerEvents_Event , IDisposable
 	{
 		private	System.Runtime.InteropServices.ComTypes.IConnectionPointContainer	m_ConnectionPointContainer ;
 		private	ArrayList											m_aEventSinkHelpers ;

@@ -1,5 +1,6 @@
 namespace Ixdalin.VideoSDK.ONVIFLib;
 
+using Ixdalin.VideoSDK.GCALib;
 using Ixdalin.VideoSDK.ONVIFLib;
 using global::System;
 using global::System.Runtime.CompilerServices;

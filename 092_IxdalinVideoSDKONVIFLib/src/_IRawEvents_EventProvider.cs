@@ -125,7 +125,7 @@ internal sealed partial class _IRawEvents_EventProvider : _IRawEvents_Event, IDi
 
     public void Dispose()
     {
-      this.Finalize();
+      this.DetachAll();
       GC.SuppressFinalize((object) this);
     }
   }
