@@ -266,7 +266,7 @@ namespace Ixdalin.OnvifProxy
 		{
 			// The previous state is kept so subscribers get both old and new values.
 			var prev = connectResult;
-			connectResult = state;
+			connectResult = (ConnectResult)state;
 
 			ConnectionStateChanged?.Invoke(this, new DeviceStateChangedEventArgs
 			{

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 
 using Ixdalin.VideoSDK;
 using Ixdalin.VideoSDK.Device;
@@ -95,11 +96,11 @@ namespace Ixdalin.VideoSdkApi
       string deviceType = string.Empty;
       int deviceTypeId = (int)deviceInfo.Type;
 
-      if (deviceInfo.Type != DeviceTypeEnum.None && deviceInfo.ProgID == VsdkDeviceDetector.BSG)
+      if (deviceInfo.Type != DeviceTypeEnum.dteUnknown && deviceInfo.ProgID == VsdkDeviceDetector.BSG)
       {
         // DeviceType is filled in only for devices reporting the BSG ProgID; every other device
         // gets an empty string.
-        deviceType = deviceTypeId == 251 ? DeviceTypeEnum.BSG.ToString() : DeviceTypeEnum.None.ToString();
+        deviceType = deviceTypeId == 251 ? DeviceTypeEnum.dteBSG.ToString() : DeviceTypeEnum.dteUnknown.ToString();
       }
 
       var deviceInfo2 = deviceInfo as IDeviceInfo2;
@@ -113,7 +114,7 @@ namespace Ixdalin.VideoSdkApi
 
       string finalDeviceUrl = deviceInfo.URL;
 
-      if (deviceInfo.Type == DeviceTypeEnum.BSG && allUrls != null)
+      if (deviceInfo.Type == DeviceTypeEnum.dteBSG && allUrls != null)
       {
           if (supportsHttps)
           {
@@ -124,8 +125,44 @@ namespace Ixdalin.VideoSdkApi
           }
       }
 
-      return new DeviceData(ipAddress, deviceTypeId, deviceType, deviceInfo.ProgID, deviceInfo.SubType, deviceInfo.MacAddress, deviceInfo.Name,
+      return new DeviceData(ipAddress, deviceTypeId, deviceType, deviceInfo.ProgID, (StreamProcessingType)deviceInfo.SubType, deviceInfo.MacAddress, deviceInfo.Name,
           deviceInfo.Description, deviceInfo.Audio, finalDeviceUrl, allUrls, supportsHttps);
+    }
+
+    /// <summary>
+    /// Starts one detection run of the SDK's device finder; every device it reports arrives in
+    /// DeviceFinderDeviceDetected. A run that is still going is left alone.
+    /// </summary>
+    protected override void Start()
+    {
+      if (this.IsDetecting)
+      {
+        return;
+      }
+
+      if (this.deviceFinder == null)
+      {
+        this.deviceFinder = new DeviceFinderClass();
+        this.deviceFinder.DeviceDetected += this.DeviceFinderDeviceDetected;
+      }
+
+      this.deviceFinder.StartDetect(this.timeout);
+    }
+
+    /// <summary>
+    /// Ends the detection run and releases the device finder; a later Start creates a new one.
+    /// </summary>
+    protected override void Stop()
+    {
+      if (this.deviceFinder == null)
+      {
+        return;
+      }
+
+      this.deviceFinder.StopDetect();
+      this.deviceFinder.DeviceDetected -= this.DeviceFinderDeviceDetected;
+      Marshal.ReleaseComObject(this.deviceFinder);
+      this.deviceFinder = null;
     }
 
     protected override bool IsDetecting

@@ -232,4 +232,115 @@ namespace Ixdalin.VideoSDK.GCALib
         }
     }
 
+    /// <summary>
+    /// Connects the handlers of _IDeviceProxyEvents_Event to the component: one sink and one Advise cookie
+    /// per handler, the connection point is released with the last handler.
+    /// </summary>
+    internal sealed class _IDeviceProxyEvents_EventProvider : _IDeviceProxyEvents_Event, IDisposable
+    {
+        private readonly WeakReference m_wkConnectionPointContainer;
+        private ArrayList m_aEventSinkHelpers;
+        private IConnectionPoint m_ConnectionPoint;
+
+        public _IDeviceProxyEvents_EventProvider(object container)
+        {
+            m_wkConnectionPointContainer = new WeakReference((IConnectionPointContainer)container, false);
+        }
+
+        private void Init()
+        {
+            Guid iid = typeof(_IDeviceProxyEvents).GUID;
+            ((IConnectionPointContainer)m_wkConnectionPointContainer.Target).FindConnectionPoint(ref iid, out IConnectionPoint connectionPoint);
+            m_ConnectionPoint = connectionPoint;
+            m_aEventSinkHelpers = new ArrayList();
+        }
+
+        public event _IDeviceProxyEvents_ConnectionStateChangedEventHandler ConnectionStateChanged
+        {
+            add
+            {
+                lock (this)
+                {
+                    if (m_ConnectionPoint == null)
+                    {
+                        Init();
+                    }
+
+                    var sinkHelper = new _IDeviceProxyEvents_SinkHelper();
+                    m_ConnectionPoint.Advise(sinkHelper, out int cookie);
+                    sinkHelper.m_dwCookie = cookie;
+                    sinkHelper.m_ConnectionStateChangedDelegate = value;
+                    m_aEventSinkHelpers.Add(sinkHelper);
+                }
+            }
+
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null)
+                    {
+                        return;
+                    }
+
+                    for (int i = 0; i < m_aEventSinkHelpers.Count; i++)
+                    {
+                        var sinkHelper = (_IDeviceProxyEvents_SinkHelper)m_aEventSinkHelpers[i];
+                        if (sinkHelper.m_ConnectionStateChangedDelegate != null && sinkHelper.m_ConnectionStateChangedDelegate.Equals(value))
+                        {
+                            m_aEventSinkHelpers.RemoveAt(i);
+                            m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                            if (m_aEventSinkHelpers.Count == 0)
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            lock (this)
+            {
+                if (m_ConnectionPoint == null)
+                {
+                    return;
+                }
+
+                foreach (_IDeviceProxyEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
+                {
+                    m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                }
+
+                Marshal.ReleaseComObject(m_ConnectionPoint);
+                m_ConnectionPoint = null;
+                m_aEventSinkHelpers = null;
+            }
+        }
+    }
+
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    [ClassInterface(ClassInterfaceType.None)]
+    public sealed class _IDeviceProxyEvents_SinkHelper : _IDeviceProxyEvents
+    {
+        public _IDeviceProxyEvents_ConnectionStateChangedEventHandler m_ConnectionStateChangedDelegate;
+
+        public int m_dwCookie;
+
+        internal _IDeviceProxyEvents_SinkHelper()
+        {
+        }
+
+        public void ConnectionStateChanged(object pEventSource, ConnectResultEnum State)
+        {
+            m_ConnectionStateChangedDelegate?.Invoke(pEventSource, State);
+        }
+    }
+
 }

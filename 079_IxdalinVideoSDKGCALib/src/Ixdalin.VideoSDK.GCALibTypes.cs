@@ -468,8 +468,8 @@ namespace Ixdalin.VideoSDK.GCALib
         void AddItem([In, MarshalAs(UnmanagedType.Interface)] Ixdalin.VideoSDK.Live.NameValuePair pNameValuePair);
     }
 
-    // Source (event) dispinterfaces. The device finder and the device connector report through
-    // theirs; the other ones carry no event that a caller here subscribes to.
+    // Source (event) dispinterfaces. The device finder, the device connector and the device proxy
+    // report through theirs; the other ones carry no event that a caller here subscribes to.
 
     [ComVisible(false)]
     public delegate void _IDeviceFinderEvents_DeviceDetectedEventHandler([In, MarshalAs(UnmanagedType.Interface)] DeviceInfo pDeviceInfo);
@@ -513,14 +513,26 @@ namespace Ixdalin.VideoSDK.GCALib
         event _IDeviceConnectorEvents_ConnectResultEventHandler ConnectResult;
     }
 
+    [ComVisible(false)]
+    public delegate void _IDeviceProxyEvents_ConnectionStateChangedEventHandler([In, MarshalAs(UnmanagedType.IDispatch)] object pEventSource, [In] ConnectResultEnum State);
+
+    /// <summary>
+    /// Reports later changes of a connected device's state (for example creConnectionLost). IID not
+    /// in these sources.
+    /// </summary>
     [ComImport, Guid("614B0EBD-0640-4FD4-A0B2-F65A879B729E"), TypeLibType(TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _IDeviceProxyEvents
     {
+        [DispId(1), MethodImpl(MethodImplOptions.InternalCall)]
+        void ConnectionStateChanged([In, MarshalAs(UnmanagedType.IDispatch)] object pEventSource, [In] ConnectResultEnum State);
     }
 
-    [TypeLibType(TypeLibTypeFlags.FHidden), ComVisible(false)]
+    [ComEventInterface(typeof(_IDeviceProxyEvents), typeof(_IDeviceProxyEvents_EventProvider))]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    [ComVisible(false)]
     public interface _IDeviceProxyEvents_Event
     {
+        event _IDeviceProxyEvents_ConnectionStateChangedEventHandler ConnectionStateChanged;
     }
 
     [ComImport, Guid("03E3755F-7716-4D7A-91BE-877D665EF31F"), TypeLibType(TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]

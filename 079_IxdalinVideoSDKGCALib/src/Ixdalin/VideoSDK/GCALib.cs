@@ -273,6 +273,8 @@ namespace Ixdalin.VideoSDK.Device {
         [DispId(15)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void AcknowledgeAlarm();
+
+        public virtual extern event Ixdalin.VideoSDK.GCALib._IDeviceProxyEvents_ConnectionStateChangedEventHandler ConnectionStateChanged;
     }
     
     /// <summary>
