@@ -69,7 +69,11 @@ namespace Ixdalin.VideoSDK.GCALib
                             m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                             if (m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (Marshal.IsComObject(m_ConnectionPoint))
+                                {
+                                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                                }
+
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                             }
@@ -95,7 +99,11 @@ namespace Ixdalin.VideoSDK.GCALib
                     m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                 }
 
-                Marshal.ReleaseComObject(m_ConnectionPoint);
+                if (Marshal.IsComObject(m_ConnectionPoint))
+                {
+                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                }
+
                 m_ConnectionPoint = null;
                 m_aEventSinkHelpers = null;
             }
@@ -181,7 +189,11 @@ namespace Ixdalin.VideoSDK.GCALib
                             m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                             if (m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (Marshal.IsComObject(m_ConnectionPoint))
+                                {
+                                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                                }
+
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                             }
@@ -207,7 +219,11 @@ namespace Ixdalin.VideoSDK.GCALib
                     m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                 }
 
-                Marshal.ReleaseComObject(m_ConnectionPoint);
+                if (Marshal.IsComObject(m_ConnectionPoint))
+                {
+                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                }
+
                 m_ConnectionPoint = null;
                 m_aEventSinkHelpers = null;
             }
@@ -292,7 +308,11 @@ namespace Ixdalin.VideoSDK.GCALib
                             m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                             if (m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (Marshal.IsComObject(m_ConnectionPoint))
+                                {
+                                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                                }
+
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                             }
@@ -318,7 +338,11 @@ namespace Ixdalin.VideoSDK.GCALib
                     m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                 }
 
-                Marshal.ReleaseComObject(m_ConnectionPoint);
+                if (Marshal.IsComObject(m_ConnectionPoint))
+                {
+                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                }
+
                 m_ConnectionPoint = null;
                 m_aEventSinkHelpers = null;
             }
