@@ -12,5 +12,10 @@ namespace Ixdalin.Frontend.Framework.Wpf
     /// Flag signaling whether the tooltip message should be used to explain to the user why the command cannot be executed.
     /// </summary>
     bool HasPermission { get; set; }
+
+    /// <summary>
+    /// Raises CanExecuteChanged, so that bound controls ask CanExecute again.
+    /// </summary>
+    void RaiseCanExecuteChanged();
   }
 }
