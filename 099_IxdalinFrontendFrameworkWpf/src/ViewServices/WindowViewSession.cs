@@ -87,7 +87,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.ViewServices
                     break;
             }
 
-            return default;
+            return ViewReturnCode.Ok;
         }
 
         /// <summary>
