@@ -49,6 +49,42 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model
         }
         public bool TryGet(int id, out double result) => _doubleValues.TryGetValue(id, out result);
 
+        /// <summary>
+        /// Gets the value of the attribute from the store of type T (string, int, bool or double).
+        /// </summary>
+        public bool TryGet<T>(int id, out T result)
+        {
+            bool found;
+            object value;
+            if (typeof(T) == typeof(string))
+            {
+                found = TryGet(id, out string s);
+                value = s;
+            }
+            else if (typeof(T) == typeof(int))
+            {
+                found = TryGet(id, out int i);
+                value = i;
+            }
+            else if (typeof(T) == typeof(bool))
+            {
+                found = TryGet(id, out bool b);
+                value = b;
+            }
+            else if (typeof(T) == typeof(double))
+            {
+                found = TryGet(id, out double d);
+                value = d;
+            }
+            else
+            {
+                throw new System.NotSupportedException(typeof(T).Name);
+            }
+
+            result = found ? (T)value : default(T);
+            return found;
+        }
+
         public bool ContainsString(int id) => _stringValues.ContainsKey(id);
 
         public bool ContainsDouble(int id) => _doubleValues.ContainsKey(id);

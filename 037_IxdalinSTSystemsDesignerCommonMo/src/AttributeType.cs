@@ -8,6 +8,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model
         Double,
         Integer,
         Boolean,
-        String
+        String,
+        StringList
     }
 }

@@ -6,6 +6,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model
     public enum BomType
     {
         DataGrid,
-        TextData
+        TextData,
+        TopLevelContainer,
+        SystemsBomV2
     }
 }

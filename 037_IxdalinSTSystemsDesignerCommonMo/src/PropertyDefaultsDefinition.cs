@@ -13,6 +13,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model
     {
         private readonly IPropertyDefaultsStorage _storage;
         private bool _visible = true;
+        private bool _enabled = true;
 
         public PropertyDefaultsDefinition(
             ILocalizationService localizationService,
@@ -60,6 +61,22 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model
                 {
                     _visible = value;
                     RaisePropertyChanged(nameof(Visible));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the user can change the option.
+        /// </summary>
+        public bool Enabled
+        {
+            get => _enabled;
+            set
+            {
+                if (_enabled != value)
+                {
+                    _enabled = value;
+                    RaisePropertyChanged(nameof(Enabled));
                 }
             }
         }

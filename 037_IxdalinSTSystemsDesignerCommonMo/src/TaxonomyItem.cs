@@ -10,5 +10,21 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model
         public List<TaxonomyAspect> Aspects { get; set; } = new List<TaxonomyAspect>();
 
         public int Priority { get; set; }
+
+        /// <summary>
+        /// Copies the item and its aspects (the display texts are shared).
+        /// </summary>
+        public TaxonomyItem Copy()
+        {
+            var copy = new TaxonomyItem { Priority = Priority };
+            Aspects.ForEach(a => copy.Aspects.Add(new TaxonomyAspect
+            {
+                AspectId = a.AspectId,
+                ValueId = a.ValueId,
+                AspectDisplays = a.AspectDisplays,
+                ValueDisplays = a.ValueDisplays
+            }));
+            return copy;
+        }
     }
 }

@@ -84,7 +84,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                 return node.PropertyBag.GetProperty<string>("BOMProductName");
             }
             
-            if (node.ProductInfo.Attributes.TryGet(_levelVirtualParentAttribute, out var uiName))
+            if (node.ProductInfo.Attributes.TryGet(_levelVirtualParentAttribute, out string uiName))
             {
                 return _localizationService.GetValue(uiName);
             }

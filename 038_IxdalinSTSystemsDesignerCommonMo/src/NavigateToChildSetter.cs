@@ -36,7 +36,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
                 if (propertyParent != null)
                 {
-                    node.ProductInfo.Attributes.TryGet(_viewTemplateAttributeId, out var viewTemplate);
+                    node.ProductInfo.Attributes.TryGet(_viewTemplateAttributeId, out string viewTemplate);
                     
                     /*Navigate to property parent for 'PanelInterface' products
                      * Panel compliances and the frame & cassettes do not have a value of the property on top level.

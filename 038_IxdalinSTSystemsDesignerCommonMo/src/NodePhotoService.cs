@@ -103,13 +103,13 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 		{
 			// A combined name needs both this node's naming value and one from the first in-scope
 			// child that has one; otherwise the plain name is used.
-			if (node.ProductInfo.Attributes.TryGet(_productCombinationAttributeId, out var productNaming))
+			if (node.ProductInfo.Attributes.TryGet(_productCombinationAttributeId, out string productNaming))
 			{
 				var alternativeNode = _modelHelper.GetInScopeChildren(node).FirstOrDefault(c => c.ProductInfo.Attributes.ContainsString(_productCombinationAttributeId));
 
 				if (alternativeNode != null)
 				{
-					alternativeNode.ProductInfo.Attributes.TryGet(_productCombinationAttributeId, out var alternativeName);
+					alternativeNode.ProductInfo.Attributes.TryGet(_productCombinationAttributeId, out string alternativeName);
 
 					return string.Format(CombinedNameFormat, productNaming, alternativeName);
 				}
