@@ -17,6 +17,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model
             Type = type;
             _scopeRegistry = scopeRegistry;
             DisplayNameProvider = displayNameProvider;
+            Formatter = new DefaultPropertyFormatter();
+            Comparer = new DefaultPropertyComparer();
         }
 
         public string PropertyId { get; }
