@@ -114,6 +114,20 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Tests
             Assert.All(values, v => Assert.True(v.IsEnabled));
         }
 
+        [Fact]
+        public void GridValuesSortByTheirOwnOrderAndShowInTheLanguageCulture()
+        {
+            var definition = new PropertyDefinition("Current", typeof(decimal), null, null);
+
+            Assert.True(definition.Comparer.Compare(definition, "en", 10m, 9m) > 0);
+            Assert.True(definition.Comparer.Compare(definition, "en", null, 1m) < 0);
+            Assert.Equal(0, definition.Comparer.Compare(definition, "en", null, null));
+            Assert.True(definition.Comparer.Compare(definition, "en", "10", 9m) < 0);
+            Assert.Equal("1,5", definition.Formatter.GetString(definition, "de", 1.5m));
+            Assert.Equal("1.5", definition.Formatter.GetString(definition, "en", 1.5m));
+            Assert.Equal(string.Empty, definition.Formatter.GetString(definition, "en", null));
+        }
+
         private class CountParts : IPropertyGetter, IPropertySetter, IPropertyValidator
         {
             public object GetValue(Node node, PropertyDefinition propertyDefinition) => 1;
