@@ -2,11 +2,11 @@ using JetBrains.Annotations;
 
 using System;
 
-namespace Ixdalin.Utilities {
+namespace Ixdalin.Net {
     /// <summary>
     /// Host address and optional port number.
     /// </summary>
-    internal class FullNetworkAddress {
+    public class FullNetworkAddress {
         /// <summary>
         /// Host and Port are set only in the constructor.
         /// </summary>

@@ -3,6 +3,7 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
+using Ixdalin.Net;
 
 namespace Ixdalin.Utilities
 {
