@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using Ixdalin.Platform.Access.Client;
 using Ixdalin.Platform.Access.Client.Models;
 using Ixdalin.Vms.Shared.Access.AcsWrapper.Imp.DefaultMapper;
-using Ixdalin.Vms.Threading;
 using Ixdalin.Vms.Shared.Access.AcsWrapper.Imp.Proxy;
 using System.Net.Http;
 
