@@ -129,8 +129,9 @@ namespace Ixdalin.Vms.Shared.Access.AcsWrapper.Tests
             await AmsSite.Service<IAcsEventAndStatesService>(proxy).SubscribeEventsAsync(new List<string> { "rdr1" }, new Receiver(), None);
             site.Dispose();
 
-            site.WaitForState(ProxyConnectionState.LostConnection);
-            Assert.Equal(ProxyConnectionState.LostConnection, proxy.ConnectionState);
+            // The state event is queued while the proxy disposes itself, which drops queued events; the
+            // state itself is what stays.
+            Assert.True(SpinWait.SpinUntil(() => proxy.ConnectionState == ProxyConnectionState.LostConnection, 10000));
             await Assert.ThrowsAsync<ProxyCommunicationException>(() => AmsSite.Service<IAcsEntityService>(proxy).GetEntityTreeAsync(None));
         }
 
