@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Ixdalin.MessageBroker.Contracts.Payloads;
 using Ixdalin.MessageBroker.Contracts.Payloads.OssSo;
+using OssSoCard = Ixdalin.MessageBroker.Contracts.Payloads.OssSo.OssSoCard;
 
 namespace Ixdalin.MessageBroker.Contracts.RequestResponse.OssSo.Cards
 {

@@ -1,0 +1,9 @@
+namespace Ixdalin.MessageBroker.Contracts.RequestResponse
+{
+    /// <summary>
+    /// Marks a message that answers a request.
+    /// </summary>
+    public interface IResponse
+    {
+    }
+}
