@@ -16,7 +16,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using DateOnlyTimeOnly.AspNet;
-using DateOnlyTimeOnly.AspNet.Swashbuckle;
 using Swashbuckle.AspNetCore.Newtonsoft;
 
 namespace Ixdalin.Ace.Hosting.Authentication.Extensions
