@@ -65,15 +65,15 @@ namespace Ixdalin.Ace.Authorization.Client.Services
                     var workstation = _workstationNameResolver.GetHostName(remoteAddress);
                     var appItemId = _hostEnvironment?.ApplicationName;
                     var request = new UserAuthorizationRequest(token, workstation, appItemId);
-                    // Only one of the two tasks completes, so whichever is completed decides
-                    // between the success and error branches.
+                    // Only one of the two tasks completes successfully (the other is cancelled), so
+                    // whichever succeeded decides between the success and error branches.
                     var (response, fault) = await _requestClient.GetResponse<IAuthorizationResponse, IErrorResponse>(request);
 
-                    if (response.IsCompleted)
+                    if (response.IsCompletedSuccessfully)
                     {
                         HandleOkResponse(principal, (await response).Message);
                     }
-                    else if (fault.IsCompleted)
+                    else if (fault.IsCompletedSuccessfully)
                     {
                         throw new InvalidOperationException((await fault).Message.ErrorMessage);
                     }
