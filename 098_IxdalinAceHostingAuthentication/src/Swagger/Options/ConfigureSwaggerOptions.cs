@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Asp.Versioning.ApiExplorer;
 using Ixdalin.Ace.Hosting.Authentication.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -81,7 +82,8 @@ namespace Ixdalin.Ace.Hosting.Authentication.Swagger.Options
                 return;
             }
 
-            foreach (var description in versionProvider.ApiVersionDescriptions)
+            // The document of the first version is added by ConfigureCustomSwagger under OpenApiInfoVersion.
+            foreach (var description in versionProvider.ApiVersionDescriptions.Where(d => d.GroupName != OpenApiInfoVersion))
             {
                 options.SwaggerDoc(description.GroupName, new OpenApiInfo
                 {
