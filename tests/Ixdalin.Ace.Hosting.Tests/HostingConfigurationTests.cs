@@ -24,9 +24,7 @@ public sealed class HostingConfigurationTests
             var server = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
             {
                 ["HttpServer:Endpoints:Http:Scheme"] = "http",
-                ["HttpServer:Endpoints:Http:Port"] = "5000",
                 ["HttpServer:Endpoints:Https:Scheme"] = "https",
-                ["HttpServer:Endpoints:Https:Port"] = "5001",
                 ["HttpServer:Endpoints:Https:FilePath"] = path,
                 ["HttpServer:Endpoints:Https:Password"] = "pw",
             }).Build().GetSection("HttpServer").Get<HttpServerConfiguration>()!;
@@ -34,7 +32,7 @@ public sealed class HostingConfigurationTests
             var endpoint = server.GetHttpsEndpoint();
             using var loaded = CertificateHelper.LoadCertificate(endpoint, isForDecryption: true);
 
-            Assert.Equal(5001, endpoint.Port);
+            Assert.Equal("pw", endpoint.Password);
             Assert.Equal(certificate.Thumbprint, loaded.Thumbprint);
             // The secret providers decrypt with this key.
             using var key = loaded.GetRSAPrivateKey()!;

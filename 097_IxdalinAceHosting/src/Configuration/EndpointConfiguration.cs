@@ -5,10 +5,6 @@ namespace Ixdalin.Ace.Hosting.Configuration
     /// </summary>
     public class EndpointConfiguration
     {
-        public string Host { get; set; }
-
-        public int? Port { get; set; }
-
         public string Scheme { get; set; }
 
         public string StoreName { get; set; }

@@ -9,7 +9,5 @@ namespace Ixdalin.MessageBroker.Contracts.RequestResponse.CredentialHolders
     public interface ICredentialHolderResponse : IResponse
     {
         IList<CredentialHolder> CredentialHolders { get; }
-
-        PagingResponse PagingResponse { get; }
     }
 }

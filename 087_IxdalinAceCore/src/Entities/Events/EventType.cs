@@ -10,10 +10,6 @@ namespace Ixdalin.Ace.Core.Entities.Events
     {
         public string Id { get; set; }
 
-        public string DomainId { get; set; }
-
-        public string Name { get; set; }
-
         public IList<string> Categories { get; set; } = new List<string>();
 
         public IDictionary<string, string> Properties { get; set; } = new Dictionary<string, string>();
