@@ -305,9 +305,9 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf
             // "ServerInformationClient.GetIdTimeoutException", so identical failures from
             // different call sites are throttled separately. A true result means the trace was
             // absorbed into the count and nothing is written.
-            if (traceAccumulator?.AccumulateTrace(traceId: string.Join(".", callerType.Name, callerName + traceId),
-                                                  timeoutInMinutes: TraceAccumulatingTimeoutMinutes,
-                                                  accumulatedTrace: out accumulatedTrace) != true)
+            if (traceAccumulator?.AccumulateTrace(uniqueTraceId: string.Join(".", callerType.Name, callerName + traceId),
+                                                  allowedRepeatRate: TraceAccumulatingTimeoutMinutes,
+                                                  missedTraces: out accumulatedTrace) != true)
             {
                 // For example, if the same issue was suppressed 12 times since the last write, the
                 // next written message ends with "(Issue occurred 12 times since last trace)".

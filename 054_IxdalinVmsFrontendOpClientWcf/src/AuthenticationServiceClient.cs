@@ -9,6 +9,7 @@ using Ixdalin.Vms.Shared.WebServices.Contracts.AuthenticationService;
 using Ixdalin.Vms.Shared.WebServices.Contracts.Shared;
 using IAuthenticationService = Ixdalin.Vms.Shared.WebServices.Contracts.AuthenticationService.IAuthenticationService;
 using log4net;
+using AuthenticationResult = Ixdalin.Vms.Core.AuthenticationResult;
 
 namespace Ixdalin.Vms.Frontend.OpClient.Wcf
 {
@@ -22,14 +23,14 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf
 
         public AuthenticationServiceClient(
             Communication.ICentralServerProxyInfo parent,
-            Shared.Communication.Client.IClient<IAuthenticationService> client)
+            global::Ixdalin.Vms.Shared.Communication.Client.IClient<IAuthenticationService> client)
             : this(parent, client, new AuthenticationExceptionHandler())
         {
         }
 
         public AuthenticationServiceClient(
             Communication.ICentralServerProxyInfo parent,
-            Shared.Communication.Client.IClient<IAuthenticationService> client,
+            global::Ixdalin.Vms.Shared.Communication.Client.IClient<IAuthenticationService> client,
             IAuthenticationExceptionHandler authenticationExceptionHandler)
             : base(parent, client)
         {
@@ -77,7 +78,7 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf
         /// is thrown away.
         /// </summary>
         private bool TryCallOperation<TResult>(
-            Shared.Communication.Client.ISession<IAuthenticationService> session,
+            global::Ixdalin.Vms.Shared.Communication.Client.ISession<IAuthenticationService> session,
             Func<IAuthenticationService, TResult> operation,
             out TResult result)
         {
@@ -86,7 +87,7 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf
         }
 
         private bool TryCallOperation<TResult>(
-            Shared.Communication.Client.ISession<IAuthenticationService> session,
+            global::Ixdalin.Vms.Shared.Communication.Client.ISession<IAuthenticationService> session,
             Func<IAuthenticationService, TResult> operation,
             out TResult result,
             out AuthenticationResult authenticationResult)

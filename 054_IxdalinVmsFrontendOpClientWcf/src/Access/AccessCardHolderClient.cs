@@ -6,8 +6,6 @@ using Ixdalin.Vms.Frontend.OpClient.Communication;
 using Ixdalin.Vms.Shared.Communication.Client;
 using Ixdalin.Vms.Shared.WebServices.ClientContracts;
 using Ixdalin.Vms.Shared.WebServices.Contracts;
-using Ixdalin.Vms.Shared.WebServices.Contracts.AccessControl;
-using Ixdalin.Vms.Shared.WebServices.Contracts.AccessManagerRouting;
 using Ixdalin.Vms.Shared.WebServices.Contracts.Shared;
 
 namespace Ixdalin.Vms.Frontend.OpClient.Wcf.Access

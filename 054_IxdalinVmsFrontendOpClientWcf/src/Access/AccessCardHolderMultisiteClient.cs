@@ -4,8 +4,6 @@ using Ixdalin.Utilities;
 using Ixdalin.Vms.Frontend.OpClient.Communication;
 using Ixdalin.Vms.Shared.WebServices.ClientContracts;
 using Ixdalin.Vms.Shared.WebServices.Contracts;
-using Ixdalin.Vms.Shared.WebServices.Contracts.AccessControl;
-using Ixdalin.Vms.Shared.WebServices.Contracts.AccessManagerRouting;
 
 namespace Ixdalin.Vms.Frontend.OpClient.Wcf.Access
 {

@@ -51,7 +51,7 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.Alarms
 
         public async Task PublishCommentAsync(IEnumerable<IAlarmItem> alarms, string comment)
         {
-            Infrastructure.ArgumentGuard.ArgumentGuard.VerifyNullObject(alarms, nameof(alarms));
+            Ixdalin.Infrastructure.ArgumentGuard.ArgumentGuard.VerifyNullObject(alarms, nameof(alarms));
 
             // Sent one at a time in enumeration order; each waits for the previous call to finish.
             foreach (var alarm in alarms)

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 namespace Ixdalin.Vms.Frontend.OpClient.Wcf.Alarms
 {
-    using Infrastructure.ArgumentGuard;
+    using Ixdalin.Infrastructure.ArgumentGuard;
 
     /// <summary>
     /// See <see cref="IAlarmCommentPublisher"/>.

@@ -3,7 +3,7 @@ using Ixdalin.Infrastructure.ArgumentGuard;
 using Ixdalin.Vms.Shared.WebServices.Contracts.AlarmService;
 using System;
 using System.Linq;
-using VideoDeviceAlarmAction = Ixdalin.Vms.Frontend.OpClient.Communication.VideoDeviceAlarmAction;
+using VideoDeviceAlarmAction = Ixdalin.Vms.Frontend.OpClient.Wcf.Alarms.VideoDeviceAlarmAction;
 
 namespace Ixdalin.Vms.Frontend.OpClient.Wcf.Alarms
 {

@@ -1,5 +1,4 @@
 using System;
-using Ixdalin.Vms.Frontend.OpClient.Communication.Alarms;
 
 namespace Ixdalin.Vms.Frontend.OpClient.Wcf.Alarms
 {
