@@ -175,10 +175,10 @@ namespace Ixdalin.Vms.Shared.WebServices.ClientContracts
     [ServiceContract]
     public interface IAlarmServiceAsync : IAlarmService
     {
-        [OperationContract]
+        [OperationContract(Action = "http://tempuri.org/IAlarmService/ChangeAlarmState", ReplyAction = "http://tempuri.org/IAlarmService/ChangeAlarmStateResponse")]
         Task ChangeAlarmStateAsync(Guid alarmId, AlarmState requestedState);
 
-        [OperationContract]
+        [OperationContract(Action = "http://tempuri.org/IAlarmService/ChangeAlarmComment", ReplyAction = "http://tempuri.org/IAlarmService/ChangeAlarmCommentResponse")]
         Task ChangeAlarmCommentAsync(Guid alarmId, string comment);
     }
 }

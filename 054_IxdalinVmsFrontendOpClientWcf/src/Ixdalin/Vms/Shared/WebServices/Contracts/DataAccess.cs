@@ -146,25 +146,30 @@ namespace Ixdalin.Vms.Shared.WebServices.ClientContracts
     using Ixdalin.Vms.Shared.WebServices.Contracts.DataAccess;
     using Ixdalin.Vms.Shared.WebServices.Contracts.Shared;
 
+    internal static class DataAccessActions
+    {
+        public const string Ns = "http://tempuri.org/IDataAccessService/";
+    }
+
     /// <summary>
     /// The same contract with the task-based forms the client awaits (same operations on the wire).
     /// </summary>
     [ServiceContract]
     public interface IDataAccessServiceAsync : IDataAccessService
     {
-        [OperationContract]
+        [OperationContract(Action = "http://tempuri.org/IVersion/GetVersion", ReplyAction = "http://tempuri.org/IVersion/GetVersionResponse")]
         Task<Version> GetVersionAsync();
 
-        [OperationContract]
+        [OperationContract(Action = DataAccessActions.Ns + "GetAuthenticatedSessionInfo", ReplyAction = DataAccessActions.Ns + "GetAuthenticatedSessionInfoResponse")]
         Task<AuthenticatedSessionInfo> GetAuthenticatedSessionInfoAsync();
 
-        [OperationContract]
+        [OperationContract(Action = DataAccessActions.Ns + "SendClientInfo", ReplyAction = DataAccessActions.Ns + "SendClientInfoResponse")]
         Task SendClientInfoAsync(ClientInfo clientInfo);
 
-        [OperationContract]
+        [OperationContract(Action = DataAccessActions.Ns + "GetSessionNotifications", ReplyAction = DataAccessActions.Ns + "GetSessionNotificationsResponse")]
         Task<SessionNotification[]> GetSessionNotificationsAsync();
 
-        [OperationContract]
+        [OperationContract(Action = DataAccessActions.Ns + "GetCredentialHolders", ReplyAction = DataAccessActions.Ns + "GetCredentialHoldersResponse")]
         Task<CredentialHolderResult[]> GetCredentialHoldersAsync(CredentialHolderQueryParameters[] queryParameters);
     }
 }

@@ -63,6 +63,7 @@ namespace Ixdalin.Vms.Shared.WebServices.Contracts.Shared
         }
     }
 
+    [ServiceContract]
     public interface IVersion
     {
         [OperationContract]
