@@ -177,9 +177,9 @@ namespace Ixdalin.Vms.Frontend.OpClient.Communication
     }
 
     /// <summary>
-    /// A single-site client that polls its service: it initialises (e.g. signs in), then polls every polling
-    /// interval; a failed initialisation is retried after the connect interval, and a failed poll starts over
-    /// with the initialisation.
+    /// A single-site client that polls its service: it initialises (e.g. signs in) and polls at once, then every
+    /// polling interval; a failed initialisation is retried after the connect interval, and a failed poll starts
+    /// over with the initialisation after the connect interval.
     /// </summary>
     public abstract class PollingSingleSiteClient<TService, TClientInterface> : SingleSiteClient<TService, TClientInterface>
     {
@@ -245,14 +245,14 @@ namespace Ixdalin.Vms.Frontend.OpClient.Communication
                     {
                         initialized = await InitPollingAsync(session).ConfigureAwait(false);
                     }
-                    else
+
+                    if (initialized && !token.IsCancellationRequested)
                     {
                         initialized = await PollAsync(session).ConfigureAwait(false);
-                    }
-
-                    if (initialized)
-                    {
-                        wait = pollingInterval;
+                        if (initialized)
+                        {
+                            wait = pollingInterval;
+                        }
                     }
                 }
                 catch (Exception ex) when (!ex.IsCritical())
