@@ -283,7 +283,11 @@ namespace VmsServer
             using (new VmsServerHost(state, "127.0.0.1", int.Parse(Option("port", "8750"))))
             {
                 Console.WriteLine("VMS stand-in server {0} (version {1}) listening on port {2}; press Enter to stop.", state.ServerId, state.Version, Option("port", "8750"));
-                Console.ReadLine();
+                if (Console.ReadLine() == null)
+                {
+                    // No console input (e.g. started with < /dev/null): serve until the process is ended.
+                    System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+                }
             }
 
             return 0;
