@@ -36,8 +36,6 @@ namespace Ixdalin.Vms.Shared.Communication.WcfClient
             }
         }
 
-        public EndpointAddress Address => address;
-
         public static Uri MapAddress(Uri configured, string serverName, IReadOnlyDictionary<int, int> portMapping)
         {
             var builder = new UriBuilder(configured);

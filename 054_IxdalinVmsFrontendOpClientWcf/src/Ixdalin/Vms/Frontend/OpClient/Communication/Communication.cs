@@ -196,11 +196,6 @@ namespace Ixdalin.Vms.Frontend.OpClient.Communication
             this.connectInterval = connectInterval;
         }
 
-        public bool IsPolling
-        {
-            get { lock (pollingLock) { return pollingCancellation != null; } }
-        }
-
         protected void StartPolling()
         {
             lock (pollingLock)

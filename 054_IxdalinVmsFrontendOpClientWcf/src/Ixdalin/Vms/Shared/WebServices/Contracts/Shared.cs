@@ -36,11 +36,6 @@ namespace Ixdalin.Vms.Shared.WebServices.Contracts.Shared
             return IsAvailable(FindMembers(typeof(TDataContract), propertyName, MemberTypes.Property), serverVersion);
         }
 
-        public static bool IsMethodAvailable(this Version serverVersion, Type contract, string methodName)
-        {
-            return IsAvailable(FindMembers(contract, methodName, MemberTypes.Method), serverVersion);
-        }
-
         private static MemberInfo[] FindMembers(Type type, string name, MemberTypes memberTypes)
         {
             var types = new[] { type }.Concat(type.GetInterfaces());
