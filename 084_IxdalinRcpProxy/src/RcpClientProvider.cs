@@ -66,6 +66,11 @@ namespace Ixdalin.RcpProxy
             client = null;
         }
 
+        public long SubscribeEventMessages(RcpCallback rcpCallback, object obj = null)
+        {
+            return client.subscribeMessageCallback(rcpCallback, obj);
+        }
+
         public void UnSubscribeEventMessages(long id)
         {
             // An id of 0 is skipped, so a subscription that never happened can be passed in

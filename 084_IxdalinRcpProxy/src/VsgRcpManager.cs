@@ -9,7 +9,6 @@ namespace Ixdalin.RcpProxy
     using Ixdalin.RcpProxy.Events;
     using Ixdalin.RcpProxy.VsgDataStructures;
     using log4net;
-    using Opcodes = Vcs.RcpPlus.Opcodes;
     using RcpCallback = Vcs.RcpPlus.RcpCallback;
     using RcpHeader = Vcs.RcpPlus.RcpHeader;
     using RcpInputStream = Vcs.RcpPlus.RcpInputStream;
@@ -519,7 +518,7 @@ namespace Ixdalin.RcpProxy
             System.Collections.Generic.List<RcpEvent> lstRcpEvents = new System.Collections.Generic.List<RcpEvent>();
             var index = hdr.num - 1;
             var payloadWrapper = new RcpInputStreamProxy(payload);
-            switch (hdr.opCode)
+            switch ((Opcodes)hdr.opCode)
             {
                 case Opcodes.GetViprocAlarm:
                     {
@@ -633,7 +632,7 @@ namespace Ixdalin.RcpProxy
                     // ConnectionStateChanged fires when an online connection goes offline, when an
                     // offline one comes back online, and on every failed check while offline. A
                     // successful check while online raises nothing.
-                    if (IsConnected && status != RcpStatusCode.OK)
+                    if (IsConnected && status != RcpStatusCode.Success)
                     {
                         this.IsConnected = false;
                         this.ConnectionStateChanged?.Invoke(this, new ConnectionStateChangeArgs()
@@ -642,7 +641,7 @@ namespace Ixdalin.RcpProxy
                             Status = status
                         });
                     }
-                    else if (!IsConnected && status == RcpStatusCode.OK)
+                    else if (!IsConnected && status == RcpStatusCode.Success)
                     {
                         this.IsConnected = true;
                         this.ConnectionStateChanged?.Invoke(this, new ConnectionStateChangeArgs()
@@ -651,7 +650,7 @@ namespace Ixdalin.RcpProxy
                             Status = status
                         });
                     }
-                    else if (!IsConnected && status != RcpStatusCode.OK)
+                    else if (!IsConnected && status != RcpStatusCode.Success)
                     {
                         this.IsConnected = false;
                         this.ConnectionStateChanged?.Invoke(this, new ConnectionStateChangeArgs()

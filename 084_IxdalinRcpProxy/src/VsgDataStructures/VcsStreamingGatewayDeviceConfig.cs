@@ -178,7 +178,7 @@ namespace Ixdalin.RcpProxy.VsgDataStructures
                 throw new ArgumentOutOfRangeException(nameof(deviceId));
             }
 
-            VcsStreamingGatewayEncoderConfig encoderConfig = new VcsStreamingGatewayEncoderConfig(deviceId, deviceName, deviceUrl, protocol: CameraProtocol.Ixdalin);
+            VcsStreamingGatewayEncoderConfig encoderConfig = new VcsStreamingGatewayEncoderConfig(deviceId, deviceName, deviceUrl, cameraProtocol: CameraProtocol.Ixdalin);
             foreach (VsgRcppCameraConfig cameraConfig in cameras)
             {
                 VcsStreamingGatewayCameraConfig streamingCameraConfig = new VcsStreamingGatewayCameraConfig(cameraConfig.CameraId, cameraConfig.LineNumber, cameraConfig.StreamNumber, connectionType);
@@ -197,7 +197,7 @@ namespace Ixdalin.RcpProxy.VsgDataStructures
             }
 
             VcsStreamingGatewayEncoderConfig encoderConfig = new VcsStreamingGatewayEncoderConfig(deviceId, deviceName, deviceUrl,
-                protocol: CameraProtocol.Onvif)
+                cameraProtocol: CameraProtocol.Onvif)
             {
                 IsOnvifEventSubscriptionEnabled = subscribeToEvents,
             };
