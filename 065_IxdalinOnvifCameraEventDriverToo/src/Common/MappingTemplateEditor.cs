@@ -7,6 +7,7 @@ using log4net;
 using Ixdalin.OnvifCameraEventDriverTool.Models;
 using Ixdalin.RcpProxy.Events;
 using Ixdalin.Infrastructure.ArgumentGuard;
+using OnvifTopic = Ixdalin.RcpProxy.Events.OnvifTopic;
 
 namespace Ixdalin.OnvifCameraEventDriverTool.Common
 {

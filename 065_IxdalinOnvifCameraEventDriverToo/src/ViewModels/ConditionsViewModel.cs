@@ -9,6 +9,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
     using Ixdalin.OnvifProxy;
     using Ixdalin.RcpProxy.Events;
     using Ixdalin.Utilities;
+    using OnvifTopic = Ixdalin.OnvifProxy.OnvifTopic;
 
     public class ConditionsViewModel : CommonEditViewModel
     {

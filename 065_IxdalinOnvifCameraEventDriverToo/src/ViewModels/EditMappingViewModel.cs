@@ -17,6 +17,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Threading;
+using OnvifTopic = Ixdalin.OnvifProxy.OnvifTopic;
 
 namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
 {

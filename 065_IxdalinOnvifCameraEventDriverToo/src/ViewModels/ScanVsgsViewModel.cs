@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using Ixdalin.Frontend.Framework.Wpf;
-using Ixdalin.OnvifCameraEventDriverTool.GartevoApi;
 using Ixdalin.OnvifCameraEventDriverTool.Common;
 using Ixdalin.VideoSdkApi;
 

@@ -5,6 +5,7 @@ using System.Linq;
 using Ixdalin.OnvifCameraEventDriverTool.Models;
 using Ixdalin.OnvifProxy;
 using Ixdalin.RcpProxy.Events;
+using OnvifTopic = Ixdalin.OnvifProxy.OnvifTopic;
 
 namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
 {
