@@ -71,7 +71,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Common
         /// Returns the first Description attribute, or else the member name. The value must be a
         /// named member, because the lookup goes through a field of that name.
         /// </summary>
-        public static string GetEnumDescription(Enum enumValue)
+        public static string GetEnumDescription(this Enum enumValue)
         {
             if (enumValue == null)
             {
@@ -93,7 +93,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Common
         /// None means every device type. Only ids that LanlezoEventHelper allows editing are ever
         /// returned.
         /// </summary>
-        public static IEnumerable<LanlezoEventId> GetLanlezoEventIds(DeviceType deviceType = DeviceType.None)
+        public static IEnumerable<LanlezoEventId> GetLanlezoEventIds(this DeviceType deviceType)
         {
             List<LanlezoEventId> list = new List<LanlezoEventId>();
             var lanlezoEventIds = Enum.GetValues(typeof(LanlezoEventId)).Cast<LanlezoEventId>();
@@ -102,7 +102,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Common
                 // Some LanlezoEvents are not taken into account in RCP+ event driver. Do not show those in the drop downs.
                 if (LanlezoEventHelper.IsEditAllowed(lanlezoEventId))
                 {
-                    if (deviceType == DeviceType.None || LanlezoEventHelper.GetDeviceType(lanlezoEventId) == deviceType)
+                    if (deviceType == DeviceType.Unknown || LanlezoEventHelper.GetDeviceType(lanlezoEventId) == deviceType)
                     {
                         list.Add(lanlezoEventId);
                     }

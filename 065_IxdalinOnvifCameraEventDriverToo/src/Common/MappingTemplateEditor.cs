@@ -88,12 +88,12 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Common
                     IList<OnvifTopic> topics = new List<OnvifTopic>();
                     // Camera and encoder events share one topics list, so a topic used by both
                     // ends up as a single merged topic.
-                    foreach (LanlezoEventId lanlezoEventId in HelperMethods.GetLanlezoEventIds(DeviceType.Camera))
+                    foreach (LanlezoEventId lanlezoEventId in HelperMethods.GetLanlezoEventIds(DeviceType.Video))
                     {
                         this.UpdateMappingTemplate(camera.CameraId, lanlezoEventId, topics);
                     }
 
-                    foreach (LanlezoEventId lanlezoEventId in HelperMethods.GetLanlezoEventIds(DeviceType.Encoder))
+                    foreach (LanlezoEventId lanlezoEventId in HelperMethods.GetLanlezoEventIds(DeviceType.Audio))
                     {
                         this.UpdateMappingTemplate(camera.CameraId, lanlezoEventId, topics);
                     }
@@ -128,7 +128,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Common
 
                     IList<OnvifTopic> topics = new List<OnvifTopic>();
 
-                    foreach (LanlezoEventId lanlezoEventId in HelperMethods.GetLanlezoEventIds(DeviceType.Output))
+                    foreach (LanlezoEventId lanlezoEventId in HelperMethods.GetLanlezoEventIds(DeviceType.Relay))
                     {
                         this.UpdateMappingTemplate(relay.RelayId, lanlezoEventId, topics);
                     }
@@ -321,7 +321,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Common
             // cameras
             foreach (OnvifCamera onvifTopic in this.onvifDeviceEventMap.Cameras)
             {
-                foreach (LanlezoEventId lanlezoEventId in HelperMethods.GetLanlezoEventIds(DeviceType.Camera))
+                foreach (LanlezoEventId lanlezoEventId in HelperMethods.GetLanlezoEventIds(DeviceType.Video))
                 {
                     IEnumerable<LanlezoEventTopicPair> lanlezoTopicPairs = this.GetLanlezoEventFromTemplate(
                         onvifTopic.Topics, lanlezoEventId);
@@ -329,7 +329,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Common
                     this.AddLanlezoEventEditorItem(onvifTopic.CameraId, lanlezoEventId, lanlezoTopicPairs);
                 }
 
-                foreach (LanlezoEventId lanlezoEventId in HelperMethods.GetLanlezoEventIds(DeviceType.Encoder))
+                foreach (LanlezoEventId lanlezoEventId in HelperMethods.GetLanlezoEventIds(DeviceType.Audio))
                 {
                     IEnumerable<LanlezoEventTopicPair> lanlezoTopicPairs = this.GetLanlezoEventFromTemplate(
                         onvifTopic.Topics, lanlezoEventId);
@@ -341,7 +341,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Common
             // relays
             foreach (OnvifRelay onvifTopic in this.onvifDeviceEventMap.Relays)
             {
-                foreach (LanlezoEventId lanlezoEventId in HelperMethods.GetLanlezoEventIds(DeviceType.Output))
+                foreach (LanlezoEventId lanlezoEventId in HelperMethods.GetLanlezoEventIds(DeviceType.Relay))
                 {
                     IEnumerable<LanlezoEventTopicPair> lanlezoTopicPairs = this.GetLanlezoEventFromTemplate(
                         onvifTopic.Topics, lanlezoEventId);

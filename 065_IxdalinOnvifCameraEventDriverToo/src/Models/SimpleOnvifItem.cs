@@ -24,10 +24,10 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Models
 
         public SimpleOnvifItem()
         {
-            onvifDataType = OnvifDataType.STRING;
+            onvifDataType = OnvifDataType.Text;
             name = string.Empty;
             value = string.Empty;
-            MatchCondition = EventMatch.Contains;
+            MatchCondition = EventMatch.Any;
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Models
             {
                 switch (OnvifDataType)
                 {
-                    case OnvifDataType.BOOLEAN:
+                    case OnvifDataType.Boolean:
                         // Accepts "1" and "0" as well as "true" and "false" (any case, via
                         // bool.TryParse); "yes" fails.
                         if (value != null && (value.Equals("1", System.StringComparison.OrdinalIgnoreCase) || value.Equals("0", System.StringComparison.OrdinalIgnoreCase)))
@@ -135,12 +135,12 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Models
                         valid = bool.TryParse(value, out _);
                         break;
 
-                    case OnvifDataType.UINT32:
+                    case OnvifDataType.Integer:
                         // Rejects negative numbers, decimals and anything above 4294967295.
                         valid = uint.TryParse(value, out _);
                         break;
 
-                    case OnvifDataType.STRING:
+                    case OnvifDataType.Text:
                         valid = !string.IsNullOrWhiteSpace(value);
                         break;
                 }

@@ -26,7 +26,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Models
 
             List<SimpleItemType> items = new List<SimpleItemType>();
             List<SimpleItemTypeName> itemNames = new List<SimpleItemTypeName>();
-            EventMatch eventMatch = EventMatch.Contains;
+            EventMatch eventMatch = EventMatch.Any;
 
             // create sources
             foreach (Source sourceItem in trigger.Sources)

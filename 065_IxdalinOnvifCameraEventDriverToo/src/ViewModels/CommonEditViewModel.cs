@@ -14,7 +14,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
     public abstract class CommonEditViewModel : BindableBase, IDisposable
     {
         protected ObservableCollection<SimpleOnvifItem> originalCollection;
-        private RcpProxy.Events.EventMatch matchCondition = RcpProxy.Events.EventMatch.OnvifExtensionAndOnvifTopic;
+        private RcpProxy.Events.EventMatch matchCondition = RcpProxy.Events.EventMatch.All;
         private SimpleOnvifItem selectedItem;
         private LanlezoEventId lanlezoEventId;
 
@@ -78,12 +78,12 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
 
         public bool MatchConditionAny
         {
-            get { return matchCondition == RcpProxy.Events.EventMatch.OnvifExtension; }
+            get { return matchCondition == RcpProxy.Events.EventMatch.Any; }
             set
             {
                 // True means loose matching on the extension only. The choice is pushed to every
                 // row so all rows keep one shared condition.
-                matchCondition = value ? RcpProxy.Events.EventMatch.OnvifExtension : RcpProxy.Events.EventMatch.OnvifExtensionAndOnvifTopic;
+                matchCondition = value ? RcpProxy.Events.EventMatch.Any : RcpProxy.Events.EventMatch.All;
                 RaisePropertyChanged("MatchConditionAny");
                 foreach(var item in DataCollection)
                 {

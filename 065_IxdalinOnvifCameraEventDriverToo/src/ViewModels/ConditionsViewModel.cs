@@ -51,7 +51,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             if (lastItem != null)
             {
                 lastItem.Name = this.DataNames.Any() ? this.DataNames.First() : string.Empty;
-                lastItem.OnvifDataType = OnvifDataType.String;
+                lastItem.OnvifDataType = OnvifDataType.Text;
                 lastItem.Value = string.Empty;
             }
 

@@ -297,10 +297,10 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
 
             switch (e.Current)
             {
-                case ConnectResult.Timeout:
-                case ConnectResult.InvalidMetadataStream:
-                case ConnectResult.AuthenticationFailed:
-                case ConnectResult.CommandNotSupported:
+                case ConnectResult.TimedOut:
+                case ConnectResult.IncompatibleDevice:
+                case ConnectResult.InvalidCredentials:
+                case ConnectResult.ConnectionUnavailable:
                     ConnectionState = ConnectionState.Offline;
                     // Dispose sets this flag, so failures reported while tearing down never start
                     // the retry timer.
@@ -309,7 +309,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                         // Only a drop from NoResult or Success starts the retry. A move from one
                         // failure result to another leaves the timer alone, so retries are not
                         // started again for the same outage.
-                        if (e.Previous == ConnectResult.NoResult || e.Previous == ConnectResult.Success)
+                        if (e.Previous == ConnectResult.Initialized || e.Previous == ConnectResult.Connected)
                         {
                             cameraConnectTimer.Start();
                         }
@@ -358,7 +358,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                                 // holds what is shown.
                                 selectedTemplate.MappingTemplateEditor?.UpdateMappingTemplate();
 
-                                OnvifMapping ExportMapping = new OnvifMapping(selectedTemplate.OnvifDeviceMap, isExport: true);
+                                OnvifMapping ExportMapping = new OnvifMapping(selectedTemplate.OnvifDeviceMap, useVariables: true);
                                 var xmlSerializer = new XmlSerializer(typeof(OnvifMapping));
                                 using (var stream = new StreamWriter(filename))
                                 {
@@ -538,7 +538,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             // One proxy is created and reused for every retry.
             if (onvifDeviceProxy == null)
             {
-                onvifDeviceProxy = OnvifDeviceProxy.CreateOnvifDeviceProxy(OnvifDevice.DeviceUrl, OnvifDevice.DeviceProfile);
+                onvifDeviceProxy = OnvifDeviceProxy.CreateOnvifDeviceProxy(OnvifDevice.DeviceUrl, (OnvifDeviceProxy.OnvifDeviceProfile)OnvifDevice.DeviceProfile);
             }
 
             logger.Info($"Connecting to Onvif device IP:{DeviceIPAddres}, ID:{DeviceId}, Name: {DeviceName}.");
@@ -583,8 +583,8 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                     CameraId = camera.CameraId,                    
                 };
 
-                GetDeviceTopics(onvifMapping.Mapping, cam.Topics, DeviceType.Camera);
-                GetDeviceTopics(onvifMapping.Mapping, cam.Topics, DeviceType.Analytics);
+                GetDeviceTopics(onvifMapping.Mapping, cam.Topics, DeviceType.Video);
+                GetDeviceTopics(onvifMapping.Mapping, cam.Topics, DeviceType.Audio);
 
                 deviceMapping.Cameras.Add(cam);
             }

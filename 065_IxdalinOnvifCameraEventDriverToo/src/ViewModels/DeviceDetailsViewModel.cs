@@ -179,7 +179,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
         public void DisplayCustomMappingErrors()
         {
             Message = string.Empty;
-            Category = CommonInfoCategory.Information;
+            Category = CommonInfoCategory.Info;
             bool showLoadErrorMesage = false;
             string deviceIds = string.Empty;
             foreach (DeviceDetailsListItem device in Devices.ToList())
@@ -208,7 +208,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
         private async void UpdateEventMapping()
         {
             Message = string.Empty;
-            Category = CommonInfoCategory.Information;
+            Category = CommonInfoCategory.Info;
             AllowDeviceEditing = true;
 
             using (WaitCursor.ShowBusyCursor())
@@ -330,7 +330,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                         // For custom template, update the file type.
                         if (!device.SelectedTemplate.IsPreConfigured)
                         {
-                            device.SelectedTemplate.OnvifDeviceMap.MappingFileType = MappingFileType.SendToVsgRcp;
+                            device.SelectedTemplate.OnvifDeviceMap.MappingFileType = MappingFileType.Custom;
                             device.SelectedTemplate.MappingTemplateEditor?.UpdateMappingTemplate();
                         }
 
@@ -540,7 +540,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                 if (SelectedDevice.SelectedTemplate.IsPreConfigured)
                 {
                     var clonedMapping = SelectedDevice.SelectedTemplate.OnvifDeviceMap.Clone();
-                    clonedMapping.MappingFileType = MappingFileType.SendToVsgRcp;
+                    clonedMapping.MappingFileType = MappingFileType.Custom;
                     clonedMapping.MappingTableName = NextAvailableName(clonedMapping.MappingTableName);
 
                     templateToEdit = SelectedDevice.AddMappingTemplate(clonedMapping);

@@ -170,7 +170,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                 {
                     // Only ONVIF encoders are listed and null entries are skipped. If Encoders is
                     // null, null is passed on.
-                    var onvifCameraList = deviceConfig?.Encoders?.Where(x => x != null && x.CameraProtocol == CameraProtocol.CP_ONVIF);
+                    var onvifCameraList = deviceConfig?.Encoders?.Where(x => x != null && x.CameraProtocol == CameraProtocol.Onvif);
                     DeviceDetailsViewModel.UpdateDevices(onvifCameraList);
                     return;
                 }
@@ -285,7 +285,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                             var map = eventArgs.EditingTemplate.OnvifDeviceMap.Clone();
                             UpdateDeviceIds(item, map);
 
-                            var mappingTemplate = item.AddMappingTemplate(map, saveToFile: false);
+                            var mappingTemplate = item.AddMappingTemplate(map, isActiveOnVsg: false);
                             sendForDevices[item] = mappingTemplate;
                         }
                     }
@@ -300,7 +300,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                 {
                     EventMappingConfig eventMappingConfig = new EventMappingConfig();
                     // Each device gets its own config holding its single map, marked as TEMPLATE.
-                    keyValuePair.Value.OnvifDeviceMap.MappingFileType = MappingFileType.TEMPLATE;
+                    keyValuePair.Value.OnvifDeviceMap.MappingFileType = MappingFileType.Custom;
                     eventMappingConfig.OnvifDeviceMaps.Add(keyValuePair.Value.OnvifDeviceMap);
 
                     // The wait blocks until the callback fires, so devices are sent one after

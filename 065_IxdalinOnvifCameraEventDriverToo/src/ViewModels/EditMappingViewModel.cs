@@ -329,11 +329,11 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             {
                 switch (lanlezoEvent.DeviceType)
                 {
-                    case DeviceType.Camera:
+                    case DeviceType.Video:
                     // Virtual input events carry the camera ID as their line ID, matching the
                     // VirtualInput rows added under each camera in
                     // FillDeviceTypeFiltersAndLanlezoEvents.
-                    case DeviceType.VirtualInput:
+                    case DeviceType.Audio:
                         if (editingOnvifDevice.OnvifDevice.Cameras.Any(c => c.CameraId == lanlezoEvent.LineId))
                         {
                             matchingEvents.Add(lanlezoEvent);
@@ -492,7 +492,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             };
 
             LanlezoEventFilterList.Add(all);
-            foreach (LanlezoEventId lanlezoEventId in DeviceType.LanlezoUnknown.GetLanlezoEventIds())
+            foreach (LanlezoEventId lanlezoEventId in DeviceType.Unknown.GetLanlezoEventIds())
             {
                 LanlezoEventFilterList.Add(new LanlezoEventListItem()
                 {
@@ -527,7 +527,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             {
                 var cameraItem = new DeviceTypeItem
                 {
-                    DeviceType = DeviceType.Camera,
+                    DeviceType = DeviceType.Video,
                     DeviceTypeName = string.IsNullOrEmpty(camera.CameraName) ? string.Format("Camera {0}", camera.CameraId) : camera.CameraName,
                     DeviceFilterId = Guid.NewGuid()
                 };
@@ -536,7 +536,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                 AddLanlezoEvents(camera.CameraId, cameraItem.DeviceType, cameraItem.DeviceFilterId, onvifTopics);
                 // Virtual input rows are grouped under their camera's filter entry, using the
                 // camera ID.
-                AddLanlezoEvents(camera.CameraId, DeviceType.VirtualInput, cameraItem.DeviceFilterId, onvifTopics);
+                AddLanlezoEvents(camera.CameraId, DeviceType.Audio, cameraItem.DeviceFilterId, onvifTopics);
             }
 
             foreach (VcsStreamingGatewayInputConfig input in editingOnvifDevice.OnvifDevice.Inputs.OrderBy(i => i.InputId))
@@ -586,12 +586,12 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             foreach (LanlezoEventId lanlezoEventId in deviceType.GetLanlezoEventIds())
             {
                 EventType eventType = lanlezoEventId.GetEventType();
-                LanlezoEventEditorItem editor = editingTemplate.MappingTemplateEditor.GetLanlezoEventEditor(deviceId, lanlezoEventId, EventState.Start);
+                LanlezoEventEditorItem editor = editingTemplate.MappingTemplateEditor.GetLanlezoEventEditor(deviceId, lanlezoEventId, EventState.On);
                 LanlezoMappings.Add(new LanlezoMappingListItem(editor, onvifTopics, eventType) { DeviceFilterId = filterId });
 
-                if (eventType == EventType.StartStop)
+                if (eventType == EventType.State)
                 {
-                    editor = editingTemplate.MappingTemplateEditor.GetLanlezoEventEditor(deviceId, lanlezoEventId, EventState.Stop);
+                    editor = editingTemplate.MappingTemplateEditor.GetLanlezoEventEditor(deviceId, lanlezoEventId, EventState.Off);
                     LanlezoMappings.Add(new LanlezoMappingListItem(editor, onvifTopics, eventType) { DeviceFilterId = filterId });
                 }
             }

@@ -188,7 +188,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             if (!response.IsSuccess)
             {
                 // Verify whether VSG version is not supported and show message accordingly.
-                if (response.Status == RcpStatusCode.PARSING_VERSION_NOT_EXPECTED)
+                if (response.Status == RcpStatusCode.InvalidVersion)
                 {
                     if (response.Payload is Version vsgVersion)
                     {
@@ -200,7 +200,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                     }
                     Category = CommonInfoCategory.Warning;
                 }
-                else if (response.Status == RcpStatusCode.SERVICE_OFFLINE)
+                else if (response.Status == RcpStatusCode.RegistrationFailed)
                 {
                     // print error "Login failed, incorrect user name or password
                     Message = Resources.WrongCredential;

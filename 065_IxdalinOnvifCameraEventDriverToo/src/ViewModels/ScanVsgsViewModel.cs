@@ -105,7 +105,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             // A device is kept if its type contains "dteBSG", or if it supports main-stream-only
             // or multiple-stream processing. All other devices are logged and dropped.
             if (!e.DeviceData.DeviceType.Contains("dteBSG") &&
-                (e.DeviceData.ProcessingType != StreamProcessingType.MainStreamOnly && e.DeviceData.ProcessingType != StreamProcessingType.MultipleStreamSupport))
+                (e.DeviceData.ProcessingType != StreamProcessingType.Transmitter && e.DeviceData.ProcessingType != StreamProcessingType.Transcoder))
             {
                 Logger.DebugFormat("Sorted out {0} by device filter", e.DeviceData.IpAddress);
                 return;

@@ -51,7 +51,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                 // The first source name of the topic becomes the default, with "source_token" used
                 // when the topic has no sources or none was supplied.
                 newSource.Name = SourceNames.Any() ? SourceNames.First() : "source_token";
-                newSource.OnvifDataType = OnvifDataType.OnvifReferenceToken;
+                newSource.OnvifDataType = OnvifDataType.Text;
                 // The value defaults to the variable name linked to the selected event id.
                 newSource.Value = variableName;
             }

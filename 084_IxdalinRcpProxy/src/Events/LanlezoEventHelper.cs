@@ -39,7 +39,7 @@ namespace Ixdalin.RcpProxy.Events
             return lanlezoEventId.ToString();
         }
 
-        public static string GetVariableName(LanlezoEventId lanlezoEventId)
+        public static string GetVariableName(this LanlezoEventId lanlezoEventId)
         {
             var variableNames = ((VariableNameAttribute[])lanlezoEventId
                 .GetType()
@@ -58,7 +58,7 @@ namespace Ixdalin.RcpProxy.Events
         /// Throws instead of defaulting, so every event id passed here needs a DeviceType
         /// attribute.
         /// </summary>
-        public static DeviceType GetDeviceType(LanlezoEventId lanlezoEventId)
+        public static DeviceType GetDeviceType(this LanlezoEventId lanlezoEventId)
         {
             var deviceTypes = ((DeviceTypeAttribute[])lanlezoEventId
                 .GetType()
@@ -77,7 +77,7 @@ namespace Ixdalin.RcpProxy.Events
         /// Throws instead of defaulting, so every event id passed here needs an EventType
         /// attribute.
         /// </summary>
-        public static EventType GetEventType(LanlezoEventId lanlezoEventId)
+        public static EventType GetEventType(this LanlezoEventId lanlezoEventId)
         {
             var deviceTypes = ((EventTypeAttribute[])lanlezoEventId
                 .GetType()
@@ -113,7 +113,7 @@ namespace Ixdalin.RcpProxy.Events
         /// <summary>
         /// Returns whether the given string is a variable name
         /// </summary>
-        public static bool IsVariableName(string value)
+        public static bool IsVariableName(this string value)
         {
             // Exact, case-sensitive comparison against the placeholder tokens.
             return value == VideoSourceToken || 
