@@ -69,7 +69,12 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             get => selectedTopic;
             set
             {
-                SetProperty(ref selectedTopic, value);
+                // A combo box that cannot show the template's topic hands back null; that is no
+                // change and keeps the topic name.
+                if (!SetProperty(ref selectedTopic, value))
+                {
+                    return;
+                }
                 editor.TopicName = value?.TopicName ?? string.Empty;
                 RaisePropertyChanged(nameof(TopicName));
                 IsDirty = true;
