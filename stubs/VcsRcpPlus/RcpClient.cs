@@ -1,6 +1,6 @@
 // Stand-in for Vcs.RcpPlus.RcpClient (the RCP+ client library is not served). Speaks RCP+ over plain TCP
-// to the host and port of the URL (1756 when the URL names none); the real library's HTTPS tunnel is not
-// rebuilt. Each frame is a 4-byte TPKT header (3, 0, total length), the 16-byte RcpHeader and the payload.
+// to the host and port of the URL (1756 when the URL names none), whatever the URL's scheme; no TLS.
+// Each frame is a 4-byte TPKT header (3, 0, total length), the 16-byte RcpHeader and the payload.
 // On the first request the client connects and registers (tag 0xFF00, write) with the URL's user and
 // password: payload octet 1, octet 0, client id, "user:password" zero-terminated; the reply payload is
 // octet 1 (accepted) or 0 (refused), octet 0, the client id given; its header carries the session id.

@@ -197,6 +197,23 @@ namespace Ixdalin.RcpProxy.Tests
             }
         }
 
+        [Fact]
+        public void GatewayThatGoesAwayIsReportedOffline()
+        {
+            using (var manager = LoggedIn())
+            {
+                var changed = new TaskCompletionSource<ConnectionStateChangeArgs>();
+                manager.ConnectionStateChanged += (s, e) => changed.TrySetResult(e);
+
+                vsg.Dispose();
+
+                Assert.True(changed.Task.Wait(15000));
+                Assert.False(changed.Task.Result.IsOnline);
+                Assert.Equal(RcpStatusCode.ConnectionError, changed.Task.Result.Status);
+                Assert.False(manager.IsConnected);
+            }
+        }
+
         private IVsgRcpManager Manager(string password)
         {
             return factory.CreateVsgRcpManager(factory.CreateRcpClientProvider(vsg.Url(password)));
