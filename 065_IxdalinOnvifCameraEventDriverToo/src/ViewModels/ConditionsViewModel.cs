@@ -9,6 +9,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
     using Ixdalin.OnvifProxy;
     using Ixdalin.RcpProxy.Events;
     using Ixdalin.Utilities;
+    using OnvifTopic = Ixdalin.OnvifProxy.OnvifTopic;
 
     public class ConditionsViewModel : CommonEditViewModel
     {
@@ -50,7 +51,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             if (lastItem != null)
             {
                 lastItem.Name = this.DataNames.Any() ? this.DataNames.First() : string.Empty;
-                lastItem.OnvifDataType = OnvifDataType.String;
+                lastItem.OnvifDataType = OnvifDataType.Text;
                 lastItem.Value = string.Empty;
             }
 
