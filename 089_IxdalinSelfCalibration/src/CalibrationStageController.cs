@@ -12,7 +12,7 @@ using Ixdalin.SelfCalibration.Utilities;
 using Ixdalin.SelfCalibration.Properties;
 
 using DotNetMatrix;
-using Ixdalin.Controls.Canvas;
+using static Ixdalin.Controls.Canvas;
 using System.IO;
 using System.Xml.Serialization;
 using System.Drawing.Drawing2D;

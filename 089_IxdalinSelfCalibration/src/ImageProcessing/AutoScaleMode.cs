@@ -6,6 +6,7 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
     public enum AutoScaleMode
     {
         Off,
+        None = Off,
         Optimal,
         Full
     }

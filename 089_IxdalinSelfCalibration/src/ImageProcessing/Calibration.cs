@@ -3,12 +3,15 @@ using System.Windows.Forms;
 using Ixdalin.SelfCalibration.ImageProcessing;
 using System.Drawing;
 
-using Ixdalin.SelfCalibration.Math.GeneralMatrix;
+using DotNetMatrix;
 
 namespace Ixdalin.SelfCalibration.ImageProcessing
 {
     class Calibration : FrameProcessor
     {
+        /// <summary>Values of OrientationReferenceAxis: the world Y axis (side view) or Z axis (top view) points up.</summary>
+        internal const int YAxis = 1;
+        internal const int ZAxis = 2;
 
         private Resizer resizer_;
         private VanishingPointFinder vpFinder_ = null;

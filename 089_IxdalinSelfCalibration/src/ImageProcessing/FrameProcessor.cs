@@ -1,4 +1,4 @@
-using Ixdalin.Controls.Canvas;
+using static Ixdalin.Controls.Canvas;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

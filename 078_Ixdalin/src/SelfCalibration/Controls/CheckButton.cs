@@ -11,7 +11,8 @@ namespace Ixdalin.SelfCalibration.Controls
         {
             Left,
             Center,
-            Right
+            Right,
+            None
         }
 
         private Alignment align_ = Alignment.Center;

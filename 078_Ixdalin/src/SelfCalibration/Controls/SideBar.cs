@@ -255,7 +255,8 @@ public class SideBar : Panel
 	{
 			EQUAL,		/* distribute free space equally to all free-sized SideBarItems */			
 			NONE,			/* fixed-sized SideBarItems */
-			BOTTOM		/* all free space will be left at the bottom */
+			BOTTOM,		/* all free space will be left at the bottom */
+			Stack = NONE	/* SideBarItems keep their own sizes, stacked from the top */
 	};
 
   private List<SideBarItem> items = new List<SideBarItem>();
