@@ -169,14 +169,9 @@ namespace Ixdalin.SelfCalibration {
     unsafe private void ClearBuffers(bool full) {
       int pixel = 0;
       if (full) {
-        fixed (int* p = nextNeighbor_) {
-          // memset fills bytes, so -1 sets every int to -1 and 0 sets it to 0.
-          memset(p, 0, dimension_ * sizeof(int));
-        }
-
-        fixed (int* p = predecessor_) {
-          memset(p, -1, dimension_ * sizeof(int));
-        }
+        // Managed fills instead of ntdll's memset, which exists on Windows only.
+        Array.Clear(nextNeighbor_, 0, dimension_);
+        for (int i = 0; i < dimension_; i++) predecessor_[i] = -1;
       }
       else {
         // Only the window is reset, because the walk never leaves it.

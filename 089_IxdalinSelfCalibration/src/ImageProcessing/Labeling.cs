@@ -3,7 +3,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using AForge.Imaging;
 using AForge.Imaging.Filters;
-using Ixdalin.SelfCalibration.DataTypes;
 
 namespace Ixdalin.SelfCalibration.ImageProcessing
 {

@@ -88,12 +88,9 @@ namespace Ixdalin.SelfCalibration.Mathmatics
             }
 
             result.MinimizingPoint.ToArray().CopyTo(p, 0);
-            Matrix<double> jacobian = result.ModelInfoAtMinimum.Jacobian;
-            if (fjac != null && jacobian != null && fjac.Length >= m * n && jacobian.RowCount == m && jacobian.ColumnCount == n)
+            if (fjac != null && fjac.Length >= m * n)
             {
-                for (int i = 0; i < m; i++)
-                    for (int j = 0; j < n; j++)
-                        fjac[i * n + j] = jacobian[i, j];
+                FillJacobian(m, n, p, fjac);
             }
 
             switch (result.ReasonForExit)
@@ -116,6 +113,42 @@ namespace Ixdalin.SelfCalibration.Mathmatics
                     return -1;
                 default:
                     return 2;
+            }
+        }
+
+        /// <summary>
+        /// Forward-difference Jacobian (m x n, row major) of the residuals at p.
+        /// </summary>
+        private unsafe void FillJacobian(int m, int n, double[] p, double[] fjac)
+        {
+            double[] f0 = new double[m];
+            double[] f1 = new double[m];
+            double[] q = (double[])p.Clone();
+            fixed (double* pq = q)
+            fixed (double* pf0 = f0)
+            fixed (double* pf1 = f1)
+            {
+                if (!EvaluateUnsafe(pq, m, pf0))
+                {
+                    return;
+                }
+                for (int j = 0; j < n; j++)
+                {
+                    double h = 1e-6 * System.Math.Max(1.0, System.Math.Abs(p[j]));
+                    q[j] = p[j] + h;
+                    bool ok = EvaluateUnsafe(pq, m, pf1);
+                    q[j] = p[j];
+                    if (!ok)
+                    {
+                        return;
+                    }
+                    for (int i = 0; i < m; i++)
+                    {
+                        fjac[i * n + j] = (f1[i] - f0[i]) / h;
+                    }
+                }
+                // Leaves a model that keeps state from its evaluations at p.
+                EvaluateUnsafe(pq, m, pf1);
             }
         }
 
