@@ -11,7 +11,7 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
     /// point passes within InlierDistance pixels of both its end points. The best supported
     /// hypothesis takes its lines, and the search repeats on the rest, up to MaxNumberOfResults
     /// groups. A group's point is refined with OptimalVanishingPointFinder, and its covariance
-    /// comes from the pairwise intersections of its lines. The first frame after a reset tries all
+    /// comes from the intersections of its line pairs that are not almost parallel. The first frame after a reset tries all
     /// pairs of the longest lines (brute force); later frames start from the previous points.
     /// </summary>
     internal class LineGrouping : FrameProcessor
@@ -51,6 +51,7 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
         private int bruteForceLines_ = 60;
         private int updateLines_ = 20;
         private double inlierDistance_ = 2.0;
+        private double minPairSine_ = 0.03;
 
         internal override string Name
         {
@@ -244,8 +245,10 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
             {
                 for (int j = i + 1; j < n; j++)
                 {
+                    // Pairs of almost parallel lines intersect too uncertainly to count.
                     PointD p;
-                    if (set.lines[i].Intersect(set.lines[j], out p) == Line.IntersectResult.INTERESECTING)
+                    if (Math.Abs(Sine(set.lines[i], set.lines[j])) > minPairSine_
+                        && set.lines[i].Intersect(set.lines[j], out p) == Line.IntersectResult.INTERESECTING)
                     {
                         points.Add(p);
                     }
@@ -283,6 +286,12 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
                 c.Init(vp.X, vp.Y, c.VarianceX, c.VarianceY, c.Covariance);
             }
             set.covar = c;
+        }
+
+        /// <summary>Sine of the angle between the two lines.</summary>
+        private static double Sine(Line p, Line q)
+        {
+            return ((p.b.X - p.a.X) * (q.b.Y - q.a.Y) - (p.b.Y - p.a.Y) * (q.b.X - q.a.X)) / (p.len * q.len);
         }
 
         /// <summary>Homogeneous intersection of the two infinite lines.</summary>
