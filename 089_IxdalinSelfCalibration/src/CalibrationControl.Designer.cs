@@ -977,7 +977,7 @@ namespace Ixdalin.SelfCalibration
 
 		public void InitTranslation(string path, string lang)
 		{
-			Translator.SetFile(path + "\\selfcalibration_", lang);
+			Translator.SetFile(Path.Combine(path, "selfcalibration_"), lang);
 			this.InitializeTexts();
 		}
 

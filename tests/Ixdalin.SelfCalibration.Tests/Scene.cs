@@ -41,6 +41,22 @@ namespace Ixdalin.SelfCalibration.Tests
             return image;
         }
 
+        /// <summary>
+        /// A frontal view of a wall of horizontal and vertical lines (plumb lines).
+        /// </summary>
+        internal static Bitmap Wall()
+        {
+            Bitmap image = new Bitmap(Width, Height, PixelFormat.Format24bppRgb);
+            using (Graphics g = Graphics.FromImage(image))
+            using (Pen pen = new Pen(Color.Black, 3))
+            {
+                g.Clear(Color.White);
+                for (int x = 32; x < Width; x += 64) g.DrawLine(pen, x, 0, x, Height);
+                for (int y = 32; y < Height; y += 64) g.DrawLine(pen, 0, y, Width, y);
+            }
+            return image;
+        }
+
         private static void Draw(Graphics g, Pen pen, double f, double pan, double tilt, double[] c, double[] a, double[] b)
         {
             double[] pa = ToCamera(a, c, pan, tilt), pb = ToCamera(b, c, pan, tilt);
@@ -69,6 +85,44 @@ namespace Ixdalin.SelfCalibration.Tests
         private static PointF Project(double[] p, double f)
         {
             return new PointF((float)(Width / 2.0 + f * p[0] / p[2]), (float)(Height / 2.0 - f * p[1] / p[2]));
+        }
+    }
+}
+
+namespace Ixdalin.SelfCalibration.Tests
+{
+    internal static class Distortion
+    {
+        /// <summary>
+        /// Barrel-distorts an image with the radial model of LensDistortion: the distorted pixel d
+        /// shows the straight image at d * (1 + k1 * r²), r in units of half the width.
+        /// </summary>
+        internal static Bitmap Barrel(Bitmap straight, double k1)
+        {
+            int w = straight.Width, h = straight.Height;
+            Bitmap result = new Bitmap(w, h, PixelFormat.Format24bppRgb);
+            BitmapData src = straight.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+            BitmapData dst = result.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+            byte[] s = new byte[src.Stride * h];
+            byte[] d = new byte[dst.Stride * h];
+            System.Runtime.InteropServices.Marshal.Copy(src.Scan0, s, 0, s.Length);
+            for (int y = 0; y < h; y++)
+            {
+                for (int x = 0; x < w; x++)
+                {
+                    double nx = (2.0 * x - w) / w, ny = (2.0 * y - h) / w;
+                    double f = 1 + k1 * (nx * nx + ny * ny);
+                    int sx = (int)Math.Round((nx * f * w + w) / 2), sy = (int)Math.Round((ny * f * w + h) / 2);
+                    for (int c = 0; c < 3; c++)
+                    {
+                        d[y * dst.Stride + x * 3 + c] = sx >= 0 && sy >= 0 && sx < w && sy < h ? s[sy * src.Stride + sx * 3 + c] : (byte)255;
+                    }
+                }
+            }
+            System.Runtime.InteropServices.Marshal.Copy(d, 0, dst.Scan0, d.Length);
+            straight.UnlockBits(src);
+            result.UnlockBits(dst);
+            return result;
         }
     }
 }

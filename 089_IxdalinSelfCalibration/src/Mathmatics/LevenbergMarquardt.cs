@@ -38,41 +38,30 @@ namespace Ixdalin.SelfCalibration.Mathmatics
                 return 3;
             }
 
-            bool failed = false;
+            // Box constraints are kept by projecting the parameters into [min, max] before every
+            // evaluation, so a start on a bound can still move inwards.
+            double[] lower = useBounds ? min : null;
+            double[] upper = useBounds ? max : null;
             Func<Vector<double>, Vector<double>, Vector<double>> model = (par, x) =>
+                Vector<double>.Build.DenseOfArray(EvaluateOrThrow(Clamp(par.ToArray(), lower, upper), m));
+            // Forward differences with the step of the native library: 1e-4 * |p|, at least 1e-6.
+            Func<Vector<double>, Vector<double>, Matrix<double>> derivatives = (par, x) =>
             {
-                double[] pa = par.ToArray();
-                double[] f = new double[m];
-                if (!failed && !canceled_)
-                {
-                    unsafe
-                    {
-                        fixed (double* pp = pa)
-                        fixed (double* pf = f)
-                        {
-                            failed = !EvaluateUnsafe(pp, m, pf);
-                        }
-                    }
-                }
-                if (failed || canceled_)
-                {
-                    throw new OperationCanceledException();
-                }
-                return Vector<double>.Build.DenseOfArray(f);
+                double[] jac = new double[m * n];
+                Jacobian(m, n, Clamp(par.ToArray(), lower, upper), upper, jac);
+                return Matrix<double>.Build.Dense(m, n, (i, j) => jac[i * n + j]);
             };
 
             Vector<double> observedX = Vector<double>.Build.Dense(m, i => i);
             Vector<double> observedY = Vector<double>.Build.Dense(m);
-            IObjectiveModel objective = ObjectiveFunction.NonlinearModel(model, observedX, observedY, null, 1);
-            Vector<double> start = Vector<double>.Build.DenseOfArray(p);
-            Vector<double> lower = useBounds && min != null ? Vector<double>.Build.DenseOfArray(min) : null;
-            Vector<double> upper = useBounds && max != null ? Vector<double>.Build.DenseOfArray(max) : null;
+            IObjectiveModel objective = ObjectiveFunction.NonlinearModel(model, derivatives, observedX, observedY);
+            Vector<double> start = Vector<double>.Build.DenseOfArray(Clamp(p, lower, upper));
 
             NonlinearMinimizationResult result;
             try
             {
                 LevenbergMarquardtMinimizer solver = new LevenbergMarquardtMinimizer(maximumIterations: iterations);
-                result = solver.FindMinimum(objective, start, lower, upper);
+                result = solver.FindMinimum(objective, start);
             }
             catch (OperationCanceledException)
             {
@@ -87,10 +76,17 @@ namespace Ixdalin.SelfCalibration.Mathmatics
                 return 4;
             }
 
-            result.MinimizingPoint.ToArray().CopyTo(p, 0);
+            Clamp(result.MinimizingPoint.ToArray(), lower, upper).CopyTo(p, 0);
             if (fjac != null && fjac.Length >= m * n)
             {
-                FillJacobian(m, n, p, fjac);
+                try
+                {
+                    Jacobian(m, n, p, upper, fjac);
+                }
+                catch (OperationCanceledException)
+                {
+                    return -1;
+                }
             }
 
             switch (result.ReasonForExit)
@@ -117,39 +113,73 @@ namespace Ixdalin.SelfCalibration.Mathmatics
         }
 
         /// <summary>
-        /// Forward-difference Jacobian (m x n, row major) of the residuals at p.
+        /// The residuals at p; a failed or cancelled evaluation throws OperationCanceledException.
         /// </summary>
-        private unsafe void FillJacobian(int m, int n, double[] p, double[] fjac)
+        private unsafe double[] EvaluateOrThrow(double[] p, int m)
         {
-            double[] f0 = new double[m];
-            double[] f1 = new double[m];
-            double[] q = (double[])p.Clone();
-            fixed (double* pq = q)
-            fixed (double* pf0 = f0)
-            fixed (double* pf1 = f1)
+            double[] pa = (double[])p.Clone();
+            double[] f = new double[m];
+            bool ok = false;
+            if (!canceled_)
             {
-                if (!EvaluateUnsafe(pq, m, pf0))
+                fixed (double* pp = pa)
+                fixed (double* pf = f)
                 {
-                    return;
+                    ok = EvaluateUnsafe(pp, m, pf);
                 }
-                for (int j = 0; j < n; j++)
-                {
-                    double h = 1e-6 * System.Math.Max(1.0, System.Math.Abs(p[j]));
-                    q[j] = p[j] + h;
-                    bool ok = EvaluateUnsafe(pq, m, pf1);
-                    q[j] = p[j];
-                    if (!ok)
-                    {
-                        return;
-                    }
-                    for (int i = 0; i < m; i++)
-                    {
-                        fjac[i * n + j] = (f1[i] - f0[i]) / h;
-                    }
-                }
-                // Leaves a model that keeps state from its evaluations at p.
-                EvaluateUnsafe(pq, m, pf1);
             }
+            if (!ok || canceled_)
+            {
+                throw new OperationCanceledException();
+            }
+            return f;
+        }
+
+        /// <summary>
+        /// Forward-difference Jacobian (m x n, row major) of the residuals at p; the model is
+        /// evaluated at p last, so one that keeps state from its evaluations is left at p.
+        /// </summary>
+        private void Jacobian(int m, int n, double[] p, double[] upper, double[] fjac)
+        {
+            double[] q = (double[])p.Clone();
+            for (int j = 0; j < n; j++)
+            {
+                double h = Step(p, upper, j);
+                q[j] = p[j] + h;
+                double[] f1 = EvaluateOrThrow(q, m);
+                q[j] = p[j];
+                for (int i = 0; i < m; i++)
+                {
+                    fjac[i * n + j] = f1[i];
+                }
+            }
+            double[] f0 = EvaluateOrThrow(p, m);
+            for (int j = 0; j < n; j++)
+            {
+                double h = Step(p, upper, j);
+                for (int i = 0; i < m; i++)
+                {
+                    fjac[i * n + j] = (fjac[i * n + j] - f0[i]) / h;
+                }
+            }
+        }
+
+        /// <summary>Difference step for parameter j, backwards at an upper bound.</summary>
+        private static double Step(double[] p, double[] upper, int j)
+        {
+            double h = System.Math.Max(System.Math.Abs(1e-4 * p[j]), 1e-6);
+            return upper != null && p[j] + h > upper[j] ? -h : h;
+        }
+
+        private static double[] Clamp(double[] p, double[] lower, double[] upper)
+        {
+            double[] q = (double[])p.Clone();
+            for (int j = 0; j < q.Length; j++)
+            {
+                if (lower != null && q[j] < lower[j]) q[j] = lower[j];
+                if (upper != null && q[j] > upper[j]) q[j] = upper[j];
+            }
+            return q;
         }
 
         /// <summary>
