@@ -1,0 +1,85 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Ixdalin.SelfCalibration.Tests
+{
+    /// <summary>
+    /// The programs' windows under Xvfb: the calibration wizard hosted in a form, exporting through
+    /// an IDataExport plug-in, and Program.Main's MahalanobisCluster tool.
+    /// </summary>
+    public class HostTests
+    {
+        private class RecordingExport : IDataExport
+        {
+            internal Control Parent;
+            internal CalibrationData Data;
+
+            public string Name { get { return "recording"; } }
+
+            public void InitializeUserInterface(Control parent) { Parent = parent; }
+
+            public void SetCalibrationData(CalibrationData data) { Data = data; }
+        }
+
+        [Fact]
+        public void AcceptButtonHandsTheCalibrationToTheExportPlugin()
+        {
+            using (Form form = new Form { Width = 1100, Height = 760 })
+            {
+                CalibrationControl control = new CalibrationControl { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                Application.DoEvents();
+                RecordingExport export = new RecordingExport();
+                control.RegisterDataExportHandler(export);
+
+                CalibrationStageController controller = control.Controller;
+                controller.RunSelfCalibration(0, 0);
+                for (int i = 0; i < 12 && controller.CurrentState != CalibrationStageController.State.Done; i++)
+                {
+                    Bitmap image = Scene.Render(600, 30, 25);
+                    using (Bitmap canvas = new Bitmap(Scene.Width, Scene.Height))
+                    using (Graphics overlay = Graphics.FromImage(canvas))
+                    {
+                        controller.ProcessImage(ref image, overlay);
+                    }
+                    image.Dispose();
+                }
+
+                // The button sits on the wizard's last page, which is out of the control tree until shown.
+                Button accept = (Button)typeof(CalibrationControl).GetField("exportBtn_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(accept, new object[] { EventArgs.Empty });
+                control.AbortAll();
+                Application.DoEvents();
+
+                Assert.Same(control, export.Parent);
+                Assert.NotNull(export.Data);
+                Assert.InRange(export.Data.InnerOrientation.Array[0][0], 540, 660);
+                Assert.Equal(Scene.Width, export.Data.ImageDimension.imageWidth);
+            }
+        }
+
+        [Fact]
+        public void MahalanobisToolClustersClickedPoints()
+        {
+            using (MahalanobisCluster form = new MahalanobisCluster())
+            {
+                form.Show();
+                Application.DoEvents();
+                MethodInfo click = typeof(MahalanobisCluster).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                foreach (Point p in new[] { new Point(100, 100), new Point(104, 103), new Point(98, 106), new Point(400, 380) })
+                {
+                    click.Invoke(form, new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
+                }
+                form.Refresh();
+
+                System.Collections.IList clusters = (System.Collections.IList)typeof(MahalanobisCluster)
+                    .GetField("clusters_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.Equal(2, clusters.Count);
+            }
+        }
+    }
+}
