@@ -8,8 +8,9 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
 {
     /// <summary>
     /// Shows a finished calibration: a reference box of side BoxSize standing on the ground plane,
-    /// projected through K and R. The world's up direction is -y; the ground plane lies
-    /// GroundLevel + ManualGroundPlaneOffset below the world origin, at which the camera looks.
+    /// projected through K and R. The world's up direction is +y, as for the camera height
+    /// (CalibrationUtil.GetCameraHeight is the camera's y); the ground plane is y = GroundLevel +
+    /// ManualGroundPlaneOffset, the world origin being the point the camera looks at.
     /// With the VerifyTool the left mouse button moves the box over the ground, the wheel resizes
     /// it (ScaleChanged), Shift+wheel turns it, and a right-button drag measures a distance on the
     /// ground in MeasureScaleFactor units.
@@ -53,7 +54,7 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
             set { boxSize_ = value; }
         }
 
-        /// <summary>Model distance from the world origin down to the ground plane.</summary>
+        /// <summary>Height (y) of the ground plane in model units.</summary>
         public double GroundLevel
         {
             get { return groundLevel_; }
@@ -111,7 +112,7 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
         {
             GeneralMatrix T = GeneralMatrix.Identity(4, 4);
             T.Array[0][3] = offsetX_;
-            T.Array[1][3] = -(groundLevel_ + manualOffset_);
+            T.Array[1][3] = groundLevel_ + manualOffset_;
             T.Array[2][3] = offsetZ_;
             T_ = T;
         }
@@ -218,7 +219,7 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
 
         /// <summary>
         /// Draws the box through K, R, the placement T (or none) and a turn by angle about the up
-        /// axis. The bottom square lies at y = groundOffset, the top one boxSize higher. fullBox
+        /// axis. The bottom square lies at y = groundOffset, the top one boxSize higher (+y). fullBox
         /// draws all twelve edges, else only the bottom square and the corner posts; edgeLength
         /// (0..1) draws that share of each edge from both of its ends.
         /// </summary>
@@ -244,7 +245,7 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
             }
 
             double h = boxSize / 2.0;
-            double y0 = groundOffset, y1 = groundOffset - boxSize;
+            double y0 = groundOffset, y1 = groundOffset + boxSize;
             double[][] corners =
             {
                 new double[] { -h, y0, -h, 1 }, new double[] { h, y0, -h, 1 }, new double[] { h, y0, h, 1 }, new double[] { -h, y0, h, 1 },
