@@ -120,6 +120,46 @@ namespace Ixdalin.SelfCalibration.Tests
         }
 
         [Fact]
+        public void GroundDistancesKeepTheSceneProportions()
+        {
+            CalibrationStageController controller = NewController();
+            controller.RunSelfCalibration(0, 0);
+            RunFrames(controller, () => Scene.Render(600, 30, 25), 12).Dispose();
+            CalibrationData data = controller.Calibration;
+
+            // Two ground points 8 units apart, seen by a camera 6 units above the ground; pixels
+            // relative to the centre of the processed (aspect-corrected) frame.
+            double sy = (double)controller.ImageHeight / Scene.Height;
+            PointF a = Scene.ImagePoint(600, 30, 25, -4, 0, 0), b = Scene.ImagePoint(600, 30, 25, 4, 0, 0);
+            DotNetMatrix.GeneralMatrix pa, pb;
+            Assert.True(CalibrationUtil.ScreenToGroundPlane(data.InnerOrientation, data.OuterOrientation, a.X - Scene.Width / 2f, (float)((a.Y - Scene.Height / 2f) * sy), 0, out pa));
+            Assert.True(CalibrationUtil.ScreenToGroundPlane(data.InnerOrientation, data.OuterOrientation, b.X - Scene.Width / 2f, (float)((b.Y - Scene.Height / 2f) * sy), 0, out pb));
+            double dx = pa.Array[0][0] - pb.Array[0][0], dz = pa.Array[2][0] - pb.Array[2][0];
+            double height = CalibrationUtil.GetCameraHeight(data.InnerOrientation, data.OuterOrientation);
+
+            Assert.InRange(Math.Sqrt(dx * dx + dz * dz) / height, 8.0 / 6 * 0.9, 8.0 / 6 * 1.1);
+        }
+
+        [Fact]
+        public void ResizingTheReferenceBoxRescalesTheCameraHeight()
+        {
+            CalibrationStageController controller = NewController();
+            controller.RunSelfCalibration(0, 0);
+            RunFrames(controller, () => Scene.Render(600, 30, 25), 12).Dispose();
+            float before = controller.CameraHeight;
+            float reference = 0;
+            controller.ScaleFactorChanged += (height, scale) => reference = height;
+
+            // VerifyTool: the wheel over the video grows the box by 10 %.
+            Ixdalin.Controls.Canvas.TransformedMouseEventArgs wheel = new Ixdalin.Controls.Canvas.TransformedMouseEventArgs(new PointF(300, 300)) { MouseButton = 3, Wheel = 0.1f };
+            Assert.True(controller.HandleMouseEvent(wheel, FrameProcessor.ToolStates.VerifyTool));
+
+            Assert.True(wheel.Consumed);
+            Assert.Equal(0.44f, reference, 3);
+            Assert.Equal(before / 1.1f, controller.CameraHeight, 3);
+        }
+
+        [Fact]
         public void CalibrationSnapshotRestoresTheCamera()
         {
             CalibrationStageController controller = NewController();

@@ -71,6 +71,12 @@ namespace Ixdalin.SelfCalibration.Tests
             g.DrawLine(pen, Project(pa, f), Project(pb, f));
         }
 
+        /// <summary>Image position of a scene point.</summary>
+        internal static PointF ImagePoint(double focal, double panDeg, double tiltDeg, double x, double y, double z)
+        {
+            return Project(ToCamera(new double[] { x, y, z }, new double[] { 0, 6, -14 }, panDeg * Math.PI / 180, tiltDeg * Math.PI / 180), focal);
+        }
+
         private static double[] ToCamera(double[] p, double[] c, double pan, double tilt)
         {
             double x = p[0] - c[0], y = p[1] - c[1], z = p[2] - c[2];
