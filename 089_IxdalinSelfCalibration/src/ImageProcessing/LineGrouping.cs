@@ -315,7 +315,8 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
             foreach (Line l in r.lines)
             {
                 double dx = l.b.X - l.a.X, dy = l.b.Y - l.a.Y;
-                if (dx * (sx == 0 && sy == 0 ? 1 : sx) + dy * sy < 0)
+                // Lines have no orientation: each is turned to agree with the sum so far.
+                if (dx * sx + dy * sy < 0)
                 {
                     dx = -dx;
                     dy = -dy;
