@@ -63,6 +63,89 @@ namespace Ixdalin.SelfCalibration.Tests
         }
 
         [Fact]
+        public void WizardReadsACameraSnapshotStreamWithTheCredentialsOfTheUrl()
+        {
+            byte[] png;
+            using (Bitmap scene = Scene.Render(600, 30, 25))
+            using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
+            {
+                scene.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                png = stream.ToArray();
+            }
+
+            System.Net.HttpListener listener = null;
+            int port = 0;
+            for (int attempt = 0; listener == null && attempt < 20; attempt++)
+            {
+                port = new Random().Next(20000, 60000);
+                System.Net.HttpListener l = new System.Net.HttpListener { AuthenticationSchemes = System.Net.AuthenticationSchemes.Basic };
+                l.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                try { l.Start(); listener = l; } catch (System.Net.HttpListenerException) { }
+            }
+            Assert.NotNull(listener);
+            string user = null;
+            System.Threading.Thread server = new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    while (listener.IsListening)
+                    {
+                        System.Net.HttpListenerContext context = listener.GetContext();
+                        System.Net.HttpListenerBasicIdentity identity = context.User == null ? null : context.User.Identity as System.Net.HttpListenerBasicIdentity;
+                        if (identity != null && identity.Name == "admin" && identity.Password == "secret")
+                        {
+                            user = identity.Name;
+                            context.Response.ContentType = "image/png";
+                            context.Response.OutputStream.Write(png, 0, png.Length);
+                        }
+                        else
+                        {
+                            context.Response.StatusCode = 401;
+                        }
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }) { IsBackground = true };
+            server.Start();
+
+            try
+            {
+                using (Form form = new Form())
+                {
+                    CalibrationControl control = new CalibrationControl { Dock = DockStyle.Fill };
+                    form.Controls.Add(control);
+                    form.Show();
+                    Application.DoEvents();
+                    CalibrationData.ImageDimensions dimensions = default(CalibrationData.ImageDimensions);
+                    System.Threading.ManualResetEvent received = new System.Threading.ManualResetEvent(false);
+                    control.FirstFrameReceived += (sender, dim) => { dimensions = dim; received.Set(); };
+
+                    Assert.True(control.Connect("http://admin:secret@127.0.0.1:" + port + "/snapshot.png"));
+                    // The download completes through the UI thread's message loop.
+                    bool arrived = false;
+                    for (int i = 0; i < 300 && !arrived; i++)
+                    {
+                        Application.DoEvents();
+                        arrived = received.WaitOne(50);
+                    }
+                    control.AbortAll();
+
+                    Assert.True(arrived);
+                    Assert.Equal("admin", user);
+                    Assert.Equal(Scene.Width, dimensions.imageWidth);
+                    Assert.Equal(Scene.Height, dimensions.imageHeight);
+                }
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
+
+        [Fact]
         public void MahalanobisToolClustersClickedPoints()
         {
             using (MahalanobisCluster form = new MahalanobisCluster())
