@@ -25,11 +25,11 @@ namespace Ixdalin.MAP.Communication.Protocol
         public delegate void AuthenticationSuccessfulHandler(object sender, EventArgs e);
 		public delegate void AuthenticationFailedHandler(object sender, AuthenticationResponseReceivedEventArgs e);
 		public delegate void DisconnectedHandler(object sender, EventArgs e);
-		public delegate void HeartbeatSentHandler(object sender, EventArgs e);
-		public delegate void HeartbeatAckReceivedHandler(object sender, EventArgs e);
-		public delegate void HeartbeatTimeoutHandler(object sender, EventArgs e);
+		public delegate void HeartbeatSentHandler(object sender, HeartbeatSentEventArgs e);
+		public delegate void HeartbeatAckReceivedHandler(object sender, HeartbeatAckReceivedEventArgs e);
+		public delegate void HeartbeatTimeoutHandler(object sender, HeartbeatTimeoutEventArgs e);
 		public delegate void InactivityTimeoutHandler(object sender, EventArgs e);
-		public delegate void ConnectionLostHandler(object sender, EventArgs e);
+		public delegate void ConnectionLostHandler(object sender, ConnectionLostEventArgs e);
 		public delegate void ConnectionClosedHandler(object sender, EventArgs e);
 
         private enum AuthenticationType
@@ -88,6 +88,7 @@ namespace Ixdalin.MAP.Communication.Protocol
 		private ManualResetEvent m_HeartbeatAckReady = new ManualResetEvent(false);
 		private int m_HeartbeatTimeout = 30000;
 		private int m_HeartbeatInterval = 20000;
+		private DateTime m_HeartbeatSentTimestamp;
 
 		private System.Threading.Timer m_InactivityWatchdog = null;
 		private int m_InactivityTimeout = 900000;
@@ -200,6 +201,28 @@ namespace Ixdalin.MAP.Communication.Protocol
 		public bool IsAuthenticated
 		{
 			get { return m_IsAuthenticated; }
+		}
+
+		/// <summary>
+		/// True (the default): each socket goes through an SSH tunnel to the panel; false: plain TCP
+		/// to the panel ports.
+		/// </summary>
+		public bool IsSecure
+		{
+			set { m_IsSecure = value; }
+			get { return m_IsSecure; }
+		}
+
+		/// <summary>
+		/// Whether this connection is open and signed in to the panel and with the user that the
+		/// connection info names, so that a session for it can share this connection.
+		/// </summary>
+		public bool IsOpen(ConnectionInfo connectionInfo)
+		{
+			return m_IsAuthenticated && m_RtSocket != null && m_RtSocket.IsConnected() &&
+				String.Equals(Hostname, connectionInfo.Hostname, StringComparison.OrdinalIgnoreCase) &&
+				GetPort(SocketTypes.REALTIME) == connectionInfo.GetPort(SocketTypes.REALTIME) &&
+				m_AuthenticatedUserID == connectionInfo.UserID && m_AuthenticatedPasscode == connectionInfo.Passcode;
 		}
 
 		#endregion
@@ -404,7 +427,7 @@ namespace Ixdalin.MAP.Communication.Protocol
 						m_HeartbeatAckReady.Set();
 
 						if (HeartbeatAckReceived != null)
-							HeartbeatAckReceived.Invoke(this, new EventArgs());
+							HeartbeatAckReceived.Invoke(this, new HeartbeatAckReceivedEventArgs(m_HeartbeatSentTimestamp));
 					};
 
 					try
@@ -417,10 +440,11 @@ namespace Ixdalin.MAP.Communication.Protocol
 								m_HeartbeatAckReady.Reset();
 								m_HeartbeatTimeoutEvent.Reset();
 
+								m_HeartbeatSentTimestamp = DateTime.Now;
 								m_RtSocket.Heartbeat();
 
 								if (HeartbeatSent != null)
-									HeartbeatSent.Invoke(this, new EventArgs());
+									HeartbeatSent.Invoke(this, new HeartbeatSentEventArgs(m_HeartbeatSentTimestamp));
 
 								// Start timeout watchdog
 								ResetHeartbeatWatchdog();
@@ -436,7 +460,7 @@ namespace Ixdalin.MAP.Communication.Protocol
 											String.Format("Heartbeat to {0} timed out within {1} seconds", Hostname, m_HeartbeatTimeout / 1000));
 
 										if (HeartbeatTimeout != null)
-											HeartbeatTimeout.Invoke(this, new EventArgs());
+											HeartbeatTimeout.Invoke(this, new HeartbeatTimeoutEventArgs());
 									}).Start();
 									break;
 								}
@@ -594,7 +618,7 @@ namespace Ixdalin.MAP.Communication.Protocol
                             m_Logger.Error(String.Format("Send to tunnel error [port={0}]", port), ex);
 
                         if (connectionLostHandler != null)
-                            connectionLostHandler.Invoke(sshSession, new EventArgs());
+                            connectionLostHandler.Invoke(sshSession, new ConnectionLostEventArgs());
                     }
 				});
 			localReceiveThread.Start();
@@ -636,7 +660,7 @@ namespace Ixdalin.MAP.Communication.Protocol
                             m_Logger.Error(String.Format("Receive from tunnel error [port={0}]", port), ex);
 
                         if (connectionLostHandler != null)
-                            connectionLostHandler.Invoke(sshSession, new EventArgs());
+                            connectionLostHandler.Invoke(sshSession, new ConnectionLostEventArgs());
                     }
 				});
 			tunnelReceiveThread.Start();
@@ -678,6 +702,7 @@ namespace Ixdalin.MAP.Communication.Protocol
 						m_RtSshSession = sshSession;
 						m_RtSocket.Open(IPAddress.Loopback.ToString(), sshLocalPort);
 					}
+					m_RtSocket.Connection = this;
 					m_RtSocket.PacketSent += OnSocketPacketSent;
 					m_RtSocket.PacketReceived += OnSocketPacketReceived;
 					break;

@@ -31,6 +31,12 @@ namespace Ixdalin.MAP.Communication.Protocol
         /// </summary>
         private readonly List<byte> m_ReceiveBuffer = new List<byte>();
 
+        /// <summary>
+        /// The panel connection that opened this socket (set for the real-time socket), so that a
+        /// handler of BadDataReceived can tell which connection the bad packet came on.
+        /// </summary>
+        public Connection Connection { get; internal set; }
+
         protected PacketProtocol()
         {
             DataReceived += new DataReceivedHandler(PacketProtocol_DataReceived);
