@@ -7,10 +7,7 @@ using log4net;
 using System.Net.Sockets;
 
 using Ixdalin.MAP.Communication.Common;
-using Ixdalin.MAP.Communication.Common.Interfaces;
 using Ixdalin.MAP.Communication.Protocol;
-using Ixdalin.Utilities.Net.Sockets;
-using Ixdalin.Utilities.Misc.Geo;
 using Ixdalin.Utilities;
 
 namespace Ixdalin.MAP.Communication.Gateway{
@@ -445,6 +442,38 @@ namespace Ixdalin.MAP.Communication.Gateway{
             ResponseTypes response = GetUserDBConnection(sessionKey).UserDBSocket.ModifyUser( user, sessionKey );
             if ( m_Logger.IsInfoEnabled ) {
                 m_Logger.InfoFormat ( "End ModifyUser sessionKey={0}; user={1}; response={2}", 
+                  sessionKey, user, response );
+            }
+            return response;
+        }
+
+        /**
+        * Adds a user in the OII form of the user record.
+        */
+        public ResponseTypes AddUserforOII( string sessionKey, User user ) {
+            if ( m_Logger.IsInfoEnabled ) {
+                m_Logger.InfoFormat ( "Start AddUserforOII sessionKey={0}; user={1}",
+                  sessionKey, user );
+            }
+            ResponseTypes response = GetUserDBConnection(sessionKey).UserDBSocket.AddUserforOII( user, sessionKey );
+            if ( m_Logger.IsInfoEnabled ) {
+                m_Logger.InfoFormat ( "End AddUserforOII sessionKey={0}; user={1}; response={2}",
+                  sessionKey, user, response );
+            }
+            return response;
+        }
+
+        /**
+        * Modifies an existing user in the OII form of the user record.
+        */
+        public ResponseTypes ModifyUserforOII( string sessionKey, User user ) {
+            if ( m_Logger.IsInfoEnabled ) {
+                m_Logger.InfoFormat ( "Start ModifyUserforOII sessionKey={0}; user={1}",
+                  sessionKey, user );
+            }
+            ResponseTypes response = GetUserDBConnection(sessionKey).UserDBSocket.ModifyUserForOII( user, sessionKey );
+            if ( m_Logger.IsInfoEnabled ) {
+                m_Logger.InfoFormat ( "End ModifyUserforOII sessionKey={0}; user={1}; response={2}",
                   sessionKey, user, response );
             }
             return response;

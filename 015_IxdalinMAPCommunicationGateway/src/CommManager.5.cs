@@ -1,5 +1,4 @@
 using Ixdalin.MAP.Communication.Common;
-using Ixdalin.MAP.Communication.Gateway.DLL;
 using log4net;
 using log4net.Config;
 using System;

@@ -34,6 +34,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 					connection.SetPort(SocketTypes.ConfigFile, connectionInfo.GetPort(SocketTypes.ConfigFile));
 					connection.FingerPrint = connectionInfo.FingerPrint;
 					connection.SshPort = connectionInfo.SshPort;
+					connection.IsSecure = m_IsSecure;
 					// Handlers are attached before Open, so no authentication or status event
 					// raised while opening can be missed.
 					InitializeEventHandlers(connection);
@@ -271,7 +272,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 			Connection connectionlocal = connection;
 
 			connection.RealTimeSocket.BadDataReceived +=
-				delegate(object sender, BadDataReceivedEventArgs  e)
+				delegate(object sender, Packet e)
 				{
 					if (m_Logger.IsErrorEnabled) m_Logger.Error("Connection received bad RT Data.");
 					PacketProtocol packetProtocol = sender as PacketProtocol;
@@ -357,7 +358,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				};
 
 			connection.RealTimeSocket.SetHeartbeatPeriodResponseReceived +=
-				delegate(object sender, SetHeartbeatPeriodResponseReceivedEventArgs e)
+				delegate(object sender, EventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("HeartbeatPeriodResponse Received");
 					Session session = FindAuthorizationInProgressSession(connectionlocal);

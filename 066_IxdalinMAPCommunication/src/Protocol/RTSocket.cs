@@ -27,7 +27,8 @@ namespace Ixdalin.MAP.Communication.Protocol
     ///   Request...Status, ClearEventMemory, TestAlarmRequest, TestBattery, CommunicatorTest   SIID
     ///   Get/SetSystemUserState/Passcode userType [, state | text passcode]
     ///   Heartbeat, Reboot, ResetPersistentData, RequestPanelStatus, RequestBusyStatus,
-    ///   RequestSystemTime, ...DatabaseConnectionRequest                 (no payload)
+    ///   RequestSystemTime, RequestCurrentConfigPath, ...DatabaseConnectionRequest   (no payload)
+    ///   FileReadRequest                 text path
     /// replies (code of the command)
     ///   AuthenticatePasscode(Dialup)    ack, error code
     ///   RequestPanelStatus, RequestBusyStatus   status
@@ -868,6 +869,16 @@ namespace Ixdalin.MAP.Communication.Protocol
         public void RequestClearEventMemory(string areaSIID)
         {
             Send(CommandTypes.ClearEventMemory, Siid(areaSIID));
+        }
+
+        public void RequestCurrentConfigPath()
+        {
+            Send(CommandTypes.RequestCurrentConfigPath);
+        }
+
+        public void FileReadRequest(string path)
+        {
+            Send(CommandTypes.FileReadRequest, path);
         }
 
         public void UserDatabaseConnectionRequest()
