@@ -109,6 +109,22 @@ namespace Ixdalin.MAP.Communication.Gateway
 		}
 
 		/// <summary>
+		/// Returns the first session on the given connection that has finished signing in, or null:
+		/// the session whose listener gets the connection's real-time events.
+		/// </summary>
+		private Session FindAuthenticatedSession(Connection connection)
+		{
+			lock (m_RtSessions)
+			{
+				return m_RtSessions.Find(
+					delegate(Session session)
+					{
+						return session.Connection == connection && session.IsAuthenticated;
+					});
+			}
+		}
+
+		/// <summary>
 		/// Resolves a client's key to a session that has finished signing in. An empty or unknown
 		/// key raises ArgumentException. A session still signing in, or one that failed to, raises
 		/// ServerException.
@@ -295,7 +311,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, EventMessageTwoSiidReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("EventMessage Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnEventMessageTwoSiidReceived(e);
@@ -306,7 +322,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, EventMessageOneSiidReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("EventMessage Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnEventMessageOneSiidReceived(e);
@@ -317,7 +333,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, EventMessageNoSiidReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("EventMessage Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnEventMessageNoSiidReceived(e);
@@ -328,7 +344,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, PointStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("PointStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnPointStatusReceived(e);
@@ -339,7 +355,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, PanelStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("PanelStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnPanelStatusReceived(e);
@@ -350,7 +366,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, BusyStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("BusyStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnBusyStatusReceived(e);
@@ -361,7 +377,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, EventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("HeartbeatPeriodResponse Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnSetHeartbeatPeriodResponseReceived(e);
@@ -372,7 +388,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, OutputStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("OutputStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnOutputStatusReceived(e);
@@ -383,7 +399,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, AreaStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("AreaStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnAreaStatusReceived(e);
@@ -394,7 +410,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, DeviceStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("DeviceStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnDeviceStatusReceived(e);
@@ -405,7 +421,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, SimPinStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("SimStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnSimPinStatusReceived(e);
@@ -416,7 +432,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, DeactivateStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("DeactivateStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnDeactivateStatusReceived(e);
@@ -427,7 +443,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, ArmingDeviceStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("ArmingDeviceStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnArmingDeviceStatusReceived(e);
@@ -438,7 +454,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, AreaEventReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("AreaEventToRPS Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnAreaEventReceived(e);
@@ -449,7 +465,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, ArmingStateChangeReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("AreaArmingState Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnArmingStateChangeReceived(e);
@@ -460,7 +476,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, BlockStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("BlockStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnBlockStatusReceived(e);
@@ -471,7 +487,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, BypassStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("BlockEventStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnBypassStatusReceived(e);
@@ -482,7 +498,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, CommEventReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("CommEventStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnCommEventReceived(e);
@@ -493,7 +509,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, InternalProgramReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("InternalPgm Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnInternalProgramReceived(e);
@@ -504,7 +520,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, SerialNumberReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("SerialNumber Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnSerialNumberReceived(e);
@@ -515,7 +531,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, SystemTimeReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("SystemTime Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnSystemTimeReceived(e);
@@ -526,7 +542,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, UserEventReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("UserEvent Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnUserEventReceived(e);
@@ -537,7 +553,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, TestAlarmRequestStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("TestAlarmRequestStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnTestAlarmRequestStatusReceived(e);

@@ -214,15 +214,16 @@ namespace Ixdalin.MAP.Communication.Protocol
 		}
 
 		/// <summary>
-		/// Whether this connection is open and signed in to the panel and with the user that the
-		/// connection info names, so that a session for it can share this connection.
+		/// Whether this connection's real-time socket is open to the panel, port and user that the
+		/// connection info names (signed in or still signing in), so that a session for it can
+		/// share this connection.
 		/// </summary>
 		public bool IsOpen(ConnectionInfo connectionInfo)
 		{
-			return m_IsAuthenticated && m_RtSocket != null && m_RtSocket.IsConnected() &&
+			return m_RtSocket != null && m_RtSocket.IsConnected() &&
 				String.Equals(Hostname, connectionInfo.Hostname, StringComparison.OrdinalIgnoreCase) &&
 				GetPort(SocketTypes.REALTIME) == connectionInfo.GetPort(SocketTypes.REALTIME) &&
-				m_AuthenticatedUserID == connectionInfo.UserID && m_AuthenticatedPasscode == connectionInfo.Passcode;
+				m_ConnectingUserID == connectionInfo.UserID && m_ConnectingPasscode == connectionInfo.Passcode;
 		}
 
 		#endregion
