@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Text;
 using Ixdalin.MAP.Communication.Common;
 
@@ -228,7 +230,7 @@ namespace Ixdalin.MAP.Communication.Protocol
                         (Enum.IsDefined(typeof(EventMessageTypes), code) ? ProcessEvent((EventMessageTypes)code, r)
                                                                           : ProcessReply(code, r, ti.e));
             }
-            catch (ArgumentException)
+            catch (BadPayloadException)
             {
                 known = false;
             }
@@ -529,13 +531,29 @@ namespace Ixdalin.MAP.Communication.Protocol
 
         private void Raise<T>(Delegate handler, T args)
         {
-            if (handler != null)
+            if (handler == null)
+                return;
+            try
+            {
                 handler.DynamicInvoke(this, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                // a subscriber's exception goes on as the subscriber threw it
+                ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+            }
+        }
+
+        private class BadPayloadException : Exception
+        {
+            internal BadPayloadException(string message) : base(message)
+            {
+            }
         }
 
         /// <summary>
-        /// Reads the payload fields in order; running past the end throws ArgumentException, which
-        /// ProcessResponse reports as bad data.
+        /// Reads the payload fields in order; running past the end throws BadPayloadException,
+        /// which ProcessResponse reports as bad data.
         /// </summary>
         private class PayloadReader
         {
@@ -555,7 +573,7 @@ namespace Ixdalin.MAP.Communication.Protocol
             private byte[] Take(int count)
             {
                 if (count > Remaining)
-                    throw new ArgumentException("Payload too short");
+                    throw new BadPayloadException("Payload too short");
                 byte[] bytes = new byte[count];
                 Array.Copy(m_Data, m_Position, bytes, 0, count);
                 m_Position += count;
@@ -587,7 +605,7 @@ namespace Ixdalin.MAP.Communication.Protocol
             {
                 int end = Array.IndexOf(m_Data, (byte)0, m_Position);
                 if (end < 0)
-                    throw new ArgumentException("Text not terminated");
+                    throw new BadPayloadException("Text not terminated");
                 string text = Encoding.UTF8.GetString(m_Data, m_Position, end - m_Position);
                 m_Position = end + 1;
                 return text;
@@ -597,7 +615,14 @@ namespace Ixdalin.MAP.Communication.Protocol
             {
                 ushort year = UShort();
                 byte[] b = Take(5);
-                return new DateTime(year, b[0], b[1], b[2], b[3], b[4]);
+                try
+                {
+                    return new DateTime(year, b[0], b[1], b[2], b[3], b[4]);
+                }
+                catch (ArgumentOutOfRangeException)
+                {
+                    throw new BadPayloadException("Invalid time");
+                }
             }
 
             internal byte[] Rest()
