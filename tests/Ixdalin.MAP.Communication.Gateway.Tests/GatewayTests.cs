@@ -110,6 +110,26 @@ namespace Ixdalin.MAP.Communication.Gateway.Tests
         }
 
         [Fact]
+        public void DownloadConfigurationFiles_ListenerGetsThePanelsFiles()
+        {
+            using (PanelServer panel = new PanelServer(0, 0, "000001", "123456"))
+            {
+                CommManager gateway = new CommManager();
+                RecordingListener listener = new RecordingListener();
+                string session = SignIn(gateway, listener, Info(panel, "123456"));
+                string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mapsock-config-" + Guid.NewGuid().ToString("N"));
+
+                gateway.DownloadConfigurationFiles(session, folder);
+
+                List<FileInfoEventArgs> files = (List<FileInfoEventArgs>)listener.Next("OnConfigurationDownloadSuccess");
+                Assert.Equal("panel.xml", files.Single().FileName);
+                Assert.Contains(ConnectionTests.Output, System.Text.Encoding.UTF8.GetString(files.Single().Data));
+                Assert.False(System.IO.Directory.Exists(folder));
+                gateway.EndSession(session);
+            }
+        }
+
+        [Fact]
         public void WrongPasscode_ListenerToldAndSessionEnded()
         {
             using (PanelServer panel = new PanelServer(0, 0, "000001", "123456"))
