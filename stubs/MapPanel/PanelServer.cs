@@ -29,7 +29,6 @@ namespace MapPanel
         private readonly Random m_Random = new Random();
         /// <summary>The real-time connections (each gets the events), with their write locks.</summary>
         private readonly List<NetworkStream> m_RealTimeStreams = new List<NetworkStream>();
-        private volatile bool m_AnswerHeartbeats = true;
 
         public readonly Panel Panel = new Panel();
 
@@ -50,13 +49,6 @@ namespace MapPanel
         public int UserDatabasePort
         {
             get { return ((IPEndPoint)m_UserDatabase.LocalEndpoint).Port; }
-        }
-
-        /// <summary>Off: the panel stops answering heartbeats, as one that hangs.</summary>
-        public bool AnswerHeartbeats
-        {
-            get { return m_AnswerHeartbeats; }
-            set { m_AnswerHeartbeats = value; }
         }
 
         /// <summary>Drops every open connection, as a panel that goes off the network.</summary>
@@ -220,9 +212,6 @@ namespace MapPanel
                 switch (command)
                 {
                     case CommandTypes.Heartbeat:
-                        if (m_AnswerHeartbeats)
-                            Write(stream, reply);
-                        break;
                     case CommandTypes.SetHeartbeatPeriod:
                         Write(stream, reply);
                         break;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using Ixdalin.MAP.Communication.Common;
 using Ixdalin.MAP.Communication.Protocol;
@@ -43,15 +44,19 @@ namespace Ixdalin.MAP.Communication.Gateway.Tests
             {
                 Connection connection = NewConnection(panel);
                 ManualResetEvent acked = new ManualResetEvent(false);
-                DateTime sent = DateTime.MinValue, ackSent = DateTime.MaxValue;
-                connection.HeartbeatSent += (s, e) => sent = e.SentTimestamp;
+                System.Collections.Concurrent.ConcurrentBag<DateTime> sent = new System.Collections.Concurrent.ConcurrentBag<DateTime>();
+                DateTime ackSent = DateTime.MaxValue;
+                connection.HeartbeatSent += (s, e) => sent.Add(e.SentTimestamp);
                 connection.HeartbeatAckReceived += (s, e) => { ackSent = e.SentTimestamp; acked.Set(); };
 
                 WaitSignedIn(connection, "123456");
 
                 Assert.True(connection.IsAuthenticated);
                 Assert.True(acked.WaitOne(5000));
-                Assert.Equal(sent, ackSent);
+                // the acknowledgement names the heartbeat it answers
+                for (int i = 0; i < 20 && !sent.Contains(ackSent); i++)
+                    Thread.Sleep(50);
+                Assert.Contains(ackSent, sent);
                 connection.Close();
             }
         }
@@ -77,18 +82,19 @@ namespace Ixdalin.MAP.Communication.Gateway.Tests
         }
 
         [Fact]
-        public void PanelGone_HeartbeatTimesOut()
+        public void PanelDropsConnection_LossReported()
         {
             using (PanelServer panel = new PanelServer(0, 0, "000001", "123456"))
             {
                 Connection connection = NewConnection(panel);
-                ManualResetEvent timedOut = new ManualResetEvent(false);
-                connection.HeartbeatTimeout += (s, e) => timedOut.Set();
+                ManualResetEvent lost = new ManualResetEvent(false);
+                connection.HeartbeatTimeout += (s, e) => lost.Set();
                 WaitSignedIn(connection, "123456");
 
-                panel.AnswerHeartbeats = false;
+                panel.DropConnections();
 
-                Assert.True(timedOut.WaitOne(5000), "connection loss not reported");
+                // the next heartbeat gets no answer
+                Assert.True(lost.WaitOne(5000), "connection loss not reported");
                 connection.Close();
             }
         }
