@@ -100,6 +100,32 @@ namespace Ixdalin.MAP.Communication.Gateway.Tests
         }
 
         [Fact]
+        public void EventDispatcherConnection_ExEventsRaisedOffTheReceiveThread()
+        {
+            using (PanelServer panel = new PanelServer(0, 0, "000001", "123456"))
+            {
+                Connection connection = new Connection("MAP1", null);
+                connection.Hostname = "127.0.0.1";
+                connection.IsSecure = false;
+                connection.SetPort(SocketTypes.REALTIME, panel.RealTimePort);
+                WaitSignedIn(connection, "123456");
+                RTSocketEx socket = (RTSocketEx)connection.RealTimeSocket;
+                int receiveThread = 0, dispatchThread = 0;
+                OutputStatusReceivedEventArgs status = null;
+                ManualResetEvent done = new ManualResetEvent(false);
+                socket.OutputStatusReceived += (s, e) => receiveThread = Thread.CurrentThread.ManagedThreadId;
+                socket.OutputStatusReceivedEx += (s, e) => { dispatchThread = Thread.CurrentThread.ManagedThreadId; status = e; done.Set(); };
+
+                socket.RequestOutputStatus(Output);
+
+                Assert.True(done.WaitOne(5000));
+                Assert.Equal(Output, status.Status.SIID);
+                Assert.NotEqual(receiveThread, dispatchThread);
+                connection.Close();
+            }
+        }
+
+        [Fact]
         public void SystemUser_StateAndPasscode_RoundTrip()
         {
             using (PanelServer panel = new PanelServer(0, 0, "000001", "123456"))

@@ -221,7 +221,8 @@ namespace Ixdalin.MAP.Communication.Protocol
             PayloadReader r = new PayloadReader(packet.Data);
             bool known;
 
-            if (code == (ushort)CommandTypes.GetSystemUserPasscode || code == (ushort)CommandTypes.AuthenticatePasscode)
+            // the reply carries a system user's passcode: keep its raw bytes out of the session log
+            if (code == (ushort)CommandTypes.GetSystemUserPasscode)
                 ti.e.AllowLogging = false;
 
             try
