@@ -34,6 +34,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 					connection.SetPort(SocketTypes.ConfigFile, connectionInfo.GetPort(SocketTypes.ConfigFile));
 					connection.FingerPrint = connectionInfo.FingerPrint;
 					connection.SshPort = connectionInfo.SshPort;
+					connection.IsSecure = m_IsSecure;
 					// Handlers are attached before Open, so no authentication or status event
 					// raised while opening can be missed.
 					InitializeEventHandlers(connection);
@@ -105,6 +106,22 @@ namespace Ixdalin.MAP.Communication.Gateway
 				}
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Returns the first session on the given connection that has finished signing in, or null:
+		/// the session whose listener gets the connection's real-time events.
+		/// </summary>
+		private Session FindAuthenticatedSession(Connection connection)
+		{
+			lock (m_RtSessions)
+			{
+				return m_RtSessions.Find(
+					delegate(Session session)
+					{
+						return session.Connection == connection && session.IsAuthenticated;
+					});
+			}
 		}
 
 		/// <summary>
@@ -271,7 +288,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 			Connection connectionlocal = connection;
 
 			connection.RealTimeSocket.BadDataReceived +=
-				delegate(object sender, BadDataReceivedEventArgs  e)
+				delegate(object sender, Packet e)
 				{
 					if (m_Logger.IsErrorEnabled) m_Logger.Error("Connection received bad RT Data.");
 					PacketProtocol packetProtocol = sender as PacketProtocol;
@@ -294,7 +311,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, EventMessageTwoSiidReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("EventMessage Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnEventMessageTwoSiidReceived(e);
@@ -305,7 +322,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, EventMessageOneSiidReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("EventMessage Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnEventMessageOneSiidReceived(e);
@@ -316,7 +333,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, EventMessageNoSiidReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("EventMessage Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnEventMessageNoSiidReceived(e);
@@ -327,7 +344,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, PointStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("PointStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnPointStatusReceived(e);
@@ -338,7 +355,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, PanelStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("PanelStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnPanelStatusReceived(e);
@@ -349,7 +366,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, BusyStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("BusyStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnBusyStatusReceived(e);
@@ -357,10 +374,10 @@ namespace Ixdalin.MAP.Communication.Gateway
 				};
 
 			connection.RealTimeSocket.SetHeartbeatPeriodResponseReceived +=
-				delegate(object sender, SetHeartbeatPeriodResponseReceivedEventArgs e)
+				delegate(object sender, EventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("HeartbeatPeriodResponse Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnSetHeartbeatPeriodResponseReceived(e);
@@ -371,7 +388,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, OutputStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("OutputStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnOutputStatusReceived(e);
@@ -382,7 +399,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, AreaStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("AreaStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnAreaStatusReceived(e);
@@ -393,7 +410,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, DeviceStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("DeviceStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnDeviceStatusReceived(e);
@@ -404,7 +421,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, SimPinStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("SimStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnSimPinStatusReceived(e);
@@ -415,7 +432,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, DeactivateStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("DeactivateStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnDeactivateStatusReceived(e);
@@ -426,7 +443,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, ArmingDeviceStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("ArmingDeviceStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnArmingDeviceStatusReceived(e);
@@ -437,7 +454,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, AreaEventReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("AreaEventToRPS Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnAreaEventReceived(e);
@@ -448,7 +465,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, ArmingStateChangeReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("AreaArmingState Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnArmingStateChangeReceived(e);
@@ -459,7 +476,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, BlockStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("BlockStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnBlockStatusReceived(e);
@@ -470,7 +487,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, BypassStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("BlockEventStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnBypassStatusReceived(e);
@@ -481,7 +498,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, CommEventReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("CommEventStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnCommEventReceived(e);
@@ -492,7 +509,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, InternalProgramReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("InternalPgm Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnInternalProgramReceived(e);
@@ -503,7 +520,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, SerialNumberReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("SerialNumber Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnSerialNumberReceived(e);
@@ -514,7 +531,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, SystemTimeReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("SystemTime Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnSystemTimeReceived(e);
@@ -525,7 +542,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, UserEventReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("UserEvent Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnUserEventReceived(e);
@@ -536,7 +553,7 @@ namespace Ixdalin.MAP.Communication.Gateway
 				delegate(object sender, TestAlarmRequestStatusReceivedEventArgs e)
 				{
 					if (m_Logger.IsDebugEnabled) m_Logger.Debug("TestAlarmRequestStatus Received");
-					Session session = FindAuthorizationInProgressSession(connectionlocal);
+					Session session = FindAuthenticatedSession(connectionlocal);
 					if (session != null)
 					{
 						((IEventListener)session.Listener).OnTestAlarmRequestStatusReceived(e);
