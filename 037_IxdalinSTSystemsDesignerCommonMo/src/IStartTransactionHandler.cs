@@ -1,5 +1,7 @@
 namespace Ixdalin.ST.SystemsDesigner.Common.Model
 {
+    using System.Runtime.CompilerServices;
+
     public interface IStartTransactionHandler
     {
         void SetSelectorState(SelectorState state);
@@ -7,6 +9,6 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model
         /// <summary>
         /// Lets a handler veto starting a transaction of the given name.
         /// </summary>
-        bool CanStartTransaction(string name);
+        bool CanStartTransaction([CallerMemberName] string name = null);
     }
 }

@@ -33,7 +33,7 @@ public static class ModelRegistrationExtension
 
     // Property registration extensions
 
-    public static PropertyDefinition SimpleProperty<T>(this IComponentContext c, string id, T defaultValue)
+    public static PropertyDefinition SimpleProperty<T>(this IComponentContext c, string id, T defaultValue = default)
     {
         var displayNameProvider = new DisplayNameProvider(c.Resolve<ILocalizationService>(), c.Resolve<ILanguageService>(), id);
         return new PropertyDefinition(id, typeof(T), c.Resolve<IPropertyScopeRegistry>(), displayNameProvider)

@@ -8,6 +8,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.Imp
     using DocumentFormat.OpenXml.Packaging;
     using DocumentFormat.OpenXml.Wordprocessing;
     using Text = DocumentFormat.OpenXml.Wordprocessing.Text;
+    using ListItem = Ixdalin.ST.SystemsDesigner.Common.Model.ListItem;
 
     /// <summary>
     /// Fills a Word template. Paragraphs from the first data placeholder onward are cut out, split

@@ -74,15 +74,15 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
             builder.Register(s => new CategoryAttributeHandler("SAPNumber", "SAPNumber"))
                 .As<IPropertyHandler>().InstancePerLifetimeScope();
 
-            builder.Register(s => new PhotoHandler("PhotoUrl", new[] { "content", "product-photos" }, "name"))
+            builder.Register(s => new PhotoHandler("PhotoUrl", new[] { "content", "product-photos" }, "name", 0))
 				.As<IPropertyHandler>().InstancePerLifetimeScope();
 
             // Icon and IconData read the same product-photos node as PhotoUrl, limited by the
-            // ".svg" argument and by icon mode.
-            builder.Register(s => new PhotoHandler("Icon", new[] { "content", "product-photos" }, "name", 1, onlyTypesWithPrefix: ".svg", iconMode: true))
+            // ".svg" extension and by the second photo group (index 1).
+            builder.Register(s => new PhotoHandler("Icon", new[] { "content", "product-photos" }, "name", 1, extension: ".svg"))
                 .As<IPropertyHandler>().InstancePerLifetimeScope();
 
-            builder.Register(s => new IconHandler(s.Resolve<ILogger>(), "IconData", new[] { "content", "product-photos" }, "name", 1, onlyTypesWithPrefix: ".svg", iconMode: true))
+            builder.Register(s => new IconHandler(s.Resolve<ILogger>(), "IconData", new[] { "content", "product-photos" }, "name", 1, extension: ".svg"))
                 .As<IPropertyHandler>().InstancePerLifetimeScope();
 
             // Reads the filter-criteria classification nodes into the Taxonomy property.

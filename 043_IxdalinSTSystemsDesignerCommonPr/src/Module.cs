@@ -1,3 +1,4 @@
+using Autofac;
 using Ixdalin.ST.SystemsDesigner.Common.Model;
 using Ixdalin.ST.SystemsDesigner.Foundation;
 

@@ -85,7 +85,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Projects.Imp
 
     private void OnProjectMetadataChanged(object sender, EventArgs<ProjectMetadataChanges> e)
     {
-      if (e.Value.HasFlag(ProjectMetadataChanges.ProjectName))
+      if (e.Value.HasFlag(ProjectMetadataChanges.Name))
       {
         var oldValue = _projectName;
         _projectName = _projectMetadataService.ProjectName;

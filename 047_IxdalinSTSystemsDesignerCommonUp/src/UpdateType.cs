@@ -3,6 +3,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Updater
     public enum UpdateType
     {
         Exe,
-        Pdf
+        Pdf,
+        NewVersion
     }
 }
