@@ -5,11 +5,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
     using System.Linq;
     using Autofac;
     using Autofac.Builder;
-    using Ixdalin.ST.SystemsDesigner.Common.Model.Extractor;
     using Ixdalin.ST.SystemsDesigner.Common.Model.Imp;
-    using Ixdalin.ST.SystemsDesigner.Common.Model.Imp.BomTemplates;
     using Ixdalin.ST.SystemsDesigner.Common.Model.Imp.CheckerRules;
-    using Ixdalin.ST.SystemsDesigner.Common.Model.Imp.ValueRangeProviders;
     using Ixdalin.ST.SystemsDesigner.Foundation;
     using TextResources;
 

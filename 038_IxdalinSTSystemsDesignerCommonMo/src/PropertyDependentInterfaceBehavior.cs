@@ -45,7 +45,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       }).Where(s => s.inter.Model.Behavior != null && "PropertyDependentInterfaceBehavior".StartsWith(s.inter.Model.Behavior)).Where(s =>
       {
         string str;
-        return s.inter.Attributes.TryGet(this._behaviorPropertiesAttribute, out str) && ((IEnumerable<string>) str.Split(',', StringSplitOptions.None)).Any<string>((Func<string, bool>) (t => t == change.PropertyId));
+        return s.inter.Attributes.TryGet(this._behaviorPropertiesAttribute, out str) && ((IEnumerable<string>) str.Split(new[] { ',' }, StringSplitOptions.None)).Any<string>((Func<string, bool>) (t => t == change.PropertyId));
       }).ToList();
       if (!list.Any())
         return;
@@ -84,7 +84,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
         id = s.Key,
         inter = s.First<InterfaceInfo>(),
         behavior = s.First<InterfaceInfo>().Model.Behavior
-      }).Where(s => !string.IsNullOrEmpty(s.behavior) && "PropertyDependentInterfaceBehavior".StartsWith(s.behavior)).ToList().Select(s => s.inter.Attributes[this._behaviorPropertiesAttribute]).SelectMany<string, string>((Func<string, IEnumerable<string>>) (s => (IEnumerable<string>) s.Split(',', StringSplitOptions.None))).Distinct<string>().ForEach<string>((Action<string>) (s => this._subscriber.SubscribePropertyChanged(s, (IRuntimeChangePropertyObserver) this)));
+      }).Where(s => !string.IsNullOrEmpty(s.behavior) && "PropertyDependentInterfaceBehavior".StartsWith(s.behavior)).ToList().Select(s => s.inter.Attributes[this._behaviorPropertiesAttribute]).SelectMany<string, string>((Func<string, IEnumerable<string>>) (s => (IEnumerable<string>) s.Split(new[] { ',' }, StringSplitOptions.None))).Distinct<string>().ForEach<string>((Action<string>) (s => this._subscriber.SubscribePropertyChanged(s, (IRuntimeChangePropertyObserver) this)));
     }
   }
 }

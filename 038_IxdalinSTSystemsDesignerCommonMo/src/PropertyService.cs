@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ixdalin.ST.SystemsDesigner.Common.Model.Properties;
 using Ixdalin.ST.SystemsDesigner.Foundation;
 
 namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp

@@ -5,7 +5,6 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
     using System.Linq;
 
     using Ixdalin.ST.SystemsDesigner.Common.Model;
-    using Ixdalin.ST.SystemsDesigner.Common.Project.Runtime;
     using Ixdalin.ST.SystemsDesigner.Foundation;
 
     internal class RuntimeHelper : IRuntimeHelper, IRuntimeChangeUndoObserver

@@ -69,13 +69,13 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             {
                 Nodes = list.Select(s => s.Storage).ToArray()
             };
-            _serializer.Serialize(stream, storage);
+            _serializer.Serialize(stream, storage, false);
         }
 
         public void SavePropertyBag(Stream stream, Node node)
         {
             var storage = GetPropertyBagStorage(node);
-            _serializer.Serialize(stream, storage);
+            _serializer.Serialize(stream, storage, false);
         }
 
         public void DeserializePropertyBag(Stream stream, Node node)
@@ -210,7 +210,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                 .Select(a => new PropertyBagStorageProperty
                 {
                     PropertyId = a.Id,
-                    Value = (a.Value == null ? null : new JRaw(_stringSerializer.Serialize(a.Definition.Type, a.Value)))
+                    Value = (a.Value == null ? null : new JRaw(_stringSerializer.Serialize(a.Definition.Type, a.Value, false)))
                 }).ToArray()
             };
         }
