@@ -129,7 +129,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
             var parent = _modelHelper.GetParent(node, out var parentInterface);
             var replaceInterface = parentInterface ?? interfaceInfo;
-            var candidates = replaceInterface?.Products ?? _modelHelper.GetParents(current).SelectMany(p => p.DownInterfaces).SelectMany(i => i.Products).Distinct();
+            var candidates = replaceInterface?.Products ?? _modelHelper.GetParents(current).SelectMany(p => p.UpInterfaces).SelectMany(i => i.Products).Distinct();
             var replacement = candidates
                 .Where(p => p.Taxonomy != null && p.Taxonomy.Aspects.Any(a => a.AspectId == aspectId && a.ValueId == value))
                 .OrderByDescending(p => p.Taxonomy.Aspects.Count(a => current.Taxonomy.Aspects.Any(c => c.AspectId == a.AspectId && c.ValueId == a.ValueId)))
@@ -186,7 +186,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
         {
             var result = new Dictionary<string, Dictionary<string, string>>();
             foreach (var aspect in _modelHelper.GetParents(product)
-                         .SelectMany(p => p.DownInterfaces).SelectMany(i => i.Products)
+                         .SelectMany(p => p.UpInterfaces).SelectMany(i => i.Products)
                          .Concat(new[] { product })
                          .Where(p => p.Taxonomy != null)
                          .SelectMany(p => p.Taxonomy.Aspects)

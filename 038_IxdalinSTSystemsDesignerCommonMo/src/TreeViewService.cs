@@ -70,9 +70,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                 return;
             }
 
-            foreach (var child in node.ProductInfo.DownInterfaces
-                         .Where(i => i.IsTree)
-                         .SelectMany(i => node.Connections[i.Id].Nodes))
+            // children hang on the tree interfaces that point up from the node
+            foreach (var child in node.Connections.Values
+                         .Where(c => !c.InterfaceInfo.IsDownDirection && c.InterfaceInfo.IsTree)
+                         .SelectMany(c => c.Nodes))
             {
                 AddWithChildren(child, result);
             }

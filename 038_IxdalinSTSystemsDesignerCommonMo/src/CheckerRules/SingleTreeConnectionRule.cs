@@ -30,9 +30,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.CheckerRules
             while (stack.Count != 0)
             {
                 var node = stack.Pop();
-                foreach (var child in node.ProductInfo.DownInterfaces
-                             .Where(i => i.IsTree)
-                             .SelectMany(i => node.Connections[i.Id].Nodes))
+                // children hang on the tree interfaces that point up from the node
+                foreach (var child in node.Connections.Values
+                             .Where(c => !c.InterfaceInfo.IsDownDirection && c.InterfaceInfo.IsTree)
+                             .SelectMany(c => c.Nodes))
                 {
                     if (parents.TryGetValue(child, out var otherParent) || child == _runtime.Root)
                     {

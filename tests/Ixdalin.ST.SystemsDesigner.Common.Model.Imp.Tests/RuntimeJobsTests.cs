@@ -1,0 +1,137 @@
+using System.IO;
+using System.Linq;
+using Autofac;
+using Ixdalin.ST.SystemsDesigner.Common.PIM;
+using Ixdalin.ST.SystemsDesigner.Foundation;
+using Xunit;
+
+namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
+{
+    /// <summary>
+    /// The model runtime as the desktop app and the API join it: Foundation.Imp, PIM.Imp and
+    /// Model.Imp modules, the product data from the data storage, one lifetime scope per project.
+    /// </summary>
+    public sealed class RuntimeJobsTests : System.IDisposable
+    {
+        private readonly IContainer _container;
+        private readonly ILifetimeScope _scope;
+
+        public RuntimeJobsTests()
+        {
+            var builder = new ContainerBuilder();
+            builder.RegisterModule(new Foundation.Imp.Module());
+            builder.RegisterModule(new PIM.Imp.Module());
+            builder.RegisterModule(new Model.Imp.Module());
+            builder.RegisterModule(new Projects.Imp.Module());
+            builder.RegisterType<NoClipboard>().As<IClipboardService>();
+            builder.RegisterType<ScriptedUser>().AsSelf().As<Projects.IUserInteractionService>().SingleInstance();
+            builder.RegisterType<NoPopups>().As<IPopupModelProvider>();
+            builder.RegisterType<NoDrawing>().As<IDrawingModel>().As<IDrawingViewExporter>();
+            builder.RegisterType<NoDrawing>().As<IDrawingTemplate>().WithMetadata<OrderedMetadata>(m => m.For(t => t.Order, 1));
+            builder.RegisterType<DefaultProductSelectors>().As<IProductSelectorsFactory>();
+            _container = builder.Build();
+
+            // the product data comes from the data storage package, as installed
+            var storage = _container.Resolve<IDataStorage>();
+            storage.Reset();
+            var streamSerializer = _container.Resolve<IStreamSerializer>();
+            using (var stream = storage["Model.json"])
+            {
+                streamSerializer.Serialize(stream, ProductDataSet.Model(), false);
+            }
+
+            using (var stream = storage["PIM/PimModel.json"])
+            {
+                streamSerializer.Serialize(stream, ProductDataSet.CatalogueItems(_container.Resolve<ISerializer>()).ToList(), false);
+            }
+
+            _scope = _container.BeginLifetimeScope();
+            var context = _scope.Resolve<IRuntimeContext>();
+            var root = _scope.Resolve<IRuntimeModelSerializer>().Load(new Storage { Nodes = new[] { new NodeStorage { NodeId = 1, ProductId = ProductDataSet.ProjectId, Count = 1 } } }, context);
+            _scope.Resolve<IRuntime>().InitializeRoot(root).Dispose();
+        }
+
+        private IRuntime Runtime => _scope.Resolve<IRuntime>();
+
+        public void Dispose()
+        {
+            _scope.Dispose();
+            _container.Dispose();
+        }
+
+        [Fact]
+        public void CreatedNodesAreConnectedAndUndoRedoTakesThemAwayAndBack()
+        {
+            var panel = AddPanelWithDetector();
+            var undoRedo = _scope.Resolve<IUndoRedoManager>();
+
+            Assert.True(undoRedo.CanUndo);
+            Assert.True(undoRedo.IsDirty);
+            Assert.Single(Runtime.Root.Connections[ProductDataSet.PanelsInterfaceId].Nodes);
+
+            undoRedo.Undo();
+            Assert.Empty(Runtime.Root.Connections[ProductDataSet.PanelsInterfaceId].Nodes);
+            Assert.True(undoRedo.CanRedo);
+
+            undoRedo.Redo();
+            Assert.Same(panel, Runtime.Root.Connections[ProductDataSet.PanelsInterfaceId].Nodes.Single());
+            Assert.Single(panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes);
+        }
+
+        [Fact]
+        public void TheTreeViewListsExpandedNodesAndTheModelCheckFindsNoFault()
+        {
+            var panel = AddPanelWithDetector();
+            var tree = _scope.Resolve<ITreeViewService>();
+            var detector = panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Single();
+
+            Assert.Equal(new[] { Runtime.Root, panel, detector }, tree.Items.ToArray());
+            Assert.Empty(_scope.Resolve<IConsistencyChecker>().CheckRules());
+        }
+
+        [Fact]
+        public void AStoredModelReloadsWithItsNodes()
+        {
+            AddPanelWithDetector();
+            var serializer = _scope.Resolve<IRuntimeModelSerializer>();
+            using (var stream = new MemoryStream())
+            {
+                serializer.Save(stream, _scope.Resolve<IRuntimeContext>(), Runtime.Root);
+                stream.Position = 0;
+                var storage = serializer.Load(stream);
+
+                Assert.Equal(
+                    new[] { ProductDataSet.ProjectId, ProductDataSet.PanelId, ProductDataSet.OpticalDetectorId },
+                    storage.Nodes.Select(n => n.ProductId).OrderBy(id => id).ToArray());
+            }
+        }
+
+        [Fact]
+        public void ChoosingAnotherTaxonomyValueReplacesTheProduct()
+        {
+            var panel = AddPanelWithDetector();
+            var detector = panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Single();
+
+            Assert.Equal("Optical", detector.PropertyBag.GetProperty("Type"));
+            detector.PropertyBag.SetProperty("Type", "Heat");
+
+            var replaced = panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Single();
+            Assert.Equal(ProductDataSet.HeatDetectorId, replaced.ProductInfo.Id);
+        }
+
+        private Node AddPanelWithDetector()
+        {
+            var helper = _scope.Resolve<IModelHelper>();
+            var panelsInterface = Runtime.Root.ProductInfo.Interfaces[ProductDataSet.PanelsInterfaceId];
+            Node panel = null;
+            Runtime.DoTransaction(
+                (runtimeHelper, context) =>
+                {
+                    panel = runtimeHelper.CreateNewAndConnect(helper.GetProductById(ProductDataSet.PanelId), 1, panelsInterface, Runtime.Root, context);
+                    runtimeHelper.CreateNewAndConnect(helper.GetProductById(ProductDataSet.OpticalDetectorId), 1, panel.ProductInfo.Interfaces[ProductDataSet.DetectorsInterfaceId], panel, context);
+                },
+                "AddPanel");
+            return panel;
+        }
+    }
+}
