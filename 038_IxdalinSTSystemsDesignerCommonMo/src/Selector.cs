@@ -104,8 +104,11 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
             var node = _selection.SelectorNode;
             var parent = _selection.Parent;
+            // the node connects through its own side of one of the selected host interfaces
             var interfaceInfo = _selection.InterfacesInfo
-                .FirstOrDefault(i => i.Products.Contains(node.ProductInfo) && _runtimeHelper.CanConnect(node.ProductInfo, node.Count, i, parent));
+                .Where(i => node.ProductInfo.Interfaces.ContainsKey(i.Id))
+                .Select(i => node.ProductInfo.Interfaces[i.Id])
+                .FirstOrDefault(i => _runtimeHelper.CanConnect(node.ProductInfo, node.Count, i, parent));
             if (interfaceInfo == null)
             {
                 return;

@@ -103,6 +103,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
                 Assert.Equal(
                     new[] { ProductDataSet.ProjectId, ProductDataSet.PanelId, ProductDataSet.OpticalDetectorId },
                     storage.Nodes.Select(n => n.ProductId).OrderBy(id => id).ToArray());
+
+                var reloaded = serializer.Load(storage, _scope.Resolve<IRuntimeContext>());
+                var panel = reloaded.Connections[ProductDataSet.PanelsInterfaceId].Nodes.Single();
+                Assert.Equal(ProductDataSet.OpticalDetectorId, panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Single().ProductInfo.Id);
             }
         }
 
@@ -117,6 +121,62 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
 
             var replaced = panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Single();
             Assert.Equal(ProductDataSet.HeatDetectorId, replaced.ProductInfo.Id);
+
+            _scope.Resolve<IUndoRedoManager>().Undo();
+            Assert.Equal(ProductDataSet.OpticalDetectorId, panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Single().ProductInfo.Id);
+        }
+
+        [Fact]
+        public void AModelErrorReachesTheNodeOnCommitAndLeavesItOnUndo()
+        {
+            var panel = AddPanelWithDetector();
+            var detector = panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Single();
+            var errors = _scope.Resolve<IModelErrorRegister>();
+
+            Runtime.DoTransaction((helper, context) => errors.Register(detector, null, "LoopCheck", "Loop too long"), "Check");
+
+            Assert.Equal("Loop too long", detector.Errors.ErrorsList.Single().Message);
+            Assert.True(Runtime.HasErrors);
+
+            _scope.Resolve<IUndoRedoManager>().Undo();
+            Assert.Empty(detector.Errors.ErrorsList);
+        }
+
+        [Fact]
+        public void TheSelectorEditsASelectedNodeAndAddsANewOneBelowAnInterface()
+        {
+            var panel = AddPanelWithDetector();
+            var detector = panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Single();
+            var selection = _scope.Resolve<ISelectionManager>();
+            var selector = _scope.Resolve<ISelector>();
+
+            selection.SetSelected(detector);
+            Assert.Equal(SelectorState.Edit, selector.State);
+            Assert.Same(detector, selector.SelectedNode);
+            Assert.NotNull(selector.NodeInfo);
+
+            selection.SetSelected(panel, "Detectors");
+            Assert.Equal(SelectorState.Add, selector.State);
+            var added = selector.SelectedNode;
+            Assert.False(added.IsRooted);
+            // a half-added product keeps the project from being saved
+            Assert.False(_scope.Resolve<IStartTransactionHandler>().CanStartTransaction("Save"));
+
+            selector.AddCurrent();
+            Assert.Equal(2, panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Count);
+            Assert.True(added.IsRooted);
+            Assert.Equal(SelectorState.Edit, selector.State);
+            Assert.True(_scope.Resolve<IStartTransactionHandler>().CanStartTransaction("Save"));
+        }
+
+        [Fact]
+        public void TheBomListsTheAddedProducts()
+        {
+            AddPanelWithDetector();
+            var bom = _scope.Resolve<IBomService>();
+
+            Assert.Contains(bom.Bom, entry => entry.Node.ProductInfo.Id == ProductDataSet.OpticalDetectorId);
+            Assert.Contains(bom.Bom, entry => entry.Node.ProductInfo.Id == ProductDataSet.PanelId);
         }
 
         private Node AddPanelWithDetector()
