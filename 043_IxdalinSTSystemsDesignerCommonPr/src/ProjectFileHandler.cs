@@ -105,7 +105,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Projects.Imp
         {
             // Errors are reported with the opening wording, because false is passed for the save
             // flag.
-            return ExecuteSafely(() => SaveInternal(filePath, handler), filePath, false);
+            return ExecuteSafely(() => SaveInternal(filePath, handler), filePath, true);
         }
 
         /// <see cref="IProjectFileHandler.Duplicate"/>
