@@ -19,7 +19,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
         private const string ResourcesSubpath       = @"..\Resources\";
         private const string TechnicalDataFile      = @"Technical-data.xml";
         private const string TaxonomyFile           = @"PlanningTool-Taxonomy-Fire.xml";
-        private const string CategoriesFile         = @"xml\categories.xml";
+        private static readonly string CategoriesFile = System.IO.Path.Combine("xml", "categories.xml");
         private const string PimModelFile           = @"PimModel.json";
         private const string CsvModelFile           = @"PimModel.csv";
         private const string DeltaModelFile         = @"PimDelta.csv";

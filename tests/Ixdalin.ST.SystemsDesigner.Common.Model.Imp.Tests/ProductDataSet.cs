@@ -40,9 +40,9 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
                 Products = new[]
                 {
                     new Product { Id = ProjectId, Name = "PROJECT", Type = ProductTypes.Designer },
-                    new Product { Id = PanelId, Name = "PANEL-1", Type = ProductTypes.Designer },
-                    new Product { Id = OpticalDetectorId, Name = "DET-OPT", Type = ProductTypes.Designer },
-                    new Product { Id = HeatDetectorId, Name = "DET-HEAT", Type = ProductTypes.Designer },
+                    new Product { Id = PanelId, Name = "PANEL-1", Type = ProductTypes.Block },
+                    new Product { Id = OpticalDetectorId, Name = "DET-OPT", Type = ProductTypes.Block },
+                    new Product { Id = HeatDetectorId, Name = "DET-HEAT", Type = ProductTypes.Block },
                 },
                 Interfaces = new[]
                 {
