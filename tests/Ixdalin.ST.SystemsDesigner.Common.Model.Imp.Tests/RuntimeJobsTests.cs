@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Autofac;
@@ -177,6 +178,46 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
 
             Assert.Contains(bom.Bom, entry => entry.Node.ProductInfo.Id == ProductDataSet.OpticalDetectorId);
             Assert.Contains(bom.Bom, entry => entry.Node.ProductInfo.Id == ProductDataSet.PanelId);
+        }
+
+        [Fact]
+        public void EveryBomTemplateTakesTheAddedDetector()
+        {
+            var panel = AddPanelWithDetector();
+            var detector = panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Single();
+            var templates = _scope.Resolve<IEnumerable<IBomTemplate>>().ToList();
+
+            Assert.Equal(
+                new[] { "BomTemplateName", "BomDetailedTemplateName", "BomTenderTemplateName", "TenderTextTemplateName", "BomDocumentsTemplateName" }.OrderBy(id => id),
+                templates.Select(t => t.Id).OrderBy(id => id));
+            Assert.All(templates, template => Assert.True(template.Filter(detector), template.Id));
+            Assert.All(templates, template => Assert.False(template.Filter(Runtime.Root), template.Id));
+        }
+
+        [Fact]
+        public void ANewChangeAfterUndoDropsTheRedoStep()
+        {
+            AddPanelWithDetector();
+            var undoRedo = _scope.Resolve<IUndoRedoManager>();
+            undoRedo.Undo();
+
+            AddPanelWithDetector();
+
+            Assert.False(undoRedo.CanRedo);
+            Assert.Single(undoRedo.UndoStack);
+        }
+
+        [Fact]
+        public void TheModelCheckFindsANodeBelowTwoParents()
+        {
+            var first = AddPanelWithDetector();
+            var second = AddPanelWithDetector();
+            var detector = first.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Single();
+
+            // a damaged model, as a broken project file would give it: the detector also hangs below the second panel
+            second.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Add(detector);
+
+            Assert.Single(_scope.Resolve<IConsistencyChecker>().CheckRules());
         }
 
         private Node AddPanelWithDetector()
