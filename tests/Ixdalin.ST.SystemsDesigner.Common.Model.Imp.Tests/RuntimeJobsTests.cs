@@ -220,6 +220,20 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
             Assert.Single(_scope.Resolve<IConsistencyChecker>().CheckRules());
         }
 
+        [Fact]
+        public void TheProjectCountryIsOneValueForTheWholeProject()
+        {
+            var panel = AddPanelWithDetector();
+            var detector = panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Single();
+
+            detector.PropertyBag.SetProperty("ProjectCountry", "Germany");
+
+            Assert.Equal("Germany", Runtime.Root.PropertyBag.GetProperty("ProjectCountry"));
+            Assert.Equal("Germany", panel.PropertyBag.GetProperty("ProjectCountry"));
+            _scope.Resolve<IUndoRedoManager>().Undo();
+            Assert.NotEqual("Germany", Runtime.Root.PropertyBag.GetProperty("ProjectCountry"));
+        }
+
         private Node AddPanelWithDetector()
         {
             var helper = _scope.Resolve<IModelHelper>();
