@@ -54,6 +54,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
                 // both tree interfaces are visible scopes: the project stores what hangs below them
                 AttributeAssignments = new[] { PanelsInterfaceId, DetectorsInterfaceId }
                     .Select(id => new AttributeAssignment { FirstId = id, SecondId = AttributeId("ScopedInterface"), Value = "Visible", Type = AttributeAssignmentType.Interface })
+                    // heat detectors are offered only for German projects
+                    .Append(new AttributeAssignment { FirstId = HeatDetectorId, SecondId = AttributeId("PropertyDependentProduct"), Value = "ProjectCountry=Germany", Type = AttributeAssignmentType.Product })
                     .ToArray(),
                 InterfaceAssignments = new[]
                 {

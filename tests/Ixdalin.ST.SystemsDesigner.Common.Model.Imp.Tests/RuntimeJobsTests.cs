@@ -234,6 +234,21 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
             Assert.NotEqual("Germany", Runtime.Root.PropertyBag.GetProperty("ProjectCountry"));
         }
 
+        [Fact]
+        public void PropertyDependentProductsFollowTheHostsValues()
+        {
+            var panel = AddPanelWithDetector();
+            var detectors = panel.ProductInfo.Interfaces[ProductDataSet.DetectorsInterfaceId];
+            var handler = _scope.Resolve<IPropertyDependentHandler>();
+
+            handler.GetPossibleProducts(panel, detectors, out var before, null, true);
+            panel.PropertyBag.SetProperty("ProjectCountry", "Germany");
+            handler.GetPossibleProducts(panel, detectors, out var after, null, true);
+
+            Assert.Equal(new[] { ProductDataSet.OpticalDetectorId }, before.Select(p => p.Id).ToArray());
+            Assert.Equal(new[] { ProductDataSet.OpticalDetectorId, ProductDataSet.HeatDetectorId }, after.Select(p => p.Id).OrderBy(id => id).ToArray());
+        }
+
         private Node AddPanelWithDetector()
         {
             var helper = _scope.Resolve<IModelHelper>();
