@@ -249,6 +249,21 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
             Assert.Equal(new[] { ProductDataSet.OpticalDetectorId, ProductDataSet.HeatDetectorId }, after.Select(p => p.Id).OrderBy(id => id).ToArray());
         }
 
+        [Fact]
+        public void TheDataProjectionShowsARowPerNodeAndFollowsUndo()
+        {
+            var panel = AddPanelWithDetector();
+            var detector = panel.Connections[ProductDataSet.DetectorsInterfaceId].Nodes.Single();
+            var projection = _scope.Resolve<IDataProjectionService>();
+            projection.CurrentTemplate = projection.Templates.Single();
+            projection.ExpandAll(true);
+
+            Assert.Equal(new[] { panel, detector }, projection.List.OfType<ProjectionNode>().Select(r => r.Node).OrderBy(n => n.DebugId).ToArray());
+
+            _scope.Resolve<IUndoRedoManager>().Undo();
+            Assert.Empty(projection.List.OfType<ProjectionNode>());
+        }
+
         private Node AddPanelWithDetector()
         {
             var helper = _scope.Resolve<IModelHelper>();
