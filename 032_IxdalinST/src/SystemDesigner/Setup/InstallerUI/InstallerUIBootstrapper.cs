@@ -3,6 +3,8 @@ using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using System.Windows.Threading;
 using System;
 
+[assembly: BootstrapperApplication(typeof(Ixdalin.ST.SystemDesigner.Setup.InstallerUI.InstallerUIBootstrapper))]
+
 namespace Ixdalin.ST.SystemDesigner.Setup.InstallerUI
 {
     // Custom WiX Bootstrapper.
