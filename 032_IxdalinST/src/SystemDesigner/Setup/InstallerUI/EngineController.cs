@@ -435,13 +435,21 @@ namespace Ixdalin.ST.SystemDesigner.Setup.InstallerUI
         {
             // Tells the shell that file associations changed so icons and associations refresh
             // after install or removal.
-            NativeMethods.SHChangeNotify(
-                                ShcneAssocChanged,
-                                ShcnfFlush,
-                                IntPtr.Zero,
-                                IntPtr.Zero
-                        );
-            Log("Desktop refreshed.");
+            try
+            {
+                NativeMethods.SHChangeNotify(
+                                    ShcneAssocChanged,
+                                    ShcnfFlush,
+                                    IntPtr.Zero,
+                                    IntPtr.Zero
+                            );
+                Log("Desktop refreshed.");
+            }
+            catch (DllNotFoundException)
+            {
+                // No shell outside Windows, so nothing to refresh; the handlers added after this
+                // one (the silent action's waiter) still run.
+            }
         }
     }
 }

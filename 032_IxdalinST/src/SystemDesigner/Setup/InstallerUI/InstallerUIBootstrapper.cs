@@ -41,48 +41,54 @@ namespace Ixdalin.ST.SystemDesigner.Setup.InstallerUI
             }
             else
             {
-                var userInteraction = new UserInteraction();
-                var applicationViewModel = new InstallerWindowViewModel(engineController, userInteraction);
-
-                //call Detect to allow the detection of installed software and prerequites to be discovered.
-                //  https://wixtoolset.org/docs/v3/bundle/phases/detect/
-                Engine.Detect();
-                // Waits so the view model reads detection results before the window binds to it.
-                applicationViewModel.WaitForDetectComplete();
-
-                var installerUiWindow = new InstallerWindow { DataContext = applicationViewModel };
-                installerUiWindow.Closed += (s, e) =>
-                {
-                    Engine.Log(LogLevel.Verbose, "Window closing.");
-                    userInteraction.Shutdown();
-                };
-
-                // The native handle exists only after SourceInitialized; Elevate and Apply need it
-                // as their parent window.
-                installerUiWindow.SourceInitialized += (s, e) =>
-                {
-                    engineController.HandleWindow(installerUiWindow);
-                };
-
-                Engine.Log(LogLevel.Verbose, "Setup Assistant window created.");
-                installerUiWindow.Show();
-                Engine.Log(LogLevel.Verbose, "Setup Assistant window shown.");
-                // If elevation fails the window is closed and the engine quits without running the
-                // dispatcher loop.
-                if (engineController.ElevateRights())
-                {
-                    Engine.Log(LogLevel.Verbose, "Rights elevation check passed.");
-                    // Blocks until UserInteraction.Shutdown, called when the window closes.
-                    Dispatcher.Run();                    
-                }
-                else
-                {
-                    installerUiWindow.Close();
-                }
+                // The window path is its own method: the silent path needs no WPF types.
+                RunWithWindow(engineController);
             }
 
             // Always exits with code 0, whatever the action's outcome.
             Engine.Quit(0);
+        }
+
+        private void RunWithWindow(EngineController engineController)
+        {
+            var userInteraction = new UserInteraction();
+            var applicationViewModel = new InstallerWindowViewModel(engineController, userInteraction);
+
+            //call Detect to allow the detection of installed software and prerequites to be discovered.
+            //  https://wixtoolset.org/docs/v3/bundle/phases/detect/
+            Engine.Detect();
+            // Waits so the view model reads detection results before the window binds to it.
+            applicationViewModel.WaitForDetectComplete();
+
+            var installerUiWindow = new InstallerWindow { DataContext = applicationViewModel };
+            installerUiWindow.Closed += (s, e) =>
+            {
+                Engine.Log(LogLevel.Verbose, "Window closing.");
+                userInteraction.Shutdown();
+            };
+
+            // The native handle exists only after SourceInitialized; Elevate and Apply need it
+            // as their parent window.
+            installerUiWindow.SourceInitialized += (s, e) =>
+            {
+                engineController.HandleWindow(installerUiWindow);
+            };
+
+            Engine.Log(LogLevel.Verbose, "Setup Assistant window created.");
+            installerUiWindow.Show();
+            Engine.Log(LogLevel.Verbose, "Setup Assistant window shown.");
+            // If elevation fails the window is closed and the engine quits without running the
+            // dispatcher loop.
+            if (engineController.ElevateRights())
+            {
+                Engine.Log(LogLevel.Verbose, "Rights elevation check passed.");
+                // Blocks until UserInteraction.Shutdown, called when the window closes.
+                Dispatcher.Run();                    
+            }
+            else
+            {
+                installerUiWindow.Close();
+            }
         }
 
         #endregion Methods
