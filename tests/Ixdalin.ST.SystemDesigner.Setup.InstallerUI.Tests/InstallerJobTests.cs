@@ -23,6 +23,7 @@ namespace Ixdalin.ST.SystemDesigner.Setup.InstallerUI.Tests
             {
                 var vm = run.ViewModel;
                 Assert.IsType<SelectLanguageStage>(vm.CurrentStage);
+                Assert.False(vm.IsRecommendedOs);
                 vm.SelectedLanguage = vm.SupportedLanguages.Find(l => l.Code == "de");
                 vm.NextCommand.Execute(null);
                 Assert.IsType<AcceptEulaStage>(vm.CurrentStage);
@@ -265,6 +266,24 @@ namespace Ixdalin.ST.SystemDesigner.Setup.InstallerUI.Tests
                 Assert.Equal(expected, run.Controller.ElevateRights());
                 Assert.Equal(release == "378389" && !elevationFails, run.Engine.Variables.ContainsKey("WixBundleElevated"));
             }
+        }
+    }
+
+    [Collection("Installer")]
+    public class TextResourcesDataTests
+    {
+        [Theory]
+        [InlineData("de-AT", "de")]
+        [InlineData("sl-SI", "sl")]
+        [InlineData("ja-JP", "en")]
+        public void SystemLanguageSelectsTheSupportedLanguageByPrefixElseEnglish(string systemLanguage, string expected)
+        {
+            var texts = new TextResourcesData(systemLanguage);
+
+            Assert.Equal(expected, texts.DefaultCulture.Code);
+            Assert.Equal(expected, Resources.Culture.Name);
+            Assert.Equal("Next", texts["Next"]);
+            Assert.Null(texts["NoSuchKey"]);
         }
     }
 }
