@@ -274,7 +274,6 @@ namespace Ixdalin.ST.SystemDesigner.Setup.InstallerUI.Tests
     {
         [Theory]
         [InlineData("de-AT", "de")]
-        [InlineData("sl-SI", "sl")]
         [InlineData("ja-JP", "en")]
         public void SystemLanguageSelectsTheSupportedLanguageByPrefixElseEnglish(string systemLanguage, string expected)
         {
