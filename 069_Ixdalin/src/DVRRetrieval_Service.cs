@@ -1,3 +1,4 @@
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
 [System.ServiceModel.ServiceContractAttribute(Namespace="Ixdalin.VideoSDKs.DVR.DVRService.ServiceContracts.IAppDataPlayback", ConfigurationName="IAppDataPlayback", SessionMode=System.ServiceModel.SessionMode.Required)]
 public interface IAppDataPlayback {

@@ -1,3 +1,4 @@
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 using System.Runtime.Serialization;
 using System;
 using System.Xml.Serialization;

@@ -1,3 +1,4 @@
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 using System;
 using System.ServiceModel;
 

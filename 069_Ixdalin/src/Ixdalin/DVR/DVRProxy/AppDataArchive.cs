@@ -3,6 +3,7 @@ using System.ServiceModel;
 using Ixdalin.VideoSDKs.DVR.DVRProxy;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Playback;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
   internal class AppDataArchive : ArchiveBase<Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.AppDataRecord>, Ixdalin.VideoSDKs.DVR.DVRProxy.Playback.IArchiveCursor

@@ -1,8 +1,10 @@
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Playback;
 using Interop.DVRProxyInterfaces;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
+    using IAppDataQuery = Ixdalin.VideoSDKs.DVR.DVRProxy.Playback.IAppDataQuery;
   using System;
   using System.Collections.Generic;
   using System.Diagnostics;

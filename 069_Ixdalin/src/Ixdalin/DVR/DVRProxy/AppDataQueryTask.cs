@@ -2,6 +2,7 @@ using System;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Playback;
 using Interop.DVRProxyInterfaces;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
   /// <summary xml:lang="en-US">

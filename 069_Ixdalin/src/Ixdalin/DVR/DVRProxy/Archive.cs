@@ -10,8 +10,14 @@ using System.ServiceModel.Channels;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
+    using TimelineItem = Ixdalin.VideoSDKs.DVR.DVRProxy.Playback.TimelineItem;
+    using Granularity = Ixdalin.VideoSDKs.DVR.DVRProxy.Playback.Granularity;
+    using EventType = Ixdalin.VideoSDKs.DVR.DVRProxy.Playback.EventType;
+    using IAppDataQuery = Ixdalin.VideoSDKs.DVR.DVRProxy.Playback.IAppDataQuery;
+    using IMotionQuery = Ixdalin.VideoSDKs.DVR.DVRProxy.Playback.IMotionQuery;
     /// <summary>
     /// Archive access for one video input; permission checks use the flags cached in the sub-device
     /// info at construction.

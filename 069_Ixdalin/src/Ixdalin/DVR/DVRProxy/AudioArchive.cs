@@ -3,6 +3,7 @@ using System.ServiceModel;
 using Ixdalin.VideoSDKs.DVR.DVRProxy;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Playback;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
   /// <summary>

@@ -1,5 +1,6 @@
 namespace Ixdalin.DVR.DVRProxy
 {
+    using TaskStatus = Ixdalin.VideoSDKs.DVR.DVRProxy.Playback.TaskStatus;
     using System;
     using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
     using Ixdalin.VideoSDKs.DVR.DVRProxy.Playback;

@@ -7,7 +7,7 @@ using Ixdalin.VideoSDKs.DVR.DVRProxy;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Core;
 using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
 using System.Threading;
-using Ixdalin.VideoSDKs.DVR.DVRService.ServiceContract;
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 
 
 namespace Ixdalin.DVR.DVRProxy

@@ -1,6 +1,7 @@
 using System;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Playback;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
     /// <summary>

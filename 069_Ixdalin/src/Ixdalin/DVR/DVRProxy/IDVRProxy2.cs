@@ -6,6 +6,8 @@ using Ixdalin.VideoSDKs.DVR.DVRProxy.DataContracts;
 
 namespace Ixdalin.DVR.DVRProxy
 {
+    using TaskStatus = Ixdalin.VideoSDKs.DVR.DVRProxy.Playback.TaskStatus;
+    using VideoComprType = Ixdalin.VideoSDKs.DVR.DVRProxy.DataContracts.VideoComprType;
     /// <summary>
     /// Every member repeats the base interface's DispIds 0x60020000 to 0x60020004 so dispatch calls
     /// bind to the same slots; only the range operation adds 0x60020005.

@@ -1,5 +1,6 @@
 namespace Ixdalin.DVR.DVRProxy
 {
+    using VideoComprType = Ixdalin.VideoSDKs.DVR.DVRProxy.DataContracts.VideoComprType;
     using System;
     using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
     using Ixdalin.VideoSDKs.DVR.DVRProxy.DataContracts;

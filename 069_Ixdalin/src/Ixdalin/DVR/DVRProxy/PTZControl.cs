@@ -3,6 +3,7 @@ using System.ServiceModel;
 using System.Diagnostics;
 using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
     /// <summary>

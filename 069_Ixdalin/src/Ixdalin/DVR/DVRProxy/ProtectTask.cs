@@ -1,5 +1,6 @@
 using System;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
     /// <summary>

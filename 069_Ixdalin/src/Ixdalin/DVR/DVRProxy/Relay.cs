@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.ServiceModel;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
     /// <summary>

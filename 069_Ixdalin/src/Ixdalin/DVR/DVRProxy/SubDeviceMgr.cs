@@ -1,11 +1,11 @@
 using Ixdalin.VideoSDKs;
-using Ixdalin.VideoSDKs.Events;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Core;
 using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
 using System.ServiceModel.Channels;
 using System;
 using System.Collections.Generic;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
     /// <summary>

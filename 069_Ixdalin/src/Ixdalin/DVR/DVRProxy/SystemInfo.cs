@@ -5,6 +5,7 @@ using System.ServiceModel;
 using System;
 using System.Diagnostics;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
     /// <summary>

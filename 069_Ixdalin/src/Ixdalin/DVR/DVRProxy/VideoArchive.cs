@@ -9,6 +9,7 @@ using Ixdalin.VideoSDKs.DVR.DVRProxy.Playback;
 using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
 using IItem = Ixdalin.VideoSDKs.DVR.DVRProxy.DataContracts.IItem;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
     /// <summary>
@@ -115,7 +116,7 @@ namespace Ixdalin.DVR.DVRProxy
                 {
                     // The channel is handed to the disposal manager instead of being closed here,
                     // so this lock is not held through a remote close.
-                    GCA.DisposableMgr.Instance.Add(client);
+                    DisposableMgr.Instance.Add(client);
                     // Cleared so the next Client access opens a fresh channel.
                     client = null;
                 }

@@ -9,8 +9,8 @@ using Ixdalin.VideoSDKs.DVR.DVRProxy.Core;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Live;
 
 using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
-using ImageItem = Ixdalin.VideoSDKs.DVR.DVRProxy.ImageItem;
-using IVideoInput2 = Ixdalin.VideoSDKs.DVR.DVRProxy.IVideoInput2;
+using ImageItem = Ixdalin.DVR.DVRProxy.ImageItem;
+using IVideoInput2 = Ixdalin.DVR.DVRProxy.IVideoInput2;
 using DVRProxyImageItem = Ixdalin.VideoSDKs.DVR.DVRProxy.DataContracts.IImageItem;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.DataContracts;
 namespace Ixdalin.DVR.DVRProxy
@@ -235,9 +235,9 @@ namespace Ixdalin.DVR.DVRProxy
         {
             get { return Converter.Convert(VideoInputInfo.SignalQuality); }
         }
-        public Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.VideoComprType EncodingType
+        public Ixdalin.VideoSDKs.DVR.DVRProxy.DataContracts.VideoComprType EncodingType
         {
-            get { return VideoInputInfo.EncodingType; }
+            get { return Converter.Convert(VideoInputInfo.EncodingType); }
         }
     }
 }

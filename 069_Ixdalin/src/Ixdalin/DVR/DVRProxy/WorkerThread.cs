@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.Threading;
 using System.Diagnostics;
-using GCA;
 #if MONO
 #else
 using System.Collections.Concurrent;

@@ -1,5 +1,4 @@
 using System.Threading;
-using GCA;
 
 namespace Ixdalin.DVR.DVRProxy
 {

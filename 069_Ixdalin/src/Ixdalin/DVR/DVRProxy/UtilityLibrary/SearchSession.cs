@@ -345,6 +345,10 @@ namespace Ixdalin.DVR.DVRProxy.UtilityLibrary
             {
                 return MediaDatabase;
             }
+            set
+            {
+                MediaDatabase = value;
+            }
         }
 
 

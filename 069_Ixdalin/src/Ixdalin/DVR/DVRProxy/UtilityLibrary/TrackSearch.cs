@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ixdalin.VideoSDK.GCALib;
-using Ixdalin.VideoSDK.Service;
 
 
 namespace Ixdalin.DVR.DVRProxy.UtilityLibrary

@@ -1,3 +1,4 @@
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy.DVRService.ServiceContracts.IArchive;
 namespace Ixdalin.VideoSDK5.PelvaBex.DVRProxy {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
