@@ -27,6 +27,14 @@ namespace Ixdalin.VideoSDK.GCALib
 	/// </summary>
 	public delegate void _ISearchSessionEvents_ProgressEventHandler([In] int Progress, [In, MarshalAs(UnmanagedType.Interface)] MediaDatabase.SearchSession pSearchSession);
 
+	/// <summary>
+	/// A media database that search results (tracks) are read from; IID not in these sources.
+	/// </summary>
+	[ComImport, Guid("5B0B0F53-8C2E-4C61-9E3A-6D1A2E0C4F17"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	public interface IMediaDatabase
+	{
+	}
+
 	[ComVisible(false)]
 	public delegate void _ISearchSessionEvents_ResultAvailableEventHandler([In] MediaDatabase.SearchTypeEnum Type, [In, MarshalAs(UnmanagedType.IUnknown)] object pResult, [In, MarshalAs(UnmanagedType.Interface)] MediaDatabase.SearchSession pSearchSession);
 
@@ -49,14 +57,6 @@ namespace Ixdalin.VideoSDK.MediaDatabase
 	/// </summary>
 	[ComImport, Guid("B29D011F-4ACD-46A0-A020-9863F029B2D4")]
 	public interface TimelineRowInfo : ITimelineRowInfo
-	{
-	}
-
-	/// <summary>
-	/// A media database that search results (tracks) are read from; IID not in these sources.
-	/// </summary>
-	[ComImport, Guid("5B0B0F53-8C2E-4C61-9E3A-6D1A2E0C4F17"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-	public interface IMediaDatabase
 	{
 	}
 }

@@ -54,7 +54,7 @@ namespace Interop.DVRProxyInterfaces
     {
         void Progress([In] int progress);
         void TimelineAvailable([In] int searchType, [In, MarshalAs(UnmanagedType.Interface)] Ixdalin.VideoSDK.MediaDatabase.Timeline timeline);
-        void TrackAvailable([In] int searchType, [In] int id, [In, MarshalAs(UnmanagedType.BStr)] string name, [In] DateTime startTime, [In] DateTime endTime, [In, MarshalAs(UnmanagedType.Interface)] Ixdalin.VideoSDK.MediaDatabase.IMediaDatabase mediaDatabase, [In, MarshalAs(UnmanagedType.BStr)] string sourceUrl);
+        void TrackAvailable([In] int searchType, [In] int id, [In, MarshalAs(UnmanagedType.BStr)] string name, [In] DateTime startTime, [In] DateTime endTime, [In, MarshalAs(UnmanagedType.Interface)] Ixdalin.VideoSDK.GCALib.IMediaDatabase mediaDatabase, [In, MarshalAs(UnmanagedType.BStr)] string sourceUrl);
     }
 
     /// <summary>

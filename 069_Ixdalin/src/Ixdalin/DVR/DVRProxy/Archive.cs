@@ -133,7 +133,7 @@ namespace Ixdalin.DVR.DVRProxy
         /// </summary>
         public IAppDataQuery CreateAppDataQuery()
         {
-            if ((VideoInputInfo.UserPermissions & RestrictedOperation.RestrictedOperation_AccessAppData) > 0)
+            if ((VideoInputInfo.UserPermissions & UserPermissions.AppData) > 0)
             {
                 return new AppDataQuery(this.dvrProxy, this.Id);
             }
@@ -152,7 +152,7 @@ namespace Ixdalin.DVR.DVRProxy
                 case ArchiveDataStreams.ArchiveDataStreams_Video:
                         return new VideoArchive(this.dvrProxy, this.Id);
                 case ArchiveDataStreams.ArchiveDataStreams_AppData:
-                    if ((VideoInputInfo.UserPermissions & RestrictedOperation.RestrictedOperation_AccessAppData) > 0)
+                    if ((VideoInputInfo.UserPermissions & UserPermissions.AppData) > 0)
                     {
                         return new AppDataArchive(this.dvrProxy, this.Id);
                     }
@@ -172,7 +172,7 @@ namespace Ixdalin.DVR.DVRProxy
         /// </summary>
         public ITask DeleteRange(DateTime from, DateTime to)
         {
-            if ((VideoInputInfo.UserPermissions & RestrictedOperation.RestrictedOperation_DeleteData) > 0)
+            if ((VideoInputInfo.UserPermissions & UserPermissions.DeleteRecordedData) > 0)
             {
                 EndpointAddress address = new EndpointAddress(this.Uri + "/DeleteRange");
                 DeleteRangeClient client = new DeleteRangeClient(this.Binding, address);
@@ -221,7 +221,7 @@ namespace Ixdalin.DVR.DVRProxy
         {
             try
             {
-                return (TimelineItem[])this.Client.GetTimeLineInfo(from, Converter.Convert(granularity), itemCount);
+                return Array.ConvertAll(this.Client.GetTimeLineInfo(from, Converter.Convert(granularity), itemCount), item => (TimelineItem)item);
             }
             catch (Exception e)
             {
@@ -245,9 +245,9 @@ namespace Ixdalin.DVR.DVRProxy
             switch (operation)
             {
                 case RestrictedOperation.RestrictedOperation_AccessAppData:
-                    return (VideoInputInfo.UserPermissions & RestrictedOperation.RestrictedOperation_AccessAppData) > 0;
+                    return (VideoInputInfo.UserPermissions & UserPermissions.AppData) > 0;
                 case Ixdalin.VideoSDKs.DVR.DVRProxy.Playback.RestrictedOperation.RestrictedOperation_DeleteData:
-                    return (VideoInputInfo.UserPermissions & RestrictedOperation.RestrictedOperation_DeleteData) > 0;
+                    return (VideoInputInfo.UserPermissions & UserPermissions.DeleteRecordedData) > 0;
                 default:
                     throw new ArgumentOutOfRangeException();
             }
@@ -263,7 +263,7 @@ namespace Ixdalin.DVR.DVRProxy
         /// </summary>
         public ITask ProtectRange(DateTime from, DateTime to, bool protect)
         {
-            if ((VideoInputInfo.UserPermissions & RestrictedOperation.RestrictedOperation_ProtectData) > 0)
+            if ((VideoInputInfo.UserPermissions & UserPermissions.ProtectRecordedData) > 0)
             {
                 EndpointAddress address = new EndpointAddress(this.Uri + "/ProtectRange");
                 ProtectRangeClient client = new ProtectRangeClient(this.Binding, address);

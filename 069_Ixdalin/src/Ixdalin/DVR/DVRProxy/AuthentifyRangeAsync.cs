@@ -1,6 +1,7 @@
 namespace Ixdalin.DVR.DVRProxy
 {
     using TaskStatus = Ixdalin.VideoSDKs.DVR.DVRProxy.Playback.TaskStatus;
+    using RecType = Ixdalin.VideoSDKs.DVR.DVRProxy.Playback.RecType;
     using System;
     using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
     using Ixdalin.VideoSDKs.DVR.DVRProxy.Playback;

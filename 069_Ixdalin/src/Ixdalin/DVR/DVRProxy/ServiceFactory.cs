@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Core;
 using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Playback;
+using SubDeviceType = Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.SubDeviceType;
 
 namespace Ixdalin.DVR.DVRProxy
 {
@@ -40,7 +41,7 @@ namespace Ixdalin.DVR.DVRProxy
             // include playback.
             if (iid == this.ToGuid(typeof(IArchive))
                 && subDeviceInfo.DeviceType == SubDeviceType.VideoInput
-                && (((VideoInputInfo)subDeviceInfo).UserPermissions & DataAccessLevel.Playback) > 0)
+                && (((VideoInputInfo)subDeviceInfo).UserPermissions & UserPermissions.ImagePlayback) > 0)
             {
                 return true;
             }

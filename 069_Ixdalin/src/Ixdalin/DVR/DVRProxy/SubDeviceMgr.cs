@@ -4,6 +4,7 @@ using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
 using System.ServiceModel.Channels;
 using System;
 using System.Collections.Generic;
+using SubDeviceType = Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.SubDeviceType;
 
 using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy

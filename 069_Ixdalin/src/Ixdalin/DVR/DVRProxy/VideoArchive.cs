@@ -15,7 +15,7 @@ namespace Ixdalin.DVR.DVRProxy
     /// <summary>
     /// VideoArchive
     /// </summary>
-    class VideoArchive : ArchiveBase<ImageItem>, IArchiveCursor
+    class VideoArchive : ArchiveBase<Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.ImageItem>, IArchiveCursor
     {
         #region Private Member
         private VideoPlaybackClient client;
@@ -47,17 +47,17 @@ namespace Ixdalin.DVR.DVRProxy
             Client.SetSettings(playbackSettings);
         }
 
-        protected override ImageItem[] OnMoveNext()
+        protected override Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.ImageItem[] OnMoveNext()
         {
             return Client.MoveNext();
         }
 
-        protected override ImageItem[] OnMovePrevious()
+        protected override Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.ImageItem[] OnMovePrevious()
         {
             return Client.MovePrevious();
         }
 
-        protected override ImageItem[] OnMoveTo(DateTime timeStamp)
+        protected override Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.ImageItem[] OnMoveTo(DateTime timeStamp)
         {
             return Client.MoveTo(timeStamp);
         }
@@ -78,7 +78,7 @@ namespace Ixdalin.DVR.DVRProxy
         }
         #endregion
 
-        protected override IItem[] Convert(ImageItem[] items)
+        protected override IItem[] Convert(Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.ImageItem[] items)
         {
             return Converter.Convert(items);
         }

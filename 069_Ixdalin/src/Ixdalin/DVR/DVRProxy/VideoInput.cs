@@ -126,15 +126,15 @@ namespace Ixdalin.DVR.DVRProxy
             {
                 sb.AppendFormat(" {0}", SignalPresence);
             }
-            if (SignalQuality != Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_Unknown)
+            if (SignalQuality != Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_OK)
             {
                 sb.AppendFormat(" {0}", SignalQuality);
             }
-            if (MotionDetection != Ixdalin.VideoSDKs.DVR.DVRProxy.Live.MotionDetection.MotionDetection_Unkown)
+            if (MotionDetection != Ixdalin.VideoSDKs.DVR.DVRProxy.Live.MotionDetection.MotionDetection_NotSupported)
             {
                 sb.AppendFormat(" {0}", MotionDetection);
             }
-            if (RecordingMode != Ixdalin.VideoSDKs.DVR.DVRProxy.Live.RecordingMode.RecordingMode_Unkown)
+            if (RecordingMode != Ixdalin.VideoSDKs.DVR.DVRProxy.Live.RecordingMode.RecordingMode_None)
             {
                 sb.AppendFormat(" {0}", RecordingMode);
             }
@@ -149,7 +149,7 @@ namespace Ixdalin.DVR.DVRProxy
         protected override bool IsLiveStreamingAllowed()
         {
             // Any set Read bit allows live streaming.
-            return ((VideoInputInfo.UserPermissions & UserPermissions.Read) > 0);
+            return ((VideoInputInfo.UserPermissions & UserPermissions.LiveStreams) > 0);
         }
 
         protected override bool IsKeyItemsOnlySupported()
@@ -213,7 +213,7 @@ namespace Ixdalin.DVR.DVRProxy
             {
                 // A new PTZControl is built on every read and only when the input has PTZ info and
                 // the user holds Control permission.
-                if (VideoInputInfo.PTZControlInfo != null && (VideoInputInfo.UserPermissions & UserPermissions.Control) > 0)
+                if (VideoInputInfo.PTZControlInfo != null && (VideoInputInfo.UserPermissions & UserPermissions.PTZControl) > 0)
                 {
                     return new PTZControl(DVRProxy, VideoInputInfo);
                 }

@@ -91,7 +91,7 @@ namespace Ixdalin.DVR.DVRProxy.UtilityLibrary
                                         // stamp of zero ticks means no recording.
                                         if (min.Ticks != DateTime.MaxValue.Ticks && max.Ticks != 0)
                                         {
-                                            session.FireTrackAvailable(searchType, videoInput.TrackId, videoInput.SubDevice.Name, min, max, session.MediaDatabase, this.GetIpAdress());
+                                            session.FireTrackAvailable(searchType, videoInput.TrackId, videoInput.SubDevice.Name, min, max, (IMediaDatabase)session.MediaDatabase, this.GetIpAdress());
                                         }
                                         //Terminate the VidelCursor to ensure that is communication will terminated.
                                         IDisposable idisposablecursor = (IDisposable)cursor;
