@@ -273,6 +273,12 @@ namespace Ixdalin.DVR.DVRProxy
 
             OperatingSystem os = Environment.OSVersion;
 
+            // The encryptor is a Windows COM class; other platforms send the credentials as given.
+            if (os.Platform != PlatformID.Win32NT)
+            {
+                return false;
+            }
+
             // Windows version 6 and above passes. Version 5 passes only for minor 1 and above, so
             // 5.0 fails, as does everything below 5.
             if (os.Version.Major > 5)
