@@ -67,11 +67,18 @@ namespace Ixdalin.DVR.DVRProxy.Tests
             });
             server.OutputDataReceived += (sender, e) => { if (e.Data != null) { lock (output) { output.Add(e.Data); } } };
             server.BeginOutputReadLine();
-            DvrJobsTests.WaitFor(() => Output.Any(line => line.StartsWith("DVR stand-in at")));
-
-            Proxy = new DVRProxyFactory().CreateDVRProxy(Uri, new Credentials("operator", "secret"), null);
-            Proxy.Connection.Connect();
-            DvrJobsTests.WaitFor(() => Proxy.Connection.IsConnected);
+            try
+            {
+                DvrJobsTests.WaitFor(() => Output.Any(line => line.StartsWith("DVR stand-in at")));
+                Proxy = new DVRProxyFactory().CreateDVRProxy(Uri, new Credentials("operator", "secret"), null);
+                Proxy.Connection.Connect();
+                DvrJobsTests.WaitFor(() => Proxy.Connection.IsConnected);
+            }
+            catch
+            {
+                server.Kill();
+                throw;
+            }
         }
 
         public string[] Output

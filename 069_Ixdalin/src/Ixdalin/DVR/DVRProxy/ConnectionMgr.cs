@@ -360,6 +360,9 @@ namespace Ixdalin.DVR.DVRProxy
                 // Connecting and LogonFailed both retry the logon; Connected polls once for
                 // events; any other state only closes the channel, which is how a worker left
                 // running after Disconnect winds down.
+                // The channel takes one call at a time (SubDeviceMgr's live-stream requests lock the
+                // same worker), as Mono's duplex channel does not correlate concurrent replies.
+                lock (thread)
                 switch (ConnectionState)
                 {
                     case ConnectionState.ConnectionState_Connecting:

@@ -88,7 +88,10 @@ namespace Ixdalin.DVR.DVRProxy
                             requests = new LiveStreamRequest[liveStreamRequests.Count];
                             liveStreamRequests.Values.CopyTo(requests, 0);
                         }
-                        channel.SubscribeLiveStreams(requests);
+                        lock (workerThread)
+                        {
+                            channel.SubscribeLiveStreams(requests);
+                        }
                     }
                     catch (Exception e)
                     {
