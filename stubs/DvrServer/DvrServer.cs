@@ -1,6 +1,6 @@
 // Plain stand-in for the DVR service (a recorder that commands cameras, which this repository does not
 // contain). It hosts the DVR proxy's service contracts over net.tcp (security off, as the proxy's binding is)
-// in Mono's WCF: one camera (video input with PTZ and its audio input), one relay and one alarm input. The
+// in Mono's WCF: one camera (video input with PTZ and its audio input), one relay wired to one alarm input. The
 // camera "records" a generated frame every FrameIntervalMs into an in-memory archive; live frames, state
 // changes, playback, timeline, motion and app-data queries and delete/protect/authentify ranges all work on
 // that archive. Credentials are compared with the ones the server was started with.
@@ -253,6 +253,10 @@ namespace DvrServer
             relay.Status = status;
             DvrService.State.Changed(relay);
             Console.WriteLine("Relay " + relay.Name + " " + status);
+            // The stand-in's relay output is wired to its alarm input.
+            AlarmInputInfo alarmInput = DvrService.State.AlarmInput;
+            alarmInput.Status = status == RelayStatus.On ? AlarmInputStatus.On : AlarmInputStatus.Off;
+            DvrService.State.Changed(alarmInput);
         }
     }
 

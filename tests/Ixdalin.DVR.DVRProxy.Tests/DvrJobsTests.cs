@@ -144,6 +144,21 @@ namespace Ixdalin.DVR.DVRProxy.Tests
         }
     }
 
+    internal class AlarmSink : IAlarmInputEventSink
+    {
+        public volatile object LastStatus;
+
+        public AlarmInputStatus? Last
+        {
+            get { return (AlarmInputStatus?)LastStatus; }
+        }
+
+        public void StatusChanged(IAlarmInput sender, AlarmInputStatus status)
+        {
+            LastStatus = status;
+        }
+    }
+
     internal class SearchSink : IDVRSearchSessionEvents
     {
         public Timeline Timeline;
@@ -247,14 +262,20 @@ namespace Ixdalin.DVR.DVRProxy.Tests
         }
 
         [Fact]
-        public void Relay_switch_reaches_the_recorder_and_comes_back_as_state()
+        public void Relay_switch_reaches_the_recorder_and_alarm_input_changes_come_back()
         {
             IRelay relay = dvr.Device<IRelay>();
+            IAlarmInput alarmInput = dvr.Device<IAlarmInput>();
+            AlarmSink sink = new AlarmSink();
+            alarmInput.AddEventSink(sink);
             relay.SwitchOn();
             Assert.Contains("Relay Relay 1 On", dvr.Output);
             WaitFor(() => relay.status == RelayStatus.RelayStatus_On);
+            WaitFor(() => sink.Last == AlarmInputStatus.AlarmInputStatus_On);
             relay.SwitchOff();
             WaitFor(() => relay.status == RelayStatus.RelayStatus_Off);
+            WaitFor(() => sink.Last == AlarmInputStatus.AlarmInputStatus_Off);
+            alarmInput.RemoveEventSink(sink);
         }
 
         [Fact]
