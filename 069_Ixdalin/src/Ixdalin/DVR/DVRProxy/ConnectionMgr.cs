@@ -7,7 +7,7 @@ using Ixdalin.VideoSDKs.DVR.DVRProxy;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Core;
 using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
 using System.Threading;
-using Ixdalin.VideoSDKs.DVR.DVRService.ServiceContract;
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 
 
 namespace Ixdalin.DVR.DVRProxy
@@ -273,6 +273,12 @@ namespace Ixdalin.DVR.DVRProxy
 
             OperatingSystem os = Environment.OSVersion;
 
+            // The encryptor is a Windows COM class; other platforms send the credentials as given.
+            if (os.Platform != PlatformID.Win32NT)
+            {
+                return false;
+            }
+
             // Windows version 6 and above passes. Version 5 passes only for minor 1 and above, so
             // 5.0 fails, as does everything below 5.
             if (os.Version.Major > 5)
@@ -354,6 +360,9 @@ namespace Ixdalin.DVR.DVRProxy
                 // Connecting and LogonFailed both retry the logon; Connected polls once for
                 // events; any other state only closes the channel, which is how a worker left
                 // running after Disconnect winds down.
+                // The channel takes one call at a time (SubDeviceMgr's live-stream requests lock the
+                // same worker), as Mono's duplex channel does not correlate concurrent replies.
+                lock (thread)
                 switch (ConnectionState)
                 {
                     case ConnectionState.ConnectionState_Connecting:

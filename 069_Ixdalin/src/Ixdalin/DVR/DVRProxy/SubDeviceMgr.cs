@@ -1,11 +1,12 @@
 using Ixdalin.VideoSDKs;
-using Ixdalin.VideoSDKs.Events;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Core;
 using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
 using System.ServiceModel.Channels;
 using System;
 using System.Collections.Generic;
+using SubDeviceType = Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.SubDeviceType;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
     /// <summary>
@@ -87,7 +88,10 @@ namespace Ixdalin.DVR.DVRProxy
                             requests = new LiveStreamRequest[liveStreamRequests.Count];
                             liveStreamRequests.Values.CopyTo(requests, 0);
                         }
-                        channel.SubscribeLiveStreams(requests);
+                        lock (workerThread)
+                        {
+                            channel.SubscribeLiveStreams(requests);
+                        }
                     }
                     catch (Exception e)
                     {

@@ -9,12 +9,13 @@ using Ixdalin.VideoSDKs.DVR.DVRProxy.Playback;
 using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
 using IItem = Ixdalin.VideoSDKs.DVR.DVRProxy.DataContracts.IItem;
 
+using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
 namespace Ixdalin.DVR.DVRProxy
 {
     /// <summary>
     /// VideoArchive
     /// </summary>
-    class VideoArchive : ArchiveBase<ImageItem>, IArchiveCursor
+    class VideoArchive : ArchiveBase<Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.ImageItem>, IArchiveCursor
     {
         #region Private Member
         private VideoPlaybackClient client;
@@ -46,17 +47,17 @@ namespace Ixdalin.DVR.DVRProxy
             Client.SetSettings(playbackSettings);
         }
 
-        protected override ImageItem[] OnMoveNext()
+        protected override Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.ImageItem[] OnMoveNext()
         {
             return Client.MoveNext();
         }
 
-        protected override ImageItem[] OnMovePrevious()
+        protected override Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.ImageItem[] OnMovePrevious()
         {
             return Client.MovePrevious();
         }
 
-        protected override ImageItem[] OnMoveTo(DateTime timeStamp)
+        protected override Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.ImageItem[] OnMoveTo(DateTime timeStamp)
         {
             return Client.MoveTo(timeStamp);
         }
@@ -77,7 +78,7 @@ namespace Ixdalin.DVR.DVRProxy
         }
         #endregion
 
-        protected override IItem[] Convert(ImageItem[] items)
+        protected override IItem[] Convert(Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.ImageItem[] items)
         {
             return Converter.Convert(items);
         }
@@ -115,7 +116,7 @@ namespace Ixdalin.DVR.DVRProxy
                 {
                     // The channel is handed to the disposal manager instead of being closed here,
                     // so this lock is not held through a remote close.
-                    GCA.DisposableMgr.Instance.Add(client);
+                    DisposableMgr.Instance.Add(client);
                     // Cleared so the next Client access opens a fresh channel.
                     client = null;
                 }

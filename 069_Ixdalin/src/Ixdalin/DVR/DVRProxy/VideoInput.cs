@@ -9,8 +9,8 @@ using Ixdalin.VideoSDKs.DVR.DVRProxy.Core;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.Live;
 
 using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
-using ImageItem = Ixdalin.VideoSDKs.DVR.DVRProxy.ImageItem;
-using IVideoInput2 = Ixdalin.VideoSDKs.DVR.DVRProxy.IVideoInput2;
+using ImageItem = Ixdalin.DVR.DVRProxy.ImageItem;
+using IVideoInput2 = Ixdalin.DVR.DVRProxy.IVideoInput2;
 using DVRProxyImageItem = Ixdalin.VideoSDKs.DVR.DVRProxy.DataContracts.IImageItem;
 using Ixdalin.VideoSDKs.DVR.DVRProxy.DataContracts;
 namespace Ixdalin.DVR.DVRProxy
@@ -126,15 +126,15 @@ namespace Ixdalin.DVR.DVRProxy
             {
                 sb.AppendFormat(" {0}", SignalPresence);
             }
-            if (SignalQuality != Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_Unknown)
+            if (SignalQuality != Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_OK)
             {
                 sb.AppendFormat(" {0}", SignalQuality);
             }
-            if (MotionDetection != Ixdalin.VideoSDKs.DVR.DVRProxy.Live.MotionDetection.MotionDetection_Unkown)
+            if (MotionDetection != Ixdalin.VideoSDKs.DVR.DVRProxy.Live.MotionDetection.MotionDetection_NotSupported)
             {
                 sb.AppendFormat(" {0}", MotionDetection);
             }
-            if (RecordingMode != Ixdalin.VideoSDKs.DVR.DVRProxy.Live.RecordingMode.RecordingMode_Unkown)
+            if (RecordingMode != Ixdalin.VideoSDKs.DVR.DVRProxy.Live.RecordingMode.RecordingMode_None)
             {
                 sb.AppendFormat(" {0}", RecordingMode);
             }
@@ -149,7 +149,7 @@ namespace Ixdalin.DVR.DVRProxy
         protected override bool IsLiveStreamingAllowed()
         {
             // Any set Read bit allows live streaming.
-            return ((VideoInputInfo.UserPermissions & UserPermissions.Read) > 0);
+            return ((VideoInputInfo.UserPermissions & UserPermissions.LiveStreams) > 0);
         }
 
         protected override bool IsKeyItemsOnlySupported()
@@ -213,7 +213,7 @@ namespace Ixdalin.DVR.DVRProxy
             {
                 // A new PTZControl is built on every read and only when the input has PTZ info and
                 // the user holds Control permission.
-                if (VideoInputInfo.PTZControlInfo != null && (VideoInputInfo.UserPermissions & UserPermissions.Control) > 0)
+                if (VideoInputInfo.PTZControlInfo != null && (VideoInputInfo.UserPermissions & UserPermissions.PTZControl) > 0)
                 {
                     return new PTZControl(DVRProxy, VideoInputInfo);
                 }
@@ -235,9 +235,9 @@ namespace Ixdalin.DVR.DVRProxy
         {
             get { return Converter.Convert(VideoInputInfo.SignalQuality); }
         }
-        public Ixdalin.VideoSDKs.DVR.DVRService.DataContracts.VideoComprType EncodingType
+        public Ixdalin.VideoSDKs.DVR.DVRProxy.DataContracts.VideoComprType EncodingType
         {
-            get { return VideoInputInfo.EncodingType; }
+            get { return Converter.Convert(VideoInputInfo.EncodingType); }
         }
     }
 }
