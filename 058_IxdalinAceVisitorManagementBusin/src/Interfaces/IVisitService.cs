@@ -1,8 +1,6 @@
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visit;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
-using Ixdalin.Ace.VisitorManagement.Data.Enums;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces

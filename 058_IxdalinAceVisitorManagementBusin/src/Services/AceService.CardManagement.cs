@@ -8,7 +8,6 @@ using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
-using Ixdalin.VMSInterface;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 {

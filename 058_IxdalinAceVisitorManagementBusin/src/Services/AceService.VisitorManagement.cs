@@ -5,13 +5,10 @@ using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Host;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Host.Args;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
-using Ixdalin.VMSInterface;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 {

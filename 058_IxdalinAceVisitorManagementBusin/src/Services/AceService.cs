@@ -1,4 +1,3 @@
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Common;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AppConfig;

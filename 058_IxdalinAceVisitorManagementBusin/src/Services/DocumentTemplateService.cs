@@ -14,7 +14,6 @@ using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Files;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common.Common;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
-using Ixdalin.Ace.VisitorManagement.Common.Extensions;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data;
 using Microsoft.AspNetCore.Http;

@@ -8,6 +8,7 @@ using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
+using File = Ixdalin.Ace.VisitorManagement.Data.Models.File;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;

@@ -1,17 +1,7 @@
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Applications;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Audits;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Cards;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.ChangeRequestInstances;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Notifications;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.PeopleFlow;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Statuses;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visitors;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common;
-using Ixdalin.Ace.VisitorManagement.Common.Constants;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
-using Ixdalin.Ace.VisitorManagement.Common.Interfaces;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data;
 using Ixdalin.Ace.VisitorManagement.Data.Models;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
@@ -15,7 +16,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 {
     public partial class VisitService : BaseService<VisitService>, IVisitService
     {
-        public async Task<ResultModel<Guid>> UpdateVisitAndVisitorFromACE(VisitEditFromACE data, Guid userID)
+        public async Task<ResultModel<Guid>> EditAsync(VisitEditFromACE data, string userID, Dictionary<string, ConfigurationSystemByGroup> fieldAccess)
         {
             try
             {

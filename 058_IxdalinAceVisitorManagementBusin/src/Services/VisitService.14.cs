@@ -1,13 +1,11 @@
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Emails;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Files;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
-using Ixdalin.Ace.VisitorManagement.Common.Constants;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
-using Ixdalin.Ace.VisitorManagement.Helpers.Attributes;
+using File = Ixdalin.Ace.VisitorManagement.Data.Models.File;
 using DocumentFormat.OpenXml.Math;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;

@@ -2,31 +2,22 @@ using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
-using Ixdalin.Ace.VisitorManagement.Data.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Mapster;
 using System.Dynamic;
 using Microsoft.IdentityModel.Tokens;
-using W32_ACEInterface;
 using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Extensions.Options;
-using Ixdalin.Ace.VisitorManagement.Common.Options;
 using Ixdalin.Ace.VisitorManagement.Common;
 using Microsoft.AspNetCore.Http;
 using DocumentFormat.OpenXml.Wordprocessing;
-using BitMiracle.LibTiff.Classic;
 using System.Drawing.Imaging;
-using Ixdalin.Ace.VisitorManagement.Common.Helpers;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Card;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Email;
 using Ixdalin.Ace.VisitorManagement.Data;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Company;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 {

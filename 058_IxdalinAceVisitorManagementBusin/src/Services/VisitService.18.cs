@@ -9,8 +9,6 @@ using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visitors;
-using Ixdalin.Ace.VisitorManagement.Data.Enums;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Caching.Distributed;

@@ -1,4 +1,3 @@
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Constants;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
@@ -6,7 +5,6 @@ using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
-using Ixdalin.Ace.VisitorManagement.Data.Models.CrossDataBase;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using System;

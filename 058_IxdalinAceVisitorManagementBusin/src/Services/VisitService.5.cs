@@ -1,26 +1,18 @@
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces.QrCode;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Searching;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.QrCodes;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
-using Ixdalin.Ace.VisitorManagement.Common.Exceptions;
-using Ixdalin.Ace.VisitorManagement.Common.Helpers;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
-using Ixdalin.Ace.VisitorManagement.Data.Models.Enums;
-using HarmonyHelper.Common.Enums;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using VisitCardType = Ixdalin.Ace.VisitorManagement.Data.Models.Enums.VisitCardType;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services;
 
@@ -343,81 +335,6 @@ public partial class VisitService : BaseService<VisitService>, IVisitService
         {
             Logger.LogError(ex, ex.Message);
             return ResultModel<Guid?>.FailureModelResult(ErrorCode.GeneralException, ex.Message);
-        }
-    }
-
-    public async Task<ResultSyncDataFromACE> SyncDataFromACEAsync(List<AceUpdateVisitor> data)
-    {
-        try
-        {
-            if (data is null) return null;
-            var result = new ResultSyncDataFromACE();
-            result.Peoples = new List<AceCreateVisitor>();
-
-            foreach (var v in data)
-            {
-                // These copy the internal settings onto the incoming item's own fields, which are
-                // null when there are no settings. ManageVisitorAceAsync receives this updated
-                // item below.
-                v.validPeriodicity = v.InternalSettings?.ValidPeriodicity;
-                v.validFrom = v.InternalSettings?.ValidFrom;
-                v.validTo = v.InternalSettings?.ValidTo;
-
-                var visitor = await dbContext.Visitors.Where(vs => vs.UniqueID == v.AceID).FirstOrDefaultAsync();
-                // Unknown IDs and external visitors are skipped, so only internal visitors are
-                // synced back.
-                if (visitor == null || visitor.IsExternal == true) continue;
-
-                var activeVisit = await dbContext.Visits.Where(av => av.VisitorID == visitor.VisitorID && !av.IsDelete && !av.WasAppliedRetentionPolicy).FirstOrDefaultAsync();
-                // The query already filters out deleted visits, so activeVisit is either null or
-                // not deleted here.
-                if (activeVisit?.IsDelete==true) continue;
-
-                result.Peoples.Add(new AceCreateVisitor
-                {
-                    AceID = v.AceID,
-                    firstName = v.firstName,
-                    lastName = v.lastName,
-                    legalConfirmationID = v.legalConfirmationID,
-                    companyName = v.companyName,
-                    visitFrom = v.visitFrom,
-                    visitTo = v.visitTo,
-                    visitorTypeID = v.visitorTypeID,
-                    InternalSettings = new AceInternalSettings
-                    {
-                        InternalId = v.InternalSettings?.InternalId,
-                        ValidFrom = v.InternalSettings?.ValidFrom,
-                        ValidPeriodicity = v.InternalSettings?.ValidPeriodicity,
-                        ValidTo = v.InternalSettings?.ValidTo,
-                        LegalDocuments = v.InternalSettings?.LegalDocuments
-                    }
-                });
-               
-                // InternalSettings is dereferenced without a null check here, unlike the lines
-                // above. A null InternalSettings throws, and the catch below then returns null for
-                // the whole batch.
-                if (!string.IsNullOrEmpty(v.InternalSettings.LegalDocuments) || !string.IsNullOrEmpty(v.InternalSettings.ValidPeriodicity) 
-                    || v.InternalSettings.ValidFrom != null || v.InternalSettings.ValidTo != null)
-                {
-                    await ManageVisitorAceAsync(visitor, AceVisitorType.Updated, v, visitor.VisitorID);
-
-                    if (activeVisit != null) await AddVisitorFileAsync(activeVisit, false);
-                }
-            }
-
-
-            return result;
-        }
-        catch (UnauthorizedException uaEx)
-        {
-            // Authorization failures are rethrown to the caller. Any other error is logged and
-            // makes the method return null, the same as null input.
-            throw uaEx;
-        }
-        catch (Exception ex)
-        {
-            Logger.LogError(ex, ex.Message);
-            return null;
         }
     }
 }

@@ -11,8 +11,6 @@ using Microsoft.Extensions.Options;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Settings;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Identity;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data.Models;

@@ -1,11 +1,8 @@
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Extensions;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visit;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
-using Ixdalin.Ace.VisitorManagement.Data.Enums;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;

@@ -5,20 +5,10 @@ using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Files;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Notification;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visitors;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Options;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services.BackgroundTask;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Export;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers.Period;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSdkModel.AdditionalField;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Audits;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Keys;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.VisitVisitorConfiguration;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services.DataExchange;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
-using Ixdalin.Ace.VisitorManagement.Data.Configuration;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
 using Microsoft.AspNetCore.StaticFiles;
 using Microsoft.EntityFrameworkCore;
@@ -35,29 +25,14 @@ using System.Resources;
 using System.Security.Claims;
 using System.Threading;
 using System.Threading.Tasks;
-using PeriodModel = Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits.PeriodModel;
-using FileLogger = Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers.FileLogger;
 using Microsoft.AspNetCore.Http;
-using Ixdalin.Ace.VisitorManagement.Common.Extensions;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers.Country;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Accompanyings;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.HostInitiatedInvitations;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Export.Excel;
 using System.Text.Json;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK.AccessProfiles;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations.System;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Enums;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.SdkModels.Api;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.SdkModels.Common;
 using System.Net.Http.Headers;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Spoc;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services.AceSDK;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 {
     public partial class VisitService : BaseService<VisitService>, IVisitService
     {
-        private static readonly Random random = new Random();
 
         private class ExportField
         {

@@ -1,4 +1,5 @@
 using Ixdalin.Ace.VisitorManagement.Data.Models;
+using File = Ixdalin.Ace.VisitorManagement.Data.Models.File;
 using System.Text.Json.Serialization;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Files

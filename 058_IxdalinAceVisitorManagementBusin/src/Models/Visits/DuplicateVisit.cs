@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visitors;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits
 {
