@@ -2,6 +2,7 @@ using System.Security.Claims;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Ixdalin.Ace.VisitorManagement.Data;
@@ -31,6 +32,19 @@ public class VMContext : DbContext
     public virtual DbSet<Setting> Settings { get; set; }
     public virtual DbSet<EmailTemplate> EmailTemplates { get; set; }
     public virtual DbSet<Notification> Notifications { get; set; }
+
+    /// <summary>
+    /// SQLite (Provider=Sqlite) cannot compare or order DateTimeOffset values in queries; there they are
+    /// stored as a binary number (ticks with offset) instead.
+    /// </summary>
+    protected override void ConfigureConventions(ModelConfigurationBuilder configurationBuilder)
+    {
+        if (Database.ProviderName == "Microsoft.EntityFrameworkCore.Sqlite")
+        {
+            configurationBuilder.Properties<DateTimeOffset>().HaveConversion<DateTimeOffsetToBinaryConverter>();
+            configurationBuilder.Properties<DateTimeOffset?>().HaveConversion<DateTimeOffsetToBinaryConverter>();
+        }
+    }
 
     /// <summary>
     /// OnModelCreating
