@@ -16,6 +16,9 @@ public enum API_RETURN_CODES_CS
     eColumnNotFound = 7,
     API_RC_INVALID_PARAMS = 8,
     API_RC_NOT_SPECIFIED = 9,
+    eDeviceNotFound = 10,
+    eOutOfMemory = 11,
+    eInvalidLicense = 12,
 }
 
 /// <summary>Sex of a person, stored as 0 (male), 1 (female), 2 (unknown).</summary>

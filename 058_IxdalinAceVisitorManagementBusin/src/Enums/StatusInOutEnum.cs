@@ -14,6 +14,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums
 
         OutHouse,
 
-        Departured
+        Departured,
+
+        /// <summary>
+        /// Not a stored state: a visit is never set to it, so comparisons with it never match.
+        /// </summary>
+        Unknown = -1
     };
 }

@@ -39,7 +39,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
       ", from: "[COMPANIES]", where: "[DATEDELETED] is null and [NAME]=N'" + companyName?.Replace("'", "''") + "'");
                     // A failed fetch only logs and leaves the list empty, so the by-name branch
                     // falls through to creating a company.
-                    if (fetchResult == API_RETURN_CODES_CS.API_NO_ERRORS)
+                    if (fetchResult == API_RETURN_CODES_CS.eOK)
                     {
                         while (objSearch.FetchNextRow())
                         {
@@ -80,7 +80,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         ,[COMPANIES].[NAME]
                           ,[COMPANIES].[DATEDELETED]
                           ", from: "[PERSONS] inner join [COMPANIES] on [COMPANIES].[COMPANYID]=[PERSONS].COMPANYID", where: "[PERSONS].[DATEDELETED] is null and [PERSONS].[COMPANYID]=N'" + companyID.Replace("'", "''") + "'");
-                    if (fetchResult == API_RETURN_CODES_CS.API_NO_ERRORS)
+                    if (fetchResult == API_RETURN_CODES_CS.eOK)
                     {
                         while (objSearch.FetchNextRow())
                         {

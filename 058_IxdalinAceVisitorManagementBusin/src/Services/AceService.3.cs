@@ -82,7 +82,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         visitors.LASTNAME = visit.LastName;
 
                         result = visitors.Add();
-                        if (result == API_RETURN_CODES_CS.RET_OK)
+                        if (result == API_RETURN_CODES_CS.eOK)
                         {
                             // The new ID is written back onto the incoming visit as well. Later
                             // steps, and the caller's own object, then refer to the inserted
@@ -99,18 +99,18 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     {
                         result = visitors.Get(visit.ACEVisitorID);
                         // A deletion date after 1900-01-01 marks the visitor as deleted. Its fetch
-                        // result is replaced with RET_FETCH_LOCK so the failure path below reports
+                        // result is replaced with eRecordDeleted so the failure path below reports
                         // "The visitor has been deleted".
                         if (visitors.GetDateDeleted() > new DateTime(1900, 01, 01))
                         {
-                            result = API_RETURN_CODES_CS.RET_FETCH_LOCK;
+                            result = API_RETURN_CODES_CS.eRecordDeleted;
                         }
                         visitResultEdit.ACEVisitorID = visit.ACEVisitorID;
                     }
 
                     // Any failure from add, get or the deleted check skips the whole update and
                     // falls through to the error at the end.
-                    if (result == API_RETURN_CODES_CS.RET_OK)
+                    if (result == API_RETURN_CODES_CS.eOK)
                     {
                         visitors.LASTNAME = visit.LastName;
                         if (fieldAccess.HaveAccessToField("VisitExtendedDoorOpeningTimes"))
@@ -242,11 +242,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             {
                                 // Gender ID 2 maps to male and any other positive ID maps to
                                 // female. Null, 0 or negative clears the field.
-                                visitors.SEX = visit.GenderID == 2 ? ACESexT.SexMale : ACESexT.SexFemale;
+                                visitors.SEX = visit.GenderID == 2 ? ACESexT.eM : ACESexT.eF;
                             }
                             else
                             {
-                                visitors.SEX = ACESexT.SexNone;
+                                visitors.SEX = ACESexT.eUnknown;
                             }
                         }
 
@@ -450,7 +450,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         {
                             var hostPersons = ObjectBuilder.GetACEPersons(ae);
                             var resultHostPersons = hostPersons.Get(visit.ACEHostPersonID);
-                            if (resultHostPersons == API_RETURN_CODES_CS.RET_OK &&
+                            if (resultHostPersons == API_RETURN_CODES_CS.eOK &&
                                 !string.IsNullOrEmpty(hostPersons.LASTNAME))
                             {
                                 visitResultEdit.HostFirstName = hostPersons.FIRSTNAME;
@@ -470,7 +470,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         {
                             var AttendantPersons = ObjectBuilder.GetACEPersons(ae);
                             var resultAttendantPersons = AttendantPersons.Get(visit.ACEAttendantPersonID);
-                            if (resultAttendantPersons == API_RETURN_CODES_CS.RET_OK &&
+                            if (resultAttendantPersons == API_RETURN_CODES_CS.eOK &&
                                 !string.IsNullOrEmpty(AttendantPersons.LASTNAME))
                             {
                                 visitResultEdit.AttendantFirstName = AttendantPersons.FIRSTNAME;
@@ -504,7 +504,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                     // The photo bytes are always sent as JPG, whatever their real
                                     // format.
                                     var photoResult = visitors.SetPhoto(visit.PhotoPath, visit.PhotoPath.Length, "JPG");
-                                    if (photoResult != API_RETURN_CODES_CS.RET_OK)
+                                    if (photoResult != API_RETURN_CODES_CS.eOK)
                                     {
                                         Logger?.LogError($"[ACE SDK] Photo has not been uploaded [{photoResult}]");
                                     }
@@ -518,7 +518,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             }
                         }
 
-                        if (result != API_RETURN_CODES_CS.RET_OK)
+                        if (result != API_RETURN_CODES_CS.eOK)
                         {
                             var error =
                             $"[ACE SDK] Update data [ACEVisitors] got the result [{result}]";
@@ -538,7 +538,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     var error1 =
                         $"[ACE SDK] Fetch data [ACEVisitors] got the result [{result}]";
                     
-                    if (result == API_RETURN_CODES_CS.RET_FETCH_LOCK)
+                    if (result == API_RETURN_CODES_CS.eRecordDeleted)
                     {
                         error1 = "The visitor has been deleted";
                     }

@@ -84,10 +84,10 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     // treated the same as one that could not be loaded.
                     if (visitor.GetDateDeleted() > new DateTime(1900, 1, 1))
                     {
-                        res = API_RETURN_CODES_CS.API_RETURN_CODE_NOT_FOUND;
+                        res = API_RETURN_CODES_CS.eRecordNotFound;
                     }
 
-                    if (res == API_RETURN_CODES_CS.API_RETURN_CODE_OK)
+                    if (res == API_RETURN_CODES_CS.eOK)
                     {
                         // Only cards with no PersonID are added, so cards already held by a person
                         // are skipped silently; if every card is skipped, the check further down
@@ -95,7 +95,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         foreach (var number in cardInfos.Where(v => v.PersonID == null && numbersInfo.Contains(v)))
                         {
                             var result2 = visitor.AddCard(number.ACECardID);
-                            if (result2 == API_RETURN_CODES_CS.API_RETURN_CODE_OK)
+                            if (result2 == API_RETURN_CODES_CS.eOK)
                             {
                                 number.ACEVisitorID = visitorID;
                                 number.AuthFrom = visitor.AUTHFROM == null ? (DateTimeOffset?)null : (DateTimeOffset)visitor.AUTHFROM;
@@ -202,7 +202,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         // A card that cannot be loaded is still listed as removed, so the returned
                         // list always echoes every input ID regardless of whether a deletion
                         // happened.
-                        if (card.Get(number.ACECardID) == API_RETURN_CODES_CS.API_RETURN_CODE_OK)
+                        if (card.Get(number.ACECardID) == API_RETURN_CODES_CS.eOK)
                         {
                             // The return code of Delete is not checked.
                             card.Delete();

@@ -69,7 +69,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     {
                         var v = ObjectBuilder.GetACEVisitors(ae);
                         var getVisitorResult = v.Get(vCards.Key);
-                        if (getVisitorResult == API_RETURN_CODES_CS.API_NOERROR)
+                        if (getVisitorResult == API_RETURN_CODES_CS.eOK)
                         {
                             foreach (var c in vCards)
                             {
@@ -78,7 +78,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                 // cards that are still assigned.
                                 list.Add(c.ACECardID);
                                 var removeCardResult = v.RemoveCard(c.ACECardID);
-                                if (removeCardResult != API_RETURN_CODES_CS.API_NOERROR)
+                                if (removeCardResult != API_RETURN_CODES_CS.eOK)
                                 {
                                     Logger.LogWarning($"[Custom][ACE SDK] System can't remove card from visitor. Status: {removeCardResult}.  Numbers: {c.Number}.  CODEDATA: {c.CODEDATA}.  ACEUserID: {acePersonID}");
                                 }
@@ -87,7 +87,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                 if (c.CardTypeID == (int)CardTypeEnum.Normal)
                                 {
                                     var card = ObjectBuilder.GetACECards(ae);
-                                    if (card.Get(c.ACECardID) == API_RETURN_CODES_CS.API_NOERROR)
+                                    if (card.Get(c.ACECardID) == API_RETURN_CODES_CS.eOK)
                                     {
                                         card.Delete();
                                     }
@@ -99,7 +99,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         // undeleted card left, the departure date is set to now. The visitor ID is
                         // put into the filter with each single quote doubled.
                         var getCardResult = query.Select("[CARDS].[CARDID]\r\n                    ,[CARDS].[PERSID]\r\n                    ,[CARDS].[CARDNO]\r\n                    ,[CARDS].[CODEDATA]\r\n                    ,[CARDS].[CODEDATA2]\r\n                    ,CASE WHEN  v.[PERSID] is not null THEN  1 ELSE  0 END  as ISVISITORS\r\n                    ,v.[VISID]", "[CARDS] left join [VISITORS] as v on v.PERSID = [CARDS].PERSID", $"[STATUS] = 1 and [DATEDELETED] is null and v.[VISID]='{vCards.Key?.Replace("'", "''")}'");
-                        if (getCardResult == API_RETURN_CODES_CS.API_NOERROR)
+                        if (getCardResult == API_RETURN_CODES_CS.eOK)
                         {
                             var rowFound = false;
                             while (query.FetchNextRow())
@@ -201,11 +201,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         // A visitor missing from the engine counts as already cleaned up and is
                         // returned with the rest. Any other error code leaves the ID out, so it is
                         // tried again on a later run.
-                        if (API_RETURN_CODES_CS.API_ERR_RECORD_NOT_FOUND == getVisitorResult)
+                        if (API_RETURN_CODES_CS.eRecordNotFound == getVisitorResult)
                         {
                             list.Add(aceVisitorID);
                         }
-                        if (getVisitorResult == API_RETURN_CODES_CS.API_NOERROR)
+                        if (getVisitorResult == API_RETURN_CODES_CS.eOK)
                         {
                             // A deleted date on or after 1900-01-01 means the visitor is already
                             // deleted in the engine. The ID is still reported as handled so the
@@ -259,10 +259,10 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     // VisitorHasBeenDeleted.
                     if (v.GetDateDeleted() > new DateTime(1900, 1, 1))
                     {
-                        updateStatusResult = API_RETURN_CODES_CS.API_ERR_RECORD_NOT_FOUND;
+                        updateStatusResult = API_RETURN_CODES_CS.eRecordNotFound;
                     }
                     var lockoutID = (string)null;
-                    if (updateStatusResult == API_RETURN_CODES_CS.API_NOERROR)
+                    if (updateStatusResult == API_RETURN_CODES_CS.eOK)
                     {
                         // A lockout is managed only when this visit is the active one or no visit
                         // is active. For any other visit the call succeeds, but lockoutID stays
@@ -298,7 +298,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             }
                         }
                     }
-                    if (updateStatusResult != API_RETURN_CODES_CS.API_NOERROR)
+                    if (updateStatusResult != API_RETURN_CODES_CS.eOK)
                     {
                         return ResultModel<string>.FailureModelResult(ErrorCode.VisitorHasBeenDeleted);
                     }
@@ -342,9 +342,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     var updateStatusResult = v.Get(visit.ACEVisitorID);
                     if (v.GetDateDeleted() > new DateTime(1900, 1, 1))
                     {
-                        updateStatusResult = API_RETURN_CODES_CS.API_ERR_RECORD_NOT_FOUND;
+                        updateStatusResult = API_RETURN_CODES_CS.eRecordNotFound;
                     }
-                    if (updateStatusResult == API_RETURN_CODES_CS.API_NOERROR)
+                    if (updateStatusResult == API_RETURN_CODES_CS.eOK)
                     {
                         // Miễn, cùng chuyến cần xóa
                         if (isExempt)

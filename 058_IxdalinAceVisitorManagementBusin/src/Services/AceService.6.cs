@@ -40,7 +40,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     // null ID produces an empty literal.
                     var whereEquals = $" [VISITORS].[VISID] = '{aceVisitorID?.Replace("'", "''")}'";
                     var retCode = query.Select(htmlStatements, htmlJoin, whereEquals);
-                    if (retCode == API_RETURN_CODES_CS.OK)
+                    if (retCode == API_RETURN_CODES_CS.eOK)
                     {
                         if (query.FetchNextRow())
                         {
@@ -142,7 +142,7 @@ left join  [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETY
                     // The fourth argument is the sort expression. It orders by visitor change date
                     // only, not by the person dates.
                     var retCode = query.Select(htmlSelect, htmlJoin, whereEquals, "ISNULL([VISITORS].[DATEUPDATED] , [VISITORS].[DATECREATED])");
-                    if (retCode == API_RETURN_CODES_CS.OK)
+                    if (retCode == API_RETURN_CODES_CS.eOK)
                     {
                         var result = new List<AceUpdateVisitor>();
                         while (query.FetchNextRow())
@@ -319,7 +319,7 @@ left join  [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETY
 
                     var query = ObjectBuilder.GetACEVisitors(ae);
                     var retCode = query.Get(aceVisitorID);
-                    if (retCode != API_RETURN_CODES_CS.OK)
+                    if (retCode != API_RETURN_CODES_CS.eOK)
                     {
                         var msg = $"[ACE SDK] Fetch data [ACEVisitors] got the result [{retCode}]";
                         Logger?.LogError(msg);
@@ -332,7 +332,7 @@ left join  [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETY
                     var wi = ObjectBuilder.GetACEPersons(ae);
                     var cardID = "";
                     retCode = wi.AutoCreateMobileCard(personID, ref cardID);
-                    if (retCode != API_RETURN_CODES_CS.OK)
+                    if (retCode != API_RETURN_CODES_CS.eOK)
                     {
                         var msg = $"[ACE SDK] Fetch data [AutoCreateMobileCard] got the result [{retCode}]";
                         Logger?.LogError(msg);
@@ -402,7 +402,7 @@ left join  [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETY
                 {
                     var query = ObjectBuilder.GetACECards(ae);
                     var retCode = query.Get(aceCardID);
-                    if (retCode == API_RETURN_CODES_CS.OK)
+                    if (retCode == API_RETURN_CODES_CS.eOK)
                     {
                         query.Delete();
                     }
@@ -436,7 +436,7 @@ left join  [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETY
                 {
                     throw new AceSDKException("[ACE SDK] Invalid request to ACEQuery. Specifies names for all columns", retCode, false);
                 }
-                if (retCode == API_RETURN_CODES_CS.OK)
+                if (retCode == API_RETURN_CODES_CS.eOK)
                 {
                     if (!columnValue.isNull)
                     {
@@ -487,7 +487,7 @@ left join  [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETY
         /// </summary>
         private ErrorCode GetErrorCode(API_RETURN_CODES_CS returnCode)
         {
-            if (returnCode == API_RETURN_CODES_CS.InvalidLicense)
+            if (returnCode == API_RETURN_CODES_CS.eInvalidLicense)
                 return ErrorCode.MobileAccessBackendUnavailable;
 
             return ErrorCode.GeneralException;

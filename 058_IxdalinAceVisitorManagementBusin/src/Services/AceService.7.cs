@@ -1,3 +1,4 @@
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
@@ -32,10 +33,10 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 // treated the same as a missing record and falls into the not-found branch.
                 if (visitor.GetDateDeleted() > new DateTime(1900, 1, 1))
                 {
-                    getStatus = API_RETURN_CODES_CS.RETCODE_OBJECT_NOT_FOUND;
+                    getStatus = API_RETURN_CODES_CS.eRecordNotFound;
                 }
 
-                if (getStatus == API_RETURN_CODES_CS.RETCODE_OK)
+                if (getStatus == API_RETURN_CODES_CS.eOK)
                 {
                     AceVisitor aceVisitor = new AceVisitor
                     {
@@ -64,15 +65,15 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         Reason = visitor.REASON
                     };
 
-                    if (visitor.SEX != ACESexT.SEX_UNKNOWN)
+                    if (visitor.SEX != ACESexT.eUnknown)
                     {
-                        aceVisitor.GenderID = visitor.SEX == ACESexT.SEX_MALE ? (int)Genders.Male : (int)Genders.Female;
+                        aceVisitor.GenderID = visitor.SEX == ACESexT.eM ? (int)GenderEnum.Male : (int)GenderEnum.Female;
                     }
 
                     if (!string.IsNullOrEmpty(visitor.COMPANYID))
                     {
                         var company = ObjectBuilder.GetACECompanies(ae);
-                        if (company.Get(visitor.COMPANYID) == API_RETURN_CODES_CS.RETCODE_OK)
+                        if (company.Get(visitor.COMPANYID) == API_RETURN_CODES_CS.eOK)
                         {                            
                             aceVisitor.CompanyName = company.NAME;
                         }
@@ -114,7 +115,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     if (!string.IsNullOrEmpty(visitor.ATTENDANTID))
                     {
                         var attendantPerson = ObjectBuilder.GetACEPersons(ae);
-                        if (attendantPerson.Get(visitor.ATTENDANTID) == API_RETURN_CODES_CS.RETCODE_OK)
+                        if (attendantPerson.Get(visitor.ATTENDANTID) == API_RETURN_CODES_CS.eOK)
                         {
                             aceVisitor.ACEAttendantPersonID = visitor.ATTENDANTID;
                             aceVisitor.AttendantFirstName = attendantPerson.FIRSTNAME;
@@ -125,7 +126,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     if (!string.IsNullOrEmpty(visitor.VISITEDPID))
                     {
                         var hostPerson = ObjectBuilder.GetACEPersons(ae);
-                        if (hostPerson.Get(visitor.VISITEDPID) == API_RETURN_CODES_CS.RETCODE_OK)
+                        if (hostPerson.Get(visitor.VISITEDPID) == API_RETURN_CODES_CS.eOK)
                         {
                             aceVisitor.ACEHostPersonID = visitor.VISITEDPID;
                             aceVisitor.HostFirstName = hostPerson.FIRSTNAME;
@@ -143,7 +144,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         aceVisitor.Photo = photoBuffor;
                     }
 
-                    if (GetLockouts(visitor, out var lockIDs, out var count) == API_RETURN_CODES_CS.RETCODE_OK && count > 0)
+                    if (GetLockouts(visitor, out var lockIDs, out var count) == API_RETURN_CODES_CS.eOK && count > 0)
                     {
                         using (var query = ObjectBuilder.GetACEQuery(ae))
                         {
@@ -170,7 +171,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                           or([LOCKEDFROM] <= Convert(date, getdate())  and[LOCKEDUNTIL] is null  ))",
                               "[LOCKEDUNTIL],[DATECREATED] desc");
 
-                            if (result == API_RETURN_CODES_CS.RETCODE_OK)
+                            if (result == API_RETURN_CODES_CS.eOK)
                             {
                                 // Only the first row with a non-empty LOCKID is used; every path
                                 // inside the check breaks, so later lockouts never overwrite the
@@ -210,7 +211,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 {
                     var msg = $"[ACE SDK] Fetch data [PERSONS] got the result [{getStatus}]";
                     var isNotFound = false;
-                    if (getStatus == API_RETURN_CODES_CS.RETCODE_OBJECT_NOT_FOUND)
+                    if (getStatus == API_RETURN_CODES_CS.eRecordNotFound)
                     {
                         msg = "The visitor has been deleted";
                         isNotFound = true;
@@ -238,7 +239,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 var visitor = ObjectBuilder.GetACEVisitors(ae);
                 List<CardInfo> assignedCards = new List<CardInfo>();
                 bool hasError = false;
-                if (visitor.Get(visitorID) == API_RETURN_CODES_CS.RETCODE_OK && visitor.GetDateDeleted() < new DateTime(1900, 1, 1))
+                if (visitor.Get(visitorID) == API_RETURN_CODES_CS.eOK && visitor.GetDateDeleted() < new DateTime(1900, 1, 1))
                 {
                     // get all cards info.
                     var fetchedNumber = new List<CardInfo>();
@@ -268,7 +269,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             if (!oldCodeDatas.Contains(card.CODEDATA))
                             {
                                 var status = visitor.AddCard(card.ACECardID);
-                                if (status == API_RETURN_CODES_CS.RETCODE_OK)
+                                if (status == API_RETURN_CODES_CS.eOK)
                                 {
                                     card.ACEVisitorID = visitorID;
                                 }
@@ -306,7 +307,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         oldCards.ToList().ForEach(cc =>
                         {
                             var status = visitor.RemoveCard(cc.ACECardID);
-                            if (status != API_RETURN_CODES_CS.RETCODE_OK)
+                            if (status != API_RETURN_CODES_CS.eOK)
                             {
                                 Logger.LogWarning($"[Custom][ACE SDK] System can't remove card from visitor. Status: {status}.  Numbers: {cc.CardNumber}.  CODEDATA: {cc.CodeData}. visitorID: {visitorID}  ACEUserID: {acePersonID}");
                             }
@@ -317,7 +318,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             {
                                 var cardDB = ObjectBuilder.GetACECards(ae);
                                 var getCardResult = cardDB.Get(cc.ACECardID);
-                                if (getCardResult == API_RETURN_CODES_CS.RETCODE_OK)
+                                if (getCardResult == API_RETURN_CODES_CS.eOK)
                                 {
                                     cardDB.Delete();
                                 }

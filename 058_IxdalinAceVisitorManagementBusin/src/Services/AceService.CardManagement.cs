@@ -148,7 +148,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 $"[CARDS] left join [VISITORS] as v on v.PERSID = [CARDS].PERSID" + Environment.NewLine +
                 $@"   left join [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETYPEID]",
                 filter, orderByClause);
-            if (result == API_RETURN_CODES_CS.RETURN_OK)
+            if (result == API_RETURN_CODES_CS.eOK)
             {
                 List<CardInfo> cards = new List<CardInfo>();
                 while (query.FetchNextRow())

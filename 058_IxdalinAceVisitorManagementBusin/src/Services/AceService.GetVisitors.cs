@@ -60,7 +60,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                  "[VISITORS] inner join [PERSONS] on [PERSONS].[PERSID]=[VISITORS].[PERSID]" +
                                  "\r\nleft join [COMPANIES] on [PERSONS].[COMPANYID]=[COMPANIES].[COMPANYID]\r\n", $"[PERSONS].[DATEDELETED] is null " +
                                  $"{filter}", "[PERSONS].[LASTNAME] ");
-                            if (result == API_RETURN_CODES_CS.RETURN_CODE_OK)
+                            if (result == API_RETURN_CODES_CS.eOK)
                             {
                                 var visitors = new List<AceVisitor>();
                                 while (q.FetchNextRow())
@@ -203,7 +203,7 @@ where [VISITORS].[VISID]=N'{aceVisitorID.Replace("'", "%").Replace("\"", "%")}'"
                     using (var q = ObjectBuilder.GetACEQuery(ae))
                     {
                         var result = q.Execute(query);
-                        if (result == API_RETURN_CODES_CS.RETURN_CODE_OK)
+                        if (result == API_RETURN_CODES_CS.eOK)
                         {
                             if (q.FetchNextRow())
                             {
@@ -382,11 +382,11 @@ where [VISITORS].[VISID]=N'{aceVisitorID.Replace("'", "%").Replace("\"", "%")}'"
                     var result = objVis.Get(visitor.AceVisitorId);
                     switch (result)
                     {
-                        case API_RETURN_CODES_CS.RETURN_CODE_OBJECT_NOT_FOUND:
+                        case API_RETURN_CODES_CS.eRecordNotFound:
                             {
                                 return ResultModel.SuccessResult(ErrorCode.NoError);
                             }
-                        case API_RETURN_CODES_CS.RETURN_CODE_OK:
+                        case API_RETURN_CODES_CS.eOK:
                             {
                                 objVis.RemoveAllCards();
                                 objVis.Delete();
@@ -396,7 +396,7 @@ where [VISITORS].[VISID]=N'{aceVisitorID.Replace("'", "%").Replace("\"", "%")}'"
                                 {
                                     var objCards = ObjectBuilder.GetACECards(ae);
                                     var resultCards = objCards.Get(mob);
-                                    if (resultCards == API_RETURN_CODES_CS.RETURN_CODE_OK)
+                                    if (resultCards == API_RETURN_CODES_CS.eOK)
                                     {
                                         objCards.Delete();
                                     }
@@ -502,7 +502,7 @@ where [VISITORS].[VISID]=N'{aceVisitorID.Replace("'", "%").Replace("\"", "%")}'"
                         ,[COMPANIES].[DATEDELETED]",
                             "[COMPANIES]",
                             $"[COMPANIES].[DATEDELETED] is null");
-                        if (result == API_RETURN_CODES_CS.RETURN_CODE_OK)
+                        if (result == API_RETURN_CODES_CS.eOK)
                         {
                             while (q.FetchNextRow())
                             {

@@ -99,7 +99,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
             left join [USERRIGHTS] on [USERSTOPROFILES].[UPROFILEID] = [USERRIGHTS].[UPROFILEID]
           ", $@"[USERS].[LOGONNAME] = N'{logoName.Replace("'", "''")}' and ([ITEMID] in ('{UserRightHost}','{UserRightReceptionist}','{UserRightAdmin}'))");
 
-                        if (result == API_RETURN_CODES_CS.API_NOERROR)
+                        if (result == API_RETURN_CODES_CS.eOK)
                         {
                             var user = new AceUser();
                             while (cmd.FetchNextRow())
@@ -158,7 +158,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         @"[USERS] left join [PERSONS] on [USERS].[PERSID] = [PERSONS].[PERSID]
           ", "[USERS].[LOGONNAME] = N'" + logoName.Replace("'", "''") + "'");
 
-                    if (result == API_RETURN_CODES_CS.API_NOERROR)
+                    if (result == API_RETURN_CODES_CS.eOK)
                     {
                         var user = new AceUser();
                         while (cmd.FetchNextRow())
@@ -217,7 +217,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
       ,[DATEDELETED]
       ", "[PERSCLASSES]", "[PERSCLASSTYPE]=N'V' and ([ISDISABLED]is null or [ISDISABLED]=0) and [DATEDELETED] is null", "ORDERNO");
 
-                if (result == API_RETURN_CODES_CS.API_NOERROR)
+                if (result == API_RETURN_CODES_CS.eOK)
                 {
                     var visitorClasses = new List<VisitorClass>();
                     while (cmd.FetchNextRow())
@@ -273,7 +273,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             $@"[PERSONS].[PERSCLASS] <> N'V' and [PERSONS].[PERSCLASS] <> N'W' and [PERSONS].[DATEDELETED] is null and [CARDS].[DATEDELETED] is null " + filter,
                             "LASTNAME");
 
-                        if (result == API_RETURN_CODES_CS.API_NOERROR)
+                        if (result == API_RETURN_CODES_CS.eOK)
                         {
                             var persons = new List<Person>();
                             while (cmd.FetchNextRow())

@@ -25,7 +25,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
         /// missing visit apart from other errors, which come back as GeneralException without that
         /// flag.
         /// </summary>
-        public async Task<ResultModel<VisitFull>> GetVisitById(Guid visitId)
+        public async Task<ResultModel<VisitFull>> GetAsync(Guid visitId)
         {
             try
             {

@@ -17,9 +17,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
     public partial class VisitService : BaseService<VisitService>, IVisitService
     {
         /// <summary>
-        /// GetAlreadyCreatedVisitAsync
+        /// GetNextVisitAsync
         /// </summary>
-        public async Task<ResultModel<VisitFull>> GetAlreadyCreatedVisitAsync(AceVisitor aceVisitor)
+        public async Task<ResultModel<VisitFull>> GetNextVisitAsync(AceVisitor aceVisitor)
         {
             try
             {

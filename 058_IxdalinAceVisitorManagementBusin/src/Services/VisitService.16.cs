@@ -39,7 +39,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
         /// Builds an unsaved visit from access control data and never writes to the database. Any
         /// exception is logged and returned as a GeneralException failure instead of being thrown.
         /// </summary>
-        public async Task<ResultModel<VisitFull>> CheckAndAddVisitAsync(AceVisitor aceVisitor)
+        public async Task<ResultModel<VisitFull>> GetVisitorAsync(AceVisitor aceVisitor)
         {
             try
             {

@@ -1,3 +1,4 @@
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -243,9 +244,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         {
                             // Setting the flag to true implies approval: a Pending visit is
                             // approved first so the check-in test below can pass in the same save.
-                            if (visit.StatusApproveID == (byte)EStatusApprove.Pending)
+                            if (visit.StatusApproveID == (byte)StatusApproveEnum.Waiting)
                             {
-                                visit.StatusApproveID = (byte)EStatusApprove.Approved;
+                                visit.StatusApproveID = (byte)StatusApproveEnum.Approve;
                                 // An empty userID keeps the previous user but the timestamp is
                                 // still updated.
                                 if (!string.IsNullOrEmpty(userID))
@@ -257,12 +258,12 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 
                             // A visit already checked in or checked out keeps its state; otherwise
                             // it becomes checked in and the visitor's active visit points at it.
-                            if (visit.StatusApproveID == (byte)EStatusApprove.Approved
-                                && visit.StatusInOutID != (byte)EStatusInOut.CheckedIn
-                                && visit.StatusInOutID != (byte)EStatusInOut.CheckedOut)
+                            if (visit.StatusApproveID == (byte)StatusApproveEnum.Approve
+                                && visit.StatusInOutID != (byte)StatusInOutEnum.InHouse
+                                && visit.StatusInOutID != (byte)StatusInOutEnum.Departured)
                             {
                                 visit.LastUpdateStatusInOutTime = DateTimeOffset.UtcNow;
-                                visit.StatusInOutID = (byte)EStatusInOut.CheckedIn;
+                                visit.StatusInOutID = (byte)StatusInOutEnum.InHouse;
                                 if (!string.IsNullOrEmpty(userID))
                                 {
                                     visit.LastUpdateStatusInOutTimeUserID = userID;
@@ -270,11 +271,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                 visit.Visitor.ActiveVisitID = visit.VisitID;
                             }
                         }
-                        else if (visit.StatusInOutID == (byte)EStatusInOut.CheckedIn
-                            || visit.StatusInOutID == (byte)EStatusInOut.CheckedOut)
+                        else if (visit.StatusInOutID == (byte)StatusInOutEnum.InHouse
+                            || visit.StatusInOutID == (byte)StatusInOutEnum.Departured)
                         {
                             visit.LastUpdateStatusInOutTime = DateTimeOffset.UtcNow;
-                            visit.StatusInOutID = (byte)EStatusInOut.Move;
+                            visit.StatusInOutID = (byte)StatusInOutEnum.OutHouse;
                             if (!string.IsNullOrEmpty(userID))
                             {
                                 visit.LastUpdateStatusInOutTimeUserID = userID;
@@ -321,11 +322,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 // reverse.
                 if (isApprove)
                 {
-                    visit.StatusApproveID = (byte)EStatusApprove.Approved;
+                    visit.StatusApproveID = (byte)StatusApproveEnum.Approve;
                 }
                 else
                 {
-                    visit.StatusApproveID = (byte)EStatusApprove.Denied;
+                    visit.StatusApproveID = (byte)StatusApproveEnum.Deny;
                 }
                 visit.UpdateDate = DateTimeOffset.UtcNow;
                 // Stored as given, even when null or empty, unlike the check-in path.

@@ -1,3 +1,4 @@
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
@@ -81,7 +82,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         if (!v.VisitCards.Any(c => c.IsActive))
                         {
                             v.LastUpdateStatusInOutTime = DateTimeOffset.UtcNow;
-                            v.StatusInOutID = (int)StatusInOutEnum.OUT;
+                            v.StatusInOutID = (int)StatusInOutEnum.Departured;
                             v.LastUpdateStatusInOutTimeUserID = userID;
                             v.Departure = DateTimeOffset.Now;
                             v.Visitor.ActiveVisitID = null;
@@ -195,7 +196,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     visit.LastUpdateStatusInOutTime = DateTimeOffset.UtcNow;
                     visit.LastUpdateStatusInOutTimeUserID = userID;
 
-                    visit.StatusInOutID = (int)StatusInOutEnum.IN;
+                    visit.StatusInOutID = (int)StatusInOutEnum.InHouse;
                     visit.Visitor.ActiveVisitID = visit.VisitID;
                     // An existing ACE visitor ID is never overwritten.
                     if (string.IsNullOrEmpty(visit.Visitor.ACEVisitorID))

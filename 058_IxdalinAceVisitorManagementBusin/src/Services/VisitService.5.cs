@@ -188,20 +188,20 @@ public partial class VisitService : BaseService<VisitService>, IVisitService
             // when the list is empty, and it checks the visitor out unless the visit allows
             // check-in without a card. PreCheckIn and already CheckedOut visits are left as they
             // are.
-            if (cards.Any() && visit.StatusInOutID != (short) StatusInOut.In &&
-                visit.StatusInOutID != (short) StatusInOut.Unknown)
+            if (cards.Any() && visit.StatusInOutID != (short) StatusInOutEnum.InHouse &&
+                visit.StatusInOutID != (short) StatusInOutEnum.Unknown)
             {
                 visit.LastUpdateStatusInOutTime = DateTimeOffset.UtcNow;
-                visit.StatusInOutID = (short) StatusInOut.In;
+                visit.StatusInOutID = (short) StatusInOutEnum.InHouse;
                 visit.LastUpdateStatusInOutTimeUserID = userID;
                 visit.Visitor.ActiveVisitID = visit.VisitID;
             }
             else if (!cards.Any() && !(visit.IsCheckInWithoutCard ?? false) &&
-                     visit.StatusInOutID != (short) StatusInOut.CheckedOut &&
-                     visit.StatusInOutID != (short) StatusInOut.PreCheckIn)
+                     visit.StatusInOutID != (short) StatusInOutEnum.Departured &&
+                     visit.StatusInOutID != (short) StatusInOutEnum.Arriving)
             {
                 visit.LastUpdateStatusInOutTime = DateTimeOffset.UtcNow;
-                visit.StatusInOutID = (short) StatusInOut.CheckedOut;
+                visit.StatusInOutID = (short) StatusInOutEnum.Departured;
                 visit.LastUpdateStatusInOutTimeUserID = userID;
                 visit.Visitor.ActiveVisitID = null;
             }
@@ -229,12 +229,12 @@ public partial class VisitService : BaseService<VisitService>, IVisitService
             if (string.IsNullOrEmpty(model.Visitor.UniqueID) || model.Visitor.IsExternal == true) return ResultModel<DuplicateVisit>.SuccessModelResult(null, ErrorCode.NoError);
 
             var query = dbContext.Visits.Where(v => v.VisitorID == model.VisitorID &&
-                                                  (v.StatusInOutID == (int)StatusInOut.PreCheckIn ||
-                                                   v.StatusInOutID == (int)StatusInOut.Out ||
-                                                   v.StatusInOutID == (int)StatusInOut.CheckedOut ||
-                                                   v.StatusInOutID == (int)StatusInOut.Unknown ||
-                                                   v.StatusInOutID == (int)StatusInOut.In ||
-                                                   v.StatusInOutID == (int)StatusInOut.ReCheckIn) &&
+                                                  (v.StatusInOutID == (int)StatusInOutEnum.Arriving ||
+                                                   v.StatusInOutID == (int)StatusInOutEnum.OutHouse ||
+                                                   v.StatusInOutID == (int)StatusInOutEnum.Departured ||
+                                                   v.StatusInOutID == (int)StatusInOutEnum.Unknown ||
+                                                   v.StatusInOutID == (int)StatusInOutEnum.InHouse ||
+                                                   v.StatusInOutID == (int)StatusInOutEnum.InHouse) &&
                                                    v.VisitID != model.Id);
             // Only the first matching visit, in database order, is examined. Other overlapping
             // visits for the same visitor are not reported.
@@ -273,7 +273,7 @@ public partial class VisitService : BaseService<VisitService>, IVisitService
     {
         try
         {
-            var countryVisitQuery = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOut.In || v.StatusInOutID == (int)StatusInOut.ReCheckIn || v.StatusInOutID == (int)StatusInOut.PreCheckIn);
+            var countryVisitQuery = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOutEnum.InHouse || v.StatusInOutID == (int)StatusInOutEnum.InHouse || v.StatusInOutID == (int)StatusInOutEnum.Arriving);
 
             // The restriction counts are split by visitor kind. Country visitor restrictions apply
             // to external visitors and employee restrictions to internal ones, and both run over
@@ -281,12 +281,12 @@ public partial class VisitService : BaseService<VisitService>, IVisitService
             var totalCheckInRestrictionVisit = countryVisitQuery.Where(v => v.Country.IsCheckInRestrictionForVisitor == true && v.Visitor.IsExternal == true).Count();
             var totalCheckInRestrictionEmployee = countryVisitQuery.Where(v => v.Country.IsCheckInRestrictionForEmployee == true && v.Visitor.IsExternal == false).Count();
             // Counts PreCheckIn visits that have at least one inactive visit card.
-            var totalCheckInOutsidePlanned = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOut.PreCheckIn && v.VisitCards.Any(c=> !c.IsActive)).Count();
+            var totalCheckInOutsidePlanned = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOutEnum.Arriving && v.VisitCards.Any(c=> !c.IsActive)).Count();
             var dashboardSummary = new DashboardSummary
             {
-                TotalCheckedIn = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOut.In).Count(),
-                TotalCheckedOut = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOut.Out).Count(),
-                TotalPlannedCheckIn = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOut.PreCheckIn).Count(),
+                TotalCheckedIn = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOutEnum.InHouse).Count(),
+                TotalCheckedOut = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOutEnum.OutHouse).Count(),
+                TotalPlannedCheckIn = dbContext.Visits.Where(v => v.StatusInOutID == (int)StatusInOutEnum.Arriving).Count(),
                 TotalRestrictionCheckIn = totalCheckInRestrictionVisit + totalCheckInRestrictionEmployee,
                 TotalCheckInOutsidePlanned = totalCheckInOutsidePlanned
             };

@@ -1,3 +1,4 @@
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models;
@@ -113,7 +114,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
             {
                 // Checked-out candidates are the visits whose visitor is still on the premises or
                 // in the building.
-                queryHandler.Add(s => s.StatusInOutID == (int)StatusEnum.InPremise || s.StatusInOutID == (int)StatusEnum.InBuilding);
+                queryHandler.Add(s => s.StatusInOutID == (int)StatusInOutEnum.OutHouse || s.StatusInOutID == (int)StatusInOutEnum.InHouse);
             }
             #endregion
             #region -- Dashboard IsVisitorsExpected --
@@ -121,8 +122,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
             {
                 // Expected visits are not yet arrived and not denied, so pending and approved
                 // visits both count.
-                queryHandler.Add(s => s.StatusInOutID == (int)StatusEnum.NotArrived
-                && s.StatusApproveID != (int)ApproveStatusEnum.Denied);
+                queryHandler.Add(s => s.StatusInOutID == (int)StatusInOutEnum.Arriving
+                && s.StatusApproveID != (int)StatusApproveEnum.Deny);
             }
             #endregion
             #region --InOutStatus filter--
@@ -139,10 +140,10 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 switch (filter.IconStatus)
                 {
                     case "VisitorDenied":
-                        queryHandler.Add(n => n.StatusApproveID == (int)ApproveStatusEnum.Denied);//Denied
+                        queryHandler.Add(n => n.StatusApproveID == (int)StatusApproveEnum.Deny);//Denied
                         break;
                     case "VisitorLeft":
-                        queryHandler.Add(n => n.StatusInOutID == (int)StatusEnum.CheckedOut);//CheckedOut
+                        queryHandler.Add(n => n.StatusInOutID == (int)StatusInOutEnum.Departured);//CheckedOut
                         break;
 
                     case "CardOverdue": //Card Overdue
@@ -157,7 +158,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         // Overdue and assigned both require an active card and a visitor still
                         // inside. The time condition and this one are separate entries, so both
                         // must hold.
-                        queryHandler.Add(n => n.VisitCards.Any(cc => cc.IsActive) && (n.StatusInOutID == (int)StatusEnum.InPremise || n.StatusInOutID == (int)StatusEnum.InBuilding));
+                        queryHandler.Add(n => n.VisitCards.Any(cc => cc.IsActive) && (n.StatusInOutID == (int)StatusInOutEnum.OutHouse || n.StatusInOutID == (int)StatusInOutEnum.InHouse));
                         break;
                     case "CardAssigned":
                         var timeNow2 = (DateTimeOffset.Now);
@@ -167,13 +168,13 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         // equal to the cutoff falls in neither group.
                         queryHandler.Add(n => (n.ExpDeparture.HasValue && n.ExpDeparture > timeNow2)
                         || (!n.ExpDeparture.HasValue && n.AssignmentLastCardTime.HasValue && n.AssignmentLastCardTime > timeNow242));
-                        queryHandler.Add(n => n.VisitCards.Any(cc => cc.IsActive) && (n.StatusInOutID == (int)StatusEnum.InPremise || n.StatusInOutID == (int)StatusEnum.InBuilding));
+                        queryHandler.Add(n => n.VisitCards.Any(cc => cc.IsActive) && (n.StatusInOutID == (int)StatusInOutEnum.OutHouse || n.StatusInOutID == (int)StatusInOutEnum.InHouse));
                         break;
                     case "VisitorApproved":
-                        queryHandler.Add(n => n.StatusInOutID == (int)StatusEnum.NotArrived && n.StatusApproveID == (int)ApproveStatusEnum.Approved);//Approved
+                        queryHandler.Add(n => n.StatusInOutID == (int)StatusInOutEnum.Arriving && n.StatusApproveID == (int)StatusApproveEnum.Approve);//Approved
                         break;
                     case "VisitorExpected"://Expected
-                        queryHandler.Add(n => n.StatusInOutID == (int)StatusEnum.NotArrived && n.StatusApproveID == (int)ApproveStatusEnum.Pending);//Pending
+                        queryHandler.Add(n => n.StatusInOutID == (int)StatusInOutEnum.Arriving && n.StatusApproveID == (int)StatusApproveEnum.Waiting);//Pending
                         break;
                     default: break;
                 }

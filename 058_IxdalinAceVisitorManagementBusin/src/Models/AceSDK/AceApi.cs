@@ -86,7 +86,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK
                     // operation never runs.
                     if (skipChange)
                     {
-                        throw new AceSDKException("User is in mode and shouldn't apply changes", API_RETURN_CODES_CS.API_RETURN_CODE_OUT_OF_MEMORY);
+                        throw new AceSDKException("User is in mode and shouldn't apply changes", API_RETURN_CODES_CS.eOutOfMemory);
                     }
                     return operation(_accessEngine.Value);
                 }
@@ -165,7 +165,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK
             API_RETURN_CODES_CS status;
 
             // Stays in place when no token is obtained, so the check below fails and throws.
-            status = API_RETURN_CODES_CS.API_RETURN_CODE_DEVICE_NOT_FOUND;
+            status = API_RETURN_CODES_CS.eDeviceNotFound;
 
             var token = GetToken(_options);
             if (token != null)
@@ -173,7 +173,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK
                 status = ace.TokenLogin(token.AccessToken, _options.Host);
             }
 
-            if (status != API_RETURN_CODES_CS.API_RETURN_CODE_OK)
+            if (status != API_RETURN_CODES_CS.eOK)
             {
                 // The message holds host and user name but not the password.
                 throw new AceSDKException($"[ACE SDK] Login failed. Status: {status} | Host: {_options.Host} | UserName: {_options.Username}", status, true);

@@ -127,28 +127,28 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits
                                            AssignmentLastCardTime.Value.AddHours(24) < DateTimeOffset.Now);
 
                 // Denied wins over every in/out state. The branch order sets the priority.
-                if (StatusApproveID == (int)VisitorStatusApproveEnum.Denied)
+                if (StatusApproveID == (int)StatusApproveEnum.Deny)
                 {
                     return "VisitorDenied";
                 }
-                else if (StatusInOutID == (int)VisitorStatusInOutEnum.OutGate)
+                else if (StatusInOutID == (int)StatusInOutEnum.Departured)
                 {
                     return "VisitorLeft";
                 }
-                else if ((StatusInOutID == (int)VisitorStatusInOutEnum.InGate || StatusInOutID == (int)VisitorStatusInOutEnum.InPark) && isAssignmentExpired)
+                else if ((StatusInOutID == (int)StatusInOutEnum.InHouse || StatusInOutID == (int)StatusInOutEnum.OutHouse) && isAssignmentExpired)
                 {
                     return "CardOverdue";
                 }
-                else if ((StatusInOutID == (int)VisitorStatusInOutEnum.InGate || StatusInOutID == (int)VisitorStatusInOutEnum.InPark) && !isAssignmentExpired)
+                else if ((StatusInOutID == (int)StatusInOutEnum.InHouse || StatusInOutID == (int)StatusInOutEnum.OutHouse) && !isAssignmentExpired)
                 {
                     return "CardAssigned";
                 }
-                else if (StatusInOutID == (int)VisitorStatusInOutEnum.NotInGate && StatusApproveID == (int)VisitorViewStatusApproveEnum.Accepted)
+                else if (StatusInOutID == (int)StatusInOutEnum.Arriving && StatusApproveID == (int)StatusApproveEnum.Approve)
                 {
                     return "VisitorApproved";
                 }
-                else if (StatusInOutID == (int)VisitorStatusInOutEnum.NotInGate && StatusApproveID == (int)VisitorViewStatusApproveEnum.NotIssued ||
-                         StatusInOutID == (int)VisitorStatusInOutEnum.NotInGate && StatusApproveID == (int)VisitorViewStatusApproveEnum.WaitHost)
+                else if (StatusInOutID == (int)StatusInOutEnum.Arriving && StatusApproveID == (int)StatusApproveEnum.Waiting ||
+                         StatusInOutID == (int)StatusInOutEnum.Arriving && StatusApproveID == (int)StatusApproveEnum.Waiting)
                 {
                     return "VisitorExpected";
                 }
