@@ -11,6 +11,14 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers
     public static class ExtensionMethods
     {
         /// <summary>
+        /// A whole e-mail address (name@domain); null or empty is not one.
+        /// </summary>
+        public static bool IsValidEmail(this string email)
+        {
+            return !string.IsNullOrWhiteSpace(email) && System.Net.Mail.MailAddress.TryCreate(email, out var address) && address.Address == email.Trim();
+        }
+
+        /// <summary>
         /// Trim the zero characters at the beginning of it
         /// </summary>
         /// <param name="number"></param>

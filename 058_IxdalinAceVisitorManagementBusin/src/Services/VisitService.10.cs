@@ -12,7 +12,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 {
     public partial class VisitService : BaseService<VisitService>, IVisitService
     {
-        public async Task<ResultModel<DuplicateVisit>> CheckDuplicateVisitAsync(VisitEdit model)
+        public async Task<ResultModel<DuplicateVisit>> CheckDuplicatesAsync(VisitEdit model)
         {
             try
             {
@@ -153,6 +153,32 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 // Any exception becomes a GeneralException failure carrying its message.
                 return ResultModel<DuplicateVisit>.FailureModelResult(ErrorCode.GeneralException, new string[] { ex.Message });
             }
+        }
+            /// <summary>A stored visit other than the one being edited (a new visit has no id yet).</summary>
+        private static bool IsOtherVisit(VisitEdit model, Guid? visitID)
+        {
+            return !model.VisitID.HasValue || visitID != model.VisitID;
+        }
+
+        /// <summary>
+        /// The planned times overlap. A visit with only one planned time stands for that moment.
+        /// </summary>
+        private static bool IsOverlappingVisit(VisitEdit model, DateTimeOffset? expArrival, DateTimeOffset? expDeparture)
+        {
+            var start = expArrival ?? expDeparture;
+            if (!start.HasValue)
+                return false;
+            var end = expDeparture ?? expArrival;
+            var modelStart = (model.ExpArrival ?? model.ExpDeparture).Value;
+            var modelEnd = (model.ExpDeparture ?? model.ExpArrival).Value;
+            return modelStart < end && start < modelEnd;
+        }
+
+        /// <summary>The visits are planned for the same local day.</summary>
+        private static bool IsSameDayVisit(VisitEdit model, DateTimeOffset? expArrival, DateTimeOffset? expDeparture)
+        {
+            var start = expArrival ?? expDeparture;
+            return start.HasValue && start.Value.ToLocalTime().Date == (model.ExpArrival ?? model.ExpDeparture).Value.ToLocalTime().Date;
         }
     }
 }

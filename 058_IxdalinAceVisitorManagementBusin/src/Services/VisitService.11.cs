@@ -1,3 +1,4 @@
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common;
@@ -18,7 +19,7 @@ public partial class VisitService : BaseService<VisitService>, IVisitService
 {
     #region Dashboard
 
-    public async Task<ResultModel<DashboardSummary>> GetDashboardSummaryAsync(int buildingCapacity)
+    public async Task<ResultModel<DashboardSummary>> DashboardAsync(int buildingCapacity)
     {
         try
         {
@@ -47,30 +48,30 @@ public partial class VisitService : BaseService<VisitService>, IVisitService
                 .Select(v => new { v.StatusInOutID, v.ExpArrival, v.ExpDeparture, v.Arrival, v.Departure, v.StatusApproveID, v.VisitCards, v.AssignmentLastCardTime });
 
             int visitorCurrent = await visits
-                .Where(s => s.StatusInOutID == StatusInOutID.CheckedIn
-                            || s.StatusInOutID == StatusInOutID.WaitingForCheckOut)
+                .Where(s => s.StatusInOutID == (int)StatusInOutEnum.InHouse
+                            || s.StatusInOutID == (int)StatusInOutEnum.OutHouse)
                 .CountAsync();
 
             // Rejected visits are left out, so pending and approved visits expected today both
             // count.
             int visitExpected = await visits
-                .Where(s => s.StatusInOutID == StatusInOutID.WaitingForCheckIn
-                            && s.StatusApproveID != StatusApproveID.Reject)
+                .Where(s => s.StatusInOutID == (int)StatusInOutEnum.Arriving
+                            && s.StatusApproveID != (int)StatusApproveEnum.Deny)
                 .Where(s => s.ExpArrival >= startDay && s.ExpArrival < endDay)
                 .CountAsync();
 
             // Counts visits still on site whose expected departure falls today, i.e. departures
             // still due.
             int checkout = await visits
-                .Where(s => s.StatusInOutID == StatusInOutID.CheckedIn
-                            || s.StatusInOutID == StatusInOutID.WaitingForCheckOut)
+                .Where(s => s.StatusInOutID == (int)StatusInOutEnum.InHouse
+                            || s.StatusInOutID == (int)StatusInOutEnum.OutHouse)
                 .Where(s => s.ExpDeparture >= startDay && s.ExpDeparture < endDay)
                 .CountAsync();
 
             // Counts visits already checked out whose actual departure falls today; these add to
             // the checkout plan so the plan covers both done and still-due departures.
             int expectedCheckout = await visits
-                .Where(s => s.StatusInOutID == StatusInOutID.CheckedOut
+                .Where(s => s.StatusInOutID == (int)StatusInOutEnum.Departured
                             && s.Departure.HasValue)
                 .Where(s => s.Departure >= startDay && s.Departure < endDay)
                 .CountAsync();
@@ -80,8 +81,8 @@ public partial class VisitService : BaseService<VisitService>, IVisitService
             // counts instead.
             int pastExpDepartureVisitor = await visits
                 .Where(s => s.VisitCards.Any(cc => cc.IsActive) &&
-                                (s.StatusInOutID == StatusInOutID.CheckedIn
-                                || s.StatusInOutID == StatusInOutID.WaitingForCheckOut))
+                                (s.StatusInOutID == (int)StatusInOutEnum.InHouse
+                                || s.StatusInOutID == (int)StatusInOutEnum.OutHouse))
                 .Where(s =>
                         (s.ExpDeparture.HasValue &&
                         s.ExpDeparture < now) ||

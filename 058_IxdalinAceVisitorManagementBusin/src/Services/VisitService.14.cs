@@ -1,3 +1,4 @@
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Files;
@@ -52,16 +53,16 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 // The ID list is lazy and not materialized; it is built from every link of this
                 // type, including links whose File is null, so it can hold more entries than
                 // TermsOfUses.
-                visit.TermsOfUsesIDs = relationFiles.Where(d=>d.VisitorFileTypeID == (int)VisitCollectionFileType.TermaOfUses).Select(ff=>ff.FileID).Distinct();
+                visit.TermsOfUsesIDs = relationFiles.Where(d=>d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.TermsOfUse).Select(ff=>ff.FileID).Distinct();
                 // Links without a loaded File are skipped here, so the file data list only covers
                 // files that exist.
-                visit.TermsOfUses = relationFiles.Where(d => d.File != null && d.VisitorFileTypeID == (int)VisitCollectionFileType.TermaOfUses).Select(v=>new FileData(v.File,true)).ToList(); 
+                visit.TermsOfUses = relationFiles.Where(d => d.File != null && d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.TermsOfUse).Select(v=>new FileData(v.File,true)).ToList(); 
 
-                visit.NonDisclosureAgreementsIDs = relationFiles.Where(d => d.VisitorFileTypeID == (int)VisitCollectionFileType.NondisclosureAgreement).Select(ff => ff.FileID).Distinct();
-                visit.NonDisclosureAgreements = relationFiles.Where(d => d.File != null && d.VisitorFileTypeID == (int)VisitCollectionFileType.NondisclosureAgreement).Select(v => new FileData(v.File,true)).ToList();
+                visit.NonDisclosureAgreementsIDs = relationFiles.Where(d => d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.NonDisclosureAgreement).Select(ff => ff.FileID).Distinct();
+                visit.NonDisclosureAgreements = relationFiles.Where(d => d.File != null && d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.NonDisclosureAgreement).Select(v => new FileData(v.File,true)).ToList();
 
-                visit.OtherDocumentsIDs = relationFiles.Where(d => d.VisitorFileTypeID == (int)VisitCollectionFileType.OtherDocuments).Select(ff => ff.FileID).Distinct();
-                visit.OtherDocuments = relationFiles.Where(d => d.File != null && d.VisitorFileTypeID ==(int) VisitCollectionFileType.OtherDocuments).Select(v => new FileData(v.File,true)).ToList();
+                visit.OtherDocumentsIDs = relationFiles.Where(d => d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.OtherDocument).Select(ff => ff.FileID).Distinct();
+                visit.OtherDocuments = relationFiles.Where(d => d.File != null && d.VisitorFileTypeID ==(int) LegalDocumentTypeEnum.OtherDocument).Select(v => new FileData(v.File,true)).ToList();
 
                 return ResultModel<VisitFull>.SuccessModelResult(visit, ErrorCode.NoError);
 

@@ -1,3 +1,4 @@
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
@@ -191,14 +192,14 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 
                     // The ID lists keep entries whose file row is null, while the FileData lists
                     // below skip them, so an ID list can be longer than its matching file list.
-                    visitFull.TermsOfUsesIDs = documents.Where(d => d.VisitorFileTypeID == VisitorFileType.TermsOfUse).Select(ff => ff.FileID).Distinct();
-                    visitFull.TermsOfUses = documents.Where(d => d.File != null && d.VisitorFileTypeID == VisitorFileType.TermsOfUse).Select(v => new FileData(v.File, true)).ToList();
+                    visitFull.TermsOfUsesIDs = documents.Where(d => d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.TermsOfUse).Select(ff => ff.FileID).Distinct();
+                    visitFull.TermsOfUses = documents.Where(d => d.File != null && d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.TermsOfUse).Select(v => new FileData(v.File, true)).ToList();
 
-                    visitFull.NonDisclosureAgreementsIDs = documents.Where(d => d.VisitorFileTypeID == VisitorFileType.NonDisclosureAgreement).Select(ff => ff.FileID).Distinct();
-                    visitFull.NonDisclosureAgreements = documents.Where(d => d.File != null && d.VisitorFileTypeID == VisitorFileType.NonDisclosureAgreement).Select(v => new FileData(v.File, true)).ToList();
+                    visitFull.NonDisclosureAgreementsIDs = documents.Where(d => d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.NonDisclosureAgreement).Select(ff => ff.FileID).Distinct();
+                    visitFull.NonDisclosureAgreements = documents.Where(d => d.File != null && d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.NonDisclosureAgreement).Select(v => new FileData(v.File, true)).ToList();
 
-                    visitFull.OtherDocumentsIDs = documents.Where(d => d.VisitorFileTypeID == VisitorFileType.Other).Select(ff => ff.FileID).Distinct();
-                    visitFull.OtherDocuments = documents.Where(d => d.File != null && d.VisitorFileTypeID == VisitorFileType.Other).Select(v => new FileData(v.File, true)).ToList();
+                    visitFull.OtherDocumentsIDs = documents.Where(d => d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.OtherDocument).Select(ff => ff.FileID).Distinct();
+                    visitFull.OtherDocuments = documents.Where(d => d.File != null && d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.OtherDocument).Select(v => new FileData(v.File, true)).ToList();
                 }
                 else
                 {

@@ -40,7 +40,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 
             public string ConfigurationName { get; private set; }
 
-            public ExportField(string name, string configurationName)
+            public ExportField(string name, string configurationName = null)
             {
                 Name = name;
                 ConfigurationName = configurationName;

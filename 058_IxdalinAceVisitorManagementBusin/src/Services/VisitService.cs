@@ -1,3 +1,4 @@
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
@@ -121,11 +122,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     return notFoundResult;
                 }
                 // Prefer the visit whose cards hold the scanned card, with leading zeros stripped
-                // on both sides, then prefer visits that are not cancelled. Sorting on a bool
+                // on both sides, then prefer visits that are not checked out. Sorting on a bool
                 // descending puts true first, so a card match outranks status.
                 var activeVisit = dbEntities
                     .OrderByDescending(d => d.Cards.Select(n => n.CardNumber.TrimZerosCard()).Contains(card.TrimZerosCard()))
-                    .ThenByDescending(d => d.StatusInOutID != VisitStatus.Cancelled)
+                    .ThenByDescending(d => d.StatusInOutID != (int)StatusInOutEnum.Departured)
                     .FirstOrDefault();
                 return ResultModel<VisitShort>.SuccessModelResult(activeVisit, ErrorCode.NoError);
             }
@@ -186,65 +187,45 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 // A valid email address must match exactly. Any other text matches as a
                 // case-insensitive substring across id, names, phone and email.
                 var isEmailSearch = search.IsValidEmail();
+                var term = search?.ToLower();
                 var visitors = await dbContext.Visitors
                     .Where(v => !v.IsDelete &&
-                    (v.ACEVisitorID!.ToLower().Contains(search!.ToLower()) || v.FirstName!.ToLower().Contains(search.ToLower()) ||
-                    v.LastName!.ToLower().Contains(search.ToLower()) || v.PatronymicName!.ToLower().Contains(search.ToLower()) || v.PhoneNumber!.ToLower().Contains(search.ToLower()) ||
-                    (isEmailSearch ? v.Email!.ToLower() == search.ToLower() : v.Email!.ToLower().Contains(search.ToLower()))) &&
-                    v.UniqueID != uniqueID &&
+                    (term == null || v.ACEVisitorID!.ToLower().Contains(term) || v.FirstName!.ToLower().Contains(term) ||
+                    v.LastName!.ToLower().Contains(term) || v.Patronymic!.ToLower().Contains(term) || v.PhoneMobile!.ToLower().Contains(term) ||
+                    (isEmailSearch ? v.Email!.ToLower() == term : v.Email!.ToLower().Contains(term))) &&
+                    (uniqueID == null || v.UniqueID == uniqueID) &&
                     v.Visits.Any()
                     )
-                    .Select(v => new { visitorId = v.VisitorID, nearestVisit = v.Visits.OrderByDescending(d => d.StatusInOutID).ThenByDescending(d => d.UpdateDate).FirstOrDefault() })
                     .Take(fetch)
-                    .Join(dbContext.Visits.Include(x => x.TemplateVehicle)
-                    .Include(x => x.TempVehicle)
-                    .ThenInclude(x => x.Visit.Visitor)
-                    .Include(x => x.Host)
-                        .ThenInclude(x => x.Employee)
-                    .ThenInclude(x => x.EmployeeDetailView),
-                    g => g.nearestVisit.VisitID, p => p.VisitID, (join, visit) => new AceVisitor()
+                    .Select(v => new AceVisitor()
                     {
-                        VisitId = join.nearestVisit.VisitID,
-                        VisitorID = join.visitorId,
-                        HostClosedBy = visit.DetailsView.ClosedBy.FirstName + " " + visit.DetailsView.ClosedBy.LastName,
-                        CloseDate = visit.DetailsView.ClosedDate,
-                        PersonalDataAssigneeId = visit.Host.Employee.IdNumber,
-                        EmployeeAssignedBy = visit.Host.EmployeeAssignedBy,
-                        VisitStatus = visit.StatusInOutID.ToString(),
-                        IDNumber = visit.Visitor.ACEVisitorID,
-                        Title = visit.PersonalDataTitle,
-                        FirstName = visit.PersonalDataFirstName,
-                        LastName = visit.PersonalDataLastName,
-                        PatronymicName = visit.PersonalDataPatronymic,
-                        LicencePlateNumber = visit.PersonalDataLicenseNumber,
-                        Company = visit.PersonalDataCompany,
-                        StreetAndNumber = visit.PersonalDataStreetNumber,
-                        City = visit.PersonalDataCity,
-                        ZipCode = visit.PersonalDataZipCode,
-                        Country = visit.PersonalDataCountry,
-                        PhoneNumber = visit.PersonalDataPhoneNumber,
-                        Email = visit.PersonalDataEmail,
-                        Gender = visit.PersonalDataGender.ToString(),
-                        DateOfBirth = visit.PersonalDataDateOfBirth,
-                        DocumentNumber = visit.PersonalDataDocumentNumber,
-                        DocumentDateOfExpiry = visit.PersonalDataDateOfExpiry,
-                        DocumentDateOfIssue = visit.PersonalDataDateOfIssue,
-                        Document = visit.PersonalDataDocument.ToString(),
-                        Nationality = visit.PersonalDataNationality,
-                        UniqueID = visit.Visitor.UniqueID,
-                        Notes = visit.PersonalDataNotes,
-                        VisitorClass = visit.VisitAccessProfile,
-                        ExpArrival = visit.VisitExpectedArrival,
-                        ExpDeparture = visit.VisitExpectedDeparture,
-                        Arrival = visit.VisitArrival,
-                        Departure = visit.VisitDeparture,
-                        NotedArrival = visit.VisitNotedArrival,
-                        NotedDeparture = visit.VisitNotedDeparture,
-                        Host = visit.VisitHost,
-                        Attendant = visit.VisitAttendant,
-                        VisitNotes = visit.VisitNotes,
-                        ExtendedDoorOpeningTimes = visit.VisitExtendedDoorOpeningTimes,
-                        Vehicle = visit.VisitLocationCar
+                        ACEVisitorID = v.ACEVisitorID,
+                        VisitorUniqueID = v.UniqueID,
+                        Title = v.Title,
+                        FirstName = v.FirstName,
+                        LastName = v.LastName,
+                        Patronymic = v.Patronymic,
+                        CarLicenceNumber = v.CarLicenceNumber,
+                        CompanyName = v.CompanyName,
+                        StreetHouseNo = v.StreetHouseNo,
+                        City = v.City,
+                        ZipCode = v.ZipCode,
+                        Country = v.Country,
+                        PhoneMobile = v.PhoneMobile,
+                        Email = v.Email,
+                        GenderID = v.GenderID,
+                        DateOfBirth = v.DateOfBirth,
+                        DocumentTypeID = v.DocumentTypeID,
+                        DocumentOtherName = v.DocumentOtherName,
+                        DocumentNumber = v.DocumentNumber,
+                        DocumentDateOfExpiry = v.DocumentDateOfExpiry,
+                        DocumentDateOfIssue = v.DocumentDateOfIssue,
+                        Nationality = v.Nationality,
+                        Notes = v.Notes,
+                        IsBlacklist = v.IsBlacklist,
+                        BlacklistReason = v.BlacklistReason,
+                        BlacklistedBy = v.BlacklistedByUserFullName,
+                        ACELockoutID = v.ACELockoutID
                     }).ToListAsync();
                 return ResultModel<List<AceVisitor>>.SuccessModelResult(visitors, ErrorCode.NoError);
             }
