@@ -32,11 +32,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 {
                     // Single quotes are doubled so the name stays inside the N'...' literal. A
                     // null name yields NAME=N'', which matches only an empty name.
-                    var fetchResult = objSearch.Select(selection: @"[COMPANYID]
+                    var fetchResult = objSearch.Select(@"[COMPANYID]
         ,[COMPANYNO]
       ,[NAME]
       ,[DATEDELETED]
-      ", from: "[COMPANIES]", where: "[DATEDELETED] is null and [NAME]=N'" + companyName?.Replace("'", "''") + "'");
+      ", "[COMPANIES]", "[DATEDELETED] is null and [NAME]=N'" + companyName?.Replace("'", "''") + "'");
                     // A failed fetch only logs and leaves the list empty, so the by-name branch
                     // falls through to creating a company.
                     if (fetchResult == API_RETURN_CODES_CS.eOK)
@@ -75,11 +75,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 {
                     // Selects persons, not companies, so a company with no live persons returns
                     // zero rows and is still renamed below.
-                    var fetchResult = objSearch.Select(selection: @"TOP 2 [COMPANIES].[COMPANYID]
+                    var fetchResult = objSearch.Select(@"TOP 2 [COMPANIES].[COMPANYID]
                             ,[PERSONS].[PERSID]
                         ,[COMPANIES].[NAME]
                           ,[COMPANIES].[DATEDELETED]
-                          ", from: "[PERSONS] inner join [COMPANIES] on [COMPANIES].[COMPANYID]=[PERSONS].COMPANYID", where: "[PERSONS].[DATEDELETED] is null and [PERSONS].[COMPANYID]=N'" + companyID.Replace("'", "''") + "'");
+                          ", "[PERSONS] inner join [COMPANIES] on [COMPANIES].[COMPANYID]=[PERSONS].COMPANYID", "[PERSONS].[DATEDELETED] is null and [PERSONS].[COMPANYID]=N'" + companyID.Replace("'", "''") + "'");
                     if (fetchResult == API_RETURN_CODES_CS.eOK)
                     {
                         while (objSearch.FetchNextRow())

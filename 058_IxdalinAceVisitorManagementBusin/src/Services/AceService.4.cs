@@ -52,7 +52,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     for (int i = 0; i * 10 < numbers.Count; i++)
                     {
                         var result = GetCards(ae, numbers.Skip(i * 10).Take(10).ToList());
-                        if (result.ResultCode == ResultCode.Failed)
+                        if (result.ResultCode == ResultCode.Failure)
                         {
                             return ResultModel<IList<CardInfo>>.FailureModelResult(result.ErrorCode, result.Errors);
                         }

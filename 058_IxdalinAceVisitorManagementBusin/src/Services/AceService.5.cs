@@ -53,7 +53,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     for (var i = 0; i * 10 < numbers.Count; i++)
                     { // Tách lấy mỗi lần 10 thẻ
                         var resultCards = GetCards(ae, numbers.Skip(i * 10).Take(10).ToList());
-                        if (resultCards.ResultCode == ResultCode.Failed)
+                        if (resultCards.ResultCode == ResultCode.Failure)
                         {
                             return ResultModel<List<string>>.FailureModelResult(resultCards.ErrorCode, resultCards.Errors);
                         }

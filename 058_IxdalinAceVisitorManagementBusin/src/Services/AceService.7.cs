@@ -1,10 +1,21 @@
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AccessControl;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Cards;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Companies;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.CustomApps;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.EmailTemplates;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Files;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.General;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.IntegrationProfile;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Localization;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Notifications;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Privileges;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Profiles;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
+using Ixdalin.Ace.VisitorManagement.Common.Helpers;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data;
 using Microsoft.Extensions.Caching.Memory;
@@ -33,10 +44,10 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 // treated the same as a missing record and falls into the not-found branch.
                 if (visitor.GetDateDeleted() > new DateTime(1900, 1, 1))
                 {
-                    getStatus = API_RETURN_CODES_CS.eRecordNotFound;
+                    getStatus = API_RETURN_CODES_CS.RETCODE_OBJECT_NOT_FOUND;
                 }
 
-                if (getStatus == API_RETURN_CODES_CS.eOK)
+                if (getStatus == API_RETURN_CODES_CS.RETCODE_OK)
                 {
                     AceVisitor aceVisitor = new AceVisitor
                     {
@@ -65,15 +76,15 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         Reason = visitor.REASON
                     };
 
-                    if (visitor.SEX != ACESexT.eUnknown)
+                    if (visitor.SEX != ACESexT.SEX_UNKNOWN)
                     {
-                        aceVisitor.GenderID = visitor.SEX == ACESexT.eM ? (int)GenderEnum.Male : (int)GenderEnum.Female;
+                        aceVisitor.GenderID = visitor.SEX == ACESexT.SEX_MALE ? (int)Genders.Male : (int)Genders.Female;
                     }
 
                     if (!string.IsNullOrEmpty(visitor.COMPANYID))
                     {
                         var company = ObjectBuilder.GetACECompanies(ae);
-                        if (company.Get(visitor.COMPANYID) == API_RETURN_CODES_CS.eOK)
+                        if (company.Get(visitor.COMPANYID) == API_RETURN_CODES_CS.RETCODE_OK)
                         {                            
                             aceVisitor.CompanyName = company.NAME;
                         }
@@ -115,7 +126,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     if (!string.IsNullOrEmpty(visitor.ATTENDANTID))
                     {
                         var attendantPerson = ObjectBuilder.GetACEPersons(ae);
-                        if (attendantPerson.Get(visitor.ATTENDANTID) == API_RETURN_CODES_CS.eOK)
+                        if (attendantPerson.Get(visitor.ATTENDANTID) == API_RETURN_CODES_CS.RETCODE_OK)
                         {
                             aceVisitor.ACEAttendantPersonID = visitor.ATTENDANTID;
                             aceVisitor.AttendantFirstName = attendantPerson.FIRSTNAME;
@@ -126,7 +137,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     if (!string.IsNullOrEmpty(visitor.VISITEDPID))
                     {
                         var hostPerson = ObjectBuilder.GetACEPersons(ae);
-                        if (hostPerson.Get(visitor.VISITEDPID) == API_RETURN_CODES_CS.eOK)
+                        if (hostPerson.Get(visitor.VISITEDPID) == API_RETURN_CODES_CS.RETCODE_OK)
                         {
                             aceVisitor.ACEHostPersonID = visitor.VISITEDPID;
                             aceVisitor.HostFirstName = hostPerson.FIRSTNAME;
@@ -144,7 +155,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         aceVisitor.Photo = photoBuffor;
                     }
 
-                    if (GetLockouts(visitor, out var lockIDs, out var count) == API_RETURN_CODES_CS.eOK && count > 0)
+                    if (GetLockouts(visitor, out var lockIDs, out var count) == API_RETURN_CODES_CS.RETCODE_OK && count > 0)
                     {
                         using (var query = ObjectBuilder.GetACEQuery(ae))
                         {
@@ -171,7 +182,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                           or([LOCKEDFROM] <= Convert(date, getdate())  and[LOCKEDUNTIL] is null  ))",
                               "[LOCKEDUNTIL],[DATECREATED] desc");
 
-                            if (result == API_RETURN_CODES_CS.eOK)
+                            if (result == API_RETURN_CODES_CS.RETCODE_OK)
                             {
                                 // Only the first row with a non-empty LOCKID is used; every path
                                 // inside the check breaks, so later lockouts never overwrite the
@@ -211,7 +222,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 {
                     var msg = $"[ACE SDK] Fetch data [PERSONS] got the result [{getStatus}]";
                     var isNotFound = false;
-                    if (getStatus == API_RETURN_CODES_CS.eRecordNotFound)
+                    if (getStatus == API_RETURN_CODES_CS.RETCODE_OBJECT_NOT_FOUND)
                     {
                         msg = "The visitor has been deleted";
                         isNotFound = true;
@@ -239,7 +250,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 var visitor = ObjectBuilder.GetACEVisitors(ae);
                 List<CardInfo> assignedCards = new List<CardInfo>();
                 bool hasError = false;
-                if (visitor.Get(visitorID) == API_RETURN_CODES_CS.eOK && visitor.GetDateDeleted() < new DateTime(1900, 1, 1))
+                if (visitor.Get(visitorID) == API_RETURN_CODES_CS.RETCODE_OK && visitor.GetDateDeleted() < new DateTime(1900, 1, 1))
                 {
                     // get all cards info.
                     var fetchedNumber = new List<CardInfo>();
@@ -269,7 +280,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             if (!oldCodeDatas.Contains(card.CODEDATA))
                             {
                                 var status = visitor.AddCard(card.ACECardID);
-                                if (status == API_RETURN_CODES_CS.eOK)
+                                if (status == API_RETURN_CODES_CS.RETCODE_OK)
                                 {
                                     card.ACEVisitorID = visitorID;
                                 }
@@ -307,7 +318,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         oldCards.ToList().ForEach(cc =>
                         {
                             var status = visitor.RemoveCard(cc.ACECardID);
-                            if (status != API_RETURN_CODES_CS.eOK)
+                            if (status != API_RETURN_CODES_CS.RETCODE_OK)
                             {
                                 Logger.LogWarning($"[Custom][ACE SDK] System can't remove card from visitor. Status: {status}.  Numbers: {cc.CardNumber}.  CODEDATA: {cc.CodeData}. visitorID: {visitorID}  ACEUserID: {acePersonID}");
                             }
@@ -318,7 +329,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             {
                                 var cardDB = ObjectBuilder.GetACECards(ae);
                                 var getCardResult = cardDB.Get(cc.ACECardID);
-                                if (getCardResult == API_RETURN_CODES_CS.eOK)
+                                if (getCardResult == API_RETURN_CODES_CS.RETCODE_OK)
                                 {
                                     cardDB.Delete();
                                 }

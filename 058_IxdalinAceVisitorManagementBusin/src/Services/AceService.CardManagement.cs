@@ -1,4 +1,5 @@
 using System;
+using Microsoft.Extensions.Logging;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -25,7 +26,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 return AceApi.ExecuteAsync(false, (ae) =>
                 {
                     var result = GetCards(ae, new List<VisitCard>() { number }, 0, 10, false);
-                    if (result.ResultCode == ErrorCode.NoError)
+                    if (result.ResultCode == ResultCode.Success)
                     {
                         var card = result.Model.Where(c=> number.CodeData.TrimZerosCard() == c.CODEDATA.TrimZerosCard()
                         || number.CodeData.TrimZerosCard() == c.CODEDATA2.TrimZerosCard()
@@ -67,7 +68,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 return AceApi.ExecuteAsync(false, (ae) =>
                 {
                     var result = GetCards(ae, null, offset, fetch, true, search);
-                    if (result.ResultCode == ErrorCode.NoError)
+                    if (result.ResultCode == ResultCode.Success)
                     {
                         return ResultModel<IList<VisitCard>>.SuccessModelResult(result.Model
                             .Select(c => new VisitCard(c.Number, c.CODEDATA, c.CODEDATA2, Enums.CardTypeEnum.PlasticCard))

@@ -513,7 +513,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 // overlay, so the allowed keys come from the same lock rules the reader applies.
                 var response = await GetConfigurationSystemAsync(group, null, null);
 
-                if (response.ResultCode == ErrorCode.NoError)
+                if (response.ResultCode == ResultCode.Success)
                 {
                     // Keys that are locked (IsEnabled false) or absent for this group are dropped,
                     // so a client cannot write them by sending them anyway.

@@ -177,7 +177,7 @@ public class EmailTemplateService : BaseService<EmailTemplateService>, IEmailTem
 
             // A stored file that is missing, failed or empty yields null rather than falling back
             // to the default resource.
-            if (downloaded.IsNotFound == false && downloaded.ResultCode != ResultCode.Failed && downloaded.Model?.FileValue != null && downloaded.Model.FileValue.Length > 0)
+            if (downloaded.IsNotFound == false && downloaded.ResultCode != ResultCode.Failure && downloaded.Model?.FileValue != null && downloaded.Model.FileValue.Length > 0)
             {
                 return downloaded.Model;
             }

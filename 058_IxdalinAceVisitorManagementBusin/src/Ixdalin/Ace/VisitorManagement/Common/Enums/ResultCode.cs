@@ -7,6 +7,11 @@ namespace Ixdalin.Ace.VisitorManagement.Common.Enums
     {
         Failure = 0,
 
-        Success = 1
+        Success = 1,
+
+        /// <summary>
+        /// No result: a reply that is not a result of the mobile access backend.
+        /// </summary>
+        None = 2
     }
 }
