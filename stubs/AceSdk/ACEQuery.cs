@@ -1,4 +1,4 @@
-// Stand-in for the ACE SDK (W32_ACEInterface): ACEQuery, a read-only SELECT on the access engine's tables.
+// Stand-in for the ACE SDK (W32_ACEInterface): ACEQuery, a read-only SELECT (or a whole SELECT statement) on the access engine's tables.
 // The callers write the clauses in SQL Server's dialect; the few T-SQL forms they use (TOP n, N'..',
 // ISNULL, CONVERT(VARCHAR, x, 127), + on strings) are turned into SQLite's before the engine runs the query.
 using System;
@@ -57,6 +57,22 @@ public class ACEQuery : IDisposable
         if (limit != null)
             sql += " LIMIT " + limit;
 
+        return Run(sql);
+    }
+
+    /// <summary>Runs a whole SELECT statement; rows are then read with FetchNextRow.</summary>
+    public API_RETURN_CODES_CS Execute(string query)
+    {
+        var logged = engine.CheckLogged();
+        if (logged != API_RETURN_CODES_CS.eOK)
+            return logged;
+        if (string.IsNullOrWhiteSpace(query))
+            return API_RETURN_CODES_CS.API_RC_INVALID_PARAMS;
+        return Run(query);
+    }
+
+    private API_RETURN_CODES_CS Run(string sql)
+    {
         try
         {
             (columns, rows) = AceDatabase.Query(ToSqlite(sql));

@@ -15,6 +15,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces {
         API_RETURN_CODES_CS Select(string selectColumns, string selectTables, string whereClause);
         
         API_RETURN_CODES_CS Select(string selectColumns, string selectTables, string whereClause, string orderBy);
+
+        /// <summary>
+        /// Runs a whole SELECT statement; its rows are then read like those of Select.
+        /// </summary>
+        API_RETURN_CODES_CS Execute(string query);
         
         /// <summary>
         /// Advances to the next row and returns false when there are no more rows.

@@ -388,13 +388,13 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                 visitors.ATTENDANTID = visit.ACEAttendantPersonID ?? "";
                             }
 
-                            // Card-free check-in is never applied to drafts. Self-registration
+                            // Card-free check-in is never applied to denied visits. Self-registration
                             // always checks in now. Otherwise, true checks in (keeping any
                             // existing arrival) and clears departure, and false checks out now
                             // only when arrived and not yet departed.
                             if (fieldAccess.HaveAccessToField("VisitCheckInWithoutCard") || visit.SkipSettingVisitCheckInWithoutCard)
                             {
-                                if (visit.StatusApproveID != (int)EAppointmentStatus.Draft)
+                                if (visit.StatusApproveID != (int)StatusApproveEnum.Deny)
                                 {
                                     if (visit.IsSelfRegister)
                                     {

@@ -84,7 +84,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                 }
                                 // Only Normal cards are deleted from the engine after removal.
                                 // Other card types stay in the engine and can be issued again.
-                                if (c.CardTypeID == (int)CardTypeEnum.Normal)
+                                if (c.CardTypeID == (int)Enums.CardTypeEnum.PlasticCard)
                                 {
                                     var card = ObjectBuilder.GetACECards(ae);
                                     if (card.Get(c.ACECardID) == API_RETURN_CODES_CS.eOK)
@@ -169,6 +169,60 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 Logger.LogError(ex, ex.Message);
                 return ResultModel<IList<CardInfo>>.FailureModelResult(ErrorCode.GeneralException, ex.Message);
             }
+        }
+
+        /// <summary>
+        /// Gives the visitor exactly the cards in numbers, inside one engine session: the visitor's cards are removed
+        /// and the listed cards added again. The cards must be free or already the visitor's (ReAssignmentCardsAsync
+        /// takes them back from other visitors first); a card that is not found fails the call before anything changes.
+        /// </summary>
+        private ResultModel<IList<CardInfo>> ReAssignmentCards(IAccessEngine ae, string visitorID, IList<VisitCard> numbers, string acePersonID)
+        {
+            var numbersInfo = numbers.Select(n => new CardInfo() { CODEDATA = n.CodeData, CODEDATA2 = n.CodeData2, Number = n.CardNumber, CardTypeID = n.CardTypeID }).ToList();
+            var cardInfos = new List<CardInfo>();
+            for (int i = 0; i * 10 < numbers.Count; i++)
+            {
+                var result = GetCards(ae, numbers.Skip(i * 10).Take(10).ToList());
+                if (result.ResultCode == ResultCode.Failure)
+                {
+                    return ResultModel<IList<CardInfo>>.FailureModelResult(result.ErrorCode, result.Errors);
+                }
+                cardInfos.AddRange(result.Model);
+            }
+            if (numbersInfo.Any(cn => !cardInfos.Contains(cn)))
+            {
+                var notFound = ResultModel<IList<CardInfo>>.FailureModelResult();
+                notFound.IsNotFound = true;
+                Logger.LogWarning("[ACE SDK] CARDS not found: " + string.Join(",", numbersInfo.Where(cm => !cardInfos.Contains(cm))));
+                return notFound;
+            }
+
+            var visitor = ObjectBuilder.GetACEVisitors(ae);
+            var res = visitor.Get(visitorID);
+            if (res != API_RETURN_CODES_CS.eOK || visitor.GetDateDeleted() > new DateTime(1900, 1, 1))
+            {
+                var notFound = ResultModel<IList<CardInfo>>.FailureModelResult($"Visitor not found: {visitorID}");
+                notFound.IsNotFound = true;
+                Logger.LogWarning($"[ACE SDK] ACEVisitors not found: {visitorID}. Result: {res}");
+                return notFound;
+            }
+
+            visitor.RemoveAllCards();
+            var assigned = new List<CardInfo>();
+            foreach (var card in cardInfos.Where(c => numbersInfo.Contains(c)))
+            {
+                var addResult = visitor.AddCard(card.ACECardID);
+                if (addResult != API_RETURN_CODES_CS.eOK)
+                {
+                    Logger.LogWarning($"[Custom][ACE SDK] System can't add card to visitor. Status: {addResult}.  Numbers: {card.Number}.  CODEDATA: {card.CODEDATA}. visitorID: {visitorID}  ACEUserID: {acePersonID}");
+                    return ResultModel<IList<CardInfo>>.FailureModelResult(ErrorCode.GeneralException, "The system could not add cards to the visitor");
+                }
+                card.ACEVisitorID = visitorID;
+                card.AuthFrom = visitor.AUTHFROM == null ? (DateTimeOffset?)null : (DateTimeOffset)visitor.AUTHFROM;
+                card.AuthUntil = visitor.AUTHUNTIL == null ? (DateTimeOffset?)null : (DateTimeOffset)visitor.AUTHUNTIL;
+                assigned.Add(card);
+            }
+            return ResultModel<IList<CardInfo>>.SuccessModelResult(assigned, ErrorCode.NoError);
         }
 
         /// <summary>

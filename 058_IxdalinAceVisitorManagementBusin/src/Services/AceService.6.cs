@@ -161,7 +161,7 @@ left join  [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETY
                                 CODEDATA2 = rowData["CODEDATA2"],
                                 CODEDATA3 = rowData["CODEDATA3"],
                                 CODEDATA4 = rowData["CODEDATA4"],
-                                CARDTYPE = rowData["CARDTYPE"] == "6" ? CardTypeEnum.CardBackup : CardTypeEnum.CardPrimary,
+                                CARDTYPE = rowData["CARDTYPE"] == "6" ? CardTypeEnum.MobileAccess : CardTypeEnum.PlasticCard,
                                 DateLastUpdate = rowData["DATEUPDATED"] + rowData["PERSONS_DATEUPDATED"] + rowData["ACPERSONS_DATEUPDATED"],
                             };
 
@@ -369,7 +369,7 @@ left join  [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETY
                         CODEDATA = card.CODEDATA,
                         CODEDATA2 = card.CODEDATA2,
                         AuthUntil = query.AUTHUNTIL ?? authUntil,
-                        CardTypeID = (int)CardTypeEnum.CardBackup,
+                        CardTypeID = (int)CardTypeEnum.MobileAccess,
                         AuthFrom = authFrom,
                         IsTempCard = !isApproved
                     };

@@ -72,8 +72,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     DocumentNumber = aceVisitor.DocumentNumber,
                     DocumentDateOfExpiry = aceVisitor.DocumentDateOfExpiry,
                     DocumentDateOfIssue = aceVisitor.DocumentDateOfIssue,
-                    Cards = new System.Collections.Generic.List<VisitCard>(),
-                    TempCards = new System.Collections.Generic.List<VisitCard>(),
+                    Cards = new System.Collections.Generic.List<Models.Visits.VisitCard>(),
+                    TempCards = new System.Collections.Generic.List<Models.Visits.VisitCard>(),
                     VisitorNotes = aceVisitor.Notes
                 };
 

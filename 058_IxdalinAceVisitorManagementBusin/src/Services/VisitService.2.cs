@@ -144,14 +144,14 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         foreach (var vc in visit.VisitCards)
                         {
                             vc.IsActive = false;
-                            if (vc.Card.CardTypeID == (byte)CardType.Mobile)
+                            if (vc.Card.CardTypeID == (byte)CardTypeEnum.MobileAccess)
                             {
                                 result.MobileCardAceIds.Add(vc.Card.ACECardID);
                             }
                         }
                         foreach (var tc in visit.TempCards)
                         {
-                            if (tc.Card.CardTypeID == (byte)CardType.Mobile)
+                            if (tc.Card.CardTypeID == (byte)CardTypeEnum.MobileAccess)
                             {
                                 result.MobileCardAceIds.Add(tc.Card.ACECardID);
                             }

@@ -182,7 +182,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
         {
             // Reuses the visit filter with the card-overdue icon status, newest first; all matches
             // are returned without paging.
-            var query = GetFilterControlVisit(new FilterControlVisit() { IconStatus = nameof(IconStatusEnum.CardOverdue), IsLatestSort = true }).AsNoTracking().ToVisitShort<VisitShort>();
+            var query = GetFilterControlVisit(new FilterControlVisit() { IconStatus = "CardOverdue", IsLatestSort = true }).AsNoTracking().ToVisitShort<VisitShort>();
             var result = await query.ToListAsync();
 
             return ResultModel<List<VisitShort>>.SuccessModelResult(result, ErrorCode.NoError);

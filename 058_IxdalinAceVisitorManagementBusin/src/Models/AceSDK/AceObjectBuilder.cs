@@ -160,6 +160,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK
                 return obj.GetNumColumns();
             }
 
+            public API_RETURN_CODES_CS Execute(string query)
+            {
+                return obj.Execute(query);
+            }
+
             /// <summary>
             /// Reads the named column of the current row into the value passed in; the result is a
             /// status code, not an exception.
