@@ -31,6 +31,15 @@ namespace Ixdalin.Ace.VisitorManagement.Data
         /// </summary>
         public const string Group_MobileAccess = "mobileAccess";
 
+        /// <summary>
+        /// Keys (group "general") of the YPTOKEY mobile access backend's settings.
+        /// </summary>
+        public static readonly string[] YptokeyMobileAccessOptions =
+        {
+            "Yptokey_Account", "Yptokey_Password", "Yptokey_ServerPassword", "Yptokey_CompanyName", "Yptokey_RegServerAddress",
+            "Yptokey_SDKbackend", "Yptokey_DelegatorAddress", "Yptokey_OrgSmartContractAddress"
+        };
+
         // General
         public const string Key_Receptionist_FirstSave = "ReceptionistFirstSave";
 

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Notification;
+using Notification = Ixdalin.Ace.VisitorManagement.Data.Models.Notification;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers
 {
@@ -106,6 +108,21 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers
                 yield return sourceString.Substring(start, Math.Min(number, sourceString.Length - start));
                 start = start + number;
             }
+        }
+
+        /// <summary>
+        /// Stored notifications as the service returns them; the trigger times are read from their stored text.
+        /// </summary>
+        public static IQueryable<NotificationItem> ToNotificationItem(this IQueryable<Notification> items)
+        {
+            return items.Select(n => new NotificationItem
+            {
+                NotificationID = n.NotificationID,
+                IsEnable = n.IsEnable,
+                Emails = n.Emails,
+                TriggerTimes = n.TriggerTimes.TransformFromTriggerTime(),
+                LastSuccessfulSend = n.LastSuccessfulSend
+            });
         }
 
         /// <summary>

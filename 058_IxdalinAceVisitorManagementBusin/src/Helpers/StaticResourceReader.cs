@@ -10,9 +10,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers
     {
         private const string StaticFilesRoot = "static_files";
         private readonly IFileProvider _fileProvider;
-        private readonly ILogger<StaticResourceReader> _logger;
+        private readonly ILogger _logger;
 
-        public StaticResourceReader(IFileProvider fileProvider, ILogger<StaticResourceReader> logger)
+        public StaticResourceReader(IFileProvider fileProvider, ILogger logger)
         {
             _fileProvider = fileProvider ?? throw new ArgumentNullException(nameof(fileProvider));
             _logger = logger ?? throw new ArgumentNullException(nameof(logger));
@@ -55,6 +55,29 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers
 
             return null;
         }
+
+        /// <summary>
+        /// The form the services call: reads the resource from the static files beside the running program
+        /// (GetPathFolder), logging through the caller's logger. withBOM reads the file's bytes as stored (false
+        /// gives only name and content type); replaceVariables takes the culture's own file, falling back to en-us.
+        /// </summary>
+        public static FileData? FileDataFromResourceByName(string staticResourceName, CultureInfo cultureInfo, bool withBOM, ILogger logger, bool replaceVariables = false)
+        {
+            var root = GetPathFolder(string.Empty);
+            if (!Directory.Exists(root))
+            {
+                logger.LogError("Can't open resource file by {staticResourceName}: no folder {root}", staticResourceName, root);
+                return null;
+            }
+            using var fileProvider = new PhysicalFileProvider(root);
+            return new StaticResourceReader(fileProvider, logger).FileDataFromResourceByName(staticResourceName, cultureInfo, withBOM, replaceVariables);
+        }
+
+        /// <summary>
+        /// Files are looked up under the client app build output beside the running assembly.
+        /// </summary>
+        public static string GetPathFolder(string folder)
+            => Path.Combine(AppContext.BaseDirectory, "ClientApp", "build", folder);
 
         /// <summary>
         /// Builds static_files/{name}[.{culture}].{html|docx}. Example: "welcome" with fr-FR and

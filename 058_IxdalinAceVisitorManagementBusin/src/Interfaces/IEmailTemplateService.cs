@@ -48,7 +48,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces
         /// <param name="testFile">Test file</param>
         /// <param name="isTestEmail">Wether to omit the check for file extension, otherwice - check that only .eml files are allowed</param>
         /// <returns>Result sending email</returns>
-        Task<ResultModel> SendEmailByTemplateOption(string email, CultureInfo cultureInfo, EmailUserTemplate options, string dateTimeTemplate, IFormFile testFile, bool isTestEmail);
+        Task<ResultModel> SendEmailByTemplateOption(string email, CultureInfo cultureInfo, EmailUserTemplate options, string dateTimeTemplate, IFormFile testFile = null, bool isTestEmail = false);
 
         /// <summary>
         /// Gets default template

@@ -18,7 +18,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces
         /// <param name="file">File</param>
         /// <param name="expirationDate">File expiration date</param>
         /// <returns>Result of saving</returns>
-        Task<ResultModel<FileData>> SaveFileAsync(IFormFile file, DateTimeOffset? expirationDate);
+        Task<ResultModel<FileData>> SaveFileAsync(IFormFile file, DateTimeOffset? expirationDate = null);
 
         /// <summary>
         /// Gets file by ID

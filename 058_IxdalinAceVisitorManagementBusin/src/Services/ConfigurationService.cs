@@ -283,9 +283,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                                                       })
                                                                       .ToListAsync();
 
-            // Terms-of-use acceptance can only be turned on while an active meeting-note legal
+            // Terms-of-use acceptance can only be turned on while an active terms-of-use legal
             // document exists; otherwise it is forced off and locked.
-            if (!selectedLegalDocs.Any(t => t.LegalDocumentTypeID == (int)LegalDocumentTypeEnum.MeetingNoteLegalDocument))
+            if (!selectedLegalDocs.Any(t => t.LegalDocumentTypeID == (int)LegalDocumentTypeEnum.TermsOfUse))
             {
                 canEditSettings.Where(ff => ff.Key == "PersonalDataAcceptTermsOfUse").ToList().ForEach(f =>
                 {
@@ -296,7 +296,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
             }
 
             // The NDA dialog is forced off and locked when no active NDA document exists.
-            if (!selectedLegalDocs.Any(t => t.LegalDocumentTypeID == (int)LegalDocumentTypeEnum.NDALegalDocument))
+            if (!selectedLegalDocs.Any(t => t.LegalDocumentTypeID == (int)LegalDocumentTypeEnum.NonDisclosureAgreement))
             {
                 canEditSettings.Where(ff => ff.Key == "VisitorNDADialogEnabled").ToList().ForEach(f =>
                 {

@@ -32,11 +32,11 @@ public class EmailTemplateService : BaseService<EmailTemplateService>, IEmailTem
 
     public Dictionary<int, string> EmailTemplatesByType = new()
     {
-        { (int)EmailTemplateTypeEnum.MobileAccess, "MobileAccess" },
-        { (int)EmailTemplateTypeEnum.SetupAccess, "SetupAccess" },
+        { (int)EmailTemplateTypeEnum.InviteCardholder, "MobileAccess" },
+        { (int)EmailTemplateTypeEnum.InviteInstaller, "SetupAccess" },
         { (int)EmailTemplateTypeEnum.InviteVisitor, "VisitorInvite" },
         { (int)EmailTemplateTypeEnum.InformHostAboutCheckin, "InformHostAboutCheckin" },
-        { (int)EmailTemplateTypeEnum.InformAdminsAboutPendingCards, "InformAboutPendingCards" }
+        { (int)EmailTemplateTypeEnum.NotificationAboutPendingCards, "InformAboutPendingCards" }
     };
 
     private readonly IFileService _fileService;

@@ -23,7 +23,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
     /// <summary>
     /// A null file throws inside the try and is returned as a general failure instead of escaping.
     /// </summary>
-    public async Task<ResultModel<FileData>> SaveFileAsync(IFormFile file, DateTimeOffset? expirationDate)
+    public async Task<ResultModel<FileData>> SaveFileAsync(IFormFile file, DateTimeOffset? expirationDate = null)
     {
       try
       {
@@ -159,7 +159,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
       if (loadToday.Any())
       {
         var idToday = loadToday.Select(v => v.FileID).ToList();
-        var documents = await dbContext.VisitorDocuments.Where(x => idToday.Contains(x.FileID)).Select(v => v.FileID).ToListAsync();
+        var documents = await dbContext.VisitorFiles.Where(x => idToday.Contains(x.FileID)).Select(v => v.FileID).ToListAsync();
         ids.AddRange(loadToday.Where(v => !documents.Contains(v.FileID))
                               .Where(v => !filesSettings.Contains(v.FileID))
                               .Select(v => v.FileID));

@@ -267,7 +267,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
                     }
                     else
                     {
-                        card.InviteStatusID = (int)InviteStatus.Yellow_Invite_Not_Exist_in_BE;
+                        card.InviteStatusID = (int)Enums.InviteStatusEnum.Deleted;
                     }
                 }
             }
