@@ -240,9 +240,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         {
                             if (visit.GenderID != null && visit.GenderID > 0)
                             {
-                                // Gender ID 2 maps to male and any other positive ID maps to
-                                // female. Null, 0 or negative clears the field.
-                                visitors.SEX = visit.GenderID == 2 ? ACESexT.eM : ACESexT.eF;
+                                // Gender ID 1 (GenderEnum.Male) maps to male and any other positive ID maps to
+                                // female, as the visitor is read back. Null, 0 or negative clears the field.
+                                visitors.SEX = visit.GenderID == (int)GenderEnum.Male ? ACESexT.eM : ACESexT.eF;
                             }
                             else
                             {
