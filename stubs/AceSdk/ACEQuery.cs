@@ -1,6 +1,7 @@
 // Stand-in for the ACE SDK (W32_ACEInterface): ACEQuery, a read-only SELECT (or a whole SELECT statement) on the access engine's tables.
 // The callers write the clauses in SQL Server's dialect; the few T-SQL forms they use (TOP n, N'..',
-// ISNULL, CONVERT(VARCHAR, x, 127), + on strings) are turned into SQLite's before the engine runs the query.
+// ISNULL, CONVERT(VARCHAR[(max)], x, style), + on strings, OFFSET n ROWS FETCH NEXT m ROWS ONLY) are turned into SQLite's
+// before the engine runs the query.
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -135,9 +136,9 @@ public class ACEQuery : IDisposable
         sql = Regex.Replace(sql, @"\bISNULL\s*\(", "IFNULL(", RegexOptions.IgnoreCase);
         sql = Regex.Replace(sql, @"(?<=[)'])\s*\+\s*(?=['\[(A-Za-z])", " || ");
         int start;
-        while ((start = Regex.Match(sql, @"\bCONVERT\s*\(\s*VARCHAR\s*,", RegexOptions.IgnoreCase) is var m && m.Success ? m.Index : -1) >= 0)
+        while ((start = Regex.Match(sql, @"\bCONVERT\s*\(\s*VARCHAR\s*(\(\s*max\s*\)\s*)?,", RegexOptions.IgnoreCase) is var m && m.Success ? m.Index : -1) >= 0)
         {
-            var head = Regex.Match(sql.Substring(start), @"^CONVERT\s*\(\s*VARCHAR\s*,", RegexOptions.IgnoreCase);
+            var head = Regex.Match(sql.Substring(start), @"^CONVERT\s*\(\s*VARCHAR\s*(\(\s*max\s*\)\s*)?,", RegexOptions.IgnoreCase);
             int depth = 1, i = start + head.Length, argStart = i, lastComma = -1;
             for (; i < sql.Length && depth > 0; i++)
             {
@@ -148,6 +149,7 @@ public class ACEQuery : IDisposable
             int argEnd = lastComma >= 0 ? lastComma : i - 1;
             sql = sql.Substring(0, start) + "(" + sql.Substring(argStart, argEnd - argStart) + ")" + sql.Substring(i);
         }
+        sql = Regex.Replace(sql, @"\bOFFSET\s+(\d+)\s+ROWS\s+FETCH\s+NEXT\s+(\d+)\s+ROWS\s+ONLY", "LIMIT $2 OFFSET $1", RegexOptions.IgnoreCase);
         return sql;
     }
 }

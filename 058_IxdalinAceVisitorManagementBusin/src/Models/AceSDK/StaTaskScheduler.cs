@@ -56,8 +56,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK
                 }
             });
             // The apartment state must be set before Start; it cannot change after the thread
-            // runs.
-            thread.SetApartmentState(ApartmentState.STA);
+            // runs. Apartments exist on Windows only; elsewhere the thread runs without one.
+            if (OperatingSystem.IsWindows())
+                thread.SetApartmentState(ApartmentState.STA);
             // A background thread does not keep the process alive if Dispose is never called.
             thread.IsBackground = true;
             thread.Start();

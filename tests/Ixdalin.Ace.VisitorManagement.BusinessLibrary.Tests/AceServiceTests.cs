@@ -1,0 +1,56 @@
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
+using Ixdalin.Ace.VisitorManagement.Common.Enums;
+
+namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Tests;
+
+/// <summary>AceService against the ACE SDK stand-in.</summary>
+public class AceServiceTests : IClassFixture<AceEngineFixture>
+{
+    private readonly AceEngineFixture engine;
+
+    public AceServiceTests(AceEngineFixture engine) => this.engine = engine;
+
+    [Fact]
+    public void LicenceChecksRefuse()
+    {
+        using var service = engine.NewAceService();
+        var licence = service.LicenseVerification();
+        Assert.NotNull(licence);
+        Assert.Equal(ResultCode.Failure, licence.ResultCode);
+        var mobile = service.GetLicenseMobileCards();
+        Assert.True(mobile.Model == "0 / 0", string.Join(";", mobile.Errors ?? new List<string>()));
+    }
+
+    [Fact]
+    public void UnreachableEngineIsNoLicenceRefusal()
+    {
+        // the product lets the request pass (null) while the engine cannot be logged in
+        using var service = engine.NewAceService(password: "wrong");
+        Assert.Null(service.LicenseVerification());
+    }
+
+    [Fact]
+    public async Task CardsAreAssignedAndReassignedInTheEngine()
+    {
+        using var service = engine.NewAceService();
+        var duration = new ConfigurationSystemByGroup { Value = "8" };
+        var first = new VisitCard("0815", "0000000000000815", null, CardTypeEnum.PlasticCard);
+        var second = new VisitCard("0816", "0000000000000816", null, CardTypeEnum.PlasticCard);
+
+        var assigned = await service.AssignmentCardsAsync(AceEngineFixture.VisitorPersonId, new List<VisitCard> { first }, duration, "P1");
+        Assert.True(assigned.ResultCode == ResultCode.Success, string.Join(";", assigned.Errors ?? new List<string>()) + assigned.IsNotFound);
+        var card = Assert.Single(assigned.Model);
+        Assert.Equal("0000000000000CA1", card.ACECardID);
+        Assert.InRange((card.AuthUntil - card.AuthFrom).Value.TotalHours, 7.99, 8);
+
+        var reassigned = await service.ReAssignmentCardsAsync(AceEngineFixture.VisitorPersonId, new List<VisitCard> { second }, new List<VisitCard> { first }, new List<VisitCard>(), duration, "P1");
+        Assert.Equal(ResultCode.Success, reassigned.ResultCode);
+        Assert.Equal("0000000000000CA2", Assert.Single(reassigned.Model).ACECardID);
+        Assert.Equal(ResultCode.Success, (await service.CheckFreeCardAsync(first)).ResultCode);
+
+        var unknown = await service.ReAssignmentCardsAsync(AceEngineFixture.VisitorPersonId, new List<VisitCard> { new("9999", "9999", null, CardTypeEnum.PlasticCard) }, new List<VisitCard> { second }, new List<VisitCard>(), duration, "P1");
+        Assert.True(unknown.IsNotFound);
+    }
+}
