@@ -1,0 +1,97 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services;
+using Ixdalin.Ace.VisitorManagement.Data;
+using Ixdalin.Ace.VisitorManagement.Data.Models;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Logging.Abstractions;
+
+namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Tests;
+
+/// <summary>The pending-cards notification, mailed with its e-mail template over SMTP.</summary>
+public class NotificationTests : IDisposable
+{
+    private readonly VisitorDatabase db = new();
+
+    public void Dispose() => db.Dispose();
+
+    /// <summary>A one-message SMTP server on 127.0.0.1: answers the dialogue and keeps the message data.</summary>
+    private static (int Port, Task<string> Message) StartSmtpServer()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var message = Task.Run(async () =>
+        {
+            using var client = await listener.AcceptTcpClientAsync();
+            listener.Stop();
+            using var stream = client.GetStream();
+            var reader = new StreamReader(stream, Encoding.ASCII);
+            var writer = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true };
+            await writer.WriteLineAsync("220 localhost");
+            var data = new StringBuilder();
+            string line;
+            while ((line = await reader.ReadLineAsync()) != null)
+            {
+                var command = line.Split(' ')[0].ToUpperInvariant();
+                if (command == "DATA")
+                {
+                    await writer.WriteLineAsync("354 go on");
+                    while ((line = await reader.ReadLineAsync()) != "." && line != null)
+                        data.AppendLine(line);
+                    await writer.WriteLineAsync("250 queued");
+                }
+                else if (command == "QUIT")
+                {
+                    await writer.WriteLineAsync("221 bye");
+                    break;
+                }
+                else
+                    await writer.WriteLineAsync("250 OK");
+            }
+            return data.ToString();
+        });
+        return (((IPEndPoint)listener.LocalEndpoint).Port, message);
+    }
+
+    [Fact]
+    public async Task PendingCardsAreMailedToTheAdministrators()
+    {
+        var folder = Path.Combine(AppContext.BaseDirectory, "ClientApp", "build", "static_files");
+        Directory.CreateDirectory(folder);
+        System.IO.File.WriteAllText(Path.Combine(folder, "InformAboutPendingCards.html"), "<p>Cards not returned:</p>{{ListOfVisit}}");
+        var (port, message) = StartSmtpServer();
+        using (var context = db.NewContext())
+        {
+            foreach (var (key, value) in new[] { ("SmtpServer", "127.0.0.1"), ("SmtpPort", port.ToString()), ("SmtpSecureConnectionType", "None"), ("SmtpSender", "vm@example.com") })
+            {
+                var row = await context.ConfigurationSystems.SingleOrDefaultAsync(c => c.Group == "general" && c.Key == key);
+                if (row == null)
+                    context.ConfigurationSystems.Add(row = new ConfigurationSystem { Group = "general", Key = key });
+                row.Value = value;
+            }
+            var notification = await context.Notifications.SingleAsync(n => n.NotificationID == ConfigurationHelper.NotificationTypes_PendingCards);
+            notification.IsEnable = true;
+            notification.Emails = "admin@example.com";
+            await context.SaveChangesAsync();
+        }
+        var visitId = await db.CreateVisitAsync("Overdue", DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddHours(-2), "00000000000000V5");
+        await db.NewVisitService().AssignmentCardsAsync(visitId, "00000000000000V5", new List<CardInfo> { new() { ACECardID = "0000000000000C05", Number = "4242", CODEDATA = "4242" } }, "user-1");
+
+        var context2 = db.NewContext();
+        var cryptography = new CryptographyService(NullLogger<CryptographyService>.Instance);
+        var emailTemplates = new EmailTemplateService(new FileService(NullLogger<FileService>.Instance, context2),
+            new SmtpService(cryptography, NullLogger<SmtpService>.Instance, context2), NullLogger<EmailTemplateService>.Instance, context2);
+        var service = new NotificationService(NullLogger<NotificationService>.Instance, context2, db.NewVisitService(), emailTemplates,
+            new ConfigurationService(cryptography, NullLogger<ConfigurationService>.Instance, context2));
+
+        await service.SendNotifications();
+
+        var mail = await message.WaitAsync(TimeSpan.FromSeconds(10));
+        Assert.Contains("admin@example.com", mail);
+        Assert.Contains("4242", mail);
+        Assert.Contains("Overdue", mail);
+        Assert.NotNull((await db.NewContext().Notifications.SingleAsync()).LastSuccessfulSend);
+    }
+}
