@@ -2,6 +2,9 @@ using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Retention;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Logging.Abstractions;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Tests;
 
@@ -52,5 +55,37 @@ public class AceServiceTests : IClassFixture<AceEngineFixture>
 
         var unknown = await service.ReAssignmentCardsAsync(AceEngineFixture.VisitorPersonId, new List<VisitCard> { new("9999", "9999", null, CardTypeEnum.PlasticCard) }, new List<VisitCard> { second }, new List<VisitCard>(), duration, "P1");
         Assert.True(unknown.IsNotFound);
+    }
+
+    [Fact]
+    public async Task RetentionAnonymizesOldVisitsAndDeletesTheirEngineVisitors()
+    {
+        using var db = new VisitorDatabase();
+        var old = await db.CreateVisitAsync("Ancient", DateTimeOffset.Now.AddDays(-100), DateTimeOffset.Now.AddDays(-100), "00000000000000V8");
+        var recent = await db.CreateVisitAsync("Recent", DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(-1), "00000000000000V1");
+        using (var context = db.NewContext())
+        {
+            await context.Visits.ForEachAsync(v => v.UpdateDate = DateTimeOffset.Now.AddDays(-90));
+            await context.SaveChangesAsync();
+        }
+        using var aceService = engine.NewAceService();
+        var policy = new AnonymizationRetentionPolicy(NullLogger<AnonymizationRetentionPolicy>.Instance, db.NewContext(), aceService);
+
+        Assert.Equal(1, await policy.ClearDataAsync(30));
+
+        var visits = await db.NewContext().Visits.Include(v => v.Visitor).ToDictionaryAsync(v => v.VisitID);
+        Assert.True(visits[old].WasAppliedRetentionPolicy);
+        Assert.Equal("****", visits[old].Visitor.LastName);
+        Assert.Equal("Recent", visits[recent].Visitor.LastName);
+        var engineVisitor = new ACEVisitors(LoggedIn());
+        engineVisitor.Get("00000000000000V8");
+        Assert.True(engineVisitor.GetDateDeleted() > new DateTime(1900, 1, 1));
+    }
+
+    private static AccessEngine LoggedIn()
+    {
+        var ae = new AccessEngine();
+        ae.TokenLogin("token", "localhost");
+        return ae;
     }
 }
