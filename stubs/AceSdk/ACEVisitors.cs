@@ -1,6 +1,6 @@
 // Stand-in for the ACE SDK (W32_ACEInterface): ACEVisitors, the visitor record (Visitor Management).
-// A visitor is a person of class V with a VISITORS row holding the visit's data; cards, photo and
-// lockouts work as for ACEPersons.
+// A visitor is a person of class V with a VISITORS row holding the visit's data, and is identified by that row's
+// VISID; cards, photo and lockouts work as for ACEPersons.
 using System;
 
 public class ACEVisitors : ACEPersons
@@ -41,14 +41,15 @@ public class ACEVisitors : ACEPersons
         return API_RETURN_CODES_CS.eOK;
     }
 
+    /// <summary>Reads the visitor by its visitor id (VISITORS.VISID, what GetVisitorId gives).</summary>
     public override API_RETURN_CODES_CS Get(string objectId)
     {
-        var result = base.Get(objectId);
-        if (result != API_RETURN_CODES_CS.eOK)
-            return result;
-        var row = AceDatabase.Row("SELECT * FROM VISITORS V JOIN PERSONS P ON P.PERSID = V.PERSID WHERE V.PERSID = @id", ("@id", objectId));
+        var row = AceDatabase.Row("SELECT * FROM VISITORS V JOIN PERSONS P ON P.PERSID = V.PERSID WHERE V.VISID = @id", ("@id", objectId));
         if (row == null)
             return API_RETURN_CODES_CS.eRecordNotFound;
+        var result = base.Get(row["PERSID"]);
+        if (result != API_RETURN_CODES_CS.eOK)
+            return result;
         visitorId = row["VISID"];
         PHONEPRIVATE = row["PHONEPRIVATE"]; LOCATION = row["LOCATION"]; NATIONALITY = row["NATIONALITY"]; ACTIVITY = row["ACTIVITY"];
         PASSPORTNO = row["PASSPORTNO"]; REASON = row["REASON"]; IDENTPAPER = row["IDENTPAPER"];

@@ -42,18 +42,18 @@ public class AceServiceTests : IClassFixture<AceEngineFixture>
         var first = new VisitCard("0815", "0000000000000815", null, CardTypeEnum.PlasticCard);
         var second = new VisitCard("0816", "0000000000000816", null, CardTypeEnum.PlasticCard);
 
-        var assigned = await service.AssignmentCardsAsync(AceEngineFixture.VisitorPersonId, new List<VisitCard> { first }, duration, "P1");
-        Assert.True(assigned.ResultCode == ResultCode.Success, string.Join(";", assigned.Errors ?? new List<string>()) + assigned.IsNotFound);
+        var assigned = await service.AssignmentCardsAsync(AceEngineFixture.VisitorId, new List<VisitCard> { first }, duration, "P1");
+        Assert.Equal(ResultCode.Success, assigned.ResultCode);
         var card = Assert.Single(assigned.Model);
         Assert.Equal("0000000000000CA1", card.ACECardID);
         Assert.InRange((card.AuthUntil - card.AuthFrom).Value.TotalHours, 7.99, 8);
 
-        var reassigned = await service.ReAssignmentCardsAsync(AceEngineFixture.VisitorPersonId, new List<VisitCard> { second }, new List<VisitCard> { first }, new List<VisitCard>(), duration, "P1");
+        var reassigned = await service.ReAssignmentCardsAsync(AceEngineFixture.VisitorId, new List<VisitCard> { second }, new List<VisitCard> { first }, new List<VisitCard>(), duration, "P1");
         Assert.Equal(ResultCode.Success, reassigned.ResultCode);
         Assert.Equal("0000000000000CA2", Assert.Single(reassigned.Model).ACECardID);
         Assert.Equal(ResultCode.Success, (await service.CheckFreeCardAsync(first)).ResultCode);
 
-        var unknown = await service.ReAssignmentCardsAsync(AceEngineFixture.VisitorPersonId, new List<VisitCard> { new("9999", "9999", null, CardTypeEnum.PlasticCard) }, new List<VisitCard> { second }, new List<VisitCard>(), duration, "P1");
+        var unknown = await service.ReAssignmentCardsAsync(AceEngineFixture.VisitorId, new List<VisitCard> { new("9999", "9999", null, CardTypeEnum.PlasticCard) }, new List<VisitCard> { second }, new List<VisitCard>(), duration, "P1");
         Assert.True(unknown.IsNotFound);
     }
 
@@ -61,8 +61,8 @@ public class AceServiceTests : IClassFixture<AceEngineFixture>
     public async Task RetentionAnonymizesOldVisitsAndDeletesTheirEngineVisitors()
     {
         using var db = new VisitorDatabase();
-        var old = await db.CreateVisitAsync("Ancient", DateTimeOffset.Now.AddDays(-100), DateTimeOffset.Now.AddDays(-100), "00000000000000V8");
-        var recent = await db.CreateVisitAsync("Recent", DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(-1), "00000000000000V1");
+        var old = await db.CreateVisitAsync("Ancient", DateTimeOffset.Now.AddDays(-100), DateTimeOffset.Now.AddDays(-100), "000000000000VIS8");
+        var recent = await db.CreateVisitAsync("Recent", DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(-1), "000000000000VIS1");
         using (var context = db.NewContext())
         {
             await context.Visits.ForEachAsync(v => v.UpdateDate = DateTimeOffset.Now.AddDays(-90));
@@ -78,8 +78,30 @@ public class AceServiceTests : IClassFixture<AceEngineFixture>
         Assert.Equal("****", visits[old].Visitor.LastName);
         Assert.Equal("Recent", visits[recent].Visitor.LastName);
         var engineVisitor = new ACEVisitors(LoggedIn());
-        engineVisitor.Get("00000000000000V8");
+        engineVisitor.Get("000000000000VIS8");
         Assert.True(engineVisitor.GetDateDeleted() > new DateTime(1900, 1, 1));
+    }
+
+    [Fact]
+    public async Task SelfRegistrationCreatesTheVisitorInTheEngineAndTheVisit()
+    {
+        using var db = new VisitorDatabase();
+        using var aceService = engine.NewAceService();
+        var fields = VisitorDatabase.AllFields();
+        fields["DefaultVisitDuration"] = new ConfigurationSystemByGroup { Value = "8" };
+        var registration = new VisitSelfRegistration { LastName = "Kiosk", FirstName = "Kim", CompanyName = "Walk-in Ltd", Reason = "Delivery" };
+
+        var saved = await aceService.SaveVisitAsync(registration.ToModel(), false, true, fields, "P1");
+        Assert.True(saved.ResultCode == ResultCode.Success, string.Join(";", saved.Errors ?? new List<string>()));
+        Assert.False(string.IsNullOrEmpty(saved.Model.ACEVisitorID));
+        var visitId = (await db.NewVisitService().EditAsync(saved.Model, "P1", fields)).Model;
+
+        var visit = (await db.NewVisitService().GetAsync(visitId)).Model;
+        Assert.Equal(("Kiosk", "Walk-in Ltd", saved.Model.ACEVisitorID), (visit.LastName, visit.CompanyName, visit.ACEVisitorID));
+        Assert.True((await db.NewContext().Visits.SingleAsync()).IsSelfRegister);
+        var engineVisitor = new ACEVisitors(LoggedIn());
+        Assert.Equal(API_RETURN_CODES_CS.eOK, engineVisitor.Get(saved.Model.ACEVisitorID));
+        Assert.Equal("Kiosk", engineVisitor.LASTNAME);
     }
 
     private static AccessEngine LoggedIn()
