@@ -16,14 +16,16 @@ public class AceServiceTests : IClassFixture<AceEngineFixture>
     public AceServiceTests(AceEngineFixture engine) => this.engine = engine;
 
     [Fact]
-    public void LicenceChecksRefuse()
+    public async Task LicenceChecksRefuse()
     {
         using var service = engine.NewAceService();
         var licence = service.LicenseVerification();
         Assert.NotNull(licence);
         Assert.Equal(ResultCode.Failure, licence.ResultCode);
         var mobile = service.GetLicenseMobileCards();
-        Assert.True(mobile.Model == "0 / 0", string.Join(";", mobile.Errors ?? new List<string>()));
+        Assert.Equal("0 / 0", mobile.Model);
+        var mobileCard = await service.CreateCardMobile(AceEngineFixture.VisitorId, "P1", true, new ConfigurationSystemByGroup { Value = "8" });
+        Assert.Equal(ErrorCode.ErrorLicenseMobile, mobileCard.ErrorCode);
     }
 
     [Fact]
