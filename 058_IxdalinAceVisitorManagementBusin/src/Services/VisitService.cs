@@ -185,7 +185,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
             try
             {
                 // A valid email address must match exactly. Any other text matches as a
-                // case-insensitive substring across id, names, phone and email.
+                // case-insensitive substring across id, names, phone and email. A given unique ID selects
+                // that visitor (the web service looks visitors up by it, with no search text).
                 var isEmailSearch = search.IsValidEmail();
                 var term = search?.ToLower();
                 var visitors = await dbContext.Visitors
