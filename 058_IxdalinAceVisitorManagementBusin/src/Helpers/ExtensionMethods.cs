@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Notification;
+using Notification = Ixdalin.Ace.VisitorManagement.Data.Models.Notification;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers
 {
@@ -10,6 +12,14 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers
     /// </summary>
     public static class ExtensionMethods
     {
+        /// <summary>
+        /// A whole e-mail address (name@domain); null or empty is not one.
+        /// </summary>
+        public static bool IsValidEmail(this string email)
+        {
+            return !string.IsNullOrWhiteSpace(email) && System.Net.Mail.MailAddress.TryCreate(email, out var address) && address.Address == email.Trim();
+        }
+
         /// <summary>
         /// Trim the zero characters at the beginning of it
         /// </summary>
@@ -98,6 +108,21 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers
                 yield return sourceString.Substring(start, Math.Min(number, sourceString.Length - start));
                 start = start + number;
             }
+        }
+
+        /// <summary>
+        /// Stored notifications as the service returns them; the trigger times are read from their stored text.
+        /// </summary>
+        public static IQueryable<NotificationItem> ToNotificationItem(this IQueryable<Notification> items)
+        {
+            return items.Select(n => new NotificationItem
+            {
+                NotificationID = n.NotificationID,
+                IsEnable = n.IsEnable,
+                Emails = n.Emails,
+                TriggerTimes = n.TriggerTimes.TransformFromTriggerTime(),
+                LastSuccessfulSend = n.LastSuccessfulSend
+            });
         }
 
         /// <summary>

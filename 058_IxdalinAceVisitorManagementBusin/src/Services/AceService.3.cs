@@ -1,25 +1,13 @@
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers.AceDateTime;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Cards;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.CustomerPhotos;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Users;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Users.Identity;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
-using Ixdalin.Ace.VisitorManagement.Common.Exceptions;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data;
-using Ixdalin.Ace.VisitorManagement.Data.Context.Postgres;
-using ClosedXML.Excel;
-using Ixdalin.Ace.VisitorManagement.Data.Models.DynamicFields;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
-using Ixdalin.Ace.VisitorManagement.Data.Models.Postgres;
-using Ixdalin.Ace.VisitorManagement.Data.Models.Visits.Mobile;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Configuration;
@@ -34,13 +22,7 @@ using System.Threading.Tasks;
 using Microsoft.Identity.Client;
 using MimeKit;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.SedonConfigDevice;
-using Ixdalin.Ace.VisitorManagement.Data.Models.Postgres.General;
-using W32_ACEInterface;
-using Ixdalin.Ace.VisitorManagement.Data.Models.Postgres.CardCodes;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services.ExcelExport;
 using System.Linq.Expressions;
-using LoadingFileResult = Ixdalin.Ace.VisitorManagement.Data.Constants.LoadingFileResult;
 using System.Text.Json;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
@@ -100,7 +82,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         visitors.LASTNAME = visit.LastName;
 
                         result = visitors.Add();
-                        if (result == API_RETURN_CODES_CS.RET_OK)
+                        if (result == API_RETURN_CODES_CS.eOK)
                         {
                             // The new ID is written back onto the incoming visit as well. Later
                             // steps, and the caller's own object, then refer to the inserted
@@ -117,18 +99,18 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     {
                         result = visitors.Get(visit.ACEVisitorID);
                         // A deletion date after 1900-01-01 marks the visitor as deleted. Its fetch
-                        // result is replaced with RET_FETCH_LOCK so the failure path below reports
+                        // result is replaced with eRecordDeleted so the failure path below reports
                         // "The visitor has been deleted".
                         if (visitors.GetDateDeleted() > new DateTime(1900, 01, 01))
                         {
-                            result = API_RETURN_CODES_CS.RET_FETCH_LOCK;
+                            result = API_RETURN_CODES_CS.eRecordDeleted;
                         }
                         visitResultEdit.ACEVisitorID = visit.ACEVisitorID;
                     }
 
                     // Any failure from add, get or the deleted check skips the whole update and
                     // falls through to the error at the end.
-                    if (result == API_RETURN_CODES_CS.RET_OK)
+                    if (result == API_RETURN_CODES_CS.eOK)
                     {
                         visitors.LASTNAME = visit.LastName;
                         if (fieldAccess.HaveAccessToField("VisitExtendedDoorOpeningTimes"))
@@ -258,13 +240,13 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         {
                             if (visit.GenderID != null && visit.GenderID > 0)
                             {
-                                // Gender ID 2 maps to male and any other positive ID maps to
-                                // female. Null, 0 or negative clears the field.
-                                visitors.SEX = visit.GenderID == 2 ? ACESexT.SexMale : ACESexT.SexFemale;
+                                // Gender ID 1 (GenderEnum.Male) maps to male and any other positive ID maps to
+                                // female, as the visitor is read back. Null, 0 or negative clears the field.
+                                visitors.SEX = visit.GenderID == (int)GenderEnum.Male ? ACESexT.eM : ACESexT.eF;
                             }
                             else
                             {
-                                visitors.SEX = ACESexT.SexNone;
+                                visitors.SEX = ACESexT.eUnknown;
                             }
                         }
 
@@ -406,13 +388,13 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                 visitors.ATTENDANTID = visit.ACEAttendantPersonID ?? "";
                             }
 
-                            // Card-free check-in is never applied to drafts. Self-registration
+                            // Card-free check-in is never applied to denied visits. Self-registration
                             // always checks in now. Otherwise, true checks in (keeping any
                             // existing arrival) and clears departure, and false checks out now
                             // only when arrived and not yet departed.
                             if (fieldAccess.HaveAccessToField("VisitCheckInWithoutCard") || visit.SkipSettingVisitCheckInWithoutCard)
                             {
-                                if (visit.StatusApproveID != (int)EAppointmentStatus.Draft)
+                                if (visit.StatusApproveID != (int)StatusApproveEnum.Deny)
                                 {
                                     if (visit.IsSelfRegister)
                                     {
@@ -468,7 +450,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         {
                             var hostPersons = ObjectBuilder.GetACEPersons(ae);
                             var resultHostPersons = hostPersons.Get(visit.ACEHostPersonID);
-                            if (resultHostPersons == API_RETURN_CODES_CS.RET_OK &&
+                            if (resultHostPersons == API_RETURN_CODES_CS.eOK &&
                                 !string.IsNullOrEmpty(hostPersons.LASTNAME))
                             {
                                 visitResultEdit.HostFirstName = hostPersons.FIRSTNAME;
@@ -488,7 +470,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         {
                             var AttendantPersons = ObjectBuilder.GetACEPersons(ae);
                             var resultAttendantPersons = AttendantPersons.Get(visit.ACEAttendantPersonID);
-                            if (resultAttendantPersons == API_RETURN_CODES_CS.RET_OK &&
+                            if (resultAttendantPersons == API_RETURN_CODES_CS.eOK &&
                                 !string.IsNullOrEmpty(AttendantPersons.LASTNAME))
                             {
                                 visitResultEdit.AttendantFirstName = AttendantPersons.FIRSTNAME;
@@ -522,7 +504,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                     // The photo bytes are always sent as JPG, whatever their real
                                     // format.
                                     var photoResult = visitors.SetPhoto(visit.PhotoPath, visit.PhotoPath.Length, "JPG");
-                                    if (photoResult != API_RETURN_CODES_CS.RET_OK)
+                                    if (photoResult != API_RETURN_CODES_CS.eOK)
                                     {
                                         Logger?.LogError($"[ACE SDK] Photo has not been uploaded [{photoResult}]");
                                     }
@@ -536,7 +518,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             }
                         }
 
-                        if (result != API_RETURN_CODES_CS.RET_OK)
+                        if (result != API_RETURN_CODES_CS.eOK)
                         {
                             var error =
                             $"[ACE SDK] Update data [ACEVisitors] got the result [{result}]";
@@ -556,7 +538,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     var error1 =
                         $"[ACE SDK] Fetch data [ACEVisitors] got the result [{result}]";
                     
-                    if (result == API_RETURN_CODES_CS.RET_FETCH_LOCK)
+                    if (result == API_RETURN_CODES_CS.eRecordDeleted)
                     {
                         error1 = "The visitor has been deleted";
                     }

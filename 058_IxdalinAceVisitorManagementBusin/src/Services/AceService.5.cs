@@ -7,7 +7,6 @@ using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.VMData.Repositories;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Microsoft.Extensions.Logging;
@@ -54,7 +53,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     for (var i = 0; i * 10 < numbers.Count; i++)
                     { // Tách lấy mỗi lần 10 thẻ
                         var resultCards = GetCards(ae, numbers.Skip(i * 10).Take(10).ToList());
-                        if (resultCards.ResultCode == ResultCode.Failed)
+                        if (resultCards.ResultCode == ResultCode.Failure)
                         {
                             return ResultModel<List<string>>.FailureModelResult(resultCards.ErrorCode, resultCards.Errors);
                         }
@@ -70,7 +69,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     {
                         var v = ObjectBuilder.GetACEVisitors(ae);
                         var getVisitorResult = v.Get(vCards.Key);
-                        if (getVisitorResult == API_RETURN_CODES_CS.API_NOERROR)
+                        if (getVisitorResult == API_RETURN_CODES_CS.eOK)
                         {
                             foreach (var c in vCards)
                             {
@@ -79,16 +78,16 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                 // cards that are still assigned.
                                 list.Add(c.ACECardID);
                                 var removeCardResult = v.RemoveCard(c.ACECardID);
-                                if (removeCardResult != API_RETURN_CODES_CS.API_NOERROR)
+                                if (removeCardResult != API_RETURN_CODES_CS.eOK)
                                 {
                                     Logger.LogWarning($"[Custom][ACE SDK] System can't remove card from visitor. Status: {removeCardResult}.  Numbers: {c.Number}.  CODEDATA: {c.CODEDATA}.  ACEUserID: {acePersonID}");
                                 }
                                 // Only Normal cards are deleted from the engine after removal.
                                 // Other card types stay in the engine and can be issued again.
-                                if (c.CardTypeID == (int)CardTypeEnum.Normal)
+                                if (c.CardTypeID == (int)Enums.CardTypeEnum.PlasticCard)
                                 {
                                     var card = ObjectBuilder.GetACECards(ae);
-                                    if (card.Get(c.ACECardID) == API_RETURN_CODES_CS.API_NOERROR)
+                                    if (card.Get(c.ACECardID) == API_RETURN_CODES_CS.eOK)
                                     {
                                         card.Delete();
                                     }
@@ -100,7 +99,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         // undeleted card left, the departure date is set to now. The visitor ID is
                         // put into the filter with each single quote doubled.
                         var getCardResult = query.Select("[CARDS].[CARDID]\r\n                    ,[CARDS].[PERSID]\r\n                    ,[CARDS].[CARDNO]\r\n                    ,[CARDS].[CODEDATA]\r\n                    ,[CARDS].[CODEDATA2]\r\n                    ,CASE WHEN  v.[PERSID] is not null THEN  1 ELSE  0 END  as ISVISITORS\r\n                    ,v.[VISID]", "[CARDS] left join [VISITORS] as v on v.PERSID = [CARDS].PERSID", $"[STATUS] = 1 and [DATEDELETED] is null and v.[VISID]='{vCards.Key?.Replace("'", "''")}'");
-                        if (getCardResult == API_RETURN_CODES_CS.API_NOERROR)
+                        if (getCardResult == API_RETURN_CODES_CS.eOK)
                         {
                             var rowFound = false;
                             while (query.FetchNextRow())
@@ -173,6 +172,60 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
         }
 
         /// <summary>
+        /// Gives the visitor exactly the cards in numbers, inside one engine session: the visitor's cards are removed
+        /// and the listed cards added again. The cards must be free or already the visitor's (ReAssignmentCardsAsync
+        /// takes them back from other visitors first); a card that is not found fails the call before anything changes.
+        /// </summary>
+        private ResultModel<IList<CardInfo>> ReAssignmentCards(IAccessEngine ae, string visitorID, IList<VisitCard> numbers, string acePersonID)
+        {
+            var numbersInfo = numbers.Select(n => new CardInfo() { CODEDATA = n.CodeData, CODEDATA2 = n.CodeData2, Number = n.CardNumber, CardTypeID = n.CardTypeID }).ToList();
+            var cardInfos = new List<CardInfo>();
+            for (int i = 0; i * 10 < numbers.Count; i++)
+            {
+                var result = GetCards(ae, numbers.Skip(i * 10).Take(10).ToList());
+                if (result.ResultCode == ResultCode.Failure)
+                {
+                    return ResultModel<IList<CardInfo>>.FailureModelResult(result.ErrorCode, result.Errors);
+                }
+                cardInfos.AddRange(result.Model);
+            }
+            if (numbersInfo.Any(cn => !cardInfos.Contains(cn)))
+            {
+                var notFound = ResultModel<IList<CardInfo>>.FailureModelResult();
+                notFound.IsNotFound = true;
+                Logger.LogWarning("[ACE SDK] CARDS not found: " + string.Join(",", numbersInfo.Where(cm => !cardInfos.Contains(cm))));
+                return notFound;
+            }
+
+            var visitor = ObjectBuilder.GetACEVisitors(ae);
+            var res = visitor.Get(visitorID);
+            if (res != API_RETURN_CODES_CS.eOK || visitor.GetDateDeleted() > new DateTime(1900, 1, 1))
+            {
+                var notFound = ResultModel<IList<CardInfo>>.FailureModelResult($"Visitor not found: {visitorID}");
+                notFound.IsNotFound = true;
+                Logger.LogWarning($"[ACE SDK] ACEVisitors not found: {visitorID}. Result: {res}");
+                return notFound;
+            }
+
+            visitor.RemoveAllCards();
+            var assigned = new List<CardInfo>();
+            foreach (var card in cardInfos.Where(c => numbersInfo.Contains(c)))
+            {
+                var addResult = visitor.AddCard(card.ACECardID);
+                if (addResult != API_RETURN_CODES_CS.eOK)
+                {
+                    Logger.LogWarning($"[Custom][ACE SDK] System can't add card to visitor. Status: {addResult}.  Numbers: {card.Number}.  CODEDATA: {card.CODEDATA}. visitorID: {visitorID}  ACEUserID: {acePersonID}");
+                    return ResultModel<IList<CardInfo>>.FailureModelResult(ErrorCode.GeneralException, "The system could not add cards to the visitor");
+                }
+                card.ACEVisitorID = visitorID;
+                card.AuthFrom = visitor.AUTHFROM == null ? (DateTimeOffset?)null : (DateTimeOffset)visitor.AUTHFROM;
+                card.AuthUntil = visitor.AUTHUNTIL == null ? (DateTimeOffset?)null : (DateTimeOffset)visitor.AUTHUNTIL;
+                assigned.Add(card);
+            }
+            return ResultModel<IList<CardInfo>>.SuccessModelResult(assigned, ErrorCode.NoError);
+        }
+
+        /// <summary>
         /// Xóa toàn bộ data ACE của khách hết hạn lưu trữ
         /// </summary>
         /// <param name="visitor">Danh sách mã khách</param>
@@ -202,11 +255,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         // A visitor missing from the engine counts as already cleaned up and is
                         // returned with the rest. Any other error code leaves the ID out, so it is
                         // tried again on a later run.
-                        if (API_RETURN_CODES_CS.API_ERR_RECORD_NOT_FOUND == getVisitorResult)
+                        if (API_RETURN_CODES_CS.eRecordNotFound == getVisitorResult)
                         {
                             list.Add(aceVisitorID);
                         }
-                        if (getVisitorResult == API_RETURN_CODES_CS.API_NOERROR)
+                        if (getVisitorResult == API_RETURN_CODES_CS.eOK)
                         {
                             // A deleted date on or after 1900-01-01 means the visitor is already
                             // deleted in the engine. The ID is still reported as handled so the
@@ -260,10 +313,10 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     // VisitorHasBeenDeleted.
                     if (v.GetDateDeleted() > new DateTime(1900, 1, 1))
                     {
-                        updateStatusResult = API_RETURN_CODES_CS.API_ERR_RECORD_NOT_FOUND;
+                        updateStatusResult = API_RETURN_CODES_CS.eRecordNotFound;
                     }
                     var lockoutID = (string)null;
-                    if (updateStatusResult == API_RETURN_CODES_CS.API_NOERROR)
+                    if (updateStatusResult == API_RETURN_CODES_CS.eOK)
                     {
                         // A lockout is managed only when this visit is the active one or no visit
                         // is active. For any other visit the call succeeds, but lockoutID stays
@@ -299,7 +352,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             }
                         }
                     }
-                    if (updateStatusResult != API_RETURN_CODES_CS.API_NOERROR)
+                    if (updateStatusResult != API_RETURN_CODES_CS.eOK)
                     {
                         return ResultModel<string>.FailureModelResult(ErrorCode.VisitorHasBeenDeleted);
                     }
@@ -343,9 +396,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     var updateStatusResult = v.Get(visit.ACEVisitorID);
                     if (v.GetDateDeleted() > new DateTime(1900, 1, 1))
                     {
-                        updateStatusResult = API_RETURN_CODES_CS.API_ERR_RECORD_NOT_FOUND;
+                        updateStatusResult = API_RETURN_CODES_CS.eRecordNotFound;
                     }
-                    if (updateStatusResult == API_RETURN_CODES_CS.API_NOERROR)
+                    if (updateStatusResult == API_RETURN_CODES_CS.eOK)
                     {
                         // Miễn, cùng chuyến cần xóa
                         if (isExempt)

@@ -1,4 +1,5 @@
 using System;
+using Microsoft.Extensions.Logging;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -8,7 +9,6 @@ using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
-using Ixdalin.VMSInterface;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 {
@@ -26,7 +26,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 return AceApi.ExecuteAsync(false, (ae) =>
                 {
                     var result = GetCards(ae, new List<VisitCard>() { number }, 0, 10, false);
-                    if (result.ResultCode == ErrorCode.NoError)
+                    if (result.ResultCode == ResultCode.Success)
                     {
                         var card = result.Model.Where(c=> number.CodeData.TrimZerosCard() == c.CODEDATA.TrimZerosCard()
                         || number.CodeData.TrimZerosCard() == c.CODEDATA2.TrimZerosCard()
@@ -68,7 +68,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 return AceApi.ExecuteAsync(false, (ae) =>
                 {
                     var result = GetCards(ae, null, offset, fetch, true, search);
-                    if (result.ResultCode == ErrorCode.NoError)
+                    if (result.ResultCode == ResultCode.Success)
                     {
                         return ResultModel<IList<VisitCard>>.SuccessModelResult(result.Model
                             .Select(c => new VisitCard(c.Number, c.CODEDATA, c.CODEDATA2, Enums.CardTypeEnum.PlasticCard))
@@ -149,7 +149,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 $"[CARDS] left join [VISITORS] as v on v.PERSID = [CARDS].PERSID" + Environment.NewLine +
                 $@"   left join [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETYPEID]",
                 filter, orderByClause);
-            if (result == API_RETURN_CODES_CS.RETURN_OK)
+            if (result == API_RETURN_CODES_CS.eOK)
             {
                 List<CardInfo> cards = new List<CardInfo>();
                 while (query.FetchNextRow())

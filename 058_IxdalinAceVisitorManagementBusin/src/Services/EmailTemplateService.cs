@@ -8,6 +8,7 @@ using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
+using File = Ixdalin.Ace.VisitorManagement.Data.Models.File;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
@@ -31,11 +32,11 @@ public class EmailTemplateService : BaseService<EmailTemplateService>, IEmailTem
 
     public Dictionary<int, string> EmailTemplatesByType = new()
     {
-        { (int)EmailTemplateTypeEnum.MobileAccess, "MobileAccess" },
-        { (int)EmailTemplateTypeEnum.SetupAccess, "SetupAccess" },
+        { (int)EmailTemplateTypeEnum.InviteCardholder, "MobileAccess" },
+        { (int)EmailTemplateTypeEnum.InviteInstaller, "SetupAccess" },
         { (int)EmailTemplateTypeEnum.InviteVisitor, "VisitorInvite" },
         { (int)EmailTemplateTypeEnum.InformHostAboutCheckin, "InformHostAboutCheckin" },
-        { (int)EmailTemplateTypeEnum.InformAdminsAboutPendingCards, "InformAboutPendingCards" }
+        { (int)EmailTemplateTypeEnum.NotificationAboutPendingCards, "InformAboutPendingCards" }
     };
 
     private readonly IFileService _fileService;
@@ -176,7 +177,7 @@ public class EmailTemplateService : BaseService<EmailTemplateService>, IEmailTem
 
             // A stored file that is missing, failed or empty yields null rather than falling back
             // to the default resource.
-            if (downloaded.IsNotFound == false && downloaded.ResultCode != ResultCode.Failed && downloaded.Model?.FileValue != null && downloaded.Model.FileValue.Length > 0)
+            if (downloaded.IsNotFound == false && downloaded.ResultCode != ResultCode.Failure && downloaded.Model?.FileValue != null && downloaded.Model.FileValue.Length > 0)
             {
                 return downloaded.Model;
             }

@@ -1,25 +1,12 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Exceptions;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers.DbHelper.ExtensionMethods;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers.ExportFilesHelpers;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers.ExportFilesHelpers.VisitFile.Excel;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers.ExportFilesHelpers.VisitFile.Pdf;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers.MapperHelper;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Email;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Files;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Generic;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visitors;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.VisitsDashboard;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
-using Ixdalin.Ace.VisitorManagement.Common.Extensions;
-using Ixdalin.Ace.VisitorManagement.Common.Helpers;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
-using Ixdalin.Ace.VisitorManagement.Data.Enums;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
 using Microsoft.AspNetCore.StaticFiles;
 using Microsoft.EntityFrameworkCore;
@@ -30,9 +17,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
     public partial class VisitService : BaseService<VisitService>, IVisitService
     {
         /// <summary>
-        /// GetAlreadyCreatedVisitAsync
+        /// GetNextVisitAsync
         /// </summary>
-        public async Task<ResultModel<VisitFull>> GetAlreadyCreatedVisitAsync(AceVisitor aceVisitor)
+        public async Task<ResultModel<VisitFull>> GetNextVisitAsync(AceVisitor aceVisitor)
         {
             try
             {

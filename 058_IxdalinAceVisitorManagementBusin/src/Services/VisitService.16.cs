@@ -1,10 +1,10 @@
-using AutoMapper.QueryableExtensions;
-using AutoMapper;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
+using File = Ixdalin.Ace.VisitorManagement.Data.Models.File;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.StaticFiles;
 using Microsoft.EntityFrameworkCore;
@@ -16,29 +16,15 @@ using System.ServiceModel;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using Microsoft.Extensions.Options;
-using Ixdalin.Ace.VisitorManagement.Common.Configurations;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Buildings;
-using Dapper;
 using System.Data;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Generic;
 using DocumentFormat.OpenXml.Office2010.ExcelAc;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Access;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Host;
 using Microsoft.EntityFrameworkCore.Storage;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.EmailHelper;
-using Ixdalin.Calnorix.VisitorManagement.Common.Extensions;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Users;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Companies;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.EmailHelpers;
-using HtmlAgilityPack;
 using Org.BouncyCastle.Cms;
-using Ixdalin.Calnorix.VisitorManagement.BusinessLibrary.Models.Configurations;
 using System.Linq.Expressions;
 using System.Linq;
 using System.Collections.Concurrent;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Files;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Emails;
 using Org.BouncyCastle.Tls;
 using Microsoft.IdentityModel.Tokens;
 using Microsoft.AspNetCore.Builder;
@@ -54,7 +40,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
         /// Builds an unsaved visit from access control data and never writes to the database. Any
         /// exception is logged and returned as a GeneralException failure instead of being thrown.
         /// </summary>
-        public async Task<ResultModel<VisitFull>> CheckAndAddVisitAsync(AceVisitor aceVisitor)
+        public async Task<ResultModel<VisitFull>> GetVisitorAsync(AceVisitor aceVisitor)
         {
             try
             {
@@ -86,8 +72,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     DocumentNumber = aceVisitor.DocumentNumber,
                     DocumentDateOfExpiry = aceVisitor.DocumentDateOfExpiry,
                     DocumentDateOfIssue = aceVisitor.DocumentDateOfIssue,
-                    Cards = new System.Collections.Generic.List<VisitCard>(),
-                    TempCards = new System.Collections.Generic.List<VisitCard>(),
+                    Cards = new System.Collections.Generic.List<Models.Visits.VisitCard>(),
+                    TempCards = new System.Collections.Generic.List<Models.Visits.VisitCard>(),
                     VisitorNotes = aceVisitor.Notes
                 };
 
@@ -206,14 +192,14 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 
                     // The ID lists keep entries whose file row is null, while the FileData lists
                     // below skip them, so an ID list can be longer than its matching file list.
-                    visitFull.TermsOfUsesIDs = documents.Where(d => d.VisitorFileTypeID == VisitorFileType.TermsOfUse).Select(ff => ff.FileID).Distinct();
-                    visitFull.TermsOfUses = documents.Where(d => d.File != null && d.VisitorFileTypeID == VisitorFileType.TermsOfUse).Select(v => new FileData(v.File, true)).ToList();
+                    visitFull.TermsOfUsesIDs = documents.Where(d => d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.TermsOfUse).Select(ff => ff.FileID).Distinct();
+                    visitFull.TermsOfUses = documents.Where(d => d.File != null && d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.TermsOfUse).Select(v => new FileData(v.File, true)).ToList();
 
-                    visitFull.NonDisclosureAgreementsIDs = documents.Where(d => d.VisitorFileTypeID == VisitorFileType.NonDisclosureAgreement).Select(ff => ff.FileID).Distinct();
-                    visitFull.NonDisclosureAgreements = documents.Where(d => d.File != null && d.VisitorFileTypeID == VisitorFileType.NonDisclosureAgreement).Select(v => new FileData(v.File, true)).ToList();
+                    visitFull.NonDisclosureAgreementsIDs = documents.Where(d => d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.NonDisclosureAgreement).Select(ff => ff.FileID).Distinct();
+                    visitFull.NonDisclosureAgreements = documents.Where(d => d.File != null && d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.NonDisclosureAgreement).Select(v => new FileData(v.File, true)).ToList();
 
-                    visitFull.OtherDocumentsIDs = documents.Where(d => d.VisitorFileTypeID == VisitorFileType.Other).Select(ff => ff.FileID).Distinct();
-                    visitFull.OtherDocuments = documents.Where(d => d.File != null && d.VisitorFileTypeID == VisitorFileType.Other).Select(v => new FileData(v.File, true)).ToList();
+                    visitFull.OtherDocumentsIDs = documents.Where(d => d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.OtherDocument).Select(ff => ff.FileID).Distinct();
+                    visitFull.OtherDocuments = documents.Where(d => d.File != null && d.VisitorFileTypeID == (int)LegalDocumentTypeEnum.OtherDocument).Select(v => new FileData(v.File, true)).ToList();
                 }
                 else
                 {

@@ -1,3 +1,4 @@
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
@@ -101,43 +102,6 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
             }
         }
 
-        public async Task<ResultModel<VisitFull>> GetAsync(Guid visitId)
-        {
-            try
-            {
-                // The visitor's active visit cards are included so the full view can show cards
-                // held on another visit.
-                var currentVisit = await dbContext.Visits
-                    .Include(x => x.Visitor)
-                    .Include(x => x.TemplateVehicle)
-                    .Include(x => x.TempVehicle)
-                    .Include(x => x.VisitCards)
-                    .Include(x => x.Visitor.ActiveVisit.VisitCards)
-                    .Include(x => x.TempCards)
-                    .Include(x => x.DetailsView.ClosedBy)
-                    .Include(x => x.DetailsView)
-                    .Include(x => x.Visitor.VisitorDetailView)
-                    .Include(x => x.Visitor.VisitorDetailView.ApprovedBy)
-                    .FirstOrDefaultAsync(v => v.VisitID == visitId);
-
-                // A missing visit fails with ModelWasNotFound and the requested id. Most lookups
-                // here instead succeed with IsNotFound set.
-                if (currentVisit == null)
-                {
-                    return ResultModel<VisitFull>.FailureModelResult(ErrorCode.ModelWasNotFound, visitId.ToString());
-                }
-                else
-                {
-                    return ResultModel<VisitFull>.SuccessModelResult(currentVisit.ToVisitFull(), ErrorCode.NoError);
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.LogError(ex, ex.Message);
-                return ResultModel<VisitFull>.FailureModelResult(ErrorCode.GeneralException, ex.Message);
-            }
-
-        }
         public async Task<ResultModel<VisitShort>> GetAsync(string aceVisitorID, string card)
         {
             try
@@ -158,11 +122,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     return notFoundResult;
                 }
                 // Prefer the visit whose cards hold the scanned card, with leading zeros stripped
-                // on both sides, then prefer visits that are not cancelled. Sorting on a bool
+                // on both sides, then prefer visits that are not checked out. Sorting on a bool
                 // descending puts true first, so a card match outranks status.
                 var activeVisit = dbEntities
                     .OrderByDescending(d => d.Cards.Select(n => n.CardNumber.TrimZerosCard()).Contains(card.TrimZerosCard()))
-                    .ThenByDescending(d => d.StatusInOutID != VisitStatus.Cancelled)
+                    .ThenByDescending(d => d.StatusInOutID != (int)StatusInOutEnum.Departured)
                     .FirstOrDefault();
                 return ResultModel<VisitShort>.SuccessModelResult(activeVisit, ErrorCode.NoError);
             }
@@ -221,67 +185,48 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
             try
             {
                 // A valid email address must match exactly. Any other text matches as a
-                // case-insensitive substring across id, names, phone and email.
+                // case-insensitive substring across id, names, phone and email. A given unique ID selects
+                // that visitor (the web service looks visitors up by it, with no search text).
                 var isEmailSearch = search.IsValidEmail();
+                var term = search?.ToLower();
                 var visitors = await dbContext.Visitors
                     .Where(v => !v.IsDelete &&
-                    (v.ACEVisitorID!.ToLower().Contains(search!.ToLower()) || v.FirstName!.ToLower().Contains(search.ToLower()) ||
-                    v.LastName!.ToLower().Contains(search.ToLower()) || v.PatronymicName!.ToLower().Contains(search.ToLower()) || v.PhoneNumber!.ToLower().Contains(search.ToLower()) ||
-                    (isEmailSearch ? v.Email!.ToLower() == search.ToLower() : v.Email!.ToLower().Contains(search.ToLower()))) &&
-                    v.UniqueID != uniqueID &&
+                    (term == null || v.ACEVisitorID!.ToLower().Contains(term) || v.FirstName!.ToLower().Contains(term) ||
+                    v.LastName!.ToLower().Contains(term) || v.Patronymic!.ToLower().Contains(term) || v.PhoneMobile!.ToLower().Contains(term) ||
+                    (isEmailSearch ? v.Email!.ToLower() == term : v.Email!.ToLower().Contains(term))) &&
+                    (uniqueID == null || v.UniqueID == uniqueID) &&
                     v.Visits.Any()
                     )
-                    .Select(v => new { visitorId = v.VisitorID, nearestVisit = v.Visits.OrderByDescending(d => d.StatusInOutID).ThenByDescending(d => d.UpdateDate).FirstOrDefault() })
                     .Take(fetch)
-                    .Join(dbContext.Visits.Include(x => x.TemplateVehicle)
-                    .Include(x => x.TempVehicle)
-                    .ThenInclude(x => x.Visit.Visitor)
-                    .Include(x => x.Host)
-                        .ThenInclude(x => x.Employee)
-                    .ThenInclude(x => x.EmployeeDetailView),
-                    g => g.nearestVisit.VisitID, p => p.VisitID, (join, visit) => new AceVisitor()
+                    .Select(v => new AceVisitor()
                     {
-                        VisitId = join.nearestVisit.VisitID,
-                        VisitorID = join.visitorId,
-                        HostClosedBy = visit.DetailsView.ClosedBy.FirstName + " " + visit.DetailsView.ClosedBy.LastName,
-                        CloseDate = visit.DetailsView.ClosedDate,
-                        PersonalDataAssigneeId = visit.Host.Employee.IdNumber,
-                        EmployeeAssignedBy = visit.Host.EmployeeAssignedBy,
-                        VisitStatus = visit.StatusInOutID.ToString(),
-                        IDNumber = visit.Visitor.ACEVisitorID,
-                        Title = visit.PersonalDataTitle,
-                        FirstName = visit.PersonalDataFirstName,
-                        LastName = visit.PersonalDataLastName,
-                        PatronymicName = visit.PersonalDataPatronymic,
-                        LicencePlateNumber = visit.PersonalDataLicenseNumber,
-                        Company = visit.PersonalDataCompany,
-                        StreetAndNumber = visit.PersonalDataStreetNumber,
-                        City = visit.PersonalDataCity,
-                        ZipCode = visit.PersonalDataZipCode,
-                        Country = visit.PersonalDataCountry,
-                        PhoneNumber = visit.PersonalDataPhoneNumber,
-                        Email = visit.PersonalDataEmail,
-                        Gender = visit.PersonalDataGender.ToString(),
-                        DateOfBirth = visit.PersonalDataDateOfBirth,
-                        DocumentNumber = visit.PersonalDataDocumentNumber,
-                        DocumentDateOfExpiry = visit.PersonalDataDateOfExpiry,
-                        DocumentDateOfIssue = visit.PersonalDataDateOfIssue,
-                        Document = visit.PersonalDataDocument.ToString(),
-                        Nationality = visit.PersonalDataNationality,
-                        UniqueID = visit.Visitor.UniqueID,
-                        Notes = visit.PersonalDataNotes,
-                        VisitorClass = visit.VisitAccessProfile,
-                        ExpArrival = visit.VisitExpectedArrival,
-                        ExpDeparture = visit.VisitExpectedDeparture,
-                        Arrival = visit.VisitArrival,
-                        Departure = visit.VisitDeparture,
-                        NotedArrival = visit.VisitNotedArrival,
-                        NotedDeparture = visit.VisitNotedDeparture,
-                        Host = visit.VisitHost,
-                        Attendant = visit.VisitAttendant,
-                        VisitNotes = visit.VisitNotes,
-                        ExtendedDoorOpeningTimes = visit.VisitExtendedDoorOpeningTimes,
-                        Vehicle = visit.VisitLocationCar
+                        ACEVisitorID = v.ACEVisitorID,
+                        VisitorUniqueID = v.UniqueID,
+                        Title = v.Title,
+                        FirstName = v.FirstName,
+                        LastName = v.LastName,
+                        Patronymic = v.Patronymic,
+                        CarLicenceNumber = v.CarLicenceNumber,
+                        CompanyName = v.CompanyName,
+                        StreetHouseNo = v.StreetHouseNo,
+                        City = v.City,
+                        ZipCode = v.ZipCode,
+                        Country = v.Country,
+                        PhoneMobile = v.PhoneMobile,
+                        Email = v.Email,
+                        GenderID = v.GenderID,
+                        DateOfBirth = v.DateOfBirth,
+                        DocumentTypeID = v.DocumentTypeID,
+                        DocumentOtherName = v.DocumentOtherName,
+                        DocumentNumber = v.DocumentNumber,
+                        DocumentDateOfExpiry = v.DocumentDateOfExpiry,
+                        DocumentDateOfIssue = v.DocumentDateOfIssue,
+                        Nationality = v.Nationality,
+                        Notes = v.Notes,
+                        IsBlacklist = v.IsBlacklist,
+                        BlacklistReason = v.BlacklistReason,
+                        BlacklistedBy = v.BlacklistedByUserFullName,
+                        ACELockoutID = v.ACELockoutID
                     }).ToListAsync();
                 return ResultModel<List<AceVisitor>>.SuccessModelResult(visitors, ErrorCode.NoError);
             }
@@ -292,224 +237,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
             }
         }
 
-        /// <summary>
-        /// Matches an incoming visitor, by unique id, to a visit today or to stored visitor data
-        /// for reuse.
-        /// </summary>
-        public async Task<ResultModel<VisitFull>> GetVisitorAsync(AceVisitor aceVisitor)
-        {
-            try
-            {
-                var now = DateTimeOffset.Now;
-                //Check if visitor is not already in the database exist
-                var visitor = await dbContext.Visitors.Where(v => v.UniqueID == aceVisitor.UniqueID).FirstOrDefaultAsync();
-                if (visitor == null)
-                {
-                    var notFoundResult = ResultModel<VisitFull>.SuccessModelResult(new VisitFull(), ErrorCode.NoError);
-                    notFoundResult.IsNotFound = true;
-                    return notFoundResult;
-                }
 
-                //Checking whether the visitor has active visit for the current day
-                if (visitor.Visits != null && visitor.Visits.Count > 0 && visitor.Visits.All(v => v.WasAppliedRetentionPolicy != true))
-                {
-                    // A visit counts for today when its expected window overlaps today in days and
-                    // it is not cancelled. The most recently updated visit wins.
-                    var visit = visitor.Visits.Where(x => DateUtils.AreOverlapInDays(
-                        x.ExpectedArrival, x.ExpectedDeparture, now, now, true) && x.VisitorID == visitor.VisitorID && x.StatusInOutID != VisitStatus.Cancelled)
-                        .OrderByDescending(x => x.UpdateDate).FirstOrDefault();
-
-                    if (visit == null)
-                    {
-                        var noVisitResult = ResultModel<VisitFull>.SuccessModelResult(new VisitFull(), ErrorCode.NoError);
-                        noVisitResult.IsNotFound = true;
-                        return noVisitResult;
-                    }
-                }
-
-                //Check visitor is already in the database but has no visits
-                var visitorWithNoVisit = await dbContext.VisitorDetailsViews.Where(v => v.UniqueID == aceVisitor.UniqueID && v.FirstName == aceVisitor.FirstName
-                && v.LastName == aceVisitor.LastName && v.PatronymicName == aceVisitor.PatronymicName &&
-                v.PhoneNumber == aceVisitor.PhoneNumber && v.DocumentNumber == aceVisitor.DocumentNumber
-                && v.Email == aceVisitor.Email && v.NumberOfExpectedVisits == 0).FirstOrDefaultAsync(x => x.UpdatedDate != null);
-
-                if (visitorWithNoVisit != null)
-                {
-                    // VisitId carries the visitor's id here, not a visit id, because the match has
-                    // no visit.
-                    var model = new VisitFull()
-                    {
-                        VisitId = visitorWithNoVisit.VisitorID,
-                        Visitor = new VisitorShort()
-                        {
-                            VisitorID = aceVisitor.VisitorID,
-                            ACEVisitorID = aceVisitor.IDNumber,
-                            Document = visitorWithNoVisit.Document,
-                            Email = visitorWithNoVisit.Email,
-                            FirstName = visitorWithNoVisit.FirstName,
-                            LastName = visitorWithNoVisit.LastName,
-                            DateOfBirth = visitorWithNoVisit.DateOfBirth,
-                            DocumentNumber = visitorWithNoVisit.DocumentNumber,
-                            UniqueID = visitorWithNoVisit.UniqueID,
-                            PatronymicName = visitorWithNoVisit.PatronymicName,
-                            Gender = (int)visitorWithNoVisit.Gender,
-                            DocumentDateOfIssue = visitorWithNoVisit.DocumentDateOfIssue,
-                            PhoneNumber = visitorWithNoVisit.PhoneNumber,
-                            Nationality = visitorWithNoVisit.Nationality,
-                            PersonalDataLockedDate = visitorWithNoVisit.DetailsView.PersonalDataLockedDate,
-                            PersonalDataLockedId = visitorWithNoVisit.DetailsView.PersonalDataLockedID,
-                            DocumentDateOfExpiry = visitorWithNoVisit.DocumentDateOfExpiry
-                        },
-                        CardActivation = visitorWithNoVisit.CardActivation,
-                        HostFirstName = visitorWithNoVisit.HostFirstName,
-                        HostLastName = visitorWithNoVisit.HostLastName,
-                        DepartmentName = visitorWithNoVisit.DepartmentName,
-                        HostClosedDate = visitorWithNoVisit.HostClosedDate,
-                        HostPersonalDataLockedDate = visitorWithNoVisit.DetailsView!.PersonalDataLockedDate,
-                        AccompanyingPersons = visitorWithNoVisit.DetailsView.AccompanyingPersons!
-                    };
-                    return ResultModel<VisitFull>.SuccessModelResult(model, ErrorCode.NoError);
-                }
-
-                //There is visitor in the database but no visit and none with same unique id matching. 
-                var visitorOnlyResult = ResultModel<VisitFull>.SuccessModelResult(new VisitFull()
-                {
-                    Visitor = visitor.ToVisitorShort()
-                }, ErrorCode.NoError);
-                visitorOnlyResult.IsNotFound = true;
-                return visitorOnlyResult;
-            }
-            catch (Exception ex)
-            {
-                Logger.LogError(ex, ex.Message);
-                return ResultModel<VisitFull>.FailureModelResult(ErrorCode.GeneralException, ex.Message);
-            }
-        }
-
-        /// <summary>
-        /// Returns today's visit with cards and vehicle, to send back to the access control system.
-        /// </summary>
-        public async Task<ResultModel<VisitFull>> GetNextVisitAsync(AceVisitor aceVisitor)
-        {
-            try
-            {
-                var now = DateTimeOffset.Now;
-
-                //Check if visitor is not already in the database exist
-                var visitor = await dbContext.Visitors.Where(v => v.UniqueID == aceVisitor.UniqueID).FirstOrDefaultAsync();
-                if (visitor == null)
-                {
-                    var notFoundResult = ResultModel<VisitFull>.SuccessModelResult(new VisitFull(), ErrorCode.NoError);
-                    notFoundResult.IsNotFound = true;
-                    return notFoundResult;
-                }
-                else
-                {
-                    // The visit search is skipped when any of the visitor's visits is under the
-                    // retention policy.
-                    if (visitor.Visits != null && visitor.Visits.Count > 0 && visitor.Visits.All(v => v.WasAppliedRetentionPolicy != true))
-                    {
-                        // The day-overlap test runs inside the query, so it must stay translatable
-                        // by the provider or be evaluated on the client.
-                        var visit = dbContext.Visits.Include(x => x.TemplateVehicle)
-                            .Include(x => x.TempVehicle)
-                            .ThenInclude(x => x.Visit.Visitor)
-                            .Include(x => x.Visitor)
-                            .Include(x => x.VisitCards).ThenInclude(x => x.Visit.TemplateVehicle)
-                            .Include(x => x.TempCards)
-                            .Include(x => x.Host)
-                                .ThenInclude(x => x.Employee)
-                            .ThenInclude(x => x.EmployeeDetailView)
-                            .Include(x => x.DetailsView)
-                            .FirstOrDefault(v =>
-                            DateUtils.AreOverlapInDays(v.ExpectedArrival, v.ExpectedDeparture, now, now, true)
-                            && v.VisitorID == visitor.VisitorID && v.StatusInOutID != VisitStatus.Cancelled);
-
-                        if (visit != null)
-                        {
-                            // Temp cards replace visit cards with the same number, so a card is
-                            // listed once. A visit card is dropped when a temp card has its
-                            // number, then all temp cards are appended.
-                            var visitorCards = visit.VisitCards.Where(card => !visit.TempCards.Any(x => card.Card.CardNumber == x.CardNumber)).Select(c => c.Card).ToList();
-                            visitorCards.AddRange(visit.TempCards);
-                            var visitorUniqueIDVisitReferences = dbContext.VisitReferences.Where(x => x.PreviousVisitID == visit.VisitID).ToList();
-                            var uniqueIDVisits = dbContext.Visits
-                                                .Include(x => x.TemplateVehicle)
-                                                .Where(r => visitorUniqueIDVisitReferences.Any(vv => vv.CurrentVisitID == r.VisitID)).ToList();
-                            // Plate lookup order: the temp vehicle's own plate, then the plate of
-                            // the template vehicle on the temp vehicle's visit, then this visit's
-                            // template vehicle. Last comes the first active template vehicle among
-                            // visits that reference this one as previous. The result is null when
-                            // none of these exist.
-                            var vehicle = visit.TempVehicle == null ? visit.TemplateVehicle == null ?
-                                       uniqueIDVisits.FirstOrDefault(x => x.TemplateVehicle != null && x.TemplateVehicle.IsActive == true)?.TemplateVehicle?.
-                                       LicensePlateNumber : visit.TemplateVehicle.LicensePlateNumber :
-                                       visit.TempVehicle.LicensePlateNumber != null ? visit.TempVehicle.LicensePlateNumber : visit.TempVehicle.Visit.TemplateVehicle.LicensePlateNumber;
-
-                            //Visit object to send back to access control system 
-                            var model = new VisitFull()
-                            {
-                                VisitId = visit.VisitID,
-                                PrintBadge = visit.PrintBadge,
-                                Visitor = new VisitorShort()
-                                {
-                                    ACEVisitorID = visit.Visitor.ACEVisitorID,
-                                    VisitorID = visit.VisitorID,
-                                    Document = visit.Visitor.Document,
-                                    Email = visit.Visitor.Email,
-                                    FirstName = visit.Visitor.FirstName,
-                                    LastName = visit.Visitor.LastName,
-                                    DateOfBirth = visit.Visitor.DateOfBirth,
-                                    DocumentNumber = visit.Visitor.DocumentNumber,
-                                    UniqueID = visit.Visitor.UniqueID,
-                                    PatronymicName = visit.Visitor.PatronymicName,
-                                    Gender = (int)visit.Visitor.Gender,
-                                    DocumentDateOfIssue = visit.Visitor.DocumentDateOfIssue,
-                                    PhoneNumber = visit.Visitor.PhoneNumber,
-                                    Nationality = visit.Visitor.Nationality,
-                                    PersonalDataLockedDate = visit.DetailsView.PersonalDataLockedDate,
-                                    PersonalDataLockedId = visit.DetailsView.PersonalDataLockedID,
-                                    DocumentDateOfExpiry = visit.Visitor.DocumentDateOfExpiry
-                                },
-                                CardActivation = visit.DetailsView?.CardActivation,
-                                HostFirstName = visit.Host.Employee.FirstName,
-                                HostLastName = visit.Host.Employee.LastName,
-                                DepartmentName = visit.Host.Employee.DepartmentName,
-                                HostClosedDate = visit.DetailsView.ClosedDate,
-                                HostPersonalDataLockedDate = visit.DetailsView.PersonalDataLockedDate,
-                                AccompanyingPersons = visit.DetailsView.AccompanyingPersons,
-                                ExtendedDoorOpeningTimes = visit.ExtendedDoorOpeningTimes,
-                                Company = visit.Company,
-                                Baggage = visit.Baggage,
-                                Reason = visit.Reason,
-                                Notes = visit.Notes,
-                                Location = visit.Location,
-                                EmployeeAssignedBy = visit.Host.Employee.EmployeeDetailView.AssignedBy,
-                                VisitAccessProfile = visit.VisitAccessProfile,
-                                ExpectedArrival = visit.ExpectedArrival,
-                                ExpectedDeparture = visit.ExpectedDeparture,
-                                Attendant = visit.Attendant
-                            };
-
-                            return ResultModel<VisitFull>.SuccessModelResult(model, ErrorCode.NoError);
-                        }
-                    }
-
-                    //There is visitor in the database based on unique id  but no visit. 
-                    var visitorOnlyResult = ResultModel<VisitFull>.SuccessModelResult(new VisitFull()
-                    {
-                        Visitor = visitor.ToVisitorShort()
-                    }, ErrorCode.NoError);
-                    visitorOnlyResult.IsNotFound = true;
-                    return visitorOnlyResult;
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.LogError(ex, ex.Message);
-                return ResultModel<VisitFull>.FailureModelResult(ErrorCode.GeneralException, ex.Message);
-            }
-        }
 
         public async Task<ResultModel<List<VisitShort>>> GetListAsync(List<Guid> visitIds)
         {
