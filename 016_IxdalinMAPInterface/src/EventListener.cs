@@ -8,7 +8,6 @@ using Ixdalin.MAP.Communication.Protocol;
 using Ixdalin.MAP.Core;
 using log4net;
 using PostSharp.Aspects;
-using PostSharp.Extensibility;
 
 #endregion
 

@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using log4net;
 using log4net.Config;
 using PostSharp.Aspects;
-using PostSharp.Aspects.Dependencies;
 using Ixdalin.MAP.Communication;
 
 namespace Ixdalin.MAP.Interface

@@ -1,5 +1,4 @@
 using System;
-using Ixdalin.Utilities.Logging.ErrorHandling;
 using Ixdalin.MAP.Interface.Enums;
 
 

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-
+using Convert = System.Convert;
 using System.Linq;
-using Ixdalin.MAP.Communication.Filters;
 using Ixdalin.MAP.Communication.Common;
 using Ixdalin.MAP.Communication.Protocol;
 using System.Xml;

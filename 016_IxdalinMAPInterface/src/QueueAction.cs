@@ -18,7 +18,7 @@ namespace Ixdalin.MAP.Interface
         /// <param name="parameters">The parameters.</param>
         /// <param name="actionTime">Action Time.</param>
         /// <param name="isCommand">IsCommand to send to interface.</param>
-        public QueueAction(ActionType actionType, List<object> parameters, DateTime actionTime, bool isCommand)
+        public QueueAction(ActionType actionType, List<object> parameters, DateTime actionTime, bool isCommand = false)
         {
             ActionType = actionType;
             // The list is stored as given, so later changes to it alter the key, equality and hash

@@ -1,4 +1,3 @@
-using Ixdalin.MAP.Communication.Common.Events;
 using PostSharp.Aspects;
 using System;
 using Ixdalin.MAP.Communication.Common;

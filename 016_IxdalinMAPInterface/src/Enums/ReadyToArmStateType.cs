@@ -12,6 +12,7 @@ namespace Ixdalin.MAP.Interface.Enums
             ReadyToArm,
             ReadyToDisarm,
             NotReadyToArm,
-            None                
+            None,
+            Unknown
         }
 }

@@ -36,6 +36,13 @@ namespace Ixdalin.MAP.Interface.Enums
             G8,
             Trouble,
             TroubleAndDeactivated,
-            Busy
+            Busy,
+            Alarm,
+            ArmingForced,
+            Enabled,
+            Error,
+            FaultCleared,
+            NotSupported,
+            PL
         }
 }

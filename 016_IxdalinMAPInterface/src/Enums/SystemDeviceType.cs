@@ -21,6 +21,8 @@ namespace Ixdalin.MAP.Interface.Enums
             LSNLoop,
             SystemKeypad,
             LSNAuxPower,
-            ArmingDevice
+            ArmingDevice,
+            Area_ArmState,
+            Area_ReadyToSet
         }
 }
