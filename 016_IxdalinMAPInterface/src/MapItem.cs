@@ -151,9 +151,6 @@ namespace Ixdalin.MAP.Interface
                         }
                         else
                         {
-
-                            // An all-zero part such as "0" becomes empty here, leaving two
-                            // adjacent dots in the result.
                             tempString = siidparts[i].TrimStart('0');
                         }
                     }
@@ -170,6 +167,11 @@ namespace Ixdalin.MAP.Interface
                 }
                 // Each part gets a trailing dot; the last one is removed below. Split always
                 // returns at least one element, so the builder is never empty at that point.
+                // An all-zero part stays "0", so the SIID can still be turned into bytes.
+                if (tempString.Length == 0 && siidparts[i].Length > 0)
+                {
+                    tempString = "0";
+                }
                 builder.AppendFormat("{0}.", tempString);
             }
             builder.Remove(builder.Length - 1, 1);

@@ -1014,6 +1014,8 @@ namespace Ixdalin.MAP.Interface
                 // The SSH port is always 22. connectionInfo supplies only the command and
                 // real-time ports.
                 Connection.SshPort = 22;
+                // SSH tunnel to the panel (the default) or plain TCP: the host's appSetting "SecureConnection" (false = plain).
+                Connection.IsSecure = !"false".Equals(System.Configuration.ConfigurationManager.AppSettings["SecureConnection"], StringComparison.OrdinalIgnoreCase);
                 Connection.SetPort(SocketTypes.Command, connectionInfo.GetPort(SocketTypes.Command));
                 Connection.SetPort(SocketTypes.RealTime, connectionInfo.GetPort(SocketTypes.RealTime));
                 // A new key is made for each session. ExecuteQueueActions treats a non-empty key

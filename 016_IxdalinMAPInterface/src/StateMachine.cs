@@ -1485,8 +1485,8 @@ namespace Ixdalin.MAP.Interface
                 {
                     ArmingStateChangeReceivedEventArgs args = e as ArmingStateChangeReceivedEventArgs;
                     Area areaToBeUpdated = connectedPanel.GetAreaBySiid(args.AreaSIID);
-                    // A non-disarmed arming change gives Enabled, not Armed.
-                    areaToBeUpdated.State = args.Condition == ArmingStateTypes.Disarmed ? StateType.Disarmed : StateType.Enabled;
+                    // A non-disarmed arming change gives Armed, as the area status does.
+                    areaToBeUpdated.State = args.Condition == ArmingStateTypes.Disarmed ? StateType.Disarmed : StateType.Armed;
 
                     if (args.ReadyToArmState.ReadyToArmAllDelay || args.ReadyToArmState.ReadyToArmAllInstant)
                     {

@@ -202,6 +202,8 @@ namespace Ixdalin.MAP.Communication.Common
         /// numbered from 200 on, beyond every command and reply code, because the real-time socket tells an
         /// event from a reply by whether its code is an event code.
         /// </summary>
+        /// <summary>The bypass event under the name the state machine uses.</summary>
+        BypassOrIsolation = Bypass,
         A = 200,
         AcknowledgeCommand = 201,
         AlarmReset = 202,
@@ -210,7 +212,6 @@ namespace Ixdalin.MAP.Communication.Common
         B = 205,
         BatteryLowOrBatteryFailed = 206,
         BeginProgramming = 207,
-        BypassOrIsolation = 208,
         BypassResetAll = 209,
         BypassesSet = 210,
         C = 211,
