@@ -3,7 +3,8 @@
 //   ITEM <qualified name> [<detector type>]        the item tree, after the plug-in created it
 //   DA <qualified name> = <value>                  a DA value written
 //   AE <qualified name> = <state> (<category>)     an AE event fired
-// Input lines: "command <qualified name> <command> [parameter=value ...]", "items" (tree with values), "quit".
+// Input lines: "command <qualified name> <command> [parameter=value ...]" (an underscore in a value stands for a space),
+// "items" (the tree with values), "quit".
 using System;
 using System.Collections.Generic;
 using System.IO;
