@@ -197,15 +197,16 @@ namespace Ixdalin.MAP.Communication.Common
         ExternalFireAlarm = 180,
         PanelBusyReport = 181,
         ManufactureLoggedStatus = 182,
+        /// <summary>The bypass event under the name the state machine uses.</summary>
+        BypassOrIsolation = Bypass,
+        /// <summary>The output state event (condition 1 off, 2 on) under the name the state machine uses.</summary>
+        AcknowledgeCommand = OutputState,
         /// <summary>
-        /// Events the MAP interface's state machine (016) handles. Their codes are not in the code; they are
+        /// Other events the MAP interface's state machine (016) handles. Their codes are not in the code; they are
         /// numbered from 200 on, beyond every command and reply code, because the real-time socket tells an
         /// event from a reply by whether its code is an event code.
         /// </summary>
-        /// <summary>The bypass event under the name the state machine uses.</summary>
-        BypassOrIsolation = Bypass,
         A = 200,
-        AcknowledgeCommand = 201,
         AlarmReset = 202,
         AreaPartlyArmed = 203,
         ArmingCompleted = 204,

@@ -19,7 +19,7 @@ namespace Ixdalin.MAP.OPC.Server.Tests
         private readonly Process process;
         private readonly List<string> lines = new List<string>();
 
-        public OpcHost(PanelServer panel, IDictionary<string, string> settings, string licenseKey = "")
+        public OpcHost(PanelServer panel, IDictionary<string, string> settings, string panelAddress = "127.0.0.1")
         {
             string bin = Path.GetDirectoryName(new Uri(typeof(OpcHost).Assembly.CodeBase).LocalPath);
             directory = Path.Combine(Path.GetTempPath(), "mapopc-" + Guid.NewGuid().ToString("N"));
@@ -30,7 +30,7 @@ namespace Ixdalin.MAP.OPC.Server.Tests
             var panelNode = (XmlElement)doc.SelectSingleNode("mapopc/panels/panel");
             panelNode.SetAttribute("realtimeport", panel.RealTimePort.ToString());
             panelNode.SetAttribute("userdatabaseport", panel.UserDatabasePort.ToString());
-            doc.SelectSingleNode("mapopc/license/key").InnerText = licenseKey;
+            panelNode.SetAttribute("ipaddress", panelAddress);
             var settingsNode = doc.SelectSingleNode("mapopc/settings");
             foreach (var setting in settings)
             {
