@@ -71,8 +71,9 @@ namespace Ixdalin.MAP.Interface
         {
             logger = LogManager.GetLogger(typeof(MapItem));
 
+            // Error, NotSupported and PL are what the OPC server sets on every item of a panel it cannot reach.
             allowedStates = new List<StateType>
-                {StateType.Unknown, StateType.PE, StateType.P4, StateType.G8};
+                {StateType.Unknown, StateType.PE, StateType.P4, StateType.G8, StateType.PL, StateType.Error, StateType.NotSupported};
             state = StateType.Unknown;
         }
 

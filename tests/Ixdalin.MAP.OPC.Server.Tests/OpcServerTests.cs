@@ -107,7 +107,7 @@ namespace Ixdalin.MAP.OPC.Server.Tests
     public class UnreachablePanelTests
     {
         [Fact]
-        public void A_panel_that_cannot_be_reached_sets_its_connection_and_the_error_item_to_error()
+        public void A_panel_that_cannot_be_reached_sets_its_items_and_the_error_item_to_error()
         {
             // the stand-in panel listens on 127.0.0.1 only: another loopback address refuses the connection
             var settings = new Dictionary<string, string> { { "connection polling time", "500" }, { "ignore value", "0" } };
@@ -115,6 +115,8 @@ namespace Ixdalin.MAP.OPC.Server.Tests
             using (var host = new OpcHost(panel, settings, "127.0.0.2"))
             {
                 host.WaitFor("DA Panel1.Connection = 29");
+                host.WaitFor("DA Panel1.Panel1 = 29");
+                host.WaitFor("DA Panel1.Point1 = 30");
                 host.WaitFor("DA Error item = 28");
                 Assert.DoesNotContain("DA Panel1.Connection = 25", host.Lines);
             }
