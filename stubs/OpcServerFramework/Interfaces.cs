@@ -78,14 +78,12 @@ namespace OpcServerFramework
     /// <summary>A command parameter's value as text.</summary>
     public interface ICommandParameterValue
     {
-        string Name { get; }
         string Value { get; }
     }
 
     /// <summary>An AE event category.</summary>
     public interface IAeCategory
     {
-        string Name { get; }
         IAeEvent PrepareAeEvent(ICombiLeaf source, BisState state);
     }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using log4net;
 
 namespace Ixdalin.MAP.Interface.Test
@@ -7,7 +6,7 @@ namespace Ixdalin.MAP.Interface.Test
     /// <summary>
     /// Connection test of a panel (setting "execute test"): after authentication every item of the panel
     /// is asked for its state, and each item is ticked off when its state arrives (the state machine
-    /// calls RemoveItem). The items still open are logged, so items that the panel does not know show.
+    /// calls RemoveItem); the test is logged as passed when every item has answered.
     /// </summary>
     public class TestConnection
     {
@@ -57,18 +56,6 @@ namespace Ixdalin.MAP.Interface.Test
                     openItems.Remove(device.Panel);
                     logger.InfoFormat("Connection test of panel {0} passed: every item answered", device.Panel.Siid);
                 }
-            }
-        }
-
-        /// <summary>
-        /// The devices of a panel whose state has not arrived since its test started.
-        /// </summary>
-        public List<MapDevice> GetOpenItems(Panel panel)
-        {
-            lock (itemsLock)
-            {
-                List<MapDevice> items;
-                return openItems.TryGetValue(panel, out items) ? items.ToList() : new List<MapDevice>();
             }
         }
     }
