@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using log4net;
 using log4net.Config;
 using PostSharp.Aspects;
-using PostSharp.Aspects.Dependencies;
 using Ixdalin.MAP.Communication;
 
 namespace Ixdalin.MAP.Interface
@@ -72,8 +71,9 @@ namespace Ixdalin.MAP.Interface
         {
             logger = LogManager.GetLogger(typeof(MapItem));
 
+            // Error, NotSupported and PL are what the OPC server sets on every item of a panel it cannot reach.
             allowedStates = new List<StateType>
-                {StateType.Unknown, StateType.PE, StateType.P4, StateType.G8};
+                {StateType.Unknown, StateType.PE, StateType.P4, StateType.G8, StateType.PL, StateType.Error, StateType.NotSupported};
             state = StateType.Unknown;
         }
 
@@ -152,9 +152,6 @@ namespace Ixdalin.MAP.Interface
                         }
                         else
                         {
-
-                            // An all-zero part such as "0" becomes empty here, leaving two
-                            // adjacent dots in the result.
                             tempString = siidparts[i].TrimStart('0');
                         }
                     }
@@ -171,6 +168,11 @@ namespace Ixdalin.MAP.Interface
                 }
                 // Each part gets a trailing dot; the last one is removed below. Split always
                 // returns at least one element, so the builder is never empty at that point.
+                // An all-zero part stays "0", so the SIID can still be turned into bytes.
+                if (tempString.Length == 0 && siidparts[i].Length > 0)
+                {
+                    tempString = "0";
+                }
                 builder.AppendFormat("{0}.", tempString);
             }
             builder.Remove(builder.Length - 1, 1);
