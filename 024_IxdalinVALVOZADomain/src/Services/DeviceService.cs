@@ -39,7 +39,7 @@ internal sealed class DeviceService : IDeviceService, IDomainService
         var existingDevice = await this._deviceRepository.GetByNameAsync(name, cancellationToken);
         if (existingDevice != null)
         {
-            throw new DeviceWithSameNameAlreadyExistsException("A device with the same name already exists.");
+            throw new DeviceWithSameNameAlreadyExistsException(name);
         }
 
         // The address counts as taken when both IPV4 and Port match. The name is checked first, so
@@ -58,7 +58,7 @@ internal sealed class DeviceService : IDeviceService, IDomainService
             thumbprint: thumbprint,
             username: username,
             password: password,
-            group: group,
+            deviceGroup: group,
             networkAddress: networkAddress,
             productId: productId,
             synchronizationStatus: DeviceSynchronizationStatus.Pending,
@@ -96,7 +96,7 @@ internal sealed class DeviceService : IDeviceService, IDomainService
             description: device.Description,
             secure: true,
             thumbprint: thumbprint,
-            networkAddress: device.NetworkAddress,
+            address: device.NetworkAddress,
             synchronizationStatus: DeviceSynchronizationStatus.Pending);
 
         await this._deviceRepository.UpdateAsync(device, concurrencyToken, cancellationToken);

@@ -22,7 +22,7 @@ internal sealed class MultiUserRangesService(
 
 	private readonly IPersonRepository _personRepository = personRepository ?? throw new ArgumentNullException(nameof(personRepository));
 
-	public async Task<(ImmutableArray<MultiUserRange> UserRanges, byte[] ConcurrencyToken)> GetAsync(CancellationToken cancellationToken)
+	public async Task<(ImmutableArray<MultiUserRange> ranges, byte[] concurrencyToken)> GetAsync(CancellationToken cancellationToken)
 	{
 		var confFile = await _repository.GetAsync(Key, cancellationToken);
 
@@ -40,7 +40,7 @@ internal sealed class MultiUserRangesService(
 		return ranges == null ? ([.. Array.Empty<MultiUserRange>()], Array.Empty<byte>()) : ([.. ranges], confFile.RowVersion);
 	}
 
-	public async Task<(DomainResponse Response, byte[] ConcurrencyToken)> UpdateAsync(IEnumerable<MultiUserRange>? ranges, byte[] concurrencyToken, CancellationToken cancellationToken)
+	public async Task<(DomainResponse result, byte[] concurrencyToken)> UpdateAsync(IEnumerable<MultiUserRange>? ranges, byte[] concurrencyToken, CancellationToken cancellationToken)
 	{
 		var value = _serializer.Serialize(ranges ?? Array.Empty<MultiUserRange>(), typeof(IEnumerable<MultiUserRange>));
 

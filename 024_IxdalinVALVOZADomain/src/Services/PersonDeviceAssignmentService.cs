@@ -202,7 +202,7 @@ internal sealed class PersonDeviceAssignmentService(
             throw new ArgumentNullException(nameof(person));
 
         return _personService.UpdateAsync(person, concurrencyToken, passcode, isMultiDeviceUser,
-            acePersonId, personName, personAccess, personLanguage, enforceChanges: false, cancellationToken);
+            acePersonId, personName, personAccess, personLanguage, effectivateChanges: false, cancellationToken);
     }
 
     private Task UpdatePersonAsync(Person person, byte[] concurrencyToken, PersonSmartKey personSmartKey, string phoneNumber, string passcode = null,
@@ -214,7 +214,7 @@ internal sealed class PersonDeviceAssignmentService(
             throw new ArgumentNullException(nameof(person));
 
         return _personService.UpdateAsync(person, concurrencyToken, personSmartKey, phoneNumber, passcode, isMultiDeviceUser,
-            acePersonId, personName, personAccess, personLanguage, enforceChanges: false, cancellationToken);
+            acePersonId, personName, personAccess, personLanguage, effectivateChanges: false, cancellationToken);
     }
 
     private async Task<IReadOnlyList<DeviceAssignment>> UpdateAssignments(Person person, IEnumerable<Device> devices, IEnumerable<DeviceGroup> deviceGroups,
@@ -296,7 +296,7 @@ internal sealed class PersonDeviceAssignmentService(
         foreach (var deviceGroup in newGroupsForAssignments)
         {
             var deviceAssignment =
-                await _deviceAssignmentService.CreateDeviceAssignmentAsync(person, deviceGroup, enforceChanges: false, cancellationToken);
+                await _deviceAssignmentService.CreateDeviceAssignmentAsync(person, deviceGroup, effectivateChanges: false, cancellationToken);
 
             if (deviceAssignment != null)
                 responseAssignments.Add(deviceAssignment);
@@ -338,7 +338,7 @@ internal sealed class PersonDeviceAssignmentService(
 
         foreach (var device in newDevicesForAssignments)
         {
-            var deviceAssignment = await _deviceAssignmentService.CreateDeviceAssignmentAsync(person, device, enforceChanges: false, cancellationToken);
+            var deviceAssignment = await _deviceAssignmentService.CreateDeviceAssignmentAsync(person, device, effectivateChanges: false, cancellationToken);
 
             if (deviceAssignment != null)
                 responseAssignments.Add(deviceAssignment);
@@ -352,7 +352,7 @@ internal sealed class PersonDeviceAssignmentService(
         List<DeviceAssignment> listOfDeviceAssignments = new List<DeviceAssignment>();
         foreach (var device in devices)
         {
-            var deviceAssignment = await _deviceAssignmentService.CreateDeviceAssignmentAsync(person, device, enforceChanges: false, cancellationToken);
+            var deviceAssignment = await _deviceAssignmentService.CreateDeviceAssignmentAsync(person, device, effectivateChanges: false, cancellationToken);
 
             if (deviceAssignment != null)
                 listOfDeviceAssignments.Add(deviceAssignment);
@@ -368,7 +368,7 @@ internal sealed class PersonDeviceAssignmentService(
         foreach (var deviceGroup in deviceGroups)
         {
             var deviceAssignment =
-                await _deviceAssignmentService.CreateDeviceAssignmentAsync(person, deviceGroup, enforceChanges: false, cancellationToken);
+                await _deviceAssignmentService.CreateDeviceAssignmentAsync(person, deviceGroup, effectivateChanges: false, cancellationToken);
 
             if (deviceAssignment != null)
                 listOfDeviceGroupAssignments.Add(deviceAssignment);

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;
 
-namespace Ixdalin.VALVOZA.Domain.Exceptions.DeviceGroups
+namespace Ixdalin.VALVOZA.Domain.Exceptions.DeviceHistory
 {
     /// <summary>
     /// Excluded from coverage because the type only forwards a message and an inner exception to

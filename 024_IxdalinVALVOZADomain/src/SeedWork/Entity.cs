@@ -1,0 +1,35 @@
+using Ixdalin.VALVOZA.Domain.Events.Changes;
+
+namespace Ixdalin.VALVOZA.Domain.SeedWork;
+
+/// <summary>
+/// Base of every aggregate and child entity: a Guid identity, the row version used as the
+/// concurrency token, the creation and modification dates and the domain events raised since the
+/// last save.
+/// </summary>
+public abstract class Entity
+{
+    private List<IDomainEvent>? _domainEvents;
+
+    protected Entity() => Id = Guid.NewGuid();
+
+    public Guid Id { get; protected set; }
+
+    public byte[] RowVersion { get; set; } = [];
+
+    public DateTimeOffset CreationDate { get; set; }
+
+    public DateTimeOffset? ModificationDate { get; set; }
+
+    public IReadOnlyCollection<IDomainEvent>? DomainEvents => _domainEvents?.AsReadOnly();
+
+    public void AddDomainEvent(IDomainEvent domainEvent)
+    {
+        _domainEvents ??= [];
+        _domainEvents.Add(domainEvent);
+    }
+
+    public void RemoveDomainEvent(IDomainEvent domainEvent) => _domainEvents?.Remove(domainEvent);
+
+    public void ClearDomainEvents() => _domainEvents?.Clear();
+}
