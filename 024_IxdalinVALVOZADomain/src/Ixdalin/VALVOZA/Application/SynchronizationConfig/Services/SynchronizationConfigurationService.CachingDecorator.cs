@@ -44,10 +44,13 @@ namespace Ixdalin.VALVOZA.Application.SynchronizationConfig.Services
         {
             var response = await _inner.UpdateAsync(config, concurrencyToken, cancellationToken);
 
-            // The cache is refreshed only after the inner update returns, so a failed update
-            // leaves the previous entry and token in place. The cached value is the caller's
-            // config instance paired with the new token.
-            _cache.Set(CacheKey, (config, response.Item2));
+            // The cache is refreshed only after a successful update, so a failed update leaves
+            // the previous entry and token in place. The cached value is the caller's config
+            // instance paired with the new token.
+            if (response.Item1.Successful)
+            {
+                _cache.Set(CacheKey, (config, response.Item2));
+            }
 
             return response;
         }
