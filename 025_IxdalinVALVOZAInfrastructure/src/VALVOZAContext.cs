@@ -20,6 +20,8 @@ using Ixdalin.VALVOZA.Infrastructure.Services;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
@@ -181,6 +183,38 @@ public sealed class VALVOZAContext: DbContext, IUnitOfWork
         modelBuilder.ApplyConfiguration(new BackupRestoreHistoryConfiguration());
 
         modelBuilder.SeedDefaultData();
+
+        if (Database.IsSqlite())
+        {
+            UseSqliteColumns(modelBuilder);
+        }
+    }
+
+    /// <summary>
+    /// SQLite has no SYSUTCDATETIME() and no rowversion column, and it can neither order nor
+    /// compare DateTimeOffset values. There the dates are stored as numbers, and the creation date
+    /// and the row version are set when the entities are saved.
+    /// </summary>
+    private static void UseSqliteColumns(ModelBuilder modelBuilder)
+    {
+        foreach (var property in modelBuilder.Model.GetEntityTypes().SelectMany(e => e.GetProperties()))
+        {
+            if (property.GetDefaultValueSql() is not null)
+            {
+                property.SetDefaultValueSql(null);
+                property.ValueGenerated = ValueGenerated.Never;
+            }
+
+            if (property.IsConcurrencyToken && property.ClrType == typeof(byte[]))
+            {
+                property.ValueGenerated = ValueGenerated.Never;
+            }
+
+            if (property.ClrType == typeof(DateTimeOffset) || property.ClrType == typeof(DateTimeOffset?))
+            {
+                property.SetValueConverter(new DateTimeOffsetToBinaryConverter());
+            }
+        }
     }
 
     private void UpdateDateModified()
@@ -196,6 +230,19 @@ public sealed class VALVOZAContext: DbContext, IUnitOfWork
         foreach (var entry in entriesToTrack.Where(e => e.State == EntityState.Modified))
         {
             entry.Entity.ModificationDate = timestamp;
+        }
+
+        if (Database.IsSqlite())
+        {
+            foreach (var entry in entriesToTrack.Where(e => e.State is EntityState.Added or EntityState.Modified))
+            {
+                if (entry.State == EntityState.Added && entry.Entity.CreationDate == default)
+                {
+                    entry.Entity.CreationDate = timestamp;
+                }
+
+                entry.Entity.RowVersion = Guid.NewGuid().ToByteArray();
+            }
         }
     }
 

@@ -18,6 +18,13 @@ namespace Ixdalin.VALVOZA.Configuration
                 // An options snapshot is read per scope, so a changed connection string is picked
                 // up by contexts created after the configuration reloads.
                 var databaseOptions = ctx.GetRequiredService<IOptionsSnapshot<DatabaseOptions>>();
+                // With Provider=Sqlite the schema comes from the model, see MigrateDatabase.
+                if (databaseOptions.Value.Provider == "Sqlite")
+                {
+                    options.UseSqlite(databaseOptions.Value.ConnectionString);
+                    return;
+                }
+
                 options.UseSqlServer(databaseOptions.Value.ConnectionString, sqlOptions =>
                 {
                     // Migrations live in the same assembly as the context; moving them requires
@@ -48,7 +55,14 @@ namespace Ixdalin.VALVOZA.Configuration
             {
                 var services = scope.ServiceProvider;
                 var context = services.GetRequiredService<VALVOZAContext>();
-                context?.Database.Migrate();
+                if (context.Database.IsSqlite())
+                {
+                    context.Database.EnsureCreated();
+                }
+                else
+                {
+                    context?.Database.Migrate();
+                }
             }
 
             return app;

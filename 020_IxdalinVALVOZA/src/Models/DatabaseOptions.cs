@@ -15,5 +15,10 @@ namespace Ixdalin.VALVOZA.Models
         /// Defaults to <see cref="string.Empty"/>
         /// </summary>
         public string ConnectionString { get; init; } = String.Empty;
+
+        /// <summary>
+        /// Gets the database provider: SqlServer (the default) or Sqlite.
+        /// </summary>
+        public string Provider { get; init; } = "SqlServer";
     }
 }

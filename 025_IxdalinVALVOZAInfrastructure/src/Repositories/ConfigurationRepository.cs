@@ -35,7 +35,7 @@ internal sealed class ConfigurationRepository : IConfigurationRepository
 
         // Every create, update and delete records a change event on the entity before the context
         // is touched.
-        configuration.AddDomainEvent(new ConfigurationChangedDomainEvent(configuration, EntityActions.Create));
+        configuration.AddDomainEvent(new ConfigurationChangedDomainEvent(configuration, EntityActions.Created));
 
         return _context.Configurations.Add(configuration).Entity;
     }
@@ -55,7 +55,7 @@ internal sealed class ConfigurationRepository : IConfigurationRepository
         ArgumentNullException.ThrowIfNull(configuration, nameof(configuration));
         ArgumentNullException.ThrowIfNull(rowVersion, nameof(rowVersion));
 
-        configuration.AddDomainEvent(new ConfigurationChangedDomainEvent(configuration, EntityActions.Update));
+        configuration.AddDomainEvent(new ConfigurationChangedDomainEvent(configuration, EntityActions.Updated));
 
         // Modified marks every property, so the whole row is written, not only the changed values.
         _context.Entry(configuration).State = EntityState.Modified;
@@ -74,7 +74,7 @@ internal sealed class ConfigurationRepository : IConfigurationRepository
         var configuration = await _context.Configurations.FirstOrDefaultAsync(x => x.Key == key, cancellationToken);
         if (configuration != null)
         {
-            configuration.AddDomainEvent(new ConfigurationChangedDomainEvent(configuration, EntityActions.Delete));
+            configuration.AddDomainEvent(new ConfigurationChangedDomainEvent(configuration, EntityActions.Deleted));
             // Set before Remove so the delete is checked against the caller's row version.
             _context.Entry(configuration).OriginalValues[nameof(configuration.RowVersion)] = rowVersion;
             _context.Configurations.Remove(configuration);

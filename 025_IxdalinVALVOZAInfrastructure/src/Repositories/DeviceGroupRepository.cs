@@ -20,7 +20,7 @@ internal sealed class DeviceGroupRepository : IDeviceGroupRepository
 
     public async Task<DeviceGroup> AddAsync(DeviceGroup deviceGroup, CancellationToken cancellationToken)
     {
-        deviceGroup.AddDomainEvent(new DeviceGroupChangedDomainEvent(deviceGroup, EntityActions.Create));
+        deviceGroup.AddDomainEvent(new DeviceGroupChangedDomainEvent(deviceGroup, EntityActions.Created));
         if (deviceGroup.ParentDeviceGroup is not null)
         {
             // Uses the context's own instance of the parent, so Add does not also start tracking
@@ -52,7 +52,7 @@ internal sealed class DeviceGroupRepository : IDeviceGroupRepository
             // the row is unchanged since the caller read it.
             _context.Entry(deviceGroup).OriginalValues[nameof(DeviceGroup.RowVersion)] = rowVersion;
             _context.DeviceGroups.Remove(deviceGroup);
-            deviceGroup.AddDomainEvent(new DeviceGroupChangedDomainEvent(deviceGroup, EntityActions.Delete));
+            deviceGroup.AddDomainEvent(new DeviceGroupChangedDomainEvent(deviceGroup, EntityActions.Deleted));
         }
     }
 
@@ -74,7 +74,7 @@ internal sealed class DeviceGroupRepository : IDeviceGroupRepository
         // properties for writing.
         _context.Entry(deviceGroup).State = EntityState.Modified;
         _context.Entry(deviceGroup).OriginalValues[nameof(DeviceGroup.RowVersion)] = rowVersion;
-        deviceGroup.AddDomainEvent(new DeviceGroupChangedDomainEvent(deviceGroup, EntityActions.Update));
+        deviceGroup.AddDomainEvent(new DeviceGroupChangedDomainEvent(deviceGroup, EntityActions.Updated));
     }
 
     public void UpdateMany(IEnumerable<DeviceGroup> deviceGroups)

@@ -57,7 +57,7 @@ internal sealed class DeviceRepository
         }
 
         // trigger create event
-        device.AddDomainEvent(new DeviceChangedDomainEvent(device, EntityActions.Create));
+        device.AddDomainEvent(new DeviceChangedDomainEvent(device, EntityActions.Created));
 
         // add new record
         return _context.Devices.Add(device).Entity;
@@ -96,7 +96,7 @@ internal sealed class DeviceRepository
             // delete
             _context.Devices.Remove(device);
 
-            device.AddDomainEvent(new DeviceChangedDomainEvent(device, EntityActions.Delete));
+            device.AddDomainEvent(new DeviceChangedDomainEvent(device, EntityActions.Deleted));
         }
     }
 
@@ -177,7 +177,7 @@ internal sealed class DeviceRepository
             }
 
             // trigger "update" event
-            dbDevice.AddDomainEvent(new DeviceChangedDomainEvent(dbDevice, EntityActions.Update));
+            dbDevice.AddDomainEvent(new DeviceChangedDomainEvent(dbDevice, EntityActions.Updated));
 
             // tell framework that we're trying to modify existing model
             _context.Entry(dbDevice).State = EntityState.Modified;

@@ -38,7 +38,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Repositories
             await SetAccessAsync(person, person, cancellationToken);
             // The event is attached before Add, so it is queued with the entity when it starts
             // being tracked.
-            person.AddDomainEvent(new PersonChangedDomainEvent(person, EntityActions.Add));
+            person.AddDomainEvent(new PersonChangedDomainEvent(person, EntityActions.Created));
             return _context.Persons.Add(person).Entity;
         }
 
@@ -69,7 +69,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Repositories
             // makes the save fail instead of removing newer data.
             _context.Entry(dbPerson).OriginalValues["RowVersion"] = rowVersion;
             _ = _context.Persons.Remove(dbPerson);
-            dbPerson.AddDomainEvent(new PersonChangedDomainEvent(dbPerson, EntityActions.Remove));
+            dbPerson.AddDomainEvent(new PersonChangedDomainEvent(dbPerson, EntityActions.Deleted));
         }
 
         public Task DeleteManyAsync(IEnumerable<Person> persons, CancellationToken cancellationToken)
@@ -80,7 +80,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Repositories
                 // the whole save.
                 _context.Entry(device).OriginalValues["RowVersion"] = device.RowVersion;
                 _ = _context.Persons.Remove(device);
-                device.AddDomainEvent(new PersonChangedDomainEvent(device, EntityActions.Remove));
+                device.AddDomainEvent(new PersonChangedDomainEvent(device, EntityActions.Deleted));
             }
 
             _context.Persons.RemoveRange(persons);
@@ -198,7 +198,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Repositories
             // This must follow the state change, so the update is checked against the caller's row
             // version rather than the freshly loaded one.
             _context.Entry(dbPerson).OriginalValues["RowVersion"] = rowVersion;
-            dbPerson.AddDomainEvent(new PersonChangedDomainEvent(dbPerson, EntityActions.Modify));
+            dbPerson.AddDomainEvent(new PersonChangedDomainEvent(dbPerson, EntityActions.Updated));
         }
 
         public async Task<IReadOnlyList<Person>> GetDanglingPersonsAsync(CancellationToken cancellationToken)

@@ -1,7 +1,5 @@
 using Autofac;
 using Ixdalin.VALVOZA.Common.Providers;
-using Ixdalin.VALVOZA.Domain.AggregatesModel.LicenseAggregate;
-using Ixdalin.VALVOZA.Infrastructure.Data.Repositories;
 using Ixdalin.VALVOZA.Middlewares;
 using Ixdalin.VALVOZA.Providers;
 using Ixdalin.VALVOZA.Application;

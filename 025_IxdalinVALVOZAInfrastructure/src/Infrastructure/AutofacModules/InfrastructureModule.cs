@@ -29,16 +29,14 @@ public sealed class InfrastructureModule : Module
         // The decorator wraps whatever IDeviceRepository registration exists, so DeviceRepository
         // must be registered first and callers asking for IDeviceRepository receive
         // DeviceLicensedRepository around it.
-        _ = builder
-            .RegisterDecorator<DeviceLicensedRepository, IDeviceRepository>();
+        builder.RegisterDecorator<DeviceLicensedRepository, IDeviceRepository>();
         _ = builder.RegisterType<DeviceAssignmentRepository>().AsImplementedInterfaces();
         _ = builder.RegisterType<DeviceGroupRepository>().AsImplementedInterfaces();
         _ = builder.RegisterType<DeviceHistoryRepository>().AsImplementedInterfaces();
         _ = builder.RegisterType<PersonRepository>().AsImplementedInterfaces();
         // Same pattern as devices: IPersonRepository resolves to PersonLicensedRepository wrapping
         // PersonRepository.
-        _ = builder
-            .RegisterDecorator<PersonLicensedRepository, IPersonRepository>();
+        builder.RegisterDecorator<PersonLicensedRepository, IPersonRepository>();
 
         _ = builder.RegisterType<PersonToSyncRepository>().AsImplementedInterfaces();
         _ = builder.RegisterType<AccessProfileRepository>().AsImplementedInterfaces();
