@@ -1,3 +1,4 @@
+using Ixdalin.VALVOZA.Common.Models;
 using System.Net;
 using Ixdalin.VALVOZA.Models;
 using FluentValidation;

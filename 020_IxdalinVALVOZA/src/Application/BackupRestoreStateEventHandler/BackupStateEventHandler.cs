@@ -1,7 +1,6 @@
 using Ixdalin.MessageBroker.Contracts.Payloads;
 using Ixdalin.VALVOZA.BackupRestore.Events;
 using Ixdalin.VALVOZA.BackupRestore.Models;
-using Ixdalin.VALVOZA.Common.Constants;
 using Ixdalin.VALVOZA.Common.Services;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.BackupRestoreHistoryAggregate;
 using Ixdalin.VALVOZA.Domain.Services;

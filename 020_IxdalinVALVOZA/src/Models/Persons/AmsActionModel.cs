@@ -1,6 +1,5 @@
 namespace Ixdalin.VALVOZA.Models.Persons;
 
-using Ixdalin.VALVOZA.Common.Constants.Person;
 
 using System.ComponentModel.DataAnnotations;
 

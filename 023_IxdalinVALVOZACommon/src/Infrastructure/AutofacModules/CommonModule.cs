@@ -3,6 +3,7 @@ using Ixdalin.VALVOZA.Common.Facades;
 using Ixdalin.VALVOZA.Common.Services;
 using Ixdalin.VALVOZA.Infrastructure.Services;
 using System.Diagnostics.CodeAnalysis;
+using Lock = Ixdalin.VALVOZA.Common.Services.Lock;
 
 namespace Ixdalin.VALVOZA.Common.Infrastructure.AutofacModules;
 

@@ -1,3 +1,4 @@
+using Ixdalin.VALVOZA.Common.Models;
 using MediatR;
 
 namespace Ixdalin.VALVOZA.Application.Devices.Commands;

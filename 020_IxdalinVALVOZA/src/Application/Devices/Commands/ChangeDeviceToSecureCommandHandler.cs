@@ -1,3 +1,4 @@
+using Ixdalin.VALVOZA.Common.Models;
 using Ixdalin.VALVOZA.AMS.Integration.Events;
 using Ixdalin.VALVOZA.Domain.Exceptions.Devices;
 using Ixdalin.VALVOZA.Domain.Services;

@@ -1,3 +1,4 @@
+using Ixdalin.VALVOZA.Common.Models;
 using Ixdalin.Ace.Hosting.Authentication.Configuration;
 using Ixdalin.VALVOZA.Application.Exceptions;
 using Ixdalin.VALVOZA.Common.Models ;

@@ -1,3 +1,4 @@
+using Ixdalin.VALVOZA.Common.Models;
 using AutoMapper;
 using FluentValidation;
 using Microsoft.Extensions.Logging;

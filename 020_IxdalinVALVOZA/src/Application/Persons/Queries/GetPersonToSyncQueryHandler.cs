@@ -1,3 +1,4 @@
+using Ixdalin.VALVOZA.Common.Models;
 using Microsoft.Extensions.Logging;
 
 namespace Ixdalin.VALVOZA.Application.Persons.Queries;

@@ -1,3 +1,4 @@
+using Ixdalin.VALVOZA.Common.Models;
 using Ixdalin.VALVOZA.Domain.Exceptions.PersonToSync;
 using Ixdalin.VALVOZA.Models;
 using MediatR;

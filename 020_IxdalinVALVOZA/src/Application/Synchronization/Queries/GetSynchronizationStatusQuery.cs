@@ -1,3 +1,4 @@
+using Ixdalin.VALVOZA.Common.Models;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

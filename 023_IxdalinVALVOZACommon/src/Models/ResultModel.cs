@@ -1,10 +1,10 @@
-namespace Ixdalin.VALVOZA.Models;
+namespace Ixdalin.VALVOZA.Common.Models;
 
 using System;
 
 using Ixdalin.VALVOZA.Domain.Exceptions.Database;
 using Ixdalin.VALVOZA.Domain.Models;
-using Ixdalin.VALVOZA.Models.Enums;
+using Ixdalin.VALVOZA.Common.Enums;
 
 public sealed class ResultModel<TModel> : ResultModel
 {
