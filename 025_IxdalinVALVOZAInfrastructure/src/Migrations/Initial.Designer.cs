@@ -12,7 +12,7 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 {
     [DbContext(typeof(VALVOZAContext))]
-    [Migration("20261213113658_Initial")]
+    [Migration("20261213114456_Initial")]
     partial class Initial
     {
         /// <inheritdoc />
@@ -46,7 +46,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -94,7 +93,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -128,7 +126,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -156,11 +153,10 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         .HasDefaultValueSql("SYSUTCDATETIME()");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(200)
                         .HasColumnType("nvarchar(200)");
 
-                    b.Property<Guid>("DeviceGroupId")
+                    b.Property<Guid?>("DeviceGroupId")
                         .HasColumnType("uniqueidentifier");
 
                     b.Property<int>("DeviceSynchronizationStatusId")
@@ -178,12 +174,10 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         .HasColumnType("SMALLINT");
 
                     b.Property<string>("Password")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -198,7 +192,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         .HasColumnType("nvarchar(200)");
 
                     b.Property<string>("Username")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -276,12 +269,11 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                     b.Property<DateTimeOffset?>("ModificationDate")
                         .HasColumnType("datetimeoffset");
 
-                    b.Property<Guid>("PersonId")
+                    b.Property<Guid?>("PersonId")
                         .HasColumnType("uniqueidentifier");
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -352,7 +344,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -402,7 +393,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -420,7 +410,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         .HasColumnType("uniqueidentifier");
 
                     b.Property<string>("ACEPersonId")
-                        .IsRequired()
                         .HasMaxLength(16)
                         .HasColumnType("nvarchar(16)");
 
@@ -442,13 +431,11 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PhoneNumber")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("nvarchar(32)");
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -646,7 +633,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -679,7 +665,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -695,9 +680,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                 {
                     b.HasOne("Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceGroupAggregate.DeviceGroup", "DeviceGroup")
                         .WithMany()
-                        .HasForeignKey("DeviceGroupId")
-                        .OnDelete(DeleteBehavior.Cascade)
-                        .IsRequired();
+                        .HasForeignKey("DeviceGroupId");
 
                     b.HasOne("Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate.DeviceSynchronizationStatus", "SynchronizationStatus")
                         .WithMany()
@@ -711,7 +694,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                                 .HasColumnType("uniqueidentifier");
 
                             b1.Property<string>("Hostname")
-                                .IsRequired()
                                 .HasColumnType("nvarchar(max)");
 
                             b1.Property<string>("IPV4")
@@ -753,11 +735,9 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Navigation("DeviceGroup");
 
-                    b.Navigation("NetworkAddress")
-                        .IsRequired();
+                    b.Navigation("NetworkAddress");
 
-                    b.Navigation("ProductId")
-                        .IsRequired();
+                    b.Navigation("ProductId");
 
                     b.Navigation("SynchronizationStatus");
                 });
@@ -780,9 +760,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.HasOne("Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate.Person", "Person")
                         .WithMany("DeviceAssignments")
-                        .HasForeignKey("PersonId")
-                        .OnDelete(DeleteBehavior.Cascade)
-                        .IsRequired();
+                        .HasForeignKey("PersonId");
 
                     b.Navigation("AssignmentType");
 
@@ -818,7 +796,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                             b1.Property<DateTime?>("AccessEndDate")
                                 .HasColumnType("datetime2");
 
-                            b1.Property<Guid>("AccessProfileId")
+                            b1.Property<Guid?>("AccessProfileId")
                                 .HasColumnType("uniqueidentifier");
 
                             b1.Property<DateTime>("AccessStartDate")
@@ -834,7 +812,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                                 .HasColumnType("bit");
 
                             b1.Property<string>("LoginID")
-                                .IsRequired()
                                 .HasMaxLength(3)
                                 .HasColumnType("nvarchar(3)");
 
@@ -851,9 +828,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                             b1.HasOne("Ixdalin.VALVOZA.Domain.AggregatesModel.AccessProfileAggregate.AccessProfile", "AccessProfile")
                                 .WithMany()
-                                .HasForeignKey("AccessProfileId")
-                                .OnDelete(DeleteBehavior.Cascade)
-                                .IsRequired();
+                                .HasForeignKey("AccessProfileId");
 
                             b1.HasOne("Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate.PersonAccessType", "AccessType")
                                 .WithMany()
@@ -925,7 +900,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                                 .HasColumnType("uniqueidentifier");
 
                             b1.Property<string>("Token")
-                                .IsRequired()
                                 .HasColumnType("nvarchar(max)");
 
                             b1.HasKey("PersonId");
@@ -956,19 +930,15 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                             b1.Navigation("SmartKeyType");
                         });
 
-                    b.Navigation("Access")
-                        .IsRequired();
+                    b.Navigation("Access");
 
                     b.Navigation("Language");
 
-                    b.Navigation("Name")
-                        .IsRequired();
+                    b.Navigation("Name");
 
-                    b.Navigation("Passcode")
-                        .IsRequired();
+                    b.Navigation("Passcode");
 
-                    b.Navigation("SmartKey")
-                        .IsRequired();
+                    b.Navigation("SmartKey");
                 });
 
             modelBuilder.Entity("Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate.Device", b =>

@@ -22,7 +22,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     Name = table.Column<string>(type: "nvarchar(64)", maxLength: 64, nullable: false),
-                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: false),
+                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: true),
                     CreationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: false, defaultValueSql: "SYSUTCDATETIME()"),
                     ModificationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: true)
                 },
@@ -44,7 +44,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                     Username = table.Column<string>(type: "nvarchar(100)", maxLength: 100, nullable: true),
                     Acknowledged = table.Column<bool>(type: "bit", nullable: false),
                     BackupDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: true),
-                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: false),
+                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: true),
                     CreationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: false, defaultValueSql: "SYSUTCDATETIME()"),
                     ModificationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: true)
                 },
@@ -61,7 +61,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     Key = table.Column<string>(type: "nvarchar(64)", maxLength: 64, nullable: false),
                     Value = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: false),
+                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: true),
                     CreationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: false, defaultValueSql: "SYSUTCDATETIME()"),
                     ModificationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: true)
                 },
@@ -92,7 +92,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                     Name = table.Column<string>(type: "nvarchar(200)", maxLength: 200, nullable: false),
                     Order = table.Column<short>(type: "SMALLINT", nullable: false),
                     ParentDeviceGroupId = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
-                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: false),
+                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: true),
                     CreationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: false, defaultValueSql: "SYSUTCDATETIME()"),
                     ModificationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: true)
                 },
@@ -119,7 +119,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                     ErrorType = table.Column<int>(type: "int", nullable: true),
                     ErrorLocalizationKey = table.Column<string>(type: "nvarchar(200)", maxLength: 200, nullable: true),
                     ErrorMessage = table.Column<string>(type: "nvarchar(2048)", maxLength: 2048, nullable: true),
-                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: false),
+                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: true),
                     CreationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: false, defaultValueSql: "SYSUTCDATETIME()"),
                     ModificationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: true)
                 },
@@ -174,7 +174,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     ACEPersonId = table.Column<string>(type: "nvarchar(16)", maxLength: 16, nullable: false),
-                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: false),
+                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: true),
                     CreationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: false, defaultValueSql: "SYSUTCDATETIME()"),
                     ModificationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: true)
                 },
@@ -203,7 +203,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     Name = table.Column<string>(type: "nvarchar(64)", maxLength: 64, nullable: false),
-                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: false),
+                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: true),
                     CreationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: false, defaultValueSql: "SYSUTCDATETIME()"),
                     ModificationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: true)
                 },
@@ -219,15 +219,15 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     Name = table.Column<string>(type: "nvarchar(200)", maxLength: 200, nullable: false),
-                    Description = table.Column<string>(type: "nvarchar(200)", maxLength: 200, nullable: false),
+                    Description = table.Column<string>(type: "nvarchar(200)", maxLength: 200, nullable: true),
                     Order = table.Column<short>(type: "SMALLINT", nullable: false),
                     Thumbprint = table.Column<string>(type: "nvarchar(200)", maxLength: 200, nullable: false),
-                    Username = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    Password = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Username = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    Password = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Secure = table.Column<bool>(type: "bit", nullable: false, defaultValue: true),
-                    DeviceGroupId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
+                    DeviceGroupId = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
                     DeviceSynchronizationStatusId = table.Column<int>(type: "int", nullable: false),
-                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: false),
+                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: true),
                     CreationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: false, defaultValueSql: "SYSUTCDATETIME()"),
                     ModificationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: true)
                 },
@@ -239,8 +239,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         column: x => x.DeviceGroupId,
                         principalSchema: "valvoza",
                         principalTable: "deviceGroups",
-                        principalColumn: "Id",
-                        onDelete: ReferentialAction.Cascade);
+                        principalColumn: "Id");
                     table.ForeignKey(
                         name: "FK_devices_deviceSynchronizationStatusConfigurations_DeviceSynchronizationStatusId",
                         column: x => x.DeviceSynchronizationStatusId,
@@ -256,12 +255,12 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                 columns: table => new
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
-                    ACEPersonId = table.Column<string>(type: "nvarchar(16)", maxLength: 16, nullable: false),
+                    ACEPersonId = table.Column<string>(type: "nvarchar(16)", maxLength: 16, nullable: true),
                     IsMultiDeviceUser = table.Column<bool>(type: "bit", nullable: true),
                     IsReferencePanelUser = table.Column<bool>(type: "bit", nullable: false),
-                    PhoneNumber = table.Column<string>(type: "nvarchar(32)", maxLength: 32, nullable: false),
+                    PhoneNumber = table.Column<string>(type: "nvarchar(32)", maxLength: 32, nullable: true),
                     PersonLanguageId = table.Column<int>(type: "int", nullable: false),
-                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: false),
+                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: true),
                     CreationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: false, defaultValueSql: "SYSUTCDATETIME()"),
                     ModificationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: true)
                 },
@@ -284,7 +283,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                 {
                     DeviceId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     IPV4 = table.Column<string>(type: "nvarchar(25)", maxLength: 25, nullable: false),
-                    Hostname = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Hostname = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Port = table.Column<int>(type: "int", nullable: false)
                 },
                 constraints: table =>
@@ -326,11 +325,11 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
-                    PersonId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
+                    PersonId = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
                     DeviceId = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
                     DeviceGroupId = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
                     DeviceAssignmentTypeId = table.Column<int>(type: "int", nullable: false),
-                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: false),
+                    RowVersion = table.Column<byte[]>(type: "rowversion", rowVersion: true, nullable: true),
                     CreationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: false, defaultValueSql: "SYSUTCDATETIME()"),
                     ModificationDate = table.Column<DateTimeOffset>(type: "datetimeoffset", nullable: true)
                 },
@@ -361,8 +360,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         column: x => x.PersonId,
                         principalSchema: "valvoza",
                         principalTable: "persons",
-                        principalColumn: "Id",
-                        onDelete: ReferentialAction.Cascade);
+                        principalColumn: "Id");
                 });
 
             migrationBuilder.CreateTable(
@@ -376,9 +374,9 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                     IsActive = table.Column<bool>(type: "bit", nullable: false),
                     IsForcedPasswordChange = table.Column<bool>(type: "bit", nullable: false),
                     IsUseExtendedDelay = table.Column<bool>(type: "bit", nullable: false),
-                    LoginID = table.Column<string>(type: "nvarchar(3)", maxLength: 3, nullable: false),
+                    LoginID = table.Column<string>(type: "nvarchar(3)", maxLength: 3, nullable: true),
                     PersonAccessTypeId = table.Column<int>(type: "int", nullable: false),
-                    AccessProfileId = table.Column<Guid>(type: "uniqueidentifier", nullable: false)
+                    AccessProfileId = table.Column<Guid>(type: "uniqueidentifier", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -388,8 +386,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         column: x => x.AccessProfileId,
                         principalSchema: "valvoza",
                         principalTable: "accessProfiles",
-                        principalColumn: "Id",
-                        onDelete: ReferentialAction.Cascade);
+                        principalColumn: "Id");
                     table.ForeignKey(
                         name: "FK_personAccesses_personAccessTypes_PersonAccessTypeId",
                         column: x => x.PersonAccessTypeId,
@@ -456,7 +453,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                     PersonId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     SmartKeyProfileId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     PersonSmartKeyTypeId = table.Column<int>(type: "int", nullable: false),
-                    Token = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    Token = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {

@@ -43,7 +43,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -91,7 +90,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -125,7 +123,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -153,11 +150,10 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         .HasDefaultValueSql("SYSUTCDATETIME()");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(200)
                         .HasColumnType("nvarchar(200)");
 
-                    b.Property<Guid>("DeviceGroupId")
+                    b.Property<Guid?>("DeviceGroupId")
                         .HasColumnType("uniqueidentifier");
 
                     b.Property<int>("DeviceSynchronizationStatusId")
@@ -175,12 +171,10 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         .HasColumnType("SMALLINT");
 
                     b.Property<string>("Password")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -195,7 +189,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         .HasColumnType("nvarchar(200)");
 
                     b.Property<string>("Username")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -273,12 +266,11 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                     b.Property<DateTimeOffset?>("ModificationDate")
                         .HasColumnType("datetimeoffset");
 
-                    b.Property<Guid>("PersonId")
+                    b.Property<Guid?>("PersonId")
                         .HasColumnType("uniqueidentifier");
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -349,7 +341,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -399,7 +390,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -417,7 +407,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         .HasColumnType("uniqueidentifier");
 
                     b.Property<string>("ACEPersonId")
-                        .IsRequired()
                         .HasMaxLength(16)
                         .HasColumnType("nvarchar(16)");
 
@@ -439,13 +428,11 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PhoneNumber")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("nvarchar(32)");
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -643,7 +630,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -676,7 +662,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Property<byte[]>("RowVersion")
                         .IsConcurrencyToken()
-                        .IsRequired()
                         .ValueGeneratedOnAddOrUpdate()
                         .HasColumnType("rowversion");
 
@@ -692,9 +677,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                 {
                     b.HasOne("Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceGroupAggregate.DeviceGroup", "DeviceGroup")
                         .WithMany()
-                        .HasForeignKey("DeviceGroupId")
-                        .OnDelete(DeleteBehavior.Cascade)
-                        .IsRequired();
+                        .HasForeignKey("DeviceGroupId");
 
                     b.HasOne("Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate.DeviceSynchronizationStatus", "SynchronizationStatus")
                         .WithMany()
@@ -708,7 +691,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                                 .HasColumnType("uniqueidentifier");
 
                             b1.Property<string>("Hostname")
-                                .IsRequired()
                                 .HasColumnType("nvarchar(max)");
 
                             b1.Property<string>("IPV4")
@@ -750,11 +732,9 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.Navigation("DeviceGroup");
 
-                    b.Navigation("NetworkAddress")
-                        .IsRequired();
+                    b.Navigation("NetworkAddress");
 
-                    b.Navigation("ProductId")
-                        .IsRequired();
+                    b.Navigation("ProductId");
 
                     b.Navigation("SynchronizationStatus");
                 });
@@ -777,9 +757,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                     b.HasOne("Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate.Person", "Person")
                         .WithMany("DeviceAssignments")
-                        .HasForeignKey("PersonId")
-                        .OnDelete(DeleteBehavior.Cascade)
-                        .IsRequired();
+                        .HasForeignKey("PersonId");
 
                     b.Navigation("AssignmentType");
 
@@ -815,7 +793,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                             b1.Property<DateTime?>("AccessEndDate")
                                 .HasColumnType("datetime2");
 
-                            b1.Property<Guid>("AccessProfileId")
+                            b1.Property<Guid?>("AccessProfileId")
                                 .HasColumnType("uniqueidentifier");
 
                             b1.Property<DateTime>("AccessStartDate")
@@ -831,7 +809,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                                 .HasColumnType("bit");
 
                             b1.Property<string>("LoginID")
-                                .IsRequired()
                                 .HasMaxLength(3)
                                 .HasColumnType("nvarchar(3)");
 
@@ -848,9 +825,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
 
                             b1.HasOne("Ixdalin.VALVOZA.Domain.AggregatesModel.AccessProfileAggregate.AccessProfile", "AccessProfile")
                                 .WithMany()
-                                .HasForeignKey("AccessProfileId")
-                                .OnDelete(DeleteBehavior.Cascade)
-                                .IsRequired();
+                                .HasForeignKey("AccessProfileId");
 
                             b1.HasOne("Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate.PersonAccessType", "AccessType")
                                 .WithMany()
@@ -922,7 +897,6 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                                 .HasColumnType("uniqueidentifier");
 
                             b1.Property<string>("Token")
-                                .IsRequired()
                                 .HasColumnType("nvarchar(max)");
 
                             b1.HasKey("PersonId");
@@ -953,19 +927,15 @@ namespace Ixdalin.VALVOZA.Infrastructure.Migrations
                             b1.Navigation("SmartKeyType");
                         });
 
-                    b.Navigation("Access")
-                        .IsRequired();
+                    b.Navigation("Access");
 
                     b.Navigation("Language");
 
-                    b.Navigation("Name")
-                        .IsRequired();
+                    b.Navigation("Name");
 
-                    b.Navigation("Passcode")
-                        .IsRequired();
+                    b.Navigation("Passcode");
 
-                    b.Navigation("SmartKey")
-                        .IsRequired();
+                    b.Navigation("SmartKey");
                 });
 
             modelBuilder.Entity("Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate.Device", b =>
