@@ -1,3 +1,4 @@
+using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAssignmentAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
 using Ixdalin.VALVOZA.Domain.Exceptions.Database;
 using Ixdalin.VALVOZA.Domain.SeedWork;
@@ -38,7 +39,7 @@ internal sealed class PersonService(IPersonRepository personRepository, IHashing
             personAccess!,
             passcode is null ? null! : new PersonPasscode(passcode, _hashing.Hash(passcode)),
             personLanguage ?? PersonLanguage.Default,
-            []);
+            new List<DeviceAssignment>());
 
         if (isReferencePanelPerson)
         {
