@@ -110,11 +110,16 @@ public sealed class VALVOZAContext: DbContext, IUnitOfWork
         return DomainResponse.Success;
     }
 
+    /// <summary>
+    /// SQLite has no snapshot isolation; its transactions are serializable.
+    /// </summary>
+    private IsolationLevel TransactionIsolationLevel => Database.IsSqlite() ? IsolationLevel.Serializable : IsolationLevel.Snapshot;
+
     public Task ExecuteRestoreAsync(Func<Task> func, CancellationToken cancellationToken = default)
     {
         return Database.CreateExecutionStrategy().ExecuteAsync(async () =>
         {
-            using var transaction = await Database.BeginTransactionAsync(IsolationLevel.Snapshot, cancellationToken);
+            using var transaction = await Database.BeginTransactionAsync(TransactionIsolationLevel, cancellationToken);
             try
             {
                 await func();
@@ -132,7 +137,7 @@ public sealed class VALVOZAContext: DbContext, IUnitOfWork
     {
         return Database.CreateExecutionStrategy().ExecuteAsync(async () =>
         {
-            using var transaction = await Database.BeginTransactionAsync(IsolationLevel.Snapshot, cancellationToken);
+            using var transaction = await Database.BeginTransactionAsync(TransactionIsolationLevel, cancellationToken);
             try
             {
                 var result = await func();
