@@ -1,3 +1,4 @@
+using System.Text.Json.Serialization;
 using Ixdalin.VALVOZA.Domain.Events.Changes;
 
 namespace Ixdalin.VALVOZA.Domain.SeedWork;
@@ -5,7 +6,8 @@ namespace Ixdalin.VALVOZA.Domain.SeedWork;
 /// <summary>
 /// Base of every aggregate and child entity: a Guid identity, the row version used as the
 /// concurrency token, the creation and modification dates and the domain events raised since the
-/// last save.
+/// last save. Entities are also written to backups as JSON: the Id goes with them, the events do
+/// not.
 /// </summary>
 public abstract class Entity
 {
@@ -13,6 +15,7 @@ public abstract class Entity
 
     protected Entity() => Id = Guid.NewGuid();
 
+    [JsonInclude]
     public Guid Id { get; protected set; }
 
     public byte[] RowVersion { get; set; } = [];
@@ -21,6 +24,7 @@ public abstract class Entity
 
     public DateTimeOffset? ModificationDate { get; set; }
 
+    [JsonIgnore]
     public IReadOnlyCollection<IDomainEvent>? DomainEvents => _domainEvents?.AsReadOnly();
 
     public void AddDomainEvent(IDomainEvent domainEvent)
