@@ -83,6 +83,7 @@ public sealed class CommonServicesTests : IDisposable
 
         Assert.Equal("Device not found", manager.GetString("Error_DeviceNotFound", new CultureInfo("de-DE")));
         Assert.Equal("Login ID in use (010, Panel 1)", string.Format(manager.GetString("Error_LoginIDInUse")!, "010", "Panel 1"));
+        Assert.Contains("<groupName>", Resources.EventTypeId_DeviceGroup_Created_With_Param);
     }
 
     [Fact]
