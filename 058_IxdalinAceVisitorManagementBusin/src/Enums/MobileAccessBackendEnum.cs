@@ -7,7 +7,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums
     /// </summary>
     public enum MobileAccessBackendEnum
     {
-        Ixdalin = 1
+        Ixdalin = 1,
+
+        IdentityServer = 2
     }
 }
 

@@ -9,12 +9,12 @@ public class IxdalinAuthorizeAttribute : AuthorizeAttribute
     /// <summary>
     /// With no roles, Roles stays unset, so any authenticated user passes.
     /// </summary>
-    public IxdalinAuthorizeAttribute(params UserRoleEnum[] roles)
+    public IxdalinAuthorizeAttribute(params UserRoleEnum[] userRoles)
     {
-        if (roles != null && roles.Length != 0)
+        if (userRoles != null && userRoles.Length != 0)
         {
             // Enum names joined by commas, e.g. "A,B"; holding any one listed role grants access.
-            Roles = string.Join(',', roles.Select(x => x.ToString()));
+            Roles = string.Join(',', userRoles.Select(x => x.ToString()));
         }
     }
 

@@ -66,7 +66,7 @@ namespace Ixdalin.Ace.VisitorManagement.Common
                     // this query.
                     var resultVisitors = await aceService.GetActiveVisitsAsync(date.ToUniversalTime()).ConfigureAwait(false);
 
-                    if (resultVisitors.ResultCode == Common.Enums.ResultCode.Success)
+                    if (resultVisitors.ResultCode == Ixdalin.Ace.VisitorManagement.Common.Enums.ResultCode.Success)
                     {
                         if (resultVisitors.Model.Any())
                         {

@@ -61,7 +61,7 @@ public class BaseController<T> : ControllerBase
         if (_currentUserInfo.IsAuthorized && aceService is not null && this is VisitController
             && LogAccessVerification().ResultCode != ResultCode.Success)
         {
-            throw new AccessException(ErrorCode.DirectoryAccess);
+            throw new AccessException(ErrorCode.ErrorLogAccess);
         }
     }
 

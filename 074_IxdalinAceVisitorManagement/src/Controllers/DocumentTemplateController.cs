@@ -1,7 +1,6 @@
 namespace Ixdalin.Ace.VisitorManagement.Controllers;
 
 using Ixdalin.Ace.VisitorManagement.Common;
-using Ixdalin.Ace.VisitorManagement.Common.Data;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
@@ -26,7 +25,7 @@ using Microsoft.Extensions.Logging;
 /// <seealso cref="BaseController{DocumentTemplateController}" />
 [ApiVersion("1.0")]
 [Route("api/[controller]")]
-[ApiController, IxdalinAuthorize(userRoles: new UserRoleEnum[] { UserRoleEnum.IxdalinUserHr, UserRoleEnum.IxdalinUserReception, UserRoleEnum.IxdalinUserVisitor })]
+[ApiController, IxdalinAuthorize(userRoles: new UserRoleEnum[] { UserRoleEnum.Host, UserRoleEnum.Receptionist, UserRoleEnum.Visitor })]
 public class DocumentTemplateController : BaseController<DocumentTemplateController>
 {
     /// <summary>
@@ -61,7 +60,7 @@ public class DocumentTemplateController : BaseController<DocumentTemplateControl
     /// <param name="templateType">Type of the template.</param>
     /// <returns>Task&lt;FileData&gt;.</returns>
     [HttpGet("Template/{templateType}")]
-    [IxdalinAuthorize(userRoles: UserRoleEnum.IxdalinUserHr)]
+    [IxdalinAuthorize(userRoles: UserRoleEnum.Host)]
     public async Task<ResultModel<FileData>> GetTemplate(Guid? fileId, DocumentTemplateTypeEnum templateType)
     {
         // The class attribute admits HR, reception and visitors; the method attribute narrows this
@@ -75,7 +74,7 @@ public class DocumentTemplateController : BaseController<DocumentTemplateControl
     /// <param name="file"></param>
     /// <returns>Task&lt;ResultModel&lt;FileData&gt;&gt;.</returns>
     [HttpPost("Save")]
-    [IxdalinAuthorize(userRoles: UserRoleEnum.IxdalinUserHr)]
+    [IxdalinAuthorize(userRoles: UserRoleEnum.Host)]
     public async Task<ResultModel<FileData>> SaveCustomTemplate([FromForm] IFormFile file)
     {
         // The form file is passed through as received; any checks on its type or size are left to
@@ -90,7 +89,7 @@ public class DocumentTemplateController : BaseController<DocumentTemplateControl
     /// <param name="templateType">Type of the template.</param>
     /// <returns>Task.</returns>
     [HttpGet("Download/{templateType}/{fileId:guid}")]
-    [IxdalinAuthorize(userRoles: UserRoleEnum.IxdalinUserHr)]
+    [IxdalinAuthorize(userRoles: UserRoleEnum.Host)]
     public async Task<IActionResult> Download(Guid? fileId, DocumentTemplateTypeEnum templateType)
     {
         // The route constraint means fileId is always a non-null Guid here, unlike in GetTemplate
@@ -121,7 +120,7 @@ public class DocumentTemplateController : BaseController<DocumentTemplateControl
     {
         // Only visitors are checked against the visit's host; HR and reception, admitted by the
         // class attribute, may download any visit's document.
-        if (_currentUserInfo.UserRole == UserRoleEnum.IxdalinUserVisitor)
+        if (_currentUserInfo.UserRole == UserRoleEnum.Visitor)
         {
             // A visitor may only fetch visits they host. If the visit is not found, Model is null
             // and the host id compares as null, so the request is forbidden unless the current

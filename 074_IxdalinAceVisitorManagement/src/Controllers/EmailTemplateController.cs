@@ -24,7 +24,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers;
 [ApiController]
 [ApiVersion("1.0")]
 [Route("api/[controller]")]
-[IxdalinAuthorize(new[] { UserRoleEnum.Administrator})]
+[IxdalinAuthorize(new[] { UserRoleEnum.Admin})]
 public class EmailTemplateController : BaseController<EmailTemplateController>
 {
 
@@ -97,12 +97,12 @@ public class EmailTemplateController : BaseController<EmailTemplateController>
         // come before any configuration or service call.
         if (item is null)
         {
-            return ResultModel<Guid>.FailureModelResult(ErrorCode.NoSelectedItems);
+            return ResultModel<Guid>.FailureModelResult(ErrorCode.ArgumentIsNull);
         }
 
         if (_currentUserInfo.IsAceApiError)
         {
-            return ResultModel<Guid>.FailureModelResult(ErrorCode.CallAceApiFailure, _currentUserInfo.AceApiError);
+            return ResultModel<Guid>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
         }
 
         CultureInfo currentCulture = GetLanguage();
@@ -121,12 +121,12 @@ public class EmailTemplateController : BaseController<EmailTemplateController>
         // A null option is rejected before the user's Ace API error is checked.
         if (option is null)
         {
-            return ResultModel<Guid>.FailureModelResult(ErrorCode.NoSelectedItems);
+            return ResultModel<Guid>.FailureModelResult(ErrorCode.ArgumentIsNull);
         }
 
         if (_currentUserInfo.IsAceApiError)
         {
-            return ResultModel<Guid>.FailureModelResult(ErrorCode.CallAceApiFailure, _currentUserInfo.AceApiError);
+            return ResultModel<Guid>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
         }
 
         return await _emailTemplateService.SmtpSendingTestEmail(option, GetLanguage());

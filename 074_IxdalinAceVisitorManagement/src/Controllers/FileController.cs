@@ -25,7 +25,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers;
 [ApiController]
 [ApiVersion("1.0")]
 [Route("api/[controller]")]
-[IxdalinAuthorize(new[] { UserRoleEnum.Administrator, UserRoleEnum.HostCoordinator})]
+[IxdalinAuthorize(new[] { UserRoleEnum.Admin, UserRoleEnum.Host})]
 public class FileController : BaseController<FileController>
 {
     private readonly IFileService _fileService;
@@ -106,7 +106,7 @@ public class FileController : BaseController<FileController>
 
         }
 
-        return ResultModel.FailureResult(ErrorCode.NoSelectedItems);
+        return ResultModel.FailureResult(ErrorCode.ArgumentIsNull);
     }
 
     /// <summary>
@@ -124,7 +124,7 @@ public class FileController : BaseController<FileController>
 
         // The order matters: Model is read only after not-found and exception results are ruled
         // out. Empty content is also reported as 404.
-        if (result.IsNotFound || result.ResultCode == ResultCode.Exception || result.Model.FileValue is null || result.Model.FileValue.Length == 0)
+        if (result.IsNotFound || result.ResultCode == ResultCode.Failure || result.Model.FileValue is null || result.Model.FileValue.Length == 0)
         {
             return NotFound();
         }
@@ -176,7 +176,7 @@ public class FileController : BaseController<FileController>
 
         var result = await _fileService.GetAsync(fileID).ConfigureAwait(false);
 
-        if (result.IsNotFound || result.ResultCode == ResultCode.Exception || result.Model.FileValue is null || result.Model.FileValue.Length == 0)
+        if (result.IsNotFound || result.ResultCode == ResultCode.Failure || result.Model.FileValue is null || result.Model.FileValue.Length == 0)
         {
             return NotFound();
         }

@@ -14,7 +14,7 @@ using Microsoft.AspNetCore.Mvc;
 
 namespace Ixdalin.Ace.VisitorManagement.Controllers;
 
-[IxdalinAuthorize(UserRoleEnum.SystemAdmin, UserRoleEnum.Admin, UserRoleEnum.User)]
+[IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Admin, UserRoleEnum.Host)]
 public class HomeController : BaseController<HomeController>
 {
     private readonly IWebHostEnvironment _hostingEnvironment;
@@ -80,7 +80,7 @@ public class HomeController : BaseController<HomeController>
 
         // The licence count is listed only for system administrators, although admins and users
         // may also call this action.
-        if (_currentUserInfo.UserRole == UserRoleEnum.SystemAdmin)
+        if (_currentUserInfo.UserRole == UserRoleEnum.Admin)
         {
             result.Add(new KeyValuePair<string, string>("LicenseMobileCards", _aceService.GetLicenseMobileCards().Model!));
         }
@@ -98,7 +98,7 @@ public class HomeController : BaseController<HomeController>
             return null;
         var pathFolder = StaticResourceReader.GetPathFolder("static_help");
         var path = language + ".html";
-        var checkPath = File.Exists(pathFolder + "/" + path);
+        var checkPath = System.IO.File.Exists(pathFolder + "/" + path);
         // A missing language file falls back to the English page, so an unknown language still
         // returns a usable URL rather than a broken link.
         path = checkPath ? path : "en-us.html";

@@ -20,7 +20,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
     [ApiController]
     [ApiVersion("1.0")]
     [Route("api/[controller]")]
-    [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Host)]
+    [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Host)]
     public class MobileAccessController : BaseController<MobileAccessController>
     {
         readonly IMobileAccessService _mobileAccessService;
@@ -67,7 +67,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         {
             // Returns the service task directly; nothing runs after it, so no await is needed.
             _logger.LogInformation($"[Custom] Checking Moblie Access Backend availability. ACEUserID: {_currentUserInfo.ACEUserID}");
-            return _mobileAccessService.CheckAvailability(regServerAddress, regServerFrontAddress);
+            return _mobileAccessService.CheckAvailability(regServerAddress);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
             if (mobileAccess == null)
             {
                 _logger.LogInformation("ResendMobileAccess: MobileAccess parameter is empty");
-                return ResultModel<BusinessLibrary.Models.AceSDK.CardInfo>.FailureModelResult(ErrorCode.MissingParameters);
+                return ResultModel<BusinessLibrary.Models.AceSDK.CardInfo>.FailureModelResult(ErrorCode.ArgumentIsNull);
             }
             // Culture and date-time template are resolved per request, so the resent email uses
             // the caller's language and date format.
@@ -132,16 +132,16 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
             if (result.IsNotFound || result.Model == null ||
                 string.IsNullOrEmpty(result.Model.ACEVisitorID))
             {
-                return ResultModel<BusinessLibrary.Models.Visits.VisitCard>.FailureModelResult(ErrorCode.VisitNotFoundInACE, result.Errors, false);
+                return ResultModel<BusinessLibrary.Models.Visits.VisitCard>.FailureModelResult(ErrorCode.AceApiVisitorIdNotFound, result.Errors, false);
             }
             else if (result.Model.ActiveVisitID != visitId && result.Model.ActiveVisitID != null)
             {
-                return ResultModel<BusinessLibrary.Models.Visits.VisitCard>.FailureModelResult(ErrorCode.AnotherVisitActive);
+                return ResultModel<BusinessLibrary.Models.Visits.VisitCard>.FailureModelResult(ErrorCode.TwoActiveVisit);
             }
 
             // Check-in state is passed to card creation and also picks the assignment path below:
             // regular cards when checked in, temporary cards otherwise.
-            var isCheckIn = result.Model.StatusApproveID == (int)StatusApproveEnum.CheckIn;
+            var isCheckIn = result.Model.StatusApproveID == (int)StatusApproveEnum.Approve;
             var configurationSystem = await _configurationService.GetConfigurationSystemByRoleAsync(_currentUserInfo.UserRole,
                 _currentUserInfo.IsPreviewUserID).ConfigureAwait(false);
 
@@ -229,8 +229,8 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                     if (!string.IsNullOrEmpty(hostEmail))
                     {
                         var resultEmail = await _emailTemplateService.SendEmailByTemplateOption(
-                             emailTo: host.Model?.FirstOrDefault()?.Email,
-                             culture: currentCulture,
+                             email: host.Model?.FirstOrDefault()?.Email,
+                             cultureInfo: currentCulture,
                              new EmailUserTemplate()
                              {
                                  FirstName = visit.FirstName,
@@ -242,14 +242,14 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                                  CompanyName = visit.CompanyName,
                                  ExpArrivalDate = visit.ExpArrival,
                                  HostEmail = visit.HostEmail,
-                                 EmailTemplateType = EmailTemplateTypeEnum.HostNotification,
+                                 EmailTemplateType = EmailTemplateTypeEnum.InformHostAboutCheckin,
                                  LocalizedParameters = GetEmailTemplateLocalizedParameters()
                              },
                             dateTimeTemplate: dateTimeTemplate);
 
                         // Only a Warning result from the email is recorded on the card result.
                         // Other email outcomes leave it unchanged.
-                        if (resultEmail != null && resultEmail.ResultCode == Common.Enums.ResultCode.Warning)
+                        if (resultEmail != null && resultEmail.ResultCode == Common.Enums.ResultCode.Failure)
                         {
                             createCardResult.IsWarning = true;
                             createCardResult.ErrorCode = resultEmail.ErrorCode;
@@ -313,7 +313,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         /// Get all installers 
         /// </summary>
         [HttpGet("GetInstallers")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator)]
+        [IxdalinAuthorize(UserRoleEnum.Admin)]
         public async Task<ResultModel<List<BusinessLibrary.Models.MobileAccess.Installer>>> GetInstallers()
         {
             _logger.LogInformation($"[Custom] Open list of installers. ACEUserID: {_currentUserInfo.ACEUserID}");
@@ -325,13 +325,13 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         /// Edit installer 
         /// </summary>
         [HttpPost("EditInstaller")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator)]
+        [IxdalinAuthorize(UserRoleEnum.Admin)]
         public async Task<ResultModel<BusinessLibrary.Models.MobileAccess.Installer>> EditInstaller([FromBody] BusinessLibrary.Models.MobileAccess.Installer model)
         {
             // The null check comes before logging because the log line dereferences model.
             if (model == null)
             {
-                return ResultModel<BusinessLibrary.Models.MobileAccess.Installer>.FailureModelResult(ErrorCode.MissingParameters);
+                return ResultModel<BusinessLibrary.Models.MobileAccess.Installer>.FailureModelResult(ErrorCode.ArgumentIsNull);
             }
 
             _logger.LogInformation($"[Custom] Create/Edit installer. InstallerID: {model.InstallerID}. ACEUserID: {_currentUserInfo.ACEUserID}");
@@ -345,7 +345,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         /// Send invitation to installer 
         /// </summary>
         [HttpPost("SendInstaller/{installerID}")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator)]
+        [IxdalinAuthorize(UserRoleEnum.Admin)]
         public async Task<ResultModel<BusinessLibrary.Models.MobileAccess.Installer>> SendInstaller(string installerID, [FromBody] string email)
         {
             _logger.LogInformation($"[Custom] Sending an invitation to a installer . InstallerID: {installerID}. ACEUserID: {_currentUserInfo.ACEUserID}");
@@ -360,7 +360,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         /// Delete installer 
         /// </summary>
         [HttpPost("DeleteInstaller")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator)]
+        [IxdalinAuthorize(UserRoleEnum.Admin)]
         public async Task<ResultModel<string>> DeleteInstaller([FromBody] string installerID)
         {
             _logger.LogInformation($"[Custom] Delete Installer. InstallerID: {installerID}. ACEUserID: {_currentUserInfo.ACEUserID}");

@@ -3,7 +3,6 @@ using System.Security.Claims;
 using System.Threading.Tasks;
 using Asp.Versioning;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
-using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Logging;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Notification;
 using Ixdalin.Ace.VisitorManagement.Common;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
@@ -21,7 +20,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
     [ApiController]
     [ApiVersion("1.0")]
     [Route("api/[controller]")]
-    [IxdalinAuthorize(UserRoleEnum.VisitorManagementAdministrator)]
+    [IxdalinAuthorize(UserRoleEnum.Admin)]
     public class NotificationController : BaseController<NotificationController>
     {
         private readonly INotificationService _notificationService;

@@ -20,7 +20,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
     [ApiController]
     [ApiVersion("1.0")]
     [Route("api/[controller]")]
-    [IxdalinAuthorize(UserRoleEnum.VisitorManagementAdministrator, UserRoleEnum.VisitorManagementOperator, UserRoleEnum.VisitorManagementBasicUser)]
+    [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist, UserRoleEnum.Host)]
     public class ResourcesController : BaseController<ResourcesController>
     {
         private readonly IWebHostEnvironment _hostingEnvironment;

@@ -32,7 +32,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers;
 [ApiController]
 [ApiVersion("1.0")]
 [Route("api/[controller]")]
-[IxdalinAuthorize(UserRoleEnum.User, UserRoleEnum.Admin, UserRoleEnum.SuperUser)]
+[IxdalinAuthorize(UserRoleEnum.Host, UserRoleEnum.Admin, UserRoleEnum.Admin)]
 public class SettingController : BaseController<SettingController>
 {
     private const int MaximumVisitorsAmount = 500;
@@ -64,7 +64,7 @@ public class SettingController : BaseController<SettingController>
 
         if (_currentUserInfo.IsAceApiError)
         {
-            return ResultModel<SettingModel>.FailureModelResult(ErrorCode.GlobalAceApi, _currentUserInfo.AceApiError);
+            return ResultModel<SettingModel>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
         }
 
         var visitorClassesResultModel = await _aceService.GetVisitorClassesAsync().ConfigureAwait(false);
@@ -79,8 +79,8 @@ public class SettingController : BaseController<SettingController>
 
         var visitSystemConfigurationResultModel = await _configurationService.GetConfigurationSystemByRoleAsync(_currentUserInfo.UserRole, _currentUserInfo.IsPreviewUserID).ConfigureAwait(false);
 
-        var documentUploadMode = DocumentUploadMode.UploadAndScan;
-        if (visitSystemConfigurationResultModel.ResultCode == ResultCode.Succeeded)
+        var documentUploadMode = DocumentUploadMode.Standard;
+        if (visitSystemConfigurationResultModel.ResultCode == ResultCode.Success)
         {
             documentUploadMode = (DocumentUploadMode)int.Parse(visitSystemConfigurationResultModel.Model["DocumentUploadMode"].Value, CultureInfo.CurrentCulture);
         }
@@ -105,7 +105,7 @@ public class SettingController : BaseController<SettingController>
 
         var systemConfigurationResultModel =
             await _configurationService.GetConfigurationSystemByRoleAsync(UserRoleEnum.Visitor, _currentUserInfo.IsPreviewUserID).ConfigureAwait(false);
-        if (systemConfigurationResultModel.ResultCode == ResultCode.Failed)
+        if (systemConfigurationResultModel.ResultCode == ResultCode.Failure)
         {
             return ResultModel<CurrentUser>.FailureModelResult(systemConfigurationResultModel.ErrorCode, systemConfigurationResultModel.Errors);
         }
@@ -158,7 +158,7 @@ public class SettingController : BaseController<SettingController>
 
         if (_currentUserInfo.IsAceApiError)
         {
-            return ResultModel<CurrentUser>.FailureModelResult(ErrorCode.GlobalAceApi, _currentUserInfo.AceApiError);
+            return ResultModel<CurrentUser>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
         }
 
         return ResultModel<CurrentUser>.SuccessModelResult(_currentUserInfo);
@@ -200,7 +200,7 @@ public class SettingController : BaseController<SettingController>
     {
         if (_currentUserInfo.IsAceApiError)
         {
-            return ResultModel<IdentityServerConfig>.FailureModelResult(ErrorCode.GlobalAceApi, _currentUserInfo.AceApiError);
+            return ResultModel<IdentityServerConfig>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
         }
         
         var scope = _settingsConfig.IdentityServer.scope;
@@ -239,16 +239,16 @@ public class SettingController : BaseController<SettingController>
     /// <param name="search">The search text.</param>
     /// <returns>The list of persons.</returns>
     [HttpPost("GetPersons")]
-    [IxdalinAuthorize(UserRoleEnum.User, UserRoleEnum.Admin)]
+    [IxdalinAuthorize(UserRoleEnum.Host, UserRoleEnum.Admin)]
     public async Task<ResultModel<IList<Person>>> GetPersons([FromBody] string search)
     {
         _logger.LogInformation("[Custom] Get list of hosts/attendants. Search: {search} ACEUserID: {ACEUserID}", search, _currentUserInfo.ACEUserID);
 
         var personResultModel = await _aceService.GetPersonsAsync(search, "").ConfigureAwait(false);
 
-        return personResultModel.ResultCode == ResultCode.Succeeded
+        return personResultModel.ResultCode == ResultCode.Success
             ? personResultModel
-            : ResultModel<IList<Person>>.FailureModelResult(ErrorCode.GlobalAceApi, personResultModel.Errors.FirstOrDefault());
+            : ResultModel<IList<Person>>.FailureModelResult(ErrorCode.AceApiError, personResultModel.Errors.FirstOrDefault());
     }
 
     /// <summary>
@@ -263,19 +263,19 @@ public class SettingController : BaseController<SettingController>
 
         var visitorResultModel = await _aceService.GetVisitorsAsync(search, MaximumVisitorsAmount).ConfigureAwait(false);
 
-        if (visitorResultModel.ResultCode != ResultCode.Succeeded)
+        if (visitorResultModel.ResultCode != ResultCode.Success)
         {
-            return ResultModel<List<AceVisitor>>.FailureModelResult(ErrorCode.GlobalAceApi, visitorResultModel.Errors.FirstOrDefault());
+            return ResultModel<List<AceVisitor>>.FailureModelResult(ErrorCode.AceApiError, visitorResultModel.Errors.FirstOrDefault());
         }
 
         var visitorResultModelByUniqueID = await _visitService.GetVisitorsAsync(null, search, MaximumVisitorsAmount).ConfigureAwait(false);
 
-        if (visitorResultModelByUniqueID.ResultCode == ResultCode.Succeeded && visitorResultModelByUniqueID.Model.Any() &&
+        if (visitorResultModelByUniqueID.ResultCode == ResultCode.Success && visitorResultModelByUniqueID.Model.Any() &&
             visitorResultModel.Model.All(v => v.ACEVisitorID != visitorResultModelByUniqueID.Model.First().ACEVisitorID))
         {
             var aceVisitor = await _aceService.GetVisitorAsync(visitorResultModelByUniqueID.Model.First().ACEVisitorID).ConfigureAwait(false);
 
-            if (aceVisitor.ResultCode == ResultCode.Succeeded && aceVisitor.Model != null)
+            if (aceVisitor.ResultCode == ResultCode.Success && aceVisitor.Model != null)
             {
                 visitorResultModel.Model.Add(aceVisitor.Model);
             }
@@ -345,7 +345,7 @@ public class SettingController : BaseController<SettingController>
         _logger.LogInformation("[Custom] Save new system settings. Group: {group} ACEUserID: {ACEUserID}", group, _currentUserInfo.ACEUserID);
 
         var saveResult = await _configurationService.SetConfigurationSystemAsync(group, model, _currentUserInfo.ACEUserID).ConfigureAwait(false);
-        if (saveResult.ResultCode != ResultCode.Succeeded)
+        if (saveResult.ResultCode != ResultCode.Success)
         {
             return ResultModel<ConfigurationPage>.FailureModelResult(saveResult.ErrorCode, saveResult.Errors);
         }
@@ -383,12 +383,12 @@ public class SettingController : BaseController<SettingController>
     /// <returns>The PDF-file.</returns>
     [HttpGet("LegalDocument/{documentType}/download/{fileName}.pdf")]
     [AllowAnonymous]
-    public async Task<IActionResult> DownloadLegalDocument(LegalDocumentTypeEnum documentType = LegalDocumentTypeEnum.PrivacyPolicy)
+    public async Task<IActionResult> DownloadLegalDocument(LegalDocumentTypeEnum documentType = LegalDocumentTypeEnum.TermsOfUse)
     {
         var legalDocument = await _configurationService.GetLegalDocumentAsync(documentType, true).ConfigureAwait(false);
 
         if (legalDocument.IsNotFound || 
-            legalDocument.ResultCode == ResultCode.Failed ||
+            legalDocument.ResultCode == ResultCode.Failure ||
             legalDocument.Model.FileValue == null ||
             legalDocument.Model.FileValue.Length == 0)
         {
@@ -405,7 +405,7 @@ public class SettingController : BaseController<SettingController>
     /// <returns>The link of legal document.</returns>
     [HttpGet("LegalDocument")]
     [AllowAnonymous]
-    public async Task<ResultModel<FileData>> GetLegalDocument(LegalDocumentTypeEnum documentType = LegalDocumentTypeEnum.PrivacyPolicy)
+    public async Task<ResultModel<FileData>> GetLegalDocument(LegalDocumentTypeEnum documentType = LegalDocumentTypeEnum.TermsOfUse)
     {
         var legalDocument = await _configurationService.GetLegalDocumentAsync(documentType, false).ConfigureAwait(false);
 
@@ -428,7 +428,7 @@ public class SettingController : BaseController<SettingController>
     /// <returns>The link to PDF-file.</returns>
     [HttpPost("LegalDocument/upload")]
     [IxdalinAuthorize(UserRoleEnum.Admin)]
-    public async Task<ResultModel<FileData>> SetLegalDocument(IFormFile file, [FromForm] string documentName, [FromForm] LegalDocumentTypeEnum documentType = LegalDocumentTypeEnum.PrivacyPolicy)
+    public async Task<ResultModel<FileData>> SetLegalDocument(IFormFile file, [FromForm] string documentName, [FromForm] LegalDocumentTypeEnum documentType = LegalDocumentTypeEnum.TermsOfUse)
     {
         _logger.LogInformation("[Custom] Change legal document. DocumentType: {DocumentType} ACEUserID: {ACEUserID}", documentType, _currentUserInfo.ACEUserID);
 
@@ -441,7 +441,7 @@ public class SettingController : BaseController<SettingController>
         
         var saveResult = await _configurationService.SetLegalDocumentAsync(file, documentName, documentType).ConfigureAwait(false);
 
-        if (saveResult.ResultCode != ResultCode.Succeeded)
+        if (saveResult.ResultCode != ResultCode.Success)
         {
             return ResultModel<FileData>.FailureModelResult(ErrorCode.FileTooLarge);
         }

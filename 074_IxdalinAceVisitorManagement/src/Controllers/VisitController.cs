@@ -27,7 +27,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
     [ApiController]
     [ApiVersion("1.0")]
     [Route("api/[controller]")]
-    [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist, UserRoleEnum.Host)]
+    [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist, UserRoleEnum.Host)]
     public class VisitController : BaseController<VisitController>
     {
         private readonly IVisitService _visitService;
@@ -66,7 +66,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
 
 
         [HttpGet("GetFreeCards/{offset}/{fetch}")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public async Task<ResultModel<IList<VisitCard>>> GetFreeCards(
             int offset,
             int fetch,
@@ -80,7 +80,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
             if (resultModel.ResultCode != ResultCode.Success)
             {
                 return ResultModel<IList<VisitCard>>
-                    .FailureModelResult(ErrorCode.m0040_ACESdk_UnknowError,
+                    .FailureModelResult(ErrorCode.AceApiError,
                         resultModel.Errors.FirstOrDefault());
             }
 
@@ -88,12 +88,12 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         }
 
         [HttpPost("CheckFreeCard")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public async Task<ResultModel<CardWithVisit>> CheckFreeCard(VisitCard card)
         {
             _logger.LogInformation($"[Custom] Check free-cards. Number: {card?.CardNumber} ACEUserID: {_currentUserInfo.ACEUserID}");
             var resultModel = await _aceService
-                .CheckFreeCardAsync(new VisitCard(card?.CardNumber, card?.CodeData, card?.CodeData2))
+                .CheckFreeCardAsync(new VisitCard(card?.CardNumber, card?.CodeData, card?.CodeData2, CardTypeEnum.PlasticCard))
                 .ConfigureAwait(false);
 
             if (resultModel.IsNotFound)
@@ -119,7 +119,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         }
 
         [HttpPost("{visitId}/AssignmentCards")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public async Task<ResultModel> AssignmentCards(Guid visitId, [FromBody] IList<VisitCard> cards)
         {
             _logger.LogInformation($"[Custom] Add cards to visit. VisitId: {visitId}. Numbers: {string.Join(", ", cards?.Select(s => s.CardNumber))} ACEUserID: {_currentUserInfo.ACEUserID}");
@@ -133,11 +133,11 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
 
             if (visitResult.Model.ActiveVisitID != null && visitResult.Model.ActiveVisitID != visitId)
             {
-                return ResultModel.FailureResult(ErrorCode.c0071_VISIT_ERROR_DuplicateVisitorCard);
+                return ResultModel.FailureResult(ErrorCode.TwoActiveVisit);
             }
 
             var cardUnassignmentResult = await DeassignmentCards(cards).ConfigureAwait(false);
-            if (cardUnassignmentResult.ResultCode != ResultCode.Success && cardUnassignmentResult.ErrorCode != ErrorCode.m0073_VISIT_ERROR_UnassignThisCardFirst)
+            if (cardUnassignmentResult.ResultCode != ResultCode.Success && cardUnassignmentResult.ErrorCode != ErrorCode.CardAlreadyWasDeassigned)
                 return cardUnassignmentResult;
 
             ResultModel<VisitShort> result = null;
@@ -212,7 +212,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                                     CompanyName = visit.CompanyName,
                                     ExpDepartureDate = visit.ExpDeparture,
                                     HostEmail = visit.HostEmail,
-                                    EmailTemplateType = EmailTemplateTypeEnum.CorrectionCheckInByReceptionist,
+                                    EmailTemplateType = EmailTemplateTypeEnum.InformHostAboutCheckin,
                                     LocalizedParameters = GetEmailTemplateLocalizedParameters()
                                 }, dateTimeFormat);
 
@@ -236,17 +236,17 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
             {
                 var notFoundCards = ResultModel.FailureResult(
                     aceResult.Errors.Any(c => c.Contains("CARDS"))
-                        ? ErrorCode.c0072_VISIT_ERROR_CardNotFound
-                        : ErrorCode.c0074_VISIT_ERROR_VisitorNotFound);
+                        ? ErrorCode.CardNotFound
+                        : ErrorCode.AMSVisitorNotFound);
                 notFoundCards.IsNotFound = true;
                 return notFoundCards;
             }
 
-            return ResultModel.FailureResult(ErrorCode.c0075_VISIT_ERROR_CardAssignmentFailed);
+            return ResultModel.FailureResult(ErrorCode.AMS_NOT_AssignmentCards);
         }
 
         [HttpPost("DeassignmentCards")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public async Task<ResultModel> DeassignmentCards([FromBody] IList<VisitCard> cards)
         {
             _logger.LogInformation($"[Custom] Remove cards from all visits. Numbers: {string.Join(", ", cards?.Select(s => s.CardNumber))}" +
@@ -276,14 +276,14 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                 await _hubContext.Clients.All.SendAsync("visitUpdated").ConfigureAwait(false);
                 if(resultDeassignmentCard.Model.Count == 0)
                 {
-                    var failureResult = ResultModel.FailureResult(ErrorCode.m0073_VISIT_ERROR_UnassignThisCardFirst);
+                    var failureResult = ResultModel.FailureResult(ErrorCode.CardAlreadyWasDeassigned);
                     failureResult.IsNotFound = true;
                     return failureResult;
                 }
                 return resultDeassignmentCard;
             }
 
-            return ResultModel.FailureResult(ErrorCode.m0040_ACESdk_UnknowError,
+            return ResultModel.FailureResult(ErrorCode.AceApiError,
                 resultDeassignmentCard.Errors.FirstOrDefault());
         }
 
@@ -307,12 +307,12 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         {
             if (model == null)
             {
-                return ResultModel<string>.FailureModelResult(ErrorCode.c0051_VISIT_ERROR_ModelIsNull);
+                return ResultModel<string>.FailureModelResult(ErrorCode.ArgumentIsNull);
             }
 
             if (_currentUserInfo.IsAceApiError)
             {
-                return ResultModel<string>.FailureModelResult(ErrorCode.m0040_ACESdk_UnknowError, _currentUserInfo.AceApiError);
+                return ResultModel<string>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
             }
             _logger.LogInformation($"[Custom] Self registration. UniqueID: {model.VisitorUniqueID} ACEUserID: {_currentUserInfo.ACEUserID}");
 
@@ -340,12 +340,12 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
 
                 if (foundVisitor.IsNotFound)
                 {
-                    return ResultModel<string>.FailureModelResult(ErrorCode.c0052_VISIT_ERROR_ModelNotFound);
+                    return ResultModel<string>.FailureModelResult(ErrorCode.ItemNotFound);
                 }
 
                 if (model.ActiveVisitID != null && model.VisitID == model.ActiveVisitID)
                 {
-                    return ResultModel<string>.FailureModelResult(ErrorCode.c0057_VISIT_ERROR_DuplicateUid);
+                    return ResultModel<string>.FailureModelResult(ErrorCode.ErrorGeneral);
                 }
             }
 
@@ -381,7 +381,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
 
                 if (visitID.IsNotFound)
                 {
-                    return ResultModel<string>.FailureModelResult(ErrorCode.c0052_VISIT_ERROR_ModelNotFound);
+                    return ResultModel<string>.FailureModelResult(ErrorCode.ItemNotFound);
                 }
 
                 if (!string.IsNullOrEmpty(modelEdit.Model.ACEVisitorID))
@@ -407,7 +407,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
             }
 
             return ResultModel<string>.FailureModelResult(
-                ErrorCode.m0040_ACESdk_UnknowError,
+                ErrorCode.AceApiError,
                 modelEdit.Errors.FirstOrDefault());
         }
 
@@ -498,7 +498,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
             if (fieldAccess.HaveAccessToField("VisitorNDADialogEnabled"))
             {
                 var actualLegalDocument = await _configurationService
-                    .GetLegalDocumentAsync(LegalDocumentTypeEnum.NonDisclosureAgreements, true)
+                    .GetLegalDocumentAsync(LegalDocumentTypeEnum.NonDisclosureAgreement, true)
                     .ConfigureAwait(false);
 
                 if (actualLegalDocument.ResultCode == ResultCode.Success && !actualLegalDocument.IsNotFound)
@@ -541,13 +541,13 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         {
             if (model == null)
             {
-                return ResultModel<Guid>.FailureModelResult(ErrorCode.c0051_VISIT_ERROR_ModelIsNull);
+                return ResultModel<Guid>.FailureModelResult(ErrorCode.ArgumentIsNull);
             }
 
             _logger.LogInformation($"[Custom] Create/Edit visit. VisitId: {model.VisitID}. Cards: {string.Join(", ", model.Cards.Select(s => s.CardNumber))} ACEUserID: {_currentUserInfo.ACEUserID}");
             if (_currentUserInfo.IsAceApiError)
             {
-                return ResultModel<Guid>.FailureModelResult(ErrorCode.m0040_ACESdk_UnknowError, _currentUserInfo.AceApiError);
+                return ResultModel<Guid>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
             }
 
             if (_currentUserInfo.UserRole == UserRoleEnum.Host)
@@ -582,7 +582,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                     }
                 }
 
-                return ResultModel<Guid>.FailureModelResult(ErrorCode.c0076_VISIT_ERROR_Conflicts, message);
+                return ResultModel<Guid>.FailureModelResult(ErrorCode.DuplicateVisit, message);
             }
 
             var activeVisitID = checkDuplicates.Model?.Visitor?.ActiveVisitID;
@@ -590,9 +590,9 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
             if (activeVisitID != null && activeVisitID != model.VisitID)
             {
                 if (model.Cards.Any() ||
-                    (model.TempCards.Any() && model.StatusApproveID == (int)ApproveStatusEnum.Approved))
+                    (model.TempCards.Any() && model.StatusApproveID == (int)StatusApproveEnum.Approve))
                 {
-                    return ResultModel<Guid>.FailureModelResult(ErrorCode.c0071_VISIT_ERROR_DuplicateVisitorCard);
+                    return ResultModel<Guid>.FailureModelResult(ErrorCode.TwoActiveVisit);
                 }
             }
 
@@ -609,7 +609,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                     (visitShort.Model.IsReadonly) ||
                     (_currentUserInfo.UserRole == UserRoleEnum.Host && visitShort.Model.ACEHostPersonID != _currentUserInfo.ACEPersonID))
                 {
-                    var notFound = ResultModel<Guid>.FailureModelResult(ErrorCode.c0052_VISIT_ERROR_ModelNotFound);
+                    var notFound = ResultModel<Guid>.FailureModelResult(ErrorCode.ItemNotFound);
                     notFound.IsNotFound = true;
                     return notFound;
                 }
@@ -666,12 +666,12 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                 }
 
                 if (model.StatusApproveID != null &&
-                    model.StatusApproveID != (int)ApproveStatusEnum.Pending &&
+                    model.StatusApproveID != (int)StatusApproveEnum.Waiting &&
                     statusApproveCheckBlack != model.StatusApproveID &&
                     visitID.ResultCode == ResultCode.Success)
                 {
                     await _visitService
-                        .ApproveDenyAsync(visitID.Model, model.StatusApproveID == (int)ApproveStatusEnum.Approved, _currentUserInfo.ACEUserID);
+                        .ApproveDenyAsync(visitID.Model, model.StatusApproveID == (int)StatusApproveEnum.Approve, _currentUserInfo.ACEUserID);
                 }
 
                 var emailTypeForSend = new List<EmailTemplateTypeEnum>();
@@ -700,7 +700,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                             {
                                 if (_visitService.ShouldSendEmailToHostAboutCheckin(oldData?.Model, visit?.Model))
                                 {
-                                    emailTypeForSend.Add(EmailTemplateTypeEnum.CorrectionCheckInByReceptionist);
+                                    emailTypeForSend.Add(EmailTemplateTypeEnum.InformHostAboutCheckin);
                                 }
                             }
 
@@ -710,7 +710,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                                     .ConfigureAwait(false);
                             }
 
-                            if (model.StatusApproveID == (int)ApproveStatusEnum.Approved)
+                            if (model.StatusApproveID == (int)StatusApproveEnum.Approve)
                             {
                                 await _visitService.RemoveTempCards(visitID.Model, _currentUserInfo.ACEUserID).ConfigureAwait(false);
                             }
@@ -735,7 +735,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                         }
                         else
                         {
-                            return ResultModel<Guid>.FailureModelResult(ErrorCode.c0075_VISIT_ERROR_CardAssignmentFailed);
+                            return ResultModel<Guid>.FailureModelResult(ErrorCode.AMS_NOT_AssignmentCards);
                         }
                     }
                 }
@@ -756,7 +756,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
 
                 if (model.SentEmailInvitationToVisitor)
                 {
-                    emailTypeForSend.Add(EmailTemplateTypeEnum.InvitationVisitor);
+                    emailTypeForSend.Add(EmailTemplateTypeEnum.InviteVisitor);
                 }
 
                 if (emailTypeForSend.Count > 0)
@@ -770,7 +770,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                         {
                             var resultEmailInvitation = await _emailTemplateService
                                 .SendEmailByTemplateOption(
-                                    emailType == EmailTemplateTypeEnum.CorrectionCheckInByReceptionist
+                                    emailType == EmailTemplateTypeEnum.InformHostAboutCheckin
                                         ? modelEdit.Model.HostEmail
                                         : visitInfo.Email,
                                     culture,
@@ -828,7 +828,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                                       result.Model.ACEHostPersonID != _currentUserInfo.ACEPersonID))
             {
                 result = ResultModel<VisitFull>
-                    .SuccessModelResult(null, ErrorCode.c0052_VISIT_ERROR_ModelNotFound);
+                    .SuccessModelResult(null, ErrorCode.ItemNotFound);
                 result.IsNotFound = true;
                 return result;
             }
@@ -876,11 +876,11 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                 {
                     if (result.IsNotFound)
                     {
-                        return ResultModel<VisitFull>.FailureModelResult(ErrorCode.m0041_ACESdk_ModelNotFound);
+                        return ResultModel<VisitFull>.FailureModelResult(ErrorCode.AceApiVisitorIdNotFound);
                     }
 
                     return ResultModel<VisitFull>.FailureModelResult(
-                        ErrorCode.m0040_ACESdk_UnknowError,
+                        ErrorCode.AceApiError,
                         result.Errors.FirstOrDefault());
                 }
 
@@ -898,7 +898,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
             if (visitor.ResultCode == ResultCode.Success)
             {
                 var actualNdaDocument = await _configurationService
-                    .GetLegalDocumentAsync(LegalDocumentTypeEnum.NonDisclosureAgreements, false)
+                    .GetLegalDocumentAsync(LegalDocumentTypeEnum.NonDisclosureAgreement, false)
                     .ConfigureAwait(false);
                 
                 if (actualNdaDocument.ResultCode == ResultCode.Success && !actualNdaDocument.IsNotFound)
@@ -924,7 +924,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         }
 
         [HttpPost("GetByVisitor")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public Task<ResultModel<List<VisitShort>>> GetByVisitor([FromBody] FilterControlPrevious filter)
         {
             _logger.LogInformation($"[Custom] Get list of visits by visitor. VisitorID: {filter?.VisitorID}. ACEUserID: {_currentUserInfo.ACEUserID}");
@@ -932,13 +932,13 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         }
 
         [HttpPost("{visitId}/ApproveDeny")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public async Task<ResultModel> ApproveDeny(Guid visitId, [FromBody] bool isApprove)
         {
             _logger.LogInformation($"[Custom] Approve/Deny visit. VisitId: {visitId}. IsApprove {isApprove} ACEUserID: {_currentUserInfo.ACEUserID}");
             if (_currentUserInfo.IsAceApiError)
             {
-                return ResultModel.FailureResult(ErrorCode.m0040_ACESdk_UnknowError, _currentUserInfo.AceApiError);
+                return ResultModel.FailureResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
             }
 
             var visit = await _visitService.ApproveDenyAsync(visitId, isApprove, _currentUserInfo.ACEUserID);
@@ -955,14 +955,14 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         }
 
         [HttpPost("{visitId}/ToBlacklist")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public async Task<ResultModel> ToBlacklist(Guid visitId, [FromBody] string reason)
         {
             _logger.LogInformation($"[Custom] Add to blacklist visit. VisitId: {visitId}. ACEUserID: {_currentUserInfo.ACEUserID}");
 
             if (_currentUserInfo.IsAceApiError)
             {
-                return ResultModel<IList<Person>>.FailureModelResult(ErrorCode.m0040_ACESdk_UnknowError, _currentUserInfo.AceApiError);
+                return ResultModel<IList<Person>>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
             }
 
             var result = await _visitService
@@ -998,14 +998,14 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         }
 
         [HttpPost("{visitId}/RemoveBlacklist")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public async Task<ResultModel> RemoveBlacklist(Guid visitId, bool isExempt)
         {
             _logger.LogInformation($"[Custom] Remove from blacklist visit. VisitId: {visitId}. Is exempt {isExempt} ACEUserID: {_currentUserInfo.ACEUserID}");
 
             if (_currentUserInfo.IsAceApiError)
             {
-                return ResultModel<IList<Person>>.FailureModelResult(ErrorCode.m0040_ACESdk_UnknowError, _currentUserInfo.AceApiError);
+                return ResultModel<IList<Person>>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
             }
 
             var result = await _visitService.RemoveBlacklistAsync(visitId, isExempt, _currentUserInfo.ACEUserID).ConfigureAwait(false);
@@ -1028,14 +1028,14 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         }
 
         [HttpPost("{visitId}/HideInfoMessage")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public async Task<ResultModel> HideInfoMessage(Guid visitId, [FromBody] int infoMessageTypeID)
         {
             _logger.LogInformation($"[Custom] Hide informational message from visit . VisitId: {visitId}. MessageTypeID {infoMessageTypeID} ACEUserID: {_currentUserInfo.ACEUserID}");
 
             if (_currentUserInfo.IsAceApiError)
             {
-                return ResultModel<IList<Person>>.FailureModelResult(ErrorCode.m0040_ACESdk_UnknowError, _currentUserInfo.AceApiError);
+                return ResultModel<IList<Person>>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
             }
 
             var result = await _visitService.HideInfoMessage(visitId, infoMessageTypeID, _currentUserInfo.ACEUserID).ConfigureAwait(false);
@@ -1049,13 +1049,13 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         }
 
         [HttpPost("BulkDelete")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public async Task<ResultModel> BulkDelete([FromBody] List<Guid> visitIds)
         {
             _logger.LogInformation($"[Custom] Delete visits. VisitIds: {String.Join(',', visitIds)}. ACEUserID: {_currentUserInfo.ACEUserID}");
             if (_currentUserInfo.IsAceApiError)
             {
-                return ResultModel.FailureResult(ErrorCode.m0040_ACESdk_UnknowError, _currentUserInfo.AceApiError);
+                return ResultModel.FailureResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
             }
 
             var visitsForDeleteResult = await _visitService
@@ -1073,7 +1073,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
             if (visits.Count == 0)
             {
                 return ResultModel
-                    .FailureResult(ErrorCode.c0101_VISIT_ERROR_VisitsNotFound);
+                    .FailureResult(ErrorCode.BulkDeleteNotFound);
             }
 
             for (int i = visits.Count - 1; i >= 0; i--)
@@ -1121,39 +1121,39 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
             if (visitIds.Count > 0 && visits.Count == 0)
             {
                 return ResultModel
-                    .FailureResult(ErrorCode.c0104_VISIT_ERROR_VisitsCannotBeDeleted);
+                    .FailureResult(ErrorCode.BulkDeleteUnable);
             }
 
             await _hubContext.Clients.All.SendAsync("visitUpdated").ConfigureAwait(false);
 
             if (visitIds.Count != visits.Count)
             {
-                return ResultModel.SuccessResult(ErrorCode.c0103_VISIT_ERROR_VisitsCannotBeDeleted)
+                return ResultModel.SuccessResult(ErrorCode.BulkDeleteWarning)
                                     .Also(res => res.Errors = new List<string> { visits.Count.ToString(), visitIds.Count.ToString() });
             }
             else
             {
-                return ResultModel.SuccessResult(ErrorCode.c0102_VISIT_ERROR_VisitsDeleted)
+                return ResultModel.SuccessResult(ErrorCode.BulkDeleteSuccessful)
                                     .Also(res => res.Errors = new List<string> { visits.Count.ToString() });
             }
         }
 
         [HttpGet("{visitId}/Delete")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public async Task<ResultModel> Delete(Guid visitId)
         {
             _logger.LogInformation($"[Custom] Delete visit. VisitId: {visitId}. ACEUserID: {_currentUserInfo.ACEUserID}");
             var visit = await _visitService.GetAsync(visitId).ConfigureAwait(false);
             if (visit.IsNotFound || visit.Model.IsReadonly || visit.Model.ActiveVisitID == visitId)
             {
-                var notFound = ResultModel.FailureResult(ErrorCode.c0052_VISIT_ERROR_ModelNotFound);
+                var notFound = ResultModel.FailureResult(ErrorCode.ItemNotFound);
                 notFound.IsNotFound = true;
                 return notFound;
             }
 
             if (_currentUserInfo.IsAceApiError)
             {
-                return ResultModel<IList<Person>>.FailureModelResult(ErrorCode.m0040_ACESdk_UnknowError, _currentUserInfo.AceApiError);
+                return ResultModel<IList<Person>>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
             }
 
             var result = await _visitService.DeleteAsync(visitId, _currentUserInfo.ACEUserID).ConfigureAwait(false);
@@ -1176,14 +1176,14 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         }
 
         [HttpPost("DeleteVisitor")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public async Task<ResultModel> DeleteVisitor([FromBody] Guid visitorId)
         {
             _logger.LogInformation($"[Custom] Delete visitor. visitorId: {visitorId}. ACEUserID: {_currentUserInfo.ACEUserID}");
 
             if (_currentUserInfo.IsAceApiError)
             {
-                return ResultModel.FailureResult(ErrorCode.m0040_ACESdk_UnknowError, _currentUserInfo.AceApiError);
+                return ResultModel.FailureResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
             }
 
             var visitorDeleteResult = await _visitService.DeleteVisitorAsync(visitorId, _currentUserInfo.ACEUserID).ConfigureAwait(false);
@@ -1201,7 +1201,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                 await _mobileAccessService.ReAssignmentCardsAsync(visitorId: visitorId).ConfigureAwait(false);
             }
 
-            var result = visitorDeleteResult.ResultCode == ResultCode.Success ? ResultModel.SuccessResult() : ResultModel.FailureResult(ErrorCode.c0054_VISIT_ERROR_VisitorNotDeletedPartially);
+            var result = visitorDeleteResult.ResultCode == ResultCode.Success ? ResultModel.SuccessResult() : ResultModel.FailureResult(ErrorCode.AnError);
 
             await _hubContext.Clients.All.SendAsync("visitUpdated").ConfigureAwait(false);
 
@@ -1225,13 +1225,13 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
         }
 
         [HttpPost("Export")]
-        [IxdalinAuthorize(UserRoleEnum.Administrator, UserRoleEnum.Receptionist)]
+        [IxdalinAuthorize(UserRoleEnum.Admin, UserRoleEnum.Receptionist)]
         public async Task<FileStreamResult> Export([FromBody] ExportControlVisitRequest request, CancellationToken cancellationToken)
         {
             _logger.LogInformation($"[Custom] Export visits. ACEUserID: {_currentUserInfo.ACEUserID}");
             var offset = new TimeSpan(0, request.Offset, 0);
             var currentDateTime = DateTimeOffset.Now.ToOffset(offset).ToString("yyyyMMdd-hhmmss");
-            var extension = request.ExportType == ExportEnum.CSV ? "csv" : "xlsx";
+            var extension = request.ExportType == ExportEnum.ExportToExcel ? "xlsx" : "csv";
             var fileName = $"visitormanagement-{currentDateTime}.{extension}";
             var mimeType = "application/octet-stream";
 

@@ -141,7 +141,9 @@ namespace Ixdalin.Ace.VisitorManagement.Common.Enums
         BulkDeleteSuccessful = 102,
         BulkDeleteWarning = 103,
         BulkDeleteUnable = 104,
-        FileCanNotBeEmpty = 105
+        FileCanNotBeEmpty = 105,
+        FileTooLarge = 106,
+        FileExtensionNotAllowed = 107
 
         #endregion
     }
