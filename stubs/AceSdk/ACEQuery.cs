@@ -1,6 +1,6 @@
 // Stand-in for the ACE SDK (W32_ACEInterface): ACEQuery, a read-only SELECT (or a whole SELECT statement) on the access engine's tables.
 // The callers write the clauses in SQL Server's dialect; the few T-SQL forms they use (TOP n, N'..',
-// ISNULL, CONVERT(VARCHAR[(max)], x, style), + on strings, OFFSET n ROWS FETCH NEXT m ROWS ONLY) are turned into SQLite's
+// ISNULL, CAST('date' AS datetime), CONVERT(VARCHAR[(max)], x, style), + on strings, OFFSET n ROWS FETCH NEXT m ROWS ONLY) are turned into SQLite's
 // before the engine runs the query.
 using System;
 using System.Collections.Generic;
@@ -134,6 +134,8 @@ public class ACEQuery : IDisposable
     {
         sql = Regex.Replace(sql, @"(?<![\w'])N'", "'");
         sql = Regex.Replace(sql, @"\bISNULL\s*\(", "IFNULL(", RegexOptions.IgnoreCase);
+        // A date literal cast to datetime stays the text it is (SQLite would turn it into a number).
+        sql = Regex.Replace(sql, @"\bCAST\s*\(\s*('[^']*')\s+AS\s+datetime\s*\)", "$1", RegexOptions.IgnoreCase);
         sql = Regex.Replace(sql, @"(?<=[)'])\s*\+\s*(?=['\[(A-Za-z])", " || ");
         int start;
         while ((start = Regex.Match(sql, @"\bCONVERT\s*\(\s*VARCHAR\s*(\(\s*max\s*\)\s*)?,", RegexOptions.IgnoreCase) is var m && m.Success ? m.Index : -1) >= 0)

@@ -25,7 +25,7 @@ using Microsoft.Extensions.Logging;
 /// <seealso cref="BaseController{DocumentTemplateController}" />
 [ApiVersion("1.0")]
 [Route("api/[controller]")]
-[ApiController, IxdalinAuthorize(userRoles: new UserRoleEnum[] { UserRoleEnum.Host, UserRoleEnum.Receptionist, UserRoleEnum.Visitor })]
+[ApiController, IxdalinAuthorize(userRoles: new UserRoleEnum[] { UserRoleEnum.Admin, UserRoleEnum.Receptionist, UserRoleEnum.Visitor })]
 public class DocumentTemplateController : BaseController<DocumentTemplateController>
 {
     /// <summary>
@@ -60,7 +60,7 @@ public class DocumentTemplateController : BaseController<DocumentTemplateControl
     /// <param name="templateType">Type of the template.</param>
     /// <returns>Task&lt;FileData&gt;.</returns>
     [HttpGet("Template/{templateType}")]
-    [IxdalinAuthorize(userRoles: UserRoleEnum.Host)]
+    [IxdalinAuthorize(userRoles: UserRoleEnum.Admin)]
     public async Task<ResultModel<FileData>> GetTemplate(Guid? fileId, DocumentTemplateTypeEnum templateType)
     {
         // The class attribute admits HR, reception and visitors; the method attribute narrows this
@@ -74,7 +74,7 @@ public class DocumentTemplateController : BaseController<DocumentTemplateControl
     /// <param name="file"></param>
     /// <returns>Task&lt;ResultModel&lt;FileData&gt;&gt;.</returns>
     [HttpPost("Save")]
-    [IxdalinAuthorize(userRoles: UserRoleEnum.Host)]
+    [IxdalinAuthorize(userRoles: UserRoleEnum.Admin)]
     public async Task<ResultModel<FileData>> SaveCustomTemplate([FromForm] IFormFile file)
     {
         // The form file is passed through as received; any checks on its type or size are left to
@@ -89,7 +89,7 @@ public class DocumentTemplateController : BaseController<DocumentTemplateControl
     /// <param name="templateType">Type of the template.</param>
     /// <returns>Task.</returns>
     [HttpGet("Download/{templateType}/{fileId:guid}")]
-    [IxdalinAuthorize(userRoles: UserRoleEnum.Host)]
+    [IxdalinAuthorize(userRoles: UserRoleEnum.Admin)]
     public async Task<IActionResult> Download(Guid? fileId, DocumentTemplateTypeEnum templateType)
     {
         // The route constraint means fileId is always a non-null Guid here, unlike in GetTemplate
