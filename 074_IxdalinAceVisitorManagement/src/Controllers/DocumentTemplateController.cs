@@ -75,7 +75,7 @@ public class DocumentTemplateController : BaseController<DocumentTemplateControl
     /// <returns>Task&lt;ResultModel&lt;FileData&gt;&gt;.</returns>
     [HttpPost("Save")]
     [IxdalinAuthorize(userRoles: UserRoleEnum.Admin)]
-    public async Task<ResultModel<FileData>> SaveCustomTemplate([FromForm] IFormFile file)
+    public async Task<ResultModel<FileData>> SaveCustomTemplate(IFormFile file)
     {
         // The form file is passed through as received; any checks on its type or size are left to
         // the service.

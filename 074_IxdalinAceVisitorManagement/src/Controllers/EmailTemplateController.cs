@@ -63,7 +63,7 @@ public class EmailTemplateController : BaseController<EmailTemplateController>
     /// </summary>
     [HttpPost("SaveAll")]
     public Task<ResultModel> SaveAll(
-            [FromForm] IFormFileCollection files, [FromForm(Name = "items")] IEnumerable<EmailTemplateFull> items)
+            IFormFileCollection files, [FromForm(Name = "items")] IEnumerable<EmailTemplateFull> items)
     {
         // Files and template metadata come from the same multipart form, and the metadata field
         // must be named "items".
@@ -91,7 +91,7 @@ public class EmailTemplateController : BaseController<EmailTemplateController>
     /// Send a test email
     /// </summary>
     [HttpPost("SentTestEmail")]
-    public async Task<ResultModel> SentTestEmail([FromForm(Name = "file")] IFormFile file, [FromForm(Name = "item")] EmailTemplateTestReceiver item)
+    public async Task<ResultModel> SentTestEmail(IFormFile file, [FromForm(Name = "item")] EmailTemplateTestReceiver item)
     {
         // Checks run in this order: a missing item, then the current user's Ace API error. Both
         // come before any configuration or service call.
