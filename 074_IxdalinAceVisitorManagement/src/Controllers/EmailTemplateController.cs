@@ -24,7 +24,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers;
 [ApiController]
 [ApiVersion("1.0")]
 [Route("api/[controller]")]
-[IxdalinAuthorize(new[] { UserRoleEnum.Administrator})]
+[IxdalinAuthorize(new[] { UserRoleEnum.Admin})]
 public class EmailTemplateController : BaseController<EmailTemplateController>
 {
 
@@ -63,7 +63,7 @@ public class EmailTemplateController : BaseController<EmailTemplateController>
     /// </summary>
     [HttpPost("SaveAll")]
     public Task<ResultModel> SaveAll(
-            [FromForm] IFormFileCollection files, [FromForm(Name = "items")] IEnumerable<EmailTemplateFull> items)
+            IFormFileCollection files, [FromForm(Name = "items")] IEnumerable<EmailTemplateFull> items)
     {
         // Files and template metadata come from the same multipart form, and the metadata field
         // must be named "items".
@@ -91,18 +91,18 @@ public class EmailTemplateController : BaseController<EmailTemplateController>
     /// Send a test email
     /// </summary>
     [HttpPost("SentTestEmail")]
-    public async Task<ResultModel> SentTestEmail([FromForm(Name = "file")] IFormFile file, [FromForm(Name = "item")] EmailTemplateTestReceiver item)
+    public async Task<ResultModel> SentTestEmail(IFormFile file, [FromForm(Name = "item")] EmailTemplateTestReceiver item)
     {
         // Checks run in this order: a missing item, then the current user's Ace API error. Both
         // come before any configuration or service call.
         if (item is null)
         {
-            return ResultModel<Guid>.FailureModelResult(ErrorCode.NoSelectedItems);
+            return ResultModel<Guid>.FailureModelResult(ErrorCode.ArgumentIsNull);
         }
 
         if (_currentUserInfo.IsAceApiError)
         {
-            return ResultModel<Guid>.FailureModelResult(ErrorCode.CallAceApiFailure, _currentUserInfo.AceApiError);
+            return ResultModel<Guid>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
         }
 
         CultureInfo currentCulture = GetLanguage();
@@ -121,12 +121,12 @@ public class EmailTemplateController : BaseController<EmailTemplateController>
         // A null option is rejected before the user's Ace API error is checked.
         if (option is null)
         {
-            return ResultModel<Guid>.FailureModelResult(ErrorCode.NoSelectedItems);
+            return ResultModel<Guid>.FailureModelResult(ErrorCode.ArgumentIsNull);
         }
 
         if (_currentUserInfo.IsAceApiError)
         {
-            return ResultModel<Guid>.FailureModelResult(ErrorCode.CallAceApiFailure, _currentUserInfo.AceApiError);
+            return ResultModel<Guid>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
         }
 
         return await _emailTemplateService.SmtpSendingTestEmail(option, GetLanguage());
