@@ -5,12 +5,12 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model
 
     public interface IProgressReporterFactory
     {
-        IProgressReporter CreateProgressReporter(string operationDescription);
+        Foundation.IProgressReporter CreateProgressReporter(string operationDescription);
 
         /// <summary>
         /// Each reporter maps to a double weight, which sets its share of the combined progress.
         /// </summary>
-        IProgressReporter CreateMultiOperationProgressReporter(
-            Dictionary<IProgressReporter, double> reporters);
+        Foundation.IProgressReporter CreateMultiOperationProgressReporter(
+            Dictionary<Foundation.IProgressReporter, double> reporters);
     }
 }

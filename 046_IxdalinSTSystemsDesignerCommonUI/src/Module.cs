@@ -1,0 +1,24 @@
+using Autofac;
+using Ixdalin.ST.SystemsDesigner.Common.Model;
+using Ixdalin.ST.SystemsDesigner.Common.UI.ErrorHandling;
+using Ixdalin.ST.SystemsDesigner.Common.UI.TextResources;
+using Ixdalin.ST.SystemsDesigner.Foundation;
+
+namespace Ixdalin.ST.SystemsDesigner.Common.UI
+{
+    /// <summary>
+    /// Registers the common UI services: the error list (view model and its viewer provider) and
+    /// the progress reporters shown by popups.
+    /// </summary>
+    public class Module : Autofac.Module
+    {
+        protected override void Load(ContainerBuilder builder)
+        {
+            builder.RegisterType<ErrorsViewModel>().AsSelf().SingleInstance();
+            builder.RegisterType<ErrorsViewProvider>().As<IModelErrorsViewerProvider>().SingleInstance();
+            builder.RegisterType<ProgressReporterFactory>().As<IProgressReporterFactory>().SingleInstance();
+            builder.RegisterInstance(new ResourceRegistrator(Resources.ResourceManager));
+            base.Load(builder);
+        }
+    }
+}
