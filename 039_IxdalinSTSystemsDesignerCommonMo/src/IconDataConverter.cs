@@ -11,6 +11,8 @@ using System.Windows.Shapes;
 
 namespace Ixdalin.ST.SystemsDesigner.Common.Model.UI
 {
+    using Transform = System.Windows.Media.Transform;
+
     public class IconDataConverter : IValueConverter
     {
         private const string DefaultForeground = "#000000";

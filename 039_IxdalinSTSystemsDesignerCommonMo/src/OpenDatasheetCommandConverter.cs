@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Data;
 using Ixdalin.ST.SystemsDesigner.Common.PIM;
 using Ixdalin.ST.SystemsDesigner.Common.UI;
@@ -19,7 +20,11 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.UI
                      () =>
                      {
                          selector.SelectedNode.RuntimeContext.Logger.UserAction("Open DataSheet");
-                         string link = selector.NodeInfo.LinkToDataSheet;
+                         // The info provider lists the datasheet among the node's documents under
+                         // "DataSheetUrl"; a product without one has no link.
+                         var documents = selector.NodeInfo.Documents;
+                         string link = new[] { documents.DefaultDocument }.Concat(documents.ListOfDocuments)
+                             .FirstOrDefault(d => d.DocumentName == nameof(NodeDocumentItems.DataSheetUrl))?.DocumentLink ?? string.Empty;
                          // The field may hold several datasheet links separated by ';'. For
                          // example "a.pdf;;b.pdf" splits into three entries, and the empty middle
                          // one is skipped below.
