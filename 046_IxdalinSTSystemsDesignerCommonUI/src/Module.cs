@@ -8,7 +8,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
 {
     /// <summary>
     /// Registers the common UI services: the error list (view model and its viewer provider) and
-    /// the progress reporters shown by popups.
+    /// the popups (content popups, progress reporters).
     /// </summary>
     public class Module : Autofac.Module
     {
@@ -16,6 +16,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
         {
             builder.RegisterType<ErrorsViewModel>().AsSelf().SingleInstance();
             builder.RegisterType<ErrorsViewProvider>().As<IModelErrorsViewerProvider>().SingleInstance();
+            builder.RegisterType<PopupModelProvider>().As<IPopupModelProvider>().SingleInstance();
             builder.RegisterType<ProgressReporterFactory>().As<IProgressReporterFactory>().SingleInstance();
             builder.RegisterInstance(new ResourceRegistrator(Resources.ResourceManager));
             base.Load(builder);
