@@ -7,6 +7,7 @@ using System.Windows.Media;
 using Ixdalin.ST.SystemsDesigner.Common.Model;
 using Ixdalin.ST.SystemsDesigner.Common.UI.Model;
 using Ixdalin.ST.SystemsDesigner.Foundation;
+using static Ixdalin.ST.SystemsDesigner.Common.UI.Utilities.VisualTreeUtilities;
 
 namespace Ixdalin.ST.SystemsDesigner.Common.Output.UI.DrawingExport;
 
