@@ -18,6 +18,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
             builder.RegisterType<ErrorsViewProvider>().As<IModelErrorsViewerProvider>().SingleInstance();
             builder.RegisterType<PopupModelProvider>().As<IPopupModelProvider>().SingleInstance();
             builder.RegisterType<ProgressReporterFactory>().As<IProgressReporterFactory>().SingleInstance();
+            builder.RegisterXaml(this, "Popups.xaml");
+            builder.RegisterXaml(this, "ErrorHandling/ErrorsView.xaml");
             builder.RegisterInstance(new ResourceRegistrator(Resources.ResourceManager));
             base.Load(builder);
         }
