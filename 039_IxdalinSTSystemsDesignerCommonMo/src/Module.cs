@@ -1,4 +1,5 @@
 using Autofac;
+using Ixdalin.ST.SystemsDesigner.Common.UI;
 using Ixdalin.ST.SystemsDesigner.Foundation;
 using Resources = Ixdalin.ST.SystemsDesigner.Common.Model.UI.TextResources.Resources;
 
@@ -14,6 +15,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.UI
         {
             builder.AddType<BomViewProvider>().As<IBomViewProvider>();
             builder.AddType<BomRepresentation>().As<IProjectConfigurationView>().WithMetadata<OrderedMetadata>(m => m.For(s => s.Order, 50));
+            builder.RegisterXaml(this, "BomView.xaml");
             builder.RegisterInstance(new ResourceRegistrator(Resources.ResourceManager));
             base.Load(builder);
         }

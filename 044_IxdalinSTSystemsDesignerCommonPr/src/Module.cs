@@ -1,4 +1,5 @@
 using Autofac;
+using Ixdalin.ST.SystemsDesigner.Common.UI;
 using Ixdalin.ST.SystemsDesigner.Foundation;
 using Resources = Ixdalin.ST.SystemsDesigner.Common.Projects.UI.TextResources.Resources;
 
@@ -15,6 +16,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Projects.UI
             builder.RegisterType<UserInteractionService>().As<IUserInteractionService>().SingleInstance();
             builder.RegisterType<RecentProjectsViewModel>().AsSelf().SingleInstance();
             builder.RegisterType<RecentProjectViewModel>().AsSelf();
+            builder.RegisterXaml(this, "RecentProjectsView.xaml");
             builder.RegisterInstance(new ResourceRegistrator(Resources.ResourceManager));
             base.Load(builder);
         }
