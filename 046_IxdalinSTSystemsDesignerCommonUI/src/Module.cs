@@ -16,6 +16,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
         {
             builder.RegisterType<ErrorsViewModel>().AsSelf().SingleInstance();
             builder.RegisterType<ErrorsViewProvider>().As<IModelErrorsViewerProvider>().SingleInstance();
+            builder.AddType<ClipboardService>().As<IClipboardService>();
             builder.RegisterType<PopupModelProvider>().As<IPopupModelProvider>().SingleInstance();
             builder.RegisterType<ProgressReporterFactory>().As<IProgressReporterFactory>().SingleInstance();
             builder.RegisterXaml(this, "Popups.xaml");

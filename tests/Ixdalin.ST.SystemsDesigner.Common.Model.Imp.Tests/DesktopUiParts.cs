@@ -8,21 +8,6 @@ using Ixdalin.ST.SystemsDesigner.Foundation;
 namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
 {
     /// <summary>
-    /// Test double: the clipboard service belongs to the desktop UI, whose module is not part of
-    /// these tests; the runtime context only hands it on.
-    /// </summary>
-    internal sealed class NoClipboard : IClipboardService
-    {
-        public void SetData(Node node)
-        {
-        }
-
-        public bool Contains(string interfaceName) => false;
-
-        public Node GetData(IRuntimeContext runtimeContext) => null;
-    }
-
-    /// <summary>
     /// Test double: popups are views of the desktop UI; no job of these tests shows one.
     /// </summary>
     internal sealed class NoPopups : IPopupModelProvider

@@ -10,7 +10,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
 {
     /// <summary>
     /// The model runtime as the desktop app and the API join it: Foundation.Imp, PIM.Imp and
-    /// Model.Imp modules, the product data from the data storage, one lifetime scope per project.
+    /// Model.Imp modules (and Common.UI's clipboard), the product data from the data storage, one
+    /// lifetime scope per project.
     /// </summary>
     public sealed class RuntimeJobsTests : System.IDisposable
     {
@@ -24,7 +25,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
             builder.RegisterModule(new PIM.Imp.Module());
             builder.RegisterModule(new Model.Imp.Module());
             builder.RegisterModule(new Projects.Imp.Module());
-            builder.RegisterType<NoClipboard>().As<IClipboardService>();
+            builder.RegisterType<Common.UI.ClipboardService>().As<IClipboardService>().InstancePerLifetimeScope();
             builder.RegisterType<ScriptedUser>().AsSelf().As<Projects.IUserInteractionService>().SingleInstance();
             builder.RegisterType<NoPopups>().As<IPopupModelProvider>();
             builder.RegisterType<NoDrawing>().As<IDrawingModel>().As<IDrawingViewExporter>();
@@ -262,6 +263,26 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
 
             _scope.Resolve<IUndoRedoManager>().Undo();
             Assert.Empty(projection.List.OfType<ProjectionNode>());
+        }
+
+        [Fact]
+        public void ACopiedPanelIsPastedAsNewNodesWithItsDetectors()
+        {
+            var panel = AddPanelWithDetector();
+            var context = _scope.Resolve<IRuntimeContext>();
+            var clipboard = context.ClipboardService;
+            Assert.False(clipboard.Contains("Panels"));
+            Assert.Null(clipboard.GetData(context));
+
+            clipboard.SetData(panel);
+            var copy = clipboard.GetData(context);
+
+            Assert.True(clipboard.Contains("Panels"));
+            Assert.False(clipboard.Contains("Detectors"));
+            Assert.NotSame(panel, copy);
+            Assert.Equal(ProductDataSet.PanelId, copy.ProductInfo.Id);
+            Assert.Equal(ProductDataSet.OpticalDetectorId, copy["Detectors"].Single().ProductInfo.Id);
+            Assert.NotSame(panel["Detectors"].Single(), copy["Detectors"].Single());
         }
 
         private Node AddPanelWithDetector()
