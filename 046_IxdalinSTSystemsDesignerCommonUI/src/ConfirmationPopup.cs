@@ -7,7 +7,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
 {
     /// <summary>
     /// Popup with a message, a question and one button per answer flag in the given controls
-    /// (Yes, No, Save, DontSave, Ok, Continue, Cancel). The DontShow flag adds a "don't show again"
+    /// (Yes, No, Save, DontSave, Ok, Continue, and Cancel last). The DontShow flag adds a "don't show again"
     /// choice instead of a button: when it is ticked the answer carries DontShow too, e.g. Save
     /// becomes SaveDontShow.
     /// </summary>
@@ -22,6 +22,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
             _logger = logger;
             Buttons = Enum.GetValues(typeof(PopupResults)).Cast<PopupResults>()
                 .Where(r => r != PopupResults.Close && r != PopupResults.DontShow && IsSingleFlag(r) && controls.HasFlag(r))
+                .OrderBy(r => r == PopupResults.Cancel)
                 .ToList();
             CanDontShowAgain = controls.HasFlag(PopupResults.DontShow) && controls != PopupResults.Close;
             ButtonCommand = new DelegateCommand<PopupResults>(Answer);
