@@ -10,7 +10,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
 {
     /// <summary>
     /// The model runtime as the desktop app and the API join it: Foundation.Imp, PIM.Imp and
-    /// Model.Imp modules (and Common.UI's clipboard), the product data from the data storage, one
+    /// Model.Imp modules (with Common.UI's clipboard and Output.UI's BOM export columns), the product data from the data storage, one
     /// lifetime scope per project.
     /// </summary>
     public sealed class RuntimeJobsTests : System.IDisposable
@@ -25,6 +25,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
             builder.RegisterModule(new PIM.Imp.Module());
             builder.RegisterModule(new Model.Imp.Module());
             builder.RegisterModule(new Projects.Imp.Module());
+            builder.RegisterModule(new Output.UI.Module());
             builder.RegisterType<Common.UI.ClipboardService>().As<IClipboardService>().InstancePerLifetimeScope();
             builder.RegisterType<ScriptedUser>().AsSelf().As<Projects.IUserInteractionService>().SingleInstance();
             builder.RegisterType<NoPopups>().As<IPopupModelProvider>();
@@ -179,6 +180,20 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
 
             Assert.Contains(bom.Bom, entry => entry.Node.ProductInfo.Id == ProductDataSet.OpticalDetectorId);
             Assert.Contains(bom.Bom, entry => entry.Node.ProductInfo.Id == ProductDataSet.PanelId);
+        }
+
+        [Fact]
+        public void TheBomExportColumnsTakeTheEntrysValues()
+        {
+            AddPanelWithDetector();
+            var entry = _scope.Resolve<IBomService>().Bom.Single(e => e.Node.ProductInfo.Id == ProductDataSet.OpticalDetectorId);
+            var columns = _scope.Resolve<Output.ItemPropertiesHandler<BomEntry>>();
+
+            Assert.Equal(entry.Node.ProductInfo.Ctn, columns.GetPropertyValue("[CTN_Values]", entry, "en"));
+            Assert.Equal(entry.DisplayNameProvider.GetDisplayName("en"), columns.GetPropertyValue("[ProductDescription_Values]", entry, "en"));
+            Assert.Equal(entry.Quantity, columns.GetPropertyValue("[Quantity_Values]", entry, "en"));
+            Assert.Equal("--", columns.GetPropertyValue("[BimFileUrl_Values]", entry, "en"));
+            Assert.Equal(string.Empty, columns.GetPropertyValue("[SAPNumber_Values]", entry, "en"));
         }
 
         [Fact]
