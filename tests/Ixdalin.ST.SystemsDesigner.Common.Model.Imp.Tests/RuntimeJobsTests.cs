@@ -10,7 +10,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
 {
     /// <summary>
     /// The model runtime as the desktop app and the API join it: Foundation.Imp, PIM.Imp and
-    /// Model.Imp modules, the product data from the data storage, one lifetime scope per project.
+    /// Model.Imp modules (with Common.UI's clipboard and Output.UI's BOM export columns), the product data from the data storage, one
+    /// lifetime scope per project.
     /// </summary>
     public sealed class RuntimeJobsTests : System.IDisposable
     {
@@ -24,7 +25,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
             builder.RegisterModule(new PIM.Imp.Module());
             builder.RegisterModule(new Model.Imp.Module());
             builder.RegisterModule(new Projects.Imp.Module());
-            builder.RegisterType<NoClipboard>().As<IClipboardService>();
+            builder.RegisterModule(new Output.UI.Module());
+            builder.RegisterType<Common.UI.ClipboardService>().As<IClipboardService>().InstancePerLifetimeScope();
             builder.RegisterType<ScriptedUser>().AsSelf().As<Projects.IUserInteractionService>().SingleInstance();
             builder.RegisterType<NoPopups>().As<IPopupModelProvider>();
             builder.RegisterType<NoDrawing>().As<IDrawingModel>().As<IDrawingViewExporter>();
@@ -181,6 +183,20 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
         }
 
         [Fact]
+        public void TheBomExportColumnsTakeTheEntrysValues()
+        {
+            AddPanelWithDetector();
+            var entry = _scope.Resolve<IBomService>().Bom.Single(e => e.Node.ProductInfo.Id == ProductDataSet.OpticalDetectorId);
+            var columns = _scope.Resolve<Output.ItemPropertiesHandler<BomEntry>>();
+
+            Assert.Equal(entry.Node.ProductInfo.Ctn, columns.GetPropertyValue("[CTN_Values]", entry, "en"));
+            Assert.Equal(entry.DisplayNameProvider.GetDisplayName("en"), columns.GetPropertyValue("[ProductDescription_Values]", entry, "en"));
+            Assert.Equal(entry.Quantity, columns.GetPropertyValue("[Quantity_Values]", entry, "en"));
+            Assert.Equal("--", columns.GetPropertyValue("[BimFileUrl_Values]", entry, "en"));
+            Assert.Equal(string.Empty, columns.GetPropertyValue("[SAPNumber_Values]", entry, "en"));
+        }
+
+        [Fact]
         public void EveryBomTemplateTakesTheAddedDetector()
         {
             var panel = AddPanelWithDetector();
@@ -262,6 +278,26 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
 
             _scope.Resolve<IUndoRedoManager>().Undo();
             Assert.Empty(projection.List.OfType<ProjectionNode>());
+        }
+
+        [Fact]
+        public void ACopiedPanelIsPastedAsNewNodesWithItsDetectors()
+        {
+            var panel = AddPanelWithDetector();
+            var context = _scope.Resolve<IRuntimeContext>();
+            var clipboard = context.ClipboardService;
+            Assert.False(clipboard.Contains("Panels"));
+            Assert.Null(clipboard.GetData(context));
+
+            clipboard.SetData(panel);
+            var copy = clipboard.GetData(context);
+
+            Assert.True(clipboard.Contains("Panels"));
+            Assert.False(clipboard.Contains("Detectors"));
+            Assert.NotSame(panel, copy);
+            Assert.Equal(ProductDataSet.PanelId, copy.ProductInfo.Id);
+            Assert.Equal(ProductDataSet.OpticalDetectorId, copy["Detectors"].Single().ProductInfo.Id);
+            Assert.NotSame(panel["Detectors"].Single(), copy["Detectors"].Single());
         }
 
         private Node AddPanelWithDetector()
