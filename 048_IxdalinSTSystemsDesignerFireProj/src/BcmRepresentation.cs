@@ -1,7 +1,5 @@
 namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI;
 
-using Ixdalin.ST.SystemsDesigner.Common.Application.Power.Configure;
-using Ixdalin.ST.SystemsDesigner.Common.Application.Power.Extensions;
 using Ixdalin.ST.SystemsDesigner.Foundation;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ixdalin.ST.SystemsDesigner.Common.Model;
-using Ixdalin.ST.SystemsDesigner.Common.Model.BusinessTypes;
 using Ixdalin.ST.SystemsDesigner.Foundation;
 using Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.TextResources;
 

@@ -17,7 +17,6 @@ using Ixdalin.ST.SystemsDesigner.Common.UI.Settings.General;
 using Ixdalin.ST.SystemsDesigner.Common.UI.Settings.License;
 using Ixdalin.ST.SystemsDesigner.Foundation;
 using Ixdalin.ST.SystemsDesigner.Common.UI.ContextualHelp;
-using Ixdalin.ST.SystemsDesigner.Common.ViewConfiguration;
 using System.Reflection;
 using Newtonsoft.Json;
 

@@ -3,8 +3,6 @@ using Ixdalin.ST.SystemsDesigner.Common.UI.Services;
 using Ixdalin.ST.SystemsDesigner.Common.UI.Services.UserInteractionServices;
 using Ixdalin.ST.SystemsDesigner.Common.UI.Services.ValidateServices;
 using Ixdalin.ST.SystemsDesigner.Common.UI.Services.ValidateServices.ErrorInformationModels;
-using Ixdalin.ST.SystemsDesigner.Foundation.Resources.Resx;
-using Ixdalin.ST.SystemsDesigner.Foundation.Services;
 
 namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 {

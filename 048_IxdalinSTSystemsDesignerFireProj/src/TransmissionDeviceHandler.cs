@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Ixdalin.ST.SystemsDesigner.Common.Application.TosApi;
 using Ixdalin.ST.SystemsDesigner.Common.Model;
 using Ixdalin.ST.SystemsDesigner.Common.UI.PropertyInitializer;
 using Ixdalin.ST.SystemsDesigner.Common.UI.Runtime;
