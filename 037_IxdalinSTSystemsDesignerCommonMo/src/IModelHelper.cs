@@ -43,7 +43,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model
         /// <summary>
         /// Looks up a product by CTN; attributeId selects which attribute decides the main product.
         /// </summary>
-        ProductInfo FindMainProductByCtn(string ctn, int attributeId);
+        ProductInfo FindMainProductByCtn(string ctn, int attributeId = -1);
 
         /// <summary>
         /// Returns the scoped <see cref="InterfaceInfo"/> object via <see name="interfaceName"/> name.

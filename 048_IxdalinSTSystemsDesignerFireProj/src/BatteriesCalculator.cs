@@ -280,7 +280,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
 		private void GenerateError(Node panel, int bcmMaximum, ProductInfo bcmProduct)
 		{
-			string bcmName = _productNameHander.GetCommonName(new[] { bcmProduct });
+			string bcmName = _productNameHander.GetCommonName(new[] { bcmProduct }, false);
 			string text = panel.PropertyBag.GetProperty<string>(FireModelDefinitions.PanelTypeProperty) switch
 			{
 				"LoopFirePanel" => _localizationService.GetValue("LoopFirePanel"),
@@ -300,7 +300,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 			var bcm = bcmCollection.First();
 			InterfaceInfo toPairs = bcm.Connections[_bcmToBatteryPairId].InterfaceInfo;
 
-			_propertyDependentHandler.GetPossibleProducts(bcm, toPairs, out var possibilities, panel, addToModel: false);
+			_propertyDependentHandler.GetPossibleProducts(bcm, toPairs, out var possibilities, panel);
 			ProductInfo batteryPairType = possibilities.First();
 
 			// BCMs taken first get one battery, the rest a pair. For example, 3 BCMs and 5

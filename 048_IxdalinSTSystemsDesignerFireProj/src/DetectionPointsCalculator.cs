@@ -61,7 +61,7 @@ internal class DetectionPointsCalculator : IRuntimeService, IRuntimeChangeProper
         {
             // A firmware change on the system node refreshes cards and maximum on each direct
             // child panel.
-            _modelHelper.GetChildren(node, distanceLimit: 1).ForEach(p =>
+            _modelHelper.GetChildren(node, 1).ForEach(p =>
             {
                 UpdateCards(p, context);
                 UpdateMaximum(p);

@@ -65,6 +65,14 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             }
         }
 
+        /// <summary>
+        /// Announces the legend's items again after the model changed.
+        /// </summary>
+        public void Refresh()
+        {
+            this.Notify(PropertyChanged, nameof(Items));
+        }
+
         public string NetworkingLegendTechnologyEthFoc { get; set; }
 
         public string NetworkingLegendTechnologyEthCopper { get; set; }

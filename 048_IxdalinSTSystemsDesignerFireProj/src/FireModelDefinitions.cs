@@ -776,4 +776,9 @@ public class FireModelDefinitions
     public static readonly string DistributionProductTypeAttribute = "DistributionProductType";
     public static readonly string DistributionPropertyDefaultValueAttribute = "DistributionPropertyDefaultValue";
     #endregion
+
+    public static readonly string AvenarModularFirePanel = AvenarModularFirePanelValue;
+    public static readonly string OpcExtensionsInterface = Common.Model.PropertyDefinitions.OpcExtensionsInterface;
+    public static readonly string VaExtensionsInterface = Common.Model.PropertyDefinitions.VaExtensionsInterface;
+    public static readonly string SapArticleNumber = Common.Model.PropertyDefinitions.SAPNumber;
 }

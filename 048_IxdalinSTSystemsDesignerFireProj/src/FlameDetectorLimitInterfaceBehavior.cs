@@ -139,7 +139,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         {
             string nameByAspects = _productNameHandler.GetNameByAspects(forCon, "Category");
             string text = string.Format(Resources.GeneralLimitError, nameByAspects, capacity);
-            _modelErrorRegister.Register(node: forCon, name: null, errorId: _generalLimitError, text: text, errorType: ErrorTypes.Error, view: null, actionType: DistributionActionTypes.DisableSelectProducts);
+            _modelErrorRegister.Register(node: forCon, propertyId: null, sourceId: _generalLimitError, message: text, type: ErrorTypes.Error, view: null, action: DistributionActionTypes.DisableSelectProducts);
         }
 
         private void UnRegisterMessage(Node forCon)

@@ -47,7 +47,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
          // Only unrooted hosts are searched; with no host the node stays unconnected and no error
          // is computed.
-         Node host = _runtimeHelper.FindAvailable(node, interfaceInfo, context, searchRootedProducts: false);
+         Node host = _runtimeHelper.FindAvailable(node, interfaceInfo, context, false);
          if (host == null)
          {
             return true;

@@ -40,11 +40,11 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
          // Hosts are looked for under the parent first, then one level up under the grandparent.
          var parent = _modelHelper.GetParent(node);
-         Node host = _runtimeHelper.FindAvailable(parent, interfaceInfo, context, searchRootedProducts: false);
+         Node host = _runtimeHelper.FindAvailable(parent, interfaceInfo, context, false);
          if (host == null)
          {
             var grandParent = _modelHelper.GetParent(parent);
-            host = _runtimeHelper.FindAvailable(grandParent, interfaceInfo, context, searchRootedProducts: false);
+            host = _runtimeHelper.FindAvailable(grandParent, interfaceInfo, context, false);
          }
 
          // host may still be null here if neither level had a free interface.

@@ -303,7 +303,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                     Node = s.Key,
                     Count = s.Count<AuxConsumer>()
                 }).ToList();
-                AuxAssignments property = new AuxAssignments((string)null, list.Select(s => new AuxConsumerInfo(s.Node.ProductInfo.Id, s.Count)));
+                AuxAssignments property = new AuxAssignments(null, list.Select(s => new AuxConsumerInfo(s.Node.ProductInfo.Id, s.Count)));
                 node1.PropertyBag.SetProperty(FireModelDefinitions.AuxAssignments, property);
             }
         }

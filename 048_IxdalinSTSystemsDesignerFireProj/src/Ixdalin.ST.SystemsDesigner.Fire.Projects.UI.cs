@@ -229,7 +229,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         
         protected override AuxCalculationInfo GetPeakProperties()
         {
-            return this.PeakCurrentHandler.GetFpp3000AuxPeakProperties();
+            return PeakCurrentHandler.GetFpp3000AuxPeakProperties();
         }
         
         private static Fpp3000Representation CreateRepresentation(string zone, decimal singleBatteryChargingCurrent, decimal batteryCapacity, decimal fppSelfConsumption)
@@ -432,7 +432,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         
         protected override AuxCalculationInfo GetPeakProperties()
         {
-            return this.PeakCurrentHandler.GetFppAuxPeakProperties();
+            return PeakCurrentHandler.GetFppAuxPeakProperties();
         }
         
         private PowerSchemeCurrent GetRailCurrentOfTi()

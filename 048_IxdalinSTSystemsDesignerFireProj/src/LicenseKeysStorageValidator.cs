@@ -41,7 +41,7 @@ public class LicenseKeysStorageValidator : IStorageValidator
 
     public LicenseKeysStorageValidator(IModelHelper modelHelper, IProjectFileHandler projectFileHandler, ILocalizationService localizationService)
     {
-        ThrowIfNullFast(modelHelper);
+        ArgumentChecker.ThrowIfNullFast(modelHelper);
         _projectFileHandler = projectFileHandler;
         _localizationService = localizationService;
         _networkingExtensionsId = modelHelper.GetInterfaceIdByName(PropertyDefinitions.NetworkingExtensionsInterface);
@@ -51,8 +51,8 @@ public class LicenseKeysStorageValidator : IStorageValidator
 
     public Storage ValidateStorage(Storage storage, IRuntimeContext context)
     {
-        ThrowIfNullFast(storage);
-        ThrowIfNullFast(context);
+        ArgumentChecker.ThrowIfNullFast(storage);
+        ArgumentChecker.ThrowIfNullFast(context);
 
         if (_projectFileHandler.IsFileOlderOrEqualThanVersion(VersionUntilNeedsValidation, out string _))
         {

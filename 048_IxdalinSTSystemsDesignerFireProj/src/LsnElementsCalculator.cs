@@ -366,7 +366,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         /// </summary>
         private int GetConfiguredLimit(ProductInfo product, bool legacy = false)
         {
-            if (product.Attributes.TryGet(_maxLsnElementsAttributeId, out var attributeValue))
+            if (product.Attributes.TryGet(_maxLsnElementsAttributeId, out string attributeValue))
             {
                 var values = attributeValue.Split('/').Select(s => int.Parse(s)).ToList();
 

@@ -72,7 +72,7 @@ internal class LsnLimitInterfaceBehavior : IRuntimeInterfaceBehavior, IRuntimeCh
 
     public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
     {
-        Node node2 = _runtimeHelper.FindAvailable(node, interfaceInfo, context);
+        Node node2 = _runtimeHelper.FindAvailable(node, interfaceInfo, context, false);
         if (node2 != null)
         {
             _runtimeHelper.Connect(node, interfaceInfo, node2, context);

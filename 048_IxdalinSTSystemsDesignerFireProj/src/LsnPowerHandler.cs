@@ -168,8 +168,8 @@ internal class LsnPowerHandler : IPowerHandler, IAuxPowerHandler, IRuntimeChange
 
         // A missing multiplier falls back to zero, which drops that share from the returned
         // current entirely.
-        decimal currentMultiplier = _modelHelper.GetAttributeWithFallback<decimal>(node.ProductInfo, _currentMultiplier, 0m);
-        decimal auxCurrentMultiplier = _modelHelper.GetAttributeWithFallback<decimal>(node.ProductInfo, _auxCurrentMultiplier, 0m);
+        decimal currentMultiplier = _modelHelper.GetAttributeWithFallback(node.ProductInfo, _currentMultiplier, 0m);
+        decimal auxCurrentMultiplier = _modelHelper.GetAttributeWithFallback(node.ProductInfo, _auxCurrentMultiplier, 0m);
 
         // Returned current is primary scaled by its multiplier, plus both aux sums scaled by the
         // aux multiplier, plus the product's own consumption.
@@ -365,7 +365,7 @@ internal class LsnPowerHandler : IPowerHandler, IAuxPowerHandler, IRuntimeChange
 
     private decimal CalculateCurrentByNode(Node node)
     {
-        PowerSchemeCurrent nodeCurrentData = _calculator.GetOutputCurrent(node);
+        PowerSchemeCurrentData nodeCurrentData = _calculator.GetOutputCurrent(node);
         // Alarm current is held in milliamperes; dividing by 1000 gives amperes for the voltage
         // formulas.
         return nodeCurrentData.PrimaryLine.Alarm / 1000;

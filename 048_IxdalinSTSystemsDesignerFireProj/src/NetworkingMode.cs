@@ -7,6 +7,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
   {
     Automatic,
     MultiMode,
-    SingleMode
+    SingleMode,
+    None
   }
 }

@@ -8,6 +8,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
     Automatic,
     EthCopper,
     Can,
-    EthFoc
+    EthFoc,
+    None,
+    Unknown
   }
 }

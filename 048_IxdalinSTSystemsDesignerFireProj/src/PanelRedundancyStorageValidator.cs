@@ -23,8 +23,8 @@ public class PanelRedundancyStorageValidator : IStorageValidator
 
     public Storage ValidateStorage(Storage storage, IRuntimeContext context)
     {
-        ThrowIfNullFast(storage);
-        ThrowIfNullFast(context);
+        Foundation.ArgumentChecker.ThrowIfNullFast(storage);
+        Foundation.ArgumentChecker.ThrowIfNullFast(context);
 
         if (_projectFileHandler.IsFileOlderOrEqualThanVersion(VersionUntilNeedsValidation, out string _))
         {

@@ -37,7 +37,7 @@ internal class PremiumExtensionsAndAvenarKeypadInterfaceBehavior : IRuntimeInter
             return true;
         }
 
-        Node node2 = _runtimeHelper.FindAvailable(node, interfaceInfo, context);
+        Node node2 = _runtimeHelper.FindAvailable(node, interfaceInfo, context, false);
         if (node2 == null)
         {
             return true;

@@ -30,7 +30,7 @@ internal class PremiumExtensionsInterfaceBehavior : IRuntimeInterfaceBehavior, I
             return true;
         }
 
-        Node node2 = _runtimeHelper.FindAvailable(node, interfaceInfo, context);
+        Node node2 = _runtimeHelper.FindAvailable(node, interfaceInfo, context, false);
         if (node2 == null)
         {
             return true;

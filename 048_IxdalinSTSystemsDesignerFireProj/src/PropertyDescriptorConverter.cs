@@ -1,3 +1,4 @@
+using Ixdalin.ST.SystemsDesigner.Common.Model;
 using Ixdalin.ST.SystemsDesigner.Foundation;
 using System;
 using System.Globalization;

@@ -27,8 +27,8 @@ internal class RemoveAspirationSmokeStorageValidator : IStorageValidator
 
     public Storage ValidateStorage(Storage storage, IRuntimeContext context)
     {
-        ThrowIfNullFast(storage);
-        ThrowIfNullFast(context);
+        ArgumentChecker.ThrowIfNullFast(storage);
+        ArgumentChecker.ThrowIfNullFast(context);
 
         if (_projectFileHandler.IsFileOlderOrEqualThanVersion(VersionUntilNeedsValidation, out string _))
         {

@@ -8,7 +8,7 @@ using Ixdalin.ST.SystemsDesigner.Foundation;
 
 namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 {
-  internal class SystemDrawingContentViewModel : IDrawingModel
+  internal class SystemDrawingContentViewModel : IDrawingModel, INotifyPropertyChanged
   {
     public event PropertyChangedEventHandler? PropertyChanged;
 

@@ -47,8 +47,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             var transmissionDevice = modelHelper.GetAttributeId(FireModelDefinitions.Vde0833DeviceAttribute);
             // First throws during construction if no product carries attribute value 1 (or 2
             // below), so the model must define both device products.
-            _enoProduct = modelHelper.AllProducts.First(p => p.Attributes.TryGet(transmissionDevice, out var attribute) && attribute == 1);
-            _rmlProduct = modelHelper.AllProducts.First(p => p.Attributes.TryGet(transmissionDevice, out var attribute) && attribute == 2);
+            _enoProduct = modelHelper.AllProducts.First(p => p.Attributes.TryGet(transmissionDevice, out int attribute) && attribute == 1);
+            _rmlProduct = modelHelper.AllProducts.First(p => p.Attributes.TryGet(transmissionDevice, out int attribute) && attribute == 2);
         }
 
         public void Calculate(Node node, SearchContext context)
@@ -382,10 +382,10 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
             // Added-notes are attached to the panel, whereas removable notes below are attached to
             // the device itself.
-            _modelErrorRegister.Register(panel, hash: null,
-                errorId: errorId,
-                errorMessage: message,
-                errorType: ErrorTypes.Information | ErrorTypes.Location | ErrorTypes.ForceDisplay);
+            _modelErrorRegister.Register(panel, propertyId: null,
+                sourceId: errorId,
+                message: message,
+                type: ErrorTypes.Information | ErrorTypes.Location | ErrorTypes.ForceDisplay);
         }
 
         private void RegisterProductCanBeRemovedError(Node panel, Node product, string errorId)
@@ -395,10 +395,10 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             var message = string.Format(FireTextResources.Resources.ProductCanBeRemovedNorm, panelGivenName, productName,
                 FireModelDefinitions.Vde0833NormName);
 
-            _modelErrorRegister.Register(product, hash: null,
-                errorId: errorId,
-                errorMessage: message,
-                errorType: ErrorTypes.Information | ErrorTypes.Location | ErrorTypes.ForceDisplay);
+            _modelErrorRegister.Register(product, propertyId: null,
+                sourceId: errorId,
+                message: message,
+                type: ErrorTypes.Information | ErrorTypes.Location | ErrorTypes.ForceDisplay);
         }
         
         private void RegisterProductMustBeAddedError(Node panel, ProductInfo productToBeAdded, string errorId)
@@ -408,10 +408,10 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             var message = string.Format(FireTextResources.Resources.ProductMustBeAddedNorm, panelGivenName, productName,
                 FireModelDefinitions.Vde0833NormName);
 
-            _modelErrorRegister.Register(panel, hash: null,
-                errorId: errorId,
-                errorMessage: message,
-                errorType: ErrorTypes.Error | ErrorTypes.Location);
+            _modelErrorRegister.Register(panel, propertyId: null,
+                sourceId: errorId,
+                message: message,
+                type: ErrorTypes.Error | ErrorTypes.Location);
         }
 
         private void RegisterEnoLocationInfo(Node panel)
@@ -421,10 +421,10 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             var message = string.Format(FireTextResources.Resources.CheckLocationOfEno, productName,
                 FireModelDefinitions.Vde0833NormName, panelGivenName);
 
-            _modelErrorRegister.Register(panel, hash: null,
-                errorId: InfoCheckEnoLocation,
-                errorMessage: message,
-                errorType: ErrorTypes.Information | ErrorTypes.Location | ErrorTypes.ForceDisplay);
+            _modelErrorRegister.Register(panel, propertyId: null,
+                sourceId: InfoCheckEnoLocation,
+                message: message,
+                type: ErrorTypes.Information | ErrorTypes.Location | ErrorTypes.ForceDisplay);
         }
 
         private void UnregisterAllRmlCanBeRemovedErrors()

@@ -60,6 +60,15 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 }).ToDictionary(s => s.Id, s => s.num);
         }
 
+        /// <summary>
+        /// LSN elements that one unit of the product takes on a loop; 0 for a product that is no
+        /// loop element.
+        /// </summary>
+        public int GetLsnElementsCount(int productId)
+        {
+            return _lsnElements.TryGetValue(productId, out var count) ? count : 0;
+        }
+
         public void ConnectionChanged(RuntimeChangeConnection change, SearchContext context)
         {
             ArgumentChecker.ThrowIfNullFast(change);

@@ -61,7 +61,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
             // The value is round-tripped through JSON because it may be stored either as a JSON
             // string or as a deserialized object.
-            var taxonomyItems = JsonConvert.DeserializeObject<PropertyTaxonomySelectionItems>(JsonConvert.SerializeObject(tax.Value));
+            var taxonomyItems = JsonConvert.DeserializeObject<TaxonomyPropertyValue>(JsonConvert.SerializeObject(tax.Value));
             // Only the first old cable entry is replaced; nodes without it get no note.
             var node = taxonomyItems.Items.FirstOrDefault(n => n.ProductId == OldCable_ProductId);
             if (node is not null)

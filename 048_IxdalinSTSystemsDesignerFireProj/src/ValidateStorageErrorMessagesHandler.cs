@@ -32,7 +32,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 {
                     // All entries share one errorId and hash, so how several messages from one
                     // node coexist depends on the register.
-                    _modelErrorRegister.Register(node, hash: "ValidateStorageErrors", errorId: nameof(ValidateStorageErrorMessagesHandler), errorMessage: nodeStorageError.ErrorMessage, errorType: nodeStorageError.ErrorType);
+                    _modelErrorRegister.Register(node, propertyId: "ValidateStorageErrors", sourceId: nameof(ValidateStorageErrorMessagesHandler), message: nodeStorageError.ErrorMessage, type: nodeStorageError.ErrorType);
                 }
 
                 // Delete the ValidateStorageErrors so that the errors are not registered again.

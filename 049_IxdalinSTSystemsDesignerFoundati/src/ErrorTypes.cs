@@ -143,6 +143,7 @@ namespace Ixdalin.ST.SystemsDesigner.Foundation
         HmpTransfer = 1L << 60,
         SearchResult = 1L << 61,
         ErrorTexts = 1L << 62,
+        DistributedModel = 1L << 63,
 
         // Combinations and other names of the flags above.
         Setup = 8,

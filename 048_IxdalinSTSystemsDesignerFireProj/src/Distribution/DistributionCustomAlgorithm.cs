@@ -279,8 +279,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Distribution
             // possible values, and always ends in an exception.
             PropertyDecriptorDefinition propertyDescriptorDefinition = _propertyService.PropertyDecriptorDefinitions.FirstOrDefault(p => p.Definition.PropertyId == propertyId);
             string errorMessage = String.Format(Resources.DistributionPropertyValueNotSupportedForProduct,
-                arg0: _localizationService.GetValue("FileImportFailed"), arg1: propertyDescriptorDefinition.Definition.DisplayNameProvider.DisplayName,
-                arg2: value, arg3: node.ProductInfo.Ctn);
+                _localizationService.GetValue("FileImportFailed"), propertyDescriptorDefinition.Definition.DisplayNameProvider.DisplayName,
+                value, node.ProductInfo.Ctn);
 
             throw new InputDistributionException(errorMessage);
         }
