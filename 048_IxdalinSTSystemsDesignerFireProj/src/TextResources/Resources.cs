@@ -3052,5 +3052,11 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.TextResources {
                 return ResourceManager.GetString("ZoneUserDefined", resourceCulture);
             }
         }
+        
+        public static string FileImportFailed {
+            get {
+                return ResourceManager.GetString("FileImportFailed", resourceCulture);
+            }
+        }
     }
 }
