@@ -42,6 +42,11 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
 
         public int MinWidth { get; set; }
 
+        /// <summary>
+        /// Alignment of the message text in the popup view ("Left", "Center", ...).
+        /// </summary>
+        public string TextAlignment { get; set; }
+
         public bool IsFullWindowMode { get; set; }
 
         public DelegateCommand<PopupResults> ButtonCommand { get; }

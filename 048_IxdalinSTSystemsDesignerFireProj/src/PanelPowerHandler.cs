@@ -1,8 +1,4 @@
 using Ixdalin.ST.SystemsDesigner.Common.Model;
-using Ixdalin.ST.SystemsDesigner.Common.UI.Services;
-using Ixdalin.ST.SystemsDesigner.Common.UI.Services.UserInteractionServices;
-using Ixdalin.ST.SystemsDesigner.Common.UI.Services.ValidateServices;
-using Ixdalin.ST.SystemsDesigner.Common.UI.Services.ValidateServices.ErrorInformationModels;
 
 namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 {

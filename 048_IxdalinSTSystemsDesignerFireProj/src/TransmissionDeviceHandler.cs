@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using Ixdalin.ST.SystemsDesigner.Common.Model;
-using Ixdalin.ST.SystemsDesigner.Common.UI.PropertyInitializer;
-using Ixdalin.ST.SystemsDesigner.Common.UI.Runtime;
 using Ixdalin.ST.SystemsDesigner.Foundation;
 using FireTextResources = Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.TextResources;
 

@@ -1,5 +1,4 @@
 using Ixdalin.ST.SystemsDesigner.Common.Model;
-using Ixdalin.ST.SystemsDesigner.Common.UI.Runtime;
 using FireTextResources = Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.TextResources;
 
 namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Ixdalin.ST.SystemsDesigner.Common.Model;
-using Ixdalin.ST.SystemsDesigner.Common.UI.PropertyInitializer;
-using Ixdalin.ST.SystemsDesigner.Common.UI.Runtime;
 using Ixdalin.ST.SystemsDesigner.Foundation;
 
 namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI

@@ -5,7 +5,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.TextResources {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    public class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -137,6 +137,12 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.TextResources {
         internal static string DontShowButton {
             get {
                 return ResourceManager.GetString("DontShowButton", resourceCulture);
+            }
+        }
+
+        public static string LoopLengthOverload {
+            get {
+                return ResourceManager.GetString("LoopLengthOverload", resourceCulture);
             }
         }
     }
