@@ -120,6 +120,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             builder.AddType<AvailabilityStatusProvider>().As<IAvailabilityStatusProvider>();
             builder.AddType<ProductStatus>().AsSelf();
             builder.AddType<ProjectCountryValidator>().AsSelf();
+            builder.AddType<ValidationNormsService>().As<IValidationNormsService>();
             builder.AddType<PropertyAggragationRepresenterSum>().AsSelf();
 
             builder.Register(s => s.EmptyProperty<string>("Category").AsGlobal()

@@ -679,15 +679,15 @@ public class FireModelDefinitions
     /// object. Each brush is one shared instance, so any change made to it shows up everywhere the
     /// brush is used.
     /// </summary>
-    public static readonly SolidColorBrush NetworkingCanColor = (SolidColorBrush)new BrushConverter().ConvertFrom("#78BE20");
+    public static SolidColorBrush NetworkingCanColor => NetworkingBrushes.Can;
     /// <summary>
     /// Parsed the same way as NetworkingCanColor and shared in the same way.
     /// </summary>
-    public static readonly SolidColorBrush NetworkingEthCopperColor = (SolidColorBrush)new BrushConverter().ConvertFrom("#005691");
+    public static SolidColorBrush NetworkingEthCopperColor => NetworkingBrushes.EthCopper;
     /// <summary>
     /// Parsed the same way as NetworkingCanColor and shared in the same way.
     /// </summary>
-    public static readonly SolidColorBrush NetworkingEthFocColor = (SolidColorBrush)new BrushConverter().ConvertFrom("#B90276");
+    public static SolidColorBrush NetworkingEthFocColor => NetworkingBrushes.EthFoc;
 
     /// <summary>
     /// Both norm names contain a space and must be compared as full strings.
@@ -781,4 +781,15 @@ public class FireModelDefinitions
     public static readonly string OpcExtensionsInterface = Common.Model.PropertyDefinitions.OpcExtensionsInterface;
     public static readonly string VaExtensionsInterface = Common.Model.PropertyDefinitions.VaExtensionsInterface;
     public static readonly string SapArticleNumber = Common.Model.PropertyDefinitions.SAPNumber;
+
+    /// <summary>
+    /// The shared networking brushes, held apart so that the definitions above load where WPF is
+    /// missing (the rules run under Mono); each brush is still created once.
+    /// </summary>
+    private static class NetworkingBrushes
+    {
+        public static readonly SolidColorBrush Can = (SolidColorBrush)new BrushConverter().ConvertFrom("#78BE20");
+        public static readonly SolidColorBrush EthCopper = (SolidColorBrush)new BrushConverter().ConvertFrom("#005691");
+        public static readonly SolidColorBrush EthFoc = (SolidColorBrush)new BrushConverter().ConvertFrom("#B90276");
+    }
 }

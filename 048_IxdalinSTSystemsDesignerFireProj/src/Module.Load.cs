@@ -17,6 +17,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         protected override void Load(ContainerBuilder builder)
         {
             // rules, handlers, calculators, validators and import
+            builder.AddType<AdditionalElementHelper>().AsSelf();
+            builder.AddType<Vde0833Helper>().AsSelf();
             builder.AddType<AdditionalElementPaddingService>().AsSelf().As<IRuntimeService>();
             builder.AddType<AdditionalLineElementInterfaceBehavior>().AsSelf().As<IRuntimeInterfaceBehavior>();
             builder.AddType<AdditionalPieceInterfaceBehavior>().AsSelf().As<IRuntimeInterfaceBehavior>();
@@ -46,6 +48,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.AddType<DeviceSynchronizationService>().AsSelf().As<IRuntimeService>();
             builder.AddType<DistributionCustomAlgorithm>().AsSelf().As<IDistributionAlgorithm>();
             builder.AddType<DistributionErrorHandler>().AsSelf().As<IDistributionErrorHandler>();
+            builder.AddType<Distribution.DistributionErrorHandler>().AsSelf().As<Distribution.IDistributionErrorHandler>();
             builder.AddType<DistributionImportHandler>().AsSelf().As<IProjectImportHandler>();
             builder.AddType<DistributionInputHandler>().AsSelf();
             builder.AddType<DistributionLimitInterfaceBehavior>().AsSelf().As<IRuntimeInterfaceBehavior>();
@@ -104,7 +107,6 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.AddType<LimitToInputLineErrorProvider>().AsSelf().As<ICustomInterfaceErrorMessageProvider>();
             builder.AddType<LimitToInputLineInterfaceErrorProvider>().AsSelf().As<ICustomInterfaceErrorMessageProvider>();
             builder.AddType<LimitationByNormFor4ConHandler>().AsSelf().As<IRuntimeService>();
-            builder.AddType<LinearBeamDetectorInterfaceLimitErrorProvider>().AsSelf().As<ICustomInterfaceErrorMessageProvider>();
             builder.AddType<LinearHeatAndBeamDetectorUiInfoHandler>().AsSelf();
             builder.AddType<LsnElementsCalculator>().AsSelf().As<IRuntimeService>();
             builder.AddType<LsnLimitInterfaceBehavior>().AsSelf().As<IRuntimeInterfaceBehavior>();
@@ -165,6 +167,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.AddType<ValidateStorageErrorMessagesHandler>().AsSelf();
             builder.AddType<ZonePredefinedHandler>().AsSelf();
             builder.AddType<ZoneUserDefinedHandler>().AsSelf();
+
+            // the IFC import checks the names it reads; no other module registers the check
+            builder.RegisterType<SpecialCharactersValidation>().As<ISpecialCharactersValidation>().SingleInstance();
 
             // view parts
             builder.AddType<DrawingLegendViewModel>().AsSelf();
