@@ -187,7 +187,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.PanelLanguageProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.InstallationTypeProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.InstallationParametersProperty, null));
-            builder.Register(s => s.UserProperty<string>(FireModelDefinitions.RedundantPanelProperty, null));
+            builder.Register(s => s.UserProperty<string>(FireModelDefinitions.RedundantPanelProperty, FireModelDefinitions.RedundancyNoneValue));
             builder.Register(s => s.UserProperty<bool>(FireModelDefinitions.AutomaticRedundantPanelProperty, false));
             builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.DetectionPointsForFutureProperty, 0));
             builder.Register(s => s.SimpleProperty<AddressCards>(FireModelDefinitions.AddressCardsProperty, null));
@@ -202,7 +202,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.Register(s => s.UserProperty<decimal>(FireModelDefinitions.BatteryCapacityProperty, 0m).WithImplementations(s.Resolve<BatteryCapacityPropertyHandler>()));
             builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.BatteriesCountProperty, 0));
             builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.BatteryControllersCountProperty, false));
-            builder.Register(s => s.UserProperty<string>(FireModelDefinitions.PanelTypeProperty, null));
+            builder.Register(s => s.UserProperty<string>(FireModelDefinitions.PanelTypeProperty, FireModelDefinitions.ModularPanelTypeValue));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.FirstPanelTypeProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.AuxPowerSourceProperty, null).WithImplementations(s.Resolve<AuxPowerSourceInterfaceBehavior>()));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.ZonePredefinedProperty, null).WithImplementations(s.Resolve<ZonePredefinedHandler>()));
