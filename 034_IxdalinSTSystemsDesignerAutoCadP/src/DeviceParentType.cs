@@ -9,6 +9,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Domain
     {
         System,
         Panel,
-        Loop
+        Loop,
+        Unassigned
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 
 namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Domain
@@ -122,5 +124,17 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Domain
         /// </summary>
         [ReadOnly(false)]
         public string Note { get; set; }
+
+        /// <summary>
+        /// Gets the child items (panels, loops and devices under this item)
+        /// </summary>
+        [Browsable(false)]
+        public ObservableCollection<SummaryItem> Items { get; } = new ObservableCollection<SummaryItem>();
+
+        /// <summary>
+        /// Gets or sets the block attribute values of a device item, saved with the project
+        /// </summary>
+        [Browsable(false)]
+        public IDictionary<object, object> Properties { get; set; } = new Dictionary<object, object>();
     }
 }

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+using Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Domain;
+
+namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services
+{
+    public interface IContextMenu
+    {
+        void CreateContextMenu();
+        void RemoveContextMenu();
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+using Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Domain;
+
+namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services
+{
+    public interface IFileService
+    {
+        string ReadTextFile(string path);
+    }
+}
