@@ -25,7 +25,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
             var assignment = device.GetDeviceAssignment();
             switch (assignment)
             {
-                case DeviceAssignment.UnAssigned:
+                case DeviceAssignment.IsUnassigned:
                     {
                         if (e.AttributeName == BlockAttributes.Panel)
                         {
@@ -40,7 +40,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
 
                 // For an element device a panel change keeps the current parent as the loop,
                 // because the loop belongs under the panel.
-                case DeviceAssignment.Element:
+                case DeviceAssignment.IsAssignedToLoop:
                     {
                         if (e.AttributeName == BlockAttributes.Panel)
                         {
@@ -54,7 +54,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
 
                 // For intrusion, a loop change keeps the parent as the panel, since the loop hangs
                 // directly under it.
-                case DeviceAssignment.Intrusion:
+                case DeviceAssignment.IsAssignedToPanel:
                     {
                         if (e.AttributeName == BlockAttributes.Panel)
                         {
@@ -70,7 +70,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
 
                 // For a modular device the parent is the loop and the grandparent is the panel, so
                 // each change fills in the other level from the tree.
-                case DeviceAssignment.ModularIntrusion:
+                case DeviceAssignment.IsAssignedToPanelAndLoop:
                     {
                         if (e.AttributeName == BlockAttributes.Panel)
                         {

@@ -81,7 +81,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
                 // rethrown unchanged after logging.
                 if ((int)exception.ErrorStatus == 433 || exception.ErrorStatus == ErrorStatus.FileNotFound)
                 {
-                    throw new CadException(exception.ErrorStatus, exception.Message, exception);
+                    throw new CadException((CadErrorStatus)exception.ErrorStatus, exception.Message, exception);
                 }
 
                 throw;

@@ -176,7 +176,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
         /// <param name="db">The db<see cref="Database" />.<br /></param>
         /// <param name="longId">The longId<see cref="long" />.<br /></param>
         /// <returns>The <see cref="ObjectId" />.<br /></returns>
-        public static ObjectId GetObjectIdFromDb(Database db, long longId)
+        public static ObjectId GetObjectIdFromDb(this Database db, long longId)
         {
             var handle = new Handle(longId);
             ObjectId id;
@@ -189,7 +189,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
         /// <summary>The IsReadOnlyAtrribute.<br /></summary>
         /// <param name="attributeName">The attributeName<see cref="string" />.<br /></param>
         /// <returns>The <see cref="bool" />.<br /></returns>
-        public static bool IsReadOnlyAtrribute(string attributeName)
+        public static bool IsReadOnlyAtrribute(this string attributeName)
         {
             // Any tag that begins with the description prefix counts as read-only, so numbered
             // description tags are covered too. A null name throws at StartsWith.
