@@ -1,6 +1,5 @@
 using Ixdalin.ST.SystemsDesigner.AutoCadPlugin.CrossCutting;
 using Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Domain;
-using Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.Interface;
 
 namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
 {

@@ -3,7 +3,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.Windows;
-using Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.Interface;
 
 namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
 {

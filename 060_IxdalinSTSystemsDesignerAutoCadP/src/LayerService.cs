@@ -1,5 +1,4 @@
 using Autodesk.AutoCAD.DatabaseServices;
-using Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.Interface;
 
 namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
 {

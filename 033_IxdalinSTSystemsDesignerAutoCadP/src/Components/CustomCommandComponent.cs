@@ -4,6 +4,7 @@ using Autodesk.AutoCAD.Runtime;
 
 using Ixdalin.ST.SystemsDesigner.AutoCadPlugin.IOC;
 using Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services;
+using Exception = System.Exception;
 
 namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Components
 {

@@ -40,6 +40,9 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.IOC
                 .WithParameter("startupLogger", NLog.LogManager.GetLogger(LogService.StartupLog))
                 .As<ILogService>().SingleInstance();
             builder.RegisterType<GatewayService>().As<IGatewayService>().SingleInstance();
+            builder.RegisterType<WebClientService>().As<IWebClientService>();
+            builder.RegisterType<DownloadService>().As<IDownloadService>().SingleInstance();
+            builder.RegisterType<LanguageComponent>().As<ILanguageService>().SingleInstance();
             builder.RegisterType<AutoCadCommandService>().As<IAutoCadCommandService>().SingleInstance();
             builder.RegisterType<AutoCadService>().As<IAutoCadService>().SingleInstance();
             builder.RegisterType<LayerService>().As<ILayerService>().SingleInstance();

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Domain;
 
-namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.Interface
+namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services
 {
     public interface IAttributeService
     {
