@@ -18,7 +18,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
 
         public static string FilterForbiddenCharacters(string input, string replacement = "")
         {
-            var regex = new Regex($"[{string.Join("|", _forbiddenCharacters)}]", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.CultureInvariant);
+            var regex = new Regex($"[{string.Join("|", _forbiddenCharacters)}]", RegexOptions.Compiled | RegexOptions.CultureInvariant);
             return regex.Replace(input, replacement);
         }
     }
