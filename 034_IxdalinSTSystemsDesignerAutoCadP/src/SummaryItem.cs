@@ -67,7 +67,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Domain
         /// <summary>
         /// Gets or sets Quantity
         /// </summary>
-        public int? Quantity { get; set; }
+        public int Quantity { get; set; }
 
         /// <summary>
         /// Gets or sets Loop
