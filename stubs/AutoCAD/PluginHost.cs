@@ -16,7 +16,17 @@ namespace Autodesk.AutoCAD
     {
         public static IExtensionApplication[] Load(Assembly plugin)
         {
-            foreach (var method in plugin.GetTypes().SelectMany(t => t.GetMethods()))
+            Type[] types;
+            try
+            {
+                types = plugin.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                // Types built on libraries this machine lacks (WPF under Mono) are left out.
+                types = e.Types.Where(t => t != null).ToArray();
+            }
+            foreach (var method in types.SelectMany(Methods))
             {
                 foreach (var attribute in method.GetCustomAttributes<CommandMethodAttribute>())
                 {
@@ -25,7 +35,7 @@ namespace Autodesk.AutoCAD
                         () => method.Invoke(method.IsStatic ? null : Activator.CreateInstance(owner), null);
                 }
             }
-            var applications = plugin.GetTypes()
+            var applications = types
                 .Where(t => typeof(IExtensionApplication).IsAssignableFrom(t) && !t.IsAbstract)
                 .Select(t => (IExtensionApplication)Activator.CreateInstance(t)).ToArray();
             foreach (var application in applications)
@@ -33,6 +43,18 @@ namespace Autodesk.AutoCAD
                 application.Initialize();
             }
             return applications;
+        }
+
+        static MethodInfo[] Methods(Type type)
+        {
+            try
+            {
+                return type.GetMethods();
+            }
+            catch (TypeLoadException)
+            {
+                return new MethodInfo[0];
+            }
         }
 
         public static void Run(string command)
