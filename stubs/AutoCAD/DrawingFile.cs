@@ -32,6 +32,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 string Field(int i) => i < f.Length ? f[i] : string.Empty;
                 switch (f[0])
                 {
+                    case "LAYER" when layers.Has(Field(1)):
+                        ((LayerTableRecord)database.Find(layers[Field(1)].HandleValue)).IsLocked = Field(2) == "1";
+                        break;
                     case "LAYER":
                         layers.Add(new LayerTableRecord { Name = Field(1), IsLocked = Field(2) == "1" });
                         break;
