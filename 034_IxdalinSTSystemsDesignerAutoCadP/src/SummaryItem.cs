@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 
 namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Domain
@@ -65,7 +67,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Domain
         /// <summary>
         /// Gets or sets Quantity
         /// </summary>
-        public int? Quantity { get; set; }
+        public int Quantity { get; set; }
 
         /// <summary>
         /// Gets or sets Loop
@@ -122,5 +124,17 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Domain
         /// </summary>
         [ReadOnly(false)]
         public string Note { get; set; }
+
+        /// <summary>
+        /// Gets the child items (panels, loops and devices under this item)
+        /// </summary>
+        [Browsable(false)]
+        public ObservableCollection<SummaryItem> Items { get; } = new ObservableCollection<SummaryItem>();
+
+        /// <summary>
+        /// Gets or sets the block attribute values of a device item, saved with the project
+        /// </summary>
+        [Browsable(false)]
+        public IDictionary<object, object> Properties { get; set; } = new Dictionary<object, object>();
     }
 }
