@@ -1,7 +1,8 @@
-using System = global::System;
 
 namespace Ixdalin.VALVOZA.MAP5000.Client
 {
+    using System = global::System;
+
     [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public class PermissionModel_eventCategoryPermissions
     {
