@@ -12,6 +12,7 @@ using Ixdalin.VALVOZA.MAP5000.Integration.Extensions;
 using Ixdalin.VALVOZA.MAP5000.Integration.Models.Devices;
 using Ixdalin.VALVOZA.MAP5000.Integration.Models.Maps;
 using Microsoft.Extensions.Logging;
+using Device = Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate.Device;
 
 namespace Ixdalin.VALVOZA.MAP5000.Integration.Providers
 {

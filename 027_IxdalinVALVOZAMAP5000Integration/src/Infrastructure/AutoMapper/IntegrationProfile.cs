@@ -24,7 +24,7 @@ namespace Ixdalin.VALVOZA.MAP5000.Integration.Infrastructure.AutoMapper
                 .ForMember(dest => dest.EncryptedSecrets, opt => opt.Ignore())
                 .ForMember(dest => dest.Cmd, opt => opt.Ignore())
                 .ForMember(dest => dest.AdditionalProperties, opt => opt.Ignore())
-                .AddTransform(s => string.IsNullOrEmpty(s) ? null : s)
+                .AddTransform<string>(s => string.IsNullOrEmpty(s) ? null : s)
                 .ForAllMembers(o => o.Condition((source, destination, member) => member != null));
 
             // A delete request reuses the user post shape, with every field except the id ignored
@@ -64,7 +64,7 @@ namespace Ixdalin.VALVOZA.MAP5000.Integration.Infrastructure.AutoMapper
             // Merge map for applying one list model onto another: empty strings become null, and
             // null members leave the existing destination value untouched.
             CreateMap<MapUserModelListModel, MapUserModelListModel>()
-                .AddTransform(s => string.IsNullOrEmpty(s) ? null : s)
+                .AddTransform<string>(s => string.IsNullOrEmpty(s) ? null : s)
                 .ForAllMembers(o => o.Condition((source, destination, member) => member != null));
 
             CreateMap<MapUserModelPost, MapUserModelListModel>()

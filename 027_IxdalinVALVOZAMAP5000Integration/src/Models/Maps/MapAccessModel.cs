@@ -1,4 +1,3 @@
-using Ixdalin.VALVOZA.MAP5000.Integration.Converters.Maps;
 using Newtonsoft.Json;
 
 namespace Ixdalin.VALVOZA.MAP5000.Integration.Models.Maps
