@@ -53,6 +53,20 @@ public sealed class DeviceProviderTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task The_cached_panel_connection_is_replaced_when_the_pinned_thumbprint_changes()
+    {
+        using var scope = _world.BeginRequest();
+        var provider = scope.Resolve<IDeviceProvider>();
+        var wrong = _world.NewDevice(new string('A', 40));
+        var right = _world.NewDevice(_world.Thumbprint);
+
+        await Assert.ThrowsAsync<ThumbprintException>(() => provider.GetSyncStatusAsync(wrong, CancellationToken.None));
+        var status = await provider.GetSyncStatusAsync(right, CancellationToken.None);
+
+        Assert.Equal(0, status.UserModelSyncID);
+    }
+
+    [Fact]
     public async Task Device_information_with_a_wrong_thumbprint_is_refused()
     {
         using var scope = _world.BeginRequest();

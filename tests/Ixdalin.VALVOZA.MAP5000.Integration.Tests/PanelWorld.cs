@@ -92,12 +92,18 @@ public sealed class PanelWorld : IAsyncLifetime
     {
         using var scope = BeginRequest();
         var repository = scope.Resolve<IDeviceRepository>();
-        var device = new Device("Panel 1", "stand-in", 1, thumbprint, PanelUser, password, new DeviceGroup("Group", 1),
-            new DeviceNetworkAddress("127.0.0.1", "localhost", Port), new DeviceProductId("12345.12345678901"),
-            DeviceSynchronizationStatus.Pending, new List<Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAssignmentAggregate.DeviceAssignment>());
+        var device = NewDevice(thumbprint, password);
         await repository.AddAsync(device, CancellationToken.None);
         await repository.UnitOfWork.SaveEntitiesAsync(CancellationToken.None);
         return device;
+    }
+
+    /// <summary>A panel device pointing at the stand-in, not stored.</summary>
+    public Device NewDevice(string thumbprint, string password = PanelPassword)
+    {
+        return new Device("Panel 1", "stand-in", 1, thumbprint, PanelUser, password, new DeviceGroup("Group", 1),
+            new DeviceNetworkAddress("127.0.0.1", "localhost", Port), new DeviceProductId("12345.12345678901"),
+            DeviceSynchronizationStatus.Pending, new List<Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAssignmentAggregate.DeviceAssignment>());
     }
 
     public async Task DisposeAsync()
