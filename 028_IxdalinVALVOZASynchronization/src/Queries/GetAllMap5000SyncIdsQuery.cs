@@ -1,7 +1,6 @@
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.Domain.Events.Synchronization;
 using Ixdalin.VALVOZA.Synchronization.Models.Synchronization;
-using Ixdalin.VALVOZA.MAP5000.Integration.Exceptions.Connection;
 using Ixdalin.VALVOZA.MAP5000.Integration.Models.Maps;
 using Ixdalin.VALVOZA.MAP5000.Integration.Providers;
 using MediatR;

@@ -3,7 +3,6 @@ using Ixdalin.VALVOZA.Common.Models;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.Domain.Exceptions.Devices;
 using Ixdalin.VALVOZA.Domain.Services;
-using Ixdalin.VALVOZA.MAP5000.Integration.Exceptions;
 using Ixdalin.VALVOZA.MAP5000.Integration.Models.Devices;
 using Ixdalin.VALVOZA.MAP5000.Integration.Providers;
 using Ixdalin.VALVOZA.Models.Devices;
