@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using System.Text;
 using System.Threading;
 using Ixdalin.VideoSDK5.PelvaBex.DVRProxy;
@@ -764,6 +765,9 @@ namespace DvrServer
             {
                 host.AddServiceEndpoint(contract, binding, contract.Name.Substring(1));
             }
+            // Mono's default of 10 concurrent sessions is too few: the proxy opens a session per client and closes them
+            // asynchronously, so under load new sessions were reset. 100 per processor is .NET 4's default.
+            host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 100 * Environment.ProcessorCount });
             host.Open();
             hosts.Add(host);
         }
