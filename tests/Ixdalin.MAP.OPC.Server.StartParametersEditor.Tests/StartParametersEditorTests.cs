@@ -67,8 +67,10 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor.Tests
                         EditorDriver.Menu(form, "deletePanelToolStripMenuItem").PerformClick();
 
                         // a state's number and a setting's value
-                        driver.GetField<List<Objects.State>>("states").First(state => state.Name == "armed").Value = 60;
-                        driver.GetField<List<Objects.Setting>>("settings").First(setting => setting.Name == "use da").Value = "False";
+                        var statesGrid = driver.Find<DataGridView>("statesGrid");
+                        statesGrid.Rows.Cast<DataGridViewRow>().First(row => (string)row.Cells["Name"].Value == "armed").Cells["Value"].Value = 60;
+                        var settingsGrid = driver.Find<DataGridView>("settingsGrid");
+                        settingsGrid.Rows.Cast<DataGridViewRow>().First(row => (string)row.Cells["Name"].Value == "use da").Cells["Value"].Value = "False";
                         EditorDriver.Menu(form, "saveToolStripMenuItem").PerformClick();
                     });
 
