@@ -1,0 +1,2 @@
+global using Ixdalin.ST.SystemsDesigner.Common.UI;
+global using Ixdalin.ST.SystemsDesigner.Foundation;
