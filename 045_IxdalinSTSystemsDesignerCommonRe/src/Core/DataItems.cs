@@ -166,7 +166,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Registration
                 }
             }
             return regions.OrderBy(r => r.Value, StringComparer.CurrentCulture)
-                .Select(r => new SelectableValue(r.Key.ToUpperInvariant(), r.Value)).ToList();
+                .Select(r => new SelectableValue(r.Key.ToUpperInvariant(),
+                    TextResources.Countries.Countries.GetName(r.Key.ToUpperInvariant()) ?? r.Value)).ToList();
         }
     }
 

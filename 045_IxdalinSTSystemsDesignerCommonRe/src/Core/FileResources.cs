@@ -12,6 +12,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Registration
     /// <summary>Finds the file of a legal text for a culture and, optionally, a country.</summary>
     public interface IFileResourceMapping
     {
+        FileResourceType Type { get; }
         string GetFileResource(string cultureCode, string country);
     }
 

@@ -17,6 +17,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Registration.TextResources
         private static string Get(string name) => ResourceManager.GetString(name, Culture);
 
         public static string ConnectingToServerMessage => Get(nameof(ConnectingToServerMessage));
+        public static string ServerConnectionError => Get(nameof(ServerConnectionError));
         public static string Country => Get(nameof(Country));
         public static string CountryEmptyError => Get(nameof(CountryEmptyError));
         public static string NotSupportedWorkflowStateError => Get(nameof(NotSupportedWorkflowStateError));
