@@ -70,7 +70,7 @@ internal class TempFilesService : ITempFilesService, ITempFileProvider, IStartup
                     }
                     catch (Exception ex)
                     {
-                        _errors.Log.Error(() => string.Format(string.Format(Resources.TempFileRemovingFail, file), ex));
+                        _errors.Log.Error(ex, string.Format(Resources.TempFileRemovingFail, file));
                     }
                 }
             }
