@@ -275,12 +275,12 @@ public sealed class EventSpecificationBuilder
         // builder gives two distinct events. When no extern id was set, a new GUID is used, so an
         // unset extern id differs per build too.
         return EventSpecificationFactory.CreateEventSpecification(
-            eventSeqNum: Guid.NewGuid(),
+            eventGuid: Guid.NewGuid(),
             eventTypeId: _eventTypeId,
-            eventMsg: _eventMsg,
+            text: _eventMsg,
             externId: _externId ?? Guid.NewGuid().ToString(),
             domainId: _domainId,
-            timeStamp: DateTimeOffset.UtcNow,
+            creationTime: DateTimeOffset.UtcNow,
             deviceId: _deviceId,
             deviceName: _deviceName,
             deviceDivisionId: _deviceName != null ? _deviceDivisionId : null,
@@ -298,6 +298,6 @@ public sealed class EventSpecificationBuilder
             userName: _userName,
             workstationName: _wsName,
             properties: _properties,
-            transient: !_persistance);
+            ignorePersist: !_persistance);
     }
 }

@@ -5,7 +5,7 @@ namespace Ixdalin.VALVOZA.AMS.Integration.Events;
 /// <summary>
 /// Provides methods to publish a MessageBroker event to a topic.
 /// </summary>
-internal interface IEventPublisherService
+public interface IEventPublisherService
 {
     /// <summary>
     /// Creates a <see cref="PublishEventCommand"/> and sends it onto the MessageBroker.

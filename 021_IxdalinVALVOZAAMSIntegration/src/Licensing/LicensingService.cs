@@ -35,7 +35,7 @@ internal sealed class LicensingService : ILicensingService
                 Keys = new List<string> { "ismum", "maxmappanels" }
             };
 
-            var response = await _requestClient.GetResponse<LicenseResponse>(request, cancellationToken);
+            var response = await _requestClient.GetResponse<Ixdalin.MessageBroker.Contracts.RequestResponse.Licenses.LicenseResponse>(request, cancellationToken);
             if (response?.Message.LicenseValues is not null)
             {
                 return response.Message.LicenseValues.ToList();
