@@ -67,7 +67,7 @@ internal sealed class InitOnDemandRestoreFromFileCommandHandler : IRequestHandle
             // isInProgress true and never reports the restore's outcome.
             await _actionStarterFacade.StartBackupRestoreAsync(action, cancellationToken);
 
-            return ResultModel<BackupRestoreOnDemandModel>.SuccessModelResult(new BackupRestoreOnDemandModel(isInProgress: true));
+            return ResultModel<BackupRestoreOnDemandModel>.SuccessModelResult(new BackupRestoreOnDemandModel(IsInProgress: true));
         }
         catch (Exception ex)
         {

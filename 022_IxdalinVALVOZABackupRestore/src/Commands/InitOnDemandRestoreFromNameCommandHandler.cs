@@ -73,7 +73,7 @@ internal sealed class InitOnDemandRestoreFromNameCommandHandler : IRequestHandle
             // known here.
             await _actionStarterFacade.StartBackupRestoreAsync(action, cancellationToken);
 
-            return ResultModel<BackupRestoreOnDemandModel>.SuccessModelResult(new BackupRestoreOnDemandModel(isInProgress: true));
+            return ResultModel<BackupRestoreOnDemandModel>.SuccessModelResult(new BackupRestoreOnDemandModel(IsInProgress: true));
         }
         catch (Exception ex)
         {

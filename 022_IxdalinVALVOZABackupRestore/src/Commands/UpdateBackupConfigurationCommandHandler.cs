@@ -57,7 +57,7 @@ internal sealed class UpdateBackupConfigurationCommandHandler : IRequestHandler<
 
             // The response pairs the submitted settings with the token from the service, not the
             // stored entity, so the caller gets its own values plus the fresh token.
-            return ResultModel<BackupConfigurationModel>.SuccessModelResult(_mapper.Map<BackupConfigurationModel>((config, result.ConcurrencyToken)));
+            return ResultModel<BackupConfigurationModel>.SuccessModelResult(_mapper.Map<BackupConfigurationModel>((config, result.concurrencyToken)));
         }
         catch (Exception ex)
         {

@@ -11,7 +11,7 @@ namespace Ixdalin.VALVOZA.BackupRestore.Extensions
     /// </summary>
     public static IQueryable<BackupInformation> OrderByCriteria(this IQueryable<BackupInformation> query,
                                                                 BackupOrderColumn criteria,
-                                                                SortingDirections direction)
+                                                                SortingDirections? direction)
       => ApplyOrder(query, criteria, direction);
 
     /// <summary>
@@ -22,7 +22,7 @@ namespace Ixdalin.VALVOZA.BackupRestore.Extensions
     /// <param name="direction">The direction.</param>
     private static IQueryable<BackupInformation> ApplyOrder(IQueryable<BackupInformation> query,
                                                             BackupOrderColumn criteria,
-                                                            SortingDirections direction)
+                                                            SortingDirections? direction)
       => direction switch
       {
         SortingDirections.Ascending => SortAscending(query, criteria),

@@ -1,6 +1,5 @@
 using System.Text;
 using Ixdalin.VALVOZA.BackupRestore.Models;
-using Ixdalin.VALVOZA.BackupRestore.Operations.DataTransformers;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.AccessProfileAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.ConfigurationAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;

@@ -135,7 +135,7 @@ namespace Ixdalin.VALVOZA.BackupRestore.Providers
                 .Include(x => x.Person.Passcode)
                 .Include(x => x.Person.Language)
                 .AsSplitQuery()
-                .Where(x => !x.Person.IsMultiDeviceUser)
+                .Where(x => x.Person.IsMultiDeviceUser != true)
                 .OrderBy(x => x.Id)
                 .PaginatedResultAsync(5000, cancellationToken);
 
@@ -158,7 +158,7 @@ namespace Ixdalin.VALVOZA.BackupRestore.Providers
                 .Include(x => x.Language)
                 .AsSplitQuery()
                 .OrderBy(x => x.Id)
-                .Where(x => !x.IsMultiDeviceUser)
+                .Where(x => x.IsMultiDeviceUser != true)
                 .Include(x => x.DeviceAssignments.Where(x => x.Id == Guid.Empty))
                 .PaginatedResultAsync(500, cancellationToken);
 

@@ -10,6 +10,7 @@ namespace Ixdalin.VALVOZA.BackupRestore.Queries;
 /// <summary>
 /// Represents a request to check if backup/restore is currently running
 /// </summary>
+[EmptyMediatorRequest]
 public sealed record CheckBackupRestoreIsRunningQuery : IRequest<ResultModel<BackupRestoreIsRunningModel>>
 {
 }

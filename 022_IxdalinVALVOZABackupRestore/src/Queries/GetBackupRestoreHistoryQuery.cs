@@ -18,7 +18,7 @@ public sealed record GetBackupRestoreHistoryQuery : IRequest<ResultModel<BackupR
     /// The cursor.
     /// </summary>
     [UsedImplicitly]
-    public string? NextCursor { get; init; }
+    public NextCursor? NextCursor { get; init; }
 }
 
 /// <summary>
@@ -53,12 +53,12 @@ internal sealed class GetBackupRestoreHistoryQueryHandler : IRequestHandler<GetB
         {
             // A null cursor is handed to Decode as is, so what the first page looks like depends
             // on the cursor service.
-            var cursor = _cursor.Decode(request.NextCursor);
+            var (cursorPage, cursorPageSize) = _cursor.Decode(request.NextCursor!);
             // Cursor Id is a zero-based page index, so with 20 records per page, Id 3 skips 60
             // records and returns records 61 to 80.
-            var numberOfRecordsToSkip = cursor.Id * cursor.NumberOfRecords;
+            var numberOfRecordsToSkip = cursorPage * cursorPageSize;
 
-            var results = await _historyService.GetAsync(numberOfRecordsToSkip, cursor.NumberOfRecords, cancellationToken);
+            var results = await _historyService.GetAsync(numberOfRecordsToSkip, cursorPageSize, cancellationToken);
             // The total is read in a separate call after the page, so it can differ from the page
             // contents if history changes in between.
             var totalNumberOfRecords = await _historyService.GetTotalNumberOfRecordsAsync(cancellationToken);
@@ -66,7 +66,7 @@ internal sealed class GetBackupRestoreHistoryQueryHandler : IRequestHandler<GetB
             return ResultModel<BackupRestoreHistoryListModel>.SuccessModelResult(new BackupRestoreHistoryListModel()
             {
                 History = _mapper.Map<List<BackupRestoreHistoryModel>>(results),
-                NextCursor = results.Count == cursor.NumberOfRecords ? _cursor.Encode(cursor.Id + 1) : null,
+                NextCursor = results.Count == cursorPageSize ? _cursor.Encode(cursorPage + 1) : null,
                 TotalNumberOfRecords = totalNumberOfRecords
             });
         }

@@ -41,10 +41,10 @@ internal sealed class GetBackupsQueryHandler : IRequestHandler<GetBackupsQuery, 
         {
             // The cursor yields a page index and page size; the same index is advanced to build
             // the next cursor.
-            var (index, count) = _cursor.Decode(request.NextCursor);
+            var (index, count) = _cursor.Decode(request.NextCursor!);
             // A missing sort order falls back to None for both column and direction.
             var orderCriteria = request.SortOrder?.OrderColumn ?? BackupOrderColumn.None;
-            var orderDirection = request.SortOrder?.SortingDirection ?? SortingDirections.None;
+            SortingDirections? orderDirection = request.SortOrder?.SortingDirection;
             // Filters are applied before ordering and counting, so the total reflects the filtered
             // set, not all stored backups.
             var orderedBackups = ApplyBackupTypeFilter(

@@ -102,7 +102,7 @@ internal sealed class BackupService(
     {
         _logger.LogInformation("Called {Method}() for {Service}.", nameof(ApplyRetentionPolicyAsync), nameof(BackupService));
 
-        var backupConfiguration = (await _backupRestoreConfigurationService.GetAsync(cancellationToken)).Config;
+        var backupConfiguration = (await _backupRestoreConfigurationService.GetAsync(cancellationToken)).configuration;
         // The interval is in hours, e.g. 72 gives a cut-off of now minus three days; backups older
         // than this are deleted whether automatic or on-demand.
         var retetionPolicyLimitDate = _dateTimeProvider.DateTimeOffsetUtcNow.AddHours(-backupConfiguration.RetentionPolicyInterval);

@@ -11,7 +11,7 @@ public sealed class BackupRestoreProfile : Profile
     {
         // The source is a tuple of the stored settings and the concurrency token bytes, so callers
         // must pass both; the folder is blanked unless custom folders are enabled.
-        _ = this.CreateMap<(BackupConfiguration, byte[]), BackupConfigurationModel>()
+        this.CreateMap<(BackupConfiguration, byte[]), BackupConfigurationModel>()
                .ForMember(x => x.IsCustomBackupFolder, opt => opt.MapFrom(src => src.Item1.IsCustomBackupFolder))
                .ForMember(x => x.CustomBackupFolder, opt => opt.MapFrom(src => src.Item1.IsCustomBackupFolder ? src.Item1.CustomBackupFolder : string.Empty))
                .ForMember(x => x.BackupInterval, opt => opt.MapFrom(src => src.Item1.BackupInterval))
@@ -21,7 +21,7 @@ public sealed class BackupRestoreProfile : Profile
 
         // Members are filled only by the constructor expression; ForAllMembers Ignore stops
         // AutoMapper from overwriting or validating them afterwards.
-        _ = this.CreateMap<BackupRestoreHistory, BackupRestoreHistoryModel>().ConstructUsing(src => new BackupRestoreHistoryModel
+        this.CreateMap<BackupRestoreHistory, BackupRestoreHistoryModel>().ConstructUsing(src => new BackupRestoreHistoryModel
         {
             CreationTime = src.HistoryTime,
             ActionType = src.Action.ToString(),
