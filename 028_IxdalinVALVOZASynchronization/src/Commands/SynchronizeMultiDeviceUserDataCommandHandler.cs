@@ -1,9 +1,7 @@
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
-using Ixdalin.VALVOZA.Domain.AggregatesModel.RtspCameraAggregate;
 using Ixdalin.VALVOZA.Domain.Events.Synchronization;
 using Ixdalin.VALVOZA.Domain.Exceptions.Devices;
-using Ixdalin.VALVOZA.Domain.Repositories.Device;
 using Ixdalin.VALVOZA.MAP5000.Integration.Models;
 using Ixdalin.VALVOZA.MAP5000.Integration.Models.Maps;
 using Ixdalin.VALVOZA.MAP5000.Integration.Providers;

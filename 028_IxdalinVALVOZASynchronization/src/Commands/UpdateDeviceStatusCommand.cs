@@ -6,7 +6,7 @@ namespace Ixdalin.VALVOZA.Synchronization.Commands;
 /// <summary>
 /// A null list is rejected at construction; an empty list is accepted.
 /// </summary>
-internal sealed record UpdateDeviceStatusCommand : IRequest
+internal sealed record UpdateDeviceStatusCommand : IRequest<Unit>
 {
     public UpdateDeviceStatusCommand(IReadOnlyList<Device> devices)
     {

@@ -7,7 +7,7 @@ namespace Ixdalin.VALVOZA.Synchronization.Pipelines;
 /// Wraps a single mediator command that compares a person's synchronization data with the data of
 /// the device groups to detect passcode changes.
 /// </summary>
-internal sealed class IdentifyPasscodeChangePipeline : PipelineBase<(SynchronizationData,  IReadOnlyList<SynchronizationData>), Unit>, IIdentifyPasscodeChangePipeline
+internal sealed class IdentifyPasscodeChangePipeline : PipelineBase<(SynchronizationData processData, IReadOnlyList<SynchronizationData> deviceGroupData), Unit>, IIdentifyPasscodeChangePipeline
 {
     private readonly IMediator _mediator;
 
