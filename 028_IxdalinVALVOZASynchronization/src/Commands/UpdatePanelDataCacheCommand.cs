@@ -2,7 +2,6 @@ using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.MAP5000.Integration.Models.Maps;
 using Ixdalin.VALVOZA.Synchronization.Models.Synchronization;
 using MediatR;
-using SynchronizationContext = Ixdalin.VALVOZA.Synchronization.Models.Synchronization.SynchronizationContext;
 
 namespace Ixdalin.VALVOZA.Synchronization.Commands;
 

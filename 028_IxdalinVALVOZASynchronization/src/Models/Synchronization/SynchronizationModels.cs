@@ -68,7 +68,7 @@ public sealed record SyncOnDemandModel
 /// <summary>
 /// Results of a synchronization step per device.
 /// </summary>
-public sealed record SynchronizationMediatorResponse(IReadOnlyDictionary<Device, IReadOnlyList<SynchronizationResult>> Results)
+public sealed record SynchronizationMediatorResponse(IReadOnlyDictionary<Device, IReadOnlyList<SynchronizationResult>> SynchronizationResults)
 {
     public static SynchronizationMediatorResponse Empty { get; } =
         new(new ReadOnlyDictionary<Device, IReadOnlyList<SynchronizationResult>>(new Dictionary<Device, IReadOnlyList<SynchronizationResult>>()));
@@ -88,12 +88,12 @@ public sealed record SynchronizationContext
     public uint DeviceMaxResponseTime { get; init; }
 
     /// <summary>Devices per batch (at least 1).</summary>
-    public int BatchDeviceQuantity { get; init; } = 1;
+    public ushort BatchDeviceQuantity { get; init; } = 1;
 
     public int PageSizeInGettingPersons { get; init; }
 
     /// <summary>The configured multi-device user ranges; null when none is configured.</summary>
-    public ImmutableArray<MultiUserRange>? MultiUserRanges { get; init; }
+    public IReadOnlyList<MultiUserRange>? MultiUserRanges { get; init; }
 
     public IReadOnlyList<AccessProfile> AccessProfiles { get; init; } = [];
 
