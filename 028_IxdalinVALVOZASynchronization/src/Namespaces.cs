@@ -1,0 +1,11 @@
+namespace Ixdalin.VALVOZA.Synchronization.Extensions
+{
+}
+
+namespace Ixdalin.VALVOZA.Synchronization.Exceptions
+{
+}
+
+namespace Ixdalin.VALVOZA.Synchronization.Helpers
+{
+}
