@@ -1,5 +1,18 @@
+using Ixdalin.VALVOZA.Domain.Models;
+
 namespace Ixdalin.VALVOZA.Synchronization.Extensions
 {
+    /// <summary>
+    /// Helpers on the configured multi-device user ranges.
+    /// </summary>
+    internal static class MultiUserRangeExtensions
+    {
+        /// <summary>
+        /// All user ids inside the ranges, as ints (a range without final value is its initial value alone).
+        /// </summary>
+        public static IReadOnlyList<int> GetMultiUserIds(this IEnumerable<MultiUserRange> ranges) =>
+            (ranges ?? []).SelectMany(x => x.GetRange()).Select(x => (int)x).ToList();
+    }
 }
 
 namespace Ixdalin.VALVOZA.Synchronization.Exceptions

@@ -52,9 +52,9 @@ internal sealed class SynchronizationContextBuilder : ISynchronizationContextBui
         return new SynchronizationContext()
         {
             DeviceMaxResponseTime = syncConfiguration.DeviceMaxResponseTime,
-            BatchDeviceQuantity = _syncOptions.Value.BatchDeviceQuantity < 1 
+            BatchDeviceQuantity = (ushort)(_syncOptions.Value.BatchDeviceQuantity < 1 
                 ? 1 
-                : _syncOptions.Value.BatchDeviceQuantity,
+                : _syncOptions.Value.BatchDeviceQuantity),
             PageSizeInGettingPersons = _syncOptions.Value.PageSizeInGettingPersons,
             MultiUserRanges = multiUserRanges.Length > 0 ? multiUserRanges : null,
             AccessProfiles = accessProfiles.AsReadOnly(),

@@ -42,12 +42,12 @@ public sealed record DeleteUserAction(Device DeviceToDeleteFrom, MapDeleteUserMo
 /// <summary>
 /// Changes a person's passcode.
 /// </summary>
-public sealed record PasscodeChangeAction(string? Passcode);
+public sealed record PasscodeChangeAction(string? NewPasscode);
 
 /// <summary>
 /// A device assignment flattened to login id, device, assignment and deletion flag.
 /// </summary>
-public sealed record FlattenedDeviceAssignment(string? LoginID, Guid DeviceId, Guid DeviceAssignmentId, bool Deleted);
+public sealed record FlattenedDeviceAssignment(string? LoginID, Guid DeviceId, Guid DeviceAssignmentId, bool IsDeleted);
 
 /// <summary>
 /// Answer of an on-demand synchronization: started now, or how long until it can start.
@@ -77,7 +77,7 @@ public sealed record SynchronizationMediatorResponse(IReadOnlyDictionary<Device,
 /// <summary>
 /// Results of synchronizing persons to AMS, per AMS person.
 /// </summary>
-public sealed record SynchronizationPersonResponse(IReadOnlyDictionary<AcePersonId, IReadOnlyList<SynchronizationResult>> Results);
+public sealed record SynchronizationPersonResponse(IReadOnlyDictionary<AcePersonId, IReadOnlyList<SynchronizationResult>> SynchronizationResults);
 
 /// <summary>
 /// Settings and reference data of one synchronization run.
