@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Ixdalin.ST.SystemsDesigner.Common.Registration;
 using Newtonsoft.Json;
@@ -76,27 +74,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Registration.Tests
         [Fact]
         public async Task Refusing_server_and_user_closing_fails_the_check()
         {
-            // Stand-in for the registration server: it refuses every request (HTTP 403).
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            var serve = Task.Run(async () =>
-            {
-                for (int i = 0; i < 2; i++)
-                {
-                    using (var client = await listener.AcceptTcpClientAsync())
-                    using (var stream = client.GetStream())
-                    {
-                        var buffer = new byte[8192];
-                        await stream.ReadAsync(buffer, 0, buffer.Length);
-                        var reply = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 403 Forbidden\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
-                        await stream.WriteAsync(reply, 0, reply.Length);
-                    }
-                }
-            });
+            var server = new RegistrationServer.RegistrationServer();
             try
             {
-                var host = new Host { BaseUrl = "http://127.0.0.1:" + port + "/" };
+                var host = new Host { BaseUrl = server.Url };
                 var user = new ScriptedUser();
                 user.Actions.Enqueue(UserAction.Retry);
                 user.Actions.Enqueue(UserAction.Close);
@@ -108,7 +89,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Registration.Tests
             }
             finally
             {
-                listener.Stop();
+                server.Dispose();
             }
         }
 
