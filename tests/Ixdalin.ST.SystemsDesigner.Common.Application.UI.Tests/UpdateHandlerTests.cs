@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -37,12 +38,57 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Application.UI.Tests
             }
         }
 
+        [Fact]
+        public void StartPageOffersOnlyTheNewestVersionAndOnlyWhenItIsNewerThanThisOne()
+        {
+            var older = new UpdateDataDTO { Version = "0.5", Type = UpdateType.NewVersion, ActivationDate = new DateTime(2020, 1, 2) };
+            var newest = new UpdateDataDTO { Version = "99.1", Type = UpdateType.NewVersion, ActivationDate = new DateTime(2031, 3, 4) };
+            var newer = new UpdateDataDTO { Version = "99.0", Type = UpdateType.NewVersion, ActivationDate = new DateTime(2030, 1, 1) };
+
+            // the updates stored by the last start-up check, read by the update service at this start
+            UpdatesViewModel panel = StartPagePanel(older, newest, newer);
+            var entry = Assert.IsType<NewVersionUpdateEntry>(Assert.Single(panel.Items));
+            Assert.Equal(UpdateType.NewVersion, entry.Type);
+            Assert.StartsWith("2031-03-04", entry.Subtitle);
+            Assert.True(panel.IsVisible && panel.SelectedByDefault);
+
+            Assert.False(StartPagePanel(older).IsVisible);
+        }
+
+        private static UpdatesViewModel StartPagePanel(params UpdateDataDTO[] storedUpdates)
+        {
+            var builder = new ContainerBuilder();
+            builder.RegisterModule(new Foundation.Imp.Module());
+            builder.RegisterInstance(new AppHost { Stored = storedUpdates.ToList() }).As<IUpdatesHost>();
+            builder.RegisterInstance(new TempFolder()).As<ITempFileProvider>();
+            builder.RegisterInstance(new Closer()).As<IApplicationCloser>();
+            builder.RegisterType<Common.UI.PopupModelProvider>().As<Foundation.IPopupModelProvider>().SingleInstance();
+            builder.RegisterType<UpdatesLoader>().As<IUpdatesLoader>().SingleInstance();
+            builder.RegisterType<UpdateService>().As<IUpdateService>().SingleInstance();
+            builder.RegisterType<UpdatesFactory>().As<IUpdatesFactory>().SingleInstance();
+            builder.RegisterType<UpdatesViewModel>().As<ISideContentItem>().SingleInstance();
+            using (var container = builder.Build())
+            {
+                return (UpdatesViewModel)container.Resolve<ISideContentItem>();
+            }
+        }
+
+        /// <summary>Test double of 036 ApplicationCloser (the panel never closes the application here).</summary>
+        private sealed class Closer : IApplicationCloser
+        {
+            public Task<bool> CanClose() => Task.FromResult(false);
+
+            public void Close()
+            {
+            }
+        }
+
         /// <summary>Test double of 036 UpdatesHost (config ServerURL and stored updates).</summary>
         private sealed class AppHost : IUpdatesHost
         {
             public string BaseUrl { get; set; }
 
-            public List<UpdateDataDTO> Stored { get; private set; } = new List<UpdateDataDTO>();
+            public List<UpdateDataDTO> Stored { get; set; } = new List<UpdateDataDTO>();
 
             public string ApplicationId => "SSD";
 
