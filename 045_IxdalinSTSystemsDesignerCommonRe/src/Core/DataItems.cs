@@ -173,7 +173,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Registration
 
     public static class CultureHelper
     {
-        /// <summary>The UI culture code, for example "en-US".</summary>
-        public static string GetCultureCode() => CultureInfo.CurrentUICulture.Name;
+        /// <summary>The UI language as two capitals, for example "EN" or "SL" (AboutViewModel maps "SL" to "SI").</summary>
+        public static string GetCultureCode() => CultureInfo.CurrentUICulture.TwoLetterISOLanguageName.ToUpperInvariant();
     }
 }
