@@ -1,25 +1,14 @@
-using System;
-using System.Diagnostics;
-
 namespace Ixdalin.ST.SystemsDesigner.Common.Registration
 {
-    /// <summary>Opens the user's mail program with a prepared message (offline registration).</summary>
+    /// <summary>
+    /// E-mail service of the registration, registered by 036 Module. No code in these folders calls a
+    /// member of it, so it has none.
+    /// </summary>
     public interface IEmailService
     {
-        void Compose(string to, string subject, string body);
     }
 
     public class EmailService : IEmailService
     {
-        public static string BuildMailto(string to, string subject, string body)
-        {
-            return "mailto:" + Uri.EscapeDataString(to ?? string.Empty) + "?subject=" + Uri.EscapeDataString(subject ?? string.Empty)
-                + "&body=" + Uri.EscapeDataString(body ?? string.Empty);
-        }
-
-        public void Compose(string to, string subject, string body)
-        {
-            Process.Start(new ProcessStartInfo(BuildMailto(to, subject, body)) { UseShellExecute = true });
-        }
     }
 }
