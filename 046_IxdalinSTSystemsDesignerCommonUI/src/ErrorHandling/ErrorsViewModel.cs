@@ -131,11 +131,11 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.ErrorHandling
 
         public DelegateCommand<ErrorEntryViewModel> Email { get; private set; }
 
-        public DelegateCommand<GridViewColumnHeader> SortCommand { get; private set; }
+        public DelegateCommand<GridViewColumnHeader> SortCommand { get => _sortCommands.Sort; private set => _sortCommands.Sort = value; }
 
-        public DelegateCommand<GridViewColumnHeader> SortAscendingCommand { get; private set; }
+        public DelegateCommand<GridViewColumnHeader> SortAscendingCommand { get => _sortCommands.Ascending; private set => _sortCommands.Ascending = value; }
 
-        public DelegateCommand<GridViewColumnHeader> SortDescendingCommand { get; private set; }
+        public DelegateCommand<GridViewColumnHeader> SortDescendingCommand { get => _sortCommands.Descending; private set => _sortCommands.Descending = value; }
 
         public ErrorEntryViewModel CurrentError
         {
@@ -363,6 +363,19 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.ErrorHandling
             // A direction is offered only if that exact column and direction are not already
             // active.
             return !CollectionView.SortDescriptions.Any(descr => descr.PropertyName == sortingMemberPath && descr.Direction == direction);
+        }
+
+        private readonly SortCommands _sortCommands = new SortCommands();
+
+        /// <summary>
+        /// The column sort commands, held apart so that this view model's type loads where WPF is
+        /// missing (the API's container registers it under Mono); same commands as before.
+        /// </summary>
+        private sealed class SortCommands
+        {
+            public DelegateCommand<GridViewColumnHeader> Sort;
+            public DelegateCommand<GridViewColumnHeader> Ascending;
+            public DelegateCommand<GridViewColumnHeader> Descending;
         }
     }
 }
