@@ -178,6 +178,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.AddType<NetworkingRepresentation>().AsSelf().As<IProjectConfigurationView>().WithMetadata<OrderedMetadata>(m => m.For(s => s.Order, 100));
             builder.AddType<QuickStartViewModel>().AsSelf().As<Common.Application.ISideContentItem>().WithMetadata<OrderedMetadata>(m => m.For(s => s.Order, 10));
             builder.AddType<AutoCadInfoViewModel>().AsSelf().As<Common.Application.ISideContentItem>().WithMetadata<OrderedMetadata>(m => m.For(s => s.Order, 20));
+            builder.RegisterType<FireProjectHandler>().As<IDomainProjectHandler>();
             builder.AddType<CreateProjectCommand>().As<ICreateProjectCommand>().WithMetadata<OrderedMetadata>(m => m.For(s => s.Order, 10));
             RegisterVirtualizationHelpers(builder);
 
