@@ -1,0 +1,145 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Ixdalin.ST.SystemsDesigner.Common.Model;
+
+namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
+{
+    /// <summary>
+    /// A small fire product data set: a system holds panels, a panel holds loops, a loop holds LSN
+    /// detectors. Every interface and attribute name that the fire rules and the model services
+    /// look up is declared, so the rules can start on it.
+    /// </summary>
+    internal static class FireDataSet
+    {
+        public const int SystemId = 408;
+        public const int PanelId = 2;
+        public const int LoopId = 3;
+        public const int DetectorId = 4;
+        public const int DoubleDetectorId = 5;
+        public const int PanelTypeId = 6;
+        public const int UnusedAccessoryId = 7;
+
+        /// <summary>Behaviours that every panel carries on one of its interfaces (named after the behaviour).</summary>
+        public static readonly string[] PanelBehaviors = { "FpaPanelVaNetworkable", "AvenarPanelFw3VaNetworkable", "PremiumExtensions", "PremiumExtensionsAndAvenarKeypad", "Redundant8000VaNetwork", "TxFxVaNetworkable" };
+
+        private static readonly string[] ModelServiceAttributes =
+        {
+            "RedundancySuffix", "AvoidSelection", "BOMSortingOrder", "TopSelectorAspectSkip", "ForceAvailability", "SkipTenderText",
+            "TaxonomyAspectToPropertyMapping", "ViewTemplate", "BomCategoryFromParent", "PropertyDependentProduct", "PropertyPossibleValues",
+            "TaxonomyPropertyTemplates", "PrefferedProductSelector", "AlternateConnectionRoot", "BomCategoryPrefix", "LevelDefinitions",
+            "ScopedInterface", "ProductMirrors", "SupportsQuantity", "BehaviorProperties", "ErrorMessageProvider", "InfoProvider",
+            "ProductCombinationNaming", "NamedProducts", "PropertyValueRange", "IsExpandable", "CountryDependentInterfaces", "InterfaceGroups",
+            "ScopeBehavior", "LimitInterfaceGroup", "ProductInfoCategoryPrefix", "Properties", "RegisterErrorInView", "Removed",
+            "PropertyDefaultValue", "IgnoreBomView", "LevelVirtualParent", "OverrideAvailabilityStatus", "PiecesInPackage", "SAPDataProviderName",
+            "BomQuantityProviderName",
+        };
+
+        // names the fire rules look up as literals or through their own constants
+        private static readonly string[] RuleNames = { "4CON", "4CONDrawing", "AccessoryDecorator", "ApplicationTitle", "AuxPowerSources", "BOMSortingOrder", "BatteryParameters", "BomNotAvailablePrefix", "BomTemplateName", "CZM", "CZMDrawing", "CanRemoteServicesError", "Count", "CountDecorator", "CurrentLine", "DeviceSynchronizationError", "DisabledElement", "DisabledElementDrawing", "DistributionHelper", "Element", "ElementDrawing", "ElementWithRI", "ElementWithRIDrawing", "EmptyModule", "EmptyModuleDrawing", "ErrorEnoMustBeAdded", "ErrorMustAddRedundancy", "ErrorRmlMustBeAdded", "ExcelTemplateDevicesColumn", "FPE5000UGM", "FPE5000UGMDrawing", "FWI", "FWIDrawing", "FileOpenError", "FindOrCreateMultiple", "FireBrigadeKeypadRedundancyError", "FireBrigadeRedundancy", "FpaPanelVaNetworkableInterfaceBehavior", "FpoGateNetworkToSystemInterfaceBehavior", "Homepage", "IgnoreAuxPowerOther", "ImportMenuItem", "InfoCanRemoveRedundancy", "InfoCheckEnoLocation", "InfoEnoAdded", "InfoEnoCanBeRemoved", "InfoRedundancyAdded", "InfoRmlAdded", "InfoRmlCanBeRemoved", "InputDecorator", "InputOutputDecorator", "InvalidAutmationId", "LicenceKey", "LicenceKeyDrawing", "Loop", "LoopDrawing", "LoopHighPerformance", "LoopHighPerformanceDrawing", "LoopParameters", "LsnElementsCalculatorFirmwareMessage", "LsnLimitInterfaceBehaviorError", "LsnLimitInterfaceBehaviorInfo", "MixStandardAndPremiumErrorMsgLatestVersion", "NAC", "NACDrawing", "NZM", "NZMDrawing", "NamedProducts", "NetworkingServiceDistanceModeError", "NetworkingServiceDistanceTechnologyError", "NetworkingServiceVaLimit", "NextLines", "NumberOfPortsAvailableError", "OPC", "OPCVA", "OutputDecorator", "OverrideAvailabilityStatus", "Panel", "PanelParameters", "PanelSystem", "PanelSystemDrawing", "PrefferedProductSelector", "PremiumExtensionsInterfaceBehavior", "PrimaryLine4CON", "ProductGroup", "ProductsOnBothLines", "ProjectNavigation", "ProviderName", "QuickStartContent", "QuickStartHeader", "RHV", "RHVDrawing", "RMH", "RMHDrawing", "RedundancyAddedDueToRedundantPanel", "RedundancyCanBeRemovedDueToRedundantPanel", "Redundant", "Redundant8000VaNetworkInterfaceBehavior", "RemoteKeypad", "RemoteKeypadDrawing", "RemoteServiceCanbusWarning", "SecondaryProductDecorator", "SecondaryProductTreeView", "SecondaryProductTreeViewDrawing", "SimpleModule", "SimpleModuleDrawing", "SynchronizationGroup", "SynchronizeTechnologyOrModeTransaction", "System", "SystemDrawing", "TTY", "TTYDrawing", "TaxonomySelection", "TreeViewTitle", "VA", "Vde0833_4con", "Vde0833_Dedication", "Vde0833_Extinguishing", "Vde0833_LimitLHD_I8R1", "Vde0833_ProductsNotCompliant", "Vde0833_SafetyFactor", "Vde0833_Supervision", "Vde0833_Transmission", "ViewTemplate", "ViewTemplateDecorators", "en", "ifc", "xlsx" };
+
+        /// <summary>All names declared by the fire definitions, and the common ones the rules look up.</summary>
+        public static readonly string[] Names = typeof(FireModelDefinitions).GetFields(BindingFlags.Public | BindingFlags.Static)
+            .Where(f => f.FieldType == typeof(string))
+            .Select(f => (string)f.GetValue(null))
+            .Concat(new[] { PropertyDefinitions.NetworkingExtensionsInterface, PropertyDefinitions.PanelNetworkingElementsInterface })
+            .Concat(ModelServiceAttributes)
+            .Concat(RuleNames)
+            .Where(n => !string.IsNullOrEmpty(n))
+            .Distinct()
+            .ToArray();
+
+        // catalogue products that the fire rules know by their ids
+        public static readonly int[] KnownProductIds = { 10, 38, 39, 40, 65, 66, 163, 318, 319, 376, 377, 399, 516, 586, 615, 616, 621, 622, 632 };
+
+        // catalogue products that the fire rules know by their CTNs
+        public static readonly string[] KnownCtns = { "FAH-425-T-R", "FCS-LHD-2EN", "FLM-420-4-CON", "FLM-420-I8R1-S", "FMF-ADP-TTY", "FPP-3000" };
+
+        private static readonly HashSet<string> IntegerAttributes = new HashSet<string> { FireModelDefinitions.LoopElementsMultiplierAttribute, FireModelDefinitions.DetectionPointsAttribute, FireModelDefinitions.Vde0833DeviceAttribute, FireModelDefinitions.MaximumDetectionPointsAttribute };
+
+        public static int InterfaceId(string name) => System.Array.IndexOf(Names, name) is int i && i >= 0 ? 1000 + i : 900 + System.Array.IndexOf(PanelBehaviors, name.Replace("Interface", string.Empty));
+
+        public static int AttributeId(string name) => 5000 + System.Array.IndexOf(Names, name);
+
+        public static DataModel Model()
+        {
+            // the tree: system > panel (PanelToSystem) > LSN loop module (ModulesToPanel) > detectors (LoopElementsToLoop)
+            var tree = new HashSet<string> { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop, FireModelDefinitions.PanelTypesToPanel };
+            var behaviorInterfaces = PanelBehaviors.Select(b => b + "Interface").ToArray();
+            var all = Names.Concat(behaviorInterfaces).ToArray();
+            return new DataModel
+            {
+                Version = 1,
+                Products = new[]
+                {
+                    new Product { Id = SystemId, Name = "SYSTEM", Type = ProductTypes.Designer },
+                    new Product { Id = PanelId, Name = FireModelDefinitions.PanelSystem, Type = ProductTypes.Block },
+                    new Product { Id = LoopId, Name = FireModelDefinitions.LsnModule, Type = ProductTypes.Block },
+                    new Product { Id = DetectorId, Name = "DETECTOR", Type = ProductTypes.Block },
+                    new Product { Id = DoubleDetectorId, Name = "DETECTOR-2", Type = ProductTypes.Block },
+                    new Product { Id = PanelTypeId, Name = FireModelDefinitions.ModularPanelTypeValue, Type = ProductTypes.Block },
+                    new Product { Id = UnusedAccessoryId, Name = "ACCESSORY", Type = ProductTypes.Block },
+                }.Concat(KnownProductIds.Select(id => new Product { Id = id, Name = "P" + id, Type = ProductTypes.Block }))
+                .Concat(KnownCtns.Select((ctn, index) => new Product { Id = 2000 + index, Name = ctn, Type = ProductTypes.Block })).ToArray(),
+                Interfaces = all
+                    .Select(n => new Interface
+                    {
+                        Id = InterfaceId(n),
+                        Name = n,
+                        Type = tree.Contains(n) ? InterfaceTypes.Tree : InterfaceTypes.Constraint,
+                        Behavior = behaviorInterfaces.Contains(n) ? n.Substring(0, n.Length - "Interface".Length) : null,
+                    })
+                    .ToArray(),
+                Attributes = Names.Select(n => new AttributeDeclaration { Id = AttributeId(n), Name = n, Type = IntegerAttributes.Contains(n) ? AttributeType.Integer : AttributeType.StringList }).ToArray(),
+                AttributeAssignments = tree
+                    .Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId("ScopedInterface"), Value = "Visible", Type = AttributeAssignmentType.Interface })
+                    // the second detector takes two LSN elements on its loop
+                    .Append(new AttributeAssignment { FirstId = DoubleDetectorId, SecondId = AttributeId(FireModelDefinitions.LoopElementsMultiplierAttribute), Value = "2", Type = AttributeAssignmentType.Product })
+                    // each detector is one detection point, the double detector two
+                    .Append(new AttributeAssignment { FirstId = DetectorId, SecondId = AttributeId(FireModelDefinitions.DetectionPointsAttribute), Value = "1", Type = AttributeAssignmentType.Product })
+                    .Append(new AttributeAssignment { FirstId = DoubleDetectorId, SecondId = AttributeId(FireModelDefinitions.DetectionPointsAttribute), Value = "2", Type = AttributeAssignmentType.Product })
+                    // a panel supervises at most 512 detection points, the networked system 8192
+                    .Append(new AttributeAssignment { FirstId = SystemId, SecondId = AttributeId(FireModelDefinitions.MaximumDetectionPointsAttribute), Value = "8192", Type = AttributeAssignmentType.Product })
+                    .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId(FireModelDefinitions.MaximumDetectionPointsAttribute), Value = "512", Type = AttributeAssignmentType.Product })
+                    // LSN elements allowed in the networked system, on a panel of this type and on a loop
+                    .Concat(new[] { (SystemId, "8192"), (PanelTypeId, "1536"), (LoopId, "254") }.Select(m => new AttributeAssignment { FirstId = m.Item1, SecondId = AttributeId(FireModelDefinitions.MaximumLsnElementsAttribute), Value = m.Item2, Type = AttributeAssignmentType.Product }))
+                    // the two transmission devices of the VDE 0833 rules
+                    .Append(new AttributeAssignment { FirstId = 38, SecondId = AttributeId(FireModelDefinitions.Vde0833DeviceAttribute), Value = "1", Type = AttributeAssignmentType.Product })
+                    .Append(new AttributeAssignment { FirstId = 39, SecondId = AttributeId(FireModelDefinitions.Vde0833DeviceAttribute), Value = "2", Type = AttributeAssignmentType.Product })
+                    .ToArray(),
+                InterfaceAssignments = new[]
+                {
+                    Host(SystemId, FireModelDefinitions.PanelToSystem, 32),
+                    Child(PanelId, FireModelDefinitions.PanelToSystem),
+                    Host(PanelId, FireModelDefinitions.LineModulesToPanel, 8),
+                    Host(PanelId, FireModelDefinitions.PanelTypesToPanel, 1),
+                    Host(PanelId, FireModelDefinitions.AddressCardsToPanel, 4),
+                    Child(PanelTypeId, FireModelDefinitions.PanelTypesToPanel),
+                    Child(LoopId, FireModelDefinitions.LineModulesToPanel),
+                    Host(LoopId, FireModelDefinitions.LoopElementsToLoop, 254),
+                    Child(DetectorId, FireModelDefinitions.LoopElementsToLoop),
+                    Child(DoubleDetectorId, FireModelDefinitions.LoopElementsToLoop),
+                }
+                // the panel's behaviour-driven interfaces (voice alarm networking, extensions), offered to the accessory
+                .Concat(behaviorInterfaces.SelectMany(n => new[] { Host(PanelId, n, 1), Child(UnusedAccessoryId, n) }))
+                // the other interfaces are known to the model through the accessory, that no project uses
+                .Concat(Names.Where(n => !tree.Contains(n)).Select(n => Child(UnusedAccessoryId, n)))
+                .ToArray(),
+            };
+        }
+
+        private static InterfaceAssignment Host(int productId, string interfaceName, int multiplicity) =>
+            new InterfaceAssignment { FirstId = productId, SecondId = InterfaceId(interfaceName), IsDownDirection = false, Multiplicity = multiplicity };
+
+        private static InterfaceAssignment Child(int productId, string interfaceName) =>
+            new InterfaceAssignment { FirstId = productId, SecondId = InterfaceId(interfaceName), IsDownDirection = true, Multiplicity = 1 };
+
+        /// <summary>Every product is offered in the neutral portfolio.</summary>
+        public static Common.PIM.PimItem[] CatalogueItems()
+        {
+            return new[] { "SYSTEM", FireModelDefinitions.PanelSystem, FireModelDefinitions.LsnModule, "DETECTOR", "DETECTOR-2", FireModelDefinitions.ModularPanelTypeValue, "ACCESSORY" }.Concat(KnownProductIds.Select(id => "P" + id)).Concat(KnownCtns)
+                .Select(ctn => new Common.PIM.PimItem { Ctn = ctn, Property = "AvailabilityStatus", Aspects = new[] { "Available" }, Value = "EmeaPortfolio" })
+                .ToArray();
+        }
+    }
+}
