@@ -142,6 +142,8 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
             return listExistingBlocks.OrderBy(p => p.Name).ToList();
         }
 
+        object IBlockService.GetPreviewIconFromBlock(long objectId) => GetPreviewIconFromBlock(objectId);
+
         public BitmapImage GetPreviewIconFromBlock(long objectId)
         {
             BitmapImage previewIcon = null;

@@ -15,6 +15,9 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
         private bool _isHideAction;
         public event EventHandler<PaletteEventArgs> VisibilityChanged;
 
+        void IPaletteService.LoadPalette(Guid id, object control, string name, System.Drawing.Icon icon)
+            => LoadPalette(id, (System.Windows.Controls.UserControl)control, name, icon);
+
         public void LoadPalette(Guid id, System.Windows.Controls.UserControl control, string name, System.Drawing.Icon icon)
         {
             if (_paletteSet == null)

@@ -18,7 +18,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Views
         public void Load(BlockModel block)
         {
             Block = block;
-            Preview = block == null ? null : _blockService.GetPreviewIconFromBlock(block.ObjectId);
+            Preview = block == null ? null : _blockService.GetPreviewIconFromBlock(block.ObjectId) as BitmapImage;
             OnPropertyChanged(nameof(Block));
             OnPropertyChanged(nameof(Preview));
         }

@@ -207,11 +207,13 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Views
             {
                 return;
             }
-            saved.Remove(before);
+            // The kept value is dropped only after the write-back, whose own modify/reset events then
+            // find it still kept and the value already restored (else the two would undo each other).
             if (before.AttributeValue != e.AttributeValue)
             {
                 _blockService.WriteAttibute(e.ObjectId, before.AttributeValue);
             }
+            saved.Remove(before);
         }
     }
 }

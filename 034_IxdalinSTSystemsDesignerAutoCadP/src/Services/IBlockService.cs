@@ -20,7 +20,11 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services
         void Terminate();
         List<DeviceModel> GetExistingDevices();
         List<BlockModel> GetAllBlocksFromActiveDocument();
-        System.Windows.Media.Imaging.BitmapImage GetPreviewIconFromBlock(long objectId);
+        /// <summary>
+        /// The block's preview image (a WPF BitmapImage). Typed object so that the interface and its
+        /// implementations load where WPF is missing (the plug-in's jobs run under Mono in the tests).
+        /// </summary>
+        object GetPreviewIconFromBlock(long objectId);
         List<DeviceModel> GetSelectedDevices();
         void SelectDevices(List<long> blockIds);
         void UpdatePropertyPanelAndLoopToAllSelectBlocks(string panelName, string loopName, List<DeviceModel> devices);

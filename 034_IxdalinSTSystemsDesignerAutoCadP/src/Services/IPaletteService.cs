@@ -8,7 +8,11 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services
     {
         event EventHandler<PaletteEventArgs> VisibilityChanged;
         bool IsVisible { get; }
-        void LoadPalette(Guid id, System.Windows.Controls.UserControl control, string name, System.Drawing.Icon icon);
+        /// <summary>
+        /// Creates the palette holding <paramref name="control"/> (a WPF UserControl). Typed object so that
+        /// the interface and its implementations load where WPF is missing (tests under Mono).
+        /// </summary>
+        void LoadPalette(Guid id, object control, string name, System.Drawing.Icon icon);
         void TogglePalette();
         void ClosePalette();
         void HidePalette();
