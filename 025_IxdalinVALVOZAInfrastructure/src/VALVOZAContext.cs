@@ -20,6 +20,7 @@ using Ixdalin.VALVOZA.Infrastructure.Services;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
+using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.EntityFrameworkCore.Metadata;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using Microsoft.Extensions.Logging;
@@ -27,6 +28,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
+using System.Data.Common;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -164,6 +166,36 @@ public sealed class VALVOZAContext: DbContext, IUnitOfWork
         catch (Exception e)
         {
             _logger.LogError(e, "Failed to publish domain events");
+        }
+    }
+
+    /// <summary>
+    /// SQLite has no schemas: EF leaves "valvoza." out of the SQL it makes, and the interceptor does the
+    /// same for the raw SQL that names the schema (the restore's purge).
+    /// </summary>
+    protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
+        => optionsBuilder.AddInterceptors(new SqliteSchemaInterceptor());
+
+    private sealed class SqliteSchemaInterceptor : DbCommandInterceptor
+    {
+        public override InterceptionResult<int> NonQueryExecuting(DbCommand command, CommandEventData eventData, InterceptionResult<int> result)
+        {
+            LeaveOutSchema(command);
+            return result;
+        }
+
+        public override ValueTask<InterceptionResult<int>> NonQueryExecutingAsync(DbCommand command, CommandEventData eventData, InterceptionResult<int> result, CancellationToken cancellationToken = default)
+        {
+            LeaveOutSchema(command);
+            return ValueTask.FromResult(result);
+        }
+
+        private static void LeaveOutSchema(DbCommand command)
+        {
+            if (command.Connection is Microsoft.Data.Sqlite.SqliteConnection)
+            {
+                command.CommandText = command.CommandText.Replace("FROM valvoza.", "FROM ", StringComparison.Ordinal);
+            }
         }
     }
 

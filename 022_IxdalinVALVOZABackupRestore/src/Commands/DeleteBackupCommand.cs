@@ -14,7 +14,14 @@ namespace Ixdalin.VALVOZA.BackupRestore.Commands;
 /// </summary>
 public sealed record DeleteBackupCommand : IRequest<ResultModel>
 {
-  [Required] public string BackupName { get; init; }
+  public DeleteBackupCommand(string backupName)
+  {
+    // Null throws ArgumentNullException; empty or whitespace throws ArgumentException.
+    ArgumentException.ThrowIfNullOrWhiteSpace(backupName);
+    BackupName = backupName;
+  }
+
+  [Required] public string BackupName { get; }
 }
 
 internal sealed class DeleteBackupCommandHandler : IRequestHandler<DeleteBackupCommand, ResultModel>

@@ -17,7 +17,14 @@ namespace Ixdalin.VALVOZA.BackupRestore.Commands;
 /// </summary>
 public sealed record InitOnDemandBackupCommand : IRequest<ResultModel<BackupRestoreOnDemandModel>>
 {
-  [Required] public string Password { get; init; }
+  public InitOnDemandBackupCommand(string password)
+  {
+    // A blank password fails construction, and Password is get-only, so no instance holds one.
+    ArgumentException.ThrowIfNullOrWhiteSpace(password);
+    Password = password;
+  }
+
+  [Required] public string Password { get; }
 }
 
 internal sealed class InitOnDemandBackupCommandHandler : IRequestHandler<InitOnDemandBackupCommand, ResultModel<BackupRestoreOnDemandModel>>

@@ -14,11 +14,17 @@ namespace Ixdalin.VALVOZA.BackupRestore.Queries;
 /// </summary>
 public sealed record GetBackupRestoreHistoryQuery : IRequest<ResultModel<BackupRestoreHistoryListModel>>
 {
+    public GetBackupRestoreHistoryQuery(NextCursor nextCursor)
+    {
+        // A null cursor throws here, so handlers never see NextCursor as null.
+        NextCursor = nextCursor ?? throw new ArgumentNullException(nameof(nextCursor));
+    }
+
     /// <summary>
     /// The cursor.
     /// </summary>
     [UsedImplicitly]
-    public NextCursor? NextCursor { get; init; }
+    public NextCursor NextCursor { get; }
 }
 
 /// <summary>
@@ -51,9 +57,7 @@ internal sealed class GetBackupRestoreHistoryQueryHandler : IRequestHandler<GetB
 
         try
         {
-            // A null cursor is handed to Decode as is, so what the first page looks like depends
-            // on the cursor service.
-            var (cursorPage, cursorPageSize) = _cursor.Decode(request.NextCursor!);
+            var (cursorPage, cursorPageSize) = _cursor.Decode(request.NextCursor);
             // Cursor Id is a zero-based page index, so with 20 records per page, Id 3 skips 60
             // records and returns records 61 to 80.
             var numberOfRecordsToSkip = cursorPage * cursorPageSize;

@@ -1,4 +1,5 @@
 using AutoMapper;
+using Ixdalin.VALVOZA.BackupRestore.Commands;
 using Ixdalin.VALVOZA.BackupRestore.Models;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.BackupRestoreHistoryAggregate;
 using Ixdalin.VALVOZA.Domain.Models;
@@ -18,6 +19,12 @@ public sealed class BackupRestoreProfile : Profile
                .ForMember(x => x.RetentionPolicyInterval, opt => opt.MapFrom(src => src.Item1.RetentionPolicyInterval))
                .ForMember(x => x.ConcurrencyToken, opt => opt.MapFrom(src => src.Item2))
                .ReverseMap().ForAllMembers(opt => opt.Ignore());
+
+        // The update command's settings become the configuration to store; its constructor checks
+        // the retention policy against the backup interval.
+        this.CreateMap<UpdateBackupConfigurationCommand, BackupConfiguration>().ConstructUsing(src => new BackupConfiguration(
+            src.Password, src.BackupInterval, src.RetentionPolicyInterval, src.IsCustomBackupFolder, src.CustomBackupFolder))
+            .ForAllMembers(opt => opt.Ignore());
 
         // Members are filled only by the constructor expression; ForAllMembers Ignore stops
         // AutoMapper from overwriting or validating them afterwards.

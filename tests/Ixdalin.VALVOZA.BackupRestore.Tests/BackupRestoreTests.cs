@@ -1,0 +1,115 @@
+using System.Text;
+using Autofac;
+using Ixdalin.VALVOZA.BackupRestore.Commands;
+using Ixdalin.VALVOZA.BackupRestore.Queries;
+using Ixdalin.VALVOZA.Common.Enums;
+using Ixdalin.VALVOZA.Common.Models;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
+using Ixdalin.VALVOZA.Domain.SeedWork;
+using Ixdalin.VALVOZA.Domain.Services;
+using K4os.Compression.LZ4.Streams;
+using Microsoft.EntityFrameworkCore;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Ixdalin.VALVOZA.BackupRestore.Tests;
+
+public sealed class BackupRestoreTests : IDisposable
+{
+    private const string Password = "backup-pass-1";
+    private readonly ValvozaBackups _valvoza = new();
+
+    public void Dispose() => _valvoza.Dispose();
+
+    [Fact]
+    public async Task BackupIsWrittenListedDownloadedRestoredAndDeleted()
+    {
+        await ConfigureAsync();
+        await CreatePersonAsync("Smith");
+
+        Ok(await _valvoza.SendAsync(new InitOnDemandBackupCommand(Password)));
+        await _valvoza.RunNextAsync();
+
+        var backup = Assert.Single(Ok(await _valvoza.SendAsync(new GetBackupsQuery { NextCursor = new NextCursor() })).Model.Backups);
+        Assert.Equal(("backup-2026-03-01_02_00_00.mbkp", false), (backup.Name, backup.MetaData.IsAutomaticBackup));
+        var file = await File.ReadAllBytesAsync(Path.Combine(_valvoza.Folder, backup.Name));
+        Assert.Equal((ulong)file.Length, backup.Size);
+        Assert.Contains("\"Smith\"", DecryptedPersons(file));
+
+        var download = await _valvoza.SendAsync(new GetBackupToDownloadQuery(backup.Name));
+        Assert.Equal(file, download.Model.Content.ToArray());
+
+        await CreatePersonAsync("Jones");
+        Ok(await _valvoza.SendAsync(new InitOnDemandRestoreFromNameCommand(Password, backup.Name)));
+        await _valvoza.RunNextAsync();
+        Assert.Equal(["Smith"], await PersonLastNamesAsync());
+
+        Ok(await _valvoza.SendAsync(new DeleteBackupCommand(backup.Name)));
+        Assert.Empty(Directory.GetFiles(_valvoza.Folder));
+        Assert.True((await _valvoza.SendAsync(new DeleteBackupCommand(backup.Name))).IsNotFound);
+    }
+
+    [Fact]
+    public async Task HistoryIsListedAndAcknowledged()
+    {
+        await using (var scope = _valvoza.BeginRequest())
+        {
+            var history = scope.Resolve<IBackupRestoreHistoryService>();
+            await history.CreateAsync(_valvoza.Clock.Now, Domain.AggregatesModel.BackupRestoreHistoryAggregate.BackupRestoreAction.OnDemandBackupSuccess, "operator");
+            await history.CreateAsync(_valvoza.Clock.Now.AddHours(1), Domain.AggregatesModel.BackupRestoreHistoryAggregate.BackupRestoreAction.RestoreFailed, "operator", "Error_DatabaseException");
+        }
+
+        var list = Ok(await _valvoza.SendAsync(new GetBackupRestoreHistoryQuery(new NextCursor()))).Model;
+        Assert.Equal(2, list.TotalNumberOfRecords);
+        Assert.Equal(["RestoreFailed", "OnDemandBackupSuccess"], list.History.Select(x => x.ActionType));
+        Assert.Equal(2, Ok(await _valvoza.SendAsync(new GetNumberOfUnacknowledgedHistoryQuery())).Model.Count);
+
+        var newest = list.History[0];
+        Ok(await _valvoza.SendAsync(new MarkBackupRestoreHistoryAsAcknowledgedCommand(newest.HistoryId, newest.ConcurrencyToken)));
+        Assert.Equal(1, Ok(await _valvoza.SendAsync(new GetNumberOfUnacknowledgedHistoryQuery())).Model.Count);
+
+        Ok(await _valvoza.SendAsync(new MarkAllBackupRestoreHistoryAsAcknowledgedCommand()));
+        Assert.Equal(0, Ok(await _valvoza.SendAsync(new GetNumberOfUnacknowledgedHistoryQuery())).Model.Count);
+        Assert.All(Ok(await _valvoza.SendAsync(new GetBackupRestoreHistoryQuery(new NextCursor()))).Model.History, x => Assert.True(x.Acknowledged));
+    }
+
+    private async Task ConfigureAsync()
+    {
+        Ok(await _valvoza.SendAsync(new UpdateBackupConfigurationCommand(Password, 24, 72, true, _valvoza.Folder, null)));
+    }
+
+    private static T Ok<T>(T result) where T : ResultModel
+    {
+        Assert.True(result.ResultCode == ResultCode.Success, result.Exception?.ToString());
+        return result;
+    }
+
+    private async Task CreatePersonAsync(string lastName)
+    {
+        await using var scope = _valvoza.BeginRequest();
+        await scope.Resolve<IPersonService>().CreateAsync(new PersonName("Ann", lastName), effectivateChanges: true);
+    }
+
+    private async Task<List<string>> PersonLastNamesAsync()
+    {
+        await using var scope = _valvoza.BeginRequest();
+        return await scope.Resolve<IPersonRepository>().AllPersons.Select(x => x.Name.LastName).OrderBy(x => x).ToListAsync();
+    }
+
+    /// <summary>
+    /// Reads the file's data part (after the header delimiter) as the format is: AES-GCM with the hashed
+    /// password around a JSON object whose sections are LZ4 frames in Base64.
+    /// </summary>
+    private string DecryptedPersons(byte[] file)
+    {
+        using var scope = _valvoza.BeginRequest();
+        var delimiter = Encoding.UTF8.GetBytes("[B!\\//@@~Dº]");
+        var start = file.AsSpan().IndexOf(delimiter) + delimiter.Length;
+        var json = scope.Resolve<IEncryption>().DecryptWithAuthentication(scope.Resolve<IHashing>().DeterministicHash(Password), file[start..]);
+        var persons = Convert.FromBase64String((string)JObject.Parse(Encoding.UTF8.GetString(json))["Persons"]);
+        Assert.Equal([0x04, 0x22, 0x4D, 0x18], persons[..4]);
+        using var lz4 = LZ4Stream.Decode(new MemoryStream(persons));
+        using var reader = new StreamReader(lz4);
+        return reader.ReadToEnd();
+    }
+}
