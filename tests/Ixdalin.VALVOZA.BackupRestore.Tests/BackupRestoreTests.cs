@@ -1,6 +1,15 @@
+using System.Security.Cryptography;
 using System.Text;
 using Autofac;
 using Ixdalin.VALVOZA.BackupRestore.Commands;
+using Ixdalin.VALVOZA.BackupRestore.Enums;
+using Ixdalin.VALVOZA.BackupRestore.Exceptions;
+using Ixdalin.VALVOZA.BackupRestore.Services;
+using Ixdalin.VALVOZA.Common.Exceptions;
+using Ixdalin.VALVOZA.Common.Models.BackupRestore;
+using Ixdalin.VALVOZA.Common.Services;
+using Ixdalin.VALVOZA.Infrastructure.Exceptions;
+using Ixdalin.VALVOZA.Domain.Exceptions.BackupRestoreConfiguration;
 using Ixdalin.VALVOZA.BackupRestore.Queries;
 using Ixdalin.VALVOZA.Common.Enums;
 using Ixdalin.VALVOZA.Common.Models;
@@ -27,8 +36,7 @@ public sealed class BackupRestoreTests : IDisposable
         await ConfigureAsync();
         await CreatePersonAsync("Smith");
 
-        Ok(await _valvoza.SendAsync(new InitOnDemandBackupCommand(Password)));
-        await _valvoza.RunNextAsync();
+        await OnDemandBackupAsync();
 
         var backup = Assert.Single(Ok(await _valvoza.SendAsync(new GetBackupsQuery { NextCursor = new NextCursor() })).Model.Backups);
         Assert.Equal(("backup-2026-03-01_02_00_00.mbkp", false), (backup.Name, backup.MetaData.IsAutomaticBackup));
@@ -71,6 +79,135 @@ public sealed class BackupRestoreTests : IDisposable
         Ok(await _valvoza.SendAsync(new MarkAllBackupRestoreHistoryAsAcknowledgedCommand()));
         Assert.Equal(0, Ok(await _valvoza.SendAsync(new GetNumberOfUnacknowledgedHistoryQuery())).Model.Count);
         Assert.All(Ok(await _valvoza.SendAsync(new GetBackupRestoreHistoryQuery(new NextCursor()))).Model.History, x => Assert.True(x.Acknowledged));
+    }
+
+    [Fact]
+    public async Task RestoreWithWrongPasswordOrFromAnotherMajorVersionLeavesTheData()
+    {
+        await ConfigureAsync();
+        await CreatePersonAsync("Smith");
+        var name = await OnDemandBackupAsync();
+        await CreatePersonAsync("Jones");
+
+        Ok(await _valvoza.SendAsync(new InitOnDemandRestoreFromNameCommand("wrong-password", name)));
+        await Assert.ThrowsAnyAsync<CryptographicException>(_valvoza.RunNextAsync);
+        Assert.Equal(["Jones", "Smith"], await PersonLastNamesAsync());
+
+        _valvoza.Version.Version = "2.0.0.0";
+        Ok(await _valvoza.SendAsync(new InitOnDemandRestoreFromNameCommand(Password, name)));
+        await Assert.ThrowsAsync<BackupNotCompatibleWithCurrentVersionException>(_valvoza.RunNextAsync);
+        Assert.Equal(["Jones", "Smith"], await PersonLastNamesAsync());
+    }
+
+    [Fact]
+    public async Task AutomaticBackupFollowsTheIntervalAndRestoresWithTheConfiguredPassword()
+    {
+        await ConfigureAsync();
+        await CreatePersonAsync("Smith");
+
+        Assert.True(await AutomaticBackupAsync());
+        _valvoza.Clock.Now = _valvoza.Clock.Now.AddHours(23);
+        Assert.False(await AutomaticBackupAsync());
+        _valvoza.Clock.Now = _valvoza.Clock.Now.AddHours(1);
+        Assert.True(await AutomaticBackupAsync());
+        _valvoza.Clock.Now = _valvoza.Clock.Now.AddSeconds(1);
+        await OnDemandBackupAsync("operator-pass");
+
+        var automatic = Ok(await _valvoza.SendAsync(new GetBackupsQuery { NextCursor = new NextCursor(), BackupTypeFilter = new BackupTypeFilter { Automatic = true } })).Model;
+        Assert.Equal(2, automatic.TotalNumberOfRecords);
+        Assert.All(automatic.Backups, x => Assert.True(x.MetaData.IsAutomaticBackup));
+        Assert.Single(Ok(await _valvoza.SendAsync(new GetBackupsQuery { NextCursor = new NextCursor(), BackupTypeFilter = new BackupTypeFilter { OnDemand = true } })).Model.Backups);
+
+        await CreatePersonAsync("Jones");
+        Ok(await _valvoza.SendAsync(new InitOnDemandRestoreFromNameCommand(Password, automatic.Backups[0].Name)));
+        await _valvoza.RunNextAsync();
+        Assert.Equal(["Smith"], await PersonLastNamesAsync());
+    }
+
+    [Fact]
+    public async Task RetentionPolicyDeletesOnlyBackupsOlderThanIt()
+    {
+        await ConfigureAsync();
+        var old = await OnDemandBackupAsync();
+        _valvoza.Clock.Now = _valvoza.Clock.Now.AddHours(48);
+        var recent = await OnDemandBackupAsync();
+        _valvoza.Clock.Now = _valvoza.Clock.Now.AddHours(25);
+
+        await using var scope = _valvoza.BeginRequest();
+        var deleted = await scope.Resolve<IBackupService>().ApplyRetentionPolicyAsync(CancellationToken.None);
+
+        Assert.Equal([old], deleted.Keys.Select(x => x.Name));
+        Assert.Null(deleted.Values.Single());
+        Assert.Equal([Path.Combine(_valvoza.Folder, recent)], Directory.GetFiles(_valvoza.Folder));
+    }
+
+    [Fact]
+    public async Task OnDemandJobIsRefusedForShortPasswordOrWhileAnotherJobRuns()
+    {
+        await ConfigureAsync();
+
+        var shortPassword = await _valvoza.SendAsync(new InitOnDemandBackupCommand("short"));
+        Assert.IsType<BackupRestoreConfigurationBadPasswordException>(shortPassword.Exception);
+
+        _valvoza.Synchronization.IsSynchronizationRunning = true;
+        var duringSynchronization = await _valvoza.SendAsync(new InitOnDemandBackupCommand(Password));
+        Assert.IsType<SynchronizationOngoingWhenTryingStartRestoreException>(duringSynchronization.Exception);
+        _valvoza.Synchronization.IsSynchronizationRunning = false;
+
+        await using var scope = _valvoza.BeginRequest();
+        var running = scope.Resolve<IBackupRestoreLock>();
+        await using (await running.RequestAsync(new RestoreBag { Password = Password }, CancellationToken.None))
+        {
+            running.UpdateCancellationToken(CancellationToken.None);
+            var duringRestore = await _valvoza.SendAsync(new InitOnDemandBackupCommand(Password));
+            Assert.IsType<BackupRestoreOngoingException>(duringRestore.Exception);
+            var state = Ok(await _valvoza.SendAsync(new CheckBackupRestoreIsRunningQuery())).Model;
+            Assert.Equal((true, BackupRestoreMode.Restore), (state.IsRunning, state.RunningMode));
+            await Assert.ThrowsAsync<RestoreModeException>(() => CreatePersonAsync("Smith"));
+        }
+
+        Assert.False(Ok(await _valvoza.SendAsync(new CheckBackupRestoreIsRunningQuery())).Model.IsRunning);
+    }
+
+    [Fact]
+    public async Task ConfigurationIsRefusedForBadRetentionMissingFolderOrShortPassword()
+    {
+        var retention = await _valvoza.SendAsync(new UpdateBackupConfigurationCommand(Password, 24, 12, true, _valvoza.Folder, null));
+        Assert.IsType<BackupRestoreConfigurationBadRetentionPolicyException>(retention.Exception);
+        var folder = await _valvoza.SendAsync(new UpdateBackupConfigurationCommand(Password, 24, 72, true, Path.Combine(_valvoza.Folder, "missing"), null));
+        Assert.IsType<BackupRestoreUnauthorizedAccessException>(folder.Exception);
+        var password = await _valvoza.SendAsync(new UpdateBackupConfigurationCommand("short", 24, 72, true, _valvoza.Folder, null));
+        Assert.IsType<BackupRestoreConfigurationBadPasswordException>(password.Exception);
+
+        Assert.Null(Ok(await _valvoza.SendAsync(new GetBackupConfigurationQuery())).Model.ConcurrencyToken);
+        await ConfigureAsync();
+        var stored = Ok(await _valvoza.SendAsync(new GetBackupConfigurationQuery())).Model;
+        Assert.Equal((24, 72, _valvoza.Folder), (stored.BackupInterval, stored.RetentionPolicyInterval, stored.CustomBackupFolder));
+    }
+
+    [Fact]
+    public async Task ListingSkipsUnreadableFilesAndUnknownBackupsAreNotFound()
+    {
+        await ConfigureAsync();
+        var name = await OnDemandBackupAsync();
+        await File.WriteAllTextAsync(Path.Combine(_valvoza.Folder, "backup-damaged.mbkp"), "not a backup");
+
+        Assert.Equal([name], Ok(await _valvoza.SendAsync(new GetBackupsQuery { NextCursor = new NextCursor() })).Model.Backups.Select(x => x.Name));
+        Assert.True((await _valvoza.SendAsync(new GetBackupToDownloadQuery("backup-unknown.mbkp"))).IsNotFound);
+        Assert.True((await _valvoza.SendAsync(new InitOnDemandRestoreFromNameCommand(Password, "backup-unknown.mbkp"))).Exception is BackupNotFoundException);
+    }
+
+    private async Task<string> OnDemandBackupAsync(string password = Password)
+    {
+        Ok(await _valvoza.SendAsync(new InitOnDemandBackupCommand(password)));
+        await _valvoza.RunNextAsync();
+        return "backup-" + _valvoza.Clock.Now.ToString("yyyy-MM-dd_HH_mm_ss") + ".mbkp";
+    }
+
+    private async Task<bool> AutomaticBackupAsync()
+    {
+        await using var scope = _valvoza.BeginRequest();
+        return await scope.Resolve<IBackupService>().AutomaticBackupAsync(CancellationToken.None);
     }
 
     private async Task ConfigureAsync()
