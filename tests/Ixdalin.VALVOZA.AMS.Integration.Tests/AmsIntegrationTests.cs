@@ -1,3 +1,6 @@
+using System.Net;
+using System.Security.Claims;
+using Ixdalin.VALVOZA.AMS.Integration.Events;
 using Ixdalin.VALVOZA.AMS.Integration.Provider;
 using Ixdalin.VALVOZA.Common.Models.Persons;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
@@ -5,6 +8,7 @@ using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonToSyncAggregate;
 using Ixdalin.VALVOZA.Domain.Exceptions.Licenses;
 using Ixdalin.VALVOZA.Domain.Services;
 using Ixdalin.VALVOZA.Infrastructure.Services;
+using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Stubs.AmsResponder;
@@ -50,6 +54,26 @@ public sealed class AmsIntegrationTests(ValvozaWithAms valvoza) : IClassFixture<
     }
 
     [Fact]
+    public async Task AuditTrailEventOfASignedInUserReachesAms()
+    {
+        using var scope = valvoza.Host.Services.CreateScope();
+        var auditTrail = scope.ServiceProvider.GetRequiredService<IAuditTrailService>();
+        var accessor = scope.ServiceProvider.GetRequiredService<IHttpContextAccessor>();
+        var externId = Guid.NewGuid().ToString("N");
+
+        accessor.HttpContext = new DefaultHttpContext();
+        await auditTrail.PublishAsync(new EventSpecificationBuilder(EventTypeConstants.EventTypeId_ValvozaPerson_Created).WithExternId("anonymous-" + externId), CancellationToken.None);
+
+        accessor.HttpContext = new DefaultHttpContext { User = new ClaimsPrincipal(new ClaimsIdentity([new Claim("sub", "operator")], "test")) };
+        accessor.HttpContext.Connection.RemoteIpAddress = IPAddress.Loopback;
+        await auditTrail.PublishAsync(new EventSpecificationBuilder(EventTypeConstants.EventTypeId_ValvozaPerson_Created).WithExternId(externId), CancellationToken.None);
+
+        var recorded = await EventuallyAsync(() => valvoza.Ams.Directory.Events.SingleOrDefault(x => x.ExternId == externId));
+        Assert.Equal(("Valvoza person created", "operator", "VALVOZA"), (recorded.Text, recorded.UserName, recorded.DomainId));
+        Assert.DoesNotContain(valvoza.Ams.Directory.Events, x => x.ExternId == "anonymous-" + externId);
+    }
+
+    [Fact]
     public async Task RefusedLicenceIsAskedForAgainNotCached()
     {
         using var scope = valvoza.Host.Services.CreateScope();
@@ -74,5 +98,20 @@ public sealed class AmsIntegrationTests(ValvozaWithAms valvoza) : IClassFixture<
         Assert.False(await ace.DeletePersonAsync(unknown, CancellationToken.None));
         Assert.Null(await ace.GetPersonAsync(unknown, CancellationToken.None));
         Assert.Empty(await ace.GetPersonListAsync([unknown], CancellationToken.None));
+    }
+
+    private static async Task<T> EventuallyAsync<T>(Func<T> read) where T : class
+    {
+        for (var i = 0; i < 100; i++)
+        {
+            if (read() is { } value)
+            {
+                return value;
+            }
+
+            await Task.Delay(50);
+        }
+
+        throw new TimeoutException("AMS did not receive the event.");
     }
 }

@@ -17,6 +17,7 @@ using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
 using Ixdalin.VALVOZA.Domain.SeedWork;
 using Ixdalin.VALVOZA.Domain.Services;
 using K4os.Compression.LZ4.Streams;
+using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -100,7 +101,7 @@ public sealed class BackupRestoreTests : IDisposable
     }
 
     [Fact]
-    public async Task AutomaticBackupFollowsTheIntervalAndRestoresWithTheConfiguredPassword()
+    public async Task AutomaticBackupFollowsTheIntervalAndUploadedCopyRestoresWithTheConfiguredPassword()
     {
         await ConfigureAsync();
         await CreatePersonAsync("Smith");
@@ -119,7 +120,8 @@ public sealed class BackupRestoreTests : IDisposable
         Assert.Single(Ok(await _valvoza.SendAsync(new GetBackupsQuery { NextCursor = new NextCursor(), BackupTypeFilter = new BackupTypeFilter { OnDemand = true } })).Model.Backups);
 
         await CreatePersonAsync("Jones");
-        Ok(await _valvoza.SendAsync(new InitOnDemandRestoreFromNameCommand(Password, automatic.Backups[0].Name)));
+        var upload = (await _valvoza.SendAsync(new GetBackupToDownloadQuery(automatic.Backups[0].Name))).Model.Content.ToArray();
+        Ok(await _valvoza.SendAsync(new InitOnDemandRestoreFromFileCommand(Password, new FormFile(new MemoryStream(upload), 0, upload.Length, "backupFile", "upload.mbkp"))));
         await _valvoza.RunNextAsync();
         Assert.Equal(["Smith"], await PersonLastNamesAsync());
     }
