@@ -4,6 +4,7 @@ using Autofac;
 using Ixdalin.VALVOZA.BackupRestore.Commands;
 using Ixdalin.VALVOZA.BackupRestore.Enums;
 using Ixdalin.VALVOZA.BackupRestore.Exceptions;
+using Ixdalin.VALVOZA.BackupRestore.Models;
 using Ixdalin.VALVOZA.BackupRestore.Services;
 using Ixdalin.VALVOZA.Common.Exceptions;
 using Ixdalin.VALVOZA.Common.Models.BackupRestore;
@@ -188,6 +189,24 @@ public sealed class BackupRestoreTests : IDisposable
     }
 
     [Fact]
+    public async Task ConfigurationPatchesNeedTheCurrentTokenAndTheNewPasswordKeysAutomaticBackups()
+    {
+        var first = (await ConfigureAsync()).Model.ConcurrencyToken;
+        var patched = Ok(await _valvoza.SendAsync(new PatchBackupConfigurationCommand(12, 48, true, _valvoza.Folder, first))).Model;
+        Assert.Equal((12, 48), (patched.BackupInterval, patched.RetentionPolicyInterval));
+        Assert.IsType<DbUpdateConcurrencyException>((await _valvoza.SendAsync(new PatchBackupConfigurationCommand(6, 48, true, _valvoza.Folder, first))).Exception);
+
+        Ok(await _valvoza.SendAsync(new PatchBackupConfigurationPasswordCommand("new-password-2", patched.ConcurrencyToken)));
+        await CreatePersonAsync("Smith");
+        Assert.True(await AutomaticBackupAsync());
+        await CreatePersonAsync("Jones");
+
+        Ok(await _valvoza.SendAsync(new InitOnDemandRestoreFromNameCommand("new-password-2", "backup-2026-03-01_02_00_00.mbkp")));
+        await _valvoza.RunNextAsync();
+        Assert.Equal(["Smith"], await PersonLastNamesAsync());
+    }
+
+    [Fact]
     public async Task ListingSkipsUnreadableFilesAndUnknownBackupsAreNotFound()
     {
         await ConfigureAsync();
@@ -212,10 +231,8 @@ public sealed class BackupRestoreTests : IDisposable
         return await scope.Resolve<IBackupService>().AutomaticBackupAsync(CancellationToken.None);
     }
 
-    private async Task ConfigureAsync()
-    {
-        Ok(await _valvoza.SendAsync(new UpdateBackupConfigurationCommand(Password, 24, 72, true, _valvoza.Folder, null)));
-    }
+    private async Task<ResultModel<BackupConfigurationModel>> ConfigureAsync()
+        => Ok(await _valvoza.SendAsync(new UpdateBackupConfigurationCommand(Password, 24, 72, true, _valvoza.Folder, null)));
 
     private static T Ok<T>(T result) where T : ResultModel
     {
