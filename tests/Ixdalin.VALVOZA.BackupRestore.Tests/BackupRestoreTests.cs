@@ -5,18 +5,19 @@ using Ixdalin.VALVOZA.BackupRestore.Commands;
 using Ixdalin.VALVOZA.BackupRestore.Enums;
 using Ixdalin.VALVOZA.BackupRestore.Exceptions;
 using Ixdalin.VALVOZA.BackupRestore.Models;
+using Ixdalin.VALVOZA.BackupRestore.Queries;
 using Ixdalin.VALVOZA.BackupRestore.Services;
+using Ixdalin.VALVOZA.Common.Enums;
 using Ixdalin.VALVOZA.Common.Exceptions;
 using Ixdalin.VALVOZA.Common.Models.BackupRestore;
-using Ixdalin.VALVOZA.Common.Services;
-using Ixdalin.VALVOZA.Infrastructure.Exceptions;
-using Ixdalin.VALVOZA.Domain.Exceptions.BackupRestoreConfiguration;
-using Ixdalin.VALVOZA.BackupRestore.Queries;
-using Ixdalin.VALVOZA.Common.Enums;
 using Ixdalin.VALVOZA.Common.Models;
+using Ixdalin.VALVOZA.Common.Services;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.BackupRestoreHistoryAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
+using Ixdalin.VALVOZA.Domain.Exceptions.BackupRestoreConfiguration;
 using Ixdalin.VALVOZA.Domain.SeedWork;
 using Ixdalin.VALVOZA.Domain.Services;
+using Ixdalin.VALVOZA.Infrastructure.Exceptions;
 using K4os.Compression.LZ4.Streams;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
@@ -37,7 +38,6 @@ public sealed class BackupRestoreTests : IDisposable
     {
         await ConfigureAsync();
         await CreatePersonAsync("Smith");
-
         await OnDemandBackupAsync();
 
         var backup = Assert.Single(Ok(await _valvoza.SendAsync(new GetBackupsQuery { NextCursor = new NextCursor() })).Model.Backups);
@@ -62,11 +62,12 @@ public sealed class BackupRestoreTests : IDisposable
     [Fact]
     public async Task HistoryIsListedAndAcknowledged()
     {
+        // VALVOZA's history event handler writes these entries when a backup or restore ends.
         await using (var scope = _valvoza.BeginRequest())
         {
             var history = scope.Resolve<IBackupRestoreHistoryService>();
-            await history.CreateAsync(_valvoza.Clock.Now, Domain.AggregatesModel.BackupRestoreHistoryAggregate.BackupRestoreAction.OnDemandBackupSuccess, "operator");
-            await history.CreateAsync(_valvoza.Clock.Now.AddHours(1), Domain.AggregatesModel.BackupRestoreHistoryAggregate.BackupRestoreAction.RestoreFailed, "operator", "Error_DatabaseException");
+            await history.CreateAsync(_valvoza.Clock.Now, BackupRestoreAction.OnDemandBackupSuccess, "operator");
+            await history.CreateAsync(_valvoza.Clock.Now.AddHours(1), BackupRestoreAction.RestoreFailed, "operator", "Error_DatabaseException");
         }
 
         var list = Ok(await _valvoza.SendAsync(new GetBackupRestoreHistoryQuery(new NextCursor()))).Model;
