@@ -79,10 +79,29 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
 			{
 				var text = await response.Content.ReadAsStringAsync(cancellationToken).ConfigureAwait(false);
 				response.Dispose();
-				throw new ApiException("The HTTP status code of the response was not expected (" + (int)response.StatusCode + ").", (int)response.StatusCode, text, null);
+				var message = "The HTTP status code of the response was not expected (" + (int)response.StatusCode + ").";
+				throw (int)response.StatusCode switch
+				{
+					400 => new ApiException<Error400>(message, 400, text, ReadError<Error400>(text), null),
+					409 => new ApiException<Error409>(message, 409, text, ReadError<Error409>(text), null),
+					var status => new ApiException(message, status, text, null),
+				};
 			}
 
 			return response;
+		}
+
+		/// <summary>The panel's error body; an empty or unreadable body gives an empty error.</summary>
+		private static T ReadError<T>(string text) where T : new()
+		{
+			try
+			{
+				return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(text, _settings) ?? new T();
+			}
+			catch (Newtonsoft.Json.JsonException)
+			{
+				return new T();
+			}
 		}
 
 		private static string ToQueryValue(object value)

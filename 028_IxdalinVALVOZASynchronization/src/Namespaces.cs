@@ -17,6 +17,16 @@ namespace Ixdalin.VALVOZA.Synchronization.Extensions
 
 namespace Ixdalin.VALVOZA.Synchronization.Exceptions
 {
+    using Ixdalin.VALVOZA.Domain.Events.Synchronization;
+
+    /// <summary>
+    /// A person could not be synchronized between AMS and VALVOZA; carries the step that failed.
+    /// </summary>
+    public sealed class SynchronizationPersonException(SynchronizationAction action, string message, Exception innerException)
+        : Exception(message, innerException)
+    {
+        public SynchronizationAction Action { get; } = action;
+    }
 }
 
 namespace Ixdalin.VALVOZA.Synchronization.Helpers

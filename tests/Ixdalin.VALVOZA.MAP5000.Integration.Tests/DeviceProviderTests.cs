@@ -130,7 +130,7 @@ public sealed class DeviceProviderTests : IAsyncLifetime
         var provider = scope.Resolve<IDeviceProvider>();
         await provider.CreateUserAsync(device, NewUser("7", "1234"), CancellationToken.None);
 
-        var error = await Assert.ThrowsAsync<ApiException>(() => provider.CreateUserAsync(device, NewUser("7", "9999"), CancellationToken.None));
+        var error = await Assert.ThrowsAsync<ApiException<Error409>>(() => provider.CreateUserAsync(device, NewUser("7", "9999"), CancellationToken.None));
 
         Assert.Equal(409, error.StatusCode);
         Assert.Equal("1234", _world.State.Passcode("7"));

@@ -3,7 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Ixdalin.VALVOZA.Common.Models;
 using Ixdalin.VALVOZA.Common.Services;
-using Ixdalin.VALVOZA.Synchronization.Exceptions;
+using Ixdalin.VALVOZA.Domain.Exceptions.PersonToSync;
 using MediatR;
 using Microsoft.Extensions.Logging;
 

@@ -140,14 +140,14 @@ namespace Ixdalin.VALVOZA.Synchronization.Commands
                 if (result.Successful)
                 {
                     return [.. deviceAssignments.Select(x => SynchronizationResult.Success(
-                        SynchronizationAction.DeleteDeviceAssigmentAndPerson))];
+                        SynchronizationAction.DeleteLocalUser))];
                 }
 
                 // A failed save marks every assignment of this panel as failed, with the same
                 // DomainResponse attached to each.
                 return [.. deviceAssignments.Select(x => SynchronizationResult
-                    .Failed(SynchronizationAction.DeleteDeviceAssigmentAndPerson,
-                    SynchronizationErrorType.DataAccessLayer, result))];
+                    .Failed(SynchronizationAction.DeleteLocalUser,
+                    SynchronizationErrorType.DatabaseError, result))];
             }
             catch (Exception ex)
             {
@@ -156,8 +156,8 @@ namespace Ixdalin.VALVOZA.Synchronization.Commands
                 // assignments of this panel as failed. Other panels are still processed, because
                 // the exception is not rethrown.
                 return [.. deviceAssignments.Select(x => SynchronizationResult
-                    .Failed(SynchronizationAction.DeleteDeviceAssigmentAndPerson,
-                    SynchronizationErrorType.DataAccessLayer, ex))];
+                    .Failed(SynchronizationAction.DeleteLocalUser,
+                    SynchronizationErrorType.DatabaseError, ex))];
             }
         }
     }

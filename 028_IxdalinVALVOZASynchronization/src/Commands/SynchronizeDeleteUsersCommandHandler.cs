@@ -235,15 +235,15 @@ internal sealed class SynchronizeDeleteUsersCommandHandler : IRequestHandler<Syn
             currentDeviceData.Users?.Remove(deleteUserAction.DeleteUserModel.Id);
 
             return new KeyValuePair<Device, SynchronizationResult>(deleteUserAction.DeviceToDeleteFrom,
-                SynchronizationResult.Success(SynchronizationAction.Delete));
+                SynchronizationResult.Success(SynchronizationAction.DeleteUser));
         }
         catch (Exception e)
         {
             _logger.LogError(e, "{Handler} failed.", nameof(SynchronizeDeleteUsersCommandHandler));
 
             return new KeyValuePair<Device, SynchronizationResult>(deleteUserAction.DeviceToDeleteFrom,
-                SynchronizationResult.Failed(SynchronizationAction.Delete,
-                    SynchronizationErrorType.UnavailablePanelError, e));
+                SynchronizationResult.Failed(SynchronizationAction.DeleteUser,
+                    SynchronizationErrorType.PanelRequestError, e));
         }
     }
 

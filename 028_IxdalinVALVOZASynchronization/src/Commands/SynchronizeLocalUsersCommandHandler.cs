@@ -129,12 +129,12 @@ internal sealed class SynchronizeLocalUsersCommandHandler : IRequestHandler<Sync
 
             _logger.LogInformation("Importing local user with login ID {LoginId} from the panel {Panel}.", user?.Id, device.Name);
 
-            return SynchronizationResult.Success(SynchronizationAction.PersonAndDeviceAssignmentImported);
+            return SynchronizationResult.Success(SynchronizationAction.ImportLocalUser);
         }
         catch (Exception e)
         {
             _logger.LogError(e, "Error when trying to import local user with login ID {LoginId} from the panel {Panel}.", user?.Id, device.Name);
-            return SynchronizationResult.Failed(SynchronizationAction.PersonAndDeviceAssignmentImported, SynchronizationErrorType.EntityNotCreated, e);
+            return SynchronizationResult.Failed(SynchronizationAction.ImportLocalUser, SynchronizationErrorType.DatabaseError, e);
         }
     }
 
@@ -170,13 +170,13 @@ internal sealed class SynchronizeLocalUsersCommandHandler : IRequestHandler<Sync
             var saveDomainResponse = await _personRepository.UnitOfWork.SaveEntitiesAsync(cancellationToken);
 
             return saveDomainResponse.Successful
-                ? SynchronizationResult.Success(SynchronizationAction.PersonAndDeviceAssignmentImported)
-                : SynchronizationResult.Failed(SynchronizationAction.PersonAndDeviceAssignmentImported, SynchronizationErrorType.SaveChangesError, saveDomainResponse);
+                ? SynchronizationResult.Success(SynchronizationAction.ImportLocalUser)
+                : SynchronizationResult.Failed(SynchronizationAction.ImportLocalUser, SynchronizationErrorType.DatabaseError, saveDomainResponse);
         }
         catch (Exception e)
         {
             _logger.LogError(e, "{Handler} failed.", nameof(SynchronizeLocalUsersCommandHandler));
-            return SynchronizationResult.Failed(SynchronizationAction.PersonAndDeviceAssignmentImported, SynchronizationErrorType.SaveChangesError, e);
+            return SynchronizationResult.Failed(SynchronizationAction.ImportLocalUser, SynchronizationErrorType.DatabaseError, e);
         }
     }
 }

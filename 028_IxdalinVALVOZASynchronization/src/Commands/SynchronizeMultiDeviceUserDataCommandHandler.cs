@@ -164,12 +164,12 @@ internal sealed class SynchronizeMultiDeviceUserDataCommandHandler : IRequestHan
             if (IsADataSync(action))
             {
                 results.Add(new KeyValuePair<Device, SynchronizationResult>(action.Device,
-                    SynchronizationResult.Success(SynchronizationAction.DataSyncronization, action.DeviceAssignment)));
+                    SynchronizationResult.Success(SynchronizationAction.UpdateUser, action.DeviceAssignment)));
             }
             if (IsPasscodeSync(action))
             {
                 results.Add(new KeyValuePair<Device, SynchronizationResult>(action.Device,
-                    SynchronizationResult.Success(SynchronizationAction.Passcode, action.DeviceAssignment)));
+                    SynchronizationResult.Success(SynchronizationAction.UpdatePasscode, action.DeviceAssignment)));
             }
 
             return results;
@@ -208,12 +208,12 @@ internal sealed class SynchronizeMultiDeviceUserDataCommandHandler : IRequestHan
         if (IsADataSync(action))
         {
             results.Add(new KeyValuePair<Device, SynchronizationResult>(action.Device,
-                SynchronizationResult.Failed(SynchronizationAction.DataSyncronization, SynchronizationErrorType.DeviceFailure, exception, action.DeviceAssignment)));
+                SynchronizationResult.Failed(SynchronizationAction.UpdateUser, SynchronizationErrorType.PanelError, exception, action.DeviceAssignment)));
         }
         if (IsPasscodeSync(action))
         {
             results.Add(new KeyValuePair<Device, SynchronizationResult>(action.Device,
-                SynchronizationResult.Failed(SynchronizationAction.Passcode, SynchronizationErrorType.DeviceFailure, exception, action.DeviceAssignment)));
+                SynchronizationResult.Failed(SynchronizationAction.UpdatePasscode, SynchronizationErrorType.PanelError, exception, action.DeviceAssignment)));
         }
 
         return results;
@@ -251,7 +251,7 @@ internal sealed class SynchronizeMultiDeviceUserDataCommandHandler : IRequestHan
             previous.ActiveFrom = action.UserData.ActiveFrom;
             previous.ActiveUntil = action.UserData.ActiveUntil;
 
-            previous.UserType = action.UserData.UserType;
+            previous.UserType = (MapUserType)action.UserData.UserType;
             previous.AccessModel = action.UserData.AccessModel;
         }
     }

@@ -123,7 +123,7 @@ internal sealed class SynchronizeMultiDeviceUserRangesCommandHandler : IRequestH
             return new KeyValuePair<Device, List<SynchronizationResult>>(setRangeAction.DeviceToSetRange,
                 new List<SynchronizationResult>()
                 {
-                    SynchronizationResult.Success(SynchronizationAction.MultiDeviceUserRangesSynchronization)
+                    SynchronizationResult.Success(SynchronizationAction.UpdateMultiDeviceRange)
                 });
         }
         catch (Exception e)
@@ -131,8 +131,8 @@ internal sealed class SynchronizeMultiDeviceUserRangesCommandHandler : IRequestH
             return new KeyValuePair<Device, List<SynchronizationResult>>(setRangeAction.DeviceToSetRange,
                 new List<SynchronizationResult>()
                 {
-                    SynchronizationResult.Failed(SynchronizationAction.MultiDeviceUserRangesSynchronization,
-                        SynchronizationErrorType.UnknownError, e)
+                    SynchronizationResult.Failed(SynchronizationAction.UpdateMultiDeviceRange,
+                        SynchronizationErrorType.ValvozaError, e)
                 });
         }
     }

@@ -157,13 +157,13 @@ namespace Ixdalin.VALVOZA.Synchronization.Commands
                 // Failed result even though the panel already created the user.
                 synchronizationData.PanelsCurrentData[createUserAction.DeviceToBeCreatedIn].UserData.Users?.Add(mapUserModelList.Id, mapUserModelList);
 
-                return new KeyValuePair<Device, SynchronizationResult>(createUserAction.DeviceToBeCreatedIn, SynchronizationResult.Success(SynchronizationAction.Create));
+                return new KeyValuePair<Device, SynchronizationResult>(createUserAction.DeviceToBeCreatedIn, SynchronizationResult.Success(SynchronizationAction.CreateUser));
             }
             catch (Exception exception)
             {
                 _logger.LogError(exception, "{Handler} failed.", nameof(SynchronizeNewUsersCommandHandler));
 
-                return new KeyValuePair<Device, SynchronizationResult>(createUserAction.DeviceToBeCreatedIn, SynchronizationResult.Failed(SynchronizationAction.Create, SynchronizationErrorType.Communication, exception));
+                return new KeyValuePair<Device, SynchronizationResult>(createUserAction.DeviceToBeCreatedIn, SynchronizationResult.Failed(SynchronizationAction.CreateUser, SynchronizationErrorType.PanelRequestError, exception));
             }
         }
         #endregion

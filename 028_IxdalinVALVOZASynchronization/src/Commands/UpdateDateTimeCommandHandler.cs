@@ -65,13 +65,13 @@ namespace Ixdalin.VALVOZA.Synchronization.Commands
             {
                 await _deviceProvider.SynchronizeDateTimeAsync(device, cancellation);
 
-                return new KeyValuePair<Device, SynchronizationResult>(device, SynchronizationResult.Success(SynchronizationAction.MapSystemSync));
+                return new KeyValuePair<Device, SynchronizationResult>(device, SynchronizationResult.Success(SynchronizationAction.UpdateDateTime));
             }
             catch (Exception exception)
             {
                 _logger.LogError(exception, "Failed to connect to device {Device}.", device.Name);
 
-                return new KeyValuePair<Device, SynchronizationResult>(device, SynchronizationResult.Failed(SynchronizationAction.MapSystemSync, SynchronizationErrorType.Communication, exception));
+                return new KeyValuePair<Device, SynchronizationResult>(device, SynchronizationResult.Failed(SynchronizationAction.UpdateDateTime, SynchronizationErrorType.PanelRequestError, exception));
             }
         }
         #endregion

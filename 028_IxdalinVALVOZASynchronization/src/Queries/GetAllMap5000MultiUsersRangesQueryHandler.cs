@@ -39,7 +39,7 @@ internal sealed record GetAllMap5000MultiUsersRangesQueryHandler : IRequestHandl
         ArgumentNullException.ThrowIfNull(request);
 
         // One success instance is shared by every cached or freshly fetched entry.
-        var succesSyncResult = SynchronizationResult.Success(SynchronizationAction.Editing);
+        var succesSyncResult = SynchronizationResult.Success(SynchronizationAction.GetRanges);
         var ranges = new Dictionary<Device, (MapMultiDeviceUserRange UserRanges, SynchronizationResult Result)>();
 
         var tasksToExecute = new List<Task<(bool Success, KeyValuePair<Device, MapMultiDeviceUserRange> Range)>>();
@@ -72,7 +72,7 @@ internal sealed record GetAllMap5000MultiUsersRangesQueryHandler : IRequestHandl
             {
                 // The placeholder range from a failed request is dropped. The device maps to a
                 // null range with a DeviceConnection failure.
-                ranges.Add(result.Range.Key, (null, SynchronizationResult.Failed(SynchronizationAction.Editing, SynchronizationErrorType.DeviceConnection, new DeviceFailedToRequestRangesFromPanelException())));
+                ranges.Add(result.Range.Key, (null, SynchronizationResult.Failed(SynchronizationAction.GetRanges, SynchronizationErrorType.PanelRequestError, new DeviceFailedToRequestRangesFromPanelException())));
             }
         }
 

@@ -110,14 +110,14 @@ internal sealed record GetAllMap5000SyncIdsQueryHandler
             // 30-second limit.
             return new KeyValuePair<Device, (MapSynchronizationIDsModel?, SynchronizationResult)>(device,
                 (await _deviceProvider.GetSyncStatusAsync(device, cancellation,
-                    TimeSpan.FromSeconds(deviceMaxResponseTime)),  SynchronizationResult.Success()));
+                    TimeSpan.FromSeconds(deviceMaxResponseTime)),  SynchronizationResult.Success(SynchronizationAction.GetSyncID)));
         }
         catch (Exception ex)
         {
             _logger.LogError(ex, "Failed to connect to device {Device}.", device.Name);
             return new KeyValuePair<Device, (MapSynchronizationIDsModel?, SynchronizationResult)>(device,
                 (null,
-                    SynchronizationResult.Failed(default, SynchronizationErrorType.ConnectionError, ex)));
+                    SynchronizationResult.Failed(default, SynchronizationErrorType.PanelRequestError, ex)));
         }
     }
 }

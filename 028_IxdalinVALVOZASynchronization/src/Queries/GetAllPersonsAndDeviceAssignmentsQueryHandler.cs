@@ -1,5 +1,7 @@
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAssignmentAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
+using Ixdalin.VALVOZA.Common.Extensions;
+using Microsoft.EntityFrameworkCore;
 
 namespace Ixdalin.VALVOZA.Synchronization.Queries;
 

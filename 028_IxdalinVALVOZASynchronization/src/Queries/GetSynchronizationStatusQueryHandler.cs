@@ -29,10 +29,10 @@ internal sealed class GetSynchronizationStatusQueryHandler(
     {
         try
         {
-            SynchronizationProcessState currentState = SynchronizationProcessState.STATE_IDLE;
+            SynchronizationProcessState currentState = SynchronizationProcessState.Idle;
             if (_synchronizationLock.IsSynchronizationRunning)
             {
-                currentState = SynchronizationProcessState.STATE_RUNNING;
+                currentState = SynchronizationProcessState.InProgress;
                 return ResultModel<SynchronizationStatus>.SuccessModelResult(new(){ Status = currentState });
             }
             else

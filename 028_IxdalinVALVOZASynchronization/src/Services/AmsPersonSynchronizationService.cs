@@ -143,7 +143,7 @@ internal sealed class AmsPersonSynchronizationService : IPersonSynchronizationSe
             }
             else
             {
-                task = Task.FromResult(SynchronizationAction.None);
+                task = Task.FromResult(SynchronizationAction.NoOperation);
             }
 
             await HandleSynchronizationResult(results, personId, task);
@@ -195,11 +195,11 @@ internal sealed class AmsPersonSynchronizationService : IPersonSynchronizationSe
                 {
                     _logger.LogWarning("Entry {AcePersonId} has an empty result list", key);
                 }
-                else if (p2sResult[0].Action is SynchronizationAction.CreatingValvozaPerson or SynchronizationAction.UpdatingValvozaPerson or SynchronizationAction.DeletingValvozaPerson)
+                else if (p2sResult[0].Action is SynchronizationAction.CreatePerson or SynchronizationAction.UpdatePerson or SynchronizationAction.DeletePerson)
                 {
                     var action = p2sResult[0].Action;
                     p2sResult.Clear();
-                    p2sResult.Add(SynchronizationResult.Failed(action, SynchronizationErrorType.DominErrors, exc));
+                    p2sResult.Add(SynchronizationResult.Failed(action, SynchronizationErrorType.ValvozaError, exc));
                 }
             }
         }
@@ -216,7 +216,7 @@ internal sealed class AmsPersonSynchronizationService : IPersonSynchronizationSe
         {
             var result = await task;
             // None means there was nothing to do, so no entry is recorded for that person.
-            if (result != SynchronizationAction.None)
+            if (result != SynchronizationAction.NoOperation)
             {
                 results.Add(personId, new List<SynchronizationResult> { SynchronizationResult.Success(result) });
             }
@@ -225,7 +225,7 @@ internal sealed class AmsPersonSynchronizationService : IPersonSynchronizationSe
         {
             var singleResult = new List<SynchronizationResult>
             {
-                SynchronizationResult.Failed(ex.Action, SynchronizationErrorType.DominErrors, ex)
+                SynchronizationResult.Failed(ex.Action, SynchronizationErrorType.ValvozaError, ex)
             };
 
             results.Add(personId, singleResult);
@@ -244,19 +244,12 @@ internal sealed class AmsPersonSynchronizationService : IPersonSynchronizationSe
                 : new PersonName(person.FirstName, person.LastName!);
 
             await _personService.CreateAsync(
-                name: valvozaPersonName,
-                description: null,
-                visitor: null,
-                false,
-                person.Id,
-                id: null,
-                smartKey: null,
-                access: null,
-                language: null,
-                disableValidation: false,
+                personName: valvozaPersonName,
+                isReferencePanelPerson: false,
+                acePersonId: person.Id,
                 cancellationToken: cancellationToken);
 
-            return SynchronizationAction.AddingValvozaPerson;
+            return SynchronizationAction.CreatePerson;
         }
         catch (Exception ex)
         {
@@ -264,7 +257,7 @@ internal sealed class AmsPersonSynchronizationService : IPersonSynchronizationSe
             // Wrapping the exception in SynchronizationPersonException lets
             // HandleSynchronizationResult record the failed action for this person instead of
             // letting the exception propagate.
-            throw new SynchronizationPersonException(SynchronizationAction.AddingValvozaPerson, ex.Message, ex);
+            throw new SynchronizationPersonException(SynchronizationAction.CreatePerson, ex.Message, ex);
         }
     }
 
@@ -281,12 +274,12 @@ internal sealed class AmsPersonSynchronizationService : IPersonSynchronizationSe
                 await _person2SyncService.DeleteAsync(person.ACEPersonId, cancellationToken);
             }
 
-            return SynchronizationAction.DeletingValvozaPerson;
+            return SynchronizationAction.DeletePerson;
         }
         catch (Exception ex)
         {
             _logger.LogError("Failed to delete person {AcePersonId} in VALVOZA database", person.ACEPersonId);
-            throw new SynchronizationPersonException(SynchronizationAction.DeletingValvozaPerson, ex.Message, ex);
+            throw new SynchronizationPersonException(SynchronizationAction.DeletePerson, ex.Message, ex);
         }
     }
 
@@ -297,7 +290,7 @@ internal sealed class AmsPersonSynchronizationService : IPersonSynchronizationSe
         // nothing is written.
         if (string.Equals(acePerson.LastName, valvozaPerson.Name.LastName) && string.Equals(acePerson.FirstName ?? "--", valvozaPerson.Name.FirstName))
         {
-            return Task.FromResult(SynchronizationAction.None);
+            return Task.FromResult(SynchronizationAction.NoOperation);
         }
 
         var acePersonLastModified = GetLastModifiedDate(acePerson);
@@ -324,12 +317,12 @@ internal sealed class AmsPersonSynchronizationService : IPersonSynchronizationSe
             acePerson.LastName = valvozaPerson.Name.LastName;
 
             await _aceProvider.UpdatePersonAsync(acePerson, cancellationToken);
-            return SynchronizationAction.UpdatingAmsPerson;
+            return SynchronizationAction.UpdateAmsPerson;
         }
         catch (Exception ex)
         {
             _logger.LogError("Failed to update person {AcePersonId} in AMS database", acePerson.Id);
-            throw new SynchronizationPersonException(SynchronizationAction.UpdatingAmsPerson, ex.Message, ex);
+            throw new SynchronizationPersonException(SynchronizationAction.UpdateAmsPerson, ex.Message, ex);
         }
     }
 
@@ -345,22 +338,16 @@ internal sealed class AmsPersonSynchronizationService : IPersonSynchronizationSe
 
             await _personService.UpdateAsync(
                 person: valvozaPerson,
-                rowVersion: valvozaPerson.RowVersion,
-                description: null,
-                visitor: null,
-                smartKey: null,
-                name: valvozaPersonName,
-                access: null,
-                language: null,
-                disableValidation: false,
+                concurrencyToken: valvozaPerson.RowVersion,
+                personName: valvozaPersonName,
                 cancellationToken: cancellationToken);
 
-            return SynchronizationAction.UpdatingValvozaPerson;
+            return SynchronizationAction.UpdatePerson;
         }
         catch (Exception ex)
         {
             _logger.LogError("Failed to update person {AcePersonId} in VALVOZA database", acePerson.Id);
-            throw new SynchronizationPersonException(SynchronizationAction.UpdatingValvozaPerson, ex.Message, ex);
+            throw new SynchronizationPersonException(SynchronizationAction.UpdatePerson, ex.Message, ex);
         }
     }
 

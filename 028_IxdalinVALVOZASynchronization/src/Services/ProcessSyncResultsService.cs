@@ -75,7 +75,7 @@ internal sealed class ProcessSyncResultsService : IProcessSyncResultsService
         try
         {
             List<SynchronizationResult> updatePasscodeAndDataResults = synchronizationResults
-                .Where(x => x.Action is SynchronizationAction.UpdatePasscodeAndData or SynchronizationAction.DeactivateAcPinAndRegenerate && x.DeviceAssignment is not null)
+                .Where(x => x.Action is SynchronizationAction.UpdatePasscode or SynchronizationAction.UpdateUser && x.DeviceAssignment is not null)
                 .ToList();
             // On an empty list, Count is 0 and this returns. The null-conditional never takes
             // effect because ToList never yields null.
