@@ -1,5 +1,15 @@
+using Autofac;
+using Ixdalin.VALVOZA.Common.Services;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceHistoryAggregate;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
+using Ixdalin.VALVOZA.Domain.Events.Synchronization;
 using Ixdalin.VALVOZA.Domain.Models;
+using Ixdalin.VALVOZA.Domain.Services;
+using Ixdalin.VALVOZA.Synchronization.Commands;
+using Ixdalin.VALVOZA.Synchronization.Queries;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Ixdalin.VALVOZA.Synchronization.Tests;
@@ -13,10 +23,15 @@ public sealed class SynchronizationJobTests : IAsyncLifetime
 
     public Task InitializeAsync() => _world.InitializeAsync();
 
-    public Task DisposeAsync() => _world.DisposeAsync();
+    public async Task DisposeAsync()
+    {
+        var problems = _world.Problems.ToList();
+        await _world.DisposeAsync();
+        Assert.Empty(problems);
+    }
 
     [Fact]
-    public async Task A_person_created_in_VALVOZA_is_created_on_the_panels_of_its_group()
+    public async Task The_scheduled_synchronization_creates_a_person_made_in_VALVOZA_on_the_panels_of_its_group()
     {
         await _world.SetRangesAsync(new MultiUserRange(20, 30));
         var (group, device) = await _world.AddPanelAsync();
@@ -27,5 +42,70 @@ public sealed class SynchronizationJobTests : IAsyncLifetime
         Assert.Equal("135790", _world.PanelState.Passcode("021"));
         Assert.Equal("Smith", (string?)_world.PanelState.User("021")!["lastName"]);
         Assert.Equal(DeviceSynchronizationStatus.Success, (await _world.GetDeviceAsync(device.Id)).SynchronizationStatus);
+        using var scope = _world.BeginRequest();
+        var history = await scope.Resolve<IDeviceHistoryRepository>().GetHistoryAsync(device.Id, 0, 50, CancellationToken.None);
+        Assert.Contains(history, x => x.Action == SynchronizationAction.CreateUser && x.ErrorType is null);
+    }
+
+    [Fact]
+    public async Task On_demand_synchronization_wakes_the_background_run_reports_its_status_and_waits_for_the_cooldown()
+    {
+        await _world.SetRangesAsync(new MultiUserRange(20, 30));
+        var (group, _) = await _world.AddPanelAsync();
+        await _world.CreateMultiDeviceUserAsync(group, "022", "246802");
+
+        var started = await _world.SendAsync(new InitOnDemandSynchronizationCommand());
+        Assert.True(started.Model.IsStarted);
+        // The background loop sleeps until the interval ends or an on-demand request wakes it.
+        using var wakeUp = new CancellationTokenSource(TimeSpan.FromSeconds(5));
+        await _world.Host.Services.GetRequiredService<ISynchronizationLock>().ListenToOnDemandSynchronizationAsync(wakeUp.Token);
+
+        SynchronizationProcessState? during = null;
+        await _world.RunBackgroundSynchronizationAsync(async () => during = (await _world.SendAsync(new GetSynchronizationStatusQuery())).Model.Status);
+
+        Assert.Equal(SynchronizationProcessState.InProgress, during);
+        Assert.Equal(SynchronizationProcessState.Idle, (await _world.SendAsync(new GetSynchronizationStatusQuery())).Model.Status);
+        Assert.Equal("246802", _world.PanelState.Passcode("022"));
+        var again = await _world.SendAsync(new InitOnDemandSynchronizationCommand());
+        Assert.False(again.Model.IsStarted);
+        Assert.True(again.Model.WaitingTimeToStart > TimeSpan.FromMinutes(9));
+    }
+
+    [Fact]
+    public async Task A_passcode_changed_in_VALVOZA_is_sent_to_the_panels_by_the_next_synchronization()
+    {
+        await _world.SetRangesAsync(new MultiUserRange(20, 30));
+        var (group, _) = await _world.AddPanelAsync();
+        var person = await _world.CreateMultiDeviceUserAsync(group, "023", "111111");
+        await _world.RunBackgroundSynchronizationAsync();
+
+        await _world.ChangePasscodeAsync(person.Id, "246810");
+        await _world.RunBackgroundSynchronizationAsync();
+
+        Assert.Equal("246810", _world.PanelState.Passcode("023"));
+    }
+
+    [Fact]
+    public async Task Persons_queued_from_AMS_are_created_in_VALVOZA_and_a_newer_VALVOZA_name_goes_back_to_AMS()
+    {
+        var (amsId, _, _) = _world.Ams.Directory.Add("Ann", "Smith", null, null, null, null);
+        using (var scope = _world.BeginRequest())
+        {
+            await scope.Resolve<IPersonToSyncService>().AddAsync(amsId, CancellationToken.None);
+        }
+
+        await _world.RunBackgroundSynchronizationAsync();
+
+        using (var scope = _world.BeginRequest())
+        {
+            var service = scope.Resolve<IPersonService>();
+            var created = (await service.GetAcePersonAsync(amsId))!;
+            Assert.Equal(("Ann", "Smith"), (created.Name.FirstName, created.Name.LastName));
+            await service.UpdateAsync(created, created.RowVersion, personName: new PersonName("Ann", "Jones"), effectivateChanges: true);
+        }
+
+        await _world.RunBackgroundSynchronizationAsync();
+
+        Assert.Equal("Jones", _world.Ams.Directory.FindMany([amsId]).Single().LastName);
     }
 }

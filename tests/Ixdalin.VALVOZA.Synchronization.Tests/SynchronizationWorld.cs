@@ -80,6 +80,9 @@ public sealed class SynchronizationWorld : IAsyncLifetime
 
     public IHost Host { get; private set; } = null!;
 
+    /// <summary>Warnings and errors that VALVOZA's code logged (its handlers log and swallow most failures).</summary>
+    public System.Collections.Concurrent.ConcurrentQueue<string> Problems { get; } = new();
+
     public async Task InitializeAsync()
     {
         Panel = Map5000PanelHost.Create(new[]
@@ -95,7 +98,7 @@ public sealed class SynchronizationWorld : IAsyncLifetime
         _connection.Open();
         Host = Microsoft.Extensions.Hosting.Host.CreateDefaultBuilder()
             .UseServiceProviderFactory(new AutofacServiceProviderFactory())
-            .ConfigureLogging(logging => { logging.ClearProviders(); if (Environment.GetEnvironmentVariable("VALSYNC_LOG") == "1") logging.AddSimpleConsole(); })
+            .ConfigureLogging(logging => logging.ClearProviders().AddProvider(new ProblemLog(Problems)))
             .ConfigureAppConfiguration(c => c.AddInMemoryCollection(new Dictionary<string, string?>
             {
                 ["MessageBrokerSettings:Address"] = Broker,
@@ -165,12 +168,13 @@ public sealed class SynchronizationWorld : IAsyncLifetime
     /// One round of VALVOZA's background synchronization (020 ValvozaBackgroundService): start through the
     /// action starter, then, in a scope of its own, build the context and run every synchronization service.
     /// </summary>
-    public async Task RunBackgroundSynchronizationAsync()
+    public async Task RunBackgroundSynchronizationAsync(Func<Task>? whileRunning = null)
     {
         var syncLock = Host.Services.GetRequiredService<ISynchronizationLock>();
         await Host.Services.GetRequiredService<IActionStarterFacade>().StartSynchronizationAsync(SynchronizationMode.Automatic, CancellationToken.None);
         try
         {
+            await (whileRunning?.Invoke() ?? Task.CompletedTask);
             syncLock.UpdateCancellationToken(CancellationToken.None);
             await using var scope = BeginRequest();
             var context = await scope.Resolve<ISynchronizationContextBuilder>().BuildAsync(syncLock.CancellationToken);
@@ -218,6 +222,15 @@ public sealed class SynchronizationWorld : IAsyncLifetime
         return person;
     }
 
+    /// <summary>A person's passcode changed in VALVOZA (api/Person PATCH {id}/passcode, 020 ResetPersonPasscodeCommandHandler).</summary>
+    public async Task ChangePasscodeAsync(Guid personId, string passcode)
+    {
+        using var scope = BeginRequest();
+        var service = scope.Resolve<IPersonDeviceAssignmentService>();
+        var person = await service.GetValvozaPersonAsync(personId);
+        await service.UpdatePersonAndDeviceAssignmentsAsync(person: person, concurrencyToken: person.RowVersion, passcode: passcode);
+    }
+
     public async Task<Device> GetDeviceAsync(Guid id)
     {
         using var scope = BeginRequest();
@@ -243,6 +256,28 @@ public sealed class SynchronizationWorld : IAsyncLifetime
         }
 
         public void ConfigureRuntimeEndpoints(IRegistrationContext context, IEndpointBusRegistrationConfigurator config)
+        {
+        }
+    }
+
+    private sealed class ProblemLog(System.Collections.Concurrent.ConcurrentQueue<string> problems) : ILoggerProvider, ILogger
+    {
+        public ILogger CreateLogger(string categoryName) => this;
+
+        public IDisposable? BeginScope<TState>(TState state) where TState : notnull => null;
+
+        public bool IsEnabled(LogLevel logLevel) => logLevel >= LogLevel.Warning;
+
+        public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception? exception, Func<TState, Exception?, string> formatter)
+        {
+            // EF Core's notes about SQLite (no schemas, split queries) are no problem of the jobs.
+            if (IsEnabled(logLevel) && eventId.Name?.StartsWith("Microsoft.EntityFrameworkCore", StringComparison.Ordinal) != true)
+            {
+                problems.Enqueue($"{logLevel}: {formatter(state, exception)} {exception}");
+            }
+        }
+
+        public void Dispose()
         {
         }
     }
