@@ -174,8 +174,8 @@ public sealed class SynchronizationWorld : IAsyncLifetime
         await Host.Services.GetRequiredService<IActionStarterFacade>().StartSynchronizationAsync(SynchronizationMode.Automatic, CancellationToken.None);
         try
         {
-            await (whileRunning?.Invoke() ?? Task.CompletedTask);
             syncLock.UpdateCancellationToken(CancellationToken.None);
+            await (whileRunning?.Invoke() ?? Task.CompletedTask);
             await using var scope = BeginRequest();
             var context = await scope.Resolve<ISynchronizationContextBuilder>().BuildAsync(syncLock.CancellationToken);
             foreach (var service in scope.Resolve<IReadOnlyCollection<ISynchronizationService>>())
@@ -200,14 +200,14 @@ public sealed class SynchronizationWorld : IAsyncLifetime
     }
 
     /// <summary>A device group with one panel device pointing at the stand-in (thumbprint pinned).</summary>
-    public async Task<(DeviceGroup Group, Device Device)> AddPanelAsync()
+    public async Task<(DeviceGroup Group, Device Device)> AddPanelAsync(string password = PanelPassword)
     {
         using var scope = BeginRequest();
         var groups = scope.Resolve<IDeviceGroupRepository>();
         var group = await groups.AddAsync(new DeviceGroup("Floor 1", 1), CancellationToken.None);
         await groups.UnitOfWork.SaveEntitiesAsync();
         var device = await scope.Resolve<IDeviceService>().CreateDeviceAsync("Panel 1", "stand-in", 1, Map5000PanelHost.Thumbprint(Panel),
-            PanelUser, PanelPassword, group, new DeviceNetworkAddress("127.0.0.1", "localhost", (ushort)new Uri(Panel.Urls.First()).Port),
+            PanelUser, password, group, new DeviceNetworkAddress("127.0.0.1", "localhost", (ushort)new Uri(Panel.Urls.First()).Port),
             new DeviceProductId("12345.12345678901"), effectivateChanges: true);
         return (group, device);
     }
