@@ -8,6 +8,8 @@ using Ixdalin.VALVOZA.Domain.Exceptions.PersonToSync;
 using Ixdalin.VALVOZA.Domain.Models;
 using Ixdalin.VALVOZA.Domain.Services;
 using Ixdalin.VALVOZA.Synchronization.Commands;
+using System.Text.Json.Nodes;
+using Microsoft.EntityFrameworkCore;
 using Xunit;
 
 namespace Ixdalin.VALVOZA.Synchronization.Tests;
@@ -43,6 +45,28 @@ public sealed class SynchronizationRuleTests : IAsyncLifetime
         await _world.RunBackgroundSynchronizationAsync();
 
         Assert.Null(_world.PanelState.User("025"));
+        Assert.Empty(_world.Problems);
+    }
+
+    [Fact]
+    public async Task A_user_made_at_a_panel_outside_the_ranges_is_imported_as_a_local_user_of_that_panel()
+    {
+        await _world.SetRangesAsync(new MultiUserRange(20, 30));
+        var (_, device) = await _world.AddPanelAsync();
+        _world.PanelState.PostUser(JsonNode.Parse("""
+            {"cmd": "CREATE", "id": "050", "firstName": "Bob", "lastName": "Local", "passcode": "505050", "userType": "User:Standard",
+             "accessModel": "Staff", "active": true, "activeFrom": "2026-01-01", "activeUntil": "", "language": "en-US"}
+            """)!.AsObject());
+
+        await _world.RunBackgroundSynchronizationAsync();
+
+        using var scope = _world.BeginRequest();
+        var imported = await scope.Resolve<IPersonRepository>().AllPersons
+            .Include(x => x.Name).Include(x => x.Access).Include(x => x.DeviceAssignments).ThenInclude(x => x.Device)
+            .SingleAsync(x => x.Access!.LoginID == "050");
+        Assert.Equal("Local", imported.Name.LastName);
+        Assert.NotEqual(true, imported.IsMultiDeviceUser);
+        Assert.Equal(device.Id, Assert.Single(imported.DeviceAssignments).Device!.Id);
         Assert.Empty(_world.Problems);
     }
 

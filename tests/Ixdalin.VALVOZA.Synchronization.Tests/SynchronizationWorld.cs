@@ -323,6 +323,12 @@ public sealed class SynchronizationWorld : IAsyncLifetime
                 .ForMember(d => d.SmartkeyAccessType, o => o.Ignore())
                 .ForMember(d => d.SmartkeyToken, o => o.Ignore())
                 .ForMember(d => d.UserModelSyncID, o => o.Ignore());
+            // A user found on a panel (local user import).
+            CreateMap<MapUserType, PersonAccessType>().ConvertUsing(s => s == MapUserType.InstallerStandard ? PersonAccessType.InstallerStandard
+                : s == MapUserType.InstallerOneTimeUse ? PersonAccessType.InstallerOneTime : s == MapUserType.InstallerTemporary ? PersonAccessType.InstallerTemporary
+                : s == MapUserType.UserOneTimeUse ? PersonAccessType.UserOneTime : s == MapUserType.UserTemporary ? PersonAccessType.UserTemporary
+                : PersonAccessType.UserStandard);
+            CreateMap<MapUserLanguage, PersonLanguage>().ConvertUsing(s => s == MapUserLanguage.DeDE ? PersonLanguage.DE : PersonLanguage.EN);
         }
     }
 }
