@@ -5,7 +5,7 @@ namespace Ixdalin.VALVOZA.Synchronization.Extensions
     /// <summary>
     /// Helpers on the configured multi-device user ranges.
     /// </summary>
-    internal static class MultiUserRangeExtensions
+    public static class MultiUserRangeExtensions
     {
         /// <summary>
         /// All user ids inside the ranges, as ints (a range without final value is its initial value alone).
@@ -27,8 +27,4 @@ namespace Ixdalin.VALVOZA.Synchronization.Exceptions
     {
         public SynchronizationAction Action { get; } = action;
     }
-}
-
-namespace Ixdalin.VALVOZA.Synchronization.Helpers
-{
 }

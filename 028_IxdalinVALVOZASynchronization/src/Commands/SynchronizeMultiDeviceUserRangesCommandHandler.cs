@@ -4,7 +4,6 @@ using Ixdalin.VALVOZA.Domain.Events;
 using Ixdalin.VALVOZA.Domain.Events.Synchronization;
 using Ixdalin.VALVOZA.MAP5000.Integration.Providers;
 using Ixdalin.VALVOZA.Synchronization.Determiners;
-using Ixdalin.VALVOZA.Synchronization.Helpers;
 using Ixdalin.VALVOZA.Synchronization.Models.Synchronization;
 using MediatR;
 using Microsoft.Extensions.Logging;
