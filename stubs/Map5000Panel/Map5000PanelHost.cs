@@ -19,7 +19,7 @@
 //   GET  /mumusergroup          multi-user ranges {userIds: [n | [from, to]], mumusergroupSyncID}
 //   POST /mumusergroup          replaces them
 //   POST /time                  {cmd, utcDateTime}: sets the panel clock
-// Passcodes are stored and never given out.
+// Passcodes are stored and given out only in the user lists (which VALVOZA's synchronization compares).
 //
 // Settings (appsettings.json, --Key=Value or environment): Urls (https://127.0.0.1:8443; port 0 =
 // any free port), Username, Password, SerialNumber, CertificateFile, CertificatePassword,

@@ -62,7 +62,8 @@ public sealed class PanelState
         }
     }
 
-    /// <summary>The users changed after <paramref name="afterSyncId"/> (-1: all).</summary>
+    /// <summary>The users changed after <paramref name="afterSyncId"/> (-1: all), with their passcodes (VALVOZA's
+    /// synchronization compares them with its own and adopts one changed at a keypad).</summary>
     public JsonObject Users(long afterSyncId, bool idsOnly)
     {
         lock (_gate)
@@ -70,7 +71,7 @@ public sealed class PanelState
             var list = new JsonArray();
             foreach (var (user, syncId) in _users.Values.Where(u => u.SyncId > afterSyncId).OrderBy(u => u.SyncId))
             {
-                list.Add(idsOnly ? new JsonObject { ["id"] = (string?)user["id"] } : WithoutPasscode(user));
+                list.Add(idsOnly ? new JsonObject { ["id"] = (string?)user["id"] } : user.DeepClone());
             }
 
             return new JsonObject { ["userModelSyncID"] = _userSyncId, ["list"] = list };

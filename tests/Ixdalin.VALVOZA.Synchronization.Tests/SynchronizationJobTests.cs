@@ -86,6 +86,22 @@ public sealed class SynchronizationJobTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_passcode_changed_at_a_panel_keypad_is_taken_over_by_VALVOZA()
+    {
+        await _world.SetRangesAsync(new MultiUserRange(20, 30));
+        var (group, _) = await _world.AddPanelAsync();
+        var person = await _world.CreateMultiDeviceUserAsync(group, "024", "111111");
+        await _world.RunBackgroundSynchronizationAsync();
+
+        _world.PanelState.PostUser(new System.Text.Json.Nodes.JsonObject { ["cmd"] = "UPDATE", ["id"] = "024", ["passcode"] = "975310" });
+        await _world.RunBackgroundSynchronizationAsync();
+
+        using var scope = _world.BeginRequest();
+        Assert.Equal("975310", (await scope.Resolve<IPersonService>().GetValvozaPersonAsync(person.Id))!.Passcode.Value);
+        Assert.Equal("975310", _world.PanelState.Passcode("024"));
+    }
+
+    [Fact]
     public async Task Persons_queued_from_AMS_are_created_in_VALVOZA_and_a_newer_VALVOZA_name_goes_back_to_AMS()
     {
         var (amsId, _, _) = _world.Ams.Directory.Add("Ann", "Smith", null, null, null, null);
