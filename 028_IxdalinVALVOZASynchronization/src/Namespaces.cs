@@ -5,7 +5,7 @@ namespace Ixdalin.VALVOZA.Synchronization.Extensions
     /// <summary>
     /// Helpers on the configured multi-device user ranges.
     /// </summary>
-    internal static class MultiUserRangeExtensions
+    public static class MultiUserRangeExtensions
     {
         /// <summary>
         /// All user ids inside the ranges, as ints (a range without final value is its initial value alone).
@@ -17,8 +17,14 @@ namespace Ixdalin.VALVOZA.Synchronization.Extensions
 
 namespace Ixdalin.VALVOZA.Synchronization.Exceptions
 {
-}
+    using Ixdalin.VALVOZA.Domain.Events.Synchronization;
 
-namespace Ixdalin.VALVOZA.Synchronization.Helpers
-{
+    /// <summary>
+    /// A person could not be synchronized between AMS and VALVOZA; carries the step that failed.
+    /// </summary>
+    public sealed class SynchronizationPersonException(SynchronizationAction action, string message, Exception innerException)
+        : Exception(message, innerException)
+    {
+        public SynchronizationAction Action { get; } = action;
+    }
 }

@@ -4,7 +4,6 @@ using Ixdalin.VALVOZA.Domain.Events;
 using Ixdalin.VALVOZA.Domain.Events.Synchronization;
 using Ixdalin.VALVOZA.MAP5000.Integration.Providers;
 using Ixdalin.VALVOZA.Synchronization.Determiners;
-using Ixdalin.VALVOZA.Synchronization.Helpers;
 using Ixdalin.VALVOZA.Synchronization.Models.Synchronization;
 using MediatR;
 using Microsoft.Extensions.Logging;
@@ -123,7 +122,7 @@ internal sealed class SynchronizeMultiDeviceUserRangesCommandHandler : IRequestH
             return new KeyValuePair<Device, List<SynchronizationResult>>(setRangeAction.DeviceToSetRange,
                 new List<SynchronizationResult>()
                 {
-                    SynchronizationResult.Success(SynchronizationAction.MultiDeviceUserRangesSynchronization)
+                    SynchronizationResult.Success(SynchronizationAction.UpdateMultiDeviceRange)
                 });
         }
         catch (Exception e)
@@ -131,8 +130,8 @@ internal sealed class SynchronizeMultiDeviceUserRangesCommandHandler : IRequestH
             return new KeyValuePair<Device, List<SynchronizationResult>>(setRangeAction.DeviceToSetRange,
                 new List<SynchronizationResult>()
                 {
-                    SynchronizationResult.Failed(SynchronizationAction.MultiDeviceUserRangesSynchronization,
-                        SynchronizationErrorType.UnknownError, e)
+                    SynchronizationResult.Failed(SynchronizationAction.UpdateMultiDeviceRange,
+                        SynchronizationErrorType.ValvozaError, e)
                 });
         }
     }
