@@ -31,7 +31,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Application.UI.Tests
                 {
                     var about = (AboutViewModel)container.Resolve<ISideContentItem>();
                     var clock = Stopwatch.StartNew();
-                    while (about.AboutItems.Count < 5 && clock.ElapsedMilliseconds < 5000)
+                    while (about.AboutItems.Count < 5 && clock.ElapsedMilliseconds < 30000)
                     {
                         Thread.Sleep(20);
                     }

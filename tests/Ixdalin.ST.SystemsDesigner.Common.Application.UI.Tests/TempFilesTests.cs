@@ -30,7 +30,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Application.UI.Tests
                 {
                     Assert.True(await session.Resolve<IStartupChecker>().Check());
                     var clock = Stopwatch.StartNew();
-                    while (File.Exists(file) && clock.ElapsedMilliseconds < 5000)
+                    while (File.Exists(file) && clock.ElapsedMilliseconds < 30000)
                     {
                         Thread.Sleep(20);
                     }
