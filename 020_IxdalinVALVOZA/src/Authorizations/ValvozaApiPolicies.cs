@@ -1,4 +1,3 @@
-using Ixdalin.VALVOZA.Authorizations.Attributes;
 
 namespace Ixdalin.VALVOZA.Authorizations
 {

@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
-using Ixdalin.VALVOZA.Application.ConfigurationProvider;
+using Ixdalin.Ace.Hosting.Services.Authority;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.Options;
 using Microsoft.OpenApi.Models;

@@ -7,6 +7,8 @@ using Ixdalin.VALVOZA.BackupRestore;
 using Ixdalin.VALVOZA.BackupRestore.Models;
 using Ixdalin.VALVOZA.Extensions;
 using Ixdalin.VALVOZA.Models.BackupRestore;
+using Commands = Ixdalin.VALVOZA.BackupRestore.Commands;
+using Queries = Ixdalin.VALVOZA.BackupRestore.Queries;
 using MediatR;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http.Features;

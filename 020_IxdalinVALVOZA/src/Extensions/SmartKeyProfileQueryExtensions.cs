@@ -21,7 +21,7 @@ internal static class SmartKeyProfileQueryExtensions
         // Every direction other than ASC sorts descending.
         return direction switch
         {
-            SortingDirections.ASC => SortAscending(query, criteria),
+            SortingDirections.Ascending => SortAscending(query, criteria),
             _ => SortDescending(query, criteria)
         };
     }

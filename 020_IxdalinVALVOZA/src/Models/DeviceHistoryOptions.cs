@@ -16,4 +16,9 @@ internal sealed record DeviceHistoryOptions
     /// Gets or sets maximum number of history events to remove at once to improve database performance.
     /// </summary>
     public uint BulkDeleteSize { get; set; }
+
+    /// <summary>
+    /// Minutes between two runs of the device history cleanup.
+    /// </summary>
+    public uint ExpireIntervalInMinutes { get; set; }
 }

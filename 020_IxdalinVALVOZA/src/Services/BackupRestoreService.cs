@@ -116,7 +116,7 @@ internal sealed class BackupRestoreService : BackgroundService
         {
             _logger.LogInformation("Automatic backup starting ...");
 
-            _state.Update(BackupRestoreMode.AutomaticBackup);
+            _state.Update(BackupRestoreMode.Backup);
 
             var stopWatch = Stopwatch.StartNew();
 
@@ -144,7 +144,7 @@ internal sealed class BackupRestoreService : BackgroundService
         {
             _logger.LogInformation("On-demand restore starting ...");
 
-            _state.Update(BackupRestoreMode.OnDemandRestore);
+            _state.Update(BackupRestoreMode.Restore);
 
             var stopWatch = Stopwatch.StartNew();
 

@@ -60,7 +60,7 @@ internal sealed class BackupRestoreHistoryEventHandler :
             // sent is current when it goes out.
             int number = _backupRestoreHistoryService.NumberOfUnacknowledged();
             await PublishChangeAsync(BackupRestoreHistoryEntity,
-                                            new BackupRestoreHistoryNotification<int>(number, BackupRestoreHistoryActions.NumberOfUnacknowledgedChanged));
+                                            new BackupRestoreHistoryNotification<int>(number, BackupRestoreHistoryActions.UnacknowledgedCount));
         }
         catch (Exception exception)
         {

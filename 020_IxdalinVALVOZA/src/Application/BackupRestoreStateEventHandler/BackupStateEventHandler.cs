@@ -1,6 +1,7 @@
 using Ixdalin.MessageBroker.Contracts.Payloads;
 using Ixdalin.VALVOZA.BackupRestore.Events;
 using Ixdalin.VALVOZA.BackupRestore.Models;
+using Ixdalin.VALVOZA.Common.Constants;
 using Ixdalin.VALVOZA.Common.Services;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.BackupRestoreHistoryAggregate;
 using Ixdalin.VALVOZA.Domain.Services;
@@ -96,7 +97,7 @@ internal sealed class BackupStateEventHandler : INotificationHandler<BackupCance
         // History is written before clients are notified. CreateHistoryAsync logs and swallows its
         // own failures, so a failed write still leads to the notification.
         await CreateHistoryAsync(
-                    action: domainEvent.OnDemand ? BackupRestoreAction.OnDemandBackupFailed : BackupRestoreAction.ScheduledBackupFailed,
+                    action: domainEvent.OnDemand ? BackupRestoreAction.OnDemandBackupFailed : BackupRestoreAction.AutomaticBackupFailed,
                     userContext: domainEvent.UserContext,
                     resourceKey: resourceKey ?? nameof(UnLocalizedErrorsTranslations.NotLocalizableError),
                     message: message,
@@ -126,7 +127,7 @@ internal sealed class BackupStateEventHandler : INotificationHandler<BackupCance
         _logger.LogDebug("Creating history and sending backup stopped notification. On demand: {OnDemand}", domainEvent.OnDemand);
 
         await CreateHistoryAsync(
-                    action: domainEvent.OnDemand ? BackupRestoreAction.OnDemandBackupCompleted : BackupRestoreAction.ScheduledBackupCompleted,
+                    action: domainEvent.OnDemand ? BackupRestoreAction.OnDemandBackupSuccess : BackupRestoreAction.AutomaticBackupSuccess,
                     userContext: domainEvent.UserContext,
                     resourceKey: null,
                     message: null,
@@ -144,7 +145,7 @@ internal sealed class BackupStateEventHandler : INotificationHandler<BackupCance
         _logger.LogDebug("Creating history and sending backup deleted notification. backup date: {backupDate}", domainEvent.BackupInformation.MetaData.Date);
 
         await CreateHistoryAsync(
-                    action: BackupRestoreAction.BackupDeleted,
+                    action: BackupRestoreAction.BackupDeleteSuccess,
                     userContext: domainEvent.UserContext,
                     resourceKey: null,
                     message: null,
@@ -171,7 +172,7 @@ internal sealed class BackupStateEventHandler : INotificationHandler<BackupCance
         string? message = resourceKey is null ? exceptionMessage : null;
 
         await CreateHistoryAsync(
-                    action: BackupRestoreAction.BackupDeletionFailed,
+                    action: BackupRestoreAction.BackupDeleteFailed,
                     userContext: domainEvent.UserContext,
                     resourceKey: resourceKey ?? nameof(UnLocalizedErrorsTranslations.NotLocalizableError),
                     message: message,

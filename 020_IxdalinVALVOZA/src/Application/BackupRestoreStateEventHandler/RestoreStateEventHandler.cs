@@ -160,12 +160,12 @@ internal sealed class RestoreStateEventHandler :
         try
         {
             // A missing user context is stored as an empty user name, not null.
-            return _backupRestoreHistoryService.CreateAsync(timestamp: _dateTimeProvider.DateTimeOffsetUtcNow,
+            return _backupRestoreHistoryService.CreateAsync(historyTime: _dateTimeProvider.DateTimeOffsetUtcNow,
                                                             action: action,
                                                             username: userContext?.UserName ?? string.Empty,
-                                                            resourceKey: resourceKey,
-                                                            message: message,
-                                                            externalBackupDateTime: null,
+                                                            errorLocalizationKey: resourceKey,
+                                                            errorMessage: message,
+                                                            backupDate: null,
                                                             cancellationToken: cancellationToken);
         }
         catch (Exception exception)

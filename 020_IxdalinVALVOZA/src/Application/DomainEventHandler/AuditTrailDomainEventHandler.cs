@@ -2,8 +2,10 @@ using Ixdalin.MessageBroker.Contracts.Payloads;
 using Ixdalin.VALVOZA.AMS.Integration.Events;
 using Ixdalin.VALVOZA.BackupRestore.Events;
 using Ixdalin.VALVOZA.Common.Languages;
+using Resources = Ixdalin.VALVOZA.Common.Languages.Resources;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
+using Device = Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate.Device;
 using Ixdalin.VALVOZA.Domain.Events.Changes;
 using MediatR;
 using Microsoft.Extensions.Logging;
@@ -336,7 +338,7 @@ internal sealed class AuditTrailDomainEventHandler :
         IDictionary<string, string>? properties = default, CancellationToken cancellationToken = default
     )
     {
-        var builder = new EventSpecificationBuilder(type: typeId);
+        var builder = new EventSpecificationBuilder(eventTypeId: typeId);
 
         if (device != null)
         {
@@ -348,7 +350,7 @@ internal sealed class AuditTrailDomainEventHandler :
             // This dereferences person.Name without a check, so a Person reaching this point must
             // have a Name.
             builder = builder
-                .WithPerson(person.Name.LastName, person.Name.FirstName, aceLogin: person.ACEPersonId);
+                .WithPerson(person.Name.LastName, person.Name.FirstName, personId: person.ACEPersonId);
         }
 
         if (text != null)
@@ -376,7 +378,7 @@ internal sealed class AuditTrailDomainEventHandler :
             default, CancellationToken cancellationToken = default
     )
     {
-        var builder = new EventSpecificationBuilder(type: typeId);
+        var builder = new EventSpecificationBuilder(eventTypeId: typeId);
 
         if (userContext != null)
         {

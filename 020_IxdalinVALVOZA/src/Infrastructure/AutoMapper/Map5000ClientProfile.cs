@@ -147,21 +147,21 @@ namespace Ixdalin.VALVOZA.Infrastructure.AutoMapper
             // each case is a guard.
             return personLanguage switch
             {
-                null => UserBasicDataLanguage.EN,
-                _ when personLanguage.Equals(PersonLanguage.DE) => UserBasicDataLanguage.DE,
-                _ when personLanguage.Equals(PersonLanguage.FR) => UserBasicDataLanguage.FR,
-                _ when personLanguage.Equals(PersonLanguage.NL) => UserBasicDataLanguage.NL,
-                _ when personLanguage.Equals(PersonLanguage.HU) => UserBasicDataLanguage.HU,
-                _ when personLanguage.Equals(PersonLanguage.PL) => UserBasicDataLanguage.PL,
-                _ when personLanguage.Equals(PersonLanguage.IT) => UserBasicDataLanguage.IT,
-                _ when personLanguage.Equals(PersonLanguage.RU) => UserBasicDataLanguage.RU,
-                _ when personLanguage.Equals(PersonLanguage.ES) => UserBasicDataLanguage.ES,
-                _ when personLanguage.Equals(PersonLanguage.CZ) => UserBasicDataLanguage.CZ,
-                _ when personLanguage.Equals(PersonLanguage.PT) => UserBasicDataLanguage.PT,
-                _ when personLanguage.Equals(PersonLanguage.LV) => UserBasicDataLanguage.LV,
-                _ when personLanguage.Equals(PersonLanguage.RO) => UserBasicDataLanguage.RO,
-                _ when personLanguage.Equals(PersonLanguage.LT) => UserBasicDataLanguage.LT,
-                _ => UserBasicDataLanguage.EN
+                null => UserBasicDataLanguage.EnUS,
+                _ when personLanguage.Equals(PersonLanguage.DE) => UserBasicDataLanguage.DeDE,
+                _ when personLanguage.Equals(PersonLanguage.FR) => UserBasicDataLanguage.FrFR,
+                _ when personLanguage.Equals(PersonLanguage.NL) => UserBasicDataLanguage.NlNL,
+                _ when personLanguage.Equals(PersonLanguage.HU) => UserBasicDataLanguage.HuHU,
+                _ when personLanguage.Equals(PersonLanguage.PL) => UserBasicDataLanguage.PlPL,
+                _ when personLanguage.Equals(PersonLanguage.IT) => UserBasicDataLanguage.ItIT,
+                _ when personLanguage.Equals(PersonLanguage.RU) => UserBasicDataLanguage.RuRU,
+                _ when personLanguage.Equals(PersonLanguage.ES) => UserBasicDataLanguage.EsES,
+                _ when personLanguage.Equals(PersonLanguage.CZ) => UserBasicDataLanguage.CsCZ,
+                _ when personLanguage.Equals(PersonLanguage.PT) => UserBasicDataLanguage.PtPT,
+                _ when personLanguage.Equals(PersonLanguage.LV) => UserBasicDataLanguage.LvLV,
+                _ when personLanguage.Equals(PersonLanguage.RO) => UserBasicDataLanguage.RoRO,
+                _ when personLanguage.Equals(PersonLanguage.LT) => UserBasicDataLanguage.LtLT,
+                _ => UserBasicDataLanguage.EnUS
             };
         }
 
@@ -172,9 +172,9 @@ namespace Ixdalin.VALVOZA.Infrastructure.AutoMapper
         {
             return type switch
             {
-                MapSmartKeyAccessType.PinPadOnly => PersonSmartKeyType.PINPadOnly,
-                MapSmartKeyAccessType.TokenOnly => PersonSmartKeyType.TokenOnly,
-                MapSmartKeyAccessType.PinPadTokenBoth => PersonSmartKeyType.PINPadAndToken,
+                MapSmartKeyAccessType.PINpad => PersonSmartKeyType.PINPadOnly,
+                MapSmartKeyAccessType.Token => PersonSmartKeyType.TokenOnly,
+                MapSmartKeyAccessType.TokenAndPINpad => PersonSmartKeyType.PINPadAndToken,
                 _ => PersonSmartKeyType.PINPadOnly
             };
         }
@@ -189,9 +189,9 @@ namespace Ixdalin.VALVOZA.Infrastructure.AutoMapper
             return type switch
             {
                 null => null,
-                _ when type.Equals((PersonSmartKeyType.PINPadOnly)) => MapSmartKeyAccessType.PinPadOnly,
-                _ when type.Equals((PersonSmartKeyType.TokenOnly)) => MapSmartKeyAccessType.TokenOnly,
-                _ when type.Equals((PersonSmartKeyType.PINPadAndToken)) => MapSmartKeyAccessType.PinPadTokenBoth,
+                _ when type.Equals((PersonSmartKeyType.PINPadOnly)) => MapSmartKeyAccessType.PINpad,
+                _ when type.Equals((PersonSmartKeyType.TokenOnly)) => MapSmartKeyAccessType.Token,
+                _ when type.Equals((PersonSmartKeyType.PINPadAndToken)) => MapSmartKeyAccessType.TokenAndPINpad,
                 _ => null
             };
         }
@@ -204,10 +204,10 @@ namespace Ixdalin.VALVOZA.Infrastructure.AutoMapper
             return type switch
             {
                 MapUserType.InstallerStandard => PersonAccessType.InstallerStandard,
-                MapUserType.InstallerOneTime => PersonAccessType.InstallerOneTime,
+                MapUserType.InstallerOneTimeUse => PersonAccessType.InstallerOneTime,
                 MapUserType.InstallerTemporary => PersonAccessType.InstallerTemporary,
                 MapUserType.UserStandard => PersonAccessType.UserStandard,
-                MapUserType.UserOneTime => PersonAccessType.UserOneTime,
+                MapUserType.UserOneTimeUse => PersonAccessType.UserOneTime,
                 MapUserType.UserTemporary => PersonAccessType.UserTemporary,
                 _ => PersonAccessType.UserStandard
             };
@@ -221,19 +221,19 @@ namespace Ixdalin.VALVOZA.Infrastructure.AutoMapper
         {
             return type switch
             {
-                MapUserLanguage.DE => PersonLanguage.DE,
-                MapUserLanguage.FR => PersonLanguage.FR,
-                MapUserLanguage.NL => PersonLanguage.NL,
-                MapUserLanguage.HU => PersonLanguage.HU,
-                MapUserLanguage.PL => PersonLanguage.PL,
-                MapUserLanguage.IT => PersonLanguage.IT,
-                MapUserLanguage.RU => PersonLanguage.RU,
-                MapUserLanguage.ES => PersonLanguage.ES,
-                MapUserLanguage.CZ => PersonLanguage.CZ,
-                MapUserLanguage.PT => PersonLanguage.PT,
-                MapUserLanguage.LV => PersonLanguage.LV,
-                MapUserLanguage.RO => PersonLanguage.RO,
-                MapUserLanguage.LT => PersonLanguage.LT,
+                MapUserLanguage.DeDE => PersonLanguage.DE,
+                MapUserLanguage.FrFR => PersonLanguage.FR,
+                MapUserLanguage.NlNL => PersonLanguage.NL,
+                MapUserLanguage.HuHU => PersonLanguage.HU,
+                MapUserLanguage.PlPL => PersonLanguage.PL,
+                MapUserLanguage.ItIT => PersonLanguage.IT,
+                MapUserLanguage.RuRU => PersonLanguage.RU,
+                MapUserLanguage.EsES => PersonLanguage.ES,
+                MapUserLanguage.CsCZ => PersonLanguage.CZ,
+                MapUserLanguage.PtPT => PersonLanguage.PT,
+                MapUserLanguage.LvLV => PersonLanguage.LV,
+                MapUserLanguage.RoRO => PersonLanguage.RO,
+                MapUserLanguage.LtLT => PersonLanguage.LT,
                 _ => PersonLanguage.EN
             };
         }
@@ -261,11 +261,11 @@ namespace Ixdalin.VALVOZA.Infrastructure.AutoMapper
                     .InstallerStandard,
                 _ when personAccessType.Equals((PersonAccessType.UserStandard)) => UserBasicDataUserType.UserStandard,
                 _ when personAccessType.Equals((PersonAccessType.UserTemporary)) => UserBasicDataUserType.UserTemporary,
-                _ when personAccessType.Equals((PersonAccessType.UserOneTime)) => UserBasicDataUserType.UserOneTime,
+                _ when personAccessType.Equals((PersonAccessType.UserOneTime)) => UserBasicDataUserType.UserOneTimeUse,
                 _ when personAccessType.Equals((PersonAccessType.InstallerTemporary)) => UserBasicDataUserType
                     .InstallerTemporary,
                 _ when personAccessType.Equals((PersonAccessType.InstallerOneTime)) => UserBasicDataUserType
-                    .InstallerOneTime,
+                    .InstallerOneTimeUse,
                 _ => UserBasicDataUserType.UserStandard
             };
         }

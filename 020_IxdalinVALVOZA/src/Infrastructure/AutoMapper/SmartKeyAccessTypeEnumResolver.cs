@@ -14,13 +14,13 @@ internal sealed class SmartKeyAccessTypeEnumResolver : IValueConverter<string, S
 
     private static SmartkeyAccessType? GetAccessType(string value)
     {
-        // Matching is exact and case-sensitive, so "PinPadOnly" or a padded value falls to null,
+        // Matching is exact and case-sensitive, so "PINpadOnly" or a padded value falls to null,
         // as does any unknown code; null source would also hit the discard.
         return value switch
         {
-            "pinpadonly" => SmartkeyAccessType.PinPadOnly,
+            "pinpadonly" => SmartkeyAccessType.PINpadOnly,
             "tokenonly" => SmartkeyAccessType.TokenOnly,
-            "pinpadandtoken" => SmartkeyAccessType.PinPadAndToken,
+            "pinpadandtoken" => SmartkeyAccessType.PINpadAndToken,
             _ => null
         };
     }

@@ -61,7 +61,7 @@ public sealed class DeviceConfig : DeviceConnectionConfig
     /// <summary>
     /// Current state of device syncrhonization
     /// </summary>
-    public SyncStatus SyncStatusID { get; set; } = SyncStatus.OK;
+    public SyncStatus SyncStatusID { get; set; } = SyncStatus.Success;
 
     /// <summary>
     /// Secure communication channel was already set.

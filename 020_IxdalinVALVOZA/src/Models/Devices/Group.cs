@@ -16,7 +16,7 @@ public sealed class Group : Tree
     /// </summary>
     public Group()
     {
-        SyncStatusID = SyncStatus.OK;
+        SyncStatusID = SyncStatus.Success;
     }
 
     /// <summary>

@@ -89,9 +89,9 @@ public class Tree : Checkable
             {
                 g.SyncStatusID = SyncStatus.Error;
             }
-            else if (g.Groups.Exists(d => d.SyncStatusID == SyncStatus.NotSynchronized) || g.Devices.Exists(d => d.SyncStatusID == SyncStatus.NotSynchronized))
+            else if (g.Groups.Exists(d => d.SyncStatusID == SyncStatus.Pending) || g.Devices.Exists(d => d.SyncStatusID == SyncStatus.Pending))
             {
-                g.SyncStatusID = SyncStatus.NotSynchronized;
+                g.SyncStatusID = SyncStatus.Pending;
             }
             whichGroups.Add(g);
         }

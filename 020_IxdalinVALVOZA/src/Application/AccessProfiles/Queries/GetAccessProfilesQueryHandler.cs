@@ -70,7 +70,7 @@ namespace Ixdalin.VALVOZA.Application.AccessProfiles.Queries
                 var result = new AccessProfileListModel
                 {
                     AccessProfiles = _mapper.Map<List<AccessProfileModel>>(accessProfiles),
-                    NextCursor = accessProfiles.Count == cursor.Item2 ? _cursor.Encode(cursor.Item1 + 1) : null,
+                    NextCursor = accessProfiles.Count == cursor.PageSize ? _cursor.Encode(cursor.Page + 1) : null,
                 };
 
                 return ResultModel<AccessProfileListModel>.SuccessModelResult(result);

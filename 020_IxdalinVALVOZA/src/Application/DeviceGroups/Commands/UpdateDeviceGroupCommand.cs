@@ -1,3 +1,7 @@
+using Ixdalin.VALVOZA.Common.Models;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceGroupAggregate;
+using Ixdalin.VALVOZA.Models.Devices;
+
 namespace Ixdalin.VALVOZA.Application.DeviceGroups.Commands;
 
 /// <summary>

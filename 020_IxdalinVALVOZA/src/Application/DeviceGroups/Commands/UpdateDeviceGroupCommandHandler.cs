@@ -1,3 +1,12 @@
+using AutoMapper;
+using Ixdalin.VALVOZA.Common.Models;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceGroupAggregate;
+using Ixdalin.VALVOZA.Domain.Exceptions.DeviceGroups;
+using Ixdalin.VALVOZA.Domain.Models;
+using Ixdalin.VALVOZA.Extensions;
+using Ixdalin.VALVOZA.Models.Devices;
+using Microsoft.EntityFrameworkCore;
+
 namespace Ixdalin.VALVOZA.Application.DeviceGroups.Commands;
 
 /// <summary>

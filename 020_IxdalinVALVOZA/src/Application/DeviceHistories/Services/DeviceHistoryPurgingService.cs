@@ -56,7 +56,7 @@ internal sealed class DeviceHistoryPurgingService : IDeviceHistoryPurgingService
                 var existingDevices = context.Devices.Select(x => x.Id);
                 var query = context.DeviceHistories.Where(x => !existingDevices.Contains(x.DeviceId));
 
-                return BulkDeleteAsync(context, query, _options.Value.BulkDeleteSize, cancellationToken);
+                return BulkDeleteAsync(context, query, (int)_options.Value.BulkDeleteSize, cancellationToken);
             }, "deleted devices");
     }
 
@@ -70,7 +70,7 @@ internal sealed class DeviceHistoryPurgingService : IDeviceHistoryPurgingService
                 var expireDate = _dateTimeProvider.DateTimeOffsetUtcNow.Date.AddDays(-days);
                 var query = context.DeviceHistories.Where(x => x.HistoryTime < expireDate);
 
-                return BulkDeleteAsync(context, query, _options.Value.BulkDeleteSize, cancellationToken);
+                return BulkDeleteAsync(context, query, (int)_options.Value.BulkDeleteSize, cancellationToken);
             }, "date");
     }
 

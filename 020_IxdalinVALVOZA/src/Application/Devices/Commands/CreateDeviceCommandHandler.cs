@@ -64,12 +64,14 @@ namespace Ixdalin.VALVOZA.Application.Devices.Commands
 				var newDevice = await _deviceService.CreateDeviceAsync(
 											name: request.Name,
 											description: request.Description,
+											order: 0,
 											thumbprint: device.Thumbprint,
-											userName: request.Username,
+											username: request.Username,
 											password: request.Password,
+											group: null!,
 											networkAddress: new DeviceNetworkAddress(request.IPV4, request.IPV4, request.Port),
 											productId: new DeviceProductId(request.ProductId),
-											skipStateRetrievalCheck: true,
+											effectivateChanges: true,
 											cancellationToken: cancellationToken);
 
 				var newDeviceConfig = _mapper.Map<DeviceConfig>(newDevice);

@@ -6,7 +6,6 @@ using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.SmartKeyProfileAggregate;
 using Ixdalin.VALVOZA.Domain.Exceptions.Devices;
-using Ixdalin.VALVOZA.Domain.Exceptions.General;
 using Ixdalin.VALVOZA.Domain.Models;
 using Ixdalin.VALVOZA.Domain.Services;
 using Ixdalin.VALVOZA.Extensions;

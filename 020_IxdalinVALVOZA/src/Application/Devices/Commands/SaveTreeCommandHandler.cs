@@ -5,7 +5,6 @@ using MediatR;
 using Ixdalin.VALVOZA.Common.Models;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceGroupAggregate;
-using Ixdalin.VALVOZA.Domain.Exceptions.General;
 using Ixdalin.VALVOZA.Extensions;
 using Ixdalin.VALVOZA.Models.Devices;
 using Microsoft.EntityFrameworkCore;

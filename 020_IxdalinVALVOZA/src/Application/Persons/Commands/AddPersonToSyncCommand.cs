@@ -1,3 +1,4 @@
+using Ixdalin.VALVOZA.Domain.Services;
 using Ixdalin.VALVOZA.Common.Models;
 using FluentValidation;
 using Microsoft.Extensions.Logging;

@@ -1,3 +1,11 @@
+using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceGroupAggregate;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
+using Ixdalin.VALVOZA.Domain.Exceptions.Persons;
+using Ixdalin.VALVOZA.Domain.Services;
+using Ixdalin.VALVOZA.MAP5000.Integration.Models.Maps;
+using Ixdalin.VALVOZA.MAP5000.Integration.Providers;
+using Ixdalin.VALVOZA.Models.Persons;
 using Ixdalin.VALVOZA.Common.Models;
 using AutoMapper;
 using FluentValidation;

@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Net;
-using Ixdalin.VALVOZA.Application.Validation;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
 using Ixdalin.VALVOZA.Domain.Services;
 using Ixdalin.VALVOZA.Validators;

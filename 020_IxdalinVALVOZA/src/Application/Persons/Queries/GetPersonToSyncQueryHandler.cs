@@ -1,3 +1,5 @@
+using Ixdalin.VALVOZA.Domain.Services;
+using Ixdalin.VALVOZA.Models.Persons;
 using Ixdalin.VALVOZA.Common.Models;
 using Microsoft.Extensions.Logging;
 

@@ -47,7 +47,7 @@ internal sealed class GetPersonsQueryHandler : IRequestHandler<GetPersonsQuery, 
             var cursor = _cursor.Decode(request.NextCursor);
             // Without an explicit sort order the list uses no order column, ascending.
             var orderColumn = request.SortOrder?.OrderColumn ?? PersonOrderColumn.None;
-            var sortDirection = request.SortOrder?.SortingDirection ?? SortingDirections.Asc;
+            var sortDirection = request.SortOrder?.SortingDirection ?? SortingDirections.Ascending;
             
             // Read-only query, so tracking is disabled; access type and profile are loaded for
             // mapping into the list model.
@@ -82,7 +82,7 @@ internal sealed class GetPersonsQueryHandler : IRequestHandler<GetPersonsQuery, 
             var result = new PersonListModel
             {
                 Persons = persons,
-                NextCursor = persons.Count == cursor.Limit ? _cursor.Encode(cursor.Offset + 1) : null,
+                NextCursor = persons.Count == cursor.PageSize ? _cursor.Encode(cursor.Page + 1) : null,
                 TotalNumberOfRecords = totalNumberOfRecords
             };
             

@@ -107,14 +107,14 @@ internal sealed class GetSmartKeyProfilesQueryHandler : IRequestHandler<GetSmart
 
             var smartKeyProfiles = await queryable.ToListAsync(cancellationToken);
 
-            // A next cursor is issued only when the page came back full. With RowQuantity 20, 20
+            // A next cursor is issued only when the page came back full. With a page size of 20, 20
             // rows on page 3 yield a cursor for page 4, while 13 rows mark the end and NextCursor
             // stays null. When the total is an exact multiple of the page size, the last cursor
             // leads to an empty page.
             var smartKeyProfileListModel = new SmartKeyProfileListModel()
             {
                 SmartKeyProfiles = _mapper.Map<List<SmartKeyProfileModel>>(smartKeyProfiles),
-                NextCursor = smartKeyProfiles.Count == cursor.RowQuantity ? _cursor.Encode(cursor.PageNumber + 1) : null!
+                NextCursor = smartKeyProfiles.Count == cursor.PageSize ? _cursor.Encode(cursor.Page + 1) : null!
             };
 
             return ResultModel<SmartKeyProfileListModel>.SuccessModelResult(smartKeyProfileListModel);
