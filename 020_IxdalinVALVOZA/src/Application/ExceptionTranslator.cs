@@ -24,6 +24,7 @@ using Ixdalin.VALVOZA.MAP5000.Client.Extensions;
 using Ixdalin.VALVOZA.MAP5000.Client.Exceptions;
 using Ixdalin.VALVOZA.Providers;
 using Ixdalin.VALVOZA.Synchronization.Exceptions;
+using SynchronizationOngoingException = Ixdalin.VALVOZA.Common.Exceptions.SynchronizationOngoingException;
 using FluentValidation;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;

@@ -22,6 +22,10 @@ namespace Ixdalin.VALVOZA.Configuration
                     // Audience is not validated, so any audience in the token is accepted while
                     // issuer and lifetime checks still apply.
                     options.TokenValidationParameters = new TokenValidationParameters { ValidateAudience = false };
+                    // The identity server that issues the tokens (the same setting as the
+                    // authority provider reads); plain http metadata only in Development.
+                    options.Authority = appBuilder.Configuration["IdentityServer:Authority"];
+                    options.RequireHttpsMetadata = !appBuilder.Environment.IsDevelopment();
                     options.BackchannelHttpHandler = new HttpClientHandler()
                     {
                         DefaultProxyCredentials = CredentialCache.DefaultNetworkCredentials

@@ -59,7 +59,7 @@ namespace Ixdalin.VALVOZA.Services
             await Task.Yield();
 
             //Notify no synchronization after startup
-            await _mediator.Publish(new SynchronizationProcessDomainEvent(SynchronizationProcessState.NoSynchronization), stoppingToken).ConfigureAwait(continueOnCapturedContext: false);
+            await _mediator.Publish(new SynchronizationProcessDomainEvent(SynchronizationProcessState.Idle), stoppingToken).ConfigureAwait(continueOnCapturedContext: false);
 
             while (!stoppingToken.IsCancellationRequested)
             {
@@ -73,12 +73,12 @@ namespace Ixdalin.VALVOZA.Services
             {
                 try
                 {
-                    await _actionStarterFacade.StartSynchronizationAsync(SynchronizationMode.onStart, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+                    await _actionStarterFacade.StartSynchronizationAsync(SynchronizationMode.Automatic, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
 
                     _logger.LogInformation("Synchronization starting ...");
 
                     //Notify synchronization in process
-                    await _mediator.Publish(new SynchronizationProcessDomainEvent(SynchronizationProcessState.OnGoing), cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+                    await _mediator.Publish(new SynchronizationProcessDomainEvent(SynchronizationProcessState.InProgress), cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
 
                     _syncLock.UpdateCancellationToken(cancellationToken);
 
@@ -113,12 +113,12 @@ namespace Ixdalin.VALVOZA.Services
             {
                 if (_syncLock.IsSynchronizationRunning)
                 {
-                    _syncLock.ReleaseSynchronization(SynchronizationMode.onStart);
+                    _syncLock.ReleaseSynchronization(SynchronizationMode.Automatic);
                     await StartPendingAutomaticBackupAsync(cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
                 }
 
                 //Notify no synchronization
-                await _mediator.Publish(new SynchronizationProcessDomainEvent(SynchronizationProcessState.NoSynchronization), cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+                await _mediator.Publish(new SynchronizationProcessDomainEvent(SynchronizationProcessState.Idle), cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
 
                 await SynchronizationSleep(cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
             }

@@ -2,7 +2,6 @@ using Ixdalin.MessageBroker.Contracts.Payloads;
 using Ixdalin.VALVOZA.AMS.Integration.Events;
 using Ixdalin.VALVOZA.BackupRestore.Events;
 using Ixdalin.VALVOZA.Common.Languages;
-using Resources = Ixdalin.VALVOZA.Common.Languages.Resources;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
 using Device = Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate.Device;
@@ -11,6 +10,8 @@ using MediatR;
 using Microsoft.Extensions.Logging;
 
 namespace Ixdalin.VALVOZA.Application.DomainEventHandler;
+
+using Resources = Ixdalin.VALVOZA.Common.Languages.Resources;
 
 /// <summary>
 /// Records an audit trail entry for each person, device, group, assignment, configuration and

@@ -24,7 +24,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.AutoMapper
 
         private void CreateGroupMappings()
         {
-            CreateMap<Models.Devices.Group, DeviceGroupAggregate.DeviceGroup>()
+            CreateMap<VALVOZA.Models.Devices.Group, DeviceGroupAggregate.DeviceGroup>()
                 .ConstructUsing((src, context) =>
                 {
                     // The parent is built as a placeholder group whose name is the parent ID as
@@ -43,7 +43,7 @@ namespace Ixdalin.VALVOZA.Infrastructure.AutoMapper
                 })
                 .ForAllMembers(dest => dest.Ignore());
 
-            CreateMap<DeviceGroupAggregate.DeviceGroup, Models.Devices.Group>()
+            CreateMap<DeviceGroupAggregate.DeviceGroup, VALVOZA.Models.Devices.Group>()
                 .ForMember(dest => dest.ConcurrencyToken, opt => opt.MapFrom(src => src.RowVersion))
                 .ForMember(dest => dest.DeviceGroupID, opt => opt.MapFrom(src => src.Id))
                 .ForMember(dest => dest.ParentDeviceGroupID, opt => opt.MapFrom(src => src.ParentDeviceGroup != null ? (Guid?)src.ParentDeviceGroup.Id : null))
@@ -52,12 +52,12 @@ namespace Ixdalin.VALVOZA.Infrastructure.AutoMapper
                 .ForMember(dest => dest.Devices, opt => opt.Ignore())
                 .ForMember(dest => dest.IsChecked, opt => opt.Ignore());
 
-            CreateMap<Models.Devices.Group, CreateDeviceGroupCommand>()
+            CreateMap<VALVOZA.Models.Devices.Group, CreateDeviceGroupCommand>()
                 .ConstructUsing(src => new CreateDeviceGroupCommand(
                     string.IsNullOrEmpty(src.Name) ? "" : src.Name,
                     src.Order));
 
-            CreateMap<Models.Devices.Group, UpdateDeviceGroupCommand>()
+            CreateMap<VALVOZA.Models.Devices.Group, UpdateDeviceGroupCommand>()
                 .ConstructUsing(src => new UpdateDeviceGroupCommand(
                     src.DeviceGroupID.HasValue ? src.DeviceGroupID.Value : Guid.NewGuid(),
                     string.IsNullOrEmpty(src.Name) ? string.Empty : src.Name,

@@ -125,11 +125,11 @@ internal sealed class CreatePersonCommandHandler : IRequestHandler<CreatePersonC
                 // returns a failure result.
                 foreach (var device in devicesToAssign)
                 {
-                    await AddLocalUserOnTheDeviceAsync(personAndAssignments.Person, model.Passcode, device, loginID, cancellationToken);
+                    await AddLocalUserOnTheDeviceAsync(personAndAssignments.Item1, model.Passcode, device, loginID, cancellationToken);
                 }
             }
 
-            return ResultModel<Guid>.SuccessModelResult(personAndAssignments.Person.Id);
+            return ResultModel<Guid>.SuccessModelResult(personAndAssignments.Item1.Id);
         }
         catch (Exception ex)
         {

@@ -38,11 +38,11 @@ internal sealed class DeletePersonFromSyncCommandHandler : IRequestHandler<Delet
             // becomes a failure result.
             var success = await _service.DeleteAsync((AcePersonId)request.AcePersonId, cancellationToken);
             // A false result means no sync entry existed for the id. It is reported as a failure
-            // with warning set to false, not as an exception.
+            // that is not a not-found result, not as an exception.
             return success
                        ? ResultModel.SuccessResult()
                        : ResultModel.FailureResult(
-                           new PersonToSyncNoEntryForPersonExistsException(), warning: false);
+                           new PersonToSyncNoEntryForPersonExistsException(), isNotFound: false);
         }
         catch (Exception ex)
         {

@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Net;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
 using Ixdalin.VALVOZA.Domain.Services;
+using Ixdalin.VALVOZA.Models.Persons;
 using Ixdalin.VALVOZA.Validators;
 using FluentValidation;
 

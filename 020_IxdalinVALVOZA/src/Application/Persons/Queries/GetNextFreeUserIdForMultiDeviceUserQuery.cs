@@ -3,7 +3,7 @@ using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
 using Ixdalin.VALVOZA.Domain.Exceptions.Devices;
 using Ixdalin.VALVOZA.Domain.Services;
 using Ixdalin.VALVOZA.Models.Persons;
-using Ixdalin.VALVOZA.Synchronization.Extensions;
+using Ixdalin.VALVOZA.Extensions;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;

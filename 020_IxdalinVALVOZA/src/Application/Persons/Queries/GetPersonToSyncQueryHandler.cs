@@ -1,3 +1,4 @@
+using Ixdalin.VALVOZA.Domain.Exceptions.PersonToSync;
 using Ixdalin.VALVOZA.Domain.Services;
 using Ixdalin.VALVOZA.Models.Persons;
 using Ixdalin.VALVOZA.Common.Models;
