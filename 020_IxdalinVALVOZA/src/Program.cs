@@ -23,7 +23,9 @@ builder.Host.ConfigureContainer<ContainerBuilder>(container =>
 });
 
 // Identity provider settings (section IdentityServer, the authority from IdentityServer:Authority)
-// and the Swagger document that AddEnvironment serves in Development.
+// and the Swagger document that AddEnvironment serves (UseCustomSwagger) in Development. This is
+// the Swagger set-up the start uses; AddSwaggerForValvozaApi would add a second "oauth2" scheme to
+// the same document, which Swashbuckle refuses.
 builder.ConfigureCustomSwagger(options =>
 {
     options.Name = "VALVOZA";
@@ -32,7 +34,6 @@ builder.ConfigureCustomSwagger(options =>
     options.ScopeDescription = "Access Management System VALVOZA API";
     options.EnableVersioning = false;
 });
-builder.Services.AddSwaggerForValvozaApi();
 builder.Services.AddSignalR();
 
 builder.Services.AddHostedService<ValvozaBackgroundService>();
