@@ -1,0 +1,201 @@
+using System.Net;
+using System.Text.Json;
+using Ixdalin.MessageBroker.Contracts.Commands.Versions;
+using Ixdalin.MessageBroker.Contracts.Facts.Versions;
+using Ixdalin.MessageBroker.Contracts.RequestResponse.AreaTypes;
+using Ixdalin.MessageBroker.Contracts.RequestResponse.CommandTypes;
+using Ixdalin.MessageBroker.Contracts.RequestResponse.DeviceTypes;
+using Ixdalin.MessageBroker.Contracts.RequestResponse.EventTypes;
+using Ixdalin.MessageBroker.Contracts.RequestResponse.Valvoza;
+using Ixdalin.VALVOZA.Synchronization.Commands;
+using MassTransit;
+using MediatR;
+using Microsoft.AspNetCore.SignalR.Client;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace Ixdalin.VALVOZA.Tests;
+
+[Collection(ValvozaCollection.Name)]
+public sealed class ValvozaTests(ValvozaFixture fixture)
+{
+    [Fact]
+    public async Task Resources_are_served_without_token_and_without_licence()
+    {
+        var client = fixture.Factory.CreateClient();
+
+        var response = await client.GetAsync("api/Resources/GetResources/de-DE");
+
+        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+        using var json = JsonDocument.Parse(await response.Content.ReadAsStringAsync());
+        Assert.Equal("License", json.RootElement.GetProperty("Error_License").GetString());
+        Assert.True(json.RootElement.TryGetProperty("FileVersion", out _));
+    }
+
+    [Fact]
+    public async Task Misc_gives_identity_server_user_languages_and_system_information()
+    {
+        var client = await fixture.CreateAuthorizedClientAsync();
+
+        using var identityServer = JsonDocument.Parse(await client.GetStringAsync("api/Misc/GetIdentityServer"));
+        Assert.Equal(fixture.Authority, identityServer.RootElement.GetProperty("authority").GetString());
+        Assert.Equal("http://localhost:5100/signin", identityServer.RootElement.GetProperty("redirect_uri").GetString());
+
+        using var user = JsonDocument.Parse(await client.GetStringAsync("api/Misc/GetCurrentUser"));
+        Assert.Equal("DE", user.RootElement.GetProperty("languages").GetProperty("de-DE").GetString());
+
+        using var languages = JsonDocument.Parse(await client.GetStringAsync("api/Misc/GetLanguages"));
+        Assert.Contains(languages.RootElement.GetProperty("languages").EnumerateArray(), x => x.GetString() == "DE");
+
+        using var system = JsonDocument.Parse(await client.GetStringAsync("api/Misc/GetSystemInformation"));
+        Assert.Equal(Dns.GetHostName(), system.RootElement.GetProperty("serverName").GetString());
+    }
+
+    [Fact]
+    public async Task Misc_user_needs_a_token_the_sign_in_settings_do_not()
+    {
+        var client = fixture.Factory.CreateClient();
+
+        Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("api/Misc/GetCurrentUser")).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await client.GetAsync("api/Misc/GetIdentityServer")).StatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("api/DeviceTree")).StatusCode);
+    }
+
+    [Fact]
+    public async Task Every_other_api_path_is_refused_because_AMS_grants_no_licence()
+    {
+        var client = await fixture.CreateAuthorizedClientAsync();
+        var requests = new (HttpMethod Method, string Path)[]
+        {
+            (HttpMethod.Post, "api/Person/GetList"),
+            (HttpMethod.Get, "api/DeviceTree"),
+            (HttpMethod.Get, "api/MultiUserRange"),
+            (HttpMethod.Post, "api/AccessProfile/GetList"),
+            (HttpMethod.Post, "api/SmartKeyProfile/GetList"),
+            (HttpMethod.Get, "api/Synchronization/SyncStatus"),
+            (HttpMethod.Get, "api/SynchronizationConfiguration"),
+            (HttpMethod.Get, "api/BackupRestore/IsRunning"),
+            (HttpMethod.Get, "api/BackupRestoreConfiguration"),
+            (HttpMethod.Get, "api/BackupRestoreHistory/GetList?pageSize=10"),
+        };
+
+        foreach (var (method, path) in requests)
+        {
+            using var request = new HttpRequestMessage(method, path) { Content = method == HttpMethod.Post ? new StringContent("{}", System.Text.Encoding.UTF8, "application/json") : null };
+            var response = await client.SendAsync(request);
+
+            Assert.True(HttpStatusCode.Forbidden == response.StatusCode, $"{method} {path}: {response.StatusCode}");
+            Assert.Equal("License", await response.Content.ReadAsStringAsync());
+        }
+
+        // The licence was asked of AMS (the stand-in refuses it).
+        Assert.True(fixture.Ams.Directory.LicenseRequests > 0);
+    }
+
+    [Theory]
+    [InlineData("/api/syncHub")]
+    [InlineData("/api/changesHub")]
+    [InlineData("/api/backupRestoreHub")]
+    public async Task Hub_accepts_an_authenticated_connection_only(string path)
+    {
+        await using var anonymous = fixture.CreateHubConnection(path, null);
+        var refused = await Assert.ThrowsAsync<HttpRequestException>(() => anonymous.StartAsync());
+        Assert.Equal(HttpStatusCode.Unauthorized, refused.StatusCode);
+
+        await using var connection = fixture.CreateHubConnection(path, await fixture.GetTokenAsync());
+        await connection.StartAsync();
+        Assert.Equal(HubConnectionState.Connected, connection.State);
+    }
+
+    [Fact]
+    public async Task Version_command_is_answered_with_a_version_fact()
+    {
+        var fact = new TaskCompletionSource<IVersionFact>(TaskCreationOptions.RunContinuationsAsynchronously);
+        var handle = fixture.OtherBackEnd.ConnectReceiveEndpoint(e => e.Handler<IVersionFact>(context =>
+        {
+            fact.TrySetResult(context.Message);
+            return Task.CompletedTask;
+        }));
+        await handle.Ready;
+        try
+        {
+            await fixture.OtherBackEnd.Publish<ISendVersionCommand>(new { });
+
+            var version = await fact.Task.WaitAsync(TimeSpan.FromSeconds(20));
+            Assert.False(string.IsNullOrEmpty(version.Name));
+        }
+        finally
+        {
+            await handle.StopAsync();
+        }
+    }
+
+    [Fact]
+    public async Task Type_requests_of_the_VALVOZA_domain_are_answered()
+    {
+        var area = await fixture.OtherBackEnd.CreateRequestClient<IAreaTypesRequest>().GetResponse<IAreaTypesResponse>(new { DomainId = "VALVOZA" });
+        Assert.Empty(area.Message.AreaTypes);
+
+        var command = await fixture.OtherBackEnd.CreateRequestClient<ICommandTypesRequest>().GetResponse<ICommandTypesResponse>(new { DomainId = "VALVOZA" });
+        Assert.NotNull(command.Message.CommandTypes);
+
+        var device = await fixture.OtherBackEnd.CreateRequestClient<IDeviceTypesRequest>().GetResponse<IDeviceTypesResponse>(new { DomainId = "VALVOZA" });
+        Assert.NotNull(device.Message.DeviceTypes);
+
+        var events = await fixture.OtherBackEnd.CreateRequestClient<IEventTypesRequest>().GetResponse<IEventTypesResponse>(new { DomainId = "VALVOZA" });
+        Assert.NotEmpty(events.Message.EventTypes);
+    }
+
+    [Fact]
+    public async Task Type_request_of_another_domain_gets_no_answer()
+    {
+        var client = fixture.OtherBackEnd.CreateRequestClient<IAreaTypesRequest>(RequestTimeout.After(s: 3));
+
+        await Assert.ThrowsAsync<RequestTimeoutException>(() => client.GetResponse<IAreaTypesResponse>(new { DomainId = "OTHER" }));
+    }
+
+    [Fact]
+    public async Task Backend_online_and_VALVOZA_user_requests_are_answered()
+    {
+        var before = DateTime.UtcNow.AddSeconds(-5);
+        var online = await fixture.OtherBackEnd.CreateRequestClient<IValvozaBackendOnlineRequest>().GetResponse<IValvozaBackendOnlineResponse>(new { });
+        Assert.True(online.Message.ResponseTime >= before);
+
+        var user = await fixture.OtherBackEnd.CreateRequestClient<IValvozaUserRequest>().GetResponse<IValvozaUserResponse>(new { PersonId = "0010000000000042" });
+        Assert.Equal("0010000000000042", user.Message.User.PersonId);
+        Assert.False(user.Message.User.IsValvozaUser);
+    }
+
+    [Fact]
+    public async Task Background_synchronization_runs_when_asked_and_reports_its_state()
+    {
+        var states = new List<string>();
+        var idleAgain = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+        await using var connection = fixture.CreateHubConnection("/api/syncHub", await fixture.GetTokenAsync());
+        connection.On<JsonElement>("OnProcessStateChanged", state =>
+        {
+            lock (states)
+            {
+                states.Add(state.ToString());
+                if (states.Count >= 2)
+                {
+                    idleAgain.TrySetResult();
+                }
+            }
+        });
+        await connection.StartAsync();
+
+        using (var scope = fixture.Factory.Services.CreateScope())
+        {
+            var result = await scope.ServiceProvider.GetRequiredService<IMediator>().Send(new InitOnDemandSynchronizationCommand());
+            Assert.Null(result.Exception);
+        }
+
+        await idleAgain.Task.WaitAsync(TimeSpan.FromSeconds(30));
+        lock (states)
+        {
+            // InProgress (1) while the background service synchronizes, then Idle (0).
+            Assert.Equal(new[] { "1", "0" }, states.Take(2));
+        }
+    }
+}
