@@ -92,6 +92,25 @@ public sealed class ValvozaTests(ValvozaFixture fixture)
         Assert.True(fixture.Ams.Directory.LicenseRequests > 0);
     }
 
+    [Fact]
+    public async Task Licence_is_refused_too_when_AMS_does_not_answer()
+    {
+        var client = await fixture.CreateAuthorizedClientAsync();
+        await fixture.Ams.StopAsync();
+        try
+        {
+            // The licence request times out (5 s); no answer is no licence.
+            var response = await client.GetAsync("api/DeviceTree");
+
+            Assert.Equal(HttpStatusCode.Forbidden, response.StatusCode);
+            Assert.Equal("License", await response.Content.ReadAsStringAsync());
+        }
+        finally
+        {
+            await fixture.Ams.StartAsync();
+        }
+    }
+
     [Theory]
     [InlineData("/api/syncHub")]
     [InlineData("/api/changesHub")]
