@@ -2,6 +2,7 @@ using System.Net;
 using System.Text.Json;
 using Ixdalin.MessageBroker.Contracts.Commands.Versions;
 using Ixdalin.MessageBroker.Contracts.Facts.Versions;
+using Ixdalin.MessageBroker.Contracts.Payloads.Valvoza;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.AreaTypes;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.CommandTypes;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.DeviceTypes;
@@ -183,6 +184,30 @@ public sealed class ValvozaTests(ValvozaFixture fixture)
         var user = await fixture.OtherBackEnd.CreateRequestClient<IValvozaUserRequest>().GetResponse<IValvozaUserResponse>(new { PersonId = "0010000000000042" });
         Assert.Equal("0010000000000042", user.Message.User.PersonId);
         Assert.False(user.Message.User.IsValvozaUser);
+    }
+
+    [Fact]
+    public async Task VALVOZA_user_is_added_asked_and_removed_over_the_bus()
+    {
+        const string personId = "0010000000000077";
+        var bus = fixture.OtherBackEnd;
+
+        var added = await bus.CreateRequestClient<IValvozaUserUpdateRequest>().GetResponse<IValvozaUserUpdateResponse>(
+            new { User = new ValvozaUser { PersonId = personId, IsValvozaUser = true } });
+        Assert.True(added.Message.Success);
+
+        var asked = await bus.CreateRequestClient<IValvozaUserRequest>().GetResponse<IValvozaUserResponse>(new { PersonId = personId });
+        Assert.True(asked.Message.User.IsValvozaUser);
+
+        var deleted = await bus.CreateRequestClient<IValvozaUserDeleteRequest>().GetResponse<IValvozaUserDeleteResponse>(new { PersonId = personId });
+        Assert.True(deleted.Message.Success);
+
+        asked = await bus.CreateRequestClient<IValvozaUserRequest>().GetResponse<IValvozaUserResponse>(new { PersonId = personId });
+        Assert.False(asked.Message.User.IsValvozaUser);
+
+        // Deleting a person that is no VALVOZA user fails.
+        deleted = await bus.CreateRequestClient<IValvozaUserDeleteRequest>().GetResponse<IValvozaUserDeleteResponse>(new { PersonId = personId });
+        Assert.False(deleted.Message.Success);
     }
 
     [Fact]
