@@ -8,10 +8,14 @@ using Ixdalin.MessageBroker.Contracts.RequestResponse.CommandTypes;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.DeviceTypes;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.EventTypes;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.Valvoza;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceHistoryAggregate;
+using Ixdalin.VALVOZA.Domain.Events.Synchronization;
+using Ixdalin.VALVOZA.Infrastructure;
 using Ixdalin.VALVOZA.Synchronization.Commands;
 using MassTransit;
 using MediatR;
 using Microsoft.AspNetCore.SignalR.Client;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
@@ -208,6 +212,32 @@ public sealed class ValvozaTests(ValvozaFixture fixture)
         // Deleting a person that is no VALVOZA user fails.
         deleted = await bus.CreateRequestClient<IValvozaUserDeleteRequest>().GetResponse<IValvozaUserDeleteResponse>(new { PersonId = personId });
         Assert.False(deleted.Message.Success);
+    }
+
+    [Fact]
+    public async Task Device_history_cleanup_runs_when_the_service_starts()
+    {
+        // History of a device that no longer exists, written while VALVOZA runs.
+        var orphan = new DeviceHistory(Guid.NewGuid(), DateTimeOffset.UtcNow, SynchronizationAction.GetSyncID);
+        using (var scope = fixture.Factory.Services.CreateScope())
+        {
+            var context = scope.ServiceProvider.GetRequiredService<VALVOZAContext>();
+            context.DeviceHistories.Add(orphan);
+            await context.SaveChangesAsync();
+        }
+
+        // The next start of VALVOZA on the same database purges it.
+        await using var restarted = fixture.Factory.WithWebHostBuilder(_ => { });
+        _ = restarted.Server;
+        var purged = false;
+        for (var attempt = 0; attempt < 50 && !purged; attempt++)
+        {
+            await Task.Delay(200);
+            using var scope = restarted.Services.CreateScope();
+            purged = !await scope.ServiceProvider.GetRequiredService<VALVOZAContext>().DeviceHistories.AnyAsync(x => x.Id == orphan.Id);
+        }
+
+        Assert.True(purged);
     }
 
     [Fact]
