@@ -8,6 +8,8 @@ using Ixdalin.MessageBroker.Contracts.RequestResponse.CommandTypes;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.DeviceTypes;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.EventTypes;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.Valvoza;
+using Ixdalin.VALVOZA.BackupRestore.Commands;
+using Ixdalin.VALVOZA.Common.Services;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceHistoryAggregate;
 using Ixdalin.VALVOZA.Domain.Events.Synchronization;
 using Ixdalin.VALVOZA.Infrastructure;
@@ -238,6 +240,49 @@ public sealed class ValvozaTests(ValvozaFixture fixture)
         }
 
         Assert.True(purged);
+    }
+
+    [Fact]
+    public async Task Backup_service_writes_the_backup_asked_for()
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "valvoza-backups-" + Guid.NewGuid().ToString("N")[..8]);
+        Directory.CreateDirectory(folder);
+        try
+        {
+            // A backup is refused while a synchronization runs (the one at start included).
+            var synchronizationLock = fixture.Factory.Services.GetRequiredService<ISynchronizationLock>();
+            for (var attempt = 0; attempt < 50 && synchronizationLock.IsSynchronizationRunning; attempt++)
+            {
+                await Task.Delay(200);
+            }
+
+            using var scope = fixture.Factory.Services.CreateScope();
+            var mediator = scope.ServiceProvider.GetRequiredService<IMediator>();
+            var configuration = await mediator.Send(new UpdateBackupConfigurationCommand("Backup-Secret-1", 1, 1, true, folder, []));
+            Assert.Null(configuration.Exception);
+
+            var backup = await mediator.Send(new InitOnDemandBackupCommand { Password = "Backup-Secret-1" });
+            Assert.Null(backup.Exception);
+
+            // The background service takes the request and writes the file.
+            for (var attempt = 0; attempt < 50 && Directory.GetFiles(folder).Length == 0; attempt++)
+            {
+                await Task.Delay(200);
+            }
+
+            Assert.Single(Directory.GetFiles(folder));
+
+            // Let the backup end before the next test, which may start a synchronization.
+            var backupLock = fixture.Factory.Services.GetRequiredService<IBackupRestoreLock>();
+            for (var attempt = 0; attempt < 50 && backupLock.IsRunning; attempt++)
+            {
+                await Task.Delay(200);
+            }
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
     }
 
     [Fact]

@@ -1,12 +1,14 @@
 using AutoMapper;
 using Ixdalin.VALVOZA.Application.SynchronizationConfig.Commands;
+using Ixdalin.VALVOZA.BackupRestore.Commands;
 using Ixdalin.VALVOZA.Domain.Models;
 using Ixdalin.VALVOZA.MAP5000.Integration.Models.Devices;
 
 namespace Ixdalin.VALVOZA.Infrastructure.AutoMapper;
 
 /// <summary>
-/// Maps the stored configurations (multi-user ranges, synchronization settings) to and from the API models.
+/// Maps the stored configurations (multi-user ranges, synchronization and backup settings) to and from
+/// the API models and commands.
 /// </summary>
 public sealed class ConfigurationProfile : Profile
 {
@@ -21,5 +23,10 @@ public sealed class ConfigurationProfile : Profile
 
         CreateMap<UpdateSynchronizationConfigurationCommand, SynchronizationConfiguration>()
             .ConstructUsing(src => new SynchronizationConfiguration(src.SynchronizationInterval, src.DeviceMaxResponseTime));
+
+        // The configuration is built by its constructor only (its members have private setters).
+        CreateMap<UpdateBackupConfigurationCommand, BackupConfiguration>()
+            .ConstructUsing(src => new BackupConfiguration(src.Password, src.BackupInterval, src.RetentionPolicyInterval, src.IsCustomBackupFolder, src.CustomBackupFolder))
+            .ForAllMembers(opt => opt.Ignore());
     }
 }
