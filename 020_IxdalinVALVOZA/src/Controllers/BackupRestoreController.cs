@@ -7,6 +7,8 @@ using Ixdalin.VALVOZA.BackupRestore;
 using Ixdalin.VALVOZA.BackupRestore.Models;
 using Ixdalin.VALVOZA.Extensions;
 using Ixdalin.VALVOZA.Models.BackupRestore;
+using Commands = Ixdalin.VALVOZA.BackupRestore.Commands;
+using Queries = Ixdalin.VALVOZA.BackupRestore.Queries;
 using MediatR;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http.Features;
@@ -55,7 +57,7 @@ public sealed class BackupRestoreController : ControllerBase
     [ProducesResponseType(StatusCodes.Status400BadRequest)]
     public Task<IActionResult> OnDemandBackup([FromBody] InitOnDemandBackupModel model, CancellationToken cancellationToken) =>
         _mediator
-            .Send(new Commands.InitOnDemandBackupCommand(model.Password), cancellationToken)
+            .Send(new Commands.InitOnDemandBackupCommand { Password = model.Password }, cancellationToken)
             .MatchAsync(Ok, BadRequest, null, _ => StatusCode(StatusCodes.Status500InternalServerError));
 
     /// <summary>
@@ -162,6 +164,6 @@ public sealed class BackupRestoreController : ControllerBase
     [ProducesResponseType(typeof(string), StatusCodes.Status404NotFound)]
     public Task<IActionResult> DeleteBackup([FromQuery] string backupName, CancellationToken cancellationToken) =>
         _mediator
-            .Send(new Commands.DeleteBackupCommand(backupName), cancellationToken)
+            .Send(new Commands.DeleteBackupCommand { BackupName = backupName }, cancellationToken)
             .MatchAsync(Ok, BadRequest, NotFound, _ => StatusCode(StatusCodes.Status500InternalServerError));
 }

@@ -4,11 +4,14 @@ using Ixdalin.VALVOZA.BackupRestore.Events;
 using Ixdalin.VALVOZA.Common.Languages;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
+using Device = Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate.Device;
 using Ixdalin.VALVOZA.Domain.Events.Changes;
 using MediatR;
 using Microsoft.Extensions.Logging;
 
 namespace Ixdalin.VALVOZA.Application.DomainEventHandler;
+
+using Resources = Ixdalin.VALVOZA.Common.Languages.Resources;
 
 /// <summary>
 /// Records an audit trail entry for each person, device, group, assignment, configuration and
@@ -336,7 +339,7 @@ internal sealed class AuditTrailDomainEventHandler :
         IDictionary<string, string>? properties = default, CancellationToken cancellationToken = default
     )
     {
-        var builder = new EventSpecificationBuilder(type: typeId);
+        var builder = new EventSpecificationBuilder(eventTypeId: typeId);
 
         if (device != null)
         {
@@ -348,7 +351,7 @@ internal sealed class AuditTrailDomainEventHandler :
             // This dereferences person.Name without a check, so a Person reaching this point must
             // have a Name.
             builder = builder
-                .WithPerson(person.Name.LastName, person.Name.FirstName, aceLogin: person.ACEPersonId);
+                .WithPerson(person.Name.LastName, person.Name.FirstName, personId: person.ACEPersonId);
         }
 
         if (text != null)
@@ -376,7 +379,7 @@ internal sealed class AuditTrailDomainEventHandler :
             default, CancellationToken cancellationToken = default
     )
     {
-        var builder = new EventSpecificationBuilder(type: typeId);
+        var builder = new EventSpecificationBuilder(eventTypeId: typeId);
 
         if (userContext != null)
         {

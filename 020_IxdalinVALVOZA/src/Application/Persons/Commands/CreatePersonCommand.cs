@@ -1,3 +1,11 @@
+using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceGroupAggregate;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
+using Ixdalin.VALVOZA.Domain.Exceptions.Persons;
+using Ixdalin.VALVOZA.Domain.Services;
+using Ixdalin.VALVOZA.MAP5000.Integration.Models.Maps;
+using Ixdalin.VALVOZA.MAP5000.Integration.Providers;
+using Ixdalin.VALVOZA.Models.Persons;
 using Ixdalin.VALVOZA.Common.Models;
 using AutoMapper;
 using FluentValidation;
@@ -117,11 +125,11 @@ internal sealed class CreatePersonCommandHandler : IRequestHandler<CreatePersonC
                 // returns a failure result.
                 foreach (var device in devicesToAssign)
                 {
-                    await AddLocalUserOnTheDeviceAsync(personAndAssignments.Person, model.Passcode, device, loginID, cancellationToken);
+                    await AddLocalUserOnTheDeviceAsync(personAndAssignments.Item1, model.Passcode, device, loginID, cancellationToken);
                 }
             }
 
-            return ResultModel<Guid>.SuccessModelResult(personAndAssignments.Person.Id);
+            return ResultModel<Guid>.SuccessModelResult(personAndAssignments.Item1.Id);
         }
         catch (Exception ex)
         {
