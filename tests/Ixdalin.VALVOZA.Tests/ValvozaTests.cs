@@ -261,7 +261,7 @@ public sealed class ValvozaTests(ValvozaFixture fixture)
             var configuration = await mediator.Send(new UpdateBackupConfigurationCommand("Backup-Secret-1", 1, 1, true, folder, []));
             Assert.Null(configuration.Exception);
 
-            var backup = await mediator.Send(new InitOnDemandBackupCommand { Password = "Backup-Secret-1" });
+            var backup = await mediator.Send(new InitOnDemandBackupCommand("Backup-Secret-1"));
             Assert.Null(backup.Exception);
 
             // The background service takes the request and writes the file.

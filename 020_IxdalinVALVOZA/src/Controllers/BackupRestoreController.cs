@@ -57,7 +57,7 @@ public sealed class BackupRestoreController : ControllerBase
     [ProducesResponseType(StatusCodes.Status400BadRequest)]
     public Task<IActionResult> OnDemandBackup([FromBody] InitOnDemandBackupModel model, CancellationToken cancellationToken) =>
         _mediator
-            .Send(new Commands.InitOnDemandBackupCommand { Password = model.Password }, cancellationToken)
+            .Send(new Commands.InitOnDemandBackupCommand(model.Password), cancellationToken)
             .MatchAsync(Ok, BadRequest, null, _ => StatusCode(StatusCodes.Status500InternalServerError));
 
     /// <summary>
@@ -164,6 +164,6 @@ public sealed class BackupRestoreController : ControllerBase
     [ProducesResponseType(typeof(string), StatusCodes.Status404NotFound)]
     public Task<IActionResult> DeleteBackup([FromQuery] string backupName, CancellationToken cancellationToken) =>
         _mediator
-            .Send(new Commands.DeleteBackupCommand { BackupName = backupName }, cancellationToken)
+            .Send(new Commands.DeleteBackupCommand(backupName), cancellationToken)
             .MatchAsync(Ok, BadRequest, NotFound, _ => StatusCode(StatusCodes.Status500InternalServerError));
 }

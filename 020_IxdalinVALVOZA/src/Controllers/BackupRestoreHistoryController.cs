@@ -57,7 +57,7 @@ public sealed class BackupRestoreHistoryController : ControllerBase
     [ProducesResponseType(typeof(string), StatusCodes.Status404NotFound)]
     public Task<IActionResult> GetList([FromQuery] int pageSize, [FromQuery] string cursor, CancellationToken cancellationToken) =>
         _mediator
-            .Send(new Queries.GetBackupRestoreHistoryQuery { NextCursor = new NextCursor() { PageSize = pageSize, Cursor = cursor } }, cancellationToken)
+            .Send(new Queries.GetBackupRestoreHistoryQuery(new NextCursor() { PageSize = pageSize, Cursor = cursor }), cancellationToken)
             .MatchAsync(Ok, BadRequest, null, null);
 
     /// <summary>
