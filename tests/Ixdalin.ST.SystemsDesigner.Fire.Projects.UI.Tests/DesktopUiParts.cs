@@ -92,4 +92,49 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
 
         public IProgressReporter CreateProgressPopup() => throw new InvalidOperationException("No progress popup expected");
     }
+
+    /// <summary>
+    /// Test data: writes a fire project file as an older version of the program did (its header
+    /// version and its model part), to be opened by the fire project handler.
+    /// </summary>
+    internal sealed class OldFireProjectFile : IDomainProjectHandler
+    {
+        private readonly IStreamSerializer _serializer;
+        private readonly Storage _model;
+
+        public OldFireProjectFile(IStreamSerializer serializer, string version, Storage model)
+        {
+            _serializer = serializer;
+            _model = model;
+            Header = new ProjectFileHeader { FormatVersion = version, Handler = "Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.dll" };
+        }
+
+        public ProjectFileHeader Header { get; }
+
+        public object ModelRepresentation => null;
+
+        public object ModelOutputRepresentation => null;
+
+        public bool HasErrors => false;
+
+        public bool IsDirty { get; set; }
+
+        public bool CanHandle(ProjectFileHeader header) => false;
+
+        public void CreateEmpty(Project project) => throw new InvalidOperationException();
+
+        public void CreateNew(Project project) => throw new InvalidOperationException();
+
+        public void SaveContent(Func<string, System.IO.Stream> streamAccessor)
+        {
+            using (var stream = streamAccessor(".\\Model.json"))
+            {
+                _serializer.Serialize(stream, _model, false);
+            }
+        }
+
+        public void LoadContent(Func<string, System.IO.Stream> streamAccessor) => throw new InvalidOperationException();
+
+        public void InitLoaded(Project project) => throw new InvalidOperationException();
+    }
 }

@@ -1,6 +1,8 @@
 using System.Linq;
 using Autofac;
 using Ixdalin.ST.SystemsDesigner.Common.Model;
+using Ixdalin.ST.SystemsDesigner.Common.Projects;
+using Ixdalin.ST.SystemsDesigner.Common.UI;
 using Ixdalin.ST.SystemsDesigner.Foundation;
 using Xunit;
 
@@ -14,7 +16,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
     public sealed class FireRulesTests : System.IDisposable
     {
         private readonly IContainer _container;
-        private readonly ILifetimeScope _scope;
+        private readonly Project _project;
+        private readonly ILifetimeScopeHandler _scope;
 
         public FireRulesTests()
         {
@@ -43,17 +46,16 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 _container.Resolve<IStreamSerializer>().Serialize(stream, FireDataSet.CatalogueItems(), false);
             }
 
-            _scope = _container.BeginLifetimeScope();
-            var context = _scope.Resolve<IRuntimeContext>();
-            var root = _scope.Resolve<IRuntimeModelSerializer>().Load(new Storage { Nodes = new[] { new NodeStorage { NodeId = 1, ProductId = FireDataSet.SystemId, Count = 1 } } }, context);
-            _scope.Resolve<IRuntime>().InitializeRoot(root).Dispose();
+            // a new fire project, as the desktop's "New project" command creates it
+            _container.Resolve<ICreateProjectCommand>().Execute(null);
+            _project = _container.Resolve<IProjectService>().OpenedProjects.Single();
+            _scope = _project.LifetimeScopeHandler;
         }
 
         private IRuntime Runtime => _scope.Resolve<IRuntime>();
 
         public void Dispose()
         {
-            _scope.Dispose();
             _container.Dispose();
         }
 
@@ -66,6 +68,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 (runtimeHelper, context) =>
                 {
                     var panel = runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.PanelId), 1, Runtime.Root.ProductInfo.Interfaces[FireDataSet.InterfaceId(FireModelDefinitions.PanelToSystem)], Runtime.Root, context);
+                    // the panel type the user chose for the new panel
+                    panel.PropertyBag.SetProperty(FireModelDefinitions.PanelTypeProperty, FireModelDefinitions.ModularFirePanelPreconfiguredValue);
                     runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.PanelTypeId), 1, panel.ProductInfo.Interfaces[FireDataSet.InterfaceId(FireModelDefinitions.PanelTypesToPanel)], panel, context);
                     loop = runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.LoopId), 1, panel.ProductInfo.Interfaces[FireDataSet.InterfaceId(FireModelDefinitions.LineModulesToPanel)], panel, context);
                 },
@@ -90,6 +94,111 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
 
             Assert.Equal(5, loop.PropertyBag.GetProperty<int>(FireModelDefinitions.LsnElementsProperty));
             Assert.Equal(254, loop.PropertyBag.GetProperty<int>(FireModelDefinitions.MaxLsnElementsProperty));
+        }
+
+        [Fact]
+        public void LsnElementsBeyondTheLoopLimitAreAnErrorOfTheLoop()
+        {
+            var loop = AddPanelWithLoop();
+            AddDetectors(loop, FireDataSet.DetectorId, 255);
+
+            Assert.Contains(loop.Errors.ErrorsList, e => Equals(e.SourceId, "LsnElementsCalculator"));
+        }
+
+        [Fact]
+        public void DetectionPointsOfThePanelAddUpAndItsMaximumIsChecked()
+        {
+            var loop = AddPanelWithLoop();
+            var panel = _scope.Resolve<IModelHelper>().GetParent(loop);
+            AddDetectors(loop, FireDataSet.DetectorId, 3);
+            AddDetectors(loop, FireDataSet.DoubleDetectorId, 1);
+
+            Assert.Equal(5, panel.PropertyBag.GetProperty<int>(FireModelDefinitions.DetectionPointsProperty));
+            Assert.Equal(512, panel.PropertyBag.GetProperty<int>(FireModelDefinitions.MaxDetectionPointsProperty));
+            Assert.DoesNotContain(panel.Errors.ErrorsList, e => Equals(e.SourceId, "DetectionPointsCalculator"));
+
+            Runtime.DoTransaction((helper, context) => panel.PropertyBag.SetProperty(FireModelDefinitions.DetectionPointsForFutureProperty, 600), "Future");
+
+            Assert.Contains(panel.Errors.ErrorsList, e => Equals(e.SourceId, "DetectionPointsCalculator"));
+        }
+
+        [Fact]
+        public void ASavedFireProjectOpensAgainWithItsPanelLoopAndDetectors()
+        {
+            var loop = AddPanelWithLoop();
+            AddDetectors(loop, FireDataSet.DetectorId, 3);
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fire-" + System.Guid.NewGuid().ToString("N") + ".ssdproj");
+            try
+            {
+                _container.Resolve<ScriptedUser>().ChosenPath = path;
+                Assert.True(_project.DomainProjectHandler.IsDirty);
+                Assert.True(_container.Resolve<IProjectService>().Save(_project, false));
+                Assert.False(_project.DomainProjectHandler.IsDirty);
+
+                var loaded = Open(path);
+
+                var system = loaded.LifetimeScopeHandler.Resolve<IRuntime>().Root;
+                var helper = loaded.LifetimeScopeHandler.Resolve<IModelHelper>();
+                Assert.Equal(FireDataSet.SystemId, system.ProductInfo.Id);
+                var loadedLoop = helper.GetChildren(system).Single(n => n.ProductInfo.Id == FireDataSet.LoopId);
+                Assert.Equal(3, loadedLoop.Connections[FireDataSet.InterfaceId(FireModelDefinitions.LoopElementsToLoop)].Nodes.Single().Count);
+                Assert.False(loaded.DomainProjectHandler.IsDirty);
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void AProjectOfVersion41WithABooleanPanelRedundancyIsUpgradedWhenOpened()
+        {
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fire-" + System.Guid.NewGuid().ToString("N") + ".ssdproj");
+            try
+            {
+                var oldFile = new OldFireProjectFile(_container.Resolve<IStreamSerializer>(), "4.1", new Storage
+                {
+                    Nodes = new[]
+                    {
+                        new NodeStorage
+                        {
+                            NodeId = 1, ProductId = FireDataSet.SystemId, Count = 1,
+                            PropertyBagStorage = new PropertyBagStorage { Properties = new[] { Stored("ProjectCountry", "\"Germany\"") } },
+                            Connections = new[] { new ConnectionStorage { InterfaceId = FireDataSet.InterfaceId(FireModelDefinitions.PanelToSystem), Nodes = new[] { 2 } } } },
+                        new NodeStorage
+                        {
+                            NodeId = 2, ProductId = FireDataSet.PanelId, Count = 1,
+                            Connections = new[] { new ConnectionStorage { InterfaceId = FireDataSet.InterfaceId(FireModelDefinitions.PanelToSystem), Nodes = new[] { 1 } } },
+                            PropertyBagStorage = new PropertyBagStorage { Properties = new[] { Stored(FireModelDefinitions.PanelTypeProperty, "\"ModularFirePanel\""), Stored(FireModelDefinitions.RedundantPanelProperty, "true") } },
+                        },
+                    },
+                });
+                Assert.True(_container.Resolve<IProjectFileHandler>().Save(path, oldFile));
+
+                var loaded = Open(path);
+
+                var panel = loaded.LifetimeScopeHandler.Resolve<IRuntime>().Root.Connections[FireDataSet.InterfaceId(FireModelDefinitions.PanelToSystem)].Nodes.Single();
+                Assert.Equal(FireModelDefinitions.RedundancyViaPanelValue, panel.PropertyBag.GetProperty<string>(FireModelDefinitions.RedundantPanelProperty));
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+        }
+
+        private static PropertyBagStorageProperty Stored(string propertyId, string json) =>
+            new PropertyBagStorageProperty { PropertyId = propertyId, Value = new Newtonsoft.Json.Linq.JRaw(json) };
+
+        /// <summary>Opens a project file as the project service does it: its own scope, the domain handler that reads the file.</summary>
+        private Project Open(string path)
+        {
+            var scope = _container.Resolve<System.Func<ILifetimeScopeHandler>>()();
+            var project = scope.Resolve<Project>();
+            project.LifetimeScopeHandler = scope;
+            project.DomainProjectHandler = _container.Resolve<IProjectFileHandler>().Load(path);
+            Assert.NotNull(project.DomainProjectHandler);
+            project.DomainProjectHandler.InitLoaded(project);
+            return project;
         }
     }
 }
