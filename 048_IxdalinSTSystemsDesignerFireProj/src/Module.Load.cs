@@ -110,6 +110,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.AddType<LinearHeatAndBeamDetectorUiInfoHandler>().AsSelf();
             builder.AddType<LsnElementsCalculator>().AsSelf().As<IRuntimeService>();
             builder.AddType<LsnLimitInterfaceBehavior>().AsSelf().As<IRuntimeInterfaceBehavior>();
+            builder.AddType<LsnPowerAuxiliaryCalcHandler>().AsSelf();
             builder.AddType<LsnPowerHandler>().AsSelf().As<IPowerHandler>().As<IAuxPowerHandler>();
             builder.AddType<ModuleWithChildrenPowerHandler>().AsSelf().As<IPowerHandler>();
             builder.AddType<NacPowerHandler>().AsSelf().As<IPowerHandler>();

@@ -103,6 +103,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId(FireModelDefinitions.MaximumDetectionPointsAttribute), Value = "512", Type = AttributeAssignmentType.Product })
                     // LSN elements allowed in the networked system, on a panel of this type and on a loop
                     .Concat(new[] { (SystemId, "8192"), (PanelTypeId, "1536"), (LoopId, "254") }.Select(m => new AttributeAssignment { FirstId = m.Item1, SecondId = AttributeId(FireModelDefinitions.MaximumLsnElementsAttribute), Value = m.Item2, Type = AttributeAssignmentType.Product }))
+                    // the panel and the loop module that the distribution import places
+                    .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId("DistributionHelper"), Value = "Panel", Type = AttributeAssignmentType.Product })
+                    .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId("DistributionHelper"), Value = "Loop", Type = AttributeAssignmentType.Product })
                     // the two transmission devices of the VDE 0833 rules
                     .Append(new AttributeAssignment { FirstId = 38, SecondId = AttributeId(FireModelDefinitions.Vde0833DeviceAttribute), Value = "1", Type = AttributeAssignmentType.Product })
                     .Append(new AttributeAssignment { FirstId = 39, SecondId = AttributeId(FireModelDefinitions.Vde0833DeviceAttribute), Value = "2", Type = AttributeAssignmentType.Product })

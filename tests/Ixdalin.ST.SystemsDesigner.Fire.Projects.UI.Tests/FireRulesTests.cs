@@ -186,6 +186,42 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
             }
         }
 
+        [Fact]
+        public void AQuickStartWorkbookNamingAProductTheCatalogueLacksIsRefused()
+        {
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fire-" + System.Guid.NewGuid().ToString("N") + ".xlsx");
+            try
+            {
+                QuickStartWorkbook.Write(path, new System.Collections.Generic.Dictionary<string, object[][]>
+                {
+                    ["Parameters"] = new[]
+                    {
+                        new object[] { "Project country / region", "Installation type", "Loops (minimum)", "Panels (minimum)", "Loop cable length (minimum, meters)" },
+                        new object[] { "Default", FireModelDefinitions.WallInstallationTypeValue, 2, 1, 0 },
+                    },
+                    ["Devices"] = new[]
+                    {
+                        new object[] { "Category", "Quantity", "Main CTN" },
+                        new object[] { "Detectors", 300, "DETECTOR" },
+                        new object[] { "Detectors", 10, "FDX-999" },
+                    },
+                    ["About"] = new[] { new object[] { "Version" }, new object[] { "2.4" } },
+                });
+                var import = _container.Resolve<System.Collections.Generic.IEnumerable<IProjectImportHandler>>().Single(h => h.CanHandle(path));
+
+                var imported = import.Handle(path);
+
+                Assert.Null(imported);
+                var error = _container.Resolve<IErrorProvider>().ErrorsCollection.Single();
+                Assert.Equal(string.Format(TextResources.Resources.DistributionProductNotSupportedMessage, _scope.Resolve<ILocalizationService>().GetValue("FileImportFailed"), "FDX-999"), error.Message);
+                Assert.True(error.Type.HasFlag(ErrorTypes.BlockingError));
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+        }
+
         private static PropertyBagStorageProperty Stored(string propertyId, string json) =>
             new PropertyBagStorageProperty { PropertyId = propertyId, Value = new Newtonsoft.Json.Linq.JRaw(json) };
 
