@@ -55,7 +55,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         // catalogue products that the fire rules know by their CTNs
         public static readonly string[] KnownCtns = { "FAH-425-T-R", "FCS-LHD-2EN", "FLM-420-4-CON", "FLM-420-I8R1-S", "FMF-ADP-TTY", "FPP-3000" };
 
-        private static readonly HashSet<string> IntegerAttributes = new HashSet<string> { FireModelDefinitions.LoopElementsMultiplierAttribute, FireModelDefinitions.DetectionPointsAttribute, FireModelDefinitions.Vde0833DeviceAttribute, FireModelDefinitions.MaximumDetectionPointsAttribute };
+        private static readonly HashSet<string> IntegerAttributes = new HashSet<string> { FireModelDefinitions.LoopElementsMultiplierAttribute, FireModelDefinitions.DetectionPointsAttribute, FireModelDefinitions.PowerTransmissionAttribute, FireModelDefinitions.Vde0833DeviceAttribute, FireModelDefinitions.MaximumDetectionPointsAttribute };
 
         public static int InterfaceId(string name) => System.Array.IndexOf(Names, name) is int i && i >= 0 ? 1000 + i : 900 + System.Array.IndexOf(PanelBehaviors, name.Replace("Interface", string.Empty));
 
@@ -93,6 +93,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 Attributes = Names.Select(n => new AttributeDeclaration { Id = AttributeId(n), Name = n, Type = IntegerAttributes.Contains(n) ? AttributeType.Integer : AttributeType.StringList }).ToArray(),
                 AttributeAssignments = tree
                     .Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId("ScopedInterface"), Value = "Visible", Type = AttributeAssignmentType.Interface })
+                    // power (primary) flows from the system to its panels, from a panel to its loops and from a loop to its detectors
+                    .Concat(new[] { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop }.Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId(FireModelDefinitions.PowerTransmissionAttribute), Value = "1", Type = AttributeAssignmentType.Interface }))
                     // the second detector takes two LSN elements on its loop
                     .Append(new AttributeAssignment { FirstId = DoubleDetectorId, SecondId = AttributeId(FireModelDefinitions.LoopElementsMultiplierAttribute), Value = "2", Type = AttributeAssignmentType.Product })
                     // each detector is one detection point, the double detector two
@@ -142,6 +144,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         {
             return new[] { "SYSTEM", FireModelDefinitions.PanelSystem, FireModelDefinitions.LsnModule, "DETECTOR", "DETECTOR-2", FireModelDefinitions.ModularPanelTypeValue, "ACCESSORY" }.Concat(KnownProductIds.Select(id => "P" + id)).Concat(KnownCtns)
                 .Select(ctn => new Common.PIM.PimItem { Ctn = ctn, Property = "AvailabilityStatus", Aspects = new[] { "Available" }, Value = "EmeaPortfolio" })
+                // the LSN current of a detector in standby and in alarm (mA)
+                .Concat(new[] { ("MinLSNCurrCons", "0.5"), ("MaxLSNCurrCons", "2") }.Select(c => new Common.PIM.PimItem { Ctn = "DETECTOR", Property = c.Item1, Value = c.Item2 }))
                 .ToArray();
         }
     }

@@ -97,6 +97,21 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         }
 
         [Fact]
+        public void TheLsnCurrentsOfTheDetectorsAddUpOnTheirLoopAndPanel()
+        {
+            var loop = AddPanelWithLoop();
+            AddDetectors(loop, FireDataSet.DetectorId, 3);
+            var panel = _scope.Resolve<IModelHelper>().GetParent(loop);
+
+            foreach (var node in new[] { loop, panel })
+            {
+                var current = node.PropertyBag.GetProperty<PowerSchemeCurrentData>(FireModelDefinitions.PowerNodeCalculationProperty);
+                Assert.Equal(1.5m, current.PrimaryLine.Standby);
+                Assert.Equal(6m, current.PrimaryLine.Alarm);
+            }
+        }
+
+        [Fact]
         public void LsnElementsBeyondTheLoopLimitAreAnErrorOfTheLoop()
         {
             var loop = AddPanelWithLoop();
