@@ -313,6 +313,18 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.Register(s => s.UserProperty<bool>(FireModelDefinitions.ChangeElementLimitToLoopProperty, false));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.RelayRemoteIndicatorAuxCommentProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.FirmwareVersionMaintenanceTextProperty, null));
+            builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.PremiumLicensePropertyIsReadOnly, false));
+            builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.PremiumLicenseCommentPropertyIsReadOnly, false));
+            builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.BatteryBufferPropertyIsReadOnly, false));
+            builder.Register(s => s.SimpleProperty<object>(FireModelDefinitions.CalculatedName, null));
+            builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.DisplayModuleLeds, 0));
+            builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.NeedsRedundancyLSN, false));
+            builder.Register(s => s.SimpleProperty<PowerSchemeCurrentData>(FireModelDefinitions.PowerSchemeCurrentOverride, null));
+            builder.Register(s => s.SimpleProperty<Node>(FireModelDefinitions.AdditionalElementMainNode, null));
+            builder.Register(s => s.SimpleProperty<Node>(FireModelDefinitions.AdditionalElementNode, null));
+            builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.StretchSelectionDown, false));
+            builder.Register(s => s.UserProperty<bool>(FireModelDefinitions.EnoManuallyRemoved, false));
+            builder.Register(s => s.UserProperty<bool>(FireModelDefinitions.RmlManuallyRemoved, false));
         }
     }
 }

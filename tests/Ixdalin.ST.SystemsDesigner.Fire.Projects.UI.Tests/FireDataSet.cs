@@ -19,6 +19,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         public const int DoubleDetectorId = 5;
         public const int PanelTypeId = 6;
         public const int UnusedAccessoryId = 7;
+        public const int ExtensionId = 8;
 
         /// <summary>Behaviours that every panel carries on one of its interfaces (named after the behaviour).</summary>
         public static readonly string[] PanelBehaviors = { "FpaPanelVaNetworkable", "AvenarPanelFw3VaNetworkable", "PremiumExtensions", "PremiumExtensionsAndAvenarKeypad", "Redundant8000VaNetwork", "TxFxVaNetworkable" };
@@ -79,6 +80,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     new Product { Id = DoubleDetectorId, Name = "DETECTOR-2", Type = ProductTypes.Block },
                     new Product { Id = PanelTypeId, Name = FireModelDefinitions.ModularPanelTypeValue, Type = ProductTypes.Block },
                     new Product { Id = UnusedAccessoryId, Name = "ACCESSORY", Type = ProductTypes.Block },
+                    new Product { Id = ExtensionId, Name = "EXTENSION", Type = ProductTypes.Block },
                 }.Concat(KnownProductIds.Select(id => new Product { Id = id, Name = "P" + id, Type = ProductTypes.Block }))
                 .Concat(KnownCtns.Select((ctn, index) => new Product { Id = 2000 + index, Name = ctn, Type = ProductTypes.Block })).ToArray(),
                 Interfaces = all
@@ -125,6 +127,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     Child(DetectorId, FireModelDefinitions.LoopElementsToLoop),
                     Child(DoubleDetectorId, FireModelDefinitions.LoopElementsToLoop),
                 }
+                // an extension that needs the premium licence of an Avenar panel
+                .Append(Child(ExtensionId, "PremiumExtensionsInterface"))
                 // the panel's behaviour-driven interfaces (voice alarm networking, extensions), offered to the accessory
                 .Concat(behaviorInterfaces.SelectMany(n => new[] { Host(PanelId, n, 1), Child(UnusedAccessoryId, n) }))
                 // the other interfaces are known to the model through the accessory, that no project uses
@@ -142,7 +146,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         /// <summary>Every product is offered in the neutral portfolio.</summary>
         public static Common.PIM.PimItem[] CatalogueItems()
         {
-            return new[] { "SYSTEM", FireModelDefinitions.PanelSystem, FireModelDefinitions.LsnModule, "DETECTOR", "DETECTOR-2", FireModelDefinitions.ModularPanelTypeValue, "ACCESSORY" }.Concat(KnownProductIds.Select(id => "P" + id)).Concat(KnownCtns)
+            return new[] { "SYSTEM", FireModelDefinitions.PanelSystem, FireModelDefinitions.LsnModule, "DETECTOR", "DETECTOR-2", FireModelDefinitions.ModularPanelTypeValue, "ACCESSORY", "EXTENSION" }.Concat(KnownProductIds.Select(id => "P" + id)).Concat(KnownCtns)
                 .Select(ctn => new Common.PIM.PimItem { Ctn = ctn, Property = "AvailabilityStatus", Aspects = new[] { "Available" }, Value = "EmeaPortfolio" })
                 // the LSN current of a detector in standby and in alarm (mA)
                 .Concat(new[] { ("MinLSNCurrCons", "0.5"), ("MaxLSNCurrCons", "2") }.Select(c => new Common.PIM.PimItem { Ctn = "DETECTOR", Property = c.Item1, Value = c.Item2 }))

@@ -60,7 +60,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         }
 
         /// <summary>Adds a panel of the modular type with one LSN loop module to the system.</summary>
-        private Node AddPanelWithLoop()
+        private Node AddPanelWithLoop(string panelType = null)
         {
             var helper = _scope.Resolve<IModelHelper>();
             Node loop = null;
@@ -69,7 +69,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 {
                     var panel = runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.PanelId), 1, Runtime.Root.ProductInfo.Interfaces[FireDataSet.InterfaceId(FireModelDefinitions.PanelToSystem)], Runtime.Root, context);
                     // the panel type the user chose for the new panel
-                    panel.PropertyBag.SetProperty(FireModelDefinitions.PanelTypeProperty, FireModelDefinitions.ModularFirePanelPreconfiguredValue);
+                    panel.PropertyBag.SetProperty(FireModelDefinitions.PanelTypeProperty, panelType ?? FireModelDefinitions.ModularFirePanelPreconfiguredValue);
                     runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.PanelTypeId), 1, panel.ProductInfo.Interfaces[FireDataSet.InterfaceId(FireModelDefinitions.PanelTypesToPanel)], panel, context);
                     loop = runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.LoopId), 1, panel.ProductInfo.Interfaces[FireDataSet.InterfaceId(FireModelDefinitions.LineModulesToPanel)], panel, context);
                 },
@@ -109,6 +109,23 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 Assert.Equal(1.5m, current.PrimaryLine.Standby);
                 Assert.Equal(6m, current.PrimaryLine.Alarm);
             }
+        }
+
+        [Fact]
+        public void ExtensionsOfAnAvenarCompactPanelNeedItsPremiumLicence()
+        {
+            var panel = _scope.Resolve<IModelHelper>().GetParent(AddPanelWithLoop(FireModelDefinitions.AvenarCompactFirePanelValue));
+            var helper = _scope.Resolve<IModelHelper>();
+            Runtime.DoTransaction(
+                (runtimeHelper, context) => runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.ExtensionId), 1, panel.ProductInfo.Interfaces[FireDataSet.InterfaceId("PremiumExtensionsInterface")], panel, context),
+                "AddExtension");
+            Assert.True(panel.PropertyBag.GetProperty<bool>(FireModelDefinitions.PremiumLicenseProperty));
+
+            Runtime.DoTransaction((runtimeHelper, context) => panel.PropertyBag.SetProperty(FireModelDefinitions.PremiumLicenseProperty, false), "Standard");
+            Assert.Contains(panel.Errors.ErrorsList, e => Equals(e.SourceId, "PremiumExtensionsInterfaceBehavior"));
+
+            Runtime.DoTransaction((runtimeHelper, context) => panel.PropertyBag.SetProperty(FireModelDefinitions.PremiumLicenseProperty, true), "Premium");
+            Assert.DoesNotContain(panel.Errors.ErrorsList, e => Equals(e.SourceId, "PremiumExtensionsInterfaceBehavior"));
         }
 
         [Fact]
