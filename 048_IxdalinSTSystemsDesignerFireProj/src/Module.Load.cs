@@ -313,6 +313,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.Register(s => s.UserProperty<bool>(FireModelDefinitions.ChangeElementLimitToLoopProperty, false));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.RelayRemoteIndicatorAuxCommentProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.FirmwareVersionMaintenanceTextProperty, null));
+            builder.Register(s => s.UserProperty<string>(FireModelDefinitions.FirmwareVersionFpa, FireModelDefinitions.FirmwareVersionFpaLatest));
+            builder.Register(s => s.UserProperty<string>(FireModelDefinitions.FirmwareVersionAvenar, FireModelDefinitions.FirmwareVersionAvenarLatestVersion));
             builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.PremiumLicensePropertyIsReadOnly, false));
             builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.PremiumLicenseCommentPropertyIsReadOnly, false));
             builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.BatteryBufferPropertyIsReadOnly, false));

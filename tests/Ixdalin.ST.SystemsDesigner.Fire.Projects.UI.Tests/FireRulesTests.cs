@@ -129,6 +129,19 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         }
 
         [Fact]
+        public void FpaAndAvenarPanelsInOneSystemOnTheLatestAvenarFirmwareAreAWarning()
+        {
+            var helper = _scope.Resolve<IModelHelper>();
+            AddPanelWithLoop(FireModelDefinitions.ModularFirePanelPreconfiguredValue);
+            var avenar = helper.GetParent(AddPanelWithLoop(FireModelDefinitions.AvenarModularFirePanelValue));
+
+            Assert.Contains(Runtime.Root.Errors.ErrorsList, e => Equals(e.SourceId, FireModelDefinitions.FirmwareVersionAvenar));
+
+            Runtime.DoTransaction((runtimeHelper, context) => runtimeHelper.Remove(avenar, context), "RemovePanel");
+            Assert.DoesNotContain(Runtime.Root.Errors.ErrorsList, e => Equals(e.SourceId, FireModelDefinitions.FirmwareVersionAvenar));
+        }
+
+        [Fact]
         public void LsnElementsBeyondTheLoopLimitAreAnErrorOfTheLoop()
         {
             var loop = AddPanelWithLoop();
