@@ -56,7 +56,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         // catalogue products that the fire rules know by their CTNs
         public static readonly string[] KnownCtns = { "FAH-425-T-R", "FCS-LHD-2EN", "FLM-420-4-CON", "FLM-420-I8R1-S", "FMF-ADP-TTY", "FPP-3000" };
 
-        private static readonly HashSet<string> IntegerAttributes = new HashSet<string> { FireModelDefinitions.LoopElementsMultiplierAttribute, FireModelDefinitions.DetectionPointsAttribute, FireModelDefinitions.PowerTransmissionAttribute, FireModelDefinitions.Vde0833DeviceAttribute, FireModelDefinitions.MaximumDetectionPointsAttribute };
+        private static readonly HashSet<string> IntegerAttributes = new HashSet<string> { FireModelDefinitions.LoopElementsMultiplierAttribute, FireModelDefinitions.DetectionPointsAttribute, FireModelDefinitions.PowerTransmissionAttribute, FireModelDefinitions.PowerLossTransmissionAttribute, FireModelDefinitions.Vde0833DeviceAttribute, FireModelDefinitions.MaximumDetectionPointsAttribute };
 
         public static int InterfaceId(string name) => System.Array.IndexOf(Names, name) is int i && i >= 0 ? 1000 + i : 900 + System.Array.IndexOf(PanelBehaviors, name.Replace("Interface", string.Empty));
 
@@ -97,6 +97,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     .Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId("ScopedInterface"), Value = "Visible", Type = AttributeAssignmentType.Interface })
                     // power (primary) flows from the system to its panels, from a panel to its loops and from a loop to its detectors
                     .Concat(new[] { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop }.Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId(FireModelDefinitions.PowerTransmissionAttribute), Value = "1", Type = AttributeAssignmentType.Interface }))
+                    // so does the power lost as heat
+                    .Concat(new[] { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop }.Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId(FireModelDefinitions.PowerLossTransmissionAttribute), Value = "1", Type = AttributeAssignmentType.Interface }))
                     // the second detector takes two LSN elements on its loop
                     .Append(new AttributeAssignment { FirstId = DoubleDetectorId, SecondId = AttributeId(FireModelDefinitions.LoopElementsMultiplierAttribute), Value = "2", Type = AttributeAssignmentType.Product })
                     // each detector is one detection point, the double detector two
@@ -150,6 +152,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 .Select(ctn => new Common.PIM.PimItem { Ctn = ctn, Property = "AvailabilityStatus", Aspects = new[] { "Available" }, Value = "EmeaPortfolio" })
                 // the LSN current of a detector in standby and in alarm (mA)
                 .Concat(new[] { ("MinLSNCurrCons", "0.5"), ("MaxLSNCurrCons", "2") }.Select(c => new Common.PIM.PimItem { Ctn = "DETECTOR", Property = c.Item1, Value = c.Item2 }))
+                // the power dissipation of a detector and of the loop module
+                .Append(new Common.PIM.PimItem { Ctn = "DETECTOR", Property = "PowerDissi", Value = "0.25" })
+                .Append(new Common.PIM.PimItem { Ctn = FireModelDefinitions.LsnModule, Property = "PowerDissi", Value = "5" })
                 .ToArray();
         }
     }

@@ -142,6 +142,18 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         }
 
         [Fact]
+        public void ThePowerDissipationOfTheDetectorsAndTheLoopModuleAddsUpTowardsTheSystem()
+        {
+            var loop = AddPanelWithLoop();
+            AddDetectors(loop, FireDataSet.DetectorId, 4);
+            var panel = _scope.Resolve<IModelHelper>().GetParent(loop);
+
+            Assert.Equal(1m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.PowerLossCurrentProperty));
+            Assert.Equal(6m, panel.PropertyBag.GetProperty<decimal>(FireModelDefinitions.PowerLossCurrentProperty));
+            Assert.Equal(6m, Runtime.Root.PropertyBag.GetProperty<decimal>(FireModelDefinitions.PowerLossCurrentProperty));
+        }
+
+        [Fact]
         public void LsnElementsBeyondTheLoopLimitAreAnErrorOfTheLoop()
         {
             var loop = AddPanelWithLoop();
