@@ -56,7 +56,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         // catalogue products that the fire rules know by their CTNs
         public static readonly string[] KnownCtns = { "FAH-425-T-R", "FCS-LHD-2EN", "FLM-420-4-CON", "FLM-420-I8R1-S", "FMF-ADP-TTY", "FPP-3000" };
 
-        private static readonly HashSet<string> IntegerAttributes = new HashSet<string> { FireModelDefinitions.LoopElementsMultiplierAttribute, FireModelDefinitions.DetectionPointsAttribute, FireModelDefinitions.PowerTransmissionAttribute, FireModelDefinitions.PowerLossTransmissionAttribute, FireModelDefinitions.Vde0833DeviceAttribute, FireModelDefinitions.MaximumDetectionPointsAttribute };
+        private static readonly HashSet<string> IntegerAttributes = new HashSet<string> { FireModelDefinitions.LoopElementsMultiplierAttribute, FireModelDefinitions.DetectionPointsAttribute, FireModelDefinitions.PowerTransmissionAttribute, FireModelDefinitions.PowerLossTransmissionAttribute, FireModelDefinitions.NetworkNodeAttribute, FireModelDefinitions.Vde0833DeviceAttribute, FireModelDefinitions.MaximumDetectionPointsAttribute };
 
         public static int InterfaceId(string name) => System.Array.IndexOf(Names, name) is int i && i >= 0 ? 1000 + i : 900 + System.Array.IndexOf(PanelBehaviors, name.Replace("Interface", string.Empty));
 
@@ -99,6 +99,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     .Concat(new[] { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop }.Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId(FireModelDefinitions.PowerTransmissionAttribute), Value = "1", Type = AttributeAssignmentType.Interface }))
                     // so does the power lost as heat
                     .Concat(new[] { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop }.Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId(FireModelDefinitions.PowerLossTransmissionAttribute), Value = "1", Type = AttributeAssignmentType.Interface }))
+                    // a panel is a node of the panel network
+                    .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId(FireModelDefinitions.NetworkNodeAttribute), Value = "1", Type = AttributeAssignmentType.Product })
                     // the second detector takes two LSN elements on its loop
                     .Append(new AttributeAssignment { FirstId = DoubleDetectorId, SecondId = AttributeId(FireModelDefinitions.LoopElementsMultiplierAttribute), Value = "2", Type = AttributeAssignmentType.Product })
                     // each detector is one detection point, the double detector two

@@ -154,6 +154,22 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         }
 
         [Fact]
+        public void TwoPanelsAreNetworkedAndALoopPanelCannotJoinTheNetwork()
+        {
+            var helper = _scope.Resolve<IModelHelper>();
+            var modular = helper.GetParent(AddPanelWithLoop());
+            Assert.False(modular.PropertyBag.GetProperty<bool>(FireModelDefinitions.NetworkingModeProperty));
+
+            var loopPanel = helper.GetParent(AddPanelWithLoop(FireModelDefinitions.LoopPanelTypeValue));
+
+            Assert.True(modular.PropertyBag.GetProperty<bool>(FireModelDefinitions.NetworkingModeProperty));
+            Assert.False(loopPanel.PropertyBag.GetProperty<bool>(FireModelDefinitions.NetworkingModeProperty));
+            Assert.Equal(2, Runtime.Root.PropertyBag.GetProperty<int>(FireModelDefinitions.NetworkingNodesCountProperty));
+            Assert.Contains(loopPanel.Errors.ErrorsList, e => Equals(e.SourceId, "NetworkingService"));
+            Assert.DoesNotContain(modular.Errors.ErrorsList, e => Equals(e.SourceId, "NetworkingService"));
+        }
+
+        [Fact]
         public void LsnElementsBeyondTheLoopLimitAreAnErrorOfTheLoop()
         {
             var loop = AddPanelWithLoop();
