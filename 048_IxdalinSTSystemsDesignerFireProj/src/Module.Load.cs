@@ -199,11 +199,11 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.StandbyTimeProperty, 0));
             builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.AlarmTimeProperty, 0));
             builder.Register(s => s.SimpleProperty<string>(FireModelDefinitions.BatterySizeProperty, null));
-            builder.Register(s => s.UserProperty<decimal>(FireModelDefinitions.SmallBatteryCapacityProperty, 0m));
+            builder.Register(s => s.UserProperty<int>(FireModelDefinitions.SmallBatteryCapacityProperty, 0));
             builder.Register(s => s.UserProperty<int>(FireModelDefinitions.LargeBatteryCapacityProperty, 0));
             builder.Register(s => s.UserProperty<decimal>(FireModelDefinitions.BatteryCapacityProperty, 0m).WithImplementations(s.Resolve<BatteryCapacityPropertyHandler>()));
             builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.BatteriesCountProperty, 0));
-            builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.BatteryControllersCountProperty, false));
+            builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.BatteryControllersCountProperty, 0));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.PanelTypeProperty, FireModelDefinitions.ModularPanelTypeValue));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.FirstPanelTypeProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.AuxPowerSourceProperty, null).WithImplementations(s.Resolve<AuxPowerSourceInterfaceBehavior>()));
@@ -218,7 +218,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.NetworkingModeProperty, false));
             builder.Register(s => s.UserProperty<int>(FireModelDefinitions.LoopBufferProperty, 0));
             builder.Register(s => s.UserProperty<decimal>(FireModelDefinitions.ConnectedNodeRedundancyProperty, 0m));
-            builder.Register(s => s.UserProperty<decimal>(FireModelDefinitions.CrossSectionProperty, 0m));
+            builder.Register(s => s.UserProperty<CrossSectionValue>(FireModelDefinitions.CrossSectionProperty, FireModelDefinitions.CableDiameter08Value));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.CrossSectionCommentProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.LinearBeamDetectorCommentProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.LinearHeatAndBeamDetectorCommentProperty, null).WithImplementations(s.Resolve<LinearHeatAndBeamDetectorUiInfoHandler>()));

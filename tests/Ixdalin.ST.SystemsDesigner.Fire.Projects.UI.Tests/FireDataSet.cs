@@ -58,6 +58,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
 
         private static readonly HashSet<string> IntegerAttributes = new HashSet<string> { FireModelDefinitions.LoopElementsMultiplierAttribute, FireModelDefinitions.DetectionPointsAttribute, FireModelDefinitions.PowerTransmissionAttribute, FireModelDefinitions.PowerLossTransmissionAttribute, FireModelDefinitions.NetworkNodeAttribute, FireModelDefinitions.Vde0833DeviceAttribute, FireModelDefinitions.MaximumDetectionPointsAttribute };
 
+        private static readonly HashSet<string> DoubleAttributes = new HashSet<string> { FireModelDefinitions.MaxStandbyCurrentAttribute, FireModelDefinitions.MaxAlarmCurrentAttribute, FireModelDefinitions.MaxCableLengthAttribute, FireModelDefinitions.CurrentMultiplierAttribute };
+
         public static int InterfaceId(string name) => System.Array.IndexOf(Names, name) is int i && i >= 0 ? 1000 + i : 900 + System.Array.IndexOf(PanelBehaviors, name.Replace("Interface", string.Empty));
 
         public static int AttributeId(string name) => 5000 + System.Array.IndexOf(Names, name);
@@ -92,13 +94,20 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                         Behavior = behaviorInterfaces.Contains(n) ? n.Substring(0, n.Length - "Interface".Length) : null,
                     })
                     .ToArray(),
-                Attributes = Names.Select(n => new AttributeDeclaration { Id = AttributeId(n), Name = n, Type = IntegerAttributes.Contains(n) ? AttributeType.Integer : AttributeType.StringList }).ToArray(),
+                Attributes = Names.Select(n => new AttributeDeclaration { Id = AttributeId(n), Name = n, Type = IntegerAttributes.Contains(n) ? AttributeType.Integer : DoubleAttributes.Contains(n) ? AttributeType.Double : AttributeType.StringList }).ToArray(),
                 AttributeAssignments = tree
                     .Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId("ScopedInterface"), Value = "Visible", Type = AttributeAssignmentType.Interface })
                     // power (primary) flows from the system to its panels, from a panel to its loops and from a loop to its detectors
                     .Concat(new[] { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop }.Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId(FireModelDefinitions.PowerTransmissionAttribute), Value = "1", Type = AttributeAssignmentType.Interface }))
                     // so does the power lost as heat
                     .Concat(new[] { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop }.Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId(FireModelDefinitions.PowerLossTransmissionAttribute), Value = "1", Type = AttributeAssignmentType.Interface }))
+                    // the LSN module's power is worked out by the LSN power handler
+                    .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId(FireModelDefinitions.PowerHandlerAttribute), Value = "Lsn", Type = AttributeAssignmentType.Product })
+                    // an LSN loop carries up to 100 mA in alarm and 50 mA in standby on 1600 m of cable
+                    .Concat(new[] { (FireModelDefinitions.MaxAlarmCurrentAttribute, "100"), (FireModelDefinitions.MaxStandbyCurrentAttribute, "50"), (FireModelDefinitions.MaxCableLengthAttribute, "1600"), (FireModelDefinitions.CurrentMultiplierAttribute, "1") }
+                        .Select(a => new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId(a.Item1), Value = a.Item2, Type = AttributeAssignmentType.Product }))
+                    // the loop shows its currents
+                    .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId("Properties"), Value = "StandbyCurrent,AlarmCurrent", Type = AttributeAssignmentType.Product })
                     // a panel is a node of the panel network
                     .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId(FireModelDefinitions.NetworkNodeAttribute), Value = "1", Type = AttributeAssignmentType.Product })
                     // the second detector takes two LSN elements on its loop

@@ -97,12 +97,16 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         }
 
         [Fact]
-        public void TheLsnCurrentsOfTheDetectorsAddUpOnTheirLoopAndPanel()
+        public void TheLsnModuleCarriesTheCurrentsOfItsDetectorsToThePanel()
         {
             var loop = AddPanelWithLoop();
             AddDetectors(loop, FireDataSet.DetectorId, 3);
             var panel = _scope.Resolve<IModelHelper>().GetParent(loop);
 
+            Assert.Equal(1.5m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.StandbyCurrentProperty));
+            Assert.Equal(6m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.AlarmCurrentProperty));
+            Assert.Equal(1600m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.MaxCableLengthProperty));
+            Assert.DoesNotContain(loop.Errors.ErrorsList, e => Equals(e.SourceId, "LsnPowerHandler"));
             foreach (var node in new[] { loop, panel })
             {
                 var current = node.PropertyBag.GetProperty<PowerSchemeCurrentData>(FireModelDefinitions.PowerNodeCalculationProperty);
@@ -167,6 +171,16 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
             Assert.Equal(2, Runtime.Root.PropertyBag.GetProperty<int>(FireModelDefinitions.NetworkingNodesCountProperty));
             Assert.Contains(loopPanel.Errors.ErrorsList, e => Equals(e.SourceId, "NetworkingService"));
             Assert.DoesNotContain(modular.Errors.ErrorsList, e => Equals(e.SourceId, "NetworkingService"));
+        }
+
+        [Fact]
+        public void AnLsnLoopBeyondItsAlarmCurrentIsAnErrorOfTheLoop()
+        {
+            var loop = AddPanelWithLoop();
+            AddDetectors(loop, FireDataSet.DetectorId, 60);
+
+            Assert.Equal(120m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.AlarmCurrentProperty));
+            Assert.Contains(loop.Errors.ErrorsList, e => Equals(e.SourceId, "LsnPowerHandler"));
         }
 
         [Fact]
