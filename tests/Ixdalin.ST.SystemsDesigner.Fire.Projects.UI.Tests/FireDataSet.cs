@@ -108,6 +108,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                         .Select(a => new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId(a.Item1), Value = a.Item2, Type = AttributeAssignmentType.Product }))
                     // the loop shows its currents
                     .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId("Properties"), Value = "StandbyCurrent,AlarmCurrent", Type = AttributeAssignmentType.Product })
+                    // the panel's installation is chosen on the panel
+                    .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId("Properties"), Value = FireModelDefinitions.InstallationTypeProperty, Type = AttributeAssignmentType.Product })
                     // a panel is a node of the panel network
                     .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId(FireModelDefinitions.NetworkNodeAttribute), Value = "1", Type = AttributeAssignmentType.Product })
                     // the second detector takes two LSN elements on its loop
