@@ -199,8 +199,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.StandbyTimeProperty, 0));
             builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.AlarmTimeProperty, 0));
             builder.Register(s => s.SimpleProperty<string>(FireModelDefinitions.BatterySizeProperty, null));
-            builder.Register(s => s.UserProperty<int>(FireModelDefinitions.SmallBatteryCapacityProperty, 0));
-            builder.Register(s => s.UserProperty<int>(FireModelDefinitions.LargeBatteryCapacityProperty, 0));
+            builder.RegisterRangedPropertyWithDefaultPropertyValueProvider(FireModelDefinitions.SmallBatteryCapacityProperty, 0);
+            builder.RegisterRangedPropertyWithDefaultPropertyValueProvider(FireModelDefinitions.LargeBatteryCapacityProperty, 0);
             builder.Register(s => s.UserProperty<decimal>(FireModelDefinitions.BatteryCapacityProperty, 0m).WithImplementations(s.Resolve<BatteryCapacityPropertyHandler>()));
             builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.BatteriesCountProperty, 0));
             builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.BatteryControllersCountProperty, 0));

@@ -20,6 +20,14 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         public const int PanelTypeId = 6;
         public const int UnusedAccessoryId = 7;
         public const int ExtensionId = 8;
+        public const int BcmId = 15;
+        public const int BatteryPairId = 16;
+        public const int HousingId = 17;
+        public const int UpsId = 18;
+        public const int BracketId = 19;
+
+        /// <summary>Interfaces of the battery housing that the fire definitions do not name.</summary>
+        private static readonly string[] HousingInterfaces = { "BatteryPairsInHousing", "BracketsToHousing" };
 
         /// <summary>Behaviours that every panel carries on one of its interfaces (named after the behaviour).</summary>
         public static readonly string[] PanelBehaviors = { "FpaPanelVaNetworkable", "AvenarPanelFw3VaNetworkable", "PremiumExtensions", "PremiumExtensionsAndAvenarKeypad", "Redundant8000VaNetwork", "TxFxVaNetworkable" };
@@ -60,16 +68,20 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
 
         private static readonly HashSet<string> DoubleAttributes = new HashSet<string> { FireModelDefinitions.MaxStandbyCurrentAttribute, FireModelDefinitions.MaxAlarmCurrentAttribute, FireModelDefinitions.MaxCableLengthAttribute, FireModelDefinitions.CurrentMultiplierAttribute };
 
-        public static int InterfaceId(string name) => System.Array.IndexOf(Names, name) is int i && i >= 0 ? 1000 + i : 900 + System.Array.IndexOf(PanelBehaviors, name.Replace("Interface", string.Empty));
+        public static int InterfaceId(string name) => System.Array.IndexOf(Names, name) is int i && i >= 0 ? 1000 + i
+            : System.Array.IndexOf(HousingInterfaces, name) is int h && h >= 0 ? 950 + h
+            : 900 + System.Array.IndexOf(PanelBehaviors, name.Replace("Interface", string.Empty));
 
         public static int AttributeId(string name) => 5000 + System.Array.IndexOf(Names, name);
 
         public static DataModel Model()
         {
             // the tree: system > panel (PanelToSystem) > LSN loop module (ModulesToPanel) > detectors (LoopElementsToLoop)
-            var tree = new HashSet<string> { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop, FireModelDefinitions.PanelTypesToPanel };
+            // the panel's batteries: battery controller modules (BCM) power the panel, each charges a battery pair that sits in a
+            // housing of the panel, with a UPS and its bracket
+            var tree = new HashSet<string> { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop, FireModelDefinitions.PanelTypesToPanel, FireModelDefinitions.HousingsToPanel, "BracketsToHousing" };
             var behaviorInterfaces = PanelBehaviors.Select(b => b + "Interface").ToArray();
-            var all = Names.Concat(behaviorInterfaces).ToArray();
+            var all = Names.Concat(behaviorInterfaces).Concat(HousingInterfaces).ToArray();
             return new DataModel
             {
                 Version = 1,
@@ -83,6 +95,11 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     new Product { Id = PanelTypeId, Name = FireModelDefinitions.ModularPanelTypeValue, Type = ProductTypes.Block },
                     new Product { Id = UnusedAccessoryId, Name = "ACCESSORY", Type = ProductTypes.Block },
                     new Product { Id = ExtensionId, Name = "EXTENSION", Type = ProductTypes.Block },
+                    new Product { Id = BcmId, Name = "BCM", Type = ProductTypes.Block },
+                    new Product { Id = BatteryPairId, Name = "BATTERY-PAIR", Type = ProductTypes.Block },
+                    new Product { Id = HousingId, Name = "HOUSING", Type = ProductTypes.Block },
+                    new Product { Id = UpsId, Name = "UPS", Type = ProductTypes.Block },
+                    new Product { Id = BracketId, Name = "BRACKET", Type = ProductTypes.Block },
                 }.Concat(KnownProductIds.Select(id => new Product { Id = id, Name = "P" + id, Type = ProductTypes.Block }))
                 .Concat(KnownCtns.Select((ctn, index) => new Product { Id = 2000 + index, Name = ctn, Type = ProductTypes.Block })).ToArray(),
                 Interfaces = all
@@ -125,6 +142,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     // the panel and the loop module that the distribution import places
                     .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId("DistributionHelper"), Value = "Panel", Type = AttributeAssignmentType.Product })
                     .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId("DistributionHelper"), Value = "Loop", Type = AttributeAssignmentType.Product })
+                    // the housing's battery places form the battery pair's housing group; a panel comes with 7 Ah (wall) or 24 Ah batteries
+                    .Append(new AttributeAssignment { FirstId = InterfaceId("BatteryPairsInHousing"), SecondId = AttributeId("InterfaceGroups"), Value = FireModelDefinitions.BatteryPairToHousingGroup, Type = AttributeAssignmentType.Interface })
+                    .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId("PropertyDefaultValue"), Value = "SmallBatteryCapacity/7,LargeBatteryCapacity/24", Type = AttributeAssignmentType.Product })
                     // the two transmission devices of the VDE 0833 rules
                     .Append(new AttributeAssignment { FirstId = 38, SecondId = AttributeId(FireModelDefinitions.Vde0833DeviceAttribute), Value = "1", Type = AttributeAssignmentType.Product })
                     .Append(new AttributeAssignment { FirstId = 39, SecondId = AttributeId(FireModelDefinitions.Vde0833DeviceAttribute), Value = "2", Type = AttributeAssignmentType.Product })
@@ -142,6 +162,38 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     Child(DetectorId, FireModelDefinitions.LoopElementsToLoop),
                     Child(DoubleDetectorId, FireModelDefinitions.LoopElementsToLoop),
                 }
+                .Concat(new[]
+                {
+                    Child(PanelId, FireModelDefinitions.PanelToBcm),
+                    // no FPP power supply is used here, but the panel offers its places
+                    Host(PanelId, FireModelDefinitions.FPP3000PowerOfPanel, 1),
+                    Child(PanelId, FireModelDefinitions.Fpp3000ToPanelInterface),
+                    Host(PanelId, FireModelDefinitions.FPPPowerOfPanel, 1),
+                    Child(PanelId, FireModelDefinitions.FppToPanelInterface),
+                    Host(BcmId, FireModelDefinitions.PanelToBcm, 1),
+                    Host(PanelTypeId, FireModelDefinitions.LimitModulesToPanel_BCM, 4),
+                    Child(BcmId, FireModelDefinitions.LimitModulesToPanel_BCM),
+                    Host(PanelId, FireModelDefinitions.BCMPowerOfPanel, 1),
+                    Child(BcmId, FireModelDefinitions.ModulesToRails),
+                    Child(LoopId, FireModelDefinitions.ModulesToRails),
+                    Host(BcmId, FireModelDefinitions.BcmAuxOutputToBcmInterface, 4),
+                    Host(BcmId, FireModelDefinitions.BcmToBatteryPair, 2),
+                    Child(BatteryPairId, FireModelDefinitions.BcmToBatteryPair),
+                    Child(BatteryPairId, FireModelDefinitions.BatteryPairToHousing),
+                    Child(BatteryPairId, "BatteryPairsInHousing"),
+                    Host(PanelId, FireModelDefinitions.HousingsToPanel, 4),
+                    Child(HousingId, FireModelDefinitions.HousingsToPanel),
+                    Host(PanelId, FireModelDefinitions.PSHousing, 4),
+                    Child(HousingId, FireModelDefinitions.PSHousing),
+                    Host(HousingId, FireModelDefinitions.BatteryPairToHousing, 2),
+                    Host(HousingId, "BatteryPairsInHousing", 2),
+                    Host(HousingId, "BracketsToHousing", 2),
+                    Host(BcmId, FireModelDefinitions.BcmRequiresUPS, 1),
+                    Child(UpsId, FireModelDefinitions.BcmRequiresUPS),
+                    Host(UpsId, FireModelDefinitions.UPSRequiresBrackets, 1),
+                    Child(BracketId, FireModelDefinitions.UPSRequiresBrackets),
+                    Child(BracketId, "BracketsToHousing"),
+                })
                 // an extension that needs the premium licence of an Avenar panel
                 .Append(Child(ExtensionId, "PremiumExtensionsInterface"))
                 // the panel's behaviour-driven interfaces (voice alarm networking, extensions), offered to the accessory
@@ -161,7 +213,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         /// <summary>Every product is offered in the neutral portfolio.</summary>
         public static Common.PIM.PimItem[] CatalogueItems()
         {
-            return new[] { "SYSTEM", FireModelDefinitions.PanelSystem, FireModelDefinitions.LsnModule, "DETECTOR", "DETECTOR-2", FireModelDefinitions.ModularPanelTypeValue, "ACCESSORY", "EXTENSION" }.Concat(KnownProductIds.Select(id => "P" + id)).Concat(KnownCtns)
+            return new[] { "SYSTEM", FireModelDefinitions.PanelSystem, FireModelDefinitions.LsnModule, "DETECTOR", "DETECTOR-2", FireModelDefinitions.ModularPanelTypeValue, "ACCESSORY", "EXTENSION", "BCM", "BATTERY-PAIR", "HOUSING", "UPS", "BRACKET" }.Concat(KnownProductIds.Select(id => "P" + id)).Concat(KnownCtns)
                 .Select(ctn => new Common.PIM.PimItem { Ctn = ctn, Property = "AvailabilityStatus", Aspects = new[] { "Available" }, Value = "EmeaPortfolio" })
                 // the LSN current of a detector in standby and in alarm (mA)
                 .Concat(new[] { ("MinLSNCurrCons", "0.5"), ("MaxLSNCurrCons", "2") }.Select(c => new Common.PIM.PimItem { Ctn = "DETECTOR", Property = c.Item1, Value = c.Item2 }))

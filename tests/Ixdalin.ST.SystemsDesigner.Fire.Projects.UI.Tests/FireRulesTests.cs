@@ -184,6 +184,33 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         }
 
         [Fact]
+        public void ThePanelGetsTheBatteriesItsStandbyAndAlarmTimesNeed()
+        {
+            var loop = AddPanelWithLoop();
+            AddDetectors(loop, FireDataSet.DetectorId, 200);
+            var panel = _scope.Resolve<IModelHelper>().GetParent(loop);
+
+            Runtime.DoTransaction(
+                (runtimeHelper, context) =>
+                {
+                    panel.PropertyBag.SetProperty(FireModelDefinitions.StandbyTimeProperty, 72);
+                    panel.PropertyBag.SetProperty(FireModelDefinitions.AlarmTimeProperty, 30);
+                    panel.PropertyBag.SetProperty(FireModelDefinitions.InstallationTypeProperty, FireModelDefinitions.WallInstallationTypeValue);
+                },
+                "Installation");
+
+            // 200 detectors: 100 mA standby for 72 h and 400 mA alarm for 30 min, with the loop module not yet on a rail counted
+            // once more: 14.8 Ah from 7 Ah batteries -> 3 batteries, on 2 battery controllers
+            Assert.Equal(14800m, panel.PropertyBag.GetProperty<decimal>(FireModelDefinitions.TotalBatteryBackupCapacityProperty));
+            Assert.Equal(2, panel.PropertyBag.GetProperty<int>(FireModelDefinitions.BatteryControllersCountProperty));
+            Assert.Equal(6, panel.PropertyBag.GetProperty<int>(FireModelDefinitions.BatteriesCountProperty));
+            var controllers = panel.Connections[FireDataSet.InterfaceId(FireModelDefinitions.PanelToBcm)].Nodes;
+            Assert.Equal(2, controllers.Count);
+            Assert.Equal(3, controllers.Sum(c => c.Connections[FireDataSet.InterfaceId(FireModelDefinitions.BcmToBatteryPair)].Nodes.Sum(p => p.Count)));
+            Assert.Equal(2, panel.Connections[FireDataSet.InterfaceId(FireModelDefinitions.HousingsToPanel)].Nodes.Count);
+        }
+
+        [Fact]
         public void LsnElementsBeyondTheLoopLimitAreAnErrorOfTheLoop()
         {
             var loop = AddPanelWithLoop();
