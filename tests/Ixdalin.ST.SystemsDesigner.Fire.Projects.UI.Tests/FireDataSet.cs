@@ -79,7 +79,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
             // the tree: system > panel (PanelToSystem) > LSN loop module (ModulesToPanel) > detectors (LoopElementsToLoop)
             // the panel's batteries: battery controller modules (BCM) power the panel, each charges a battery pair that sits in a
             // housing of the panel, with a UPS and its bracket
-            var tree = new HashSet<string> { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop, FireModelDefinitions.PanelTypesToPanel, FireModelDefinitions.HousingsToPanel, "BracketsToHousing" };
+            var tree = new HashSet<string> { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop, FireModelDefinitions.HousingsToPanel, "BracketsToHousing" };
             var behaviorInterfaces = PanelBehaviors.Select(b => b + "Interface").ToArray();
             var all = Names.Concat(behaviorInterfaces).Concat(HousingInterfaces).ToArray();
             return new DataModel
@@ -108,7 +108,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                         Id = InterfaceId(n),
                         Name = n,
                         Type = tree.Contains(n) ? InterfaceTypes.Tree : InterfaceTypes.Constraint,
-                        Behavior = behaviorInterfaces.Contains(n) ? n.Substring(0, n.Length - "Interface".Length) : null,
+                        // the panel type follows the panel's PanelType property
+                        Behavior = behaviorInterfaces.Contains(n) ? n.Substring(0, n.Length - "Interface".Length) : n == FireModelDefinitions.PanelTypesToPanel ? "PropertyDependent" : null,
                     })
                     .ToArray(),
                 Attributes = Names.Select(n => new AttributeDeclaration { Id = AttributeId(n), Name = n, Type = IntegerAttributes.Contains(n) ? AttributeType.Integer : DoubleAttributes.Contains(n) ? AttributeType.Double : AttributeType.StringList }).ToArray(),
@@ -142,6 +143,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     // the panel and the loop module that the distribution import places
                     .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId("DistributionHelper"), Value = "Panel", Type = AttributeAssignmentType.Product })
                     .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId("DistributionHelper"), Value = "Loop", Type = AttributeAssignmentType.Product })
+                    .Append(new AttributeAssignment { FirstId = InterfaceId(FireModelDefinitions.PanelTypesToPanel), SecondId = AttributeId("BehaviorProperties"), Value = FireModelDefinitions.PanelTypeProperty, Type = AttributeAssignmentType.Interface })
                     // the housing's battery places form the battery pair's housing group; a panel comes with 7 Ah (wall) or 24 Ah batteries
                     .Append(new AttributeAssignment { FirstId = InterfaceId("BatteryPairsInHousing"), SecondId = AttributeId("InterfaceGroups"), Value = FireModelDefinitions.BatteryPairToHousingGroup, Type = AttributeAssignmentType.Interface })
                     .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId("PropertyDefaultValue"), Value = "SmallBatteryCapacity/7,LargeBatteryCapacity/24", Type = AttributeAssignmentType.Product })
@@ -154,9 +156,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     Host(SystemId, FireModelDefinitions.PanelToSystem, 32),
                     Child(PanelId, FireModelDefinitions.PanelToSystem),
                     Host(PanelId, FireModelDefinitions.LineModulesToPanel, 8),
-                    Host(PanelId, FireModelDefinitions.PanelTypesToPanel, 1),
+                    Child(PanelId, FireModelDefinitions.PanelTypesToPanel),
                     Host(PanelId, FireModelDefinitions.AddressCardsToPanel, 4),
-                    Child(PanelTypeId, FireModelDefinitions.PanelTypesToPanel),
+                    Host(PanelTypeId, FireModelDefinitions.PanelTypesToPanel, 1),
                     Child(LoopId, FireModelDefinitions.LineModulesToPanel),
                     Host(LoopId, FireModelDefinitions.LoopElementsToLoop, 254),
                     Child(DetectorId, FireModelDefinitions.LoopElementsToLoop),

@@ -70,7 +70,6 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     var panel = runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.PanelId), 1, Runtime.Root.ProductInfo.Interfaces[FireDataSet.InterfaceId(FireModelDefinitions.PanelToSystem)], Runtime.Root, context);
                     // the panel type the user chose for the new panel
                     panel.PropertyBag.SetProperty(FireModelDefinitions.PanelTypeProperty, panelType ?? FireModelDefinitions.ModularFirePanelPreconfiguredValue);
-                    runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.PanelTypeId), 1, panel.ProductInfo.Interfaces[FireDataSet.InterfaceId(FireModelDefinitions.PanelTypesToPanel)], panel, context);
                     loop = runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.LoopId), 1, panel.ProductInfo.Interfaces[FireDataSet.InterfaceId(FireModelDefinitions.LineModulesToPanel)], panel, context);
                 },
                 "AddPanel");
@@ -293,6 +292,46 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
 
                 var panel = loaded.LifetimeScopeHandler.Resolve<IRuntime>().Root.Connections[FireDataSet.InterfaceId(FireModelDefinitions.PanelToSystem)].Nodes.Single();
                 Assert.Equal(FireModelDefinitions.RedundancyViaPanelValue, panel.PropertyBag.GetProperty<string>(FireModelDefinitions.RedundantPanelProperty));
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void AQuickStartWorkbookIsDistributedOverPanelsAndLoops()
+        {
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fire-" + System.Guid.NewGuid().ToString("N") + ".xlsx");
+            try
+            {
+                QuickStartWorkbook.Write(path, new System.Collections.Generic.Dictionary<string, object[][]>
+                {
+                    ["Parameters"] = new[]
+                    {
+                        new object[] { "Project country / region", "Installation type", "Loops (minimum)", "Panels (minimum)", "Loop cable length (minimum, meters)" },
+                        new object[] { "Default", FireModelDefinitions.WallInstallationTypeValue, 2, 1, 0 },
+                    },
+                    ["Devices"] = new[]
+                    {
+                        new object[] { "Category", "Quantity", "Main CTN" },
+                        new object[] { "Detectors", 80, "DETECTOR" },
+                    },
+                    ["About"] = new[] { new object[] { "Version" }, new object[] { "2.4" } },
+                });
+                var import = _container.Resolve<System.Collections.Generic.IEnumerable<IProjectImportHandler>>().Single(h => h.CanHandle(path));
+
+                var imported = import.Handle(path);
+
+                Assert.Empty(_container.Resolve<IErrorProvider>().ErrorsCollection.Select(e => e.Message));
+                var helper = imported.LifetimeScopeHandler.Resolve<IModelHelper>();
+                var loops = helper.GetChildren(imported.LifetimeScopeHandler.Resolve<IRuntime>().Root).Where(n => n.ProductInfo.Id == FireDataSet.LoopId).ToList();
+                Assert.Equal(2, loops.Count);
+                Assert.Equal(new[] { 40, 40 }, loops.Select(l => l.Connections[FireDataSet.InterfaceId(FireModelDefinitions.LoopElementsToLoop)].Nodes.Sum(n => n.Count)).ToArray());
+                var panel = helper.GetParent(loops[0]);
+                Assert.Same(panel, helper.GetParent(loops[1]));
+                Assert.Equal(FireModelDefinitions.WallInstallationTypeValue, panel.PropertyBag.GetProperty<string>(FireModelDefinitions.InstallationTypeProperty));
+                Assert.Equal("Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.dll", imported.DomainProjectHandler.Header.Handler);
             }
             finally
             {
