@@ -64,7 +64,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         // catalogue products that the fire rules know by their CTNs
         public static readonly string[] KnownCtns = { "FAH-425-T-R", "FCS-LHD-2EN", "FLM-420-4-CON", "FLM-420-I8R1-S", "FMF-ADP-TTY", "FPP-3000" };
 
-        private static readonly HashSet<string> IntegerAttributes = new HashSet<string> { FireModelDefinitions.LoopElementsMultiplierAttribute, FireModelDefinitions.DetectionPointsAttribute, FireModelDefinitions.PowerTransmissionAttribute, FireModelDefinitions.PowerLossTransmissionAttribute, FireModelDefinitions.NetworkNodeAttribute, FireModelDefinitions.Vde0833DeviceAttribute, FireModelDefinitions.MaximumDetectionPointsAttribute };
+        private static readonly HashSet<string> IntegerAttributes = new HashSet<string> { FireModelDefinitions.LoopElementsMultiplierAttribute, FireModelDefinitions.DetectionPointsAttribute, FireModelDefinitions.PowerTransmissionAttribute, FireModelDefinitions.PowerLossTransmissionAttribute, FireModelDefinitions.NetworkNodeAttribute, FireModelDefinitions.DetectorsCallPointsAttribute, FireModelDefinitions.DetectionPointsSwitchLimitAttribute, FireModelDefinitions.Vde0833DeviceAttribute, FireModelDefinitions.MaximumDetectionPointsAttribute };
 
         private static readonly HashSet<string> DoubleAttributes = new HashSet<string> { FireModelDefinitions.MaxStandbyCurrentAttribute, FireModelDefinitions.MaxAlarmCurrentAttribute, FireModelDefinitions.MaxCableLengthAttribute, FireModelDefinitions.CurrentMultiplierAttribute };
 
@@ -135,6 +135,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     // each detector is one detection point, the double detector two
                     .Append(new AttributeAssignment { FirstId = DetectorId, SecondId = AttributeId(FireModelDefinitions.DetectionPointsAttribute), Value = "1", Type = AttributeAssignmentType.Product })
                     .Append(new AttributeAssignment { FirstId = DoubleDetectorId, SecondId = AttributeId(FireModelDefinitions.DetectionPointsAttribute), Value = "2", Type = AttributeAssignmentType.Product })
+                    // EN 54-2: a panel with more than 512 detectors and call points needs a redundant controller
+                    .Append(new AttributeAssignment { FirstId = DetectorId, SecondId = AttributeId(FireModelDefinitions.DetectorsCallPointsAttribute), Value = "1", Type = AttributeAssignmentType.Product })
+                    .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId(FireModelDefinitions.DetectionPointsSwitchLimitAttribute), Value = "512", Type = AttributeAssignmentType.Product })
                     // a panel supervises at most 512 detection points, the networked system 8192
                     .Append(new AttributeAssignment { FirstId = SystemId, SecondId = AttributeId(FireModelDefinitions.MaximumDetectionPointsAttribute), Value = "8192", Type = AttributeAssignmentType.Product })
                     .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId(FireModelDefinitions.MaximumDetectionPointsAttribute), Value = "512", Type = AttributeAssignmentType.Product })
@@ -154,6 +157,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 InterfaceAssignments = new[]
                 {
                     Host(SystemId, FireModelDefinitions.PanelToSystem, 32),
+                    // the system keeps the fire brigade keypads that need a redundant panel
+                    Host(SystemId, FireModelDefinitions.FireBrigadeKeypadRedundancyInterface, 32),
                     Child(PanelId, FireModelDefinitions.PanelToSystem),
                     Host(PanelId, FireModelDefinitions.LineModulesToPanel, 8),
                     Child(PanelId, FireModelDefinitions.PanelTypesToPanel),

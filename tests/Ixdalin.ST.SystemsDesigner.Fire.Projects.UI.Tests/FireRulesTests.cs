@@ -210,6 +210,28 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         }
 
         [Fact]
+        public void APanelWithMoreThan512DetectorsIsMadeRedundant()
+        {
+            var helper = _scope.Resolve<IModelHelper>();
+            var loop = AddPanelWithLoop();
+            var panel = helper.GetParent(loop);
+            AddDetectors(loop, FireDataSet.DetectorId, 200);
+            Assert.Equal(FireModelDefinitions.RedundancyNoneValue, panel.PropertyBag.GetProperty<string>(FireModelDefinitions.RedundantPanelProperty));
+
+            Runtime.DoTransaction(
+                (runtimeHelper, context) =>
+                {
+                    var secondLoop = runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.LoopId), 1, panel.ProductInfo.Interfaces[FireDataSet.InterfaceId(FireModelDefinitions.LineModulesToPanel)], panel, context);
+                    runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.DetectorId), 320, secondLoop.ProductInfo.Interfaces[FireDataSet.InterfaceId(FireModelDefinitions.LoopElementsToLoop)], secondLoop, context);
+                },
+                "SecondLoop");
+
+            Assert.Equal(520, panel.PropertyBag.GetProperty<int>(FireModelDefinitions.SumDetectorsCallPointsProperty));
+            Assert.Equal(FireModelDefinitions.RedundancyViaPanelValue, panel.PropertyBag.GetProperty<string>(FireModelDefinitions.RedundantPanelProperty));
+            Assert.True(panel.PropertyBag.GetProperty<bool>(FireModelDefinitions.AutomaticRedundantPanelProperty));
+        }
+
+        [Fact]
         public void LsnElementsBeyondTheLoopLimitAreAnErrorOfTheLoop()
         {
             var loop = AddPanelWithLoop();
