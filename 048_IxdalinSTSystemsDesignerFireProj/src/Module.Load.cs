@@ -187,6 +187,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.Register(s => s.SimpleProperty<AuxAssignments>(FireModelDefinitions.AuxAssignments, null).WithImplementations(s.Resolve<AuxAssignmentsHandler>()));
             builder.Register(s => s.EmptyProperty<bool>(FireModelDefinitions.FourWireDevice).AsGlobal().WithGetter(s.Resolve<FourWireDeviceHandler>()));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.PanelLanguageProperty, null));
+            builder.RegisterPropertyDefaults(FireModelDefinitions.InstallationTypeProperty, "OptionsDropDownTemplate", "OptionsLocationFullLine", FireModelDefinitions.WallInstallationTypeValue, FireModelDefinitions.InstallationTypeProperty, FireModelDefinitions.WallInstallationTypeValue, FireModelDefinitions.FrameInstallationTypeValue);
             builder.RegisterPropertyWithDropDown<PossibleValuesHandler>(FireModelDefinitions.InstallationTypeProperty, null, "LocationFullLine", FireModelDefinitions.WallInstallationTypeValue, FireModelDefinitions.FrameInstallationTypeValue);
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.InstallationParametersProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.RedundantPanelProperty, FireModelDefinitions.RedundancyNoneValue));

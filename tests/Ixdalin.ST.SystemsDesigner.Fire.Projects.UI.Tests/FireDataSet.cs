@@ -121,8 +121,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     .Concat(new[] { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop }.Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId(FireModelDefinitions.PowerLossTransmissionAttribute), Value = "1", Type = AttributeAssignmentType.Interface }))
                     // the LSN module's power is worked out by the LSN power handler
                     .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId(FireModelDefinitions.PowerHandlerAttribute), Value = "Lsn", Type = AttributeAssignmentType.Product })
-                    // an LSN loop carries up to 100 mA in alarm and 50 mA in standby on 1600 m of cable
-                    .Concat(new[] { (FireModelDefinitions.MaxAlarmCurrentAttribute, "100"), (FireModelDefinitions.MaxStandbyCurrentAttribute, "50"), (FireModelDefinitions.MaxCableLengthAttribute, "1600"), (FireModelDefinitions.CurrentMultiplierAttribute, "1") }
+                    // an LSN loop carries up to 200 mA in alarm and 50 mA in standby on 1600 m of cable
+                    .Concat(new[] { (FireModelDefinitions.MaxAlarmCurrentAttribute, "200"), (FireModelDefinitions.MaxStandbyCurrentAttribute, "50"), (FireModelDefinitions.MaxCableLengthAttribute, "1600"), (FireModelDefinitions.CurrentMultiplierAttribute, "1") }
                         .Select(a => new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId(a.Item1), Value = a.Item2, Type = AttributeAssignmentType.Product }))
                     // the loop shows its currents
                     .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId("Properties"), Value = "StandbyCurrent,AlarmCurrent", Type = AttributeAssignmentType.Product })

@@ -176,9 +176,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         public void AnLsnLoopBeyondItsAlarmCurrentIsAnErrorOfTheLoop()
         {
             var loop = AddPanelWithLoop();
-            AddDetectors(loop, FireDataSet.DetectorId, 60);
+            AddDetectors(loop, FireDataSet.DetectorId, 120);
 
-            Assert.Equal(120m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.AlarmCurrentProperty));
+            Assert.Equal(240m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.AlarmCurrentProperty));
             Assert.Contains(loop.Errors.ErrorsList, e => Equals(e.SourceId, "LsnPowerHandler"));
         }
 
@@ -353,6 +353,37 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 var panel = helper.GetParent(loops[0]);
                 Assert.Same(panel, helper.GetParent(loops[1]));
                 Assert.Equal(FireModelDefinitions.WallInstallationTypeValue, panel.PropertyBag.GetProperty<string>(FireModelDefinitions.InstallationTypeProperty));
+                Assert.Equal("Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.dll", imported.DomainProjectHandler.Header.Handler);
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void AnIfcProjectOfUnassignedDevicesIsDistributedOverPanelsAndLoops()
+        {
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fire-" + System.Guid.NewGuid().ToString("N") + ".ifc");
+            try
+            {
+                var drawing = new Foundation.IO.IFC.Model.Project { Name = "Hotel" };
+                drawing.System.Name = "Fire detection";
+                drawing.System.Unassigned.Add(new Foundation.IO.IFC.Model.Device(new System.Collections.Generic.Dictionary<object, object>
+                {
+                    [Foundation.IO.IFC.Model.IfcCustomAttributes.ProductId] = FireDataSet.DetectorId.ToString(),
+                    [Foundation.IO.IFC.Model.IfcCustomAttributes.Product] = "DETECTOR",
+                }) { Name = "Detector", Quantity = 80 });
+                _container.Resolve<Foundation.IO.IFC.IIFCWriter>().SaveProject(path, drawing);
+                var import = _container.Resolve<System.Collections.Generic.IEnumerable<IProjectImportHandler>>().Single(h => h.CanHandle(path));
+
+                var imported = import.Handle(path);
+
+                Assert.NotNull(imported);
+                var helper = imported.LifetimeScopeHandler.Resolve<IModelHelper>();
+                var detectors = helper.GetChildren(imported.LifetimeScopeHandler.Resolve<IRuntime>().Root).Where(n => n.ProductInfo.Id == FireDataSet.DetectorId);
+                Assert.Equal(80, detectors.Sum(n => n.Count));
+                Assert.Equal("Hotel", imported.Descriptor.Name);
                 Assert.Equal("Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.dll", imported.DomainProjectHandler.Header.Handler);
             }
             finally
