@@ -20,6 +20,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         public const int PanelTypeId = 6;
         public const int UnusedAccessoryId = 7;
         public const int ExtensionId = 8;
+        public const int SounderId = 9;
         public const int BcmId = 15;
         public const int BatteryPairId = 16;
         public const int HousingId = 17;
@@ -66,7 +67,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
 
         private static readonly HashSet<string> IntegerAttributes = new HashSet<string> { FireModelDefinitions.LoopElementsMultiplierAttribute, FireModelDefinitions.DetectionPointsAttribute, FireModelDefinitions.PowerTransmissionAttribute, FireModelDefinitions.PowerLossTransmissionAttribute, FireModelDefinitions.NetworkNodeAttribute, FireModelDefinitions.DetectorsCallPointsAttribute, FireModelDefinitions.DetectionPointsSwitchLimitAttribute, FireModelDefinitions.Vde0833DeviceAttribute, FireModelDefinitions.MaximumDetectionPointsAttribute };
 
-        private static readonly HashSet<string> DoubleAttributes = new HashSet<string> { FireModelDefinitions.MaxStandbyCurrentAttribute, FireModelDefinitions.MaxAlarmCurrentAttribute, FireModelDefinitions.MaxCableLengthAttribute, FireModelDefinitions.CurrentMultiplierAttribute };
+        private static readonly HashSet<string> DoubleAttributes = new HashSet<string> { FireModelDefinitions.MaxStandbyCurrentAttribute, FireModelDefinitions.MaxAlarmCurrentAttribute, FireModelDefinitions.MaxAuxAlarmCurrentAttribute, FireModelDefinitions.MaxCableLengthAttribute, FireModelDefinitions.CurrentMultiplierAttribute };
 
         public static int InterfaceId(string name) => System.Array.IndexOf(Names, name) is int i && i >= 0 ? 1000 + i
             : System.Array.IndexOf(HousingInterfaces, name) is int h && h >= 0 ? 950 + h
@@ -95,6 +96,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     new Product { Id = PanelTypeId, Name = FireModelDefinitions.ModularPanelTypeValue, Type = ProductTypes.Block },
                     new Product { Id = UnusedAccessoryId, Name = "ACCESSORY", Type = ProductTypes.Block },
                     new Product { Id = ExtensionId, Name = "EXTENSION", Type = ProductTypes.Block },
+                    new Product { Id = SounderId, Name = "SOUNDER", Type = ProductTypes.Block },
                     new Product { Id = BcmId, Name = "BCM", Type = ProductTypes.Block },
                     new Product { Id = BatteryPairId, Name = "BATTERY-PAIR", Type = ProductTypes.Block },
                     new Product { Id = HousingId, Name = "HOUSING", Type = ProductTypes.Block },
@@ -109,7 +111,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                         Name = n,
                         Type = tree.Contains(n) ? InterfaceTypes.Tree : InterfaceTypes.Constraint,
                         // the panel type follows the panel's PanelType property
-                        Behavior = behaviorInterfaces.Contains(n) ? n.Substring(0, n.Length - "Interface".Length) : n == FireModelDefinitions.PanelTypesToPanel ? "PropertyDependent" : null,
+                        Behavior = behaviorInterfaces.Contains(n) ? n.Substring(0, n.Length - "Interface".Length)
+                            : n == FireModelDefinitions.PanelTypesToPanel ? "PropertyDependent"
+                            : n == FireModelDefinitions.AuxPowerInterface ? "AuxPowerSource" : null,
                     })
                     .ToArray(),
                 Attributes = Names.Select(n => new AttributeDeclaration { Id = AttributeId(n), Name = n, Type = IntegerAttributes.Contains(n) ? AttributeType.Integer : DoubleAttributes.Contains(n) ? AttributeType.Double : AttributeType.StringList }).ToArray(),
@@ -121,11 +125,14 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     .Concat(new[] { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop }.Select(n => new AttributeAssignment { FirstId = InterfaceId(n), SecondId = AttributeId(FireModelDefinitions.PowerLossTransmissionAttribute), Value = "1", Type = AttributeAssignmentType.Interface }))
                     // the LSN module's power is worked out by the LSN power handler
                     .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId(FireModelDefinitions.PowerHandlerAttribute), Value = "Lsn", Type = AttributeAssignmentType.Product })
-                    // an LSN loop carries up to 200 mA in alarm and 50 mA in standby on 1600 m of cable
-                    .Concat(new[] { (FireModelDefinitions.MaxAlarmCurrentAttribute, "200"), (FireModelDefinitions.MaxStandbyCurrentAttribute, "50"), (FireModelDefinitions.MaxCableLengthAttribute, "1600"), (FireModelDefinitions.CurrentMultiplierAttribute, "1") }
+                    // an LSN loop carries up to 200 mA in alarm and 50 mA in standby on 1600 m of cable, each auxiliary output up to 500 mA
+                    .Concat(new[] { (FireModelDefinitions.MaxAlarmCurrentAttribute, "200"), (FireModelDefinitions.MaxStandbyCurrentAttribute, "50"), (FireModelDefinitions.MaxAuxAlarmCurrentAttribute, "500"), (FireModelDefinitions.MaxCableLengthAttribute, "1600"), (FireModelDefinitions.CurrentMultiplierAttribute, "1") }
                         .Select(a => new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId(a.Item1), Value = a.Item2, Type = AttributeAssignmentType.Product }))
+                    // the LSN module also feeds loop devices from its two auxiliary outputs
+                    .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId(FireModelDefinitions.AuxPowerSourceAttribute), Value = FireModelDefinitions.AuxPowerLSN, Type = AttributeAssignmentType.Product })
+                    .Append(new AttributeAssignment { FirstId = InterfaceId(FireModelDefinitions.AuxPowerInterface), SecondId = AttributeId(FireModelDefinitions.PowerTransmissionAttribute), Value = "2", Type = AttributeAssignmentType.Interface })
                     // the loop shows its currents
-                    .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId("Properties"), Value = "StandbyCurrent,AlarmCurrent", Type = AttributeAssignmentType.Product })
+                    .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId("Properties"), Value = "StandbyCurrent,AlarmCurrent,Aux1StandbyCurrent,Aux1AlarmCurrent,Aux1InrushCurrent,Aux2StandbyCurrent,Aux2AlarmCurrent,Aux2InrushCurrent", Type = AttributeAssignmentType.Product })
                     // the panel's installation is chosen on the panel
                     .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId("Properties"), Value = FireModelDefinitions.InstallationTypeProperty, Type = AttributeAssignmentType.Product })
                     // a panel is a node of the panel network
@@ -168,6 +175,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     Host(LoopId, FireModelDefinitions.LoopElementsToLoop, 254),
                     Child(DetectorId, FireModelDefinitions.LoopElementsToLoop),
                     Child(DoubleDetectorId, FireModelDefinitions.LoopElementsToLoop),
+                    Child(SounderId, FireModelDefinitions.LoopElementsToLoop),
+                    Host(LoopId, FireModelDefinitions.AuxPowerInterface, 254),
+                    Child(SounderId, FireModelDefinitions.AuxPowerInterface),
                 }
                 .Concat(new[]
                 {
@@ -220,10 +230,14 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         /// <summary>Every product is offered in the neutral portfolio.</summary>
         public static Common.PIM.PimItem[] CatalogueItems()
         {
-            return new[] { "SYSTEM", FireModelDefinitions.PanelSystem, FireModelDefinitions.LsnModule, "DETECTOR", "DETECTOR-2", FireModelDefinitions.ModularPanelTypeValue, "ACCESSORY", "EXTENSION", "BCM", "BATTERY-PAIR", "HOUSING", "UPS", "BRACKET" }.Concat(KnownProductIds.Select(id => "P" + id)).Concat(KnownCtns)
+            return new[] { "SYSTEM", FireModelDefinitions.PanelSystem, FireModelDefinitions.LsnModule, "DETECTOR", "DETECTOR-2", FireModelDefinitions.ModularPanelTypeValue, "ACCESSORY", "EXTENSION", "SOUNDER", "BCM", "BATTERY-PAIR", "HOUSING", "UPS", "BRACKET" }.Concat(KnownProductIds.Select(id => "P" + id)).Concat(KnownCtns)
                 .Select(ctn => new Common.PIM.PimItem { Ctn = ctn, Property = "AvailabilityStatus", Aspects = new[] { "Available" }, Value = "EmeaPortfolio" })
                 // the LSN current of a detector in standby and in alarm (mA)
                 .Concat(new[] { ("MinLSNCurrCons", "0.5"), ("MaxLSNCurrCons", "2") }.Select(c => new Common.PIM.PimItem { Ctn = "DETECTOR", Property = c.Item1, Value = c.Item2 }))
+                // a sounder on the loop draws its LSN current and, from the LSN module's auxiliary output, 10 mA in standby,
+                // 40 mA in alarm and 100 mA when it switches on
+                .Concat(new[] { ("MinLSNCurrCons", "0.5"), ("MaxLSNCurrCons", "1"), ("MinAuxCurr", "10"), ("MaxAuxCurr", "40"), ("InrushCurr", "100"), ("SuppTypeAuxPowerSupplySource", "LSN") }
+                    .Select(c => new Common.PIM.PimItem { Ctn = "SOUNDER", Property = c.Item1, Value = c.Item2 }))
                 // the power dissipation of a detector and of the loop module
                 .Append(new Common.PIM.PimItem { Ctn = "DETECTOR", Property = "PowerDissi", Value = "0.25" })
                 .Append(new Common.PIM.PimItem { Ctn = FireModelDefinitions.LsnModule, Property = "PowerDissi", Value = "5" })

@@ -232,6 +232,29 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         }
 
         [Fact]
+        public void SoundersOnTheLsnAuxiliaryOutputAddTheirAuxCurrentsAndInrushOnTheLoop()
+        {
+            var loop = AddPanelWithLoop();
+            AddDetectors(loop, FireDataSet.SounderId, 3);
+            var sounders = loop.Connections[FireDataSet.InterfaceId(FireModelDefinitions.LoopElementsToLoop)].Nodes.Single();
+            Runtime.DoTransaction((runtimeHelper, context) => sounders.PropertyBag.SetProperty(FireModelDefinitions.ZonePredefinedProperty, FireModelDefinitions.AuxInputAux1), "Zone");
+
+            Assert.Equal(30m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.Aux1StandbyCurrentProperty));
+            Assert.Equal(120m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.Aux1AlarmCurrentProperty));
+            Assert.Equal(300m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.Aux1InrushCurrentProperty));
+            Assert.Equal(0m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.Aux2AlarmCurrentProperty));
+            Assert.DoesNotContain(loop.Errors.ErrorsList, e => Equals(e.SourceId, "LsnPowerHandler"));
+
+            // six sounders switching on together draw 600 mA, more than the output's 500 mA
+            AddDetectors(loop, FireDataSet.SounderId, 3);
+            var moreSounders = loop.Connections[FireDataSet.InterfaceId(FireModelDefinitions.LoopElementsToLoop)].Nodes.Last();
+            Runtime.DoTransaction((runtimeHelper, context) => moreSounders.PropertyBag.SetProperty(FireModelDefinitions.ZonePredefinedProperty, FireModelDefinitions.AuxInputAux1), "Zone");
+
+            Assert.Equal(600m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.Aux1InrushCurrentProperty));
+            Assert.Contains(loop.Errors.ErrorsList, e => Equals(e.SourceId, "LsnPowerHandler") && e.PropertyId == FireModelDefinitions.Aux1InrushCurrentProperty);
+        }
+
+        [Fact]
         public void LsnElementsBeyondTheLoopLimitAreAnErrorOfTheLoop()
         {
             var loop = AddPanelWithLoop();
