@@ -26,6 +26,11 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         public const int HousingId = 17;
         public const int UpsId = 18;
         public const int BracketId = 19;
+        public const int FppPowerId = 20;
+        public const int FppId = 21;
+        public const int TransmissionInterfaceId = 22;
+        public const int FppOutputId = 23;
+        public const int FlasherId = 24;
 
         /// <summary>Interfaces of the battery housing that the fire definitions do not name.</summary>
         private static readonly string[] HousingInterfaces = { "BatteryPairsInHousing", "BracketsToHousing" };
@@ -83,7 +88,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
             var tree = new HashSet<string> { FireModelDefinitions.PanelToSystem, FireModelDefinitions.LineModulesToPanel, FireModelDefinitions.LoopElementsToLoop, FireModelDefinitions.HousingsToPanel, "BracketsToHousing" };
             var behaviorInterfaces = PanelBehaviors.Select(b => b + "Interface").ToArray();
             var all = Names.Concat(behaviorInterfaces).Concat(HousingInterfaces).ToArray();
-            return new DataModel
+            var model = new DataModel
             {
                 Version = 1,
                 Products = new[]
@@ -98,6 +103,11 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     new Product { Id = ExtensionId, Name = "EXTENSION", Type = ProductTypes.Block },
                     new Product { Id = SounderId, Name = "SOUNDER", Type = ProductTypes.Block },
                     new Product { Id = BcmId, Name = "BCM", Type = ProductTypes.Block },
+                    new Product { Id = FppPowerId, Name = "FPP-POWER", Type = ProductTypes.Hub },
+                    new Product { Id = FppId, Name = "FPP", Type = ProductTypes.Block },
+                    new Product { Id = TransmissionInterfaceId, Name = "FPP-TI", Type = ProductTypes.Block },
+                    new Product { Id = FppOutputId, Name = "FPP-OUTPUT", Type = ProductTypes.Block },
+                    new Product { Id = FlasherId, Name = "FLASHER", Type = ProductTypes.Block },
                     new Product { Id = BatteryPairId, Name = "BATTERY-PAIR", Type = ProductTypes.Block },
                     new Product { Id = HousingId, Name = "HOUSING", Type = ProductTypes.Block },
                     new Product { Id = UpsId, Name = "UPS", Type = ProductTypes.Block },
@@ -131,6 +141,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     // the LSN module also feeds loop devices from its two auxiliary outputs
                     .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId(FireModelDefinitions.AuxPowerSourceAttribute), Value = FireModelDefinitions.AuxPowerLSN, Type = AttributeAssignmentType.Product })
                     .Append(new AttributeAssignment { FirstId = InterfaceId(FireModelDefinitions.AuxPowerInterface), SecondId = AttributeId(FireModelDefinitions.PowerTransmissionAttribute), Value = "2", Type = AttributeAssignmentType.Interface })
+                    // the panel's FPP power supplies feed devices from their auxiliary outputs
+                    .Append(new AttributeAssignment { FirstId = FppPowerId, SecondId = AttributeId(FireModelDefinitions.AuxPowerSourceAttribute), Value = FireModelDefinitions.AuxPowerFPP, Type = AttributeAssignmentType.Product })
+                    .Append(new AttributeAssignment { FirstId = FppPowerId, SecondId = AttributeId(FireModelDefinitions.PowerHandlerAttribute), Value = "Fpp5000", Type = AttributeAssignmentType.Product })
                     // the loop shows its currents
                     .Append(new AttributeAssignment { FirstId = LoopId, SecondId = AttributeId("Properties"), Value = "StandbyCurrent,AlarmCurrent,Aux1StandbyCurrent,Aux1AlarmCurrent,Aux1InrushCurrent,Aux2StandbyCurrent,Aux2AlarmCurrent,Aux2InrushCurrent", Type = AttributeAssignmentType.Product })
                     // the panel's installation is chosen on the panel
@@ -161,7 +174,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     .Append(new AttributeAssignment { FirstId = 38, SecondId = AttributeId(FireModelDefinitions.Vde0833DeviceAttribute), Value = "1", Type = AttributeAssignmentType.Product })
                     .Append(new AttributeAssignment { FirstId = 39, SecondId = AttributeId(FireModelDefinitions.Vde0833DeviceAttribute), Value = "2", Type = AttributeAssignmentType.Product })
                     .ToArray(),
-                InterfaceAssignments = new[]
+            };
+            var assignments = new[]
                 {
                     Host(SystemId, FireModelDefinitions.PanelToSystem, 32),
                     // the system keeps the fire brigade keypads that need a redundant panel
@@ -178,6 +192,23 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     Child(SounderId, FireModelDefinitions.LoopElementsToLoop),
                     Host(LoopId, FireModelDefinitions.AuxPowerInterface, 254),
                     Child(SounderId, FireModelDefinitions.AuxPowerInterface),
+                    // the FPP power supplies of a panel: each on the panel's FPP places, with a loop interface (TI) module, auxiliary
+                    // outputs and its own battery pair
+                    Child(FppPowerId, FireModelDefinitions.FPPPowerOfPanel),
+                    Host(FppPowerId, FireModelDefinitions.AuxPowerInterface, 254),
+                    Host(FppPowerId, FireModelDefinitions.FppRailConsumerInterface, 1),
+                    Host(FppId, FireModelDefinitions.FppToPanelInterface, 1),
+                    Host(FppId, FireModelDefinitions.FppTIModuleToFppInterface, 1),
+                    Child(TransmissionInterfaceId, FireModelDefinitions.FppTIModuleToFppInterface),
+                    Child(TransmissionInterfaceId, FireModelDefinitions.FppTIModuleToLoopInterface),
+                    Host(LoopId, FireModelDefinitions.FppTIModuleToLoopInterface, 1),
+                    Host(FppId, FireModelDefinitions.FppAuxOutputToFppInterface, 4),
+                    Child(FppOutputId, FireModelDefinitions.FppAuxOutputToFppInterface),
+                    Host(FppId, FireModelDefinitions.FppToBatteryPairInterface, 1),
+                    Child(BatteryPairId, FireModelDefinitions.FppToBatteryPairInterface),
+                    Host(FppId, FireModelDefinitions.BatteryPairToHousing, 1),
+                    Child(FlasherId, FireModelDefinitions.LoopElementsToLoop),
+                    Child(FlasherId, FireModelDefinitions.AuxPowerInterface),
                 }
                 .Concat(new[]
                 {
@@ -215,10 +246,12 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 .Append(Child(ExtensionId, "PremiumExtensionsInterface"))
                 // the panel's behaviour-driven interfaces (voice alarm networking, extensions), offered to the accessory
                 .Concat(behaviorInterfaces.SelectMany(n => new[] { Host(PanelId, n, 1), Child(UnusedAccessoryId, n) }))
-                // the other interfaces are known to the model through the accessory, that no project uses
-                .Concat(Names.Where(n => !tree.Contains(n)).Select(n => Child(UnusedAccessoryId, n)))
-                .ToArray(),
-            };
+                .ToList();
+            // the other interfaces are known to the model (by their down side) through the accessory, that no project uses
+            var used = new HashSet<int>(assignments.Where(a => a.IsDownDirection).Select(a => a.SecondId));
+            assignments.AddRange(Names.Where(n => !tree.Contains(n) && !used.Contains(InterfaceId(n))).Select(n => Child(UnusedAccessoryId, n)));
+            model.InterfaceAssignments = assignments.ToArray();
+            return model;
         }
 
         private static InterfaceAssignment Host(int productId, string interfaceName, int multiplicity) =>
@@ -230,7 +263,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         /// <summary>Every product is offered in the neutral portfolio.</summary>
         public static Common.PIM.PimItem[] CatalogueItems()
         {
-            return new[] { "SYSTEM", FireModelDefinitions.PanelSystem, FireModelDefinitions.LsnModule, "DETECTOR", "DETECTOR-2", FireModelDefinitions.ModularPanelTypeValue, "ACCESSORY", "EXTENSION", "SOUNDER", "BCM", "BATTERY-PAIR", "HOUSING", "UPS", "BRACKET" }.Concat(KnownProductIds.Select(id => "P" + id)).Concat(KnownCtns)
+            return new[] { "SYSTEM", FireModelDefinitions.PanelSystem, FireModelDefinitions.LsnModule, "DETECTOR", "DETECTOR-2", FireModelDefinitions.ModularPanelTypeValue, "ACCESSORY", "EXTENSION", "SOUNDER", "FLASHER", "FPP-POWER", "FPP", "FPP-TI", "FPP-OUTPUT", "BCM", "BATTERY-PAIR", "HOUSING", "UPS", "BRACKET" }.Concat(KnownProductIds.Select(id => "P" + id)).Concat(KnownCtns)
                 .Select(ctn => new Common.PIM.PimItem { Ctn = ctn, Property = "AvailabilityStatus", Aspects = new[] { "Available" }, Value = "EmeaPortfolio" })
                 // the LSN current of a detector in standby and in alarm (mA)
                 .Concat(new[] { ("MinLSNCurrCons", "0.5"), ("MaxLSNCurrCons", "2") }.Select(c => new Common.PIM.PimItem { Ctn = "DETECTOR", Property = c.Item1, Value = c.Item2 }))
@@ -238,6 +271,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 // 40 mA in alarm and 100 mA when it switches on
                 .Concat(new[] { ("MinLSNCurrCons", "0.5"), ("MaxLSNCurrCons", "1"), ("MinAuxCurr", "10"), ("MaxAuxCurr", "40"), ("InrushCurr", "100"), ("SuppTypeAuxPowerSupplySource", "LSN") }
                     .Select(c => new Common.PIM.PimItem { Ctn = "SOUNDER", Property = c.Item1, Value = c.Item2 }))
+                // a flasher on the loop takes its auxiliary power from an FPP power supply
+                .Concat(new[] { ("MinLSNCurrCons", "0.5"), ("MaxLSNCurrCons", "1"), ("MinAuxCurr", "20"), ("MaxAuxCurr", "100"), ("SuppTypeAuxPowerSupplySource", "FPP") }
+                    .Select(c => new Common.PIM.PimItem { Ctn = "FLASHER", Property = c.Item1, Value = c.Item2 }))
                 // the power dissipation of a detector and of the loop module
                 .Append(new Common.PIM.PimItem { Ctn = "DETECTOR", Property = "PowerDissi", Value = "0.25" })
                 .Append(new Common.PIM.PimItem { Ctn = FireModelDefinitions.LsnModule, Property = "PowerDissi", Value = "5" })

@@ -255,6 +255,39 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         }
 
         [Fact]
+        public void FlashersOnFppAuxiliaryPowerGetAnFppPowerSupplyWithItsLoopModuleOutputAndBatteries()
+        {
+            var loop = AddPanelWithLoop();
+            var panel = _scope.Resolve<IModelHelper>().GetParent(loop);
+            Runtime.DoTransaction(
+                (runtimeHelper, context) =>
+                {
+                    panel.PropertyBag.SetProperty(FireModelDefinitions.StandbyTimeProperty, 72);
+                    panel.PropertyBag.SetProperty(FireModelDefinitions.AlarmTimeProperty, 30);
+                },
+                "Times");
+            var helper = _scope.Resolve<IModelHelper>();
+            Node flashers = null;
+            Runtime.DoTransaction(
+                (runtimeHelper, context) =>
+                {
+                    flashers = runtimeHelper.CreateNewAndConnect(helper.GetProductById(FireDataSet.FlasherId), 4, loop.ProductInfo.Interfaces[FireDataSet.InterfaceId(FireModelDefinitions.LoopElementsToLoop)], loop, context);
+                    // the flashers' aux power source (the FPP, the only one they accept) and the zone the user gives them
+                    flashers.PropertyBag.SetProperty(FireModelDefinitions.ZoneUserDefinedProperty, "Staircase");
+                },
+                "Flashers");
+
+            var fpp = panel.Connections[FireDataSet.InterfaceId(FireModelDefinitions.FppToPanelInterface)].Nodes.Single();
+            Assert.Equal(FireDataSet.FppId, fpp.ProductInfo.Id);
+            var transmissionInterface = fpp.Connections[FireDataSet.InterfaceId(FireModelDefinitions.FppTIModuleToFppInterface)].Nodes.Single();
+            Assert.Same(loop, transmissionInterface.Connections[FireDataSet.InterfaceId(FireModelDefinitions.FppTIModuleToLoopInterface)].Nodes.Single());
+            var output = fpp.Connections[FireDataSet.InterfaceId(FireModelDefinitions.FppAuxOutputToFppInterface)].Nodes.Single();
+            Assert.NotNull(output.PropertyBag.GetProperty(FireModelDefinitions.AuxAssignments));
+            Assert.Equal(FireDataSet.BatteryPairId, fpp.Connections[FireDataSet.InterfaceId(FireModelDefinitions.BatteryPairToHousing)].Nodes.Single().ProductInfo.Id);
+            Assert.Equal(72, fpp.PropertyBag.GetProperty<int>(FireModelDefinitions.StandbyTimeProperty));
+        }
+
+        [Fact]
         public void LsnElementsBeyondTheLoopLimitAreAnErrorOfTheLoop()
         {
             var loop = AddPanelWithLoop();
