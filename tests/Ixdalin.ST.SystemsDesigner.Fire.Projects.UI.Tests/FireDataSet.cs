@@ -6,9 +6,11 @@ using Ixdalin.ST.SystemsDesigner.Common.Model;
 namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
 {
     /// <summary>
-    /// A small fire product data set: a system holds panels, a panel holds loops, a loop holds LSN
-    /// detectors. Every interface and attribute name that the fire rules and the model services
-    /// look up is declared, so the rules can start on it.
+    /// A small fire product data set: a system holds panels, a panel holds LSN loop modules, a loop
+    /// holds detectors, sounders and flashers; a panel is powered through battery controllers with
+    /// their batteries and housings, and through FPP power supplies. Every interface and attribute
+    /// name that the fire rules and the model services look up is declared, so the rules can start
+    /// on it.
     /// </summary>
     internal static class FireDataSet
     {
