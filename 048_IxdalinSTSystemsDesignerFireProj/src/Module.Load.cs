@@ -110,6 +110,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.AddType<LinearHeatAndBeamDetectorUiInfoHandler>().AsSelf();
             builder.AddType<LsnElementsCalculator>().AsSelf().As<IRuntimeService>();
             builder.AddType<LsnLimitInterfaceBehavior>().AsSelf().As<IRuntimeInterfaceBehavior>();
+            builder.AddType<LsnPowerAuxiliaryCalcHandler>().AsSelf();
             builder.AddType<LsnPowerHandler>().AsSelf().As<IPowerHandler>().As<IAuxPowerHandler>();
             builder.AddType<ModuleWithChildrenPowerHandler>().AsSelf().As<IPowerHandler>();
             builder.AddType<NacPowerHandler>().AsSelf().As<IPowerHandler>();
@@ -186,7 +187,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.Register(s => s.SimpleProperty<AuxAssignments>(FireModelDefinitions.AuxAssignments, null).WithImplementations(s.Resolve<AuxAssignmentsHandler>()));
             builder.Register(s => s.EmptyProperty<bool>(FireModelDefinitions.FourWireDevice).AsGlobal().WithGetter(s.Resolve<FourWireDeviceHandler>()));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.PanelLanguageProperty, null));
-            builder.Register(s => s.UserProperty<string>(FireModelDefinitions.InstallationTypeProperty, null));
+            builder.RegisterPropertyDefaults(FireModelDefinitions.InstallationTypeProperty, "OptionsDropDownTemplate", "OptionsLocationFullLine", FireModelDefinitions.WallInstallationTypeValue, FireModelDefinitions.InstallationTypeProperty, FireModelDefinitions.WallInstallationTypeValue, FireModelDefinitions.FrameInstallationTypeValue);
+            builder.RegisterPropertyWithDropDown<PossibleValuesHandler>(FireModelDefinitions.InstallationTypeProperty, null, "LocationFullLine", FireModelDefinitions.WallInstallationTypeValue, FireModelDefinitions.FrameInstallationTypeValue);
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.InstallationParametersProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.RedundantPanelProperty, FireModelDefinitions.RedundancyNoneValue));
             builder.Register(s => s.UserProperty<bool>(FireModelDefinitions.AutomaticRedundantPanelProperty, false));
@@ -198,11 +200,11 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.StandbyTimeProperty, 0));
             builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.AlarmTimeProperty, 0));
             builder.Register(s => s.SimpleProperty<string>(FireModelDefinitions.BatterySizeProperty, null));
-            builder.Register(s => s.UserProperty<decimal>(FireModelDefinitions.SmallBatteryCapacityProperty, 0m));
-            builder.Register(s => s.UserProperty<int>(FireModelDefinitions.LargeBatteryCapacityProperty, 0));
+            builder.RegisterRangedPropertyWithDefaultPropertyValueProvider(FireModelDefinitions.SmallBatteryCapacityProperty, 0);
+            builder.RegisterRangedPropertyWithDefaultPropertyValueProvider(FireModelDefinitions.LargeBatteryCapacityProperty, 0);
             builder.Register(s => s.UserProperty<decimal>(FireModelDefinitions.BatteryCapacityProperty, 0m).WithImplementations(s.Resolve<BatteryCapacityPropertyHandler>()));
             builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.BatteriesCountProperty, 0));
-            builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.BatteryControllersCountProperty, false));
+            builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.BatteryControllersCountProperty, 0));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.PanelTypeProperty, FireModelDefinitions.ModularPanelTypeValue));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.FirstPanelTypeProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.AuxPowerSourceProperty, null).WithImplementations(s.Resolve<AuxPowerSourceInterfaceBehavior>()));
@@ -217,7 +219,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.NetworkingModeProperty, false));
             builder.Register(s => s.UserProperty<int>(FireModelDefinitions.LoopBufferProperty, 0));
             builder.Register(s => s.UserProperty<decimal>(FireModelDefinitions.ConnectedNodeRedundancyProperty, 0m));
-            builder.Register(s => s.UserProperty<decimal>(FireModelDefinitions.CrossSectionProperty, 0m));
+            builder.Register(s => s.UserProperty<CrossSectionValue>(FireModelDefinitions.CrossSectionProperty, FireModelDefinitions.CableDiameter08Value));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.CrossSectionCommentProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.LinearBeamDetectorCommentProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.LinearHeatAndBeamDetectorCommentProperty, null).WithImplementations(s.Resolve<LinearHeatAndBeamDetectorUiInfoHandler>()));
@@ -312,6 +314,20 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             builder.Register(s => s.UserProperty<bool>(FireModelDefinitions.ChangeElementLimitToLoopProperty, false));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.RelayRemoteIndicatorAuxCommentProperty, null));
             builder.Register(s => s.UserProperty<string>(FireModelDefinitions.FirmwareVersionMaintenanceTextProperty, null));
+            builder.Register(s => s.UserProperty<string>(FireModelDefinitions.FirmwareVersionFpa, FireModelDefinitions.FirmwareVersionFpaLatest));
+            builder.Register(s => s.UserProperty<string>(FireModelDefinitions.FirmwareVersionAvenar, FireModelDefinitions.FirmwareVersionAvenarLatestVersion));
+            builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.PremiumLicensePropertyIsReadOnly, false));
+            builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.PremiumLicenseCommentPropertyIsReadOnly, false));
+            builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.BatteryBufferPropertyIsReadOnly, false));
+            builder.Register(s => s.SimpleProperty<object>(FireModelDefinitions.CalculatedName, null));
+            builder.Register(s => s.SimpleProperty<int>(FireModelDefinitions.DisplayModuleLeds, 0));
+            builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.NeedsRedundancyLSN, false));
+            builder.Register(s => s.SimpleProperty<PowerSchemeCurrentData>(FireModelDefinitions.PowerSchemeCurrentOverride, null));
+            builder.Register(s => s.SimpleProperty<Node>(FireModelDefinitions.AdditionalElementMainNode, null));
+            builder.Register(s => s.SimpleProperty<Node>(FireModelDefinitions.AdditionalElementNode, null));
+            builder.Register(s => s.SimpleProperty<bool>(FireModelDefinitions.StretchSelectionDown, false));
+            builder.Register(s => s.UserProperty<bool>(FireModelDefinitions.EnoManuallyRemoved, false));
+            builder.Register(s => s.UserProperty<bool>(FireModelDefinitions.RmlManuallyRemoved, false));
         }
     }
 }
