@@ -13,7 +13,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Application.UI.Tests
     public class AboutTests
     {
         [Fact]
-        public void AboutPageListsVersionAndTheLegalTextsOfTheUiLanguage()
+        public async Task AboutPageListsVersionAndTheLegalTextsOfTheUiLanguage()
         {
             CultureInfo culture = CultureInfo.CurrentUICulture;
             CultureInfo.CurrentUICulture = new CultureInfo("sl-SI");
@@ -33,7 +33,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Application.UI.Tests
                     var clock = Stopwatch.StartNew();
                     while (about.AboutItems.Count < 5 && clock.ElapsedMilliseconds < 30000)
                     {
-                        Thread.Sleep(20);
+                        await Task.Delay(20);
                     }
 
                     var items = about.AboutItems.ToList();
