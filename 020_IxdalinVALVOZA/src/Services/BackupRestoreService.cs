@@ -262,9 +262,9 @@ internal sealed class BackupRestoreService : BackgroundService
         // pending.
         await combinedSource.CancelAsync();
 
-        // If the stopping token was cancelled, awaiting here can throw OperationCanceledException,
-        // which the caller treats as shutdown.
-        return notificationTask.IsCompleted ? await notificationTask : null;
+        // A wait ended by the cancellation above (or by the stopping token) gives null: the interval
+        // elapsed, and the caller's next step sees a stopping token.
+        return notificationTask.IsCompletedSuccessfully ? await notificationTask : null;
     }
 
     /// <summary>
