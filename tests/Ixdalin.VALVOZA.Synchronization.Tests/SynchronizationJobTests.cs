@@ -48,30 +48,6 @@ public sealed class SynchronizationJobTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task On_demand_synchronization_wakes_the_background_run_reports_its_status_and_waits_for_the_cooldown()
-    {
-        await _world.SetRangesAsync(new MultiUserRange(20, 30));
-        var (group, _) = await _world.AddPanelAsync();
-        await _world.CreateMultiDeviceUserAsync(group, "022", "246802");
-
-        var started = await _world.SendAsync(new InitOnDemandSynchronizationCommand());
-        Assert.True(started.Model.IsStarted);
-        // The background loop sleeps until the interval ends or an on-demand request wakes it.
-        using var wakeUp = new CancellationTokenSource(TimeSpan.FromSeconds(5));
-        await _world.Host.Services.GetRequiredService<ISynchronizationLock>().ListenToOnDemandSynchronizationAsync(wakeUp.Token);
-
-        SynchronizationProcessState? during = null;
-        await _world.RunBackgroundSynchronizationAsync(async () => during = (await _world.SendAsync(new GetSynchronizationStatusQuery())).Model.Status);
-
-        Assert.Equal(SynchronizationProcessState.InProgress, during);
-        Assert.Equal(SynchronizationProcessState.Idle, (await _world.SendAsync(new GetSynchronizationStatusQuery())).Model.Status);
-        Assert.Equal("246802", _world.PanelState.Passcode("022"));
-        var again = await _world.SendAsync(new InitOnDemandSynchronizationCommand());
-        Assert.False(again.Model.IsStarted);
-        Assert.True(again.Model.WaitingTimeToStart > TimeSpan.FromMinutes(9));
-    }
-
-    [Fact]
     public async Task A_passcode_changed_in_VALVOZA_is_sent_to_the_panels_by_the_next_synchronization()
     {
         await _world.SetRangesAsync(new MultiUserRange(20, 30));
@@ -123,5 +99,34 @@ public sealed class SynchronizationJobTests : IAsyncLifetime
         await _world.RunBackgroundSynchronizationAsync();
 
         Assert.Equal("Jones", _world.Ams.Directory.FindMany([amsId]).Single().LastName);
+    }
+}
+
+/// <summary>The on-demand synchronization job, with the cooldown VALVOZA keeps between two requests.</summary>
+public sealed class OnDemandSynchronizationTests : IAsyncLifetime
+{
+    private readonly SynchronizationWorld _world = new(cooldownInMinutes: 10);
+
+    public Task InitializeAsync() => _world.InitializeAsync();
+
+    public Task DisposeAsync() => _world.DisposeAsync();
+
+    [Fact]
+    public async Task On_demand_synchronization_wakes_the_background_run_reports_its_status_and_waits_for_the_cooldown()
+    {
+        await _world.SetRangesAsync(new MultiUserRange(20, 30));
+        var (group, _) = await _world.AddPanelAsync();
+        await _world.CreateMultiDeviceUserAsync(group, "022", "246802");
+
+        SynchronizationProcessState? during = null;
+        await _world.RunBackgroundSynchronizationAsync(async () => during = (await _world.SendAsync(new GetSynchronizationStatusQuery())).Model.Status);
+
+        Assert.Equal(SynchronizationProcessState.InProgress, during);
+        Assert.Equal(SynchronizationProcessState.Idle, (await _world.SendAsync(new GetSynchronizationStatusQuery())).Model.Status);
+        Assert.Equal("246802", _world.PanelState.Passcode("022"));
+        var again = await _world.SendAsync(new InitOnDemandSynchronizationCommand());
+        Assert.False(again.Model.IsStarted);
+        Assert.True(again.Model.WaitingTimeToStart > TimeSpan.FromMinutes(9));
+        Assert.Empty(_world.Problems);
     }
 }

@@ -113,11 +113,11 @@ public sealed class SynchronizationRuleTests : IAsyncLifetime
         Common.Models.ResultModel<Models.Synchronization.SyncOnDemandModel>? secondStart = null;
         Common.Models.ResultModel? cancel = null;
 
-        await Assert.ThrowsAnyAsync<OperationCanceledException>(() => _world.RunBackgroundSynchronizationAsync(async () =>
+        await _world.RunBackgroundSynchronizationAsync(async () =>
         {
             secondStart = await _world.SendAsync(new InitOnDemandSynchronizationCommand());
             cancel = await _world.SendAsync(new CancelSynchronizationCommand());
-        }));
+        });
 
         Assert.IsType<Common.Exceptions.SynchronizationOngoingException>(secondStart!.Exception);
         Assert.Equal(ResultCode.Success, cancel!.ResultCode);

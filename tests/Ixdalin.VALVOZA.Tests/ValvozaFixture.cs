@@ -35,6 +35,12 @@ public sealed class ValvozaFixture : IAsyncLifetime
 
     public string Broker => $"rabbitmq://127.0.0.1/{_virtualHost}";
 
+    /// <summary>What a test adds to VALVOZA's start (settings, test container registrations).</summary>
+    public Action<IWebHostBuilder> Configure { get; init; } = _ => { };
+
+    /// <summary>Registrations a test puts after the start's own (the later one wins in Autofac).</summary>
+    public Action<Autofac.ContainerBuilder> ConfigureContainer { get; init; } = _ => { };
+
     public async Task InitializeAsync()
     {
         Directory.CreateDirectory(_folder);
@@ -69,7 +75,7 @@ public sealed class ValvozaFixture : IAsyncLifetime
         });
         await OtherBackEnd.StartAsync();
 
-        Factory = new WebApplicationFactory<Program>().WithWebHostBuilder(builder =>
+        Factory = new ValvozaFactory(this).WithWebHostBuilder(builder =>
         {
             builder.UseEnvironment("Development");
             builder.UseSetting("DatabaseOptions:Provider", "Sqlite");
@@ -78,6 +84,7 @@ public sealed class ValvozaFixture : IAsyncLifetime
             builder.UseSetting("MessageBrokerSettings:Address", Broker);
             builder.UseSetting("MessageBrokerSettings:Username", "guest");
             builder.UseSetting("MessageBrokerSettings:Password", "guest");
+            Configure(builder);
         });
         // Starts the host: database, bus and background services.
         _ = Factory.Server;
@@ -98,6 +105,16 @@ public sealed class ValvozaFixture : IAsyncLifetime
         catch (IOException)
         {
             // The database file may still be held by a pooled connection.
+        }
+    }
+
+    /// <summary>ConfigureTestContainer does not reach a Program with top-level statements; the host builder does.</summary>
+    private sealed class ValvozaFactory(ValvozaFixture fixture) : WebApplicationFactory<Program>
+    {
+        protected override Microsoft.Extensions.Hosting.IHost CreateHost(Microsoft.Extensions.Hosting.IHostBuilder builder)
+        {
+            builder.ConfigureContainer<Autofac.ContainerBuilder>((_, container) => fixture.ConfigureContainer(container));
+            return base.CreateHost(builder);
         }
     }
 
