@@ -12,16 +12,17 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Stubs.AmsResponder;
+using Ixdalin.VALVOZA.Tests;
 using Xunit;
 
 namespace Ixdalin.VALVOZA.AMS.Integration.Tests;
 
-public sealed class AmsIntegrationTests(ValvozaWithAms valvoza) : IClassFixture<ValvozaWithAms>
+public sealed class AmsIntegrationTests(ValvozaFixture valvoza) : IClassFixture<ValvozaFixture>
 {
     [Fact]
     public async Task WithoutLicenceFromAmsNoPersonIsCreated()
     {
-        using var scope = valvoza.Host.Services.CreateScope();
+        using var scope = valvoza.Factory.Services.CreateScope();
 
         await Assert.ThrowsAsync<NoLicenseException>(() =>
             scope.ServiceProvider.GetRequiredService<IPersonService>().CreateAsync(new PersonName("Ann", "Smith"), effectivateChanges: true));
@@ -34,7 +35,7 @@ public sealed class AmsIntegrationTests(ValvozaWithAms valvoza) : IClassFixture<
     [Fact]
     public async Task PersonIsAddedUpdatedAndDeletedInAms()
     {
-        using var scope = valvoza.Host.Services.CreateScope();
+        using var scope = valvoza.Factory.Services.CreateScope();
         var ace = scope.ServiceProvider.GetRequiredService<IAceProvider>();
 
         var created = await ace.CreatePersonAsync(new AcePersonModel { FirstName = "Ann", LastName = "Smith" }, CancellationToken.None);
@@ -56,7 +57,7 @@ public sealed class AmsIntegrationTests(ValvozaWithAms valvoza) : IClassFixture<
     [Fact]
     public async Task AuditTrailEventOfASignedInUserReachesAms()
     {
-        using var scope = valvoza.Host.Services.CreateScope();
+        using var scope = valvoza.Factory.Services.CreateScope();
         var auditTrail = scope.ServiceProvider.GetRequiredService<IAuditTrailService>();
         var accessor = scope.ServiceProvider.GetRequiredService<IHttpContextAccessor>();
         var externId = Guid.NewGuid().ToString("N");
@@ -76,7 +77,7 @@ public sealed class AmsIntegrationTests(ValvozaWithAms valvoza) : IClassFixture<
     [Fact]
     public async Task RefusedLicenceIsAskedForAgainNotCached()
     {
-        using var scope = valvoza.Host.Services.CreateScope();
+        using var scope = valvoza.Factory.Services.CreateScope();
         var licensing = scope.ServiceProvider.GetRequiredService<ILicensingService>();
         var before = valvoza.Ams.Directory.LicenseRequests;
 
@@ -89,7 +90,7 @@ public sealed class AmsIntegrationTests(ValvozaWithAms valvoza) : IClassFixture<
     [Fact]
     public async Task RequestsAmsRefusesGiveNoPerson()
     {
-        using var scope = valvoza.Host.Services.CreateScope();
+        using var scope = valvoza.Factory.Services.CreateScope();
         var ace = scope.ServiceProvider.GetRequiredService<IAceProvider>();
         var unknown = new AcePersonId("00FFFFFFFFFFFFFF");
 
