@@ -1,4 +1,3 @@
-using System.Security.Cryptography;
 using System.Text;
 using Autofac;
 using Ixdalin.VALVOZA.BackupRestore.Commands;
@@ -10,9 +9,9 @@ using Ixdalin.VALVOZA.BackupRestore.Services;
 using Ixdalin.VALVOZA.Common.Enums;
 using Ixdalin.VALVOZA.Common.Exceptions;
 using Ixdalin.VALVOZA.Common.Models.BackupRestore;
+using Ixdalin.VALVOZA.Common.Models.Synchronization.Enums;
 using Ixdalin.VALVOZA.Common.Models;
 using Ixdalin.VALVOZA.Common.Services;
-using Ixdalin.VALVOZA.Domain.AggregatesModel.BackupRestoreHistoryAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
 using Ixdalin.VALVOZA.Domain.Exceptions.BackupRestoreConfiguration;
 using Ixdalin.VALVOZA.Domain.SeedWork;
@@ -26,12 +25,14 @@ using Xunit;
 
 namespace Ixdalin.VALVOZA.BackupRestore.Tests;
 
-public sealed class BackupRestoreTests : IDisposable
+public sealed class BackupRestoreTests : IAsyncLifetime
 {
     private const string Password = "backup-pass-1";
     private readonly ValvozaBackups _valvoza = new();
 
-    public void Dispose() => _valvoza.Dispose();
+    public Task InitializeAsync() => _valvoza.InitializeAsync();
+
+    public Task DisposeAsync() => _valvoza.DisposeAsync();
 
     [Fact]
     public async Task BackupIsWrittenListedDownloadedRestoredAndDeleted()
@@ -50,8 +51,7 @@ public sealed class BackupRestoreTests : IDisposable
         Assert.Equal(file, download.Model.Content.ToArray());
 
         await CreatePersonAsync("Jones");
-        Ok(await _valvoza.SendAsync(new InitOnDemandRestoreFromNameCommand(Password, backup.Name)));
-        await _valvoza.RunNextAsync();
+        Assert.Equal("RestoreSuccess", (await _valvoza.RunAsync(new InitOnDemandRestoreFromNameCommand(Password, backup.Name))).ActionType);
         Assert.Equal(["Smith"], await PersonLastNamesAsync());
 
         Ok(await _valvoza.SendAsync(new DeleteBackupCommand(backup.Name)));
@@ -62,13 +62,11 @@ public sealed class BackupRestoreTests : IDisposable
     [Fact]
     public async Task HistoryIsListedAndAcknowledged()
     {
-        // VALVOZA's history event handler writes these entries when a backup or restore ends.
-        await using (var scope = _valvoza.BeginRequest())
-        {
-            var history = scope.Resolve<IBackupRestoreHistoryService>();
-            await history.CreateAsync(_valvoza.Clock.Now, BackupRestoreAction.OnDemandBackupSuccess, "operator");
-            await history.CreateAsync(_valvoza.Clock.Now.AddHours(1), BackupRestoreAction.RestoreFailed, "operator", "Error_DatabaseException");
-        }
+        // VALVOZA's history event handlers write an entry when a backup or restore ends.
+        await ConfigureAsync();
+        var name = await OnDemandBackupAsync();
+        _valvoza.Clock.Now = _valvoza.Clock.Now.AddHours(1);
+        await _valvoza.RunAsync(new InitOnDemandRestoreFromNameCommand("wrong-password", name));
 
         var list = Ok(await _valvoza.SendAsync(new GetBackupRestoreHistoryQuery(new NextCursor()))).Model;
         Assert.Equal(2, list.TotalNumberOfRecords);
@@ -92,13 +90,13 @@ public sealed class BackupRestoreTests : IDisposable
         var name = await OnDemandBackupAsync();
         await CreatePersonAsync("Jones");
 
-        Ok(await _valvoza.SendAsync(new InitOnDemandRestoreFromNameCommand("wrong-password", name)));
-        await Assert.ThrowsAnyAsync<CryptographicException>(_valvoza.RunNextAsync);
+        var wrongPassword = await _valvoza.RunAsync(new InitOnDemandRestoreFromNameCommand("wrong-password", name));
+        Assert.Equal(("RestoreFailed", "Error_AuthenticationTagMismatchException"), (wrongPassword.ActionType, wrongPassword.ErrorLocalizationKey));
         Assert.Equal(["Jones", "Smith"], await PersonLastNamesAsync());
 
         _valvoza.Version.Version = "2.0.0.0";
-        Ok(await _valvoza.SendAsync(new InitOnDemandRestoreFromNameCommand(Password, name)));
-        await Assert.ThrowsAsync<BackupNotCompatibleWithCurrentVersionException>(_valvoza.RunNextAsync);
+        var otherVersion = await _valvoza.RunAsync(new InitOnDemandRestoreFromNameCommand(Password, name));
+        Assert.Equal(("RestoreFailed", "Error_BackupNotCompatibleWithCurrentVersion"), (otherVersion.ActionType, otherVersion.ErrorLocalizationKey));
         Assert.Equal(["Jones", "Smith"], await PersonLastNamesAsync());
     }
 
@@ -123,8 +121,7 @@ public sealed class BackupRestoreTests : IDisposable
 
         await CreatePersonAsync("Jones");
         var upload = (await _valvoza.SendAsync(new GetBackupToDownloadQuery(automatic.Backups[0].Name))).Model.Content.ToArray();
-        Ok(await _valvoza.SendAsync(new InitOnDemandRestoreFromFileCommand(Password, new FormFile(new MemoryStream(upload), 0, upload.Length, "backupFile", "upload.mbkp"))));
-        await _valvoza.RunNextAsync();
+        await _valvoza.RunAsync(new InitOnDemandRestoreFromFileCommand(Password, new FormFile(new MemoryStream(upload), 0, upload.Length, "backupFile", "upload.mbkp")));
         Assert.Equal(["Smith"], await PersonLastNamesAsync());
     }
 
@@ -153,10 +150,10 @@ public sealed class BackupRestoreTests : IDisposable
         var shortPassword = await _valvoza.SendAsync(new InitOnDemandBackupCommand("short"));
         Assert.IsType<BackupRestoreConfigurationBadPasswordException>(shortPassword.Exception);
 
-        _valvoza.Synchronization.IsSynchronizationRunning = true;
+        _valvoza.Synchronization.RequestSynchronization(SynchronizationMode.Automatic);
         var duringSynchronization = await _valvoza.SendAsync(new InitOnDemandBackupCommand(Password));
         Assert.IsType<SynchronizationOngoingWhenTryingStartRestoreException>(duringSynchronization.Exception);
-        _valvoza.Synchronization.IsSynchronizationRunning = false;
+        _valvoza.Synchronization.ReleaseSynchronization(SynchronizationMode.Automatic);
 
         await using var scope = _valvoza.BeginRequest();
         var running = scope.Resolve<IBackupRestoreLock>();
@@ -202,8 +199,7 @@ public sealed class BackupRestoreTests : IDisposable
         Assert.True(await AutomaticBackupAsync());
         await CreatePersonAsync("Jones");
 
-        Ok(await _valvoza.SendAsync(new InitOnDemandRestoreFromNameCommand("new-password-2", "backup-2026-03-01_02_00_00.mbkp")));
-        await _valvoza.RunNextAsync();
+        await _valvoza.RunAsync(new InitOnDemandRestoreFromNameCommand("new-password-2", "backup-2026-03-01_02_00_00.mbkp"));
         Assert.Equal(["Smith"], await PersonLastNamesAsync());
     }
 
@@ -221,8 +217,7 @@ public sealed class BackupRestoreTests : IDisposable
 
     private async Task<string> OnDemandBackupAsync(string password = Password)
     {
-        Ok(await _valvoza.SendAsync(new InitOnDemandBackupCommand(password)));
-        await _valvoza.RunNextAsync();
+        Assert.Equal("OnDemandBackupSuccess", (await _valvoza.RunAsync(new InitOnDemandBackupCommand(password))).ActionType);
         return "backup-" + _valvoza.Clock.Now.ToString("yyyy-MM-dd_HH_mm_ss") + ".mbkp";
     }
 

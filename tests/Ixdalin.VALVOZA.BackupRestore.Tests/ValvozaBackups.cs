@@ -1,77 +1,44 @@
 using Autofac;
-using Autofac.Extensions.DependencyInjection;
-using Ixdalin.Ace.Authorization.Client.Extensions;
-using Ixdalin.VALVOZA.BackupRestore.Enums;
-using Ixdalin.VALVOZA.BackupRestore.Infrastructure.AutoMapper;
-using Ixdalin.VALVOZA.BackupRestore.Infrastructure.AutofacModules;
-using Ixdalin.VALVOZA.BackupRestore.Services;
-using Ixdalin.VALVOZA.Common.Facades;
-using Ixdalin.VALVOZA.Common.Infrastructure.AutofacModules;
-using Ixdalin.VALVOZA.Common.Models.BackupRestore;
+using Ixdalin.VALVOZA.BackupRestore.Models;
+using Ixdalin.VALVOZA.BackupRestore.Queries;
+using Ixdalin.VALVOZA.Common.Enums;
+using Ixdalin.VALVOZA.Common.Models;
 using Ixdalin.VALVOZA.Common.Models.Misc;
-using Ixdalin.VALVOZA.Common.Models.Synchronization.Enums;
 using Ixdalin.VALVOZA.Common.Providers;
 using Ixdalin.VALVOZA.Common.Services;
-using Ixdalin.VALVOZA.Domain.Infrastructure.AutofacModules;
-using Ixdalin.VALVOZA.Infrastructure;
+using Ixdalin.VALVOZA.Domain.Events.Synchronization;
 using Ixdalin.VALVOZA.Infrastructure.Cryptography;
-using Ixdalin.VALVOZA.Infrastructure.Infrastructure.AutofacModules;
 using Ixdalin.VALVOZA.Infrastructure.Models;
 using Ixdalin.VALVOZA.Infrastructure.Services;
+using Ixdalin.VALVOZA.Tests;
 using MediatR;
-using Microsoft.AspNetCore.Identity;
-using Microsoft.Data.Sqlite;
-using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.Logging;
+using Xunit;
 
 namespace Ixdalin.VALVOZA.BackupRestore.Tests;
 
 /// <summary>
-/// VALVOZA's back end as its start (020) joins backup/restore: Autofac with the domain, infrastructure,
-/// backup/restore and common modules, MediatR, the AutoMapper profile, the authorization client, over an
-/// in-memory SQLite database. The host's parts are given here: a licence (AMS would answer it; the tests
-/// begin behind the check), the version, a clock, no synchronization running, a pass-through column
-/// encryption (the real one is Windows DPAPI), an exception translator, and <see cref="RunNextAsync"/>, which does for one request
-/// what VALVOZA's background BackupRestoreService does for each.
+/// VALVOZA as its Program starts it (in-process, see <see cref="ValvozaFixture"/>), whose BackupRestoreService
+/// runs each backup or restore asked for and whose history event handlers write its history entry. Given
+/// here: a licence (AMS would answer it; the tests begin behind the check), the version, a clock and a
+/// pass-through column encryption (the real one is Windows DPAPI).
 /// </summary>
-public sealed class ValvozaBackups : IDisposable
+public sealed class ValvozaBackups : IAsyncLifetime
 {
-    private readonly SqliteConnection _connection = new("Data Source=:memory:");
-    private readonly AutofacServiceProvider _services;
+    private readonly TaskCompletionSource _startSynchronizationEnded = new(TaskCreationOptions.RunContinuationsAsynchronously);
+    private readonly ValvozaFixture _valvoza;
 
-    public ValvozaBackups()
+    public ValvozaBackups() => _valvoza = new ValvozaFixture
     {
-        _connection.Open();
-        Directory.CreateDirectory(Folder);
-
-        var services = new ServiceCollection();
-        services.AddLogging();
-        services.AddHttpContextAccessor();
-        services.AddMemoryCache();
-        services.AddAutoMapper(typeof(BackupRestoreProfile));
-        services.AddDbContext<VALVOZAContext>(options => options.UseSqlite(_connection));
-
-        var builder = new ContainerBuilder();
-        builder.Populate(services);
-        builder.RegisterAssemblyTypes(typeof(IMediator).Assembly).AsImplementedInterfaces();
-        builder.AddAmsAuthorizations();
-        builder.RegisterModule<DomainModule>();
-        builder.RegisterModule<InfrastructureModule>();
-        builder.RegisterModule<BackupRestoreModule>();
-        builder.RegisterModule<CommonModule>();
-        builder.RegisterType<PasswordHasher<string>>().As<IPasswordHasher<string>>();
-        builder.RegisterInstance(License).As<ILicensingService>();
-        builder.RegisterInstance(Version).As<IVersionProvider>();
-        builder.RegisterInstance(Clock).As<IDateTimeProvider>();
-        builder.RegisterInstance(Synchronization).As<ISynchronizationLock>();
-        builder.RegisterInstance(new PassThroughEncryption()).As<IEncryptionProvider>();
-        builder.RegisterInstance(new MessageTranslator()).As<IExceptionTranslator>();
-        _services = new AutofacServiceProvider(builder.Build());
-
-        using var scope = BeginRequest();
-        scope.Resolve<VALVOZAContext>().Database.EnsureCreated();
-    }
+        ConfigureContainer = container =>
+        {
+            container.RegisterInstance(new TestLicense()).As<ILicensingService>();
+            container.RegisterInstance(Version).As<IVersionProvider>();
+            container.RegisterInstance(Clock).As<IDateTimeProvider>();
+            container.RegisterInstance(new PassThroughEncryption()).As<IEncryptionProvider>();
+            container.RegisterInstance(new StartSynchronizationEnd(_startSynchronizationEnded)).As<INotificationHandler<SynchronizationProcessDomainEvent>>();
+        },
+    };
 
     public string Folder { get; } = Path.Combine(Path.GetTempPath(), "valvoza-backups-" + Guid.NewGuid().ToString("N"));
 
@@ -79,12 +46,24 @@ public sealed class ValvozaBackups : IDisposable
 
     public TestClock Clock { get; } = new();
 
-    public NoSynchronization Synchronization { get; } = new();
+    public ISynchronizationLock Synchronization => _valvoza.Factory.Services.GetRequiredService<ISynchronizationLock>();
 
-    private TestLicense License { get; } = new();
+    public async Task InitializeAsync()
+    {
+        Directory.CreateDirectory(Folder);
+        await _valvoza.InitializeAsync();
+        // A backup is refused while a synchronization runs, the one at start included.
+        await _startSynchronizationEnded.Task.WaitAsync(TimeSpan.FromSeconds(60));
+    }
+
+    public async Task DisposeAsync()
+    {
+        await _valvoza.DisposeAsync();
+        Directory.Delete(Folder, recursive: true);
+    }
 
     /// <summary>One scope stands for one request of the web service.</summary>
-    public ILifetimeScope BeginRequest() => _services.LifetimeScope.BeginLifetimeScope();
+    public ILifetimeScope BeginRequest() => _valvoza.Factory.Services.GetRequiredService<ILifetimeScope>().BeginLifetimeScope();
 
     public async Task<T> SendAsync<T>(IRequest<T> request)
     {
@@ -93,45 +72,31 @@ public sealed class ValvozaBackups : IDisposable
     }
 
     /// <summary>
-    /// Takes the request that a command handed to the notifier and runs it as VALVOZA's BackupRestoreService
-    /// does: checked by the action starter, under the backup/restore lock, with the lock's cancellation token.
+    /// Sends a backup or restore request (as the controllers do) and waits until VALVOZA's BackupRestoreService
+    /// has run it: its history entry is written and the backup/restore lock is free again.
     /// </summary>
-    public async Task RunNextAsync()
+    public async Task<BackupRestoreHistoryModel> RunAsync<T>(IRequest<T> job) where T : ResultModel
     {
-        var root = _services.LifetimeScope;
-        using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(10));
-        var bag = await root.Resolve<IBackupRestoreNotifier>().WaitAsync(timeout.Token);
-        await root.Resolve<IActionStarterFacade>().ValidateBackupRestoreAsync(bag, timeout.Token);
-        var backupRestoreLock = root.Resolve<IBackupRestoreLock>();
-        var state = root.Resolve<IBackupRestoreState>();
-        try
+        var before = (await HistoryAsync()).Select(x => x.HistoryId).ToList();
+        var sent = await SendAsync(job);
+        Assert.True(sent.ResultCode == ResultCode.Success, sent.Exception?.ToString());
+        var backupRestoreLock = _valvoza.Factory.Services.GetRequiredService<IBackupRestoreLock>();
+        for (var attempt = 0; attempt < 200; attempt++)
         {
-            await using var releaser = await backupRestoreLock.RequestAsync(bag, timeout.Token);
-            backupRestoreLock.UpdateCancellationToken(timeout.Token);
-            await using var scope = BeginRequest();
-            if (bag is BackupBag backup)
+            var entry = (await HistoryAsync()).FirstOrDefault(x => !before.Contains(x.HistoryId));
+            if (entry != null && !backupRestoreLock.IsRunning)
             {
-                state.Update(BackupRestoreMode.OnDemandBackup);
-                await scope.Resolve<IBackupService>().OnDemandBackupAsync(backup.Password, backup.UserContext?.UserName ?? string.Empty, backupRestoreLock.CancellationToken);
+                return entry;
             }
-            else if (bag is RestoreBag restore)
-            {
-                state.Update(BackupRestoreMode.Restore);
-                await scope.Resolve<IRestoreService>().RestoreAsync(restore.Password, restore.BackupFile, backupRestoreLock.CancellationToken);
-            }
+
+            await Task.Delay(50);
         }
-        finally
-        {
-            state.Clear();
-        }
+
+        throw new TimeoutException("VALVOZA's backup/restore service did not run the job.");
     }
 
-    public void Dispose()
-    {
-        _services.Dispose();
-        _connection.Dispose();
-        Directory.Delete(Folder, recursive: true);
-    }
+    private async Task<List<BackupRestoreHistoryModel>> HistoryAsync() =>
+        (await SendAsync(new GetBackupRestoreHistoryQuery(new NextCursor { PageSize = 1000 }))).Model.History;
 
     public sealed class TestVersion : IVersionProvider
     {
@@ -147,30 +112,19 @@ public sealed class ValvozaBackups : IDisposable
         public DateTimeOffset DateTimeOffsetUtcNow => Now;
     }
 
-    public sealed class NoSynchronization : ISynchronizationLock
+    private sealed class StartSynchronizationEnd(TaskCompletionSource ended) : INotificationHandler<SynchronizationProcessDomainEvent>
     {
-        public bool IsSynchronizationRunning { get; set; }
+        private bool _running;
 
-        public CancellationToken CancellationToken => CancellationToken.None;
-
-        public Task ListenToOnDemandSynchronizationAsync(CancellationToken cancellationToken) => Task.CompletedTask;
-
-        public void RequestSynchronization(SynchronizationMode mode) => IsSynchronizationRunning = true;
-
-        public void ReleaseSynchronization(SynchronizationMode mode) => IsSynchronizationRunning = false;
-
-        public (bool CanStart, TimeSpan? Delay) CanStartSynchronization(SynchronizationMode mode) => (!IsSynchronizationRunning, null);
-
-        public void UpdateCancellationToken(CancellationToken cancellationToken)
+        public Task Handle(SynchronizationProcessDomainEvent notification, CancellationToken cancellationToken)
         {
-        }
+            if (_running && notification.ProcessState == SynchronizationProcessState.Idle)
+            {
+                ended.TrySetResult();
+            }
 
-        public void CancelSynchronization(TimeSpan? delay = null)
-        {
-        }
-
-        public void Dispose()
-        {
+            _running = notification.ProcessState == SynchronizationProcessState.InProgress;
+            return Task.CompletedTask;
         }
     }
 
@@ -178,14 +132,6 @@ public sealed class ValvozaBackups : IDisposable
     {
         public Task<LicenseModel> GetLicenseAsync(CancellationToken cancellationToken) =>
             Task.FromResult(new LicenseModel { HasLicense = true, NumberOfDevices = 10, NumberOfUsers = 10 });
-    }
-
-    /// <summary>VALVOZA's own translator turns exceptions into operator texts; here the message is kept.</summary>
-    private sealed class MessageTranslator : IExceptionTranslator
-    {
-        public string GetTranslationResourceKey(Exception exception) => exception.GetType().Name;
-
-        public string Translate(Exception exception) => exception.Message;
     }
 
     private sealed class PassThroughEncryption : IEncryptionProvider

@@ -1,5 +1,4 @@
 using Autofac;
-using Ixdalin.VALVOZA.Common.Services;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceHistoryAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
@@ -8,8 +7,6 @@ using Ixdalin.VALVOZA.Domain.Models;
 using Ixdalin.VALVOZA.Domain.Services;
 using Ixdalin.VALVOZA.Synchronization.Commands;
 using Ixdalin.VALVOZA.Synchronization.Queries;
-using Microsoft.EntityFrameworkCore;
-using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Ixdalin.VALVOZA.Synchronization.Tests;
