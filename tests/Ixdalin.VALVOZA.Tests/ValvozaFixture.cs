@@ -97,7 +97,8 @@ public sealed class ValvozaFixture : IAsyncLifetime
         await Ams.DisposeAsync();
         await _identityServer.StopAsync();
         await _identityServer.DisposeAsync();
-        RabbitMqCtl("delete_vhost", _virtualHost);
+        // Not waited for: nothing uses the virtual host any more.
+        System.Diagnostics.Process.Start("rabbitmqctl", ["-q", "delete_vhost", _virtualHost]).Dispose();
         try
         {
             Directory.Delete(_folder, true);
