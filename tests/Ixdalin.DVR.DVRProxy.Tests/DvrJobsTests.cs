@@ -269,7 +269,7 @@ namespace Ixdalin.DVR.DVRProxy.Tests
             AlarmSink sink = new AlarmSink();
             alarmInput.AddEventSink(sink);
             relay.SwitchOn();
-            Assert.Contains("Relay Relay 1 On", dvr.Output);
+            WaitFor(() => dvr.Output.Contains("Relay Relay 1 On"));
             WaitFor(() => relay.status == RelayStatus.RelayStatus_On);
             WaitFor(() => sink.Last == AlarmInputStatus.AlarmInputStatus_On);
             relay.SwitchOff();
