@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -20,11 +19,6 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Application.UI.Tests
             CultureInfo.CurrentUICulture = new CultureInfo("sl-SI");
             try
             {
-                // the installation's licence list, one folder above the program's (read with "..\\" as on Windows)
-                var licenses = Path.Combine(Path.GetDirectoryName(typeof(AboutViewModel).Assembly.Location), "..", "Licenses");
-                Directory.CreateDirectory(licenses);
-                File.WriteAllText(Path.Combine(licenses, "FOSS-Licenses.txt"), "FOSS licences");
-
                 // registered as 036 Module registers the about page and its legal-text mappings
                 var builder = new ContainerBuilder();
                 builder.RegisterModule(new Foundation.Imp.Module());
