@@ -32,7 +32,7 @@ public sealed class ValvozaBackups : IAsyncLifetime
     {
         ConfigureContainer = container =>
         {
-            container.RegisterInstance(new TestLicense()).As<ILicensingService>();
+            container.RegisterInstance(new GrantedLicense()).As<ILicensingService>();
             container.RegisterInstance(Version).As<IVersionProvider>();
             container.RegisterInstance(Clock).As<IDateTimeProvider>();
             container.RegisterInstance(new PassThroughEncryption()).As<IEncryptionProvider>();
@@ -126,18 +126,5 @@ public sealed class ValvozaBackups : IAsyncLifetime
             _running = notification.ProcessState == SynchronizationProcessState.InProgress;
             return Task.CompletedTask;
         }
-    }
-
-    private sealed class TestLicense : ILicensingService
-    {
-        public Task<LicenseModel> GetLicenseAsync(CancellationToken cancellationToken) =>
-            Task.FromResult(new LicenseModel { HasLicense = true, NumberOfDevices = 10, NumberOfUsers = 10 });
-    }
-
-    private sealed class PassThroughEncryption : IEncryptionProvider
-    {
-        public string Encrypt(string dataToEncrypt) => dataToEncrypt;
-
-        public string Decrypt(string dataToDecrypt) => dataToDecrypt;
     }
 }

@@ -72,7 +72,7 @@ public sealed class SynchronizationWorld(int cooldownInMinutes = 0) : IAsyncLife
 
     private void ConfigureContainer(ContainerBuilder container)
     {
-        container.RegisterInstance(new Licensed()).As<ILicensingService>();
+        container.RegisterInstance(new GrantedLicense()).As<ILicensingService>();
         container.RegisterInstance(new PassThroughEncryption()).As<IEncryptionProvider>();
         container.RegisterInstance(new RoundEnd(_roundsEnded)).As<INotificationHandler<SynchronizationProcessDomainEvent>>();
         container.RegisterDecorator<ISynchronizationContextBuilder>((_, _, inner) => new WhileRunning(inner, () => _whileRunning?.Invoke() ?? Task.CompletedTask));
@@ -204,18 +204,5 @@ public sealed class SynchronizationWorld(int cooldownInMinutes = 0) : IAsyncLife
         public void Dispose()
         {
         }
-    }
-
-    private sealed class Licensed : ILicensingService
-    {
-        public Task<LicenseModel> GetLicenseAsync(CancellationToken cancellationToken) =>
-            Task.FromResult(new LicenseModel { HasLicense = true, NumberOfDevices = 10, NumberOfUsers = 100 });
-    }
-
-    private sealed class PassThroughEncryption : IEncryptionProvider
-    {
-        public string Encrypt(string dataToEncrypt) => dataToEncrypt;
-
-        public string Decrypt(string dataToDecrypt) => dataToDecrypt;
     }
 }

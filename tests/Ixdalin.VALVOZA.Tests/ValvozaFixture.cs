@@ -5,6 +5,9 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.AspNetCore.SignalR.Client;
+using Ixdalin.VALVOZA.Infrastructure.Cryptography;
+using Ixdalin.VALVOZA.Infrastructure.Models;
+using Ixdalin.VALVOZA.Infrastructure.Services;
 using Stubs.AmsResponder;
 using Xunit;
 
@@ -173,4 +176,19 @@ public sealed class ValvozaFixture : IAsyncLifetime
 public sealed class ValvozaCollection : ICollectionFixture<ValvozaFixture>
 {
     public const string Name = "VALVOZA";
+}
+
+/// <summary>A granted licence for the tests that begin behind VALVOZA's licence check (AMS grants none).</summary>
+internal sealed class GrantedLicense : ILicensingService
+{
+    public Task<LicenseModel> GetLicenseAsync(CancellationToken cancellationToken) =>
+        Task.FromResult(new LicenseModel { HasLicense = true, NumberOfDevices = 10, NumberOfUsers = 100 });
+}
+
+/// <summary>Column encryption without DPAPI (Windows only), as the design-time context factory does it.</summary>
+internal sealed class PassThroughEncryption : IEncryptionProvider
+{
+    public string Encrypt(string dataToEncrypt) => dataToEncrypt;
+
+    public string Decrypt(string dataToDecrypt) => dataToDecrypt;
 }
