@@ -44,9 +44,15 @@ namespace Ixdalin.Ace.Bootstrapper.Common
 			else
 			{
 				model.Initialize();
+				// A failed detect or plan ends in Done without apply; the wait ends there too.
+				model.PhaseChanged += delegate
+				{
+					if (model.CurrentPhase == BootstrapperApplicationModel.Phase.Done)
+					{
+						_applyCompletedEvent.Set();
+					}
+				};
 				model.StartDetectPhase();
-				// Silent runs block here until OnApplyComplete signals; if apply never completes,
-				// Run never returns.
 				_applyCompletedEvent.WaitOne();
 			}
 			model.Quit();

@@ -100,6 +100,18 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Tests
         }
 
         [Fact]
+        public void SilentRunQuitsWithTheCodeOfAFailedDetect()
+        {
+            var run = new EngineRun(LaunchAction.Install, Display.None, "MobileAccessSetup");
+            run.Engine.DetectStatus = unchecked((int)0x80070005);
+
+            run.RunSilently();
+
+            Assert.Equal(unchecked((int)0x80070005), run.Engine.ExitCode);
+            Assert.False(run.Engine.Applied);
+        }
+
+        [Fact]
         public void FullUiWaitsForTheWizardAfterDetect()
         {
             var run = new EngineRun(LaunchAction.Install, Display.Full, "MobileAccessSetup");

@@ -20,17 +20,20 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Tests
                 .WithUnskippableCorePackages()
                 .AsInstallSpecification();
             Model = new BootstrapperModel(Host, new DefaultInstallStrategy(spec), new DefaultBundleProvider());
-            Host.ApplyComplete += (sender, args) => _applied.Set();
             Model.PhaseChanged += (sender, args) =>
             {
                 if (Model.CurrentPhase == BootstrapperApplicationModel.Phase.Plan)
                 {
                     _planned.Set();
                 }
+                else if (Model.CurrentPhase == BootstrapperApplicationModel.Phase.Done)
+                {
+                    _done.Set();
+                }
             };
         }
 
-        private readonly ManualResetEventSlim _applied = new ManualResetEventSlim();
+        private readonly ManualResetEventSlim _done = new ManualResetEventSlim();
         private readonly ManualResetEventSlim _planned = new ManualResetEventSlim();
 
         public FakeEngine Engine { get; } = new FakeEngine();
@@ -40,14 +43,14 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Tests
         public BootstrapperModel Model { get; }
 
         /// <summary>
-        /// Silent run: command line, detect, plan, apply, quit.
+        /// Silent run: command line, detect, plan, apply, quit once the model is done.
         /// </summary>
         public EngineRun RunSilently(params string[] commandLineArgs)
         {
             Model.ApplyCommandLineArguments(commandLineArgs);
             Model.Initialize();
             Model.StartDetectPhase();
-            if (!_applied.Wait(TimeSpan.FromSeconds(10)))
+            if (!_done.Wait(TimeSpan.FromSeconds(10)))
             {
                 throw new TimeoutException(string.Join(Environment.NewLine, Engine.LogLines));
             }

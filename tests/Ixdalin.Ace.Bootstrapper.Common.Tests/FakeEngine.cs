@@ -29,6 +29,7 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Tests
         public ConcurrentQueue<string> LogLines { get; } = new ConcurrentQueue<string>();
         public LaunchAction? PlannedAction { get; private set; }
         public bool Applied { get; private set; }
+        public int DetectStatus { get; set; }
         public int ApplyStatus { get; set; }
         public int? ExitCode { get; private set; }
         public ManualResetEventSlim Quitted { get; } = new ManualResetEventSlim();
@@ -110,7 +111,7 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Tests
                     _application.OnDetectPackageComplete(package.Key, 0, package.Value);
                 }
 
-                _application.OnDetectComplete(0);
+                _application.OnDetectComplete(DetectStatus);
             });
         }
 
