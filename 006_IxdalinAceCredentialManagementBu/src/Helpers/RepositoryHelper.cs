@@ -57,7 +57,8 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Helpers
                 }
             }
         }
-            /// <summary>
+
+        /// <summary>
         /// First column of every row of the query, converted to T.
         /// </summary>
         public static async Task<List<T>> GetListAsync<T>(this SqlConnection sqlConnection, string sqlQuery, params SqlParameter[] parameters)
