@@ -9,7 +9,7 @@ namespace Ixdalin.Utilities.WindowsForms.Example
     /// <summary>
     /// A form with the IP address box (IPAddressTextBox) and the form-state saver (FormStateSaver,
     /// size, location and window state in LocalUserAppDataPath/AddressForm.xml). Type an address,
-    /// move or resize the form and close it (Enter, Escape or the close box): the address and the
+    /// move or resize the form and close it (Enter, Escape or Close): the address and the
     /// saved bounds are printed. The next start opens the form at those bounds. Away from Windows
     /// the box is shown without its border.
     /// </summary>
