@@ -203,12 +203,11 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
             if (!configDir.Contains(":"))
             {
                 // If it does not contain a colon it means, that it is a relative path and needs adding.
-                path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase), configDir);
+                path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), configDir);
             }
 
-            // CodeBase is a file URI, so the combined path is turned back into a local path
-            // through Uri. The size is in whole kilobytes: a 5,300,000-byte file gives 5175.
-            var info = new FileInfo(new Uri(Path.Combine(path, "ld_all_cfg_001.xml")).LocalPath);
+            // The size is in whole kilobytes: a 5,300,000-byte file gives 5175.
+            var info = new FileInfo(Path.Combine(path, "ld_all_cfg_001.xml"));
             return info.Length / 1024;
         }
 

@@ -45,8 +45,9 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor.Tests
         [Fact]
         public void PanelsAreListedAddedEditedRemovedAndTheSavedFileLoadsInTheOpcServer()
         {
+            // the shipped file as it is: its panel's config directory "Panel1" lies beside the editor
             var file = Path.Combine(Bin, "EditorSaved.xml");
-            var configDir = WriteStartParameters(file);
+            File.Copy(Path.Combine(Bin, "StartParameters.xml"), file, true);
             List<string> listed = null;
             var driver = new EditorDriver().ChooseFile(file);
             driver.Run(
@@ -61,7 +62,7 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor.Tests
                         driver.Find<TextBox>("tbUserName").Text = "000001";
                         driver.Find<TextBox>("tbPassword").Text = "123456";
                         driver.Find<TextBox>("tbRealtimePort").Text = "6792";
-                        driver.Find<TextBox>("tbConfigDir").Text = configDir;
+                        driver.Find<TextBox>("tbConfigDir").Text = "Panel1";
                         driver.Find<TextBox>("tbPanelName").Text = "Panel2";
                         EditorDriver.Menu(form, "addPanelToolStripMenuItem").PerformClick();
                         EditorDriver.Menu(form, "deletePanelToolStripMenuItem").PerformClick();
