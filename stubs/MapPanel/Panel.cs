@@ -26,6 +26,8 @@ namespace MapPanel
         /// <summary>Panel users: first field of the user record (its key) → the record as AddUser sent it.</summary>
         public readonly SortedDictionary<string, string> Users = new SortedDictionary<string, string>();
         public readonly object Sync = new object();
+        /// <summary>How far the panel's clock is from this machine's: SetSystemTime sets it, RequestSystemTime answers with it.</summary>
+        public TimeSpan TimeOffset;
 
         public Panel()
         {

@@ -223,10 +223,21 @@ namespace MapPanel
                         break;
                     case CommandTypes.RequestSystemTime:
                         {
-                            DateTime now = DateTime.Now;
+                            DateTime now = DateTime.Now + Panel.TimeOffset;
                             Write(stream, reply, B((byte)(now.Year >> 8), (byte)now.Year, (byte)now.Month, (byte)now.Day,
                                 (byte)now.Hour, (byte)now.Minute, (byte)now.Second));
                         }
+                        break;
+                    case CommandTypes.SetSystemTime:
+                        Panel.TimeOffset = new DateTime((d[0] << 8) | d[1], d[2], d[3], d[4], d[5], d[6]) - DateTime.Now;
+                        Console.WriteLine("Panel stand-in: system time set to {0:yyyy-MM-dd HH:mm:ss}", DateTime.Now + Panel.TimeOffset);
+                        break;
+                    case CommandTypes.RequestPendingAlarmStatus:
+                        // a point in alarm is a pending alarm: an alarm event each (066 decodes no reply of its own
+                        // to this request, so with no alarm nothing is sent)
+                        foreach (KeyValuePair<string, Panel.Point> point in Panel.Points)
+                            if (point.Value.LogicalState == (byte)LogicalStateTypes.Alarm)
+                                Write(stream, (ushort)(Reply | (ushort)EventMessageTypes.AlarmPoint), B((byte)ConditionTypes.Active), Part(d, 0, 8), Siid(point.Key));
                         break;
                     case CommandTypes.RequestAreaStatus:
                         {

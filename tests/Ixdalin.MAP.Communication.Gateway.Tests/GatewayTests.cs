@@ -75,6 +75,12 @@ namespace Ixdalin.MAP.Communication.Gateway.Tests
                 gateway.RequestPointStatus(session, ConnectionTests.Point);
                 Assert.Equal(ConnectionTests.Point, ((PointStatusReceivedEventArgs)listener.Next("OnPointStatusReceived")).Status.SIID);
 
+                // the panel keeps the time it is set to
+                gateway.SetSystemTime(session, new DateTime(2026, 5, 1, 10, 0, 0));
+                gateway.RequestSystemTime(session);
+                Assert.InRange(((SystemTimeReceivedEventArgs)listener.Next("OnSystemTimeReceived")).Timestamp,
+                    new DateTime(2026, 5, 1, 10, 0, 0), new DateTime(2026, 5, 1, 10, 1, 0));
+
                 gateway.EndSession(session);
             }
         }

@@ -61,6 +61,13 @@ namespace Ixdalin.MAP.OPC.Server.Tests
                 from = host.Send("command Panel1.Panel1 Disarm");
                 host.WaitFor("DA Panel1.Area1 = 7", from);
                 Assert.Equal(0, panel.Panel.Areas[Panel.Key(Panel.Area1)].ArmingState);
+
+                // underscore = space; the panel keeps the time it is set to
+                from = host.Send("command Panel1.Panel1 SetTime Time=2026-05-01_10:00:00");
+                host.WaitFor("COMMAND Panel1.Panel1 SetTime passed", from);
+                for (int i = 0; i < 50 && panel.Panel.TimeOffset == System.TimeSpan.Zero; i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.InRange(System.DateTime.Now + panel.Panel.TimeOffset, new System.DateTime(2026, 5, 1, 10, 0, 0), new System.DateTime(2026, 5, 1, 10, 1, 0));
             }
         }
     }
