@@ -34,8 +34,20 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Application.UI
         private void OnOpenedProjectsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             PropertyChanged(this, new PropertyChangedEventArgs(nameof(CurrentProject)));
+            // Navigating to an opened project (the start page's return to project, opening it
+            // again) shows this page.
+            foreach (Project project in e.OldItems ?? new Project[0])
+            {
+                _navigation.Unregister(project);
+            }
+
             if (e.Action == NotifyCollectionChangedAction.Add)
             {
+                foreach (Project project in e.NewItems)
+                {
+                    _navigation.Register(project, () => _navigation.Navigate(this));
+                }
+
                 _navigation.Navigate(this);
             }
         }

@@ -33,6 +33,11 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Application.UI.Tests
 
                 Assert.Same(page, currentPage);
                 Assert.Same(project, page.CurrentProject.DomainProjectHandler);
+
+                // opening the opened project again (from another page) brings its page back
+                currentPage = null;
+                container.Resolve<IProjectService>().Open(page.CurrentProject.Descriptor);
+                Assert.Same(page, currentPage);
             }
         }
 
