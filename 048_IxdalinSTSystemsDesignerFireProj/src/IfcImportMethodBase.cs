@@ -108,7 +108,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 {
                     throw new InputDistributionException(string.Format(
                         Resources.DistributionProductNotSupportedMessage,
-                        _fileImportFailed));
+                        _fileImportFailed,
+                        dev.PrimaryProductCtn));
                 }
 
                 totalDevices += dev.Quantity;

@@ -476,6 +476,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 Assert.Null(imported);
                 var error = _container.Resolve<IErrorProvider>().ErrorsCollection.Single();
                 Assert.Equal(string.Format(TextResources.Resources.DistributionProductNotSupportedMessage, _scope.Resolve<ILocalizationService>().GetValue("FileImportFailed"), "FDX-999"), error.Message);
+                Assert.Contains("FDX-999", error.Message);
                 Assert.True(error.Type.HasFlag(ErrorTypes.BlockingError));
             }
             finally
