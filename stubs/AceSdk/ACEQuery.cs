@@ -69,6 +69,9 @@ public class ACEQuery : IDisposable
             return logged;
         if (string.IsNullOrWhiteSpace(query))
             return API_RETURN_CODES_CS.API_RC_INVALID_PARAMS;
+        var top = Regex.Match(query, @"^\s*SELECT\s+TOP\s+(\d+)\s", RegexOptions.IgnoreCase);
+        if (top.Success)
+            query = "SELECT " + query.Substring(top.Length) + " LIMIT " + top.Groups[1].Value;
         return Run(query);
     }
 

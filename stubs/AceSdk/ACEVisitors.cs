@@ -89,12 +89,13 @@ public class ACEVisitors : ACEPersons
 
     private void WriteVisit(bool stamp)
     {
-        AceDatabase.Execute("UPDATE PERSONS SET PHONEPRIVATE = @phone WHERE PERSID = @id", ("@id", personId), ("@phone", PHONEPRIVATE));
-        AceDatabase.Execute(@"UPDATE VISITORS SET LOCATION = @loc, NATIONALITY = @nat, ACTIVITY = @act, PASSPORTNO = @pass, REASON = @reason,
+        AceDatabase.Execute("UPDATE PERSONS SET PHONEPRIVATE = @phone, NATIONALITY = @nat, ACTIVITY = @act WHERE PERSID = @id", ("@id", personId),
+            ("@phone", PHONEPRIVATE), ("@nat", NATIONALITY), ("@act", ACTIVITY));
+        AceDatabase.Execute(@"UPDATE VISITORS SET LOCATION = @loc, PASSPORTNO = @pass, REASON = @reason,
             IDENTIFIEDBY = @idby, IDENTPAPER = @paper, IDVALIDUNTIL = @valid, EXTOPENTIME = @ext, ARRIVALDATE = @arr, DEPARTDATE = @dep,
             ARRIVALEXPECTED = @arrexp, DEPARTEXPECTED = @depexp, ATTENDANTID = @att, VISITEDPID = @visited, AUTHFROM = @from, AUTHUNTIL = @until,
             DATEUPDATED = CASE WHEN @stamp THEN @now ELSE DATEUPDATED END WHERE PERSID = @id",
-            ("@id", personId), ("@loc", LOCATION), ("@nat", NATIONALITY), ("@act", ACTIVITY), ("@pass", PASSPORTNO), ("@reason", REASON),
+            ("@id", personId), ("@loc", LOCATION), ("@pass", PASSPORTNO), ("@reason", REASON),
             ("@idby", (int)IDENTIFIEDBY), ("@paper", IDENTPAPER), ("@valid", DateText(IDVALIDUNTIL)), ("@ext", EXTOPENTIME?.m_bValue == true ? 1 : 0),
             ("@arr", Time(ARRIVALDATE)), ("@dep", Time(DEPARTDATE)), ("@arrexp", Time(ARRIVALEXPECTED)), ("@depexp", Time(DEPARTEXPECTED)),
             ("@att", ATTENDANTID), ("@visited", VISITEDPID), ("@from", AUTHFROM.HasValue ? Time(AUTHFROM.Value) : null),
