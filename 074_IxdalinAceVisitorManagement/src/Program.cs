@@ -54,6 +54,7 @@ services.AddScoped<IMobileAccessSender, IxdalinMobileAccessSender>();
 services.AddScoped<INotificationService, NotificationService>();
 services.AddScoped<IRetentionPolicy, AnonymizationRetentionPolicy>();
 services.AddHostedService<WorkerSync>();
+services.AddHostedService<Worker>();
 
 services.AddAuthentication(JwtBearerDefaults.AuthenticationScheme)
     .AddJwtBearer(options =>

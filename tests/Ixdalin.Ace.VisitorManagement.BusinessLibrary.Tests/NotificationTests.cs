@@ -1,6 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services;
 using Ixdalin.Ace.VisitorManagement.Data;
@@ -17,51 +14,13 @@ public class NotificationTests : IDisposable
 
     public void Dispose() => db.Dispose();
 
-    /// <summary>A one-message SMTP server on 127.0.0.1: answers the dialogue and keeps the message data.</summary>
-    private static (int Port, Task<string> Message) StartSmtpServer()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        var message = Task.Run(async () =>
-        {
-            using var client = await listener.AcceptTcpClientAsync();
-            listener.Stop();
-            using var stream = client.GetStream();
-            var reader = new StreamReader(stream, Encoding.ASCII);
-            var writer = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true };
-            await writer.WriteLineAsync("220 localhost");
-            var data = new StringBuilder();
-            string line;
-            while ((line = await reader.ReadLineAsync()) != null)
-            {
-                var command = line.Split(' ')[0].ToUpperInvariant();
-                if (command == "DATA")
-                {
-                    await writer.WriteLineAsync("354 go on");
-                    while ((line = await reader.ReadLineAsync()) != "." && line != null)
-                        data.AppendLine(line);
-                    await writer.WriteLineAsync("250 queued");
-                }
-                else if (command == "QUIT")
-                {
-                    await writer.WriteLineAsync("221 bye");
-                    break;
-                }
-                else
-                    await writer.WriteLineAsync("250 OK");
-            }
-            return data.ToString();
-        });
-        return (((IPEndPoint)listener.LocalEndpoint).Port, message);
-    }
-
     [Fact]
     public async Task PendingCardsAreMailedToTheAdministrators()
     {
         var folder = Path.Combine(AppContext.BaseDirectory, "ClientApp", "build", "static_files");
         Directory.CreateDirectory(folder);
         System.IO.File.WriteAllText(Path.Combine(folder, "InformAboutPendingCards.html"), "<p>Cards not returned:</p>{{ListOfVisit}}");
-        var (port, message) = StartSmtpServer();
+        var (port, message) = Ixdalin.Ace.VisitorManagement.Tests.SmtpCatcher.Start();
         using (var context = db.NewContext())
         {
             foreach (var (key, value) in new[] { ("SmtpServer", "127.0.0.1"), ("SmtpPort", port.ToString()), ("SmtpSecureConnectionType", "None"), ("SmtpSender", "vm@example.com") })

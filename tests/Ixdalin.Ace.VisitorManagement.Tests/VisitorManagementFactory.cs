@@ -5,7 +5,10 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Ixdalin.Ace.VisitorManagement.Data;
+using Ixdalin.Ace.VisitorManagement.Data.Models;
 using Microsoft.AspNetCore.TestHost;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
@@ -20,11 +23,17 @@ namespace Ixdalin.Ace.VisitorManagement.Tests;
 /// </summary>
 public sealed class VisitorManagementFactory : WebApplicationFactory<Program>
 {
-    /// <summary>One visitor in the engine, changed recently: what WorkerSync's first pass picks up.</summary>
+    /// <summary>Two visitors of class V in the engine, changed recently: what WorkerSync's first pass picks up.
+    /// W1 is already known to Visitor Management under an older name (<see cref="SeedDatabase"/>).</summary>
     public static readonly string AceSeed = $@"
-INSERT INTO PERSONS (PERSID, PERSCLASS, FIRSTNAME, LASTNAME, EMAIL, DATECREATED) VALUES ('00000000000000V1', 'V', 'Vera', 'Visitor', 'vera@example.com', '{DateTime.UtcNow:yyyy-MM-dd HH:mm:ss}');
-INSERT INTO ACPERSONS (PERSID, DATECREATED) VALUES ('00000000000000V1', '{DateTime.UtcNow:yyyy-MM-dd HH:mm:ss}');
-INSERT INTO VISITORS (VISID, PERSID, REASON, LOCATION, DATECREATED) VALUES ('00000000000000W1', '00000000000000V1', 'Meeting', 'Lobby', '{DateTime.UtcNow:yyyy-MM-dd HH:mm:ss}');";
+INSERT INTO PERSONS (PERSID, PERSCLASS, PERSCLASSID, FIRSTNAME, LASTNAME, EMAIL, DATECREATED) VALUES ('00000000000000V1', 'V', '00000000000000F1', 'Vera', 'Visitor', 'vera@example.com', '{DateTime.UtcNow:yyyy-MM-dd HH:mm:ss}');
+INSERT INTO PERSONS (PERSID, PERSCLASS, PERSCLASSID, FIRSTNAME, LASTNAME, EMAIL, DATECREATED) VALUES ('00000000000000V2', 'V', '00000000000000F1', 'Nora', 'New', 'nora@example.com', '{DateTime.UtcNow:yyyy-MM-dd HH:mm:ss}');
+INSERT INTO ACPERSONS (PERSID, DATECREATED) VALUES ('00000000000000V1', '{DateTime.UtcNow:yyyy-MM-dd HH:mm:ss}'), ('00000000000000V2', '{DateTime.UtcNow:yyyy-MM-dd HH:mm:ss}');
+INSERT INTO VISITORS (VISID, PERSID, REASON, LOCATION, DATECREATED) VALUES ('00000000000000W1', '00000000000000V1', 'Meeting', 'Lobby', '{DateTime.UtcNow:yyyy-MM-dd HH:mm:ss}'),
+  ('00000000000000W2', '00000000000000V2', 'Delivery', 'Gate', '{DateTime.UtcNow:yyyy-MM-dd HH:mm:ss}');";
+
+    /// <summary>The mail of the pending-cards notification, caught by a local SMTP server (no password set).</summary>
+    public Task<string> Mail { get; }
 
     private readonly string databaseFile = Path.Combine(Path.GetTempPath(), $"vm-test-{Guid.NewGuid():N}.sqlite");
     private readonly WebApplication tokenServer;
@@ -32,7 +41,7 @@ INSERT INTO VISITORS (VISID, PERSID, REASON, LOCATION, DATECREATED) VALUES ('000
     public VisitorManagementFactory()
     {
         string seedFile = Path.Combine(Path.GetTempPath(), $"ace-seed-{Guid.NewGuid():N}.sql");
-        File.WriteAllText(seedFile, AceSeed);
+        System.IO.File.WriteAllText(seedFile, AceSeed);
         Environment.SetEnvironmentVariable("ACESDK_SEED_SQL", seedFile);
 
         // Discovery, an empty key set and a password-grant token endpoint: what the engine log-in
@@ -55,6 +64,31 @@ INSERT INTO VISITORS (VISID, PERSID, REASON, LOCATION, DATECREATED) VALUES ('000
                 : Results.Json(new Dictionary<string, object> { ["error"] = "invalid_grant" }, statusCode: 400);
         });
         tokenServer.StartAsync().GetAwaiter().GetResult();
+        (int smtpPort, Mail) = SmtpCatcher.Start();
+        SeedDatabase(smtpPort);
+    }
+
+    /// <summary>
+    /// The Visitor Management database before the start: visitor W1 under an older name, in the house with card 4711
+    /// past its expected departure; SMTP settings and the pending-cards notification; visitor W9 (gone from the engine)
+    /// whose only visit ended two years ago, past the retention period (365 days).
+    /// </summary>
+    private void SeedDatabase(int smtpPort)
+    {
+        using var context = new VMContext(new DbContextOptionsBuilder<VMContext>().UseSqlite($"Data Source={databaseFile}").Options, null);
+        context.Database.EnsureCreated();
+        foreach (var (key, value) in new[] { ("SmtpServer", "127.0.0.1"), ("SmtpPort", smtpPort.ToString()), ("SmtpSecureConnectionType", "None"), ("SmtpSender", "vm@example.com") })
+            context.ConfigurationSystems.Single(c => c.Group == "general" && c.Key == key).Value = value;
+        var notification = context.Notifications.Single(n => n.NotificationID == ConfigurationHelper.NotificationTypes_PendingCards);
+        notification.IsEnable = true;
+        notification.Emails = "admin@example.com";
+        var now = DateTimeOffset.Now;
+        var known = new Visit { VisitID = Guid.NewGuid(), CreationDate = now.AddDays(-1), UpdateDate = now.AddDays(-1), StatusInOutID = 1, ExpArrival = now.AddDays(-1), ExpDeparture = now.AddHours(-2),
+            Visitor = new Visitor { VisitorID = Guid.NewGuid(), ACEVisitorID = "00000000000000W1", FirstName = "Old", LastName = "Name", Email = "old@example.com" } };
+        context.VisitCards.Add(new VisitCard { VisitCardID = Guid.NewGuid(), Visit = known, IsActive = true, CreationDate = now.AddDays(-1), Card = new Card { CardID = Guid.NewGuid(), Number = "4711" } });
+        context.Visits.Add(new Visit { VisitID = Guid.NewGuid(), CreationDate = now.AddDays(-731), UpdateDate = now.AddDays(-730), StatusInOutID = 3, ExpArrival = now.AddDays(-731), ExpDeparture = now.AddDays(-730),
+            Visitor = new Visitor { VisitorID = Guid.NewGuid(), ACEVisitorID = "00000000000000W9", FirstName = "Olga", LastName = "Oldvisit", Email = "olga@example.com" } });
+        context.SaveChanges();
     }
 
     protected override void ConfigureWebHost(IWebHostBuilder builder)

@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.Common;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.Data;
@@ -108,18 +109,37 @@ public class VisitorManagementTests : IClassFixture<VisitorManagementFactory>
     }
 
     [Fact]
-    public async Task WorkerSync_FirstPass_ReadsTheEngineVisitors_AndStoresTheSyncTime()
+    public async Task WorkerSync_FirstPass_UpdatesTheKnownVisitorFromTheEngine_AndStoresTheSyncTime()
     {
         factory.CreateClient();
         var deadline = DateTime.UtcNow.AddSeconds(30);
         while (!factory.Logs.Lines.Any(l => l.Contains("[WorkerSync] Worker Sync - processes done")) && DateTime.UtcNow < deadline)
             await Task.Delay(100);
 
-        Assert.True(factory.Logs.Lines.Any(l => l.Contains("[WorkerSync] Number of visitors: 1")), string.Join("\n", factory.Logs.Lines.Where(l => l.Contains("WorkerSync") || l.Contains("ACE"))));
+        Assert.True(factory.Logs.Lines.Any(l => l.Contains("[WorkerSync] Number of visitors: 2")), string.Join("\n", factory.Logs.Lines.Where(l => l.Contains("WorkerSync") || l.Contains("ACE"))));
         Assert.DoesNotContain(factory.Logs.Lines, l => l.Contains("WorkerSync") && l.Contains("Exception"));
+        Assert.DoesNotContain(factory.Logs.Lines, l => l.Contains("eQueryFailed"));
         using var scope = factory.Services.CreateScope();
         var context = scope.ServiceProvider.GetRequiredService<VMContext>();
+        var known = await context.Visitors.SingleAsync(v => v.ACEVisitorID == "00000000000000W1");
+        Assert.Equal(("Vera", "Visitor", "vera@example.com"), (known.FirstName, known.LastName, known.Email));
         var settings = await context.Settings.ToListAsync();
         Assert.Contains(settings, s => s.SettingID == new Guid("0BBB1C5C-665A-4A44-A420-7538F0AB849D"));
+        var engineVisitor = await scope.ServiceProvider.GetRequiredService<IAceService>().GetVisitorAsync("00000000000000W2");
+        Assert.Equal("Nora", engineVisitor.Model.FirstName);
+    }
+
+    [Fact]
+    public async Task Worker_MailsThePendingCards_AndAnonymisesTheOldVisitor()
+    {
+        factory.CreateClient();
+
+        var mail = await factory.Mail.WaitAsync(TimeSpan.FromSeconds(30));
+
+        Assert.Contains("admin@example.com", mail);
+        Assert.Contains("4711", mail);
+        using var scope = factory.Services.CreateScope();
+        var old = await scope.ServiceProvider.GetRequiredService<VMContext>().Visitors.SingleAsync(v => v.ACEVisitorID == "00000000000000W9");
+        Assert.Equal(("****", "****", "****"), (old.FirstName, old.LastName, old.Email));
     }
 }
