@@ -73,9 +73,9 @@ public class MockDevicesJobsTests : IClassFixture<MockDevicesHost>
         Assert.False(hub.Results.ContainsKey("errorResult"));
         var fields = hub.Results["analyzeResult"].Deserialize<List<ScanDataField>>(Json);
         Assert.Contains(fields, x => x.FieldId == ScanDataFieldId.Surname && x.Value == "ERIKSSON");
-        // Connected is sent as the older Waiting (2); a finished scan ends with Disconnected (7).
-        Assert.Contains(2, hub.States);
-        Assert.Equal(7, hub.States.Last());
+        // In the older numbers: Connected (connecting), Waiting (ready), Scanning, Analyzing, Waiting, None (the reader's
+        // Disconnected), then the hub's Disconnected (7) after the data.
+        Assert.Equal(new[] { 1, 2, 3, 5, 2, 0, 7 }, hub.States);
     }
 
     [Fact]

@@ -108,18 +108,17 @@ namespace Ixdalin.Ace.PeripheralDeviceAddon.Hardware.Hubs
         }
 
         /// <summary>
-        /// Several scanner states map to one old state. For example, Connected and Authenticated
-        /// both become Waiting. Unlisted states become None.
+        /// Connecting becomes the old Connected and Connected (reader ready) the old Waiting.
+        /// Unlisted states (Disconnected) become None: the hub sends Disconnected itself, after the data.
         /// </summary>
         private static OldScannerState ConvertScannerState(Scanner.Models.ScannerState state)
         {
             return state switch
             {
                 Scanner.Models.ScannerState.Connected => OldScannerState.Waiting,
-                Scanner.Models.ScannerState.Authenticated => OldScannerState.Waiting,
-                Scanner.Models.ScannerState.DocumentReadAccepted => OldScannerState.Connected,
-                Scanner.Models.ScannerState.ImageTransferred => OldScannerState.Scanning,
-                Scanner.Models.ScannerState.TextTransferred => OldScannerState.Analyzing,
+                Scanner.Models.ScannerState.Connecting => OldScannerState.Connected,
+                Scanner.Models.ScannerState.Scanning => OldScannerState.Scanning,
+                Scanner.Models.ScannerState.Analyzing => OldScannerState.Analyzing,
                 _ => OldScannerState.None,
             };
         }

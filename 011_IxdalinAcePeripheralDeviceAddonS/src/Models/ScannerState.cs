@@ -10,8 +10,4 @@ public enum ScannerState
     Connected,
     Scanning,
     Analyzing,
-    Authenticated,
-    DocumentReadAccepted,
-    ImageTransferred,
-    TextTransferred,
 }
