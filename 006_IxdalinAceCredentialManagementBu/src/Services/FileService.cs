@@ -117,9 +117,9 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
                 using var transactionScope = new TransactionScope(TransactionScopeAsyncFlowOption.Enabled);
                 // The insert into DeletedFiles runs before the delete while the rows still exist,
                 // so every deleted FileID gets a log row. The ids parameter is a table built from
-                // the list.
+                // the list, of the table type dbo.ids (081 migration AddFileRetentionTables).
                 var res = await ((SqlConnection)dbContext.Database.GetDbConnection()).ExecuteSqlScalarAsync<int>($"INSERT into dbo.DeletedFiles(DeleteDate,FileID) SELECT getdate(), FileID FROM dbo.Files WHERE FileID In (Select FileID From @ids);DELETE FROM dbo.Files WHERE FileID In (Select FileID From @ids);",
-                    new SqlParameter("ids", DbConvertHelper.List2DataTable(ids, "ids")));
+                    new SqlParameter("ids", DbConvertHelper.List2DataTable(ids, "ids")) { TypeName = "dbo.ids" });
 
                 // The scope commits only when the scalar result is positive; otherwise the batch
                 // is discarded.
