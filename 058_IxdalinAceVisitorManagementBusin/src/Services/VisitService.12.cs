@@ -1,6 +1,14 @@
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.BusinessLogics;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Exceptions;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Handles;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Employees;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.WorkOrder;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Repositories;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Utilities;
+using Ixdalin.Ace.VisitorManagement.Common.Constants;
 using Ixdalin.Ace.VisitorManagement.Common.Models;
 using Ixdalin.Ace.VisitorManagement.Data.Models;
 using DocumentFormat.OpenXml.EMMA;
@@ -17,14 +25,29 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visitors;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Access;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Document;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Schedulers;
+using static TimeZoneConverter.Database.CldrDatabase;
+using OfficeOpenXml;
+using OfficeOpenXml.FormulaParsing.Utilities;
 using Microsoft.AspNetCore.Http;
+using Ixdalin.Ace.VisitorManagement.Common.Extensions;
 using System.Buffers;
 using Microsoft.AspNetCore.Routing;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.BusinessLinqs;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Security;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Calendar;
 using Microsoft.AspNetCore.SignalR;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Hubs;
 using System.Threading.Channels;
+using EnumHelper = Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers.EnumHelper;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Notifies;
 using IdentityModel;
 
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Portal.Visits;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 {
