@@ -21,29 +21,10 @@ internal sealed class LicensingMiddleware : IMiddleware
         _exceptionTranslator = exceptionTranslator ?? throw new ArgumentNullException(nameof(exceptionTranslator));
     }
 
-    /// <summary>
-    /// What the web app needs before it can show anything, the licence refusal included: the
-    /// sign-in settings, the user, the languages and the system information, and the hubs that
-    /// push changes. Every other API path needs the licence.
-    /// </summary>
-    private static readonly PathString[] _pathsWithoutLicense =
-    [
-        "/api/Misc",
-        "/api/syncHub",
-        "/api/changesHub",
-        "/api/backupRestoreHub",
-    ];
-
     public async Task InvokeAsync(HttpContext context, RequestDelegate next)
     {
         ArgumentNullException.ThrowIfNull(context);
         ArgumentNullException.ThrowIfNull(next);
-
-        if (_pathsWithoutLicense.Any(path => context.Request.Path.StartsWithSegments(path, StringComparison.OrdinalIgnoreCase)))
-        {
-            await next(context);
-            return;
-        }
 
         var license = await _licensingService.GetLicenseAsync(context.RequestAborted);
         if (license.HasLicense)
