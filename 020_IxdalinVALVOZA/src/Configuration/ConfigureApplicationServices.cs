@@ -16,7 +16,10 @@ namespace Ixdalin.VALVOZA.Configuration
 		internal static WebApplicationBuilder AddApplicationServices(this WebApplicationBuilder appBuilder)
 		{
 			appBuilder.Services
-				.AddControllersWithViews()
+				// The nullable annotations are for the compiler only: model binding does not require a
+				// non-nullable reference property or parameter (a create request's ACEPersonID, a first
+				// page's cursor), which the validators expect to be null.
+				.AddControllersWithViews(options => options.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true)
 				.AddNewtonsoftJson(options =>
 				{
 					// Object cycles are cut off instead of throwing during serialization, so
