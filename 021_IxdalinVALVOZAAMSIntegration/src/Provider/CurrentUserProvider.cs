@@ -3,6 +3,7 @@ using System.Security.Claims;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Http.Features;
 using Newtonsoft.Json;
+using Ixdalin.Ace.Authorization.Client.ClaimTypes;
 using Ixdalin.VALVOZA.Common.Enums;
 
 namespace Ixdalin.VALVOZA.AMS.Integration.Provider
@@ -39,13 +40,13 @@ namespace Ixdalin.VALVOZA.AMS.Integration.Provider
         }
 
         [JsonIgnore]
-        public string? Username => _user?.FindFirst(f => f.Type == "http://dalrilin.com/claims/username")?.Value;
+        public string? Username => _user?.FindFirst(f => f.Type == GeneralClaimTypes.UserName)?.Value;
 
         [JsonIgnore]
-        public string? ACEUserID => _user?.FindFirst(f => f.Type == "http://dalrilin.com/claims/userid")?.Value;
+        public string? ACEUserID => _user?.FindFirst(f => f.Type == GeneralClaimTypes.UserId)?.Value;
 
         [JsonIgnore]
-        public string? ACEPersonID => _user?.FindFirst(f => f.Type == "http://dalrilin.com/claims/personid")?.Value;
+        public string? ACEPersonID => _user?.FindFirst(f => f.Type == GeneralClaimTypes.PersonId)?.Value;
 
         public string? LastName => _user?.FindFirst(f => f.Type == ClaimTypes.Surname)?.Value;
 
@@ -63,11 +64,11 @@ namespace Ixdalin.VALVOZA.AMS.Integration.Provider
                     .Select(x => x.Type)
                     .ToArray() ?? Array.Empty<string>();
 
-                return mmumClaims.Contains("http://dalrilin.com/claims/mmum_administrator")
+                return mmumClaims.Contains(MapMultiUserManagementClaimTypes.Administrator)
                     ? VALVOZA.Common.Enums.UserRole.Administrator
-                    : mmumClaims.Contains("http://dalrilin.com/claims/mmum_controlroom")
+                    : mmumClaims.Contains(MapMultiUserManagementClaimTypes.ControlRoom)
                         ? VALVOZA.Common.Enums.UserRole.ControlRoom
-                        : mmumClaims.Contains("http://dalrilin.com/claims/mmum_operator")
+                        : mmumClaims.Contains(MapMultiUserManagementClaimTypes.Operator)
                             ? VALVOZA.Common.Enums.UserRole.Operator
                             : null;
             }
