@@ -4,7 +4,6 @@
 
 namespace Ixdalin.VALVOZA.MAP5000.Client
 {
-	[System.CodeDom.Compiler.GeneratedCode("NSwag", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
 	public partial class Map5000GeneratedClient : IMap5000GeneratedClient
 	{
 		private readonly System.Net.Http.HttpClient _httpClient;
