@@ -1,5 +1,6 @@
 using System.Net.Http.Headers;
 using System.Text.Json;
+using Autofac;
 using MassTransit;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -20,7 +21,7 @@ namespace Ixdalin.VALVOZA.Tests;
 /// RabbitMQ virtual host of its own (made with rabbitmqctl, removed at the end), so no other test's
 /// responder or consumer answers its messages.
 /// </summary>
-public sealed class ValvozaFixture : IAsyncLifetime
+public class ValvozaFixture : IAsyncLifetime
 {
     private readonly string _virtualHost = "valvoza-tests-" + Guid.NewGuid().ToString("N")[..8];
     public const string AdministratorClaim = "http://boschsecurity.com/claims/mmum_administrator";
@@ -56,6 +57,7 @@ public sealed class ValvozaFixture : IAsyncLifetime
             "--Clients:0:ClientId=mumapiClient", "--Clients:0:AllowedGrantTypes:0=password", "--Clients:0:AllowedScopes:0=mumapi",
             "--Users:0:Username=admin", "--Users:0:Password=admin-secret",
             $"--Users:0:Claims:0:Type={AdministratorClaim}", "--Users:0:Claims:0:Value=True",
+            "--Users:0:Claims:1:Type=given_name", "--Users:0:Claims:1:Value=Ada", "--Users:0:Claims:2:Type=family_name", "--Users:0:Claims:2:Value=Admin",
         });
         await _identityServer.StartAsync();
         Authority = _identityServer.Urls.First();
@@ -172,8 +174,18 @@ public sealed class ValvozaFixture : IAsyncLifetime
             .Build();
 }
 
+/// <summary>VALVOZA behind the tests' own granted licence (AMS grants none).</summary>
+public sealed class LicensedValvozaFixture : ValvozaFixture
+{
+    public LicensedValvozaFixture() => ConfigureContainer = container =>
+    {
+        container.RegisterInstance(new GrantedLicense()).As<ILicensingService>();
+        container.RegisterInstance(new PassThroughEncryption()).As<IEncryptionProvider>();
+    };
+}
+
 [CollectionDefinition(Name)]
-public sealed class ValvozaCollection : ICollectionFixture<ValvozaFixture>
+public sealed class ValvozaCollection : ICollectionFixture<LicensedValvozaFixture>
 {
     public const string Name = "VALVOZA";
 }

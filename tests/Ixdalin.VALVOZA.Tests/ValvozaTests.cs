@@ -24,21 +24,8 @@ using Xunit;
 namespace Ixdalin.VALVOZA.Tests;
 
 [Collection(ValvozaCollection.Name)]
-public sealed class ValvozaTests(ValvozaFixture fixture)
+public sealed class ValvozaTests(LicensedValvozaFixture fixture)
 {
-    [Fact]
-    public async Task Resources_are_served_without_token_and_without_licence()
-    {
-        var client = fixture.Factory.CreateClient();
-
-        var response = await client.GetAsync("api/Resources/GetResources/de-DE");
-
-        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-        using var json = JsonDocument.Parse(await response.Content.ReadAsStringAsync());
-        Assert.Equal("License", json.RootElement.GetProperty("Error_License").GetString());
-        Assert.True(json.RootElement.TryGetProperty("FileVersion", out _));
-    }
-
     [Fact]
     public async Task Misc_gives_identity_server_user_languages_and_system_information()
     {
@@ -49,6 +36,8 @@ public sealed class ValvozaTests(ValvozaFixture fixture)
         Assert.Equal("http://localhost:5100/signin", identityServer.RootElement.GetProperty("redirect_uri").GetString());
 
         using var user = JsonDocument.Parse(await client.GetStringAsync("api/Misc/GetCurrentUser"));
+        Assert.Equal("Administrator", user.RootElement.GetProperty("userRole").GetString());
+        Assert.Equal(("Ada", "Admin"), (user.RootElement.GetProperty("firstName").GetString(), user.RootElement.GetProperty("lastName").GetString()));
         Assert.Equal("DE", user.RootElement.GetProperty("languages").GetProperty("de-DE").GetString());
 
         using var languages = JsonDocument.Parse(await client.GetStringAsync("api/Misc/GetLanguages"));
@@ -69,53 +58,21 @@ public sealed class ValvozaTests(ValvozaFixture fixture)
     }
 
     [Fact]
-    public async Task Every_other_api_path_is_refused_because_AMS_grants_no_licence()
+    public async Task Persons_are_created_and_the_first_history_page_is_read_without_a_cursor()
     {
         var client = await fixture.CreateAuthorizedClientAsync();
-        var requests = new (HttpMethod Method, string Path)[]
-        {
-            (HttpMethod.Post, "api/Person/GetList"),
-            (HttpMethod.Get, "api/DeviceTree"),
-            (HttpMethod.Get, "api/MultiUserRange"),
-            (HttpMethod.Post, "api/AccessProfile/GetList"),
-            (HttpMethod.Post, "api/SmartKeyProfile/GetList"),
-            (HttpMethod.Get, "api/Synchronization/SyncStatus"),
-            (HttpMethod.Get, "api/SynchronizationConfiguration"),
-            (HttpMethod.Get, "api/BackupRestore/IsRunning"),
-            (HttpMethod.Get, "api/BackupRestoreConfiguration"),
-            (HttpMethod.Get, "api/BackupRestoreHistory/GetList?pageSize=10"),
-        };
 
-        foreach (var (method, path) in requests)
+        foreach (var (lastName, passcode) in new[] { ("Lee", "135791"), ("Kim", "246802") })
         {
-            using var request = new HttpRequestMessage(method, path) { Content = method == HttpMethod.Post ? new StringContent("{}", System.Text.Encoding.UTF8, "application/json") : null };
-            var response = await client.SendAsync(request);
-
-            Assert.True(HttpStatusCode.Forbidden == response.StatusCode, $"{method} {path}: {response.StatusCode}");
-            Assert.Equal("License", await response.Content.ReadAsStringAsync());
+            var body = $$"""{"firstName":"Ann","lastName":"{{lastName}}","language":"en-US","userType":"UserStandard","passcode":"{{passcode}}"}""";
+            var created = await client.PostAsync("api/Person", new StringContent(body, System.Text.Encoding.UTF8, "application/json"));
+            Assert.True(HttpStatusCode.Created == created.StatusCode, await created.Content.ReadAsStringAsync());
+            using var person = JsonDocument.Parse(await client.GetStringAsync(created.Headers.Location));
+            Assert.Equal(lastName, person.RootElement.GetProperty("lastName").GetString());
         }
 
-        // The licence was asked of AMS (the stand-in refuses it).
-        Assert.True(fixture.Ams.Directory.LicenseRequests > 0);
-    }
-
-    [Fact]
-    public async Task Licence_is_refused_too_when_AMS_does_not_answer()
-    {
-        var client = await fixture.CreateAuthorizedClientAsync();
-        await fixture.Ams.StopAsync();
-        try
-        {
-            // The licence request times out (5 s); no answer is no licence.
-            var response = await client.GetAsync("api/DeviceTree");
-
-            Assert.Equal(HttpStatusCode.Forbidden, response.StatusCode);
-            Assert.Equal("License", await response.Content.ReadAsStringAsync());
-        }
-        finally
-        {
-            await fixture.Ams.StartAsync();
-        }
+        var history = await client.GetAsync("api/BackupRestoreHistory/GetList?pageSize=10");
+        Assert.True(HttpStatusCode.OK == history.StatusCode, await history.Content.ReadAsStringAsync());
     }
 
     [Theory]
@@ -315,6 +272,76 @@ public sealed class ValvozaTests(ValvozaFixture fixture)
         {
             // InProgress (1) while the background service synchronizes, then Idle (0).
             Assert.Equal(new[] { "1", "0" }, states.Take(2));
+        }
+    }
+}
+
+/// <summary>VALVOZA as AMS leaves it: no licence.</summary>
+public sealed class LicenceRefusedTests(ValvozaFixture fixture) : IClassFixture<ValvozaFixture>
+{
+    [Fact]
+    public async Task Resources_are_served_without_token_and_without_licence()
+    {
+        var client = fixture.Factory.CreateClient();
+
+        var response = await client.GetAsync("api/Resources/GetResources/de-DE");
+
+        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+        using var json = JsonDocument.Parse(await response.Content.ReadAsStringAsync());
+        Assert.Equal("License", json.RootElement.GetProperty("Error_License").GetString());
+        Assert.True(json.RootElement.TryGetProperty("FileVersion", out _));
+    }
+
+    [Fact]
+    public async Task Every_api_path_but_the_resources_is_refused_because_AMS_grants_no_licence()
+    {
+        var client = await fixture.CreateAuthorizedClientAsync();
+        var requests = new (HttpMethod Method, string Path)[]
+        {
+            (HttpMethod.Post, "api/Person/GetList"),
+            (HttpMethod.Get, "api/DeviceTree"),
+            (HttpMethod.Get, "api/MultiUserRange"),
+            (HttpMethod.Post, "api/AccessProfile/GetList"),
+            (HttpMethod.Post, "api/SmartKeyProfile/GetList"),
+            (HttpMethod.Get, "api/Synchronization/SyncStatus"),
+            (HttpMethod.Get, "api/SynchronizationConfiguration"),
+            (HttpMethod.Get, "api/BackupRestore/IsRunning"),
+            (HttpMethod.Get, "api/BackupRestoreConfiguration"),
+            (HttpMethod.Get, "api/BackupRestoreHistory/GetList?pageSize=10"),
+            (HttpMethod.Get, "api/Misc/GetIdentityServer"),
+            (HttpMethod.Get, "api/Misc/GetCurrentUser"),
+            (HttpMethod.Post, "api/syncHub/negotiate?negotiateVersion=1"),
+        };
+
+        foreach (var (method, path) in requests)
+        {
+            using var request = new HttpRequestMessage(method, path) { Content = method == HttpMethod.Post ? new StringContent("{}", System.Text.Encoding.UTF8, "application/json") : null };
+            var response = await client.SendAsync(request);
+
+            Assert.True(HttpStatusCode.Forbidden == response.StatusCode, $"{method} {path}: {response.StatusCode}");
+            Assert.Equal("License", await response.Content.ReadAsStringAsync());
+        }
+
+        // The licence was asked of AMS (the stand-in refuses it).
+        Assert.True(fixture.Ams.Directory.LicenseRequests > 0);
+    }
+
+    [Fact]
+    public async Task Licence_is_refused_too_when_AMS_does_not_answer()
+    {
+        var client = await fixture.CreateAuthorizedClientAsync();
+        await fixture.Ams.StopAsync();
+        try
+        {
+            // The licence request times out (5 s); no answer is no licence.
+            var response = await client.GetAsync("api/DeviceTree");
+
+            Assert.Equal(HttpStatusCode.Forbidden, response.StatusCode);
+            Assert.Equal("License", await response.Content.ReadAsStringAsync());
+        }
+        finally
+        {
+            await fixture.Ams.StartAsync();
         }
     }
 }
