@@ -15,8 +15,9 @@ using Xunit;
 namespace Ixdalin.VALVOZA.Tests;
 
 /// <summary>
-/// VALVOZA as its Program starts it (in-process), with Provider=Sqlite in a temporary folder, this
-/// machine's RabbitMQ, the identity server stand-in (tokens) and the AMS stand-in (licence refused).
+/// VALVOZA as its Program starts it (in-process), with Provider=Sqlite in a temporary folder (column
+/// encryption passed through: DPAPI is Windows only), this machine's RabbitMQ, the identity server
+/// stand-in (tokens) and the AMS stand-in (licence refused).
 /// A second bus stands for the other back ends that talk to VALVOZA over the broker. The run has a
 /// RabbitMQ virtual host of its own (made with rabbitmqctl, removed at the end), so no other test's
 /// responder or consumer answers its messages.
@@ -119,7 +120,12 @@ public class ValvozaFixture : IAsyncLifetime
     {
         protected override Microsoft.Extensions.Hosting.IHost CreateHost(Microsoft.Extensions.Hosting.IHostBuilder builder)
         {
-            builder.ConfigureContainer<Autofac.ContainerBuilder>((_, container) => fixture.ConfigureContainer(container));
+            builder.ConfigureContainer<Autofac.ContainerBuilder>((_, container) =>
+            {
+                // EF Core builds the model, column encryption included, once per context type for all hosts of a test run.
+                container.RegisterInstance(new PassThroughEncryption()).As<IEncryptionProvider>();
+                fixture.ConfigureContainer(container);
+            });
             return base.CreateHost(builder);
         }
     }
@@ -177,11 +183,7 @@ public class ValvozaFixture : IAsyncLifetime
 /// <summary>VALVOZA behind the tests' own granted licence (AMS grants none).</summary>
 public sealed class LicensedValvozaFixture : ValvozaFixture
 {
-    public LicensedValvozaFixture() => ConfigureContainer = container =>
-    {
-        container.RegisterInstance(new GrantedLicense()).As<ILicensingService>();
-        container.RegisterInstance(new PassThroughEncryption()).As<IEncryptionProvider>();
-    };
+    public LicensedValvozaFixture() => ConfigureContainer = container => container.RegisterInstance(new GrantedLicense()).As<ILicensingService>();
 }
 
 [CollectionDefinition(Name)]
