@@ -1,5 +1,6 @@
 using System.Net.Http.Headers;
 using System.Text.Json;
+using Autofac;
 using MassTransit;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -14,13 +15,14 @@ using Xunit;
 namespace Ixdalin.VALVOZA.Tests;
 
 /// <summary>
-/// VALVOZA as its Program starts it (in-process), with Provider=Sqlite in a temporary folder, this
-/// machine's RabbitMQ, the identity server stand-in (tokens) and the AMS stand-in (licence refused).
+/// VALVOZA as its Program starts it (in-process), with Provider=Sqlite in a temporary folder (column
+/// encryption passed through: DPAPI is Windows only), this machine's RabbitMQ, the identity server
+/// stand-in (tokens) and the AMS stand-in (licence refused).
 /// A second bus stands for the other back ends that talk to VALVOZA over the broker. The run has a
 /// RabbitMQ virtual host of its own (made with rabbitmqctl, removed at the end), so no other test's
 /// responder or consumer answers its messages.
 /// </summary>
-public sealed class ValvozaFixture : IAsyncLifetime
+public class ValvozaFixture : IAsyncLifetime
 {
     private readonly string _virtualHost = "valvoza-tests-" + Guid.NewGuid().ToString("N")[..8];
     public const string AdministratorClaim = "http://boschsecurity.com/claims/mmum_administrator";
@@ -56,6 +58,7 @@ public sealed class ValvozaFixture : IAsyncLifetime
             "--Clients:0:ClientId=mumapiClient", "--Clients:0:AllowedGrantTypes:0=password", "--Clients:0:AllowedScopes:0=mumapi",
             "--Users:0:Username=admin", "--Users:0:Password=admin-secret",
             $"--Users:0:Claims:0:Type={AdministratorClaim}", "--Users:0:Claims:0:Value=True",
+            "--Users:0:Claims:1:Type=given_name", "--Users:0:Claims:1:Value=Ada", "--Users:0:Claims:2:Type=family_name", "--Users:0:Claims:2:Value=Admin",
         });
         await _identityServer.StartAsync();
         Authority = _identityServer.Urls.First();
@@ -117,7 +120,12 @@ public sealed class ValvozaFixture : IAsyncLifetime
     {
         protected override Microsoft.Extensions.Hosting.IHost CreateHost(Microsoft.Extensions.Hosting.IHostBuilder builder)
         {
-            builder.ConfigureContainer<Autofac.ContainerBuilder>((_, container) => fixture.ConfigureContainer(container));
+            builder.ConfigureContainer<Autofac.ContainerBuilder>((_, container) =>
+            {
+                // EF Core builds the model, column encryption included, once per context type for all hosts of a test run.
+                container.RegisterInstance(new PassThroughEncryption()).As<IEncryptionProvider>();
+                fixture.ConfigureContainer(container);
+            });
             return base.CreateHost(builder);
         }
     }
@@ -172,8 +180,14 @@ public sealed class ValvozaFixture : IAsyncLifetime
             .Build();
 }
 
+/// <summary>VALVOZA behind the tests' own granted licence (AMS grants none).</summary>
+public sealed class LicensedValvozaFixture : ValvozaFixture
+{
+    public LicensedValvozaFixture() => ConfigureContainer = container => container.RegisterInstance(new GrantedLicense()).As<ILicensingService>();
+}
+
 [CollectionDefinition(Name)]
-public sealed class ValvozaCollection : ICollectionFixture<ValvozaFixture>
+public sealed class ValvozaCollection : ICollectionFixture<LicensedValvozaFixture>
 {
     public const string Name = "VALVOZA";
 }
