@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Security;
+using System.ServiceModel;
 using Ixdalin.HostApplication.Api;
 using Ixdalin.IoCServiceProvider;
 using Ixdalin.Utilities;
@@ -150,6 +151,11 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.Example
             var authenticationClient = new AuthenticationServiceClient(info, WcfClientFactory.CreateAuthenticatedWcfClient<IAuthenticationService>(info, "AuthenticationService", server, mapping, TimeSpan.Zero));
             var session = authenticationClient.GetAuthenticatedSessionInfo(out AuthenticationResult authenticationResult);
             Console.WriteLine("Authentication: {0}, user {1}, group {2}", authenticationResult, session?.UserName, session?.GroupName);
+            if (authenticationResult != AuthenticationResult.Success)
+            {
+                Console.WriteLine("Sign-in refused.");
+                return 1;
+            }
 
             var dataAccessClient = new DataAccessServiceClient(info, WcfClientFactory.CreateAuthenticatedWcfClient<IDataAccessServiceAsync>(info, "DataAccessService", server, mapping, TimeSpan.Zero));
             Console.WriteLine("Data access: {0}, group of the user: {1}", dataAccessClient.ConnectAndAuthenticate(), dataAccessClient.GetLoggedInUsersGroup()?.Name);
@@ -165,7 +171,15 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.Example
             {
                 var alarmClient = new AlarmStateControllerClient(info, WcfClientFactory.CreateAuthenticatedWcfClient<IAlarmServiceAsync>(info, "AlarmService", server, mapping, TimeSpan.Zero));
                 alarmClient.SetServerConnectionState(info.ServerConnectionState);
-                Console.WriteLine("Alarm {0} accepted: {1}", alarmId, alarmClient.ChangeState(new AlarmListItem(new InstanceId(alarmId, info.ServerId)), AlarmState.Accepted));
+                try
+                {
+                    Console.WriteLine("Alarm {0} accepted: {1}", alarmId, alarmClient.ChangeState(new AlarmListItem(new InstanceId(alarmId, info.ServerId)), AlarmState.Accepted));
+                }
+                catch (FaultException<AlarmFault> ex)
+                {
+                    Console.WriteLine("Alarm {0} not accepted: {1} ({2})", alarmId, ex.Message, ex.Detail.FaultType);
+                    return 1;
+                }
             }
 
             var preferencesClient = new UserPreferencesClient(info, null, WcfClientFactory.CreateAuthenticatedWcfClient<IUserPreferenceServiceAsync>(info, "UserPreferenceService", server, mapping, TimeSpan.Zero));

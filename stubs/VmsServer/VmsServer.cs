@@ -1,15 +1,21 @@
 // Plain stand-in for the VMS central server (a host this repository does not contain): it hosts the
 // authentication, data-access, server-information, version-information, alarm and user-preference services
-// over plain basicHttpBinding, which Mono's WCF can host (the real server's secured net.tcp/https bindings
-// cannot run here). Sign-in is not rebuilt: every session is the operator account the server was started for.
-// The licence verdict (IsFeatureLicensed) always refuses.
+// over basicHttpBinding, which Mono's WCF can host (the real server's secured net.tcp/https bindings cannot run
+// here). The services that need a signed-in user take HTTP Basic credentials (TransportCredentialOnly): the
+// stand-in challenges, checks user and password against the account it was started with, and each session is
+// the checked user. The licence verdict (IsFeatureLicensed) always refuses.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IdentityModel.Selectors;
+using System.IdentityModel.Tokens;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Security;
+using System.Text;
 using Ixdalin.Vms.Shared.WebServices.Contracts;
 using Ixdalin.Vms.Shared.WebServices.Contracts.AlarmService;
 using Ixdalin.Vms.Shared.WebServices.Contracts.AuthenticationService;
@@ -18,6 +24,7 @@ using Ixdalin.Vms.Shared.WebServices.Contracts.ServerInformation;
 using Ixdalin.Vms.Shared.WebServices.Contracts.Shared;
 using Ixdalin.Vms.Shared.WebServices.Contracts.UserPreferences;
 using Ixdalin.Vms.Shared.WebServices.Contracts.VersionInformation;
+using ServiceCredentials = System.ServiceModel.Description.ServiceCredentials;
 
 namespace VmsServer
 {
@@ -78,11 +85,26 @@ namespace VmsServer
         public AuthenticatedSessionInfo GetAuthenticatedSessionInfo() => new AuthenticatedSessionInfo
         {
             SessionId = state.SessionId,
-            UserName = state.UserName,
+            UserName = SignedInUser(),
             GroupId = state.GroupId,
             GroupName = state.GroupName,
             ExpirationTimeUtc = DateTime.UtcNow.AddHours(8)
         };
+
+        /// <summary>The user of this call: the name in its HTTP Basic credentials, which the validator has checked.</summary>
+        private static string SignedInUser()
+        {
+            object property = null;
+            OperationContext.Current?.IncomingMessageProperties.TryGetValue(HttpRequestMessageProperty.Name, out property);
+            var authorization = (property as HttpRequestMessageProperty)?.Headers[HttpRequestHeader.Authorization];
+            if (authorization == null || !authorization.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase))
+            {
+                return null;
+            }
+
+            var userAndPassword = Encoding.UTF8.GetString(Convert.FromBase64String(authorization.Substring(6).Trim()));
+            return userAndPassword.Substring(0, userAndPassword.IndexOf(':'));
+        }
 
         public AuthenticationGroupEntity GetLoggedInUsersGroup() => new AuthenticationGroupEntity { Id = state.GroupId, Name = state.GroupName };
 
@@ -202,17 +224,37 @@ namespace VmsServer
         }
     }
 
+    /// <summary>Checks the HTTP Basic credentials against the account the server was started with.</summary>
+    public class AccountValidator : UserNamePasswordValidator
+    {
+        private readonly ServerState state;
+
+        public AccountValidator(ServerState state)
+        {
+            this.state = state;
+        }
+
+        public override void Validate(string userName, string password)
+        {
+            if (userName != state.UserName || password != state.Password)
+            {
+                Console.WriteLine("Sign-in of {0} refused", userName);
+                throw new SecurityTokenException("Unknown user name or wrong password");
+            }
+        }
+    }
+
     /// <summary>Hosts the services on http://host:port/&lt;ServiceName&gt;.</summary>
     public sealed class VmsServerHost : IDisposable
     {
-        private static readonly (string Name, Type Contract)[] Services =
+        private static readonly (string Name, Type Contract, bool SignIn)[] Services =
         {
-            ("AuthenticationService", typeof(IAuthenticationService)),
-            ("DataAccessService", typeof(IDataAccessService)),
-            ("ServerInformationService", typeof(IServerInformationService)),
-            ("VersionInformationService", typeof(IVersionInformationService)),
-            ("AlarmService", typeof(IAlarmService)),
-            ("UserPreferenceService", typeof(IUserPreferenceService))
+            ("AuthenticationService", typeof(IAuthenticationService), true),
+            ("DataAccessService", typeof(IDataAccessService), true),
+            ("ServerInformationService", typeof(IServerInformationService), false),
+            ("VersionInformationService", typeof(IVersionInformationService), false),
+            ("AlarmService", typeof(IAlarmService), true),
+            ("UserPreferenceService", typeof(IUserPreferenceService), true)
         };
 
         private readonly ServiceHost host;
@@ -230,9 +272,22 @@ namespace VmsServer
                 new ServiceDescription { Name = "UserPreference", Version = state.Version }
             });
             this.host = new ServiceHost(services, new Uri("http://" + host + ":" + port + "/"));
+            // Mono's ServiceHost hands its channels only the credentials that stand among the service's behaviours.
+            var credentials = this.host.Description.Behaviors.Find<ServiceCredentials>();
+            if (credentials == null)
+            {
+                credentials = new ServiceCredentials();
+                this.host.Description.Behaviors.Add(credentials);
+            }
+
+            credentials.UserNameAuthentication.UserNamePasswordValidationMode = UserNamePasswordValidationMode.Custom;
+            credentials.UserNameAuthentication.CustomUserNamePasswordValidator = new AccountValidator(state);
             foreach (var service in Services)
             {
-                this.host.AddServiceEndpoint(service.Contract, new BasicHttpBinding(), service.Name);
+                // One binding each: Mono's HTTP listener serves only the first endpoint of a shared Basic binding.
+                var binding = new BasicHttpBinding(service.SignIn ? BasicHttpSecurityMode.TransportCredentialOnly : BasicHttpSecurityMode.None);
+                binding.Security.Transport.ClientCredentialType = service.SignIn ? HttpClientCredentialType.Basic : HttpClientCredentialType.None;
+                this.host.AddServiceEndpoint(service.Contract, binding, service.Name);
             }
 
             this.host.Open();
