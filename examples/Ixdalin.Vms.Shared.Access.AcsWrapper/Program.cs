@@ -43,8 +43,25 @@ namespace Ixdalin.Vms.Shared.Access.AcsWrapper.Example
         {
             var connector = new AcsConnector(new AceMappingProvider(), new AcsServiceFactory(), new ClientFactory());
             var none = CancellationToken.None;
-            using (var proxy = connector.ConnectAsync(args.ElementAtOrDefault(0) ?? "http://127.0.0.1:5080/", args.ElementAtOrDefault(1) ?? "admin",
-                       args.ElementAtOrDefault(2) ?? "admin", null, (s, e) => Console.WriteLine("Connection: " + e.NewState), null, none).Result)
+            ISubsystemProxy connected;
+            try
+            {
+                connected = connector.ConnectAsync(args.ElementAtOrDefault(0) ?? "http://127.0.0.1:5080/", args.ElementAtOrDefault(1) ?? "admin",
+                    args.ElementAtOrDefault(2) ?? "admin", null, (s, e) => Console.WriteLine("Connection: " + e.NewState), null, none).Result;
+            }
+            catch (AggregateException ex)
+            {
+                var cause = ex.InnerException;
+                while (cause?.InnerException != null)
+                {
+                    cause = cause.InnerException;
+                }
+
+                Console.WriteLine(ex.InnerException?.Message + " " + cause?.Message);
+                return 1;
+            }
+
+            using (var proxy = connected)
             {
                 proxy.ServiceProvider.TryGetService(out IAcsEntityService entities);
                 proxy.ServiceProvider.TryGetService(out IAcsEventAndStatesService subscriptions);
