@@ -357,26 +357,28 @@ namespace Ixdalin.DVR.DVRProxy
             WorkerThreadWCF<DVRClient> thread = (WorkerThreadWCF<DVRClient>)state;
             try
             {
-                // Connecting and LogonFailed both retry the logon; Connected polls once for
-                // events; any other state only closes the channel, which is how a worker left
-                // running after Disconnect winds down.
                 // The channel takes one call at a time (SubDeviceMgr's live-stream requests lock the
                 // same worker), as Mono's duplex channel does not correlate concurrent replies.
                 lock (thread)
-                switch (ConnectionState)
                 {
-                    case ConnectionState.ConnectionState_Connecting:
-                    case ConnectionState.ConnectionState_LogonFailed:
-                        Connect(thread);
-                        break;
+                    // Connecting and LogonFailed both retry the logon; Connected polls once for
+                    // events; any other state only closes the channel, which is how a worker left
+                    // running after Disconnect winds down.
+                    switch (ConnectionState)
+                    {
+                        case ConnectionState.ConnectionState_Connecting:
+                        case ConnectionState.ConnectionState_LogonFailed:
+                            Connect(thread);
+                            break;
 
-                    case ConnectionState.ConnectionState_Connected:
-                            GetEvents(thread);
-                        break;
+                        case ConnectionState.ConnectionState_Connected:
+                                GetEvents(thread);
+                            break;
 
-                    default:
-                        thread.CloseChannel();
-                        break;
+                        default:
+                            thread.CloseChannel();
+                            break;
+                    }
                 }
             }
             catch (TimeoutException ex)

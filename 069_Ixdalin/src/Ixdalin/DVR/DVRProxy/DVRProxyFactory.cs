@@ -1,7 +1,6 @@
 namespace Ixdalin.DVR.DVRProxy
 {
     using System;
-    using System.Configuration;
     using System.Diagnostics;
     using System.Runtime.InteropServices;
     using Ixdalin.VideoSDKs.DVR.DVRService.DataContracts;
@@ -37,7 +36,7 @@ namespace Ixdalin.DVR.DVRProxy
 
         public void Startup()
         {
-            new DVRProxy(new UserCredentials(), new Uri(ConfigurationManager.AppSettings["DVRProxy.StartupUri"] ?? "net.tcp://127.0.0.1"));
+            new DVRProxy(new UserCredentials(), new Uri("net.tcp://127.0.0.1"));
         }
 
         public void Shutdown()
