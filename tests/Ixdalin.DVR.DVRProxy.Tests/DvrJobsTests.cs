@@ -34,45 +34,26 @@ namespace Ixdalin.DVR.DVRProxy.Tests
         public string Password { get; set; }
     }
 
-    /// <summary>
-    /// The DVR stand-in (its own process) on a free port, and a proxy connected to it as a COM host
-    /// would create it.
-    /// </summary>
-    public sealed class DvrFixture : IDisposable
+    /// <summary>The DVR stand-in (its own process) on a free port.</summary>
+    public sealed class DvrServerProcess : IDisposable
     {
         public readonly string Uri;
-        public readonly IDVRProxy Proxy;
         private readonly Process server;
         private readonly List<string> output = new List<string>();
 
-        public DvrFixture()
+        public DvrServerProcess()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             Uri = "net.tcp://127.0.0.1:" + port + "/DVRService";
-
-            // tests/X/bin/<config>/net48 -> stubs/DvrServer/bin/<config>/net48
-            DirectoryInfo bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
-            string config = bin.Parent.Name;
-            string exe = Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "DvrServer", "bin", config, "net48", "DvrServer.exe");
-            bool mono = Type.GetType("Mono.Runtime") != null;
-            string arguments = "--port " + port + " --frame-interval 100";
-            server = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + arguments)
-            {
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-            });
+            server = Start(Path.Combine("stubs", "DvrServer"), "DvrServer.exe", "--port " + port + " --frame-interval 100");
             server.OutputDataReceived += (sender, e) => { if (e.Data != null) { lock (output) { output.Add(e.Data); } } };
             server.BeginOutputReadLine();
             try
             {
                 DvrJobsTests.WaitFor(() => Output.Any(line => line.StartsWith("DVR stand-in at")));
-                Proxy = new DVRProxyFactory().CreateDVRProxy(Uri, new Credentials("operator", "secret"), null);
-                Proxy.Connection.Connect();
-                DvrJobsTests.WaitFor(() => Proxy.Connection.IsConnected);
             }
             catch
             {
@@ -84,6 +65,57 @@ namespace Ixdalin.DVR.DVRProxy.Tests
         public string[] Output
         {
             get { lock (output) { return output.ToArray(); } }
+        }
+
+        /// <summary>Starts a program of the repository: tests/X/bin/&lt;config&gt;/net48 -> folder/bin/&lt;config&gt;/net48.</summary>
+        public static Process Start(string folder, string program, string arguments)
+        {
+            DirectoryInfo bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            string exe = Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, folder, "bin", bin.Parent.Name, "net48", program);
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            return Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + arguments)
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+            });
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            server.WaitForExit(5000);
+        }
+    }
+
+    /// <summary>
+    /// The DVR stand-in and a proxy connected to it as a COM host would create it.
+    /// </summary>
+    public sealed class DvrFixture : IDisposable
+    {
+        public readonly string Uri;
+        public readonly IDVRProxy Proxy;
+        private readonly DvrServerProcess server = new DvrServerProcess();
+
+        public DvrFixture()
+        {
+            Uri = server.Uri;
+            try
+            {
+                Proxy = new DVRProxyFactory().CreateDVRProxy(Uri, new Credentials("operator", "secret"), null);
+                Proxy.Connection.Connect();
+                DvrJobsTests.WaitFor(() => Proxy.Connection.IsConnected);
+            }
+            catch
+            {
+                server.Dispose();
+                throw;
+            }
+        }
+
+        public string[] Output
+        {
+            get { return server.Output; }
         }
 
         public T Device<T>() where T : class
@@ -126,8 +158,7 @@ namespace Ixdalin.DVR.DVRProxy.Tests
         public void Dispose()
         {
             Proxy.Connection.Disconnect();
-            server.Kill();
-            server.WaitForExit(5000);
+            server.Dispose();
         }
     }
 
@@ -417,6 +448,27 @@ namespace Ixdalin.DVR.DVRProxy.Tests
             _SYSTEMTIME standardDate, daylightDate;
             info.GetWin32TimeZoneInformation(out bias, out standardName, out standardDate, out standardBias, out daylightName, out daylightDate, out daylightBias);
             Assert.Equal(-(int)System.TimeZoneInfo.Local.BaseUtcOffset.TotalMinutes, bias);
+        }
+    }
+
+    /// <summary>The example, on a stand-in of its own: the COM host's part on the built assembly, late-bound.</summary>
+    public class DvrExampleTests
+    {
+        [Fact]
+        public void The_example_connects_lists_the_sub_devices_and_switches_the_relay()
+        {
+            using (DvrServerProcess server = new DvrServerProcess())
+            using (Process example = DvrServerProcess.Start(Path.Combine("examples", "Ixdalin.DVR.DVRProxy"), "Ixdalin.DVR.DVRProxy.Example.exe", server.Uri + " operator secret"))
+            {
+                string output = example.StandardOutput.ReadToEnd();
+                Assert.True(example.WaitForExit(60000));
+                Assert.True(example.ExitCode == 0, output);
+                Assert.Contains("SubDeviceType_VideoInput \"Camera 1\"", output);
+                Assert.Contains("Alarm input \"Alarm input 1\": AlarmInputStatus_On", output);
+                Assert.Contains("Relay \"Relay 1\" SwitchOn: RelayStatus_On", output);
+                Assert.Contains("Relay \"Relay 1\" SwitchOff: RelayStatus_Off", output);
+                Assert.Contains("Relay Relay 1 Off", server.Output);
+            }
         }
     }
 }
