@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Ixdalin.OnvifCameraEventDriverTool.Models;
 using Ixdalin.OnvifCameraEventDriverTool.ViewModels;
 using Ixdalin.RcpProxy;
-using Ixdalin.RcpProxy.Tests;
+using VsgServer;
 using Xunit;
 
 namespace Ixdalin.OnvifCameraEventDriverTool.Tests

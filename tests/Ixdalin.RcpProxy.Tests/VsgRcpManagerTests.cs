@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Ixdalin.RcpProxy.Events;
 using Ixdalin.RcpProxy.VsgDataStructures;
+using VsgServer;
 using Xunit;
 
 namespace Ixdalin.RcpProxy.Tests
@@ -86,14 +87,7 @@ namespace Ixdalin.RcpProxy.Tests
         [Fact]
         public void DeviceConfigurationListsTheGatewaysOnvifEncoders()
         {
-            var config = VcsStreamingGatewayDeviceConfig.CreateStreamingGatewayDeviceConfig(ConfigurationMode.Complete, 2);
-            config.AddOnvifDeviceConfig(2, "Entrance", "http://127.0.0.1:8081/onvif/device_service",
-                new[] { new VsgOnvifCameraConfig { CameraId = 5, TokenName = "VideoSource_1", TokenType = OnvifTokenType.Camera } },
-                new[] { new VsgOnvifIO { Id = 1, TokenName = "DigitalInput_1" } },
-                new VsgOnvifIO[0], true, ConnectionType.UdpUnicast);
-            var payload = new RcpOutputStreamProxy();
-            config.StreamToPayload(payload);
-            vsg.DeviceConfig = payload.PayloadBytes;
+            vsg.LoadDevices(new[] { "2 Entrance http://127.0.0.1:8081/onvif/device_service 5=VideoSource_1=Lobby 1=DigitalInput_1" });
 
             using (var manager = LoggedIn())
             {

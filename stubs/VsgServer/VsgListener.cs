@@ -1,29 +1,32 @@
-// Test listener: a plain VCS Streaming Gateway on 127.0.0.1 speaking RCP+ over TCP the way
-// stubs/VcsRcpPlus frames it (TPKT header, 16-byte RCP header, payload). It checks the
-// registration's user and password and answers the requests 084 sends from its own state: software
-// version, login check, device configuration, event mapping per device (stored as written) and
-// camera names. SendMessage pushes an RCP+ message to every registered connection.
+// Stand-in for a VCS Streaming Gateway (a device this repository does not contain): a plain gateway on
+// 127.0.0.1 speaking RCP+ over TCP the way stubs/VcsRcpPlus frames it (TPKT header, 16-byte RCP header,
+// payload). It checks the registration's user and password and answers the requests 084 sends from its
+// own state: software version, login check, device configuration and camera names (its ONVIF devices,
+// from a small file: see LoadDevices), event mapping per device (stored as written). SendMessage pushes
+// an RCP+ message to every registered connection.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
-namespace Ixdalin.RcpProxy.Tests
+namespace VsgServer
 {
-    internal sealed class VsgListener : IDisposable
+    public sealed class VsgListener : IDisposable
     {
         private const byte Reply = 1, Message = 2, Error = 3;
-        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly TcpListener listener;
         private readonly List<Stream> connections = new List<Stream>();
         private readonly string credentials;
         private int lastSession = 0x100;
 
-        public VsgListener(string user, string password)
+        public VsgListener(string user, string password, int port = 0)
         {
             credentials = user + ":" + password;
+            listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             new Thread(AcceptLoop) { IsBackground = true }.Start();
         }
@@ -33,6 +36,46 @@ namespace Ixdalin.RcpProxy.Tests
         public byte[] DeviceConfig { get; set; } = new byte[0];
         public Dictionary<ushort, string> CameraNames { get; } = new Dictionary<ushort, string>();
         public Dictionary<ushort, byte[]> Mappings { get; } = new Dictionary<ushort, byte[]>();
+
+        /// <summary>
+        /// The gateway's ONVIF devices, one a line (blank lines and lines starting with # are skipped):
+        /// <c>DEVICE-ID NAME ONVIF-URL CAMERAS [INPUTS]</c>, CAMERAS a comma-separated list of
+        /// <c>CAMERA-ID=VIDEO-SOURCE-TOKEN=CAMERA-NAME</c>, INPUTS one of <c>INPUT-ID=INPUT-TOKEN</c>.
+        /// They become the device configuration (a complete one, events subscribed, UDP unicast) and the camera names.
+        /// </summary>
+        public void LoadDevices(IEnumerable<string> lines)
+        {
+            var config = new MemoryStream();
+            WriteTag(config, 0x1000, new byte[] { 0 });
+            foreach (var line in lines.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
+            {
+                var fields = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                var device = new MemoryStream();
+                WriteTag(device, 0x2001, UShort(ushort.Parse(fields[0])));
+                WriteTag(device, 0x2003, Encoding.ASCII.GetBytes(fields[1]));
+                WriteTag(device, 0x2002, Encoding.ASCII.GetBytes(fields[2]));
+                WriteTag(device, 0x2004, new byte[] { 1 });
+                WriteTag(device, 0x2005, new byte[] { 1 });
+                foreach (var camera in fields[3].Split(',').Select(c => c.Split('=')))
+                {
+                    var group = new MemoryStream();
+                    WriteTag(group, 0x2101, UShort(ushort.Parse(camera[0])));
+                    WriteTag(group, 0x2102, new byte[] { 0 });
+                    WriteTag(group, 0x2111, Encoding.ASCII.GetBytes(camera[1]));
+                    WriteTag(device, 0x2100, group.ToArray());
+                    CameraNames[ushort.Parse(camera[0])] = camera[2];
+                }
+                foreach (var input in fields.Skip(4).SelectMany(f => f.Split(',')).Select(i => i.Split('=')))
+                {
+                    var group = new MemoryStream();
+                    WriteTag(group, 0x2201, UShort(ushort.Parse(input[0])));
+                    WriteTag(group, 0x2210, Encoding.ASCII.GetBytes(input[1]));
+                    WriteTag(device, 0x2200, group.ToArray());
+                }
+                WriteTag(config, 0x2000, device.ToArray());
+            }
+            DeviceConfig = config.ToArray();
+        }
 
         public string Url(string password) => "https://" + credentials.Split(':')[0] + ":" + password + "@127.0.0.1:" + Port;
 
@@ -185,6 +228,16 @@ namespace Ixdalin.RcpProxy.Tests
             }
             return all.ToArray();
         }
+
+        // A configuration tag: length (of the whole tag), tag, value; big-endian.
+        private static void WriteTag(Stream stream, ushort tag, byte[] value)
+        {
+            stream.Write(UShort((ushort)(value.Length + 4)), 0, 2);
+            stream.Write(UShort(tag), 0, 2);
+            stream.Write(value, 0, value.Length);
+        }
+
+        private static byte[] UShort(ushort value) => new[] { (byte)(value >> 8), (byte)value };
 
         private static void Write(Stream stream, uint opCode, byte action, uint session, ushort num, byte[] payload)
         {
