@@ -18,6 +18,13 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor.Tests
 
         public readonly List<string> Messages = new List<string>();
 
+        static EditorDriver()
+        {
+            // Mono's file dialog opens the desktop folder when the folder it remembers is gone, and stops on a message box
+            // if that does not exist either
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.GetTempPath());
+        }
+
         public MainForm Form { get; private set; }
 
         public static string NewFolder()
