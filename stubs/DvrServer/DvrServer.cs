@@ -765,9 +765,15 @@ namespace DvrServer
             {
                 host.AddServiceEndpoint(contract, binding, contract.Name.Substring(1));
             }
-            // Mono's default of 10 concurrent sessions is too few: the proxy opens a session per client and closes them
-            // asynchronously, so under load new sessions were reset. 100 per processor is .NET 4's default.
-            host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 100 * Environment.ProcessorCount });
+            // Mono's defaults (10 sessions, 16 calls; it accepts no channel beyond the smaller of the two) are too few: the
+            // proxy opens a session per client and closes them asynchronously, so under load new sessions were reset.
+            // .NET 4's defaults per processor instead.
+            host.Description.Behaviors.Add(new ServiceThrottlingBehavior
+            {
+                MaxConcurrentSessions = 100 * Environment.ProcessorCount,
+                MaxConcurrentCalls = 16 * Environment.ProcessorCount,
+                MaxConcurrentInstances = 116 * Environment.ProcessorCount
+            });
             host.Open();
             hosts.Add(host);
         }

@@ -228,7 +228,7 @@ namespace Ixdalin.DVR.DVRProxy.Tests
             while (!condition())
             {
                 Assert.True(DateTime.UtcNow < end, "timed out");
-                Thread.Sleep(20);
+                Thread.Sleep(100);
             }
         }
 
