@@ -7,7 +7,6 @@
 namespace Ixdalin.VALVOZA.MAP5000.Client
 {
     using System = global::System;
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class AccessModelID
     {
         [Newtonsoft.Json.JsonProperty("accessModelID", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -23,14 +22,12 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class AccessModelList : AccessModelSyncID
     {
         [Newtonsoft.Json.JsonProperty("list", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public System.Collections.Generic.ICollection<List30> List { get; set; }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class AccessModelSyncID
     {
         [Newtonsoft.Json.JsonProperty("accessModelSyncID", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -46,7 +43,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class AccessModelistPost
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -59,7 +55,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Area
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -72,7 +67,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class AreaAndTimeModelID
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -85,7 +79,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class AreaAndTimeModelList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -98,7 +91,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class AreaAndTimeModelSyncID
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -111,7 +103,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class AreaAndTimeModellistPost
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -124,7 +115,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class AreaArm
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -137,7 +127,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class AreaList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -150,7 +139,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class AreaPostResponses
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -163,7 +151,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Battery
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -176,7 +163,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class BatteryList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -189,7 +175,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Batterycharger
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -202,7 +187,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class BatterychargerList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -215,7 +199,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Blocklock
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -228,7 +211,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class BlocklockList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -241,7 +223,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Command
     {
         [Newtonsoft.Json.JsonProperty("cmd", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -257,7 +238,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Communicator
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -270,7 +250,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Config
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -283,7 +262,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Coupler
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -296,7 +274,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class CouplerList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -309,7 +286,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class CreateSub
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -322,7 +298,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class CreatedSub
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -335,7 +310,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class DEModule
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -348,7 +322,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class DayModelList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -361,7 +334,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class DayModelSyncID
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -374,7 +346,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class DayModellistPost
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -387,7 +358,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Daymodel_body
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -400,7 +370,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Desc
     {
         [Newtonsoft.Json.JsonProperty("udn", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -418,7 +387,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Device
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -431,7 +399,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class DeviceActivateDeactivate
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -444,7 +411,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class DeviceEnableDisable
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -457,7 +423,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class DeviceRestart
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -470,7 +435,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class DevicesList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -483,7 +447,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Diagnose
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -496,7 +459,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class DiagnoseResponse
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -509,7 +471,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class FetchEvents
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -522,7 +483,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class FetchedEvents
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -535,7 +495,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class FireDetector
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -548,7 +507,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class FireDetectorList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -561,7 +519,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Groundfault
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -574,7 +531,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class GroundfaultList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -587,7 +543,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class History
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -600,7 +555,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class IncList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -613,7 +567,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class IncidentResource
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -626,7 +579,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Inline_response_200_1
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -639,7 +591,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Inline_response_200_2
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -652,7 +603,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Inline_response_200_3
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -665,7 +615,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class InternalProgram
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -678,7 +627,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class InternalProgramList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -691,7 +639,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class IpArmingInfo
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -704,7 +651,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Keypad
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -717,7 +663,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class KeypadList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -730,7 +675,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class LsnGateway
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -743,7 +687,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class LsnGatewayList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -756,7 +699,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Lsnaux
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -769,7 +711,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class LsnauxList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -782,7 +723,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Lsnbus
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -795,7 +735,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class LsnbusList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -808,7 +747,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Main
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -821,7 +759,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class MainList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -834,7 +771,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Mumusergroup_mixarray
     {
         [Newtonsoft.Json.JsonProperty("userIds", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -852,7 +788,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Network_get
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -865,7 +800,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Network_post
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -878,7 +812,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class OiiInterface
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -891,7 +824,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Output
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -904,7 +836,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class OutputList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -917,7 +848,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Panel
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -930,7 +860,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class PermissionModelID
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -943,7 +872,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class PermissionModelList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -956,7 +884,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class PermissionModelSyncID
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -969,7 +896,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class PermissionModel_remoteServiceCategoryPermissions
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -982,7 +908,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class PermissionModel_userCategoryPermissions
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -995,7 +920,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class PermissionModellistPost
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1008,7 +932,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Point
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1021,7 +944,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class PointList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1034,7 +956,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class PowerSupply
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1047,7 +968,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class PowerSupplyList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1060,7 +980,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Printer
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1073,7 +992,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class PsCanOp
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1086,7 +1004,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class PsCanOpList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1099,7 +1016,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Sharedkey_get
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1112,7 +1028,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Sharedkey_post
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1125,7 +1040,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Smartkey
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1138,7 +1052,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SmartkeyList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1151,7 +1064,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SmartkeyModelID
     {
         [Newtonsoft.Json.JsonProperty("smartkeyModelID", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -1167,14 +1079,12 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SmartkeyModelList : SmartkeyModelSyncID
     {
         [Newtonsoft.Json.JsonProperty("list", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public System.Collections.Generic.ICollection<List31> List { get; set; }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SmartkeyModelListPost
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1187,7 +1097,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SmartkeyModelSyncID
     {
         [Newtonsoft.Json.JsonProperty("smartkeyModelSyncID", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -1203,7 +1112,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Smartkeymodel_body
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1216,7 +1124,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SpecialDayModelID
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1229,7 +1136,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SpecialDayModelList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1242,7 +1148,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SpecialDayModelSyncID
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1255,7 +1160,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SpecialDayModellistPost
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1268,7 +1172,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Specialdaymodel_body
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1281,7 +1184,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Sub
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1294,7 +1196,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SubList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1307,7 +1208,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SupervisedConns
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1320,7 +1220,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SupervisedConnsList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1333,7 +1232,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class SynchronizationIDs : UserModelSyncID
     {
         [Newtonsoft.Json.JsonProperty("dayModelSyncID", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -1354,7 +1252,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         public long MumusergroupSyncID { get; set; }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class TimeModelID
     {
         [Newtonsoft.Json.JsonProperty("timeModelID", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -1370,7 +1267,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class TimeModelList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1383,7 +1279,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class TimeModelSyncID
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1396,7 +1291,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class TimeModel_periodInDays
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1409,7 +1303,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class TimeModellistPost
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1422,7 +1315,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Time_in
     {
         [Newtonsoft.Json.JsonProperty("cmd", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -1441,7 +1333,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Time_out
     {
         [Newtonsoft.Json.JsonProperty("utcDateTime", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -1457,7 +1348,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Timemodel_body
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1470,7 +1360,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class User
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1483,7 +1372,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class UserActivate
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1496,7 +1384,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class UserID
     {
         [Newtonsoft.Json.JsonProperty("id", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -1512,19 +1399,16 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class UserModel : List24
     {
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class UserModelList : UserModelSyncID
     {
         [Newtonsoft.Json.JsonProperty("list", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public System.Collections.Generic.ICollection<List24> List { get; set; } = new System.Collections.Generic.List<List24>();
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class UserModelPost : List24
     {
         [Newtonsoft.Json.JsonProperty("cmd", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -1533,7 +1417,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         public long UserModelSyncID { get; set; }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class UserModelSyncID
     {
         [Newtonsoft.Json.JsonProperty("userModelSyncID", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -1549,7 +1432,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class UserModellistPost
     {
         [Newtonsoft.Json.JsonProperty("userModelSyncID", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -1565,7 +1447,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Users
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1578,7 +1459,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Walktest
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1591,7 +1471,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class WalktestList
     {
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties;
@@ -1604,33 +1483,28 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class List30 : AccessModelID
     {
         [Newtonsoft.Json.JsonProperty("accessProfileLevel", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public int AccessProfileLevel { get; set; }
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class List31 : SmartkeyModelID
     {
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public enum Time_inCmd
     {
         [System.Runtime.Serialization.EnumMember(Value = @"0")]
         Item0 = 0,
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public enum Property
     {
         [System.Runtime.Serialization.EnumMember(Value = @"id")]
         Id = 0,
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public enum UserModelSmartkeyAccessType
     {
         PINpad = 0,
@@ -1638,14 +1512,12 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
         TokenAndPINpad = 2,
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public enum SmartkeyModelArmAuthority
     {
         No = 0,
         Yes = 1,
     }
 
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public enum SmartkeyModelDisarmAuthority
     {
         No = 0,
@@ -1698,7 +1570,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
     }
 
     /// <summary>The panel's answer to a bad request (400).</summary>
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Error400
     {
         [Newtonsoft.Json.JsonProperty("message", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -1715,7 +1586,6 @@ namespace Ixdalin.VALVOZA.MAP5000.Client
     }
 
     /// <summary>The panel's answer to a request that conflicts with its data (409).</summary>
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "13.20.0.0 (NJsonSchema v10.9.0.0 (Newtonsoft.Json v12.0.0.0))")]
     public partial class Error409
     {
         [Newtonsoft.Json.JsonProperty("message", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
