@@ -50,6 +50,19 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Tests
         }
 
         [Fact]
+        public void OlderGatewayWarningNamesItsVersionAndTheMinimum()
+        {
+            vsg.SoftwareVersion = "00000601";
+            var login = new LoginViewModel(new RcpProxyFactory());
+
+            login.SetLoginDetailAndConnect(new VsgLoginDetail("127.0.0.1", vsg.Port, "service", Secure("secret")));
+
+            Assert.True(SpinWait(() => login.Message?.Contains("6.1.0") == true), login.Message);
+            Assert.Contains(VsgRcpManager.SupportedVsgVersion.ToString(), login.Message);
+            Assert.Equal(Ixdalin.Frontend.Framework.Wpf.Controls.CommonInfoCategory.Warning, login.Category);
+        }
+
+        [Fact]
         public void PortOutsideTheRangeBlocksConnect()
         {
             var login = new LoginViewModel(new RcpProxyFactory());
