@@ -179,7 +179,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
             AddDetectors(loop, FireDataSet.DetectorId, 120);
 
             Assert.Equal(240m, loop.PropertyBag.GetProperty<decimal>(FireModelDefinitions.AlarmCurrentProperty));
-            Assert.Contains(loop.Errors.ErrorsList, e => Equals(e.SourceId, "LsnPowerHandler"));
+            // the message names the alarm current and the loop's limit
+            Assert.Contains(loop.Errors.ErrorsList, e => Equals(e.SourceId, "LsnPowerHandler") && e.Message.Contains("240") && e.Message.Contains("200"));
         }
 
         [Fact]
@@ -441,6 +442,32 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 Assert.Equal(80, detectors.Sum(n => n.Count));
                 Assert.Equal("Hotel", imported.Descriptor.Name);
                 Assert.Equal("Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.dll", imported.DomainProjectHandler.Header.Handler);
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void AnIfcDeviceQuantityBeyondTheRangeIsRefusedWithTheQuantityAndTheLimit()
+        {
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fire-" + System.Guid.NewGuid().ToString("N") + ".ifc");
+            try
+            {
+                var drawing = new Foundation.IO.IFC.Model.Project { Name = "Hotel" };
+                drawing.System.Name = "Fire detection";
+                drawing.System.Unassigned.Add(new Foundation.IO.IFC.Model.Device(new System.Collections.Generic.Dictionary<object, object>
+                {
+                    [Foundation.IO.IFC.Model.IfcCustomAttributes.ProductId] = FireDataSet.DetectorId.ToString(),
+                }) { Name = "Detector", Quantity = 40000 });
+                _container.Resolve<Foundation.IO.IFC.IIFCWriter>().SaveProject(path, drawing);
+
+                Assert.Null(_container.Resolve<System.Collections.Generic.IEnumerable<IProjectImportHandler>>().Single(h => h.CanHandle(path)).Handle(path));
+                var message = _container.Resolve<IErrorProvider>().ErrorsCollection.Single().Message;
+                Assert.StartsWith(_scope.Resolve<ILocalizationService>().GetValue("FileImportFailed"), message);
+                Assert.Contains("40000", message);
+                Assert.Contains("32768", message);
             }
             finally
             {
