@@ -82,6 +82,21 @@ namespace Ixdalin.MAP.Communication.Gateway.Tests
         }
 
         [Fact]
+        public void HistoryDatabaseDenied_TheReasonReachesTheMessage()
+        {
+            using (PanelServer panel = new PanelServer(0, 0, "000001", "123456"))
+            {
+                Connection connection = NewConnection(panel);
+                WaitSignedIn(connection, "123456");
+
+                // this stand-in grants only the user database
+                Exception denied = Assert.ThrowsAny<Exception>(() => connection.OpenHistoryDatabase("RPS1", 5000));
+                Assert.Contains("Denied request to database error", denied.Message);
+                connection.Close();
+            }
+        }
+
+        [Fact]
         public void PanelDropsConnection_LossReported()
         {
             using (PanelServer panel = new PanelServer(0, 0, "000001", "123456"))

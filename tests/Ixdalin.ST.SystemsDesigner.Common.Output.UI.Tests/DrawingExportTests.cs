@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
@@ -51,6 +52,18 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.UI.Tests
             }
         }
 
+        [Fact]
+        public async Task AnExportThatCannotWriteItsFileNamesTheFile()
+        {
+            using (var container = Build())
+            {
+                var exporter = new UnwritableExporter(container.Resolve<IErrorRegistry>());
+
+                Assert.False(await exporter.ExportAsync(new DrawingModel(), "PNG", "Hotel - Drawing.png"));
+                Assert.Contains("Hotel - Drawing.png", container.Resolve<IErrorProvider>().ErrorsCollection.Single().Message);
+            }
+        }
+
         private static IContainer Build(params IDrawingExporter[] exporters)
         {
             var builder = new ContainerBuilder();
@@ -95,6 +108,23 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.UI.Tests
             }
 
             public bool SupportFormat(string format) => format == _format;
+        }
+
+        /// <summary>
+        /// Drawing exporter whose file cannot be written (the disk is full).
+        /// </summary>
+        private sealed class UnwritableExporter : BaseDrawingExporter
+        {
+            public UnwritableExporter(IErrorRegistry errors)
+                : base(null, errors, null, new ProgressReporterFactory(), null, null)
+            {
+            }
+
+            protected override List<string> SupportedFormats { get; } = new List<string> { "PNG" };
+
+            protected override string GetFileFilter(string format) => null;
+
+            protected override Task<bool> ExportInternal(IDrawingModel model, string outputFile, string format) => throw new IOException("disk full");
         }
 
         private sealed class DrawingModel : IDrawingModel

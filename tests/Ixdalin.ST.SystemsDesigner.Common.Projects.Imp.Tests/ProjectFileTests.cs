@@ -53,6 +53,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Projects.Imp.Tests
                 files.Save(path, new TextDomainHandler { Content = "x", HandlerName = "OtherTool" });
 
                 Assert.Null(files.Load(path));
+                Assert.Contains("Other.sdproj", container.Resolve<Foundation.IErrorProvider>().ErrorsCollection.Single().Message);
             }
         }
 

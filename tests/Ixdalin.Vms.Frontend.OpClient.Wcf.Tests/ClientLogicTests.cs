@@ -131,7 +131,8 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.Tests
         private sealed class RestartHandler : IConfigChangeRestartHandler
         {
             public int Questions { get; private set; }
-            public void ShowInfo(string message) { }
+            public string Info { get; private set; }
+            public void ShowInfo(string message) { Info = message; }
             public bool IsRestartAllowed(ICentralServerProxyInfo server, string question) { Questions++; return false; }
             public void Restart(ICentralServerProxyInfo server, bool forceRestart, string message) { }
         }
@@ -158,6 +159,30 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.Tests
                 Assert.Equal(new Version(5, 0), poller.ServerVersion);
                 // A 5.0 server never triggers a restart.
                 Assert.Equal(0, restartHandler.Questions);
+            }
+            finally
+            {
+                application.Stop();
+            }
+        }
+
+        [Fact]
+        public void A_network_server_newer_than_the_client_is_named_in_the_notice()
+        {
+            var service = new ConfigActivation
+            {
+                Answer = id => new ConfigSyncResult { ConfigSyncRequired = ConfigSyncRequired.YesNotConfirmed, ConfigId = Guid.NewGuid(), ServerVersion = new Version(99, 0) }
+            };
+            var server = new ServerInfo(Guid.NewGuid()) { MainServerId = Guid.NewGuid() };
+            var application = new Application();
+            var restartHandler = new RestartHandler();
+
+            new ConfigChangePoller(server, restartHandler, application, Guid.NewGuid(),
+                new Client<IConfigActivationServiceAsync>(new ChannelSource<IConfigActivationServiceAsync>(() => service), true, "config"));
+            try
+            {
+                Assert.True(SpinWait.SpinUntil(() => restartHandler.Info != null, TimeSpan.FromSeconds(10)));
+                Assert.Contains(server.ServerDisplayName, restartHandler.Info);
             }
             finally
             {

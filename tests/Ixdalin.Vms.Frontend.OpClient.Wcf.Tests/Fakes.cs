@@ -33,6 +33,7 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.Tests
         public ServerInfo(Guid serverId, params (string Service, string Version)[] serviceVersions)
         {
             ServerId = serverId;
+            MainServerId = serverId;
             versions = serviceVersions.ToDictionary(s => s.Service, s => new Version(s.Version));
         }
 
@@ -49,7 +50,7 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.Tests
         public bool HasInvalidUserCredentials { get; set; }
         public ServerConnectionState ServerConnectionState { get; set; } = ServerConnectionState.CentralServerConnectionConnected;
         public ICentralServerProxyInfoParent Parent => this;
-        public Guid MainServerId => ServerId;
+        public Guid MainServerId { get; set; }
         public ICentralServerProxyInfo MainServerInfo => this;
         public IReadOnlyDictionary<int, int> GetVmsServicePortMapping() => new Dictionary<int, int>();
         public IEnumerable<Version> GetServiceVersions(string serviceName) => versions.TryGetValue(serviceName, out var v) ? new[] { v } : new Version[0];
