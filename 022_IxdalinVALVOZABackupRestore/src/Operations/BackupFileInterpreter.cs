@@ -114,13 +114,14 @@ internal sealed class BackupFileInterpreter : IBackupFileInterpreter
     }
 
     /// <summary>
-    /// A readable stream is returned as is. An unreadable MemoryStream is copied into a new one,
-    /// and any other unreadable stream throws.
+    /// A MemoryStream, open or closed, is copied whole into a new one: the restore handler that made
+    /// it disposes it on return, which may be while this reads it. Another readable stream is
+    /// returned as is, and any other unreadable stream throws.
     /// </summary>
     private static Stream GetSafeStream(Stream backupData)
     {
 
-        if (backupData.CanRead) return backupData;
+        if (backupData.CanRead && backupData is not MemoryStream) return backupData;
 
         if (backupData is MemoryStream ms)
         {
