@@ -145,8 +145,9 @@ internal sealed class BackupFileInterpreter : IBackupFileInterpreter
         while ((currentByte = fileData.ReadByte()) != -1)
         {
             byte byteData = (byte)currentByte;
-            // On a mismatch the count resets to 0 without rechecking the current byte as a new
-            // delimiter start.
+            // On a mismatch the current byte is checked again as the delimiter's first byte, so an
+            // encrypted header that ends in '[' does not hide the delimiter after it ('[' occurs
+            // nowhere else in the delimiter, so no longer restart is needed).
             if (byteData == _headerDelimitir[matchCount])
             {
                 matchCount++;
@@ -161,7 +162,7 @@ internal sealed class BackupFileInterpreter : IBackupFileInterpreter
             }
             else
             {
-                matchCount = 0;
+                matchCount = byteData == _headerDelimitir[0] ? 1 : 0;
             }
             blockData.WriteByte(byteData);
         }
