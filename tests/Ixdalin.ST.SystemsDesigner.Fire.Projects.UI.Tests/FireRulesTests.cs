@@ -421,36 +421,31 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         [Fact]
         public void AnIfcProjectOfUnassignedDevicesIsDistributedOverPanelsAndLoops()
         {
-            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fire-" + System.Guid.NewGuid().ToString("N") + ".ifc");
-            try
-            {
-                var drawing = new Foundation.IO.IFC.Model.Project { Name = "Hotel" };
-                drawing.System.Name = "Fire detection";
-                drawing.System.Unassigned.Add(new Foundation.IO.IFC.Model.Device(new System.Collections.Generic.Dictionary<object, object>
-                {
-                    [Foundation.IO.IFC.Model.IfcCustomAttributes.ProductId] = FireDataSet.DetectorId.ToString(),
-                    [Foundation.IO.IFC.Model.IfcCustomAttributes.Product] = "DETECTOR",
-                }) { Name = "Detector", Quantity = 80 });
-                _container.Resolve<Foundation.IO.IFC.IIFCWriter>().SaveProject(path, drawing);
-                var import = _container.Resolve<System.Collections.Generic.IEnumerable<IProjectImportHandler>>().Single(h => h.CanHandle(path));
+            var imported = ImportIfcOfUnassignedDetectors(80);
 
-                var imported = import.Handle(path);
-
-                Assert.NotNull(imported);
-                var helper = imported.LifetimeScopeHandler.Resolve<IModelHelper>();
-                var detectors = helper.GetChildren(imported.LifetimeScopeHandler.Resolve<IRuntime>().Root).Where(n => n.ProductInfo.Id == FireDataSet.DetectorId);
-                Assert.Equal(80, detectors.Sum(n => n.Count));
-                Assert.Equal("Hotel", imported.Descriptor.Name);
-                Assert.Equal("Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.dll", imported.DomainProjectHandler.Header.Handler);
-            }
-            finally
-            {
-                System.IO.File.Delete(path);
-            }
+            Assert.NotNull(imported);
+            var helper = imported.LifetimeScopeHandler.Resolve<IModelHelper>();
+            var detectors = helper.GetChildren(imported.LifetimeScopeHandler.Resolve<IRuntime>().Root).Where(n => n.ProductInfo.Id == FireDataSet.DetectorId);
+            Assert.Equal(80, detectors.Sum(n => n.Count));
+            Assert.Equal("Hotel", imported.Descriptor.Name);
+            Assert.Equal("Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.dll", imported.DomainProjectHandler.Header.Handler);
         }
 
         [Fact]
         public void AnIfcDeviceQuantityBeyondTheRangeIsRefusedWithTheQuantityAndTheLimit()
+        {
+            Assert.Null(ImportIfcOfUnassignedDetectors(40000));
+
+            var message = _container.Resolve<IErrorProvider>().ErrorsCollection.Single().Message;
+            Assert.StartsWith(_scope.Resolve<ILocalizationService>().GetValue("FileImportFailed"), message);
+            Assert.Contains("40000", message);
+            Assert.Contains("32768", message);
+        }
+
+        /// <summary>
+        /// Writes an IFC project "Hotel" whose system holds the given quantity of unassigned detectors and imports it.
+        /// </summary>
+        private Project ImportIfcOfUnassignedDetectors(int quantity)
         {
             var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fire-" + System.Guid.NewGuid().ToString("N") + ".ifc");
             try
@@ -460,14 +455,10 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                 drawing.System.Unassigned.Add(new Foundation.IO.IFC.Model.Device(new System.Collections.Generic.Dictionary<object, object>
                 {
                     [Foundation.IO.IFC.Model.IfcCustomAttributes.ProductId] = FireDataSet.DetectorId.ToString(),
-                }) { Name = "Detector", Quantity = 40000 });
+                    [Foundation.IO.IFC.Model.IfcCustomAttributes.Product] = "DETECTOR",
+                }) { Name = "Detector", Quantity = quantity });
                 _container.Resolve<Foundation.IO.IFC.IIFCWriter>().SaveProject(path, drawing);
-
-                Assert.Null(_container.Resolve<System.Collections.Generic.IEnumerable<IProjectImportHandler>>().Single(h => h.CanHandle(path)).Handle(path));
-                var message = _container.Resolve<IErrorProvider>().ErrorsCollection.Single().Message;
-                Assert.StartsWith(_scope.Resolve<ILocalizationService>().GetValue("FileImportFailed"), message);
-                Assert.Contains("40000", message);
-                Assert.Contains("32768", message);
+                return _container.Resolve<System.Collections.Generic.IEnumerable<IProjectImportHandler>>().Single(h => h.CanHandle(path)).Handle(path);
             }
             finally
             {
