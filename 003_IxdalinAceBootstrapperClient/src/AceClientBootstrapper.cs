@@ -26,12 +26,19 @@ public class AceClientBootstrapper : AceBootstrapper
 
     protected override InstallSpecification InstallSpecification { get; }
 
+    private bool _arhUninstallDeclined;
+
     protected override void Run()
     {
         Engine.Log(LogLevel.Verbose, "Launching custom AceClientBootstrapper UX");
         // Runs before base.Run so the old driver check and prompt happen before the normal install
         // UI.
         UnsupportedArhDriverVersionHack();
+
+        if (_arhUninstallDeclined)
+        {
+            return;
+        }
 
         base.Run();
     }
@@ -73,9 +80,11 @@ public class AceClientBootstrapper : AceBootstrapper
         if (MessageBox.Show("Unsupported version of ARH Passport Reader x86 package detected.\nUninstall is required. Continue?", "Unsupported driver version detected", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
         {
             Engine.Log(LogLevel.Verbose, "ARH: User declined uninstallation. Stop installer");
-            // Declining ends the whole application, and the early return keeps base.Run from
+            // Declining ends the whole application, and the flag keeps base.Run from
             // starting the normal flow.
-            Application.Current.Shutdown();
+            _arhUninstallDeclined = true;
+            Application.Current?.Shutdown();
+            Engine.Quit(1602);
             return;
         }
 
