@@ -162,6 +162,7 @@ namespace Ixdalin.Ace.Bootstrapper.Common.ViewModels
                 }
 
                 _userPassword = value;
+                _wasFileCreated = false;
                 OnPropertyChanged(nameof(UserPassword));
                 // Each edit pushes the password to the bootstrapper at once, before the page is
                 // committed.
@@ -186,6 +187,7 @@ namespace Ixdalin.Ace.Bootstrapper.Common.ViewModels
                 }
 
                 _directoryName = value;
+                _wasFileCreated = false;
                 OnPropertyChanged(nameof(DirectoryName));
                 _bootstrapper.UpdateStringVariable(nameof(DirectoryName), _directoryName);
                 CreateFileCommand.RaiseCanExecuteChanged();
