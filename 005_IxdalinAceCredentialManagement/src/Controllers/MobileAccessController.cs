@@ -110,6 +110,9 @@ public class MobileAccessController : BaseController<MobileAccessController>
         var resultAssignmentCards = await _personService.AssignmentCardsAsync(personId, resultPerson.Model.ACEPersonID, new List<CardInfo> {resultCard.Model}, CurrentUserInfo.ACEUserID);
         if (resultAssignmentCards.ResultCode != ResultCode.Success)
         {
+            await _aceService.RemoveCardMobile(resultCard.Model.ACECardID);
+            resultUpdateDate = await _aceService.GetPersonDateUpdateAsync(resultPerson.Model.ACEPersonID);
+            await _personService.SaveACEUpdateDateAsync(resultPerson.Model.ACEPersonID, resultUpdateDate.Model);
             return ResultModel<PersonCard>.FailureModelResult(resultAssignmentCards.ErrorCode, resultAssignmentCards.Errors, false);
         }
         // send alert
