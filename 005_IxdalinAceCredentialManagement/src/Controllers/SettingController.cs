@@ -180,7 +180,7 @@ namespace Ixdalin.Ace.CredentialManagement.Controllers
             Logger.LogInformation("[Custom] Close preview-mode. ACEUserID: {AceUserId}", CurrentUserInfo.ACEUserID);
             var data = await _configurationService.GetConfigurationSystemAsync(group, typeof(Resources), CurrentUserInfo.IsPreviewUserID);
             await _configurationService.ClosePreviewModeAsync(CurrentUserInfo.ACEUserID);
-            data.Model.IsPreviewMode = true;
+            data.Model.IsPreviewMode = false;
             return data;
         }
 
