@@ -68,17 +68,23 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Export
             }
             Task.Run(async () =>
             {
-                while (true)
+                try
                 {
-                    var csvString = await LoadSourceDataAsync();
-                    // An empty batch ends the export. Fetch failures and cancellation also yield
-                    // an empty batch, so they end the stream early instead of faulting it.
-                    if (csvString == null || csvString.Length == 0)
-                        break;
-                    _buffer.Write(GetBytes(csvString));
+                    while (true)
+                    {
+                        var csvString = await LoadSourceDataAsync();
+                        // An empty batch ends the export. Fetch failures and cancellation also yield
+                        // an empty batch, so they end the stream early instead of faulting it.
+                        if (csvString == null || csvString.Length == 0)
+                            break;
+                        _buffer.Write(GetBytes(csvString));
+                    }
                 }
-                // The null end marker tells Read that no more data follows.
-                _buffer.WriteEnd();
+                finally
+                {
+                    // The null end marker tells Read that no more data follows.
+                    _buffer.WriteEnd();
+                }
             });
         }
 
