@@ -90,11 +90,11 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Export
             }
             catch (TaskCanceledException)
             {
-                return new List<T>();
+                throw;
             }
             catch (InvalidOperationException)
             {
-                return new List<T>();
+                throw;
             }
 
             return result;
