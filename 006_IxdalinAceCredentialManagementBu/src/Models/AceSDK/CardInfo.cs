@@ -135,14 +135,9 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.AceSDK
                 return 0;
             }
 
-            // The hash is built from the raw, untrimmed codes, so "0123" and "123" can hash
-            // differently even when Equals calls them equal.
-            var hashCode1 = obj.CODEDATA == null ? 0 : obj.CODEDATA.GetHashCode();
-            var hashCode2 = obj.CODEDATA2 == null ? 0 : obj.CODEDATA2.GetHashCode();
-
-
-            // XOR makes the hash independent of which field holds which code.
-            return hashCode2 ^ hashCode1;
+            // Equals matches trimmed codes across either field, so cards (A, B) and (A, C) are
+            // equal; only a constant hash stays consistent with that.
+            return 0;
         }
     }
 }
