@@ -414,7 +414,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.MobileAccess
                     InstallerID = v.InviteId.ToString(),
                     PhoneNumber = v.PhoneNumber,
                     Notes = v.Notes,
-                    IsInviteAccepted = v.InviteStatus == InviteStatusEnum.New,
+                    IsInviteAccepted = v.InviteStatus != InviteStatusEnum.New,
                     ValidTo = v.ValidTo,
                     InviteStatusID = (int)v.InviteStatus,
                     InviteLink = v.InviteLink
@@ -471,7 +471,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.MobileAccess
                     InstallerID = result.Model.InviteId.ToString(),
                     PhoneNumber = result.Model.PhoneNumber,
                     Notes = result.Model.Notes,
-                    IsInviteAccepted = result.Model.InviteStatus == Enums.InviteStatusEnum.New,
+                    IsInviteAccepted = result.Model.InviteStatus != Enums.InviteStatusEnum.New,
                     ValidTo = result.Model.ValidTo,
                     InviteStatusID = (int)result.Model.InviteStatus,
                     InviteLink = result.Model.InviteLink
