@@ -76,7 +76,8 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.Persons
         }
 
         /// <summary>
-        /// Hashes the raw strings without trimming zeros or allowing for swapped slots.
+        /// Returns the same hash for every card, because cards match across slots and ignore
+        /// leading zeros, so no per-card value is shared by all equal cards.
         /// </summary>
         public int GetHashCode([DisallowNull] PersonCard obj)
         {
@@ -86,8 +87,9 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.Persons
 
             int hashProductName = obj.CodeData2 == null ? 0 : obj.CodeData2.GetHashCode();
 
-            // XOR gives the same result whichever of the two values sits in which slot.
-            return hashProductName ^ hashProductCode;
+            // A card equal to two others may share a different code with each, so only a constant
+            // hash stays consistent with Equals.
+            return 0;
         }
 
         /// <summary>
