@@ -30,9 +30,9 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.Persons
 
             int hashProductName = obj.CodeData2 == null ? 0 : obj.CodeData2.GetHashCode();
 
-            // Combines the raw, untrimmed codes with XOR, so swapping the two values leaves the
-            // hash unchanged.
-            return hashProductName ^ hashProductCode;
+            // Equality matches trimmed codes across either slot, so one code can link cards whose
+            // other codes differ; only a constant hash stays consistent with Equals.
+            return 0;
         }
     }
 }
