@@ -91,6 +91,9 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.Persons
                 CreationDate = this.CreationDate,
                 UpdateDate = this.UpdateDate,
                 IsBlacklist = this.IsBlacklist,
+                BlacklistReason = this.BlacklistReason,
+                ACECompanyID = this.ACECompanyID,
+                PersClassName = this.PersClassName,
                 AuthFrom = this.AuthFrom,
                 AuthUntil = this.AuthUntil,
                 Authorizations = Authorizations.ToList()
