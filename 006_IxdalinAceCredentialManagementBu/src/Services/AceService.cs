@@ -1305,12 +1305,13 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
                         {
                             foreach (var card in group)
                             {
-                                deleteCardIds.Add(card.ACECardID);
                                 API_RETURN_CODES_CS result = personDbObject.RemoveCard(card.ACECardID);
                                 if (result != API_RETURN_CODES_CS.eOK)
                                 {
                                     Logger?.LogWarning($"[Custom][ACE SDK] System can't remove card from person. Status: {result}.  Numbers: {card.Number}.  CODEDATA: {card.CODEDATA}.  ACEUserID: {acePersonID}");
+                                    continue;
                                 }
+                                deleteCardIds.Add(card.ACECardID);
                             }
                         }
                     }
