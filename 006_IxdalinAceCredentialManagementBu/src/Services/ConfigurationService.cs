@@ -617,12 +617,12 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
         {
             try
             {
-                // Only the first marker row is updated. When no preview has been started, this
+                // Every marker row is updated. When no preview has been started, this
                 // does nothing and still reports success.
-                var item = await dbContext.PreviewConfigurationSystems.Where(f => f.PersonID == personID && f.Key == "PreviewChosenRole").FirstOrDefaultAsync();
-                if (item != null)
+                var items = await dbContext.PreviewConfigurationSystems.Where(f => f.PersonID == personID && f.Key == "PreviewChosenRole").ToListAsync();
+                if (items.Count > 0)
                 {
-                    item.Value = role.ToString();
+                    items.ForEach(item => item.Value = role.ToString());
                     await dbContext.SaveChangesAsync();
                 }
                 return ResultModel.SuccessResult();
