@@ -98,10 +98,10 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
             DateTime loadTodayTo = DateTime.UtcNow.AddHours(-3 * retentionPeriodDays);//for deleting today files
 
             // A file is kept if FileHistory references it as File1ID or File2ID, or if its
-            // ExpirationDate is still in the future. Each part of the NOT IN list takes at most
-            // 10000 IDs, so references beyond that count do not protect a file.
+            // ExpirationDate is still in the future. Each part of the NOT IN list takes all
+            // matching IDs.
             List<Guid> ids = (await ((SqlConnection)dbContext.Database.GetDbConnection())
-                .GetListAsync<Guid>($"SELECT FileID FROM dbo.Files WHERE ((CreationDate BETWEEN @fromDate and @toDate) Or (CreationDate BETWEEN @loadTodayFrom and @loadTodayTo)) AND FileID NOT IN (Select TOP 10000 File2ID From dbo.FileHistory Where File2ID IS NOT NULL UNION Select TOP 10000 File1ID From dbo.FileHistory Where File1ID IS NOT NULL UNION SELECT TOP 10000 FileID FROM dbo.Files WHERE ExpirationDate > getdate())",
+                .GetListAsync<Guid>($"SELECT FileID FROM dbo.Files WHERE ((CreationDate BETWEEN @fromDate and @toDate) Or (CreationDate BETWEEN @loadTodayFrom and @loadTodayTo)) AND FileID NOT IN (Select File2ID From dbo.FileHistory Where File2ID IS NOT NULL UNION Select File1ID From dbo.FileHistory Where File1ID IS NOT NULL UNION SELECT FileID FROM dbo.Files WHERE ExpirationDate > getdate())",
                 new SqlParameter("@fromDate", fromDate),
                 new SqlParameter("@toDate", toDate),
                 new SqlParameter("@loadTodayFrom", loadTodayFrom),
@@ -127,7 +127,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
                     transactionScope.Complete();
 
                 ids = (await ((SqlConnection)dbContext.Database.GetDbConnection())
-                .GetListAsync<Guid>($"SELECT FileID FROM dbo.Files WHERE ((CreationDate BETWEEN @fromDate and @toDate) Or (CreationDate BETWEEN @loadTodayFrom and @loadTodayTo)) AND FileID NOT IN (Select TOP 10000 File2ID From dbo.FileHistory Where File2ID IS NOT NULL UNION Select TOP 10000 File1ID From dbo.FileHistory Where File1ID IS NOT NULL UNION SELECT TOP 10000 FileID FROM dbo.Files WHERE ExpirationDate > getdate())",
+                .GetListAsync<Guid>($"SELECT FileID FROM dbo.Files WHERE ((CreationDate BETWEEN @fromDate and @toDate) Or (CreationDate BETWEEN @loadTodayFrom and @loadTodayTo)) AND FileID NOT IN (Select File2ID From dbo.FileHistory Where File2ID IS NOT NULL UNION Select File1ID From dbo.FileHistory Where File1ID IS NOT NULL UNION SELECT FileID FROM dbo.Files WHERE ExpirationDate > getdate())",
                 new SqlParameter("@fromDate", fromDate),
                 new SqlParameter("@toDate", toDate),
                 new SqlParameter("@loadTodayFrom", loadTodayFrom),
