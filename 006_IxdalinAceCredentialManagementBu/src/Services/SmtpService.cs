@@ -262,7 +262,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
         {
             if (string.IsNullOrEmpty(port))
             {
-                return -1;
+                return 0;
             }
 
             int portStr;
@@ -273,7 +273,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
                 return portStr;
             }
 
-            return -1;
+            return 0;
         }
     }
 }
