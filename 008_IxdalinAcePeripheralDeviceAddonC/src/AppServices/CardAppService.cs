@@ -43,11 +43,12 @@ public sealed class CardAppService
 
             // Any of these four tokens stops every reader: the caller, a newer request, this
             // method once a card arrives, or application shutdown.
-            var combinedToken = CancellationTokenSource.CreateLinkedTokenSource(
+            using var linkedCts = CancellationTokenSource.CreateLinkedTokenSource(
                 cancellationToken,
                 cancelToken,
                 cts.Token,
-                _appLifetime.ApplicationStopping).Token;
+                _appLifetime.ApplicationStopping);
+            var combinedToken = linkedCts.Token;
 
             // The readers are resolved from this scope and are disposed with it, so all read tasks
             // must have finished before the method returns.
