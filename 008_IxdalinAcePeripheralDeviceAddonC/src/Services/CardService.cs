@@ -59,11 +59,12 @@ public class CardService : ICardService<CardService>
             try
             {
                 _serialPort.WriteTimeout = 1000;
-                // A failed write returns failure while the port stays open and subscribed.
+                // A failed write releases the port and returns failure.
                 _serialPort.Write("ATI0\r\n");
             }
             catch
             {
+                Disconnect();
                 return ResultModel.FailureResult();
             }
 
