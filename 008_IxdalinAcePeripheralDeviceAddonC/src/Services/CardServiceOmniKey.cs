@@ -21,6 +21,7 @@ public class CardServiceOmniKey :
 
     private nint _reader;
     private CancellationTokenSource? _cancelTokenSource;
+    private Task? _pollTask;
 
     public CardServiceOmniKey(ILogger<CardService> logger)
     {
@@ -69,9 +70,8 @@ public class CardServiceOmniKey :
             {
                 _cancelTokenSource = new CancellationTokenSource();
 
-                // The loop runs until cancellation or the first failed read; its result is
-                // discarded, so a failed read ends polling silently.
-                _ = Task.Run(async () =>
+                // The loop runs until cancellation; a failed read or timeout polls again after the pause.
+                _pollTask = Task.Run(async () =>
                 {
                     while (!_cancelTokenSource.Token.IsCancellationRequested)
                     {
@@ -81,7 +81,8 @@ public class CardServiceOmniKey :
 
                         if (!result)
                         {
-                            return ResultModel.FailureResult();
+                            await Task.Delay(1500);
+                            continue;
                         }
 
                         // Facility and card number as 8 hex digits each; values above 32 bits
@@ -122,8 +123,20 @@ public class CardServiceOmniKey :
         Logger.LogInformation("[OmniKey] Method called: Disconnect");
 
         _cancelTokenSource?.Cancel();
-        // Destroy is called even when Init never ran or failed, with whatever handle is stored.
-        Destroy(_reader);
+        try
+        {
+            _pollTask?.Wait();
+        }
+        catch (AggregateException)
+        {
+        }
+        _pollTask = null;
+        // Destroy is called for any stored handle, even when Init failed, once polling has ended.
+        if (_reader != 0)
+        {
+            Destroy(_reader);
+            _reader = 0;
+        }
 
         return ResultModel.SuccessResult();
     }
