@@ -6,13 +6,15 @@ using Microsoft.AspNetCore.SignalR;
 namespace Ixdalin.Ace.PeripheralDeviceAddon.Hardware.Common.Hubs;
 
 /// <summary>
-/// Starts every card reader for each new connection and stops all of them on any disconnect.
+/// Starts every card reader for each new connection and stops all of them when the last connection leaves.
 /// </summary>
 public class CardHub : Hub
 {
     
     protected ILogger<CardHub> Logger { get; private set; }
     protected ICardServiceFactory CardServiceFactory { get; private set; }
+
+    private static int _connectionCount;
     
     public CardHub(ILogger<CardHub> logger, ICardServiceFactory cardServiceFactory)
     {
@@ -22,6 +24,7 @@ public class CardHub : Hub
     
     public override Task OnConnectedAsync()
     {
+        Interlocked.Increment(ref _connectionCount);
         var currentClient = Clients.Client(Context.ConnectionId);
         try
         {
@@ -65,10 +68,12 @@ public class CardHub : Hub
 
     public override Task OnDisconnectedAsync(Exception? exception)
     {
+        if (Interlocked.Decrement(ref _connectionCount) > 0)
+            return base.OnDisconnectedAsync(exception);
+
         foreach (var cardService in CardServiceFactory.GetServices())
         {
-            // All readers are disconnected when any one client leaves, including readers another
-            // client may still be using.
+            // All readers are disconnected only when the last connected client leaves.
             cardService.Disconnect();
         }
 
