@@ -20,6 +20,8 @@ public class CardReaderRulesTests
     // A short line: only CodeData2, and the card number is read back from its last 8 hex digits.
     [InlineData("D1" + "XXXXX" + "04A1B2C3D4E5F6" + "BCD",
         "3285509622", "0004A1B2C3D4E5F6", "0004A1B2C3D4E5F6")]
+    // A short line whose serial number is not hex: the card comes without a card number.
+    [InlineData("MC" + "00000000000" + "0000ABCZ" + "CSX", null, "000000000000ABCZ", "000000000000ABCZ")]
     public async Task ReadCard_ParsesReaderLine(string line, string cardNumber, string codeData, string codeData2)
     {
         using var reader = new PseudoTerminal();

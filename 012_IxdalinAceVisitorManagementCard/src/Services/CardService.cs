@@ -131,7 +131,10 @@ namespace Ixdalin.Ace.VisitorManagement.Card.Services
                         var cardNumberStr = card.CodeData2.Substring(8, 8);
                         // The last 8 hex digits of CodeData2 are read back as the decimal card
                         // number and padded to 10 digits. For example, 0000002A gives 0000000042.
-                        card.CardNumber = ulong.Parse(cardNumberStr, NumberStyles.HexNumber).ToString().PadLeft(10, '0');
+                        if (ulong.TryParse(cardNumberStr, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var cardNumberHexVal))
+                        {
+                            card.CardNumber = cardNumberHexVal.ToString().PadLeft(10, '0');
+                        }
 
                         Logger.LogInformation($"Card read, card number: {card.CardNumber} code data: {card.CodeData} code data 2: {card.CodeData2}");
                     }
