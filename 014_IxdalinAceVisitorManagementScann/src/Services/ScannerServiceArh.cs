@@ -78,6 +78,10 @@ namespace Ixdalin.Ace.VisitorManagement.Scanner.Services
                 Device?.Dispose();
             }
             catch { }
+            Device = null;
+            ScanCtrl = null;
+            DeviceIsConnected = false;
+            ConnectionId = null;
         }
         //Get scanner error message for client
         private string GetError(Exception ex)
@@ -193,8 +197,10 @@ namespace Ixdalin.Ace.VisitorManagement.Scanner.Services
             //Connect to scanner
             try
             {
-                // Handlers are attached to the current Device instance. Finish sets Device to
-                // null, so the next Connect subscribes on a new instance.
+                // Handlers are attached to the current Device instance, detached first so that a
+                // device kept from an earlier Connect sees them once.
+                Device.Connection -= DeviceConnected;
+                Device.ScanFinished -= ScanFinished;
                 Device.Connection += DeviceConnected;
                 Device.ScanFinished += ScanFinished;
 
@@ -414,6 +420,11 @@ namespace Ixdalin.Ace.VisitorManagement.Scanner.Services
                             data.Value = DateTime.ParseExact(value, "yyyy-MM-dd", null);
                         }
                         catch (Pr22.Exceptions.General ex)
+                        {
+                            Logger.LogError(ex.Message);
+                            data.Value = null;
+                        }
+                        catch (FormatException ex)
                         {
                             Logger.LogError(ex.Message);
                             data.Value = null;
