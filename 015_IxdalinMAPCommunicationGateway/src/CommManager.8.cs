@@ -104,7 +104,8 @@ namespace Ixdalin.MAP.Communication.Gateway
             if (m_FileProtocol != null)
                 return;
 
-            m_FileProtocol = new FileReconciliationProtocol(s.Connection);
+            FileReconciliationProtocol protocol = new FileReconciliationProtocol(s.Connection);
+            m_FileProtocol = protocol;
 
             //create timer with no initial due time
             Timer watchdog = new Timer(delegate(object stateInfo)
@@ -137,6 +138,9 @@ namespace Ixdalin.MAP.Communication.Gateway
 
             m_FileProtocol.OnError += delegate(object sender, Exception ex)
             {
+                if (m_FileProtocol != protocol)
+                    return;
+
                 if (watchdog != null)
                     watchdog.Dispose();
                 watchdog = null;
@@ -160,20 +164,44 @@ namespace Ixdalin.MAP.Communication.Gateway
 
             m_FileProtocol.OnSuccessfulConfigurationDownload += delegate(object sender, EventArgs e)
             {
+                if (m_FileProtocol != protocol)
+                    return;
+
                 if (watchdog != null)
                     watchdog.Dispose();
                 watchdog = null;
 
                 List<FileInfoEventArgs> files = new List<FileInfoEventArgs>();
                 //scan the folder to build up the configuration file list for packaging
-                foreach (FileInfo fi in new DirectoryInfo(configFolder).GetFiles())
+                try
                 {
-                    using (FileStream fs = fi.OpenRead())
+                    foreach (FileInfo fi in new DirectoryInfo(configFolder).GetFiles())
                     {
-                        byte[] fileContents = new byte[fs.Length];
-                        fs.Read(fileContents, 0, fileContents.Length);
-                        files.Add(new FileInfoEventArgs(fi.Name, fileContents));
+                        using (FileStream fs = fi.OpenRead())
+                        {
+                            byte[] fileContents = new byte[fs.Length];
+                            fs.Read(fileContents, 0, fileContents.Length);
+                            files.Add(new FileInfoEventArgs(fi.Name, fileContents));
+                        }
                     }
+                }
+                catch (Exception ex)
+                {
+                    try
+                    {
+                        //attempted deletion of temp folder
+                        Directory.Delete(configFolder, true);
+                    }
+                    catch
+                    {
+                        //do nothing in the event that the folder can't be deleted
+                    }
+
+                    this.RaiseEvent("OnConfigurationDownloadError", ex, s.Connection, m_ConfigFileRequestSessions);
+
+                    m_ConfigFileRequestSessions.Clear();
+                    m_FileProtocol = null;
+                    return;
                 }
                 //delete the temp directory
                 try
