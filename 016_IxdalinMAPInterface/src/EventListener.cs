@@ -52,7 +52,7 @@ namespace Ixdalin.MAP.Interface
             // The queue must exist before the state machine is built, because the same instance is
             // passed in and shared between the handlers here (producers) and the state machine
             // (consumer).
-            queue = new System.Collections.Queue();
+            queue = System.Collections.Queue.Synchronized(new System.Collections.Queue());
             stateMachine = new StateMachine(ConnectedPanel, queue);
             // The state machine starts inside the constructor, so it is already running when the
             // first event handler fires and queued messages do not wait for a separate start call.
