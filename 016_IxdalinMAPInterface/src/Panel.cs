@@ -679,12 +679,11 @@ namespace Ixdalin.MAP.Interface
 					return;
 				}
 
-				// A connected but unauthenticated panel is only logged here; the test still runs
-				// when enabled.
+				// A connected but unauthenticated panel is logged here and the test is skipped.
 				if (!Authenticated)
 				{
 					logger.Debug("Test connection not executed: not authenticated");
-					
+					return;
 				}
 													
 				//Start the test
