@@ -70,13 +70,14 @@ namespace Ixdalin.MAP.Interface
         {
             get
             {
-                // Parameters must not be null here. Each parameter adds its ToString text with no
-                // separator, and a null parameter adds nothing.
+                // Parameters must not be null here. Each parameter adds its ToString text after a
+                // separator and its length, and a null parameter adds an empty text.
                 StringBuilder sb = new StringBuilder();
                 sb.Append(ActionType);
                 foreach (object parameter in Parameters)
                 {
-                    sb.Append(parameter);
+                    string text = Convert.ToString(parameter) ?? string.Empty;
+                    sb.Append('|').Append(text.Length).Append(':').Append(text);
                 }
 
                 return sb.ToString();
