@@ -84,7 +84,14 @@ namespace Ixdalin.MAP.Interface
 
                 // A null state means the queue was empty on this pass. HandleStateChange ignores
                 // null.
-                HandleStateChange(state);
+                try
+                {
+                    HandleStateChange(state);
+                }
+                catch (Exception ex)
+                {
+                    logger.ErrorFormat("Error during handling state for panel {0}: {1}", this.connectedPanel.Siid, ex);
+                }
 
                 // The loop pauses 10 ms after every pass, even when it has just handled a message.
                 // This caps throughput at about 100 messages per second. A burst of 500 queued
@@ -228,6 +235,11 @@ namespace Ixdalin.MAP.Interface
                     // SIID1 is the area and SIID2 is the device within it. The device is looked up
                     // by both.
                     MapDevice deviceToBeChanged = connectedPanel.GetDeviceBySiid(args.SIID1, args.SIID2, "systemDevice");
+                    if (deviceToBeChanged == null)
+                    {
+                        logger.ErrorFormat("No device found for {0}/{1}. Event {2} (Condition: {3})", args.SIID1, args.SIID2, args.EventType, args.Condition);
+                        return;
+                    }
 
                     switch (args.EventType)
                     {
@@ -801,9 +813,8 @@ namespace Ixdalin.MAP.Interface
                                         break;
                                 }
 
-                                // This looks up the area again without a null check. It only adds
-                                // a warning and does not change the state.
-                                if (connectedPanel.GetAreaBySiid(args.SIID1).State != StateType.Disarmed)
+                                // This only adds a warning and does not change the state.
+                                if (!isDisarmed)
                                 {
                                     logger.WarnFormat("WARNING: OnEventMessageTwoSiidReceived: event IntrusionPointAntimask for {0}/{1} (Condition: {2}) sent to point wihin area which is not disarmed.", args.SIID1, args.SIID2, args.Condition);
                                 }
@@ -1402,6 +1413,11 @@ namespace Ixdalin.MAP.Interface
                 {
                     EventMessageOneSiidReceivedEventArgs args = e as EventMessageOneSiidReceivedEventArgs;
                     Area areaToBeUpdated = connectedPanel.GetAreaBySiid(args.SIID);
+                    if (areaToBeUpdated == null)
+                    {
+                        logger.ErrorFormat("No area found for siid: {0}. Event {1} (Condition: {2})", args.SIID, args.EventType, args.Condition);
+                        return;
+                    }
 
                     switch (args.EventType)
                     {
@@ -1555,6 +1571,11 @@ namespace Ixdalin.MAP.Interface
                         {
                             TestConnection.GetInstance().RemoveItem(internalProgram);
                         }
+                    }
+                    else
+                    {
+                        logger.ErrorFormat("No internal program found for number {0}", args.InternalProgramNumber);
+                        return;
                     }
                     // Conditions other than Activated or Deactivated leave the program unchanged.
                     switch (args.Condition)
@@ -1824,6 +1845,7 @@ namespace Ixdalin.MAP.Interface
                     // Point alarms and faults go to the point handler. If SIID2 is not a point,
                     // that handler passes the message on to the device handler.
                     case EventMessageTypes.Fire:
+                    case EventMessageTypes.LoopShortcut:
                     case EventMessageTypes.FaultActuationPoint:
                     case EventMessageTypes.FaultIdentificationFire:
                     case EventMessageTypes.IntrusionPointAntimask:
