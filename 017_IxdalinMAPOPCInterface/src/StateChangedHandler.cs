@@ -16,7 +16,6 @@ namespace Ixdalin.MAP.OPC.Interface
     {
         private readonly StateMapper stateMapper;
         private readonly IAeCategory aeCategory;
-        private IAeEvent aeEvent;
 
         public delegate void DelegateHandleStateChangeEvent(Object sender, ICombiLeaf node, String stateTypeString);
 
@@ -66,14 +65,14 @@ namespace Ixdalin.MAP.OPC.Interface
         }
 
         /// <summary>
-        /// Keeps the prepared event in a field, so concurrent calls from refresh timer threads
-        /// overwrite each other's reference.
+        /// Keeps the prepared event in a local variable, so concurrent calls from refresh timer
+        /// threads each fire their own event.
         /// </summary>
         private void FireEvent(ICombiLeaf leaf, BisState bisState)
         {
             logger.DebugFormat("Firing Event for node {0} with state {1}", leaf.Name, bisState);
-            aeEvent = aeCategory.PrepareAeEvent(leaf, bisState);
-            aeEvent.Fire();
+            var preparedEvent = aeCategory.PrepareAeEvent(leaf, bisState);
+            preparedEvent.Fire();
         }
     }
 }
