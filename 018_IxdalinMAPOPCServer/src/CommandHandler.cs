@@ -76,7 +76,7 @@ namespace Ixdalin.MAP.OPC.Server
         {
             bool c = false;
             string cmd = command.Name;
-            if (panel.Connected)
+            if (panel.Connected || cmd == "Connect")
             {
                 switch (cmd)
                 {
@@ -120,8 +120,8 @@ namespace Ixdalin.MAP.OPC.Server
                     case "Connect":
                         c = true;
                         // Connect sends nothing to the panel; it only zeroes the reconnect counter
-                        // so the reconnect logic starts counting again. It is still gated on the
-                        // panel being connected.
+                        // so the reconnect logic starts counting again. It runs whether or not
+                        // the panel is connected.
                         ResetPanelReconnectCounter(((MapItem)panel).Siid);
                         break;
                     case "SetTime":
