@@ -259,8 +259,9 @@ namespace Ixdalin.MAP.OPC.Server
             logger.DebugFormat("Command to execute: {0}", command.Name);
 
             // The panel name is taken as the text before the first dot, so "Panel1.Area2" gives
-            // "Panel1". A name with no dot makes IndexOf return -1, and Substring then throws.
-            var panelName = address.QualifiedName.Substring(0, address.QualifiedName.IndexOf(".", StringComparison.Ordinal));
+            // "Panel1". A name with no dot is used whole as the panel name.
+            var dotIndex = address.QualifiedName.IndexOf(".", StringComparison.Ordinal);
+            var panelName = dotIndex < 0 ? address.QualifiedName : address.QualifiedName.Substring(0, dotIndex);
             // If no panel matches, panel is null and is passed on to the handler as null.
             var panel = panels.FirstOrDefault(panel => panel.Name == panelName);
 
