@@ -262,6 +262,8 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
             var args = e.Argument as BgwArgument;
             SavePanels(args.FileName, args.Panels2Save);
             SaveStates(args.FileName);
+            SaveCommands(args.FileName);
+            SaveSettings(args.FileName);
 
             // The file name reaches BgwWorkerCompleted through e.Result.
             e.Result = args.FileName;
@@ -280,6 +282,15 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
         {
             // BackgroundWorker raises this on the thread that started it, which is the UI thread,
             // so SetSaveStatus may touch controls directly.
+            if (e.Error != null)
+            {
+                Enabled = true;
+                saveProgressBar.Style = ProgressBarStyle.Blocks;
+                Cursor = Cursors.Default;
+                statusLabel.Text = string.Format(Resources.SavingErrorString, e.Error.Message);
+                return;
+            }
+
             SetSaveStatus(e.Result.ToString());
         }
 
@@ -768,6 +779,18 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
             {
                 e.Cancel = true;
             }
+            else if (bgw != null && bgw.IsBusy)
+            {
+                // A background save is still writing; the form closes once it has succeeded.
+                e.Cancel = true;
+                bgw.RunWorkerCompleted += (s, a) =>
+                    {
+                        if (a.Error == null)
+                        {
+                            Close();
+                        }
+                    };
+            }
         }
 
         /// <summary>
@@ -1199,9 +1222,38 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
                 File.WriteAllText(problemsFile, problems.ToString());
             }
 
-            // Rebuilds the tree from the written document without changing the selection. This may
-            // run on the worker thread, hence the Invoke in FillPanels.
+            // Rebuilds the tree from the written document, puts back the panels left out of the
+            // save and reselects the shown panel. This may run on the worker thread, hence the
+            // Invoke in FillPanels and RestorePanels.
+            var skippedPanels = panels.Where(panel => !panels2Save.Contains(panel)).ToList();
             FillPanels(false);
+            RestorePanels(skippedPanels);
+        }
+
+        private void RestorePanels(List<Panel> skippedPanels)
+        {
+            if (panelsTreeView.InvokeRequired)
+            {
+                Invoke((MethodInvoker)delegate { RestorePanels(skippedPanels); });
+                return;
+            }
+
+            foreach (var panel in skippedPanels)
+            {
+                panels.Add(panel);
+                panelsTreeView.Nodes.Add(new TreeNode(panel.Name) { Tag = panel });
+            }
+
+            if (lastSelectedPanelNode != null)
+            {
+                var selectedText = lastSelectedPanelNode.Text;
+                var node = panelsTreeView.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == selectedText);
+                if (node != null)
+                {
+                    panelsTreeView.SelectedNode = node;
+                    OnPanelsTreeViewAfterSelect(this, new TreeViewEventArgs(node));
+                }
+            }
         }
 
         /// <summary>

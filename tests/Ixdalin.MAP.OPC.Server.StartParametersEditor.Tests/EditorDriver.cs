@@ -128,6 +128,35 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor.Tests
             }
         }
 
+        /// <summary>
+        ///     Makes a background worker started next on the form's thread report back to that thread: Mono's WinForms
+        ///     context posts to a control of the process's first UI thread, which has ended after the first test.
+        /// </summary>
+        public void PostToFormThread()
+        {
+            SynchronizationContext.SetSynchronizationContext(new FormContext(Form));
+        }
+
+        private sealed class FormContext : SynchronizationContext
+        {
+            private readonly Control control;
+
+            public FormContext(Control control)
+            {
+                this.control = control;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                control.BeginInvoke(d, state);
+            }
+
+            public override SynchronizationContext CreateCopy()
+            {
+                return this;
+            }
+        }
+
         public T GetField<T>(string name)
         {
             return (T)typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form);

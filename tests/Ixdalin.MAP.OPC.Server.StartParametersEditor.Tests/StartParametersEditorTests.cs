@@ -94,6 +94,41 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor.Tests
         }
 
         [Fact]
+        public void ALargeConfigurationIsSavedInTheBackgroundWholeAndLaterEditsOfTheShownPanelAreSavedToo()
+        {
+            // a panel configuration over 5 MB makes the editor save on its background worker
+            var file = Path.Combine(EditorDriver.NewFolder(), "Startparameters.xml");
+            WriteStartParameters(
+                file,
+                "<panelconfig><!--" + new string('x', 5200000) + "--><areas><area siid=\"1.1.Area.1.0\" name=\"Area1\"><devices>"
+                + "<point siid=\"1.1.Point.00001.000\" name=\"Point1\" type=\"IntrusionPoint\" /></devices></area></areas></panelconfig>");
+            var driver = new EditorDriver().ChooseFile(file);
+            driver.Run(
+                form =>
+                    {
+                        Open(driver, form);
+                        var settingsGrid = driver.Find<DataGridView>("settingsGrid");
+                        settingsGrid.Rows.Cast<DataGridViewRow>().First(row => (string)row.Cells["Name"].Value == "use da").Cells["Value"].Value = "False";
+                        driver.PostToFormThread();
+                        EditorDriver.Menu(form, "saveToolStripMenuItem").PerformClick();
+                        while (driver.GetField<System.ComponentModel.BackgroundWorker>("bgw").IsBusy)
+                        {
+                            Application.DoEvents();
+                        }
+
+                        // the second save is still running when the driver closes the form
+                        driver.Find<TextBox>("tbPanelName").Text = "Renamed";
+                        driver.PostToFormThread();
+                        EditorDriver.Menu(form, "saveToolStripMenuItem").PerformClick();
+                    });
+
+            var doc = new XmlDocument();
+            doc.Load(file);
+            Assert.Equal("False", doc.SelectSingleNode("mapopc/settings/setting[@name='use da']/@value").Value);
+            Assert.Equal(new[] { "Renamed" }, doc.SelectNodes("mapopc/panels/panel/@name").Cast<XmlNode>().Select(node => node.Value));
+        }
+
+        [Fact]
         public void AnInvalidLicenseKeyShowsDemoModeAndIsSavedToTheFile()
         {
             var file = Path.Combine(EditorDriver.NewFolder(), "Startparameters.xml");
