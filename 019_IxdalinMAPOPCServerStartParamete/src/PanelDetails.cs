@@ -49,19 +49,18 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
                         {
                             temp.PanelName = node.Attributes["name"].Value;
                         }
-                        // Read without a null check, so a panel lacking fingerprint throws and the
-                        // catch ends the whole load.
-                        string fingerPrint = node.Attributes["fingerprint"].Value;
+                        // A panel lacking fingerprint leaves its SSH key size empty.
+                        string fingerPrint = node.Attributes["fingerprint"] != null ? node.Attributes["fingerprint"].Value : null;
 
                         char[] separator = { ':' };
                         // A fingerprint with a colon and at least one non-empty part between
                         // colons shows 1024, e.g. "ab:cd". No colon, or only colons such as ":",
                         // shows 2048.
-                        if (fingerPrint.Split(separator, StringSplitOptions.RemoveEmptyEntries).Length != 0 && fingerPrint.Contains(":"))
+                        if (fingerPrint != null && fingerPrint.Split(separator, StringSplitOptions.RemoveEmptyEntries).Length != 0 && fingerPrint.Contains(":"))
                         {
                             temp.SSHKeysize = "1024";
                         }
-                        else
+                        else if (fingerPrint != null)
                         {
                             temp.SSHKeysize = "2048";
                         }
