@@ -59,6 +59,9 @@ internal sealed class ImportReferenceDeviceCommandHandler(
     private readonly IMultiUserRangesService _multiUserRangesService =
         multiUserRangesService ?? throw new ArgumentNullException(nameof(multiUserRangesService));
 
+    private readonly List<SmartKeyProfile> _importedSmartKeyProfiles = [];
+    private readonly List<AccessProfile> _importedAccessProfiles = [];
+
     public async Task<ResultModel> Handle(ImportReferenceDeviceCommand request, CancellationToken cancellationToken)
     {
         ArgumentNullException.ThrowIfNull(request);
@@ -135,10 +138,13 @@ internal sealed class ImportReferenceDeviceCommandHandler(
         // Every existing smart-key profile is removed, then only the device's are re-added. A
         // device with an empty list leaves none.
         _smartKeyProfileRepository.DeleteAllProfiles();
+        _importedSmartKeyProfiles.Clear();
 
         foreach (var smartKeyProfile in smartKeyProfiles.List)
         {
-            _smartKeyProfileRepository.Add(_mapper.Map<SmartKeyProfile>(smartKeyProfile));
+            var mappedSmartKeyProfile = _mapper.Map<SmartKeyProfile>(smartKeyProfile);
+            _importedSmartKeyProfiles.Add(mappedSmartKeyProfile);
+            _smartKeyProfileRepository.Add(mappedSmartKeyProfile);
         }
     }
 
@@ -149,10 +155,13 @@ internal sealed class ImportReferenceDeviceCommandHandler(
         // Every existing access profile is removed, then only the device's are re-added. A device
         // with an empty list leaves none.
         _accessProfileRepository.DeleteAllProfiles();
+        _importedAccessProfiles.Clear();
 
         foreach (var accessProfile in accessProfiles.List)
         {
-            _accessProfileRepository.Add(_mapper.Map<AccessProfile>(accessProfile));
+            var mappedAccessProfile = _mapper.Map<AccessProfile>(accessProfile);
+            _importedAccessProfiles.Add(mappedAccessProfile);
+            _accessProfileRepository.Add(mappedAccessProfile);
         }
     }
 
@@ -218,7 +227,8 @@ internal sealed class ImportReferenceDeviceCommandHandler(
             return null;
         }
 
-        var accessProfile = await _accessProfileRepository.GetByNameAsync(user.AccessModel, cancellationToken);
+        // The database cannot see the unsaved imported profiles, so they are searched in memory.
+        var accessProfile = await Task.FromResult(_importedAccessProfiles.FirstOrDefault(x => x.Name == user.AccessModel));
 
         return accessProfile;
     }
@@ -230,8 +240,8 @@ internal sealed class ImportReferenceDeviceCommandHandler(
             return null;
         }
 
-        // FirstAsync throws when no smart-key profile has this name, which fails the whole import.
-        var smartKeyProfile = await _smartKeyProfileRepository.AllSmartKeyProfiles.FirstAsync(x => x.Name == user.SmartkeyModelName, cancellationToken);
+        // First throws when no smart-key profile has this name, which fails the whole import.
+        var smartKeyProfile = await Task.FromResult(_importedSmartKeyProfiles.First(x => x.Name == user.SmartkeyModelName));
 
         return new PersonSmartKey(smartKeyProfile, _mapper.Map<PersonSmartKeyType>(user.SmartkeyAccessType), user.SmartkeyToken);
     }
