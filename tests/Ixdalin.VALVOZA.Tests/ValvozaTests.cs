@@ -10,6 +10,8 @@ using Ixdalin.MessageBroker.Contracts.RequestResponse.EventTypes;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.Valvoza;
 using Ixdalin.VALVOZA.BackupRestore.Commands;
 using Ixdalin.VALVOZA.Common.Services;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceGroupAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceHistoryAggregate;
 using Ixdalin.VALVOZA.Domain.Events.Synchronization;
 using Ixdalin.VALVOZA.Infrastructure;
@@ -73,6 +75,45 @@ public sealed class ValvozaTests(LicensedValvozaFixture fixture)
 
         var history = await client.GetAsync("api/BackupRestoreHistory/GetList?pageSize=10");
         Assert.True(HttpStatusCode.OK == history.StatusCode, await history.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task Saved_device_tree_numbers_a_groups_devices_before_its_child_groups()
+    {
+        // A group holding a device and a child group, stored as VALVOZA stores them (the tree only reorders).
+        var floor = new DeviceGroup("Floor", 9);
+        var room = new DeviceGroup("Room", 9, floor);
+        var device = new Device("Panel", "", 9, "AB12", "installer", "Panel-Pass1234", floor, new DeviceNetworkAddress("127.0.0.1", "localhost", 1),
+            new DeviceProductId("12345.12345678901"), DeviceSynchronizationStatus.Success, []);
+        using (var scope = fixture.Factory.Services.CreateScope())
+        {
+            var context = scope.ServiceProvider.GetRequiredService<VALVOZAContext>();
+            context.Attach(device.SynchronizationStatus); // a stored row
+            context.AddRange(floor, room, device);
+            await context.SaveChangesAsync();
+        }
+
+        try
+        {
+            var client = await fixture.CreateAuthorizedClientAsync();
+            var body = $$"""{"groups":[{"deviceGroupID":"{{floor.Id}}","devices":[{"mapDeviceID":"{{device.Id}}"}],"groups":[{"deviceGroupID":"{{room.Id}}"}]}]}""";
+            var saved = await client.PostAsync("api/DeviceTree", new StringContent(body, System.Text.Encoding.UTF8, "application/json"));
+            Assert.True(HttpStatusCode.OK == saved.StatusCode, await saved.Content.ReadAsStringAsync());
+
+            // Floor is 1; in it the device comes first (2), then the child group (3).
+            using var tree = JsonDocument.Parse(await saved.Content.ReadAsStringAsync());
+            var group = tree.RootElement.GetProperty("groups").EnumerateArray().Single(g => g.GetProperty("deviceGroupID").GetGuid() == floor.Id);
+            Assert.Equal((1, 2, 3), (group.GetProperty("order").GetInt32(), group.GetProperty("devices")[0].GetProperty("order").GetInt32(),
+                group.GetProperty("groups")[0].GetProperty("order").GetInt32()));
+        }
+        finally
+        {
+            // No device stays behind for the synchronization tests of this collection.
+            using var scope = fixture.Factory.Services.CreateScope();
+            var context = scope.ServiceProvider.GetRequiredService<VALVOZAContext>();
+            context.RemoveRange(await context.Devices.FindAsync(device.Id), await context.DeviceGroups.FindAsync(room.Id), await context.DeviceGroups.FindAsync(floor.Id));
+            await context.SaveChangesAsync();
+        }
     }
 
     [Theory]

@@ -92,15 +92,10 @@ internal sealed class SaveTreeCommandHandler(
                 eg.UpdatePosition(order, parent);
                 order++;
 
-                if (group.Devices is { Count: > 0 })
+                if (group.Devices is { Count: > 0 } || group.Groups is { Count: > 0 })
                 {
                     // Children get the matched group as their parent.
-                    SaveTree(group.Devices, null, existingDevices, existingGroups, eg, order);
-                }
-
-                if (group.Groups is { Count: > 0 })
-                {
-                    SaveTree(null, group.Groups, existingDevices, existingGroups, eg, order);
+                    SaveTree(group.Devices, group.Groups, existingDevices, existingGroups, eg, order);
                 }
             }
         }
