@@ -64,6 +64,9 @@ internal sealed class ResetPersonPasscodeCommandHandler : IRequestHandler<ResetP
                     new PersonNotFoundException());
             }
 
+            // Keep the stored passcode so a failed device step can restore it.
+            string? originalPasscode = existingPerson.Passcode?.Value;
+
             // Update person and associated device assignments
             IReadOnlyList<Domain.AggregatesModel.DeviceAssignmentAggregate.DeviceAssignment> updatedDeviceAssignments =
                 await _personDeviceAssignmentService.UpdatePersonAndDeviceAssignmentsAsync(
@@ -106,7 +109,7 @@ internal sealed class ResetPersonPasscodeCommandHandler : IRequestHandler<ResetP
                         assignment.Device,
                         assignment.Person.Access.LoginID,
                         "000000",
-                        new KeyValuePair<Guid, string>(existingPerson.Id, existingPerson.Passcode.Value),
+                        new KeyValuePair<Guid, string>(existingPerson.Id, originalPasscode ?? existingPerson.Passcode.Value),
                         cancellationToken);
                 }
             }
