@@ -80,10 +80,10 @@ internal sealed class IdentifyPasscodeChangeCommandHandler : IRequestHandler<Ide
     /// <param name="previousData"><see cref="IReadOnlyList{SynchronizationData}"/> representing the previous state of the data in eSM.</param>
     private static void UpdatePasscodeInPreviousData(Person person, IReadOnlyList<SynchronizationData> previousData)
     {
-        // Selects that person's entries in the earlier snapshots whose passcode equals the
+        // Selects that person's entries in the earlier snapshots whose passcode differs from the
         // person's current passcode. Entries with a null passcode are skipped. The query is lazy,
         // so it runs again in the loop below.
-        var personUsers = previousData.SelectMany(x => x.DeviceAssignments.Keys.Where(y => y.Id.Equals(person.Id) && y.Passcode is not null && y.Passcode.Equals(person.Passcode)));
+        var personUsers = previousData.SelectMany(x => x.DeviceAssignments.Keys.Where(y => y.Id.Equals(person.Id) && y.Passcode is not null && !y.Passcode.Equals(person.Passcode)));
 
         if (!personUsers.Any())
         {
