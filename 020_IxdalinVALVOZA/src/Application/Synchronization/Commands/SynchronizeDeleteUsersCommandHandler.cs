@@ -235,10 +235,9 @@ namespace Ixdalin.VALVOZA.Application.Synchronization.Commands
         {
             try
             {
-                // A whole per-panel batch is included when any of its actions has an assignment ID
-                // and any of its results succeeded, so IDs of failed deletions in that batch are
-                // also collected; null IDs are carried through and match no stored assignment.
-                var deviceAssignmentIds = results.Where(x => x.Keys.Any(y => y.DeviceAssignmentId != null) && x.Values.Any(y => y.Value.Successful)).Select(x => x.Keys.Select(y => y.DeviceAssignmentId)).SelectMany(x => x);
+                // Only actions that have an assignment ID and whose own panel deletion succeeded
+                // contribute their IDs.
+                var deviceAssignmentIds = results.SelectMany(x => x).Where(x => x.Key.DeviceAssignmentId != null && x.Value.Value.Successful).Select(x => x.Key.DeviceAssignmentId);
 
                 // Matches against every person's stored assignments, not only multi-device users,
                 // and the query is lazy, so it is re-evaluated by Any and again by the service.
