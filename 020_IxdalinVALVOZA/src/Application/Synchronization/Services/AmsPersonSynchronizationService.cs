@@ -93,7 +93,7 @@ namespace Ixdalin.VALVOZA.Application.Synchronization.Services
         private async Task DeleteDanglingPersonsAsync(Dictionary<AcePersonId, List<SynchronizationResult>> results,
             IPersonRepository personRepository, CancellationToken cancellationToken)
         {
-            // Runs after all pages are processed. It uses the same repository instance, and no
+            // Runs after all pages are processed. It uses the same repository instance, and one
             // save is issued here after the deletes.
             var dbPersons = await personRepository.GetDanglingPersonsAsync(cancellationToken);
             foreach (var valvozaPerson in dbPersons)
@@ -110,6 +110,21 @@ namespace Ixdalin.VALVOZA.Application.Synchronization.Services
                     // not only this person.
                     ConvertValvozaDatabaseResultsIntoFailureResults(results, exc);
                 }
+            }
+
+            try
+            {
+                var dbResult = await personRepository.UnitOfWork.SaveEntitiesAsync(cancellationToken);
+                if (!dbResult.Successful)
+                {
+                    _logger.LogError("Received domain failure when saving changed to VALVOZA database!");
+                    ConvertValvozaDatabaseResultsIntoFailureResults(results, dbResult.Error?.Exception ?? new DatabaseException());
+                }
+            }
+            catch (Exception exc)
+            {
+                _logger.LogError(exc, "Received exception when saving changed to VALVOZA database!");
+                ConvertValvozaDatabaseResultsIntoFailureResults(results, exc);
             }
         }
 
