@@ -78,7 +78,8 @@ internal sealed class SynchronizationLock : ISynchronizationLock, IDisposable {
             var ms = (_nextPossibleManualTrigger - DateTimeOffset.UtcNow).TotalMilliseconds;
             // A negative remainder is clamped to zero, so callers never see a negative wait time.
             var remainingTime = ms > 0 ? TimeSpan.FromMilliseconds(ms) : TimeSpan.FromMilliseconds(0);
-            return (_nextPossibleManualTrigger < DateTimeOffset.UtcNow && !IsSynchronizationRunning, remainingTime);
+            return (_nextPossibleManualTrigger < DateTimeOffset.UtcNow && !IsSynchronizationRunning
+                && (synchronizationMode.Equals(SynchronizationMode.Automatic) || _eventBasedSemaphore.CurrentCount < MaxCount), remainingTime);
         }
 
         return (!IsSynchronizationRunning, default);
