@@ -45,10 +45,9 @@ namespace Ixdalin.VALVOZA.Application.SynchronizationConfig
         {
             var response = await _inner.UpdateAsync(config, concurrencyToken, cancellationToken);
 
-            // The cache takes the config that was passed in together with the concurrency token
-            // returned by the inner service, whatever the DomainResponse says. Later reads then
-            // hand out this token for the next update.
-            _cache.Set(CacheKey, (config, response.Item2));
+            // The cached copy is dropped whatever the DomainResponse says, so the next read loads
+            // the stored config and its current concurrency token from the inner service.
+            _cache.Remove(CacheKey);
 
             return response;
         }
