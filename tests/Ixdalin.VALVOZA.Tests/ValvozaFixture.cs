@@ -59,6 +59,7 @@ public class ValvozaFixture : IAsyncLifetime
             "--Users:0:Username=admin", "--Users:0:Password=admin-secret",
             $"--Users:0:Claims:0:Type={AdministratorClaim}", "--Users:0:Claims:0:Value=True",
             "--Users:0:Claims:1:Type=given_name", "--Users:0:Claims:1:Value=Ada", "--Users:0:Claims:2:Type=family_name", "--Users:0:Claims:2:Value=Admin",
+            "--Users:1:Username=viewer", "--Users:1:Password=viewer-secret", $"--Users:1:Claims:0:Type={AdministratorClaim}", "--Users:1:Claims:0:Value=False",
         });
         await _identityServer.StartAsync();
         Authority = _identityServer.Urls.First();
@@ -144,16 +145,16 @@ public class ValvozaFixture : IAsyncLifetime
         }
     }
 
-    /// <summary>An access token of the identity server stand-in for the administrator.</summary>
-    public async Task<string> GetTokenAsync()
+    /// <summary>An access token of the identity server stand-in for the administrator (or another of its users).</summary>
+    public async Task<string> GetTokenAsync(string username = "admin", string password = "admin-secret")
     {
         using var http = new HttpClient();
         var response = await http.PostAsync($"{Authority}/connect/token", new FormUrlEncodedContent(new Dictionary<string, string>
         {
             ["grant_type"] = "password",
             ["client_id"] = "mumapiClient",
-            ["username"] = "admin",
-            ["password"] = "admin-secret",
+            ["username"] = username,
+            ["password"] = password,
             ["scope"] = "mumapi",
         }));
         response.EnsureSuccessStatusCode();

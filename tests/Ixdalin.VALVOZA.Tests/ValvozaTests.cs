@@ -60,6 +60,16 @@ public sealed class ValvozaTests(LicensedValvozaFixture fixture)
     }
 
     [Fact]
+    public async Task Role_claim_set_to_False_gives_no_access()
+    {
+        var client = fixture.Factory.CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", await fixture.GetTokenAsync("viewer", "viewer-secret"));
+
+        Assert.Equal(HttpStatusCode.Forbidden, (await client.GetAsync("api/Misc/GetCurrentUser")).StatusCode);
+        Assert.Equal(HttpStatusCode.Forbidden, (await client.PostAsync("api/Person/GetList", new StringContent("{}", System.Text.Encoding.UTF8, "application/json"))).StatusCode);
+    }
+
+    [Fact]
     public async Task Persons_are_created_and_the_first_history_page_is_read_without_a_cursor()
     {
         var client = await fixture.CreateAuthorizedClientAsync();

@@ -87,12 +87,12 @@ namespace Ixdalin.VALVOZA.Configuration
                     "http://boschsecurity.com/claims/mmum_administrator",
                     "http://boschsecurity.com/claims/mmum_operator",
                 };
-                // Passes on the presence of any listed claim type, whatever its value, so an
-                // administrator claim set to "False" still grants access here unlike the
+                // Passes on the presence of any listed claim type with the value "True", so an
+                // administrator claim set to "False" does not grant access here, as in the
                 // administrator policy.
                 options.AddPolicy("Has access to persons", policy =>
                 {
-                    policy.RequireAssertion(context => context.User.HasClaim(c => personsClaimTypes.Contains(c.Type)));
+                    policy.RequireAssertion(context => context.User.HasClaim(c => personsClaimTypes.Contains(c.Type) && string.Equals(c.Value, bool.TrueString, StringComparison.OrdinalIgnoreCase)));
                 });
 
                 var devicesClaimTypes = new[]
@@ -102,7 +102,7 @@ namespace Ixdalin.VALVOZA.Configuration
                 };
                 options.AddPolicy("Has access to devices", policy =>
                 {
-                    policy.RequireAssertion(context => context.User.HasClaim(c => devicesClaimTypes.Contains(c.Type)));
+                    policy.RequireAssertion(context => context.User.HasClaim(c => devicesClaimTypes.Contains(c.Type) && string.Equals(c.Value, bool.TrueString, StringComparison.OrdinalIgnoreCase)));
                 });
 
                 var synchronizationClaimTypes = new[]
@@ -115,7 +115,7 @@ namespace Ixdalin.VALVOZA.Configuration
                 // devices.
                 options.AddPolicy("Has access to synchronization", policy =>
                 {
-                    policy.RequireAssertion(context => context.User.HasClaim(c => synchronizationClaimTypes.Contains(c.Type)));
+                    policy.RequireAssertion(context => context.User.HasClaim(c => synchronizationClaimTypes.Contains(c.Type) && string.Equals(c.Value, bool.TrueString, StringComparison.OrdinalIgnoreCase)));
                 });
 
                 var anyRoleClaimTypes = new[]
@@ -126,7 +126,7 @@ namespace Ixdalin.VALVOZA.Configuration
                 };
                 options.AddPolicy("AnyRolePolicyName", policy =>
                 {
-                    policy.RequireAssertion(context => context.User.HasClaim(c => anyRoleClaimTypes.Contains(c.Type)));
+                    policy.RequireAssertion(context => context.User.HasClaim(c => anyRoleClaimTypes.Contains(c.Type) && string.Equals(c.Value, bool.TrueString, StringComparison.OrdinalIgnoreCase)));
                 });
 
             });
