@@ -24,7 +24,7 @@ namespace Ixdalin.VALVOZA.Processors
         Task DeleteOnDeviceAsync(Device device, string loginID, CancellationToken cancellationToken);
 
         /// <summary>
-        /// Creates the local user.
+        /// Creates the local user on its panel, or updates it there when the panel already has it.
         /// </summary>
         /// <param name="mapAuthorization">The map authorization.</param>
         /// <param name="user">The user.</param>

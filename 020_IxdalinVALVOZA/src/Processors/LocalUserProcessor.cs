@@ -110,6 +110,14 @@ namespace Ixdalin.VALVOZA.Processors
                     await CreateOnPanelAsync(user, device, loginID, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
                     return;
                 }
+
+                var syncID = await GetSynchronizationIdAsync(device, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+                var panelUser = _mapper.Map<MapUserModelPost>(user);
+
+                panelUser.Id = loginID;
+                panelUser.UserModelSyncID = syncID.UserModelSyncID;
+
+                await _deviceProvider.UpdateUserAsync(device, panelUser, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
             }
             catch (Exception ex)
             {
