@@ -133,6 +133,8 @@ internal sealed class ActionStarterFacade(
             // The flag is cleared before the retry, so a retry that throws is not attempted again
             // unless a new refusal sets the flag.
             _automaticSynchronizationRequested = false;
+            // Signalled as on-demand: only that wakes the sleeping background service, which then
+            // runs it as its automatic run. An automatic request would just hold the lock.
             StartSynchronization(SynchronizationMode.OnDemand, false);
         }
 
@@ -158,10 +160,10 @@ internal sealed class ActionStarterFacade(
     /// </summary>
     private async Task<T?> ExecuteWithLockAsync<T>(Func<T> result, CancellationToken cancellationToken)
     {
+        await _lock.LockAsync(nameof(ActionStarterFacade), cancellationToken);
+
         try
         {
-            await _lock.LockAsync(nameof(ActionStarterFacade), cancellationToken);
-
             return result.Invoke();
         }
         finally
