@@ -64,7 +64,7 @@ public sealed class PersonPasscode : ValueObject
 
     private static string ValidateHashedPasscode(string hash)
     {
-        if (!_passcodeRegex.IsMatch(hash) || hash.Length > 6)
+        if (hash is null || !_passcodeRegex.IsMatch(hash) || hash.Length > 6)
         {
             return hash;
         }
