@@ -60,7 +60,7 @@ namespace Ixdalin.VALVOZA.Domain.AggregatesModel.PersonToSyncAggregate
         {
             if (other == null) return false;
             if (ReferenceEquals(this, other)) return true;
-            return Id.GetHashCode().Equals(other.GetHashCode());
+            return string.Equals(Id, other.Id);
         }
 
         public bool Equals(AceEntityId x, AceEntityId y)
