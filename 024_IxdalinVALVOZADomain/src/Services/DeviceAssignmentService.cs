@@ -191,7 +191,11 @@ namespace Ixdalin.VALVOZA.Domain.Services
             await _deviceAssignmentRepository.DeleteAsync(deviceAssignment.Id, deviceAssignment.RowVersion, cancellationToken);
             if (effectivateChanges)
             {
-                await _deviceAssignmentRepository.UnitOfWork.SaveEntitiesAsync(cancellationToken);
+                var saveResult = await _deviceAssignmentRepository.UnitOfWork.SaveEntitiesAsync(cancellationToken);
+                if (!saveResult.Successful)
+                {
+                    throw saveResult.Error?.Exception ?? new DatabaseException();
+                }
             }
         }
 
@@ -209,7 +213,7 @@ namespace Ixdalin.VALVOZA.Domain.Services
             await _deviceAssignmentRepository.DeleteManyAsync(deviceAssignments, cancellationToken);
             if (effectivateChanges)
             {
-                // Unlike the single delete, this save result is checked and a failed save is
+                // As with the single delete, this save result is checked and a failed save is
                 // turned into an exception, reusing the inner exception when one is reported.
                 var saveResult = await _deviceAssignmentRepository.UnitOfWork.SaveEntitiesAsync(cancellationToken);
                 if (!saveResult.Successful)
