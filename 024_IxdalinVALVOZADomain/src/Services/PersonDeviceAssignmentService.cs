@@ -130,8 +130,10 @@ internal sealed class PersonDeviceAssignmentService(
     {
         // The current person is passed so that their own existing assignment on the device is not
         // counted as a duplicate login.
-        if (isMultiDeviceUser.HasValue && !isMultiDeviceUser.Value && personAccess != null && !string.IsNullOrWhiteSpace(personAccess.LoginID) && devices?.Any() == true)
-            await CheckLocalUserForExistingLoginID(personAccess.LoginID, devices.First(), person, cancellationToken);
+        var effectiveIsMultiDeviceUser = isMultiDeviceUser ?? person?.IsMultiDeviceUser;
+        var effectiveLoginID = personAccess != null ? personAccess.LoginID : person?.Access?.LoginID;
+        if (effectiveIsMultiDeviceUser.HasValue && !effectiveIsMultiDeviceUser.Value && !string.IsNullOrWhiteSpace(effectiveLoginID) && devices?.Any() == true)
+            await CheckLocalUserForExistingLoginID(effectiveLoginID, devices.First(), person, cancellationToken);
 
         // The person is updated first because the assignment rules below read
         // person.IsMultiDeviceUser and person.Access. This means they see the values from this
