@@ -125,7 +125,12 @@ public sealed class VALVOZAContext: DbContext, IUnitOfWork
             try
             {
                 await func();
-                await SaveEntitiesAsync(cancellationToken);
+                var response = await SaveEntitiesAsync(cancellationToken);
+                if (!DomainResponse.Success.Equals(response))
+                {
+                    throw new InvalidOperationException("The restored data could not be saved.");
+                }
+
                 await transaction.CommitAsync(cancellationToken);
             }
             catch (Exception)

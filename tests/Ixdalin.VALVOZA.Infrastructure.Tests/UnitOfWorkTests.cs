@@ -34,4 +34,27 @@ public sealed class UnitOfWorkTests : IDisposable
             () => check.Resolve<IConfigurationRepository>().AllConfigurations.Select(x => x.Key).ToListAsync());
         Assert.Equal(["Kept"], keys);
     }
+
+    [Fact]
+    public async Task RestoreWhoseLastSaveFailsIsRolledBack()
+    {
+        using (var first = _database.BeginRequest())
+        {
+            first.Resolve<IConfigurationRepository>().Add(new Configuration("Kept", "1"));
+            await first.Resolve<IConfigurationRepository>().UnitOfWork.SaveEntitiesAsync();
+        }
+
+        using var scope = _database.BeginRequest();
+        var repository = scope.Resolve<IConfigurationRepository>();
+        await Assert.ThrowsAsync<InvalidOperationException>(() => repository.UnitOfWork.ExecuteRestoreAsync(async () =>
+        {
+            repository.Add(new Configuration("Restored", "1"));
+            await repository.UnitOfWork.SaveEntitiesAsync();
+            // The key is taken, so the restore's own last save fails.
+            repository.Add(new Configuration("Kept", "2"));
+        }));
+
+        using var check = _database.BeginRequest();
+        Assert.Equal(["Kept"], await check.Resolve<IConfigurationRepository>().AllConfigurations.Select(x => x.Key).ToListAsync());
+    }
 }
