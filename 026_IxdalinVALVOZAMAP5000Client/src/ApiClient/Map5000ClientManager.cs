@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -27,6 +28,7 @@ public sealed class Map5000ClientManager : IMap5000ClientManager
   private readonly IOptionsSnapshot<PanelOptions> _options;
   private readonly ILogger<Map5000ClientManager> _logger;
   private readonly ILock _lock;
+  private readonly ConcurrentDictionary<object, ClientConnection> _heldConnections = new();
 
   public Map5000ClientManager(ILogger<Map5000ClientManager> logger, IMemoryCache cache, IOptionsSnapshot<PanelOptions> options, ILock genericLock)
   : base()
@@ -121,27 +123,39 @@ public sealed class Map5000ClientManager : IMap5000ClientManager
 
   public async Task LockAsync(DeviceOptions deviceOptions, CancellationToken cancellationToken)
   {
-    var clientConnection = await GetClientConnectionAsync(deviceOptions, cancellationToken).ConfigureAwait(false);
-    // This waits on the per-panel lock held by the cached connection, not on the short-lived key
-    // lock. Every LockAsync must be paired with exactly one Unlock for the same device key, or
-    // later calls to that panel block.
-    await clientConnection.PanelLock.WaitAsync(cancellationToken).ConfigureAwait(false);
+    ArgumentNullException.ThrowIfNull(deviceOptions);
+    var deviceKey = deviceOptions.Key();
+    // This waits on the per-panel lock of the connection currently held for the key, or of the
+    // cached connection when none is held, not on the short-lived key lock. Every LockAsync must
+    // be paired with exactly one Unlock for the same device key, or later calls to that panel block.
+    while (true)
+    {
+      if (!_heldConnections.TryGetValue(deviceKey, out ClientConnection? clientConnection))
+      {
+        clientConnection = await GetClientConnectionAsync(deviceOptions, cancellationToken).ConfigureAwait(false);
+      }
+
+      await clientConnection.PanelLock.WaitAsync(cancellationToken).ConfigureAwait(false);
+      if (_heldConnections.TryAdd(deviceKey, clientConnection))
+      {
+        return;
+      }
+
+      clientConnection.PanelLock.Release();
+    }
   }
 
   public void Unlock(DeviceOptions deviceOptions)
   {
-    // TryGetValue is used here rather than GetClientConnectionAsync, so a release never creates a
-    // connection. If the entry has expired or been evicted since LockAsync, the wait is simply not
-    // released.
-    _cache.TryGetValue(deviceOptions.Key(), out ClientConnection? clientConnection);
-
-    if (clientConnection is null)
+    // The connection recorded by LockAsync is used here rather than GetClientConnectionAsync, so a
+    // release never creates a connection.
+    if (!_heldConnections.TryRemove(deviceOptions.Key(), out ClientConnection? clientConnection))
     {
       return;
     }
 
-    // This releases whichever connection is cached now. If the connection was replaced after it
-    // was locked, the release goes to the new instance.
+    // This releases the connection that was locked, even if the cache entry was replaced or has
+    // expired since then.
     clientConnection.PanelLock.Release();
   }
 
