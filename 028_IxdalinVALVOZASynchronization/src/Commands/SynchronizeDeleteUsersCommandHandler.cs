@@ -360,14 +360,11 @@ internal sealed class SynchronizeDeleteUsersCommandHandler : IRequestHandler<Syn
     {
         try
         {
-            // Select only result sets where some action carries an assignment ID and some delete
-            // succeeded. The check is per panel, not per action, so one success on a panel lets
-            // every assignment ID from that panel through, failed deletes included. Actions with
-            // no ID still add null entries, and those never match an assignment's Id.
+            // Select only the assignment IDs of actions whose own delete succeeded. The check is
+            // per action, so failed deletes keep their assignments. Actions with no ID are skipped.
             var deviceAssignmentIds = results
-                .Where(x => x.Keys.Any(y => y.DeviceAssignmentId.HasValue) &&
-                            x.Values.Any(y => y.Value.Successful))
-                .SelectMany(x => x.Keys.Select(y => y.DeviceAssignmentId));
+                .SelectMany(x => x.Where(y => y.Key.DeviceAssignmentId.HasValue && y.Value.Value.Successful)
+                    .Select(y => y.Key.DeviceAssignmentId));
 
             // This query is lazy. Contains re-enumerates the ID query for every assignment, and
             // Any plus the service call each run the whole chain again.
