@@ -419,7 +419,7 @@ namespace Ixdalin.OnvifProxy
 
 		private string GetAttributeValue(XmlNode xmlNode, string attributeName)
 		{
-			foreach (XmlAttribute attribute in xmlNode.Attributes.Cast<XmlAttribute>())
+			foreach (XmlAttribute attribute in (xmlNode.Attributes?.Cast<XmlAttribute>() ?? Enumerable.Empty<XmlAttribute>()))
 			{
 				// The namespace is ignored, so an attribute with this local name in any namespace
 				// matches. Returns empty when no attribute matches.

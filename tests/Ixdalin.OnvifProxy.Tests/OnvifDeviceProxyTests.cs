@@ -80,6 +80,19 @@ namespace Ixdalin.OnvifProxy.Tests
         }
 
         [Fact]
+        public void Connect_ReadsTheTopics_PastACommentInTheTopicSet()
+        {
+            var connector = new ConnectorFake();
+            using (var proxy = Create(connector))
+            {
+                connector.Device.Properties = EventProperties.Replace("<tns1:Device>", "<!-- inputs --><tns1:Device>");
+                proxy.Connect();
+
+                Assert.Equal(3, proxy.Topics.Count);
+            }
+        }
+
+        [Fact]
         public void FailedConnect_IsReported_AndLaterStateChangesOfTheDeviceFollow()
         {
             var refused = new ConnectorFake { Answer = ConnectResultEnum.creInvalidCredentials };
