@@ -74,9 +74,14 @@ namespace Ixdalin.SelfCalibration.Mathmatics
             if (cb != null)
             {
                 delete(cb);
+                cb = null;
             }
-            // lm is deleted without a null check, unlike cb.
-            delete(lm);
+            // lm is deleted with a null check, like cb.
+            if (lm != null)
+            {
+                delete(lm);
+                lm = null;
+            }
         }
 #endregion
 
