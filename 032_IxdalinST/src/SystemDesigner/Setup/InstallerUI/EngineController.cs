@@ -397,6 +397,8 @@ namespace Ixdalin.ST.SystemDesigner.Setup.InstallerUI
             // Reset before planning so a new action starts at 0 instead of the previous run's
             // values.
             ResetProgress();
+            IsCancellationRequested = false;
+            _cancellationRequestPassedToWix = false;
             SetInstallLocation(installLocation);
             Log("Install location set: " + installLocation + ".");
             _bootstrapper.Engine.Plan(action);
@@ -409,7 +411,7 @@ namespace Ixdalin.ST.SystemDesigner.Setup.InstallerUI
 
         private void HandleCancellation(ResultEventArgs e)
         {
-            // Cancel is passed to WiX at most once per controller; later callbacks keep their own
+            // Cancel is passed to WiX at most once per action; later callbacks keep their own
             // result.
             if (IsCancellationRequested
                 && CanRequestCancellation()
