@@ -92,6 +92,24 @@ namespace Ixdalin.ST.SystemDesigner.Setup.InstallerUI.Tests
             }
         }
 
+        [Theory]
+        [InlineData(-1, 0)]
+        [InlineData(0, -1)]
+        public void FailedSilentInstallQuitsWithTheFailureStatus(int planStatus, int applyStatus)
+        {
+            using (new InstallerRun(registered: true))
+            {
+                var engine = new FakeEngine { PlanStatus = planStatus, ApplyStatus = applyStatus };
+                var bootstrapper = new InstallerUIBootstrapper();
+                engine.Attach(bootstrapper, LaunchAction.Install, Display.None);
+
+                ((IBootstrapperApplication)bootstrapper).OnStartup();
+
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => engine.ExitCode.HasValue, TimeSpan.FromSeconds(10)), string.Join("\n", engine.LogLines));
+                Assert.Equal(-1, engine.ExitCode);
+            }
+        }
+
         [Fact]
         public void UpgradeKeepsTheServerAndTheInstallationMarkerOfTheInstalledVersion()
         {

@@ -31,8 +31,11 @@ namespace Ixdalin.ST.SystemDesigner.Setup.InstallerUI
         {
             var engineController = new EngineController(this);
             Engine.Log(LogLevel.Verbose, "Starting custom bootstrapper.");
+            var exitCode = 0;
             if (IsSilentMode)
             {
+                PlanComplete += (s, e) => { if (e.Status < 0) exitCode = e.Status; };
+                ApplyComplete += (s, e) => exitCode = e.Status;
                 // Detect must run before the action so upgrade and installed-state flags are set
                 // when planning starts.
                 Engine.Detect();
@@ -45,8 +48,8 @@ namespace Ixdalin.ST.SystemDesigner.Setup.InstallerUI
                 RunWithWindow(engineController);
             }
 
-            // Always exits with code 0, whatever the action's outcome.
-            Engine.Quit(0);
+            // In silent mode exits with the action's status; otherwise exits with code 0.
+            Engine.Quit(exitCode);
         }
 
         private void RunWithWindow(EngineController engineController)
