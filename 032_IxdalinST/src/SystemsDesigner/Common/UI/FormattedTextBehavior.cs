@@ -70,10 +70,13 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
         {
             TextBlock textBlock = sender as TextBlock;
             string value = e.NewValue as string;
-            if (null != textBlock && !string.IsNullOrEmpty(value))
+            if (null != textBlock)
             {
                 textBlock.Inlines.Clear();
-                textBlock.Inlines.AddRange(FormatText(value));
+                if (!string.IsNullOrEmpty(value))
+                {
+                    textBlock.Inlines.AddRange(FormatText(value));
+                }
             }
         }
 
@@ -191,7 +194,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
                 var openingTagText = text.Substring(startIndex, endOpeningTagIndex - startIndex + 1);
                 var tagName = openingTagText.Split('<', '>', ' ').FirstOrDefault(item => !string.IsNullOrEmpty(item));
                 var closingTagText = string.Format("</{0}>", tagName);
-                var endIndex = text.IndexOf(closingTagText);
+                var endIndex = text.IndexOf(closingTagText, endOpeningTagIndex);
                 if (endIndex > 0)
                 {
                     chunk = new TextChunk
