@@ -19,6 +19,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Help
             // cache option it may be read lazily after EndInit.
             MemoryStream ms = new MemoryStream();
             bitmap.Save(ms, ImageFormat.Png);
+            ms.Position = 0;
             
             BitmapImage image = new BitmapImage();
             image.BeginInit();
