@@ -3,6 +3,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.Gateway
     using System.IO;
     using Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services;
     using System.Linq;
+    using System.Security.Cryptography;
 
     /// <summary>
     /// This file service knows everything about how to download assets to the users computer.
@@ -50,10 +51,12 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.Gateway
         /// </remarks>
         public string DownloadFile(System.Uri uri)
         {
-            // Only the last URI segment names the cached file, so two URIs that end in the same
-            // segment share one cache entry and the second is never downloaded.
+            // The last URI segment names the cached file; it is kept in a folder derived from the
+            // full URI, so two URIs that end in the same segment get separate cache entries.
             var fileName = uri.Segments.Last().ToString();
-            var destinationFilePath = Path.Combine(_tempFolderPath, fileName);
+            var uriFolderPath = Path.Combine(_tempFolderPath, GetUriFolderName(uri));
+            Directory.CreateDirectory(uriFolderPath);
+            var destinationFilePath = Path.Combine(uriFolderPath, fileName);
 
             // A file that already exists is reused as is, so a partial or outdated file stays in
             // the cache until it is deleted by hand.
@@ -63,6 +66,15 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.Gateway
             }
 
             return destinationFilePath;
+        }
+
+        private static string GetUriFolderName(System.Uri uri)
+        {
+            using (var sha = SHA256.Create())
+            {
+                var hash = sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(uri.AbsoluteUri));
+                return System.BitConverter.ToString(hash).Replace("-", string.Empty);
+            }
         }
     }
 }

@@ -38,6 +38,23 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Tests
             }
         }
 
+        class UriWritingClient : IWebClientService
+        {
+            public void DownloadFile(System.Uri address, string fileName) => System.IO.File.WriteAllText(fileName, address.AbsoluteUri);
+        }
+
+        [Fact]
+        public void Two_drawing_links_ending_in_the_same_file_name_are_downloaded_each()
+        {
+            var download = new Services.Gateway.DownloadService(new UriWritingClient());
+            var folder = "https://assets.example/" + System.Guid.NewGuid().ToString("N");
+            var uris = new[] { new System.Uri(folder + "/de/block.dwg"), new System.Uri(folder + "/en/block.dwg") };
+            var paths = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(uris, download.DownloadFile));
+            var texts = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(paths, System.IO.File.ReadAllText));
+            paths.ForEach(System.IO.File.Delete);
+            Assert.Equal(new[] { uris[0].AbsoluteUri, uris[1].AbsoluteUri }, texts);
+        }
+
         [Fact]
         public void The_plugin_does_not_start_without_an_installed_Systems_Designer()
         {
