@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 
 namespace Ixdalin.ST.SystemsDesigner.Common.Model;
 
@@ -34,6 +35,8 @@ public class ObservableRangeCollection<T> : ObservableCollection<T>
         }
 
         // A Reset is raised even when the input is empty, and it does not carry the added items.
+        OnPropertyChanged(new PropertyChangedEventArgs(nameof(Count)));
+        OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
         OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
     }
 
@@ -51,6 +54,8 @@ public class ObservableRangeCollection<T> : ObservableCollection<T>
             Items.Remove(item);
         }
 
+        OnPropertyChanged(new PropertyChangedEventArgs(nameof(Count)));
+        OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
         OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
     }
 }
