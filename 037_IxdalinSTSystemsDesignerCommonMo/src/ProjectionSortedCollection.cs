@@ -115,8 +115,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model
         public bool Contains(T item)
         {
             // Binary search relies on the comparer; with no comparer the insertion-ordered items
-            // are searched as if sorted.
-            return System.Array.BinarySearch(_values, 0, _size, item, _comparer) >= 0;
+            // are searched one by one.
+            return IndexOf(item) >= 0;
         }
 
         public void CopyTo(T[] array, int arrayIndex)
@@ -133,10 +133,15 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model
         }
 
         /// <summary>
-        /// Returns a negative complement of the insert point when the item is absent, not -1.
+        /// With a comparer, returns a negative complement of the insert point when the item is
+        /// absent, not -1; with no comparer, returns -1 when absent.
         /// </summary>
         public int IndexOf(T item)
         {
+            if (_comparer == null)
+            {
+                return System.Array.IndexOf(_values, item, 0, _size);
+            }
             return System.Array.BinarySearch(_values, 0, _size, item, _comparer);
         }
 
