@@ -244,7 +244,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             // The attribute value is the number of leading aspects to skip. For example, 2 over
             // aspects [A, B, C, Standard, D] gives "C, D", because aspects valued "Standard" are
             // left out.
-            if (node.ProductInfo.Attributes.TryGet(_productInfoCategoryPrefixId, out ctnAspectPosition))
+            if (node.ProductInfo.Taxonomy != null && node.ProductInfo.Attributes.TryGet(_productInfoCategoryPrefixId, out ctnAspectPosition))
             {
                 return string.Join(
                     ", ",
@@ -253,7 +253,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                         .Select(a => a.ValueDisplays[this._languageService.SystemLanguage.Key]));
             }
 
-            // Without the prefix attribute, the BOM product name from the property bag is used,
+            // Without the prefix attribute or a taxonomy, the BOM product name from the property bag is used,
             // which may be null.
             return node.PropertyBag.GetProperty("BOMProductName") as string;
         }
