@@ -102,14 +102,16 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       }
       else
       {
-        // Deduplicates nodes, then walks each node's Count units in order. With multiplicity 2 and
+        // Deduplicates nodes, then walks each node's units in order (Count for quantity-capable
+        // nodes, one otherwise). With multiplicity 2 and
         // nodes of Count 1 and 2, the first node and the second node's first unit are within the
         // limit, while its second unit is over.
         HashSet<Node> hashSet = new HashSet<Node>((IEnumerable<Node>) connection.Nodes);
         int num = 0;
         foreach (Node key in hashSet)
         {
-          for (int index = 0; index < key.Count; ++index)
+          int units = this.SupportsQuantity(key) ? key.Count : 1;
+          for (int index = 0; index < units; ++index)
           {
             ++num;
             // A node spanning the boundary is first unregistered and then registered, so it ends
