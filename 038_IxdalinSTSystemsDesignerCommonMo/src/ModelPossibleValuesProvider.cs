@@ -29,14 +29,17 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
         /// </summary>
         public object GetDefaultValue(Node node, PropertyDefinition propertyDefinition)
         {
-            return GetModelValuesInfo(node, propertyDefinition).DefaultValue;
+            return GetModelValuesInfo(node, propertyDefinition)?.DefaultValue;
         }
 
         public IEnumerable<PossibleValue> GetPossibleValues(Node node, PropertyDefinition propertyDefinition)
         {
-            // info is null for undefined properties, which makes this throw
-            // NullReferenceException.
+            // info is null for undefined properties, which yields no values.
             var info = GetModelValuesInfo(node, propertyDefinition);
+            if (info == null)
+            {
+                return Enumerable.Empty<PossibleValue>();
+            }
             return info.PossibleValues.Select(value => new PossibleValue
             {
                 Value = value,
@@ -67,14 +70,14 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                 string definition = definitions.Split(',').Select(s => s.Trim()).FirstOrDefault(p => p.StartsWith($"{propertyDefinition.PropertyId}/"));
                 if (definition != null)
                 {
-                    var parts = definition.Split('/');
+                    var parts = definition.Split(new[] { '/' }, 4);
                     var possibleValues = parts[1].Split(';');
                     // The default falls back to the first listed value, and the format to "{0}".
-                    // Example: "Speed/1;2;3//{0} m/s" gives an empty default, which fails int
-                    // conversion.
-                    var defaultValue = parts.Length > 2 ? parts[2] : possibleValues[0];
-                    var stringFormat = parts.Length > 3 ? parts[3] : "{0}";
+                    // Example: "Speed/1;2;3//{0} m/s" gives an empty default, which falls back
+                    // to the first listed value for numeric types.
                     var type = ResolveDataType(possibleValues);
+                    var defaultValue = parts.Length > 2 && (parts[2].Length > 0 || type == typeof(string)) ? parts[2] : possibleValues[0];
+                    var stringFormat = parts.Length > 3 ? parts[3] : "{0}";
                     _cache.Add(new ModelPropertyValuesInfo(node.ProductInfo.Id, propertyDefinition.PropertyId,
                         Convert.ChangeType(defaultValue, type, CultureInfo.InvariantCulture),
                         possibleValues.Select(str => Convert.ChangeType(str, type, CultureInfo.InvariantCulture)).ToList(),
