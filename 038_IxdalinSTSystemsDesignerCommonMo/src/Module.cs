@@ -95,7 +95,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             builder.AddType<DefaultDataProjectionTemplateProvider>().As<IProjectionTemplateProvider>();
 
             // start transaction service
-            builder.AddType<SAPDataProvider>().As<ISAPDataProvider>().SingleInstance();
+            builder.AddType<SAPDataProvider>().As<ISAPDataProvider>().SingleInstance().IfNotRegistered(typeof(ISAPDataProvider));
             builder.AddType<StartTransactionHandler>().As<IStartTransactionHandler>().SingleInstance();
 
             builder.AddType<ModelCommands>().As<IModelCommands>();
