@@ -28,6 +28,11 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
         {
             ArgumentChecker.ThrowIfNullFast(node);
 
+            if (node.ProductInfo.Ctn == null)
+            {
+                return null;
+            }
+
             string text = null;
 
             // A cached null counts as a hit because TryGetValue still returns true for that key.
