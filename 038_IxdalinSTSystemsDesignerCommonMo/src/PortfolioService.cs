@@ -303,12 +303,13 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 			var removedFromModelProduct = change.Node.ProductInfo;
 
 			// Removed products are counted once by id; an id leaves the set only when a node is
-			// removed and has no parent.
+			// removed, has no parent and no other node of that product remains.
 			if (change.Add && this.IsRemovedFromModel(removedFromModelProduct) && !_removedFromModelProducts.Contains(removedFromModelProduct.Id))
 			{
 				_removedFromModelProducts.Add(removedFromModelProduct.Id);
 			}
-			else if (!change.Add && _helper.GetParent(change.Node) == null)
+			else if (!change.Add && _helper.GetParent(change.Node) == null
+			         && !_helper.GetChildren(_runtime.Root).Any(n => n != change.Node && n.ProductInfo.Id == removedFromModelProduct.Id))
 			{
 				_removedFromModelProducts.Remove(removedFromModelProduct.Id);
 			}
