@@ -50,7 +50,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             if (node.ProductInfo.Attributes.ContainsInt(_bomCategoryFromParentAttribute))
             {
                 Node parent = _helper.GetScopedParentOrSelf(node);
-                if (parent != null)
+                if (parent != null && !ReferenceEquals(parent, node))
                 {
                     string parentName = GetCategoryName(parent, language);
                     if (!string.IsNullOrEmpty(parentName))

@@ -50,12 +50,14 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
                     new Interface { Id = DetectorsInterfaceId, Name = "Detectors", Type = InterfaceTypes.Tree },
                     new Interface { Id = 12, Name = "NetworkingExtensions", Type = InterfaceTypes.Constraint },
                 },
-                Attributes = AttributeNames.Select((name, index) => new AttributeDeclaration { Id = 100 + index, Name = name, Type = AttributeType.StringList }).ToArray(),
+                Attributes = AttributeNames.Select((name, index) => new AttributeDeclaration { Id = 100 + index, Name = name, Type = name == "BomCategoryFromParent" ? AttributeType.Integer : AttributeType.StringList }).ToArray(),
                 // both tree interfaces are visible scopes: the project stores what hangs below them
                 AttributeAssignments = new[] { PanelsInterfaceId, DetectorsInterfaceId }
                     .Select(id => new AttributeAssignment { FirstId = id, SecondId = AttributeId("ScopedInterface"), Value = "Visible", Type = AttributeAssignmentType.Interface })
                     // heat detectors are offered only for German projects
                     .Append(new AttributeAssignment { FirstId = HeatDetectorId, SecondId = AttributeId("PropertyDependentProduct"), Value = "ProjectCountry=Germany", Type = AttributeAssignmentType.Product })
+                    // the panel (a scope itself) takes its BOM category from its scoped parent
+                    .Append(new AttributeAssignment { FirstId = PanelId, SecondId = AttributeId("BomCategoryFromParent"), Value = "0", Type = AttributeAssignmentType.Product })
                     .ToArray(),
                 InterfaceAssignments = new[]
                 {

@@ -300,6 +300,14 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp.Tests
             Assert.NotSame(panel["Detectors"].Single(), copy["Detectors"].Single());
         }
 
+        [Fact]
+        public void AScopeTakingItsBomCategoryFromItsParentKeepsItsOwn()
+        {
+            var panel = AddPanelWithDetector();
+
+            Assert.Equal("Detector", _scope.Resolve<IProductNameHander>().GetCategoryName(panel));
+        }
+
         private Node AddPanelWithDetector()
         {
             var helper = _scope.Resolve<IModelHelper>();
