@@ -63,11 +63,15 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                 return isXGroup.CompareTo(isYGroup);
             }
 
-            // Nodes compare by their order. A group uses its attached node's order, and with none
-            // attached the unique id decides, which keeps the ordering total.
+            // Nodes compare by their order. A group uses its attached node's order; groups with an
+            // attached node come before groups without one, and among those the unique id decides.
             if (xNodeOrder != null && yNodeOrder != null)
             {
                 return xNodeOrder.Order.CompareTo(yNodeOrder.Order);
+            }
+            if ((xNodeOrder == null) != (yNodeOrder == null))
+            {
+                return xNodeOrder != null ? -1 : 1;
             }
 
             return x.UniqueId.CompareTo(y.UniqueId);
