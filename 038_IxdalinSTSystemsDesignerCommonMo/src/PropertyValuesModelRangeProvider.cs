@@ -52,8 +52,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
         /// <summary>
         /// Entry format "propertyId/min-max", where either side may be empty. Example: "Temp/-40"
-        /// gives no minimum and a maximum of 40. A leading minus is read as the delimiter, and a
-        /// missing '-' makes Substring throw.
+        /// gives no minimum and a maximum of 40. A leading minus is read as the delimiter only when
+        /// no further '-' follows it, and a definition without '-' gives no limits.
         /// </summary>
         private ValuesRange ReadModelRangeLimits(Node node, PropertyDefinition propertyDefinition)
         {
@@ -67,12 +67,17 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                 if (definition != null)
                 {
                     var rangeDefinition = definition.Split('/')[1];
-                    var delimeterPosition = rangeDefinition.IndexOf("-");
-                    var minRange = rangeDefinition.Substring(0, delimeterPosition);
-                    var maxRange = rangeDefinition.Substring(delimeterPosition + 1);
+                    var delimeterPosition = rangeDefinition.StartsWith("-") && !rangeDefinition.StartsWith("--") ? rangeDefinition.IndexOf('-', 1) : -1;
+                    if (delimeterPosition < 0)
+                        delimeterPosition = rangeDefinition.IndexOf('-');
+                    if (delimeterPosition >= 0)
+                    {
+                        var minRange = rangeDefinition.Substring(0, delimeterPosition);
+                        var maxRange = rangeDefinition.Substring(delimeterPosition + 1);
                     
-                    min = string.IsNullOrEmpty(minRange) ? null : (decimal?)Convert.ToDecimal(minRange, CultureInfo.InvariantCulture);
-                    max = string.IsNullOrEmpty(maxRange) ? null : (decimal?)Convert.ToDecimal(maxRange, CultureInfo.InvariantCulture);
+                        min = string.IsNullOrEmpty(minRange) ? null : (decimal?)Convert.ToDecimal(minRange, CultureInfo.InvariantCulture);
+                        max = string.IsNullOrEmpty(maxRange) ? null : (decimal?)Convert.ToDecimal(maxRange, CultureInfo.InvariantCulture);
+                    }
                 }
             }
 
