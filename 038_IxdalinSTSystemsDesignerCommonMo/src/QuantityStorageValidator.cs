@@ -104,6 +104,12 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                     List<int> connections = concernedConnectionStorage.Nodes.ToList();
                     // The new id is placed after the original and earlier copies, keeping peer
                     // lists in the same order as the node list.
+                    // Copies share connection objects, so the id may already be present.
+                    if (connections.Contains(newNodeId))
+                    {
+                        continue;
+                    }
+
                     int indexOfNodeToBeCopied = connections.IndexOf(nodeStorage.NodeId);
                     connections.Insert(indexOfNodeToBeCopied + indexOfNewElement, newNodeId);
                     concernedConnectionStorage.Nodes = connections.ToArray();
