@@ -68,6 +68,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             // The transaction stays open and is returned so the caller ends the load by disposing
             // it; it may be null when starting is refused.
             var transaction = this.StartTransaction();
+            if (transaction == null)
+            {
+                return null;
+            }
 
             this.Root = root;
             transaction.Context.Loading = true;
@@ -241,7 +245,12 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             ArgumentChecker.ThrowIfNull(() => action);
             using (var transaction = StartTransaction(memberName))
             {
-                // The transaction is not null-checked, so a refused start throws here.
+                // A refused start yields the default value without running the action.
+                if (transaction == null)
+                {
+                    return default(T);
+                }
+
                 return action(_runtimeHelper, transaction.Context);
             }
         }
@@ -306,9 +315,12 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             {
                 // The calculation runs in a nested transaction when one is open, so its changes
                 // join the outer commit.
-                transaction.Pipeline = true;
-                transaction.Context.PipelineInProgress = true;
-                calculator.Calculate(node, transaction.Context);
+                if (transaction != null)
+                {
+                    transaction.Pipeline = true;
+                    transaction.Context.PipelineInProgress = true;
+                    calculator.Calculate(node, transaction.Context);
+                }
             }
         }
     }
