@@ -549,7 +549,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                     // Detached nodes leave the backlog so they are not processed later.
                     if (!attach)
                     {
-                        context.Backlog.Remove(node);
+                        context.Backlog.Remove(child);
                     }
                 }
             }
