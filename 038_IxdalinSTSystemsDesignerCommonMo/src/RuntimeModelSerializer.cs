@@ -91,9 +91,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             using (var memoryStream = new MemoryStream())
             {
                 this.Save(memoryStream, node.RuntimeContext, node);
-                // GetBuffer returns the whole internal buffer, which can be longer than the bytes
-                // written; the extra bytes past the serialized data are zero.
-                return memoryStream.GetBuffer();
+                // ToArray returns only the bytes written, without the unused part of the buffer.
+                return memoryStream.ToArray();
             }
         }
 
@@ -111,9 +110,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             using (var memoryStream = new MemoryStream())
             {
                 this.SavePropertyBag(memoryStream, node);
-                // As with SerializeNode, the returned array can carry unused zero bytes after the
-                // serialized property bag.
-                return memoryStream.GetBuffer();
+                // As with SerializeNode, the returned array holds only the serialized property bag.
+                return memoryStream.ToArray();
             }
         }
 
@@ -142,7 +140,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             if (storage == null || context == null)
                 throw new ArgumentNullException(nameof(storage));
 
-            ValidateStorage(storage, context);
+            storage = ValidateStorage(storage, context);
 
             // All nodes must exist before connections are resolved, because a connection can point
             // at a node that appears later in the storage.
@@ -183,14 +181,15 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             }
         }
 
-        private void ValidateStorage(Storage storage, IRuntimeContext context)
+        private Storage ValidateStorage(Storage storage, IRuntimeContext context)
         {
             foreach (var validator in _storageValidators)
             {
-                // Each validator's result is assigned only to the local parameter, so GetNodes
-                // keeps building from the storage it passed in.
+                // Each validator works on the storage the previous one returned.
                 storage = validator.Value.ValidateStorage(storage, context);
             }
+
+            return storage;
         }
 
         private PropertyBagStorage GetPropertyBagStorage(Node node)
