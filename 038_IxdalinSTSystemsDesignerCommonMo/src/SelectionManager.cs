@@ -121,14 +121,15 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                 return;
             }
             // A calculated node cannot hold the selection, so the walk climbs until a
-            // non-calculated parent is found. If GetParentToSelect returns null, reading
-            // CalculatedNode throws.
+            // non-calculated parent is found. If GetParentToSelect returns null, nothing is
+            // selected.
             var parent = node;
             do
             {
                 parent = GetParentToSelect(parent);
-            } while (parent.CalculatedNode);
-            SetSelected(parent, interfacesNames, placeholderType, false);
+            } while (parent != null && parent.CalculatedNode);
+            if (parent != null)
+                SetSelected(parent, interfacesNames, placeholderType, false);
         }
 
         public void MoveSelectionDown(Node node)
