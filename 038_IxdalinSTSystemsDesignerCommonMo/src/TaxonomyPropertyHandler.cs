@@ -14,9 +14,9 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
         public string GetString(PropertyDefinition propertyDefinition, string languageCode, object value)
         {
-            // Aspects default to null, so a handler built without them throws on formatting; a
-            // non-string value also becomes a null key and throws.
-            if (_aspects.TryGetValue(value as string, out Dictionary<string, string> s))
+            // Aspects default to null and the value may not be a string; both fall through to
+            // the plain value.
+            if (_aspects != null && value is string key && _aspects.TryGetValue(key, out Dictionary<string, string> s))
             {
                 // Throws KeyNotFoundException when the aspect has no entry for the requested
                 // language.
