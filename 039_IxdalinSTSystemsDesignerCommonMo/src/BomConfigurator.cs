@@ -379,7 +379,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.UI
 
             // This is the converter's static name table. It is passed to the exporter unchanged.
             Dictionary<string, string> documentTypesWithLongNames = DisplayLocalizedDocumentConverter.PimToInterfaceConvertedValues;
-            _exporter.ExportBom(currentTemplateExportMetadata, CurrentExportType, documentTypesWithLongNames, DocumentTypesToExport);
+            _exporter.ExportBom(currentTemplateExportMetadata, CurrentExportType, documentTypesWithLongNames, documentTypesToExport);
         }
     }
 }
