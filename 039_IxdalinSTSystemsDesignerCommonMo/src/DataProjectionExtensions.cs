@@ -50,10 +50,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.UI
             }
         }
         /// <summary>
-        /// One grid serves all collections; collection events carry no grid, so changes are applied
-        /// to whichever grid last received a non-null collection.
+        /// The grid of each bound collection; collection changes are applied to the grid recorded
+        /// for the collection that raised them.
         /// </summary>
-        static DataGrid _dataGrid = null;
+        static readonly Dictionary<object, DataGrid> _grids = new Dictionary<object, DataGrid>();
 
         /// <summary>
         /// The header holds the ProjectionColumn itself, so cell templates and the selection code
@@ -88,7 +88,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.UI
             if (oldValue != null)
             {
                 oldValue.CollectionChanged -= Columns_CollectionChanged;
-                _dataGrid = null;
+                _grids.Remove(oldValue);
             }
 
             // Columns are cleared even when the new value is null, so removing the binding empties
@@ -97,7 +97,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.UI
 
             if (newValue != null)
             {
-                _dataGrid = source_;
+                _grids[newValue] = source_;
                 RecreateColumns(source_, newValue);
                 newValue.CollectionChanged += Columns_CollectionChanged;
             }
@@ -105,10 +105,11 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.UI
 
         private static void Columns_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs ea)
         {
+            var grid = _grids[sender];
             // Reset is handled first and rebuilds all columns from the event's NewItems.
             if (ea.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
             {
-                RecreateColumns(_dataGrid, ea.NewItems);
+                RecreateColumns(grid, ea.NewItems);
                 return;
             }
             switch (ea.Action)
@@ -118,11 +119,14 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.UI
                     {
                         // Each added item is inserted at NewStartingIndex, which keeps grid
                         // columns in the same order as the collection for a single-item add.
-                        _dataGrid.Columns.Insert(ea.NewStartingIndex, CreateColumn((ProjectionColumn)pd, _dataGrid));
+                        grid.Columns.Insert(ea.NewStartingIndex, CreateColumn((ProjectionColumn)pd, grid));
                     }
                     return;
+                case NotifyCollectionChangedAction.Replace:
+                    grid.Columns[ea.NewStartingIndex] = CreateColumn((ProjectionColumn)ea.NewItems[0], grid);
+                    return;
                 case NotifyCollectionChangedAction.Move:
-                    _dataGrid.Columns.Move(ea.OldStartingIndex, ea.NewStartingIndex);
+                    grid.Columns.Move(ea.OldStartingIndex, ea.NewStartingIndex);
                     return;
                 case NotifyCollectionChangedAction.Remove:
                     foreach (var pd in ea.OldItems)
@@ -130,7 +134,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.UI
                         var propertyDescriptor = (ProjectionColumn)pd;
                         // Removing at the same index once per removed item works because each
                         // removal shifts the following columns left.
-                        _dataGrid.Columns.RemoveAt(ea.OldStartingIndex);
+                        grid.Columns.RemoveAt(ea.OldStartingIndex);
                     }
                     return;
             }
