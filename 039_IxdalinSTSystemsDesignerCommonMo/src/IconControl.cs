@@ -64,6 +64,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.UI
             {
                 Children.Remove(_icon);
                 Pool.Store(_icon, _ctn);
+                _icon = null;
+                _ctn = null;
             }
         }
     }
