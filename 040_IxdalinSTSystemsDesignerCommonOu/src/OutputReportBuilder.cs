@@ -453,15 +453,15 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.Imp
             // If the cell you need already exists, return it.
             // If there is not a cell with the specified column name, insert one.  
             var targetCellReference = columnName + rowIndex.ToString();
-            // _cache holds only rows this builder created, keyed by row index. New rows are
-            // appended to the end of SheetData, so they appear in the order they were first
-            // written to.
-            var row = _cache.ContainsKey(rowIndex) ? _cache[rowIndex] : null;
+            // _cache holds only rows this builder created, keyed by row index. An existing sheet
+            // row with the same index is reused; new rows are inserted before the first higher
+            // row, so SheetData stays ordered by row index.
+            var row = _cache.ContainsKey(rowIndex) ? _cache[rowIndex] : sheetData.Elements<Row>().FirstOrDefault(r => r.RowIndex != null && r.RowIndex.Value == rowIndex);
             if (row == null)
             {
                 row = new Row { RowIndex = rowIndex };
                 _cache.Add(rowIndex, row);
-                sheetData.Append(row);
+                sheetData.InsertBefore(row, sheetData.Elements<Row>().FirstOrDefault(r => r.RowIndex != null && r.RowIndex.Value > rowIndex));
             }
 
             var cells = row.Elements<Cell>().ToArray();
@@ -725,7 +725,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.Imp
                 {
                     templateNode.SurroundedCellsTemplates.Add(new EmptyNodeTemplate()
                     {
-                        StyleIndex = cell.StyleIndex,
+                        StyleIndex = cell.StyleIndex != null ? cell.StyleIndex.Value : 0U,
                         ColumnName = ConvertColumnIndexToName(surroundedCellsMinColumnIndex),
                         RowOffset = 0
                     });
@@ -835,7 +835,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.Imp
             {
                 if (cell.DataType.Value == CellValues.SharedString && cell.InnerText == sharedStringIndex.ToString())
                 {
-                    return new Tuple<string, uint>(cell.CellReference, cell.StyleIndex);
+                    return new Tuple<string, uint>(cell.CellReference, cell.StyleIndex != null ? cell.StyleIndex.Value : 0U);
                 }
             }
 

@@ -53,6 +53,22 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.Imp.Tests
         }
 
         [Fact]
+        public void AnUnstyledTemplateIsFilledAndItsRowsStayInOrder()
+        {
+            var template = Path.Combine(_folder, "plain.xltx");
+            WriteExcelTemplate(template, "BOM", new[] { "{Name}|{Count}", null, null, "Total" }, styled: false);
+            var output = Path.Combine(_folder, "plain.xlsx");
+
+            using (var report = _container.Resolve<IOutputReportBuilderFactory>().Create("en", "Other", "BOM", template))
+            {
+                report.WriteOutputData(new OutputData<Line>(Lines, null, new LineProperties()), 0, null, null, null, new[] { "{Name}", "{Count}" });
+                report.SaveTo(output);
+            }
+
+            Assert.Equal(new[] { "A1=Panel", "B1=1", "A2=Optical detector", "B2=40", "A4=Total" }, ReadCells(output));
+        }
+
+        [Fact]
         public void AnExcelTemplateWithoutTheSheetIsRefused()
         {
             var template = Path.Combine(_folder, "other.xltx");
@@ -91,8 +107,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.Imp.Tests
 
         private static readonly Line[] Lines = { new Line("Panel", 1), new Line("Optical detector", 40) };
 
-        /// <summary>Writes a template whose rows hold the given texts ('|' separates cells; null leaves a row empty).</summary>
-        private static void WriteExcelTemplate(string path, string sheetName, string[] rows)
+        /// <summary>Writes a template whose rows hold the given texts ('|' separates cells; null leaves a row empty; unstyled cells carry no style index).</summary>
+        private static void WriteExcelTemplate(string path, string sheetName, string[] rows, bool styled = true)
         {
             using (var document = SpreadsheetDocument.Create(path, SpreadsheetDocumentType.Template))
             {
@@ -117,7 +133,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.Imp.Tests
                         {
                             CellReference = $"{(char)('A' + c)}{r + 1}",
                             DataType = CellValues.SharedString,
-                            StyleIndex = 0,
+                            StyleIndex = styled ? 0U : null,
                             CellValue = new CellValue((strings.SharedStringTable.Count() - 1).ToString()),
                         });
                     }
