@@ -374,8 +374,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.Imp
         {
             if (currentListLevel >= 0)
             {
-                // Templates without paragraph properties get no bullets. SpacingBetweenLines must
-                // already exist, or the assignment below throws.
+                // Templates without paragraph properties get no bullets. SpacingBetweenLines is
+                // created when it is missing.
                 var paragraphProperties = paragraph.Descendants<ParagraphProperties>().FirstOrDefault();
 
                 if (paragraphProperties != null)
@@ -386,6 +386,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.Imp
                         NumberingId = new NumberingId { Val = 1 },
                         NumberingLevelReference = new NumberingLevelReference { Val = currentListLevel }
                     };
+                    if (paragraphProperties.SpacingBetweenLines == null)
+                    {
+                        paragraphProperties.SpacingBetweenLines = new SpacingBetweenLines();
+                    }
                     paragraphProperties.SpacingBetweenLines.Before = "0";
                     paragraphProperties.SpacingBetweenLines.After = "0";
                 }
