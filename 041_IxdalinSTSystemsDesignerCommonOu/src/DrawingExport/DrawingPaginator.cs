@@ -306,7 +306,7 @@ public partial class DrawingPaginator
 
                 // Reaching exactly the page height also counts as overflow. Height is added only
                 // for items that were kept.
-                if (height + containerBorder.DesiredSize.Height >= _pageSize.Height)
+                if (height + containerBorder.DesiredSize.Height >= _pageSize.Height && containerBorder.Child is null)
                 {
                     goToNextPage = true;
                     return;
@@ -344,8 +344,8 @@ public partial class DrawingPaginator
 
     /// <summary>
     /// Puts the item, with its summary beside it if it has one, into the panel. If the result
-    /// overflows the page it is removed again and the item is detached so it can be reparented
-    /// later.
+    /// overflows the page and the page already holds other items, it is removed again and the item
+    /// is detached so it can be reparented later.
     /// </summary>
     private Viewbox DrawItemControl(StackPanel control, double height)
     {
@@ -375,7 +375,7 @@ public partial class DrawingPaginator
 
         containerBorder.Measure(new Size(Double.PositiveInfinity, Double.PositiveInfinity));
 
-        if (height + containerBorder.DesiredSize.Height >= _pageSize.Height)
+        if (height + containerBorder.DesiredSize.Height >= _pageSize.Height && control.Children.Count > 1)
         {
             // Remove elements which do not fit on the page
             containerBorder.Child = null;
