@@ -84,14 +84,22 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.UI
             {
                 // The file is reopened read-only because SaveDocument has already closed its write
                 // handle.
-                var fixedDocumentSequence = new XpsDocument(outputFile, FileAccess.Read).GetFixedDocumentSequence();
-                DocumentPreviewPopup documentPreviewPopup = new DocumentPreviewPopup(fixedDocumentSequence)
+                var previewDocument = new XpsDocument(outputFile, FileAccess.Read);
+                try
                 {
-                    MinWidth = 1280,
-                    MinHeight = 768,
-                };
+                    var fixedDocumentSequence = previewDocument.GetFixedDocumentSequence();
+                    DocumentPreviewPopup documentPreviewPopup = new DocumentPreviewPopup(fixedDocumentSequence)
+                    {
+                        MinWidth = 1280,
+                        MinHeight = 768,
+                    };
 
-                await this._popupManager.ShowDialog(documentPreviewPopup);
+                    await this._popupManager.ShowDialog(documentPreviewPopup);
+                }
+                finally
+                {
+                    previewDocument.Close();
+                }
             }
             else
             {
@@ -112,50 +120,56 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.UI
             // units.
             var margin = new Size(DefaultOffset, DefaultOffset);
             var document = new XpsDocument(outputFile, FileAccess.Write, CompressionOption.SuperFast);
-            var xw = XpsDocument.CreateXpsDocumentWriter(document);
-
-            SerializerWriterCollator collator = null;
-            // The collator is created and its batch started on the UI thread. The later Write and
-            // EndBatchWrite calls run there too.
-            this.DispatcherWrapper.InvokeInUIContext(() =>
+            try
             {
-                collator = xw.CreateVisualsCollator();
-                collator.BeginBatchWrite();
-            });
+                var xw = XpsDocument.CreateXpsDocumentWriter(document);
 
-            var paginator = this.GetDrawingItemsPaginator(model, null, margin);
-            var pageSizeWithMargin = paginator.PageWithOffsetSize;
-            var pageHeight = (int)pageSizeWithMargin.Width;
-            var pageWidth = (int)pageSizeWithMargin.Height;
-
-            PrintTicket printTicketLandscape = new PrintTicket
-            {
-                PageResolution = new PageResolution(pageHeight, pageWidth)
-            };
-
-            // Legend pages are written only if writing the drawing pages succeeded.
-            bool res = this.WriteAllPages(collator, paginator, printTicketLandscape);
-            if (res)
-            {
-                // The legends use the drawing's page size with margin, so both parts of the
-                // document get the same page dimensions.
-                paginator = this.GetDrawingLegendPaginator(model, pageSizeWithMargin, margin, false);
-                res &= this.WriteAllPages(collator, paginator, printTicketLandscape);
-            }
-
-            // EndBatchWrite is skipped on failure. The caller then deletes the file.
-            if (res)
-            {
+                SerializerWriterCollator collator = null;
+                // The collator is created and its batch started on the UI thread. The later Write and
+                // EndBatchWrite calls run there too.
                 this.DispatcherWrapper.InvokeInUIContext(() =>
                 {
-                    collator.EndBatchWrite();
+                    collator = xw.CreateVisualsCollator();
+                    collator.BeginBatchWrite();
                 });
-            }
 
-            // The document is closed on both paths, which releases the file before it is reopened
-            // for preview or deleted.
-            document.Close();
-            return res;
+                var paginator = this.GetDrawingItemsPaginator(model, null, margin);
+                var pageSizeWithMargin = paginator.PageWithOffsetSize;
+                var pageHeight = (int)pageSizeWithMargin.Width;
+                var pageWidth = (int)pageSizeWithMargin.Height;
+
+                PrintTicket printTicketLandscape = new PrintTicket
+                {
+                    PageResolution = new PageResolution(pageHeight, pageWidth)
+                };
+
+                // Legend pages are written only if writing the drawing pages succeeded.
+                bool res = this.WriteAllPages(collator, paginator, printTicketLandscape);
+                if (res)
+                {
+                    // The legends use the drawing's page size with margin, so both parts of the
+                    // document get the same page dimensions.
+                    paginator = this.GetDrawingLegendPaginator(model, pageSizeWithMargin, margin, false);
+                    res &= this.WriteAllPages(collator, paginator, printTicketLandscape);
+                }
+
+                // EndBatchWrite is skipped on failure. The caller then deletes the file.
+                if (res)
+                {
+                    this.DispatcherWrapper.InvokeInUIContext(() =>
+                    {
+                        collator.EndBatchWrite();
+                    });
+                }
+
+                return res;
+            }
+            finally
+            {
+                // The document is closed on all paths, which releases the file before it is reopened
+                // for preview or deleted.
+                document.Close();
+            }
         }
 
         /// <summary>
@@ -190,8 +204,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.UI
             }
 
             // This returns true only when the loop stopped on a null page while NextPage still
-            // returned true. If NextPage returned false, it returns false.
-            return notEndOfDocumentReached;
+            // returned true. If NextPage returned false or cancellation was requested, it returns false.
+            return notEndOfDocumentReached && !this.ProgressReporter.IsCancellationRequested;
         }
     }
 }
