@@ -33,15 +33,14 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
         {
             List<PimItem> result = new List<PimItem>();
 
-            // Any missing or childless step in the path ends the walk with an empty result, so a
-            // leaf node without children is never read.
+            // Any missing step in the path ends the walk with an empty result.
             if (_nodePath != null)
             {
                 XElement current = category;
                 foreach (string node in _nodePath)
                 {
                     current = current.Element(node);
-                    if (current == null || !current.HasElements)
+                    if (current == null)
                     {
                         return result;
                     }
