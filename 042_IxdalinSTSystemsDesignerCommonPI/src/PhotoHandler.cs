@@ -77,9 +77,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
             // Only the first photo in the chosen group is used.
             var photo = photosNode.Elements().FirstOrDefault();
 
-            // The attribute is read with no null check here, so a photo lacking AttributeName
-            // fails at this step. An empty extension matches every value.
-            if (photo == null || !photo.Attribute(AttributeName).Value.EndsWith(_extension))
+            // A photo lacking AttributeName gives no item. An empty extension matches every
+            // value.
+            if (photo == null || photo.Attribute(AttributeName) == null
+                || !photo.Attribute(AttributeName).Value.EndsWith(_extension))
             {
                 return result;
             }
