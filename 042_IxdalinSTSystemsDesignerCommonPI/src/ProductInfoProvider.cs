@@ -13,10 +13,13 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
         private readonly IProductInfoStorageProvider _storage;
         private readonly Dictionary<string, List<PimItem>> _universalProperties;
         /// <summary>
-        /// Holds both language groups keyed by two-letter prefix and aspect or language queries
-        /// keyed by their argument, so an aspect equal to a language prefix shares one entry.
+        /// Holds language groups keyed by two-letter prefix.
         /// </summary>
         private Dictionary<string, Dictionary<string, List<PimItem>>> _localizedProperties;
+        /// <summary>
+        /// Holds aspect or language queries keyed by their argument.
+        /// </summary>
+        private readonly Dictionary<string, Dictionary<string, List<PimItem>>> _aspectProperties;
 
         public ProductInfoProvider(
             IProductInfoStorageProvider storage
@@ -25,6 +28,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
             _storage = storage;
             _universalProperties = [];
             _localizedProperties = [];
+            _aspectProperties = [];
         }
 
         public IEnumerable<PimItem> GetAllItems()
@@ -65,20 +69,24 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
 
         /// <summary>
         /// Groups by the first two characters of the first aspect, e.g. "de-CH" gives "de". Items
-        /// with null aspects or an aspect shorter than two characters throw here.
+        /// with null aspects are skipped; an aspect shorter than two characters throws here.
         /// </summary>
         public Dictionary<string, List<PimItem>> GetProductLocalizedProperties(
             string ctn
         )
         {
-            // If an aspect query for this product ran first, this key already exists and grouping
-            // is skipped.
+            // Groups are built once per product.
             if (!_localizedProperties.ContainsKey(ctn))
             {
                 _localizedProperties[ctn] = [];
 
                 foreach (var pimItem in _storage[ctn])
                 {
+                    if (pimItem.Aspects == null)
+                    {
+                        continue;
+                    }
+
                     var langValue = pimItem.Aspects.First()
                         .Substring(0, 2);
 
@@ -176,23 +184,23 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
             System.Func<string, string[], bool> selection
         )
         {
-            if (!_localizedProperties.ContainsKey(ctn))
+            if (!_aspectProperties.ContainsKey(ctn))
             {
-                _localizedProperties[ctn] = [];
+                _aspectProperties[ctn] = [];
             }
 
-            if (!_localizedProperties[ctn]
+            if (!_aspectProperties[ctn]
                     .ContainsKey(aspect))
             {
                 var items = _storage[ctn]
                     .Where(i => selection.Invoke(aspect, i.Aspects))
                     .ToList();
 
-                _localizedProperties[ctn]
+                _aspectProperties[ctn]
                     .Add(aspect, items);
             }
 
-            return _localizedProperties[ctn][aspect];
+            return _aspectProperties[ctn][aspect];
         }
     }
 }

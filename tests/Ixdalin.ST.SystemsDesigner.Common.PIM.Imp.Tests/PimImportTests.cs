@@ -84,6 +84,20 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp.Tests
             Assert.Null(await photos.GetPhotoDataByNameAsync("DET-HEAT"));
         }
 
+        [Fact]
+        public void LocalizedPropertiesAreFoundBesideUniversalOnesAndAfterALanguageQuery()
+        {
+            WriteStoredCatalogue(
+                new PimItem { Ctn = "DET-OPT", Property = "SAPNumber", Value = "SAP-4711" },
+                new PimItem { Ctn = "DET-OPT", Property = "Tender", Aspects = new[] { "de-DE" }, Value = "Melder" },
+                new PimItem { Ctn = "DET-OPT", Property = "Tender", Aspects = new[] { "en-GB" }, Value = "Detector" });
+            var products = _container.Resolve<IProductInfoProvider>();
+
+            Assert.Single(products.GetProductPropertiesWithLanguage("DET-OPT", "de"));
+            Assert.Equal("Melder", products.GetProductLocalizedProperty("DET-OPT", "Tender", "de").Value);
+            Assert.Equal("Detector", products.GetProductLocalizedProperty("DET-OPT", "Tender", "fr").Value);
+        }
+
         private void WriteStoredCatalogue(params PimItem[] items)
         {
             using (var stream = _container.Resolve<IDataStorage>()["PIM/PimModel.json"])
