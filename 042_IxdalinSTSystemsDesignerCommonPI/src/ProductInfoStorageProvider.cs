@@ -55,6 +55,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
 
         public void SaveDataStorage()
         {
+            _items ??= LoadModel();
             using var stream = _dataStorage[$"{PIMFolder}/{PIMModelFile}"];
 
             // Truncate first so a shorter model leaves no old bytes behind.
