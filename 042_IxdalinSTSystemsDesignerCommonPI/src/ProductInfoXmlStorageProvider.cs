@@ -95,7 +95,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
                         // A plain column (null aspect) only matches items with no aspects; an
                         // aspect column matches any item whose aspect list contains that aspect,
                         // not only the first one.
-                        var ctndata = ctn.Where(p => p.Property == cell.Property && ((cell.Aspect != null || p.Aspects != null) ? p.Aspects.Any(a => a == cell.Aspect) : true));
+                        var ctndata = ctn.Where(p => p.Property == cell.Property && ((cell.Aspect != null || p.Aspects != null) ? (p.Aspects != null && p.Aspects.Any(a => a == cell.Aspect)) : true));
                         // Only the first matching value is written; embedded quotes are doubled so
                         // the quoted cell stays intact.
                         row.Append( ctndata.Count() > 0 && !string.IsNullOrEmpty( ctndata.First().Value) ? ctndata.First().Value.Replace("\"", "\"\"") : string.Empty);
