@@ -73,7 +73,11 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
 
 			// Matches by file name alone, so two URLs that end in the same file name share one
 			// cache entry.
-			PhotoData productPhoto = _productPhotosData.Photos.Where(p => p.FileName == fileName).FirstOrDefault();
+			PhotoData productPhoto;
+			lock (_productPhotosData.Photos)
+			{
+				productPhoto = _productPhotosData.Photos.Where(p => p.FileName == fileName).FirstOrDefault();
+			}
 
 			if (productPhoto != null)
 			{
@@ -209,6 +213,15 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
 				await Task.WhenAll(chunk.Select(async filePath => await DownloadFileAsync(filePath))).ContinueWith(
 					t =>
 					{
+						if (t.IsFaulted)
+						{
+							Exception syncEx = t.Exception;
+							Lazy<string> failMessage = new Lazy<string>(() => string.Format("Unable to download files: {0}", syncEx));
+							_errors.Log.Error(failMessage);
+							chunkFailed = true;
+							return;
+						}
+
 						// A group counts as failed only when every download in it fails; a single
 						// success lets the sync carry on.
 						if (t.Result.All(res => res != DownloadFileResult.Success))
@@ -279,7 +292,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
 
 						localFilePath = Path.Combine(PhotosSubDirectory, fileName);
 
-						using (IStreamHandler streamHandler = _fileService.CreateStreamHandler(localFilePath, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+						using (IStreamHandler streamHandler = _fileService.CreateStreamHandler(localFilePath, FileMode.Create, FileAccess.ReadWrite))
 						{
 
 							using (var resultStream = httpResponse.GetResponseStream())
@@ -330,27 +343,33 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
         {
             using (await _lockerObject.LockAsync())
             {
-                PhotoData photo = _productPhotosData.Photos.FirstOrDefault(p => p.FileName == fileName);
-                if (photo == null)
+                lock (_productPhotosData.Photos)
                 {
-                    // Adds or updates under the lock, because parallel downloads in one group may
-                    // finish at the same time.
-                    _productPhotosData.Photos.Add(new PhotoData {ETag = remoteEtag, LastMofidied = remoteLastMofified, FileName = fileName});
+                    PhotoData photo = _productPhotosData.Photos.FirstOrDefault(p => p.FileName == fileName);
+                    if (photo == null)
+                    {
+                        // Adds or updates under the lock, because parallel downloads in one group may
+                        // finish at the same time.
+                        _productPhotosData.Photos.Add(new PhotoData {ETag = remoteEtag, LastMofidied = remoteLastMofified, FileName = fileName});
+                    }
+                    else
+                    {
+                        photo.ETag = remoteEtag;
+                        photo.LastMofidied = remoteLastMofified;
+                        photo.FileName = fileName;
+                    } 
                 }
-                else
-                {
-                    photo.ETag = remoteEtag;
-                    photo.LastMofidied = remoteLastMofified;
-                    photo.FileName = fileName;
-                } 
             }
         }
 
 		private void Save()
 		{
-			using (var stream = _fileService.Create(PhotosFileName, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+			lock (_productPhotosData.Photos)
 			{
-				_serializer.Serialize(stream, _productPhotosData, true);
+				using (var stream = _fileService.Create(PhotosFileName, FileMode.Create, FileAccess.ReadWrite))
+				{
+					_serializer.Serialize(stream, _productPhotosData, true);
+				}
 			}
 		}
 
