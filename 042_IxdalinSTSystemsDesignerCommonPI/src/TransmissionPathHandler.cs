@@ -46,12 +46,16 @@ namespace Ixdalin.ST.SystemsDesigner.Common.PIM.Imp
             if (actualNode.HasElements)
             {
                 var childElements = actualNode.Elements(_elementsName);
-                // First() throws when the path ends in an element that has children but none with
+                // FirstOrDefault() yields null when the path ends in an element that has children but none with
                 // the configured name. The null filter never drops anything, because
                 // XElement.Value is never null.
                 var optimizedMessage = childElements
                     .Where(e => e.Value != null)
-                    .Select(e => e.Value).First();
+                    .Select(e => e.Value).FirstOrDefault();
+                if (optimizedMessage == null)
+                {
+                    return returnList;
+                }
 
                 var numberOfDevices = GetNumberOfDevicesByFileMessage(optimizedMessage);
                 returnList.Add(new PimItem { Ctn = ctn, Property = _propertyName, Aspects = null, Value = numberOfDevices });
