@@ -406,21 +406,26 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Projects.Imp
 
             if (isOpeningConfirmationConfirmed)
             {
-                var result = CanOpenProject();
-                if (result)
+                try
                 {
-                    result = await CloseAll();
-                }
+                    var result = CanOpenProject();
+                    if (result)
+                    {
+                        result = await CloseAll();
+                    }
 
-                if (result)
-                {
-                    isCanceled = true;
+                    if (result)
+                    {
+                        isCanceled = true;
+                    }
                 }
-
-                // The flag is reset only by the call that set it, after the prompts finish.
-                lock (_openingSync)
+                finally
                 {
-                    _isProjectOpeningConfirmationStarted = false;
+                    // The flag is reset only by the call that set it, after the prompts finish.
+                    lock (_openingSync)
+                    {
+                        _isProjectOpeningConfirmationStarted = false;
+                    }
                 }
             }
 
