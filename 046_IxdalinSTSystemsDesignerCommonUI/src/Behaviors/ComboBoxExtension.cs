@@ -58,9 +58,14 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Behaviors
         private static bool _mouseDownRaised = false;
         /// <summary>
         /// Maps each multi-select combo box's item list back to its combo box. Entries are removed
-        /// only when SelectionMode leaves Multiple.
+        /// when SelectionMode leaves Multiple or the combo box is unloaded.
         /// </summary>
         private static readonly Dictionary<ListView, ComboBox> _itemsContainers = new Dictionary<ListView, ComboBox>();
+
+        private static readonly DependencyProperty ItemChangedHandlerProperty = DependencyProperty.RegisterAttached(
+            "ItemChangedHandler",
+            typeof(PropertyChangedEventHandler),
+            typeof(ComboBoxExtension));
 
         public static bool GetFastClose(DependencyObject obj)
         {
@@ -311,6 +316,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Behaviors
                 {
                     // FirstOrDefault on an empty match yields a default pair whose Key is null, so
                     // an unregistered combo box is skipped.
+                    comboBox.Loaded -= OnComboBoxLoaded;
+                    comboBox.Unloaded -= OnComboBoxUnloaded;
                     var listView = _itemsContainers.Where(p => p.Value == comboBox).FirstOrDefault().Key;
                     if (listView != null)
                     {
@@ -328,6 +335,21 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Behaviors
             var itemsContainer = comboBox.Template.FindName("ItemsPresenter", comboBox) as ListView;
             _itemsContainers[itemsContainer] = comboBox;
             itemsContainer.SelectionChanged += OnListViewSelectionChanged;
+            comboBox.Unloaded += OnComboBoxUnloaded;
+        }
+
+        private static void OnComboBoxUnloaded(object sender, RoutedEventArgs e)
+        {
+            var comboBox = sender as ComboBox;
+            comboBox.Unloaded -= OnComboBoxUnloaded;
+            var listView = _itemsContainers.Where(p => p.Value == comboBox).FirstOrDefault().Key;
+            if (listView != null)
+            {
+                listView.SelectionChanged -= OnListViewSelectionChanged;
+                _itemsContainers.Remove(listView);
+            }
+
+            comboBox.Loaded += OnComboBoxLoaded;
         }
 
         private static void OnComboBoxLoaded(object sender, RoutedEventArgs e)
@@ -345,13 +367,18 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Behaviors
             SetSelectedItems(comboBox, listView.SelectedItems);
             ResetItemsText(listView, comboBox);
 
-            // A new handler instance is created on each call, so the -= below cannot remove a
-            // handler added in an earlier call. Items removed from the selection stay subscribed.
-            PropertyChangedEventHandler handler = 
-                (s, args) => 
-                {
-                    ResetItemsText(listView, comboBox);
-                };
+            // One handler instance is kept per list view, so the -= below removes the handler
+            // added in an earlier call.
+            var handler = (PropertyChangedEventHandler)listView.GetValue(ItemChangedHandlerProperty);
+            if (handler == null)
+            {
+                handler = 
+                    (s, args) => 
+                    {
+                        ResetItemsText(listView, comboBox);
+                    };
+                listView.SetValue(ItemChangedHandlerProperty, handler);
+            }
 
             foreach (var item in e.AddedItems)
             {
