@@ -21,6 +21,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var node = value as Node;
+            if (node == null)
+            {
+                return Enumerable.Empty<TemplateDecoratorViewModel>();
+            }
             // The attribute id is looked up once, on first use, from the first node's runtime
             // context, then reused for every later node.
             if (_decoratorsId == -1)
