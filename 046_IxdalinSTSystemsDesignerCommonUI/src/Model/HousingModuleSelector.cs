@@ -24,9 +24,14 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Model
         {
             if (item is Node node)
             {
-                int multiplicity = node.ProductInfo.DownInterfaces
-                    .FirstOrDefault(i => i.Model.Name.Equals(ModulesToRails, System.StringComparison.Ordinal))
-                    .Multiplicity;
+                var downInterface = node.ProductInfo.DownInterfaces
+                    .FirstOrDefault(i => i.Model.Name.Equals(ModulesToRails, System.StringComparison.Ordinal));
+                if (downInterface == null)
+                {
+                    return null;
+                }
+
+                int multiplicity = downInterface.Multiplicity;
                 _templates.TryGetValue(multiplicity, out string templateName);
 
                 return templateName;
