@@ -111,6 +111,11 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Model
         /// </summary>
         private double GetInRowShift(double size, int count)
         {
+            // A single wire slot has nothing to spread across, so a zero shift avoids dividing by
+            // zero.
+            if (WiresCount * count - 1 == 0)
+                return 0;
+
             return (size - 1) / (WiresCount * count - 1);
         }
 
