@@ -91,6 +91,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Updater
             }
 
             _host.StoreUpdatesData(updatesList);
+            Updates = updatesList;
         }
 
         private bool CheckFileHash(UpdateFileDTO dto)

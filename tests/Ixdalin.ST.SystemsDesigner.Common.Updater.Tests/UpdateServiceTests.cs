@@ -54,6 +54,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Updater.Tests
             await service.CheckAsync();
             Assert.Equal("2.1", _host.Stored.Single().Version);
             Assert.Equal(UpdateType.NewVersion, _host.Stored.Single().Type);
+            Assert.Equal("2.1", service.Updates.Single().Version);
 
             var path = await service.DownloadAsync();
             Assert.StartsWith(_tempFolder, path);
