@@ -218,6 +218,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         }
         else
           this._runtimeHelper.Connect(node, interfaceInfo, node1, context);
+        if (node1 == null)
+          return;
         // The current override is set only when the companion has exactly one connection on this
         // interface, that is, when it was just created or adopted. Later connections must not
         // overwrite its figures.
@@ -274,7 +276,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         List<Node> sisterLines = this._additionalElementHelper.GetSisterLines(parentWithConnectionInterface);
         int index = sisterLines.IndexOf(parentWithConnectionInterface);
         if (index >= sisterLines.Count - 1)
-          return sisterLines.ElementAt<Node>(index - 1);
+          return index > 0 ? sisterLines.ElementAt<Node>(index - 1) : (Node) null;
         return sisterLines.ElementAt<Node>(index + 1);
       }
       return (Node) null;
