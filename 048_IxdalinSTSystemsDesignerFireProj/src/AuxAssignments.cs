@@ -33,6 +33,6 @@ internal class AuxAssignments
     {
         // Summing keeps the hash order-independent, which is consistent with the order-sensitive
         // Equals; the sum may wrap on overflow without error.
-        return Providers.Sum(p => p.GetHashCode()) + Consumers.Sum(p => p.GetHashCode());
+        return unchecked(Providers.Aggregate(0, (h, p) => unchecked(h + p.GetHashCode())) + Consumers.Aggregate(0, (h, p) => unchecked(h + p.GetHashCode())));
     }
 }
