@@ -109,7 +109,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                     decimal convertedValue;
                     // If parsing fails the value stays 0, so that child contributes its whole
                     // calculated inrush.
-                    decimal.TryParse(temporaryAttributeOverrideValue.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out convertedValue); // conversion using double made some conversion issues like 8,0 into 8.00000001. Using decimal fixed that
+                    decimal.TryParse(temporaryAttributeOverrideValue.ToString(System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out convertedValue); // conversion using double made some conversion issues like 8,0 into 8.00000001. Using decimal fixed that
                     decimal temporaryInrushOverrideSum = convertedValue * (decimal)p.Count;
                     // Children with the attribute are expected to have a stored calculation
                     // already; a missing one throws.
