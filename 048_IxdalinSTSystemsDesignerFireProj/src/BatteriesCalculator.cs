@@ -645,6 +645,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 			// Only errors registered by this class are cleared, so one pass never leaves stale
 			// errors behind yet errors from other sources remain.
 			_modelHelper.GetChildren(panel).Where(x => x.Errors.ErrorsList.Any(e => e.SourceId == nameof(BatteriesCalculator))).ForEach((Node item) => _modelErrorRegister.Unregister(item, nameof(BatteriesCalculator)));
+			if (panel.Errors.ErrorsList.Any(e => e.SourceId == nameof(BatteriesCalculator)))
+				_modelErrorRegister.Unregister(panel, nameof(BatteriesCalculator));
 		}
 
 		private class CurrentInfo
