@@ -19,6 +19,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             changeController.SubscribePropertyChanged(FireModelDefinitions.LargeBatteryCapacityProperty, this);
             changeController.SubscribePropertyChanged(FireModelDefinitions.SmallBatteryCapacityProperty, this);
             changeController.SubscribePropertyChanged(FireModelDefinitions.InstallationTypeProperty, this);
+            changeController.SubscribePropertyChanged(FireModelDefinitions.BatterySizeProperty, this);
             _changeController = changeController;
         }
 
