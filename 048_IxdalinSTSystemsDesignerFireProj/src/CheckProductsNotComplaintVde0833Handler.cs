@@ -112,8 +112,8 @@ public class CheckProductsNotComplaintVde0833Handler : IRuntimeChangeConnectionO
 
         if (change.PropertyId.Equals("ProjectCountry", StringComparison.Ordinal))
         {
-            // Only direct children of the changed node are re-queued, so flagged products deeper
-            // in the tree are not re-checked here.
+            // GetChildren walks the whole subtree (the node itself first), so flagged products
+            // at any depth are re-queued.
             _helper.GetChildren(change.Node)
                 .Where(p => p.ProductInfo.Attributes.TryGet(_notCompliantToVde0833AttributeId, out int notCompliantToVDE0833) &&
                             notCompliantToVDE0833 == NotCompliant)
