@@ -61,7 +61,7 @@ internal class CustomLsnPowerHandler : IRuntimeChangePropertyObserver, IPipeline
             var nodesAux1 = childNodes.Where(s => _modelHelper.GetScopedParentOrSelf(s).PropertyBag.PropertyEquals(FireModelDefinitions.ZonePredefinedProperty, FireModelDefinitions.AuxInputAux1)); //zone
             EnsureLimit(nodesAux1, maxCurrentAux);
         }
-        else if (aux2AlarmCurrent > maxCurrentAux)
+        if (aux2AlarmCurrent > maxCurrentAux)
         {
             var nodesAux2 = childNodes.Where(s => _modelHelper.GetScopedParentOrSelf(s).PropertyBag.PropertyEquals(FireModelDefinitions.ZonePredefinedProperty, FireModelDefinitions.AuxInputAux2)); //zone
             EnsureLimit(nodesAux2, maxCurrentAux);
