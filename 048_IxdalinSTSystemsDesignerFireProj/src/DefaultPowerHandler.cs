@@ -25,7 +25,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
             if (current == null)
             {
-                current = _calculator.GetProductCurrent(node);
+                var product = _calculator.GetProductCurrent(node);
+                current = new PowerSchemeCurrentData(product.PrimaryLine * node.Count, product.AuxLine * node.Count);
             }
 
             return CreateResult(node, current.PrimaryLine + data, current.AuxLine);
