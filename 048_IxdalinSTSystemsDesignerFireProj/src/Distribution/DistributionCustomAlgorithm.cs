@@ -83,6 +83,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Distribution
                     if (distributionLimitReached)
                     {
                         CloseProject(project);
+                        project = null;
                         // Clears the nodes recorded on each product so the next pass does not
                         // distribute onto nodes of the disposed project.
                         configuration.Reset();
@@ -109,7 +110,12 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Distribution
             stopwatch.Stop();
             _logger.Info($"End of the distibution algorithm. {iterationNr} iterations. Total time: {stopwatch.Elapsed}");
 
-            // A canceled run returns null even though the last project's scope is not closed here.
+            // A canceled run closes the last project's scope and returns null.
+            if (_wasCanceled)
+            {
+                CloseProject(project);
+            }
+
             return _wasCanceled ? null : project;
         }
 
