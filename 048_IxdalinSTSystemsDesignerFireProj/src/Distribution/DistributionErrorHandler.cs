@@ -131,13 +131,13 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Distribution
                     // Compares against the parent's user quantity, so the parent is only lowered
                     // while it stays above what the user asked for.
                     int? parentQuantity = product.Parent?.UserExpectedQuantity;
-                    // Integer division, e.g. 7 children with multiplicity 3 need 2 parents.
-                    int quantity = product.ExpectedQuantity / product.MultiplicityOnParent;
+                    // Rounded up, e.g. 7 children with multiplicity 3 need 3 parents.
+                    int quantity = (product.ExpectedQuantity + product.MultiplicityOnParent - 1) / product.MultiplicityOnParent;
                     // A lifted null comparison is false when there is no parent, so the parent
                     // step is skipped in that case.
                     if (parentQuantity < quantity)
                     {
-                        product.Parent.ExpectedQuantity = product.ExpectedQuantity / product.MultiplicityOnParent;
+                        product.Parent.ExpectedQuantity = quantity;
                         _logger.Info($"Decrease quantity of product {product.Parent.MainProduct} to {product.Parent.ExpectedQuantity}");
                     }
                 }
@@ -203,11 +203,11 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Distribution
             if (product.MultiplicityOnParent > 0)
             {
                 int? parentQuantity = product.Parent?.ExpectedQuantity;
-                int quantity = product.ExpectedQuantity / product.MultiplicityOnParent;
+                int quantity = (product.ExpectedQuantity + product.MultiplicityOnParent - 1) / product.MultiplicityOnParent;
                 // Raises the parent only when it cannot hold the new number of children.
                 if (parentQuantity < quantity)
                 {
-                    product.Parent.ExpectedQuantity = product.ExpectedQuantity / product.MultiplicityOnParent;
+                    product.Parent.ExpectedQuantity = quantity;
                     _logger.Info($"Increase quantity of product {product.Parent.MainProduct} to {product.Parent.ExpectedQuantity}");
                 }
             }
