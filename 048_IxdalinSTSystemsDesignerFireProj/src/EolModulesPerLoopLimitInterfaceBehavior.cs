@@ -52,6 +52,11 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             }
 
             Node loop = GetLoop(node);
+            if (loop == null)
+            {
+                return false;
+            }
+
             _runtimeHelper.Connect(node, interfaceInfo, loop, context, -1);
             // The recheck runs after Connect so that the new node is counted.
             CheckLimits(loop, HasLinearHeat(loop));
