@@ -99,12 +99,10 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
       int count = node.Connections[this._fireBrigadeKeypadRedundancyId].Nodes.Count;
       bool ruleApplies = this.RuleApplies();
       bool hasRedundantPanels = this.HasRedundantPanels();
-      // Registers only with exactly one keypad; two or more keypads also leave an already
-      // registered error standing, since the unregister check below does not cover that case.
+      // Registers only with exactly one keypad; no keypad or two or more keypads clear the error.
       bool shouldRegister = ruleApplies & hasRedundantPanels && count == 1;
-      // With several keypads neither branch runs, so the error keeps whatever state it already
-      // had.
-      bool shouldUnregister = !ruleApplies || !hasRedundantPanels || count == 0;
+      // Any keypad count other than one clears the error.
+      bool shouldUnregister = !ruleApplies || !hasRedundantPanels || count != 1;
       if (shouldRegister)
         this.RegisterMessage();
       else if (shouldUnregister)
