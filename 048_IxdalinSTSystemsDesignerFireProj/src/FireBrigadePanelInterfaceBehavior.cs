@@ -44,8 +44,8 @@ public class FireBrigadePanelInterfaceBehavior : IRuntimeInterfaceBehavior, IRun
         }
         else
         {
-            // A new node starts with 32 in this property, the LED count of one module.
-            node.PropertyBag.SetProperty(propertyDefinition.PropertyId, _maximalLedsCount);
+            // A new node starts with one display module in this property.
+            node.PropertyBag.SetProperty(propertyDefinition.PropertyId, 1);
         }
     }
 
@@ -82,7 +82,8 @@ public class FireBrigadePanelInterfaceBehavior : IRuntimeInterfaceBehavior, IRun
             node.PropertyBag.SetProperty(FireModelDefinitions.DisplayModuleLeds, quantityNewValue * _maximalLedsCount);
         }
 
-        if (!(node.Connections[_batIncludesAtg.Model.Id].Nodes.Count > 0))
+        if (!(node.Connections[_batIncludesAtg.Model.Id].Nodes.Count > 0)
+            && node.Connections[_displayModuleToFBPanelInterface.Model.Id].Nodes.Count > 0)
         {
             // If nothing is connected through the includes interface yet, the first display module
             // is connected to it.
