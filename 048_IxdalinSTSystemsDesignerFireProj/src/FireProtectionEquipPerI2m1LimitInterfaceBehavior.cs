@@ -75,6 +75,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
       // The parent of the output line is used only to name it in the message.
       Node parent = this._modelHelper.GetParent(i2m1OutputLine);
       this.RefreshErrors(nodes, parent);
+      if (!connect)
+        this.UnRegisterMessage(node);
     }
 
     private void RefreshErrors(List<Node> nodes, Node i2m1)
