@@ -52,11 +52,14 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             ArgumentChecker.ThrowIfNullFast(interfaceInfo);
             if (node.IsRooted)
             {
-                // Get4Con can return null; Connect and CheckLimits are then handed null.
+                // Get4Con can return null; the node then stays unconnected.
                 Node con = Get4Con(node);
-                _runtimeHelper.Connect(node, interfaceInfo, con, context);
-                // Checked after connecting so the new node is already among the counted children.
-                CheckLimits(con);
+                if (con != null)
+                {
+                    _runtimeHelper.Connect(node, interfaceInfo, con, context);
+                    // Checked after connecting so the new node is already among the counted children.
+                    CheckLimits(con);
+                }
             }
             return true;
         }
