@@ -115,8 +115,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
          var voiceAlarms = new List<Node>();
          panels.ForEach(p =>
          {
-            // First throws when a panel has no connection driven by this behavior.
-            var connectedVas = p.Connections.Values.First(i => i.InterfaceInfo.Behavior == this).Nodes.ToList();
+            // A panel with no connection driven by this behavior contributes no voice alarms.
+            var connectedVas = p.Connections.Values.Where(i => i.InterfaceInfo.Behavior == this).Take(1).SelectMany(i => i.Nodes).ToList();
             voiceAlarms.AddRange(connectedVas);
          });
          return voiceAlarms;
