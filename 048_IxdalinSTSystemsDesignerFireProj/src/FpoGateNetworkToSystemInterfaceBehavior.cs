@@ -48,6 +48,11 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
          }
 
          // host may still be null here if neither level had a free interface.
+         if (host == null)
+         {
+            return false;
+         }
+
          _runtimeHelper.Connect(node, interfaceInfo, host, context);
          RefreshErrors(interfaceInfo, host);
          return true;
