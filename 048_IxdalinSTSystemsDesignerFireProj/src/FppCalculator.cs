@@ -430,7 +430,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 // This follows the same large-or-default rule that
                 // UpdateFPPNodeAndCreateFPPOutputs uses for the battery capacity.
                 object desiredCapacity = parentOrTemp.PropertyBag.GetProperty<string>(FireModelDefinitions.BatterySizeProperty) == FireModelDefinitions.LargeBatterySizeValue ? parentOrTemp.PropertyBag.GetProperty(FireModelDefinitions.LargeBatteryCapacityProperty) : parentOrTemp.PropertyBag.GetPropertyDefinitions().Where<PropertyDefinition>(d => d.PropertyId == FireModelDefinitions.LargeBatteryCapacityProperty).Select<PropertyDefinition, object>(d => d.DefaultValueProvider.GetDefaultValue(parentOrTemp, d)).FirstOrDefault();
-                if (change.NewValue == desiredCapacity)
+                if (Equals(change.NewValue, desiredCapacity))
                     return;
                 _runtime.DoTransactionInCurrent(c =>
                 {
