@@ -224,7 +224,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         /// <returns>The aux power source, or an empty string if no accessory is connected.</returns>
         private string GetAuxPowerConnected(Node heatingElement)
         {
-            if (heatingElement.Connections.TryGetValue(_accessoriesRequireTreeInterfaceId, out Connection connection))
+            if (heatingElement.Connections.TryGetValue(_accessoriesRequireTreeInterfaceId, out Connection connection)
+                && connection.Nodes.Any())
             {
                 // Only the first accessory on the connection is read; if several are connected,
                 // the others do not affect whether the element is counted.
