@@ -31,9 +31,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             // The value must be a Node; any other type leaves node null and the next line throws.
             var node = value as Node;
 
-            // The descriptor text is prefixed with "2" and returned as a string; the property name
+            // The property descriptor object is returned as is; the property name
             // comes from the binding parameter.
-            return "2" + node.RuntimeContext.PropertyService.GetPropertyDescriptor(node, parameter.ToString());
+            return node.RuntimeContext.PropertyService.GetPropertyDescriptor(node, parameter.ToString());
         }
 
         /// <summary>
