@@ -23,6 +23,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
         private int _maxLoopElements;
 
+        private Node _cachedLoop;
+
         #endregion
 
         #region Constructors
@@ -52,11 +54,12 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         /// <returns>The maximum number of loop elements.</returns>
         public int GetMaxLoopElements(Node loop)
         {
-            // The result is cached after the first call, so later calls return the same limit even
-            // when a different loop is passed.
-            if (this._maxLoopElements == LimitLoopDataProvider.InitialValue)
+            // The result is cached for the last loop looked up, so a different loop triggers a new
+            // lookup.
+            if (this._maxLoopElements == LimitLoopDataProvider.InitialValue || !ReferenceEquals(this._cachedLoop, loop))
             {
                 this.GetLoopLimitations(loop);
+                this._cachedLoop = loop;
             }
 
             return this._maxLoopElements;
