@@ -210,7 +210,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             {
                 var connectionChange = change as RuntimeChangeConnection;
                 if (connectionChange != null && !connectionChange.Connect
-                    && connectionChange.Node.ProductInfo.DownInterfaces.Any(i => i.Id == _interface4CONPrimaryLineClientsId))
+                    && connectionChange.Interface.Id == _interface4CONPrimaryLineClientsId)
                 {
                     // disconnecting through undo/redo
                     _validationNormsService.RegisterNorm(
