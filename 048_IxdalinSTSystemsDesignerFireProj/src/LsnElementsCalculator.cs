@@ -254,8 +254,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             }
             else
             {
-                // Without networking, the limit comes from the second child of the system, not the
-                // first.
+                // Without networking, the limit comes from the first panel: GetChildren lists the
+                // system itself first, so Skip(1) gives its first child.
                 var panel = _modelHelper.GetChildren(system, 1).Skip(1).FirstOrDefault();
                 if (panel != null)
                 {
@@ -263,7 +263,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 }
                 else
                 {
-                    // With no second child, the default limit of 254 applies.
+                    // With no panel, the default limit of 254 applies.
                     result = DefaultLimit;
                 }
             }
