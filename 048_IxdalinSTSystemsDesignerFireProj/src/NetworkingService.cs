@@ -312,8 +312,12 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                         converter.Outputs.ForEach(p => outList.Remove(p));
                         extensions.Remove(extension);
                         // The extension is recorded with the technology of the converter's first
-                        // output, which is not necessarily the output that passed the check.
-                        extensionTechnologies[extension] = converter.Outputs.First().Technology;
+                        // output that passed the check.
+                        extensionTechnologies[extension] = converter.Outputs.First(output =>
+                            output.Technology != NetworkingTechnology.Can &&
+                            output.MaxDistance >= distanceToExtension &&
+                            NetworkingHelper.IsCompatible(output.Technology, extensionTechnology) &&
+                            NetworkingHelper.IsCompatible(output.Mode, systemFocMode)).Technology;
                     }
                 }
 
@@ -385,6 +389,10 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 {
                     this.UpdateLowestTechnologyAndMode(outFocA);
                     conf.Technology = outFocA.Technology;
+                }
+                else
+                {
+                    conf.Technology = default(NetworkingTechnology);
                 }
 
                 return true;
