@@ -113,11 +113,11 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 line =>
                     {
                         PowerSchemeCurrent currentForOutput = this._calculator.GetOutputCurrent(line).PrimaryLine;
-                        // Each line is checked on its own against the limit rather than as a
-                        // total; when several lines exceed it, the last one seen is reported.
-                        if (currentForOutput.Alarm > maxCurrent)
+                        // The running total of the lines is checked against the limit; the last
+                        // total that exceeds it is reported.
+                        if (input.Alarm + currentForOutput.Alarm > maxCurrent)
                         {
-                            maxCurrentExceeded = currentForOutput.Alarm;
+                            maxCurrentExceeded = input.Alarm + currentForOutput.Alarm;
                         }
 
                         //Add up output currents for each node from line
