@@ -130,7 +130,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         {
             // A product without the aux-specific attribute accepts any source; otherwise the
             // source must occur within that attribute text.
-            return !node.ProductInfo.Attributes.TryGet(_auxSpecificPowerLossAttributeId, out string specificAux) || specificAux.Contains(auxSource);
+            return !node.ProductInfo.Attributes.TryGet(_auxSpecificPowerLossAttributeId, out string specificAux) || (auxSource != null && specificAux.Contains(auxSource));
         }
     }
 
