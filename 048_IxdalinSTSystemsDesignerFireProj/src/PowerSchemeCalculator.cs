@@ -247,8 +247,12 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         public IAuxPowerHandler GetAuxHandler(Node node)
         {
             PowerSourceInfo nodeSource = GetNodeSource(node);
+            if (nodeSource == null)
+            {
+                return null;
+            }
             // Hub sources take the handler from the hub product, and direct sources take it from
-            // the node's product. GetNodeSource returning null leads to an exception here.
+            // the node's product. A node without an assigned source has no handler.
             var nodeSourceProduct = nodeSource.HubProduct ?? nodeSource.Node.ProductInfo;
             return _data.GetProductInfo(nodeSourceProduct).AuxHandler;
         }

@@ -111,9 +111,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
         private string[] GetPossibleValues(Node node, out IAuxPowerHandler handler)
         {
-            // Assumes the calculator always returns a handler; a null handler would throw here.
+            // A node without an aux source has no handler and so no possible values.
             handler = _calculator.GetAuxHandler(node);
-            return handler.GetPossibleValues(node);
+            return handler?.GetPossibleValues(node);
         }
     }
 }

@@ -71,8 +71,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             ArgumentChecker.ThrowIfNullFast(change);
             Node node = change.Node;
             // The opposite test from ZonePredefinedHandler: null possible values enable the
-            // user-defined zone.
-            bool isAuxPowerSupplyUsed = _calculator.GetAuxHandler(node).GetPossibleValues(node) == null;
+            // user-defined zone. A node without an aux source has no handler and gets neither.
+            IAuxPowerHandler auxHandler = _calculator.GetAuxHandler(node);
+            bool isAuxPowerSupplyUsed = auxHandler != null && auxHandler.GetPossibleValues(node) == null;
             node.PropertyBag.EnableProperty(FireModelDefinitions.ZoneUserDefinedProperty, isAuxPowerSupplyUsed);
             // Only an empty value is filled in, so a zone the user already chose is kept.
             if (isAuxPowerSupplyUsed && node.PropertyBag.PropertyEquals(FireModelDefinitions.ZoneUserDefinedProperty, null))
