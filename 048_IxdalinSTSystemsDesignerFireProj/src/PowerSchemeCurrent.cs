@@ -159,8 +159,16 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         /// <returns>True if the current values are equal; false otherwise.</returns>
         public static bool operator ==(PowerSchemeCurrent c1, PowerSchemeCurrent c2)
         {
-            // Both operands and their CurrentDetails are dereferenced, so none of them may be
-            // null. Decimal equality ignores trailing zeros, so 1.0 equals 1.00.
+            // A null operand equals only another null; otherwise their CurrentDetails are
+            // dereferenced, so those may not be null. Decimal equality ignores trailing zeros, so 1.0 equals 1.00.
+            if (ReferenceEquals(c1, c2))
+            {
+                return true;
+            }
+            if (ReferenceEquals(c1, null) || ReferenceEquals(c2, null))
+            {
+                return false;
+            }
             return
                 (c1.Standby == c2.Standby) &&
                 (c1.Alarm == c2.Alarm) &&
