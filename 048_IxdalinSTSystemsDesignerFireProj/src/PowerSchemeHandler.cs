@@ -138,7 +138,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                     string powerSource = split[0];
                     decimal alarm = decimal.Parse(split[1], CultureInfo.InvariantCulture);
                     decimal standby = decimal.Parse(split[2], CultureInfo.InvariantCulture);
-                    var current = new PowerSchemeCurrent(alarm, standby);
+                    var current = new PowerSchemeCurrent(standby, alarm);
                     string key = GetProductAndSourceId(node, powerSource);
                     _auxCurrents[key] = current;
                 }
