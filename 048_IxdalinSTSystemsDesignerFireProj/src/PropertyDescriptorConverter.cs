@@ -26,9 +26,13 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             // Throws when no property id is given, so a binding without a ConverterParameter fails
             // here.
             ArgumentChecker.ThrowIfNullFast(parameter);
-            // The cast yields null when the bound value is not a Node, so the next line throws
-            // instead of returning null.
+            // The cast yields null when the bound value is not a Node, in which case null is
+            // returned.
             Common.Model.Node node = value as Common.Model.Node;
+            if (node == null)
+            {
+                return null;
+            }
             // The parameter is turned into a string and used as the property id; the descriptor is
             // looked up through the node's own runtime property service.
             PropertyDescriptor pd = node.RuntimeContext.PropertyService.GetPropertyDescriptor(node, parameter.ToString());
