@@ -69,9 +69,14 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             }
             else
             {
-                for (var i = 0; i < transmissionPaths - clients; i++)
+                while (module.Connections[_transmissionPathId].Nodes.Sum(n => n.Count) > clients)
                 {
                     DisconnectTransmissionPath(module, context);
+                }
+
+                for (var i = module.Connections[_transmissionPathId].Nodes.Sum(n => n.Count); i < clients; i++)
+                {
+                    ConnectTransmissionPath(module, context);
                 }
             }
         }
@@ -88,7 +93,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
         private void DisconnectTransmissionPath(Node module, SearchContext context)
         {
-            // Removes the first path node, whatever its Count, once for each surplus.
+            // Removes the first path node, whatever its Count.
             var transmissionPath = module.Connections[_transmissionPathId].Nodes.FirstOrDefault();
             if (transmissionPath != null)
             {
