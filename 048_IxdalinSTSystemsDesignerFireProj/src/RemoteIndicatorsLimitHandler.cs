@@ -54,8 +54,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 return;
             }
 
-            // A changed indicator queues itself; a changed panel, which offers the indicator
-            // interface, queues its parent.
+            // A changed panel, which offers the indicator interface (an up interface), queues
+            // itself; a changed indicator, which connects through it (a down interface), queues
+            // its parent.
             if (change.Node.ProductInfo.UpInterfaces.Any(IsRemoteIndicatorsInterface))
             {
                 _runtime.AddToPipeline(this, change.Node);
