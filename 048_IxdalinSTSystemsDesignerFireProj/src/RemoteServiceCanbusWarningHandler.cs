@@ -103,10 +103,10 @@ internal class RemoteServiceCanbusWarningHandler : IRuntimeService, IRuntimeChan
             out NetworkingTechnology panelNetworkTechnology
         );
 
-        // With an Unknown technology the older boolean decides, inverted: CAN is assumed unless
+        // With an Unknown technology the older boolean decides: CAN is assumed when
         // that flag is set.
         return panelNetworkTechnology == NetworkingTechnology.Unknown
-            ? !panel.PropertyBag.GetProperty<bool>(FireModelDefinitions.CanNetworkingProperty)
+            ? panel.PropertyBag.GetProperty<bool>(FireModelDefinitions.CanNetworkingProperty)
             : panelNetworkTechnology == NetworkingTechnology.Can;
     }
 
