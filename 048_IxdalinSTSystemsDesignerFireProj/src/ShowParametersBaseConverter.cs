@@ -64,7 +64,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         {
             // Navigation happens only when the runtime allows a new transaction, otherwise the
             // click does nothing.
-            if (node.RuntimeContext.Runtime.CanStartTransaction(nameof(DoShowParameters)))
+            if (node != null && node.RuntimeContext.Runtime.CanStartTransaction(nameof(DoShowParameters)))
             {
                 // The log text is built lazily, so the tree path is computed only if the user
                 // action is actually written.
