@@ -96,12 +96,12 @@ internal class TxFxVaNetworkableInterfaceBehavior : IRuntimeInterfaceBehavior, I
 
     private void RefreshErrors(Node panel)
     {
-        // The error lives on the project root, so it is cleared and recomputed from this one
-        // panel's technology each time.
+        // The error lives on the project root, so it is cleared and recomputed from the
+        // technology of all panels in the project each time.
         Node system = panel.RuntimeContext.Runtime.Root;
         UnRegisterError(system);
 
-        if (TechnologyIsTxOrFx(panel) && HasVaNetworkable(system))
+        if (PanelHelper.GetAllPanels(system, _panelToSystemId).Any(p => TechnologyIsTxOrFx(p)) && HasVaNetworkable(system))
         {
             RegisterError(system);
         }
