@@ -9,7 +9,7 @@ namespace Ixdalin.ST.SystemsDesigner.Foundation;
 public class LocalizedException : FoundationException
 {
 	public LocalizedException(string message, Exception inner)
-		: base(message, null)
+		: base(message, inner)
 	{
 	}
 
