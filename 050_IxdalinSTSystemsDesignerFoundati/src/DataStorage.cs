@@ -112,6 +112,8 @@ namespace Ixdalin.ST.SystemsDesigner.Foundation.Imp
                     _PackageStream.Flush();
                     _PackageStream.Position = 0;
                     CopyStream( _PackageStream, cryptoStream );
+                    _PackageStream.Position = 0;
+                    _Package = Package.Open( _PackageStream, FileMode.Open );
                 }
             }
             finally
