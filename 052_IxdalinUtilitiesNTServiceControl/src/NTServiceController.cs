@@ -18,10 +18,11 @@ namespace Ixdalin.Utilities.NTServiceController
         private static ILog logger;
         private static bool isDebugEnabled;
         /// <summary>
-        /// Written by the caller's thread and read in a loop by a pool thread, without volatile or
-        /// a lock.
+        /// Written by the caller's thread under monitorLock and read in a loop by a pool thread.
         /// </summary>
         private bool enableMonitoring;
+        private readonly object monitorLock = new object();
+        private bool monitorRunning;
 
         /// <summary>
         /// Instantiates the controller and sets private members to their default values.
@@ -117,14 +118,18 @@ namespace Ixdalin.Utilities.NTServiceController
             get { return enableMonitoring; }
             set
             {
-                enableMonitoring = value;
+                bool queueMonitor;
+                lock (monitorLock)
+                {
+                    enableMonitoring = value;
+                    queueMonitor = value && !monitorRunning;
+                    if (queueMonitor) monitorRunning = true;
+                }
                 if(value)
                 {
                     if(isDebugEnabled) logger.DebugFormat("Enabling monitoring for service {0}", ServiceName);
-                    // Each time true is assigned, another work item is queued, even if one is
-                    // already running. Setting it true twice therefore leaves two loops polling
-                    // and restarting the same service.
-                    ThreadPool.QueueUserWorkItem(MonitorService);
+                    // A work item is queued only when no monitoring loop is running.
+                    if (queueMonitor) ThreadPool.QueueUserWorkItem(MonitorService);
                 }
                 else
                 {
@@ -188,13 +193,23 @@ namespace Ixdalin.Utilities.NTServiceController
             // StartPending is left alone so that no second start is sent while it is still coming
             // up.
             if (Status != ServiceControllerStatus.Running && Status != ServiceControllerStatus.StartPending)
-                Start();
+            {
+                try
+                {
+                    Start();
+                }
+                catch (InvalidOperationException ex)
+                {
+                    logger.Error(string.Format("Could not start service {0}", ServiceName), ex);
+                }
+            }
 
             //enableMonitoring may be cleared by another thread to stop monitoring
-            while(enableMonitoring)
+            while(ContinueMonitoring())
             {
                 //sleep for MonitoringSleepTime milliseconds
                 Thread.Sleep(MonitoringSleepTime);
+                if (!ContinueMonitoring()) break;
                 // Refresh is needed because ServiceController caches Status. Without it the loop
                 // would keep seeing the value read at the previous refresh.
                 serviceController.Refresh();
@@ -210,8 +225,24 @@ namespace Ixdalin.Utilities.NTServiceController
                     if (ServiceNotRunning != null)
                         ServiceNotRunning(ServiceName);
                     //restart service
-                    Start();
+                    try
+                    {
+                        Start();
+                    }
+                    catch (InvalidOperationException ex)
+                    {
+                        logger.Error(string.Format("Could not start service {0}", ServiceName), ex);
+                    }
                 }
+            }
+        }
+
+        private bool ContinueMonitoring()
+        {
+            lock (monitorLock)
+            {
+                if (!enableMonitoring) monitorRunning = false;
+                return enableMonitoring;
             }
         }
 
@@ -263,9 +294,8 @@ namespace Ixdalin.Utilities.NTServiceController
                 throw new Exception(string.Format("NT Service {0} is not stoppable", ServiceName));
             }
             if (isDebugEnabled) logger.Debug("Stopping also monitoring");
-            // Clearing the flag only ends the monitoring loop after its current sleep and check.
-            // If the service is not yet stopped at that check, the loop can still start it once
-            // more.
+            // Clearing the flag ends the monitoring loop when its current sleep ends; the flag is
+            // checked again before the service state is read.
             EnableMonitoring = false;
         }
     }
