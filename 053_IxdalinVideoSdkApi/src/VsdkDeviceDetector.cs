@@ -109,7 +109,7 @@ namespace Ixdalin.VideoSdkApi
       // removed because the StartsWith checks below would otherwise throw.
       IEnumerable<string> allUrls = (deviceInfo is IDeviceInfo2
         ? deviceInfo2.AllURLs.Where(x => x != null)
-        : null) ?? new []{ deviceInfo.URL };
+        : null) ?? new []{ deviceInfo.URL }.Where(x => x != null);
       var supportsHttps = allUrls.Any(x => x.StartsWith(HttpsProtocol, StringComparison.OrdinalIgnoreCase));
 
       string finalDeviceUrl = deviceInfo.URL;
