@@ -84,8 +84,11 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.AllegiantControl
                 
                 if (!requestSucceeded)
                 {
-                    // Runs outside reservationsLock, unlike every other change to the dictionary.
-                    reservations.Remove(allegiantCameraId);
+                    // Runs under reservationsLock, like every other change to the dictionary.
+                    lock (reservationsLock)
+                    {
+                        reservations.Remove(allegiantCameraId);
+                    }
                     // A null result tells the subscriber the request could not be sent;
                     // subscribers that joined in the meantime are not told.
                     subscriber.Invoke(null);
