@@ -316,7 +316,7 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf
                         serverConfigId);
                     lastServerConfigId = serverConfigId;
                 }
-                else if (!ServerVersion.Equals(lastServerVersion))
+                else if (!(ServerVersion ?? NullVersion).Equals(lastServerVersion))
                 {
                     Logger.InfoFormat(
                         "Server \"{0}\" ({1}): Detected new ServerVersion: " +
