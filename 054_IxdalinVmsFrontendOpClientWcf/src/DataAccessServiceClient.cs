@@ -106,9 +106,9 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf
             // sessionInfo is reset by the static overload: it stays null whenever authentication
             // fails, so AuthenticatedSessionInfo is null after any failure.
             authenticationResult = ConnectAndAuthenticate(session, Parent.IsMainServer, authenticationExceptionHandler, Parent.Credentials, out sessionInfo);
-            // This assigns the field directly, bypassing the ConnectionState setter, so no
-            // ConnectionStateChanged event is raised for this change.
-            currentConnectionState = MonitoredConnectionStateHelper.MapAuthenticationResultToMonitoredConnectionState(authenticationResult);
+            // This goes through the ConnectionState setter, so ConnectionStateChanged is raised
+            // when the state actually changes.
+            ConnectionState = MonitoredConnectionStateHelper.MapAuthenticationResultToMonitoredConnectionState(authenticationResult);
             if (IsAuthenticated)
             {
                 SendClientInfo();
@@ -608,8 +608,8 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf
         /// <summary>
         /// Each notification is raised through BeginInvoke on a thread-pool thread with a no-op
         /// callback. Handlers therefore run concurrently, their order is not guaranteed, and
-        /// exceptions from them are not observed here. BeginInvoke on a multicast delegate throws
-        /// if more than one handler is subscribed.
+        /// exceptions from them are not observed here. Each subscribed handler is invoked
+        /// separately, since BeginInvoke requires a single-target delegate.
         /// </summary>
         protected async Task<bool> PollSessionNotificationsAsync(ISession<IDataAccessServiceAsync> session)
         {
@@ -632,7 +632,10 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf
                     {
                         foreach (var notification in result.Result)
                         {
-                            SessionNotificationReceived?.BeginInvoke(this, new SessionNotificationEventArgs(notification), ar => { }, null);
+                            foreach (EventHandler<SessionNotificationEventArgs> handler in SessionNotificationReceived?.GetInvocationList() ?? new Delegate[0])
+                            {
+                                handler.BeginInvoke(this, new SessionNotificationEventArgs(notification), ar => { }, null);
+                            }
                         }
                     }
                 },
