@@ -238,9 +238,8 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.FaceRecognition
                     // the rest: with 5 images and 3 returned, the next call asks for offset 3,
                     // count 2.
                     var tuple = await this.Client.Session.TryCallOperationAsync(service => service.GetSnapshotImagesAsync(alarmId.ObjectId, result.Count, data.NumberOfSnapshotImages - result.Count));
-                    // Stop on failure and return the partial list. A successful empty reply is not
-                    // caught here, so it keeps the loop going.
-                    if (!tuple.Item2 || tuple.Item1 == null)
+                    // Stop on failure or on an empty reply and return the partial list.
+                    if (!tuple.Item2 || tuple.Item1 == null || !tuple.Item1.Any())
                     {
                         Logger.InfoFormat("Could not retrieve snapshot images from server for {0}", alarmId);
                         break;
