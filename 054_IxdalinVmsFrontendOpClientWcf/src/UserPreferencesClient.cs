@@ -342,8 +342,11 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf
         {
             // A recreated instance starts polling at once, since the user data has already been
             // fetched through the old one.
-            this.getFileHasBeenCalled = true;
-            StartPolling();
+            if (newInstance is UserPreferencesClient newClient)
+            {
+                newClient.getFileHasBeenCalled = true;
+                newClient.StartPolling();
+            }
         }
     }
 }
