@@ -53,16 +53,21 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Export
             // queues the end marker that makes Read return 0.
             Task.Run(async () =>
             {
-                while (true)
+                try
                 {
-                    var bytes = GetBytes(await LoadSourceDataAsync());
-                    if (bytes == null || bytes.Length == 0)
-                        break;
+                    while (true)
+                    {
+                        var bytes = GetBytes(await LoadSourceDataAsync());
+                        if (bytes == null || bytes.Length == 0)
+                            break;
 
-                    _buffer.Write(bytes);
+                        _buffer.Write(bytes);
+                    }
                 }
-
-                _buffer.WriteEnd();
+                finally
+                {
+                    _buffer.WriteEnd();
+                }
             });
         }
 
