@@ -58,7 +58,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Export
         {
             _cancellationTokenSource.Cancel();
             Thread.Sleep(200);
-            _stream!.Dispose();
+            _stream?.Dispose();
             _cancellationTokenSource.Dispose();
             if (_fileName != null)
             {
@@ -97,7 +97,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Export
             }
             catch (InvalidOperationException)
             {
-                return new List<T>();
+                throw;
             }
 
             return result;
