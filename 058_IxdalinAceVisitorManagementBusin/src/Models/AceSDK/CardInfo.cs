@@ -130,8 +130,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK
         }
 
         /// <summary>
-        /// The hash uses the raw codes, but equality compares trimmed codes across fields, so equal
-        /// cards can get different hashes.
+        /// Equality compares trimmed codes across fields, so the hash is the same for every card
+        /// to keep equal cards in one bucket.
         /// </summary>
         public int GetHashCode(CardInfo obj)
         {
@@ -140,11 +140,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK
                 return 0;
             }
 
-            // A null code hashes as 0.
-            int CODEDATA = obj.CODEDATA == null ? 0 : obj.CODEDATA.GetHashCode();
-            int CODEDATA2 = obj.CODEDATA2 == null ? 0 : obj.CODEDATA2.GetHashCode();
-
-            return CODEDATA2 ^ CODEDATA;
+            // Any code may match any code of the other card, so no single code can be hashed.
+            return 0;
         }
     }
 }
