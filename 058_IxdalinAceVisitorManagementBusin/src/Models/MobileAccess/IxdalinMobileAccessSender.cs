@@ -127,7 +127,13 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
             if (response.StatusCode == HttpStatusCode.Unauthorized && response.Headers.WwwAuthenticate.Any(a => a.Parameter != null && a.Parameter.Contains("invalid_token")))
             {
                 //update the header with a new one
-                client.DefaultRequestHeaders.Authorization = GetAuthenticationHeaderValue();
+                _cache.Remove(_authTokenCacheKey);
+                var headerValue = GetAuthenticationHeaderValue();
+                if (Equals(headerValue, client.DefaultRequestHeaders.Authorization))
+                {
+                    return false;
+                }
+                client.DefaultRequestHeaders.Authorization = headerValue;
                 return true;
             }
             return false;
@@ -320,7 +326,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
                     InstallerID = item.InviteId.ToString(),
                     PhoneNumber = item.PhoneNumber,
                     Notes = item.Notes,
-                    IsInviteAccepted = item.InviteStatus == Enums.InviteStatusEnum.New,
+                    IsInviteAccepted = item.InviteStatus != Enums.InviteStatusEnum.New,
                     ValidTo = item.ValidTo,
                     InviteStatusID = (int)item.InviteStatus,
                     InviteLink = item.InviteLink,
@@ -362,7 +368,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
                 InstallerID = ixdalinResult.Model.InviteId.ToString(),
                 PhoneNumber = ixdalinResult.Model.PhoneNumber,
                 Notes = ixdalinResult.Model.Notes,
-                IsInviteAccepted = ixdalinResult.Model.InviteStatus == Enums.InviteStatusEnum.New,
+                IsInviteAccepted = ixdalinResult.Model.InviteStatus != Enums.InviteStatusEnum.New,
                 ValidTo = ixdalinResult.Model.ValidTo,
                 InviteStatusID = (int)ixdalinResult.Model.InviteStatus,
                 InviteLink = ixdalinResult.Model.InviteLink,
