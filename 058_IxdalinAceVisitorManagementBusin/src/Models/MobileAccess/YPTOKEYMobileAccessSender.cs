@@ -152,6 +152,16 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
                 return ResultModel<string>.FailureModelResult(inviteTokensResult.ErrorCode, inviteTokensResult.Errors);
             }
             
+            // The link needs all three tokens. If the service sent Err, that text is reported
+            // instead of the token dump.
+            if (inviteTokensResult.Model == null || string.IsNullOrEmpty(inviteTokensResult.Model.DelegatorToken)
+                || string.IsNullOrEmpty(inviteTokensResult.Model.Regid) || string.IsNullOrEmpty(inviteTokensResult.Model.UserToken))
+            {
+                var errorMessage = inviteTokensResult.Model?.Err ?? $"Error get invite token. DelegatorToken: {inviteTokensResult.Model?.DelegatorToken} | Regid: {inviteTokensResult.Model?.Regid} | UserToken: {inviteTokensResult.Model?.UserToken}";
+                Logger.LogError("[Yptokey] " + errorMessage);
+                return ResultModel<string>.FailureModelResult(inviteTokensResult.ErrorCode, errorMessage);
+            }
+            
             // The Regid from the token service becomes the user's id on the registration server.
             var userInfo = new { state = NotAcceptedInvite, id = inviteTokensResult.Model.Regid, f_name = visitor.FirstName, 
                 l_name = visitor.LastName, address = visitor.Email, company = visitor.CompanyName };
@@ -161,16 +171,6 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
             {
                 Logger.LogError("[Yptokey] Couldn't createUser by Yptokey Backend");
                 return ResultModel<string>.FailureModelResult(userInfoResult.ErrorCode, userInfoResult.Errors);
-            }
-            
-            // The link needs all three tokens. If the service sent Err, that text is reported
-            // instead of the token dump.
-            if (inviteTokensResult.Model == null || string.IsNullOrEmpty(inviteTokensResult.Model.DelegatorToken)
-                || string.IsNullOrEmpty(inviteTokensResult.Model.Regid) || string.IsNullOrEmpty(inviteTokensResult.Model.UserToken))
-            {
-                var errorMessage = inviteTokensResult.Model?.Err ?? $"Error get invite token. DelegatorToken: {inviteTokensResult.Model?.DelegatorToken} | Regid: {inviteTokensResult.Model?.Regid} | UserToken: {inviteTokensResult.Model?.UserToken}";
-                Logger.LogError("[Yptokey] " + errorMessage);
-                return ResultModel<string>.FailureModelResult(inviteTokensResult.ErrorCode, errorMessage);
             }
             
             // The link payload carries the site settings alongside the tokens, so they are copied
@@ -478,6 +478,14 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
                 return ResultModel<Installer>.FailureModelResult(inviteTokensResult.ErrorCode, inviteTokensResult.Errors);
             }
 
+            if (inviteTokensResult.Model == null || string.IsNullOrEmpty(inviteTokensResult.Model.DelegatorToken)
+                || string.IsNullOrEmpty(inviteTokensResult.Model.Regid) || string.IsNullOrEmpty(inviteTokensResult.Model.UserToken))
+            {
+                var errorMessage = inviteTokensResult.Model?.Err ?? $"Error get invite token. DelegatorToken: {inviteTokensResult.Model?.DelegatorToken} | Regid: {inviteTokensResult.Model?.Regid} | UserToken: {inviteTokensResult.Model?.UserToken}";
+                Logger.LogError("[Yptokey] " + errorMessage);
+                return ResultModel<Installer>.FailureModelResult(inviteTokensResult.ErrorCode, errorMessage);
+            }
+
             var userInfo = new
             {
                 state = NotAcceptedInvite,
@@ -496,14 +504,6 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
                 return ResultModel<Installer>.FailureModelResult(userInfoResult.ErrorCode, userInfoResult.Errors);
             }
 
-            if (inviteTokensResult.Model == null || string.IsNullOrEmpty(inviteTokensResult.Model.DelegatorToken)
-                || string.IsNullOrEmpty(inviteTokensResult.Model.Regid) || string.IsNullOrEmpty(inviteTokensResult.Model.UserToken))
-            {
-                var errorMessage = inviteTokensResult.Model?.Err ?? $"Error get invite token. DelegatorToken: {inviteTokensResult.Model?.DelegatorToken} | Regid: {inviteTokensResult.Model?.Regid} | UserToken: {inviteTokensResult.Model?.UserToken}";
-                Logger.LogError("[Yptokey] " + errorMessage);
-                return ResultModel<Installer>.FailureModelResult(inviteTokensResult.ErrorCode, errorMessage);
-            }
-
             inviteTokensResult.Model.DelegatorAddress = settingsConfig.DelegatorAddress;
             inviteTokensResult.Model.OrgSmartContractAddr = settingsConfig.OrgSmartContractAddr;
             inviteTokensResult.Model.CompanyName = settingsConfig.CompanyName;
@@ -517,7 +517,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
                 FirstName = userInfo.f_name,
                 LastName = userInfo.l_name,
                 PhoneNumber = userInfo.phone,
-                InstallerID = inviteTokensResult.Model.UserToken,
+                InstallerID = inviteTokensResult.Model.Regid,
                 InviteLink = CreateMobileLink(inviteTokensResult.Model, true),
                 InviteStatusID = 0,
             };
