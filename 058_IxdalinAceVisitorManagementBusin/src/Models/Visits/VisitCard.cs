@@ -60,17 +60,15 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits
         }
 
         /// <summary>
-        /// The hash uses the raw codes with no zero trimming and no crossing between fields. Two
-        /// cards that are equal under Equals can therefore hash differently, and hashed collections
-        /// may miss them.
+        /// The hash is the same for every card. A card can equal two cards that do not equal each
+        /// other, so any hash built from the codes could differ for equal cards. Hashed collections
+        /// therefore fall back to Equals for every comparison.
         /// </summary>
         public int GetHashCode([DisallowNull] VisitCard obj)
         {
             if (obj == null) return 0;
 
-            int hashProductCode = obj.CodeData == null ? 0 : obj.CodeData.GetHashCode();
-            int hashProductCode2 = obj.CodeData2 == null ? 0 : obj.CodeData2.GetHashCode();
-            return hashProductCode2 ^ hashProductCode;
+            return 0;
         }
     }
 }
