@@ -128,6 +128,14 @@ public class VisitServiceTests : IDisposable
     }
 
     [Fact]
+    public void CardIsNotOverdueBeforeTheExpectedDepartureGivenAtAnotherOffset()
+    {
+        // in an hour, written at UTC-12: its clock reading lies hours before the local time
+        var visit = new VisitShort { StatusInOutID = (int)StatusInOutEnum.InHouse, ExpDepartureOffset = DateTimeOffset.Now.AddHours(1).ToOffset(TimeSpan.FromHours(-12)) };
+        Assert.Equal("CardAssigned", visit.IconStatus);
+    }
+
+    [Fact]
     public async Task VisitorIsFoundByUniqueIdOrText()
     {
         var visitId = await db.CreateVisitAsync("Findme", Today, null, "00000000000000V4");

@@ -122,7 +122,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits
                 // A card assignment counts as expired when the expected departure has passed. With
                 // no expected departure, it expires 24 hours after the last card was assigned, so
                 // a card assigned at 09:00 is overdue after 09:00 the next day.
-                var isAssignmentExpired = (ExpDeparture != null && ExpDeparture < DateTimeOffset.Now) ||
+                var isAssignmentExpired = (ExpDepartureOffset != null && ExpDepartureOffset < DateTimeOffset.Now) ||
                                           (ExpDeparture == null && AssignmentLastCardTime != null &&
                                            AssignmentLastCardTime.Value.AddHours(24) < DateTimeOffset.Now);
 
