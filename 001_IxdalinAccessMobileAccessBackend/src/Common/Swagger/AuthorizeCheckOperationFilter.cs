@@ -33,9 +33,9 @@ public class AuthorizeCheckOperationFilter : IOperationFilter
 		// Core authorizes the request.
 		if ((scopes.Any() || hasAuthAttributeOnClass) && !hasAnonymousMarker)
 		{
-			// Add throws if a 401 or 403 response is already documented for the operation.
-			operation.Responses.Add("401", new OpenApiResponse { Description = "In case the user is not authorized." });
-			operation.Responses.Add("403", new OpenApiResponse { Description = "In case the user is not allowed to use this operation." });
+			// A 401 or 403 response already documented for the operation is kept as it is.
+			operation.Responses.TryAdd("401", new OpenApiResponse { Description = "In case the user is not authorized." });
+			operation.Responses.TryAdd("403", new OpenApiResponse { Description = "In case the user is not allowed to use this operation." });
 			OpenApiSecurityScheme securityScheme = new OpenApiSecurityScheme
 			{
 				Reference = new OpenApiReference
