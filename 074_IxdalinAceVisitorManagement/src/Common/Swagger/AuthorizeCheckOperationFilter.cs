@@ -29,9 +29,9 @@ namespace Ixdalin.Ace.VisitorManagement.Common.Swagger
             var hasAuthorize = context.MethodInfo?.DeclaringType?.CustomAttributes.Any(a => a.AttributeType.IsAssignableTo(typeof(AuthorizeAttribute))) ?? false;
             if ((policies.Any() || hasAuthorize) && !hasAnonymousAttribute)
             {
-                // Add throws if the operation already lists a 401 or 403 response.
-                operation.Responses.Add("401", new OpenApiResponse { Description = "In case the user is not authorized." });
-                operation.Responses.Add("403", new OpenApiResponse { Description = "In case the user is not allowed to use this operation." });
+                // A 401 or 403 response the operation already lists is kept as it is.
+                operation.Responses.TryAdd("401", new OpenApiResponse { Description = "In case the user is not authorized." });
+                operation.Responses.TryAdd("403", new OpenApiResponse { Description = "In case the user is not allowed to use this operation." });
                 var oAuthScheme = new OpenApiSecurityScheme
                 {
                     Reference = new OpenApiReference()
