@@ -327,7 +327,7 @@ public class SettingController : BaseController<SettingController>
         
         await _configurationService.ClosePreviewModeAsync(_currentUserInfo.ACEUserID).ConfigureAwait(false);
 
-        data.Model.IsPreviewMode = true;
+        data.Model.IsPreviewMode = false;
 
         return data;
     }
