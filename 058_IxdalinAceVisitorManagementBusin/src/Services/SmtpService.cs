@@ -71,7 +71,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         smtpClientOption.Password = await GetSmtpPassword();
                     }
 
-                    // An empty or invalid port is passed as -1.
+                    // An empty or invalid port is passed as 0, the default port.
                     await smtp.ConnectAsync(smtpClientOption.Server, GetSmtpPort(smtpClientOption.Port), smtpClientOption.SecureSocketOption, cancellationToken);
                     if (!string.IsNullOrEmpty(smtpClientOption.UserName))
                     {
@@ -292,21 +292,21 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
         }
 
         /// <summary>
-        /// Returns -1 for an empty, non-numeric or out-of-range (0..65535) port. Otherwise it
-        /// returns the parsed number.
+        /// Returns 0 (the default port of the secure socket option) for an empty, non-numeric or
+        /// out-of-range (0..65535) port. Otherwise it returns the parsed number.
         /// </summary>
         private int GetSmtpPort(string port)
         {
             if (string.IsNullOrEmpty(port))
             {
-                return -1;
+                return 0;
             }
             else
             {
                 int portNmbr;
                 if (!int.TryParse(port, out portNmbr) || (portNmbr < 0) || (portNmbr > 65535))
                 {
-                    return -1;
+                    return 0;
                 }
             }
 
