@@ -726,13 +726,13 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
         {
             try
             {
-                var setting = await dbContext.PreviewConfigurationSystems.Where(f => f.PersonID == personID && f.Key == "PreviewChosenRole").FirstOrDefaultAsync();
+                var settings = await dbContext.PreviewConfigurationSystems.Where(f => f.PersonID == personID && f.Key == "PreviewChosenRole").ToListAsync();
 
-                // The role is changed only when preview mode is active; otherwise the call does
-                // nothing and still reports success.
-                if (setting != null)
+                // The role is changed, in every marker row, only when preview mode is active;
+                // otherwise the call does nothing and still reports success.
+                if (settings.Count > 0)
                 {
-                    setting.Value = role.ToString();
+                    settings.ForEach(setting => setting.Value = role.ToString());
                     await dbContext.SaveChangesAsync();
                 }
 
