@@ -73,14 +73,16 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         {
                             foreach (var c in vCards)
                             {
-                                // The card ID is added to the result before RemoveCard runs. A
-                                // failed removal is only logged, so the returned list can include
-                                // cards that are still assigned.
-                                list.Add(c.ACECardID);
+                                // The card ID is added to the result only when RemoveCard
+                                // succeeds; a failed removal is only logged.
                                 var removeCardResult = v.RemoveCard(c.ACECardID);
                                 if (removeCardResult != API_RETURN_CODES_CS.eOK)
                                 {
                                     Logger.LogWarning($"[Custom][ACE SDK] System can't remove card from visitor. Status: {removeCardResult}.  Numbers: {c.Number}.  CODEDATA: {c.CODEDATA}.  ACEUserID: {acePersonID}");
+                                }
+                                else
+                                {
+                                    list.Add(c.ACECardID);
                                 }
                                 // Only Normal cards are deleted from the engine after removal.
                                 // Other card types stay in the engine and can be issued again.
