@@ -235,9 +235,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 && !product.Parents.FirstOrDefault().ExistsBeforeDistribution
                 && !hasMoreProductsThenChildren
                 && product.MultiplicityOnParent > 0
-                && product.Parents.FirstOrDefault().ExpectedQuantity < product.ExpectedQuantity / product.MultiplicityOnParent)
+                && product.Parents.FirstOrDefault().ExpectedQuantity < (product.ExpectedQuantity + product.MultiplicityOnParent - 1) / product.MultiplicityOnParent)
             {
-                product.Parents.First().ExpectedQuantity = product.ExpectedQuantity / product.MultiplicityOnParent;
+                product.Parents.First().ExpectedQuantity = (product.ExpectedQuantity + product.MultiplicityOnParent - 1) / product.MultiplicityOnParent;
                 this._logger.Info($"Increase quantity of product {product.Parents.First().MainProduct} to {product.Parents.First().ExpectedQuantity}");
             }
 
@@ -264,9 +264,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 product.ExpectedQuantity = newQuantity;
                 this._logger.Info($"Decrease quantity of product {product.MainProduct} to {product.ExpectedQuantity} (Delta {product.Delta})");
                 if (product.MultiplicityOnParent > 0
-                    && product.Parents.FirstOrDefault()?.UserExpectedQuantity < product.ExpectedQuantity / product.MultiplicityOnParent)
+                    && product.Parents.FirstOrDefault()?.UserExpectedQuantity < (product.ExpectedQuantity + product.MultiplicityOnParent - 1) / product.MultiplicityOnParent)
                 {
-                    product.Parents.First().ExpectedQuantity = product.ExpectedQuantity / product.MultiplicityOnParent;
+                    product.Parents.First().ExpectedQuantity = (product.ExpectedQuantity + product.MultiplicityOnParent - 1) / product.MultiplicityOnParent;
                     this._logger.Info($"Decrease quantity of product {product.Parents.First().MainProduct} to {product.Parents.First().ExpectedQuantity}");
                 }
 
