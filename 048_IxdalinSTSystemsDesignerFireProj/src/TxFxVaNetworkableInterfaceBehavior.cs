@@ -123,9 +123,9 @@ internal class TxFxVaNetworkableInterfaceBehavior : IRuntimeInterfaceBehavior, I
 
     private bool HasVaNetworkable(Node system)
     {
-        // A panel counts when its connection on the interface this behavior serves holds nodes.
-        // First throws if some panel has no such connection.
-        return PanelHelper.GetAllPanels(system, _panelToSystemId).Any(panel => panel.Connections.Values.First(i => i.InterfaceInfo.Behavior == this).Nodes.Any());
+        // A panel counts when its connection on the interface this behavior serves holds nodes;
+        // a panel with no such connection does not count.
+        return PanelHelper.GetAllPanels(system, _panelToSystemId).Any(panel => panel.Connections.Values.FirstOrDefault(i => i.InterfaceInfo.Behavior == this)?.Nodes.Any() == true);
     }
 
     private void RegisterError(Node system)
