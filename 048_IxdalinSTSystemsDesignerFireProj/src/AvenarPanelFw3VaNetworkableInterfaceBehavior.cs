@@ -123,14 +123,14 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         }
 
         /// <summary>
-        /// A panel counts when its connection on this behavior's own interface has any node. First
-        /// throws if a panel lacks that interface.
+        /// A panel counts when its connection on this behavior's own interface has any node; a
+        /// panel that lacks that interface does not count.
         /// </summary>
         private bool HasVaNetworkable(List<Node> panels)
         {
             return panels.Any(
-                panel => panel.Connections.Values.First(i => i.InterfaceInfo.Behavior == this)
-                              .Nodes.Any());
+                panel => panel.Connections.Values.FirstOrDefault(i => i.InterfaceInfo.Behavior == this)
+                              ?.Nodes.Any() == true);
         }
 
         private void RegisterError(Node system)
