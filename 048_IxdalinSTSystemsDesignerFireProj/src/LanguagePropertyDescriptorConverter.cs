@@ -28,8 +28,12 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             // looked up.
             ArgumentChecker.ThrowIfNullFast(parameter);
 
-            // The value must be a Node; any other type leaves node null and the next line throws.
+            // The value must be a Node; for any other type null is returned.
             var node = value as Node;
+            if (node == null)
+            {
+                return null;
+            }
 
             // The property descriptor object is returned as is; the property name
             // comes from the binding parameter.
