@@ -49,8 +49,9 @@ public sealed class DocumentScannerAppService
         {
             // Ends the request when the caller cancels, when the semaphore token is signalled, or
             // when the host is stopping.
-            var combinedToken = CancellationTokenSource.CreateLinkedTokenSource(
-                cancellationToken, newRequestToken, _appLifetime.ApplicationStopping).Token;
+            using var linkedCts = CancellationTokenSource.CreateLinkedTokenSource(
+                cancellationToken, newRequestToken, _appLifetime.ApplicationStopping);
+            var combinedToken = linkedCts.Token;
             using var scope = _scopeFactory.CreateScope();
             var documentScannerService = scope.ServiceProvider.GetRequiredService<IDocumentScannerService>();
             // Forwards only for the lifetime of this request; disposing the subscription detaches
