@@ -164,8 +164,10 @@ public class CardService : ICardService<CardService>
             if (card.CodeData2.Length == 16)
             {
                 var cardId = card.CodeData2.Substring(8, 8);
-                var cardNumber = ulong.Parse(cardId, System.Globalization.NumberStyles.HexNumber).ToString().PadLeft(10, '0');
-                card.CardNumber = cardNumber;
+                if (ulong.TryParse(cardId, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out var cardIdValue))
+                {
+                    card.CardNumber = cardIdValue.ToString().PadLeft(10, '0');
+                }
 
                 Logger.LogInformation($"Card read, card number: {card.CardNumber} code data: {card.CodeData} code data 2: {card.CodeData2}");
             }
