@@ -74,6 +74,10 @@ public class ScannerServiceArh : IScannerService<ScannerServiceArh>
         }
         catch
         { }
+        Device = null;
+        ScanCtrl = null;
+        DeviceIsConnected = false;
+        ConnectionId = null;
     }
 
     private string GetError(Exception ex)
@@ -173,8 +177,10 @@ public class ScannerServiceArh : IScannerService<ScannerServiceArh>
         OnErrorResult = onErrorResult;
         try
         {
-            // The handlers are attached on every connect, but Finish always discards the device,
-            // so each device instance sees them once.
+            // The handlers are detached first, so a device kept from an earlier connect sees them
+            // once.
+            Device.Connection -= DeviceConnected;
+            Device.ScanFinished -= ScanFinished;
             Device.Connection += DeviceConnected;
             Device.ScanFinished += ScanFinished;
             // Always uses the first listed device; an empty list throws here and goes through
@@ -377,10 +383,15 @@ public class ScannerServiceArh : IScannerService<ScannerServiceArh>
                     {
                         var dateStr = field.GetBestStringValue();
                         // The engine returns dates as e.g. "2031-04-17"; any other layout throws a
-                        // FormatException, which these handlers do not catch.
+                        // FormatException and the field is left out.
                         att.Value = DateTime.ParseExact(dateStr, "yyyy-MM-dd", null);
                     }
                     catch (Pr22.Exceptions.General ex)
+                    {
+                        Logger.LogError(ex.Message);
+                        att.Value = null;
+                    }
+                    catch (FormatException ex)
                     {
                         Logger.LogError(ex.Message);
                         att.Value = null;
