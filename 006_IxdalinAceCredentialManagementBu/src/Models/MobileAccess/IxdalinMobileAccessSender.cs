@@ -161,6 +161,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.MobileAccess
         {
             if (response.StatusCode == HttpStatusCode.Unauthorized && response.Headers.WwwAuthenticate.Any(a => a.Parameter != null && a.Parameter.Contains("invalid_token")))
             {
+                _cache.Remove(_authTokenCacheKey);
                 client.DefaultRequestHeaders.Authorization = GetAuthenticationHeaderValue();
                 return true;
             }
