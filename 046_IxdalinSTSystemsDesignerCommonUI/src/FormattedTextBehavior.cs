@@ -43,11 +43,14 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
             TextBlock textblock = sender as TextBlock;
             string newValue = e.NewValue as string;
 
-            // Null or empty text leaves the existing inlines unchanged rather than clearing them.
-            if (textblock != null && !string.IsNullOrEmpty(newValue))
+            // Null or empty text clears the inlines, so the previous text does not stay displayed.
+            if (textblock != null)
             {
                 textblock.Inlines.Clear();
-                textblock.Inlines.AddRange(FormatText(newValue));
+                if (!string.IsNullOrEmpty(newValue))
+                {
+                    textblock.Inlines.AddRange(FormatText(newValue));
+                }
             }
         }
 
@@ -167,9 +170,9 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI
             // command=Open>" gives "hlink".
             string tag = openingTag.Split('<', '>', ' ').FirstOrDefault(item => !string.IsNullOrEmpty(item));
             string closingTag = string.Format("</{0}>", tag);
-            // Searched from the start of the text and with case-sensitive matching, so the closing
-            // tag must have the same case as the opening one.
-            int endTagIndex = text.IndexOf(closingTag);
+            // Searched after the opening tag and with case-sensitive matching, so the closing tag
+            // must have the same case as the opening one.
+            int endTagIndex = text.IndexOf(closingTag, endOfOpeningTag);
 
             if (endTagIndex > 0)
             {
