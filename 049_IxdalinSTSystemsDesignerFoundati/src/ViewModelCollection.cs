@@ -97,6 +97,8 @@ namespace Ixdalin.ST.SystemsDesigner.Foundation
                 Items.Add(_factory(item));
             }
 
+            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs(nameof(Count)));
+            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Item[]"));
             OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
     }
