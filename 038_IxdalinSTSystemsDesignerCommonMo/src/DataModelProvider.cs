@@ -47,12 +47,13 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
         public void SaveDataStorage()
         {
+            var model = Model; // loaded before the stored copy is truncated
             using (var stream = _dataStorage[ModelFileName])
             {
                 // The stream is truncated first so that a shorter model leaves no old bytes at the
                 // end.
                 stream.SetLength(0);
-                _serializer.Serialize(stream, Model, false);
+                _serializer.Serialize(stream, model, false);
             }
         }
 
