@@ -17,6 +17,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Model
         {
             var node = value as Node;
             var elementName = parameter as string;
+            if (node == null)
+            {
+                return new ObservableCollection<Tuple<Node, int>>();
+            }
 
             var children = node[elementName];
             // Three children sharing one ProductInfo and one with another give two tuples: (first
