@@ -16,6 +16,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Model
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             Node node = value as Node;
+            if (node == null)
+            {
+                return new List<Node>();
+            }
 
             // The parameter is the depth limit. Null means 0, so only the node itself is listed,
             // and non-numeric text throws FormatException.
