@@ -96,7 +96,10 @@ namespace Ixdalin.VALVOZA.Synchronization.Services
                 ? TimeSpan.FromMilliseconds(timeBeforeAllowedInvocation)
                 : TimeSpan.FromMilliseconds(0);
                 
-            return (_nextPossibleManualTrigger < DateTimeOffset.UtcNow && !IsSynchronizationRunning, timeDifference);
+            // A signal still waiting for the listener refuses another on-demand request, whose
+            // Release would throw SemaphoreFullException.
+            return (_nextPossibleManualTrigger < DateTimeOffset.UtcNow && !IsSynchronizationRunning
+                && (mode == SynchronizationMode.Automatic || _eventBasedSemaphore.CurrentCount < _maxCount), timeDifference);
         }
 
         /// <inheritdoc />
