@@ -104,6 +104,22 @@ internal sealed class AmsPersonSynchronizationService : IPersonSynchronizationSe
                 ConvertValvozaDatabaseResultsIntoFailureResults(results, ex);
             }
         }
+
+        // The deletes are only tracked until this save.
+        try
+        {
+            var response = await personRepository.UnitOfWork.SaveEntitiesAsync(cancellationToken);
+            if (!response.Successful)
+            {
+                _logger.LogError("Received domain failure when saving changed to VALVOZA database!");
+                ConvertValvozaDatabaseResultsIntoFailureResults(results, response.Error?.Exception ?? new Domain.Exceptions.Database.DatabaseException());
+            }
+        }
+        catch (Exception exc)
+        {
+            _logger.LogError(exc, "Received exception when saving changed to VALVOZA database!");
+            ConvertValvozaDatabaseResultsIntoFailureResults(results, exc);
+        }
     }
 
     private async Task<bool> SynchronizeDataAsync(int page, Dictionary<AcePersonId, List<SynchronizationResult>> results, IPersonRepository repository, CancellationToken cancellationToken)
