@@ -381,6 +381,37 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
         [Fact]
         public void AQuickStartWorkbookIsDistributedOverPanelsAndLoops()
         {
+            var imported = ImportQuickStart(2, 1, 80);
+
+            Assert.Empty(_container.Resolve<IErrorProvider>().ErrorsCollection.Select(e => e.Message));
+            var helper = imported.LifetimeScopeHandler.Resolve<IModelHelper>();
+            var loops = helper.GetChildren(imported.LifetimeScopeHandler.Resolve<IRuntime>().Root).Where(n => n.ProductInfo.Id == FireDataSet.LoopId).ToList();
+            Assert.Equal(2, loops.Count);
+            Assert.Equal(new[] { 40, 40 }, loops.Select(l => l.Connections[FireDataSet.InterfaceId(FireModelDefinitions.LoopElementsToLoop)].Nodes.Sum(n => n.Count)).ToArray());
+            var panel = helper.GetParent(loops[0]);
+            Assert.Same(panel, helper.GetParent(loops[1]));
+            Assert.Equal(FireModelDefinitions.WallInstallationTypeValue, panel.PropertyBag.GetProperty<string>(FireModelDefinitions.InstallationTypeProperty));
+            Assert.Equal("Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.dll", imported.DomainProjectHandler.Header.Handler);
+        }
+
+        [Theory]
+        [InlineData(9, 80, 9, 2)] // a panel holds 8 loops
+        [InlineData(1, 600, 3, 1)] // a loop holds 254 elements
+        public void AQuickStartWorkbookGetsAsManyLoopsAndPanelsAsItsDevicesAndLoopsNeed(int minimumLoops, int detectors, int loops, int panels)
+        {
+            var imported = ImportQuickStart(minimumLoops, 1, detectors);
+
+            var nodes = imported.LifetimeScopeHandler.Resolve<IModelHelper>().GetChildren(imported.LifetimeScopeHandler.Resolve<IRuntime>().Root).ToList();
+            Assert.Equal(loops, nodes.Count(n => n.ProductInfo.Id == FireDataSet.LoopId));
+            Assert.Equal(panels, nodes.Count(n => n.ProductInfo.Id == FireDataSet.PanelId));
+        }
+
+        /// <summary>
+        /// Writes a quick-start workbook asking for the given minimum loops and panels and holding the given quantity of
+        /// detectors, and imports it.
+        /// </summary>
+        private Project ImportQuickStart(int minimumLoops, int minimumPanels, int detectors)
+        {
             var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fire-" + System.Guid.NewGuid().ToString("N") + ".xlsx");
             try
             {
@@ -389,28 +420,16 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Tests
                     ["Parameters"] = new[]
                     {
                         new object[] { "Project country / region", "Installation type", "Loops (minimum)", "Panels (minimum)", "Loop cable length (minimum, meters)" },
-                        new object[] { "Default", FireModelDefinitions.WallInstallationTypeValue, 2, 1, 0 },
+                        new object[] { "Default", FireModelDefinitions.WallInstallationTypeValue, minimumLoops, minimumPanels, 0 },
                     },
                     ["Devices"] = new[]
                     {
                         new object[] { "Category", "Quantity", "Main CTN" },
-                        new object[] { "Detectors", 80, "DETECTOR" },
+                        new object[] { "Detectors", detectors, "DETECTOR" },
                     },
                     ["About"] = new[] { new object[] { "Version" }, new object[] { "2.4" } },
                 });
-                var import = _container.Resolve<System.Collections.Generic.IEnumerable<IProjectImportHandler>>().Single(h => h.CanHandle(path));
-
-                var imported = import.Handle(path);
-
-                Assert.Empty(_container.Resolve<IErrorProvider>().ErrorsCollection.Select(e => e.Message));
-                var helper = imported.LifetimeScopeHandler.Resolve<IModelHelper>();
-                var loops = helper.GetChildren(imported.LifetimeScopeHandler.Resolve<IRuntime>().Root).Where(n => n.ProductInfo.Id == FireDataSet.LoopId).ToList();
-                Assert.Equal(2, loops.Count);
-                Assert.Equal(new[] { 40, 40 }, loops.Select(l => l.Connections[FireDataSet.InterfaceId(FireModelDefinitions.LoopElementsToLoop)].Nodes.Sum(n => n.Count)).ToArray());
-                var panel = helper.GetParent(loops[0]);
-                Assert.Same(panel, helper.GetParent(loops[1]));
-                Assert.Equal(FireModelDefinitions.WallInstallationTypeValue, panel.PropertyBag.GetProperty<string>(FireModelDefinitions.InstallationTypeProperty));
-                Assert.Equal("Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.dll", imported.DomainProjectHandler.Header.Handler);
+                return _container.Resolve<System.Collections.Generic.IEnumerable<IProjectImportHandler>>().Single(h => h.CanHandle(path)).Handle(path);
             }
             finally
             {

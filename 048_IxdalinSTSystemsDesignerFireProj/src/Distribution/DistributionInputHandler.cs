@@ -75,9 +75,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Distribution
 			configuration.Products.Insert(0, loop);
 
 			ProductInfo panel = GetProductInfoByTag(PanelTag);
-			// At least the requested minimum panels, otherwise loops divided by loops per panel: 9
-			// loops at 4 per panel gives 2 panels, as integer division rounds down.
-			int panelCount = Math.Max(inputParameters.MinimumNumberPanels, loopCount / loop.MultiplicityOnParent);
+			// At least the requested minimum panels, otherwise loops divided by loops per panel,
+			// rounded up: 9 loops at 4 per panel gives 3 panels.
+			int panelCount = Math.Max(inputParameters.MinimumNumberPanels, (loopCount + loop.MultiplicityOnParent - 1) / loop.MultiplicityOnParent);
 
 			DistributionProduct panelProduct = CreateDistributionProduct(panel, null, panelCount);
 			panelProduct.Properties[FireModelDefinitions.InstallationTypeProperty] = inputParameters.InstallationType;
@@ -105,11 +105,11 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI.Distribution
 				return p.CurrentConsumption.AuxLine.Standby * p.ExpectedQuantity;
 			});
 
-			// decimal.ToInt32 truncates: 1,500 divided by 600 gives 2 loops.
-			var loopCountCurent = decimal.ToInt32(current / LsnAuxCapacity);
+			// Rounded up: 1,500 divided by 600 gives 3 loops.
+			var loopCountCurent = decimal.ToInt32(Math.Ceiling(current / LsnAuxCapacity));
 
-			// Integer division rounds down: 600 elements at 254 per loop gives 2.
-			var loopCountElements = products.Sum(p => p.LsnElementsCount) / LsnElementsInLoop;
+			// Rounded up: 600 elements at 254 per loop gives 3.
+			var loopCountElements = (products.Sum(p => p.LsnElementsCount) + LsnElementsInLoop - 1) / LsnElementsInLoop;
 
 			int loopCount = Math.Max(loopCountCurent, loopCountElements);
 
