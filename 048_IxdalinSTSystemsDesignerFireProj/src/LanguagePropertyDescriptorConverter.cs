@@ -28,12 +28,16 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             // looked up.
             ArgumentChecker.ThrowIfNullFast(parameter);
 
-            // The value must be a Node; any other type leaves node null and the next line throws.
+            // The value must be a Node; for any other type null is returned.
             var node = value as Node;
+            if (node == null)
+            {
+                return null;
+            }
 
-            // The descriptor text is prefixed with "2" and returned as a string; the property name
+            // The property descriptor object is returned as is; the property name
             // comes from the binding parameter.
-            return "2" + node.RuntimeContext.PropertyService.GetPropertyDescriptor(node, parameter.ToString());
+            return node.RuntimeContext.PropertyService.GetPropertyDescriptor(node, parameter.ToString());
         }
 
         /// <summary>

@@ -96,12 +96,12 @@ internal class TxFxVaNetworkableInterfaceBehavior : IRuntimeInterfaceBehavior, I
 
     private void RefreshErrors(Node panel)
     {
-        // The error lives on the project root, so it is cleared and recomputed from this one
-        // panel's technology each time.
+        // The error lives on the project root, so it is cleared and recomputed from the
+        // technology of all panels in the project each time.
         Node system = panel.RuntimeContext.Runtime.Root;
         UnRegisterError(system);
 
-        if (TechnologyIsTxOrFx(panel) && HasVaNetworkable(system))
+        if (PanelHelper.GetAllPanels(system, _panelToSystemId).Any(p => TechnologyIsTxOrFx(p)) && HasVaNetworkable(system))
         {
             RegisterError(system);
         }
@@ -123,9 +123,9 @@ internal class TxFxVaNetworkableInterfaceBehavior : IRuntimeInterfaceBehavior, I
 
     private bool HasVaNetworkable(Node system)
     {
-        // A panel counts when its connection on the interface this behavior serves holds nodes.
-        // First throws if some panel has no such connection.
-        return PanelHelper.GetAllPanels(system, _panelToSystemId).Any(panel => panel.Connections.Values.First(i => i.InterfaceInfo.Behavior == this).Nodes.Any());
+        // A panel counts when its connection on the interface this behavior serves holds nodes;
+        // a panel with no such connection does not count.
+        return PanelHelper.GetAllPanels(system, _panelToSystemId).Any(panel => panel.Connections.Values.FirstOrDefault(i => i.InterfaceInfo.Behavior == this)?.Nodes.Any() == true);
     }
 
     private void RegisterError(Node system)

@@ -161,6 +161,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.MobileAccess
         {
             if (response.StatusCode == HttpStatusCode.Unauthorized && response.Headers.WwwAuthenticate.Any(a => a.Parameter != null && a.Parameter.Contains("invalid_token")))
             {
+                _cache.Remove(_authTokenCacheKey);
                 client.DefaultRequestHeaders.Authorization = GetAuthenticationHeaderValue();
                 return true;
             }
@@ -414,7 +415,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.MobileAccess
                     InstallerID = v.InviteId.ToString(),
                     PhoneNumber = v.PhoneNumber,
                     Notes = v.Notes,
-                    IsInviteAccepted = v.InviteStatus == InviteStatusEnum.New,
+                    IsInviteAccepted = v.InviteStatus != InviteStatusEnum.New,
                     ValidTo = v.ValidTo,
                     InviteStatusID = (int)v.InviteStatus,
                     InviteLink = v.InviteLink
@@ -471,7 +472,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.MobileAccess
                     InstallerID = result.Model.InviteId.ToString(),
                     PhoneNumber = result.Model.PhoneNumber,
                     Notes = result.Model.Notes,
-                    IsInviteAccepted = result.Model.InviteStatus == Enums.InviteStatusEnum.New,
+                    IsInviteAccepted = result.Model.InviteStatus != Enums.InviteStatusEnum.New,
                     ValidTo = result.Model.ValidTo,
                     InviteStatusID = (int)result.Model.InviteStatus,
                     InviteLink = result.Model.InviteLink
