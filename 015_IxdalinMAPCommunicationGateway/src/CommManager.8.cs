@@ -172,6 +172,7 @@ namespace Ixdalin.MAP.Communication.Gateway
                 watchdog = null;
 
                 List<FileInfoEventArgs> files = new List<FileInfoEventArgs>();
+                Exception scanError = null;
                 //scan the folder to build up the configuration file list for packaging
                 try
                 {
@@ -187,21 +188,7 @@ namespace Ixdalin.MAP.Communication.Gateway
                 }
                 catch (Exception ex)
                 {
-                    try
-                    {
-                        //attempted deletion of temp folder
-                        Directory.Delete(configFolder, true);
-                    }
-                    catch
-                    {
-                        //do nothing in the event that the folder can't be deleted
-                    }
-
-                    this.RaiseEvent("OnConfigurationDownloadError", ex, s.Connection, m_ConfigFileRequestSessions);
-
-                    m_ConfigFileRequestSessions.Clear();
-                    m_FileProtocol = null;
-                    return;
+                    scanError = ex;
                 }
                 //delete the temp directory
                 try
@@ -215,7 +202,10 @@ namespace Ixdalin.MAP.Communication.Gateway
                 }
 
 
-                this.RaiseEvent("OnConfigurationDownloadSuccess", files, s.Connection, m_ConfigFileRequestSessions);
+                if (scanError != null)
+                    this.RaiseEvent("OnConfigurationDownloadError", scanError, s.Connection, m_ConfigFileRequestSessions);
+                else
+                    this.RaiseEvent("OnConfigurationDownloadSuccess", files, s.Connection, m_ConfigFileRequestSessions);
                 
                 m_ConfigFileRequestSessions.Clear();
                 m_FileProtocol = null;
