@@ -323,9 +323,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                 }
 
                                 // Taking away all previously assigned cards checks the visitor out
-                                // now. visit.Cards is read without a null check here and in the
-                                // next step, so with card access a null list throws.
-                                if (wasAssignmentCards && !visit.Cards.Any())
+                                // now. A null card list counts as having no cards.
+                                if (wasAssignmentCards && (visit.Cards == null || !visit.Cards.Any()))
                                 {
                                     visitors.DEPARTDATE = DateTime.Now;
                                     visit.Departure = visitors.DEPARTDATE;
@@ -335,7 +334,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                 // Holding a card overrides card-free check-in. Clearing the flag
                                 // here means the card-free branch below does nothing for this
                                 // visit.
-                                if (visit.Cards.Any())
+                                if (visit.Cards != null && visit.Cards.Any())
                                 {
                                     visit.IsCheckInWithoutCard = null;
                                 }
