@@ -196,6 +196,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     }
 
                     List<string> toRemove = new();
+                    var hasError = false;
                     foreach (var number in numbers)
                     {
                         var card = ObjectBuilder.GetACECards(ae);
@@ -204,11 +205,23 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         // happened.
                         if (card.Get(number.ACECardID) == API_RETURN_CODES_CS.eOK)
                         {
-                            // The return code of Delete is not checked.
-                            card.Delete();
+                            // A failed Delete is not listed as removed, and the call reports a
+                            // failure once the other cards are done.
+                            var deleteResult = card.Delete();
+                            if (deleteResult != API_RETURN_CODES_CS.eOK)
+                            {
+                                Logger?.LogWarning($"[ACE SDK] The system could not delete card. Status: {deleteResult}. ACECardID: {number.ACECardID}. ACEUserID: {acePersonID}");
+                                hasError = true;
+                                continue;
+                            }
                         }
 
                         toRemove.Add(number.ACECardID);
+                    }
+
+                    if (hasError)
+                    {
+                        return ResultModel<List<string>>.FailureModelResult(ErrorCode.GeneralException, "The system could not delete the cards");
                     }
 
                     return ResultModel<List<string>>.SuccessModelResult(toRemove, ErrorCode.NoError);
