@@ -248,7 +248,7 @@ where [VISITORS].[VISID]=N'{aceVisitorID.Replace("'", "%").Replace("\"", "%")}'"
                                     }
                                 }
 
-                                if (recValues["SEX"] != null)
+                                if (recValues["SEX"] != null && recValues["SEX"] != (-1).ToString())
                                     visit.GenderID = recValues["SEX"] == 0.ToString() ? (int?)1 : 2;
 
                                 return ResultModel<AceVisitor>.SuccessModelResult(visit, ErrorCode.NoError);
