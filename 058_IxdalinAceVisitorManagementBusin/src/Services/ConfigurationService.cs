@@ -234,7 +234,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 
             // Besides the requested group, "general" rows and the two visit keys are always
             // included, so every role sees them whatever their group.
-            var canEditSettings = configurationSystems.Where(g => g.Group == group || g.Group == "general" || g.Key == "VisitCheckInWithoutCard" || g.Key == "DefaultVisitDuration").Select(s => new ConfigurationSystemEdit
+            // When a key appears in more than one included group, the requested group's row wins.
+            var canEditSettings = configurationSystems.Where(g => g.Group == group || g.Group == "general" || g.Key == "VisitCheckInWithoutCard" || g.Key == "DefaultVisitDuration").OrderBy(g => g.Group == group ? 0 : 1).GroupBy(g => g.Key).Select(g => g.First()).Select(s => new ConfigurationSystemEdit
             {
                 Key = s.Key,
                 Value = s.Value,
@@ -449,10 +450,14 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 await SaveConfigurationFields(group, data.ConfigurationSystems, data.IsPreviewMode, personID);
                 await SaveConfigurationTexts(group, data.ConfigurationSystemTexts, data.IsPreviewMode, personID);
 
-                // The role and redirect markers are added as new rows on every preview save, so
-                // one person can hold more than one row per key. Readers take the first match.
+                // The role and redirect markers are replaced on every preview save, so one
+                // person holds one row per key.
                 if (data.IsPreviewMode)
                 {
+                    dbContext.PreviewConfigurationSystems.RemoveRange(await dbContext.PreviewConfigurationSystems.Where(f => f.PersonID == personID
+                                                                                                                          && f.Group == "general"
+                                                                                                                          && (f.Key == "PreviewChosenRole" || f.Key == "PreviewRedirectSection"))
+                                                                                                                 .ToListAsync());
                     dbContext.PreviewConfigurationSystems.Add(new PreviewConfigurationSystem
                     {
                         Group = "general",
