@@ -285,8 +285,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 string contentTemplate = Encoding.UTF8.GetString(fileData.FileValue);
 
                 // Values are HTML-encoded so visitor text cannot inject markup; placeholders are
-                // matched case-sensitively here, unlike in validation.
-                GetTextPlaceholders(visitor, dateTimeTemplate).ForEach(item => contentTemplate = contentTemplate.Replace(item.Item1, WebUtility.HtmlEncode(item.Item2)));
+                // matched ignoring case here, as in validation.
+                GetTextPlaceholders(visitor, dateTimeTemplate).ForEach(item => contentTemplate = contentTemplate.Replace(item.Item1, WebUtility.HtmlEncode(item.Item2), StringComparison.CurrentCultureIgnoreCase));
 
                 contentTemplate += JsPrintScript;
 
