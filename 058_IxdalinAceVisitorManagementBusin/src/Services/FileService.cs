@@ -128,15 +128,17 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
       catch (Exception ex)
       {
         Logger.LogError(ex, ex.Message);
+        return null;
       }
       return result;
     }
 
     public async Task<int> ClearFolderAsync(int retentionPeriodDays)
     {
-      // A failed settings lookup returns an empty list, so the cleanup then protects none of the
-      // configured files.
+      // A failed settings lookup returns null, so the cleanup then deletes nothing this run.
       var filesSettings = await GetFileSettings();
+      if (filesSettings == null)
+        return 0;
 
       var fromDate = DateTime.UtcNow.Date;
       // toDate is retentionPeriodDays before today's UTC midnight; with 30 days on 10 March it is
