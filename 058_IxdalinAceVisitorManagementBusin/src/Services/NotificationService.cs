@@ -172,12 +172,17 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
         }
 
         /// <summary>
-        /// Every path returns success. A failed send is only logged, and an empty overdue list
-        /// sends nothing, yet the caller still stores the send time.
+        /// A failed query or send returns failure. An empty overdue list sends nothing, yet the
+        /// caller still stores the send time.
         /// </summary>
         private async Task<ResultModel> SendPendingCards(NotificationItem item)
         {
             var visits = await _visitService.GetCardOverdueAsync();
+            if (visits.ResultCode != ResultCode.Success)
+            {
+                Logger.LogError("Notification 'PendingCards' was not sent. Overdue cards could not be loaded.");
+                return ResultModel.FailureResult(ErrorCode.GeneralException, "Overdue cards could not be loaded.");
+            }
             if (visits.ResultCode == ResultCode.Success && visits.Model.Any())
             {
                 var dateTimeTemplate = await _configurationService.GetDateTimeTemplate(UserRoleEnum.Admin, null, _defaultCultureInfo);
@@ -191,6 +196,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 if (result.ResultCode != ResultCode.Success)
                 {
                     Logger.LogError("Notification 'PendingCards' was not sent. Error: {Errors}", string.Join(";", result.Errors));
+                    return ResultModel.FailureResult(ErrorCode.GeneralException, string.Join(";", result.Errors));
                 }
             }
 
