@@ -119,9 +119,9 @@ public partial class VisitService : BaseService<VisitService>, IVisitService
                 InHouseVisitorsPlan = buildingCapacity,
                 InHouseVisitorsPercent = visitorCurrent * 100 / buildingCapacity,
 
-                CheckOutVisitorsFact = checkout,
+                CheckOutVisitorsFact = expectedCheckout,
                 CheckOutVisitorsPlan = checkout + expectedCheckout,
-                CheckOutVisitorsPercent = checkout + expectedCheckout > 0 ? (checkout * 100 / (checkout + expectedCheckout)) : 0,
+                CheckOutVisitorsPercent = checkout + expectedCheckout > 0 ? (expectedCheckout * 100 / (checkout + expectedCheckout)) : 0,
 
                 PastExpDepartureVisitorsFact = pastExpDepartureVisitor
             }, ErrorCode.NoError);
