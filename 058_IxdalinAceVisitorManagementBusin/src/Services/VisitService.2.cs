@@ -64,7 +64,10 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         card.IsActive = false;
                     }
                     // Releases the visitor only when an active badge was found.
-                    item.Visitor.ActiveVisitID = null;
+                    if (item.Visitor.ActiveVisitID == item.VisitID)
+                    {
+                        item.Visitor.ActiveVisitID = null;
+                    }
                     await dbContext.SaveChangesAsync();
                 }
 
