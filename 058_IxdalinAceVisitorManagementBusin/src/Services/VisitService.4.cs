@@ -33,16 +33,17 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     return ResultModel<List<VisitShort>>.SuccessModelResult(new List<VisitShort>(), ErrorCode.NoError);
 
                 // The wanted codes are joined into one string, each wrapped in runs of seven
-                // zeros, so the database filter is a substring test of each stored CODEDATA
-                // against it. Example: codes "12" and "34" give "0000000120000000340000000". The
+                // zeros, so the database filter is a substring test of each stored CODEDATA and
+                // non-empty CODEDATA2 against it. Example: codes "12" and "34" give "0000000120000000340000000". The
                 // test is coarse and can match more than the wanted cards; the exact per-card
                 // comparison below decides what is ended.
-                string search_Card_CodeData_With_Zero = "0000000" + string.Join("0000000", numbers.Select(n => n.CodeData)) + "0000000";
+                string search_Card_CodeData_With_Zero = "0000000" + string.Join("0000000", numbers.Select(n => n.CodeData).Concat(numbers.Select(n => n.CodeData2).Where(c => !string.IsNullOrEmpty(c)))) + "0000000";
                 var searchData = await dbContext.Visits
                     .Include(v => v.Visitor)
                     .Include(v => v.VisitCards).ThenInclude(cc => cc.Card)
                     .Where(v => !v.IsDelete && !v.WasAppliedRetentionPolicy && v.VisitID != skipVisitId &&
-                                v.VisitCards.Any(vc => search_Card_CodeData_With_Zero.Contains(vc.Card.CODEDATA)))
+                                v.VisitCards.Any(vc => search_Card_CodeData_With_Zero.Contains(vc.Card.CODEDATA) ||
+                                    (vc.Card.CODEDATA2 != null && vc.Card.CODEDATA2 != "" && search_Card_CodeData_With_Zero.Contains(vc.Card.CODEDATA2))))
                                 .ToListAsync();
 
                 List<Guid> blacklistedVisitsID = new List<Guid>();
