@@ -27,11 +27,12 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                      .Select(m => new { m.VisitID, m.Visitor.FirstName, m.Visitor.LastName, m.Visitor.MobilePhone, m.ExpArrival, m.ExpDeparture, m.CreationDate }).ToListAsync();
 
                 // Another visit clashes if the new arrival equals its arrival, or falls between
-                // its arrival and departure inclusive; the same test runs for the new departure.
-                // Any comparison with a null time is false, so visits missing either time never
-                // clash by range.
+                // its arrival and departure inclusive; the same test runs for the new departure,
+                // and a visit lying wholly inside the new times clashes too. Any comparison with
+                // a null time is false, so visits missing either time never clash by range.
                 var duplicate = visits.Where(v => v.VisitID != model.VisitID).Any(d => (model.ExpArrival == d.ExpArrival && model.ExpArrival.HasValue) || (d.ExpArrival <= model.ExpArrival && d.ExpDeparture >= model.ExpArrival))
-                    || visits.Where(v => v.VisitID != model.VisitID).Any(d => (model.ExpDeparture == d.ExpDeparture && model.ExpDeparture.HasValue) || (d.ExpArrival <= model.ExpDeparture && d.ExpDeparture >= model.ExpDeparture));
+                    || visits.Where(v => v.VisitID != model.VisitID).Any(d => (model.ExpDeparture == d.ExpDeparture && model.ExpDeparture.HasValue) || (d.ExpArrival <= model.ExpDeparture && d.ExpDeparture >= model.ExpDeparture))
+                    || visits.Where(v => v.VisitID != model.VisitID).Any(d => model.ExpArrival <= d.ExpArrival && model.ExpDeparture >= d.ExpDeparture);
 
                 if (!duplicate)
                 {
@@ -65,6 +66,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     // Distance from now uses arrival, else departure, else creation date. Ties
                     // keep list order.
                     var closesetInDistance = visits.Where(v => v.VisitID != model.VisitID)
+                        .Where(d => (model.ExpArrival == d.ExpArrival && model.ExpArrival.HasValue) || (d.ExpArrival <= model.ExpArrival && d.ExpDeparture >= model.ExpArrival) || (model.ExpDeparture == d.ExpDeparture && model.ExpDeparture.HasValue) || (d.ExpArrival <= model.ExpDeparture && d.ExpDeparture >= model.ExpDeparture) || (model.ExpArrival <= d.ExpArrival && model.ExpDeparture >= d.ExpDeparture))
                         .Select(vv => new { vv.VisitID, Distance = Math.Abs((now - (vv.ExpArrival ?? vv.ExpDeparture ?? vv.CreationDate)).Ticks) })
                         .OrderBy(m => m.Distance)
                         .First();
