@@ -122,9 +122,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 if (blip == null) continue;
                 
                 {
-                    // The new bytes are written over the existing part from its start, and the
+                    // The part's content is replaced by the new bytes, and the
                     // part keeps its original content type.
-                    using (BinaryWriter binWriter = new BinaryWriter(document.MainDocumentPart.GetPartById(blip.Embed).GetStream()))
+                    using (BinaryWriter binWriter = new BinaryWriter(document.MainDocumentPart.GetPartById(blip.Embed).GetStream(FileMode.Create)))
                     {
                         binWriter.Write(replaceImage.ImageByteArray);
                     }
