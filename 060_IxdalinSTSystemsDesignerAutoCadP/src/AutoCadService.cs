@@ -32,7 +32,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
             using (var trans = sourceDb.TransactionManager.StartTransaction())
             {
                 // Each qualifying block contributes its id, but the returned centre comes only
-                // from the last qualifying block enumerated.
+                // from the last qualifying block enumerated that has a reference.
                 foreach (ObjectId id in (SymbolTable)(trans.GetObject(sourceDb.BlockTableId, OpenMode.ForRead, false) as BlockTable))
                 {
                     var record = trans.GetObject(id, OpenMode.ForWrite, false) as BlockTableRecord;
@@ -41,7 +41,8 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
                     // collected.
                     if (!record.IsAnonymous && !record.IsLayout)
                     {
-                        center = GetMiddlePoint(record, trans);
+                        if (record.GetBlockReferenceIds(true, true).Count > 0)
+                            center = GetMiddlePoint(record, trans);
                         ids.Add(id);
                     }
 
