@@ -115,7 +115,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
         {
             var listExistingBlocks = new List<BlockModel>();
 
-            using (var database = _autoCadService.Database)
+            var database = _autoCadService.Database;
             {
                 using (DbTransaction trans = database.TransactionManager.StartTransaction())
                 {
@@ -147,7 +147,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
         public BitmapImage GetPreviewIconFromBlock(long objectId)
         {
             BitmapImage previewIcon = null;
-            using (var database = _autoCadService.Database)
+            var database = _autoCadService.Database;
             {
                 using (DbTransaction trans = database.TransactionManager.StartTransaction())
                 {
@@ -170,8 +170,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
             Editor editor = _autoCadService.ActiveDocument.Editor;
             // Reads through the editor's implied selection need the document lock when called from
             // outside an AutoCAD command context, such as a WPF window.
-            _autoCadService.ActiveDocument.LockDocument();
-
+            using (_autoCadService.ActiveDocument.LockDocument())
             using (DbTransaction trans = _autoCadService.Database.TransactionManager.StartTransaction())
             {
                 PromptSelectionResult result = editor.SelectImplied();
@@ -200,10 +199,9 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
         public void SelectDevices(List<long> blockIds)
         {
             Editor editor = _autoCadService.ActiveDocument.Editor;
-            _autoCadService.ActiveDocument.LockDocument();
-
             var objectIds = GetObjectIds(_autoCadService.Database, blockIds).ToArray();
 
+            using (_autoCadService.ActiveDocument.LockDocument())
             using (_autoCadService.ActiveDocument.Database.TransactionManager.StartTransaction())
             {
                 editor.SetImpliedSelection(objectIds);
@@ -215,8 +213,8 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
         {
             try
             {
-                _autoCadService.ActiveDocument.LockDocument();
                 var database = _autoCadService.Database;
+                using (_autoCadService.ActiveDocument.LockDocument())
                 using (DbTransaction transaction = database.TransactionManager.StartTransaction())
                 {
                     foreach (DeviceModel device in devices)
