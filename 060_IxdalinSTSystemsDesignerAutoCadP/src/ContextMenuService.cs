@@ -15,6 +15,9 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
         /// <summary>Defines the _contextMenu.<br /></summary>
         private readonly ContextMenuExtension _contextMenu;
 
+        /// <summary>Whether the extension is currently registered.<br /></summary>
+        private bool _registered;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="ContextMenuService" /> class.
         /// </summary>
@@ -54,9 +57,11 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
             menuItem.Click += OnClickEventHandler;
             _contextMenu.MenuItems.Add(menuItem);
 
-            // The same extension is registered again for each added item and attaches to every
+            // The extension is registered once, on the first added item, and attaches to every
             // entity type, so the menu shows for any selected entity.
+            if (_registered) return;
             Application.AddObjectContextMenuExtension(RXClass.GetClass(typeof(Entity)), _contextMenu);
+            _registered = true;
         }
 
         /// <summary>The RemoveContextMenu.<br /></summary>
@@ -65,6 +70,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
             // Removes the single shared extension with all its items; it must use the same RX
             // class as the registration.
             Application.RemoveObjectContextMenuExtension(RXClass.GetClass(typeof(Entity)), _contextMenu);
+            _registered = false;
         }
     }
 }
