@@ -177,7 +177,8 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
                 bool referencesUpdated = false;
                 using (var db = _autoCadService.Database)
                 {
-                    _autoCadService.ActiveDocument.LockDocument();
+                    using (_autoCadService.ActiveDocument.LockDocument())
+                    {
                     // The layer must exist before attributes are assigned to it in the steps
                     // below.
                     if (!_layerService.LayerExists(_layerService.SsdFireProject))
@@ -212,6 +213,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
                             transaction.Commit();
                             return true;
                         }
+                    }
                     }
                 }
                 return false;
@@ -279,13 +281,14 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
               .SingleOrDefault(c => c.Tag == BlockAttributes.ProductId);
 
             // Old attributes are removed only when the existing ProductId parses as an integer;
-            // their Description count comes from the old product's taxonomies.
+            // their Description count comes from the old product's taxonomies, or from the
+            // block's own Description tags when the old product is gone.
             if (productIdAttributeDefinition != null && int.TryParse(productIdAttributeDefinition.TextString, out int oldProductId))
             {
                 SsdProduct oldProduct = products.FirstOrDefault(p => p.Id == oldProductId);
 
                 // oldProduct is null when the old id is no longer offered by the gateway, and
-                // DeleteAllAttributeDefinition then reads its Taxonomies.
+                // DeleteAllAttributeDefinition then counts the Description tags instead.
                 DeleteAllAttributeDefinition(blockTableRecord, oldProduct);
 
                 updated = true;
@@ -344,9 +347,9 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
             {
                 if (Regex.IsMatch(userInput, "^[,0-9]+$"))
                 {
-                    // The pattern admits empty entries such as "1,,2" or a leading comma, and
-                    // Int32.Parse throws on those; values above int.MaxValue also throw here.
-                    ids = userInput.Split(',').Select(c => Int32.Parse(c)).ToArray();
+                    // Empty entries such as "1,,2" or a leading comma are skipped; values above
+                    // int.MaxValue still throw here.
+                    ids = userInput.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(c => Int32.Parse(c)).ToArray();
                 }
                 else
                 {
@@ -424,10 +427,12 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
         private void DeleteAllAttributeReferences(BlockReference blockReference, SsdProduct oldProduct)
         {
             // Description tags are numbered from 1, one per taxonomy of the old product, e.g.
-            // three taxonomies remove Description1 to Description3.
-            foreach (int i in oldProduct.Taxonomies.Select((_, iteration) => iteration))
+            // three taxonomies remove Description1 to Description3; without the old product, one
+            // per Description tag the reference has.
+            int descriptions = oldProduct?.Taxonomies.Count() ?? blockReference.GetAttributeReferences().Count(c => c.Tag.StartsWith(BlockAttributes.Description));
+            for (int i = 1; i <= descriptions; i++)
             {
-                DeleteAttributeReference(blockReference, BlockAttributes.Description + (i + 1));
+                DeleteAttributeReference(blockReference, BlockAttributes.Description + i);
             }
 
             DeleteAttributeReference(blockReference, BlockAttributes.ProductId);
@@ -440,9 +445,10 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
 
         private void DeleteAllAttributeDefinition(BlockTableRecord blockTableRecord, SsdProduct oldProduct)
         {
-            foreach (int i in oldProduct.Taxonomies.Select((_, iteration) => iteration))
+            int descriptions = oldProduct?.Taxonomies.Count() ?? blockTableRecord.GetAttributeDefinitions().Count(c => c.Tag.StartsWith(BlockAttributes.Description));
+            for (int i = 1; i <= descriptions; i++)
             {
-                DeleteAttributeDefinition(blockTableRecord, BlockAttributes.Description + (i + 1));
+                DeleteAttributeDefinition(blockTableRecord, BlockAttributes.Description + i);
             }
 
             DeleteAttributeDefinition(blockTableRecord, BlockAttributes.ProductId);
