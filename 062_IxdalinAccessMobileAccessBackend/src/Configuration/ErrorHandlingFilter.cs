@@ -60,8 +60,8 @@ namespace Ixdalin.Access.MobileAccessBackend.Configuration.Configuration
         /// <param name="code">http status code.</param>
         private static void SetExceptionResult(ExceptionContext context, Exception exception, HttpStatusCode code)
         {
-            // The raw exception message is sent in the response body.
-            ResultModel resultModel = ResultModel.FailureResult(new string[] { exception.Message });
+            // A generic message is sent in the response body; details are only logged.
+            ResultModel resultModel = ResultModel.FailureResult(new string[] { "An internal error occurred." });
 
             context.Result = new JsonResult(resultModel)
             {
