@@ -228,11 +228,12 @@ namespace Ixdalin.MAP.Communication.Common
                     // the next block.
                     startIndex = startIndex + (m_StructureSize - 6);
                     break;
-                // These types have no body that is decoded here, and the index is not moved past
-                // any body bytes.
+                // These types have no body that is decoded here; the index is moved past any body
+                // bytes.
                 case LsnDiagnosticStructureTypes.AutoDetectionStatus:
                 case LsnDiagnosticStructureTypes.Count:
                 default:
+                    startIndex = startIndex + m_StructureSize;
                     break;
             }
         }
