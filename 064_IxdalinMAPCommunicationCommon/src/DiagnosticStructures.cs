@@ -252,7 +252,7 @@ namespace Ixdalin.MAP.Communication.Common
                         int i3 = 0;
                         while (i2 >= 0)
                         {
-                            longValue += m_Value[i2] << (1 * 8 * i3);
+                            longValue += (Int64)m_Value[i2] << (1 * 8 * i3);
                             i2--;
                             i3++;
                         }
