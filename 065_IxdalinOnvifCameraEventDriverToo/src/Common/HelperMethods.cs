@@ -127,7 +127,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Common
 
         public static void RemoveFromFront<T>(this IList<T> collection, int count = 1)
         {
-            for (int i = 0; i < count && i < collection.Count(); i++)
+            for (int i = 0; i < count && collection.Count() > 0; i++)
             {
                 collection.RemoveAt(0);
             }
