@@ -142,13 +142,15 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Common
         }
 
         /// <summary>
-        /// Both the ON and the OFF item must exist for this device and event, because their
-        /// properties are read without a null check.
+        /// When the ON or the OFF item does not exist for this device and event, an empty item
+        /// is used in its place.
         /// </summary>
         private void UpdateMappingTemplate(ushort deviceId, LanlezoEventId lanlezoEventId, IList<OnvifTopic> topics)
         {
-            LanlezoEventEditorItem onEditorItem = this.GetLanlezoEventEditor(deviceId, lanlezoEventId, EventState.On);
-            LanlezoEventEditorItem offEditorItem = this.GetLanlezoEventEditor(deviceId, lanlezoEventId, EventState.Off);
+            LanlezoEventEditorItem onEditorItem = this.GetLanlezoEventEditor(deviceId, lanlezoEventId, EventState.On)
+                ?? this.CreateEmptyLanlezoEventEditorItem(deviceId, lanlezoEventId, EventState.On);
+            LanlezoEventEditorItem offEditorItem = this.GetLanlezoEventEditor(deviceId, lanlezoEventId, EventState.Off)
+                ?? this.CreateEmptyLanlezoEventEditorItem(deviceId, lanlezoEventId, EventState.Off);
 
             // Nothing is written when neither state is valid.
             if (!onEditorItem.IsValid && !offEditorItem.IsValid)
