@@ -72,7 +72,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
 
         public SimpleOnvifItem SelectedItem {
             get { return selectedItem; }
-            set { selectedItem = value; }
+            set { selectedItem = value; DeleteCommand.RaiseCanExecuteChanged(); }
         }
         public List<OnvifDataType> OnvifDataTypes { get; private set; }
 
