@@ -524,9 +524,9 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                 }
             });
 
-            // task.Result blocks the current thread until the RCP callback or one of the catch
-            // branches completes the source. If neither happens, this call never returns.
-            return await Task.FromResult(task.Result);
+            // Awaits the source without blocking until the RCP callback or one of the catch
+            // branches completes it. If neither happens, this call never completes.
+            return await task;
         }
 
         private void OnEditMapping()
