@@ -177,7 +177,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             }
 
             // Reached when the call failed or its payload was not a device configuration.
-            logger.Error($"VSG is offline or unable to update encoders list. Action: {deviceConfigResponse.Action}  ErrorCode: {deviceConfigResponse.Status}.");
+            logger.Error($"VSG is offline or unable to update encoders list. Action: {deviceConfigResponse?.Action}  ErrorCode: {deviceConfigResponse?.Status}.");
         }
 
         #endregion Internal
@@ -211,9 +211,9 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                 }
             });
 
-            // Task.Run only issues the request; task.Result then waits until the callback delivers
-            // the response.
-            var result = await Task.FromResult(task.Result);
+            // Task.Run only issues the request; awaiting the task then yields until the callback
+            // delivers the response.
+            var result = await task;
 
             taskCompletionSource = null;
             return result;
