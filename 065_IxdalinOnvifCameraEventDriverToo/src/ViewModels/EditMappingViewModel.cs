@@ -522,7 +522,9 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
         private void FillDeviceTypeFiltersAndLanlezoEvents()
         {
             // The topics are copied once, so every mapping row built below gets the same snapshot.
-            var onvifTopics = new System.Collections.Generic.List<OnvifTopic>(editingOnvifDevice.OnvifDeviceProxy.Topics);
+            var onvifTopics = editingOnvifDevice.OnvifDeviceProxy != null
+                ? new System.Collections.Generic.List<OnvifTopic>(editingOnvifDevice.OnvifDeviceProxy.Topics)
+                : new System.Collections.Generic.List<OnvifTopic>();
             foreach (VcsStreamingGatewayCameraConfig camera in editingOnvifDevice.OnvifDevice.Cameras.OrderBy(c => c.CameraId))
             {
                 var cameraItem = new DeviceTypeItem
