@@ -162,10 +162,13 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             // An exception from VerifyLogin is stored on the task instead of rethrown, and it then
             // surfaces from task.Result.
             var taskCompletionSource = new TaskCompletionSource<RcpCallResponse>();
-
+            IVsgRcpManager rcpManager = null;
+            RcpCallResponse response;
+            try
+            {
             logger.Info($"Connecting to VSG at {loginDetail.Protocol}://{loginDetail.UserName}@{loginDetail.NetworkAddress}:{loginDetail.Port}");
             IRcpClientProvider rcpClient = CreateRcpClient(loginDetail.Protocol, loginDetail.NetworkAddress, loginDetail.Port, loginDetail.UserName, loginDetail.Password);
-            IVsgRcpManager rcpManager = rcpProxyFactory.CreateVsgRcpManager(rcpClient);
+            rcpManager = rcpProxyFactory.CreateVsgRcpManager(rcpClient);
 
             var task = taskCompletionSource.Task;
             var callback = new Action<RcpCallResponse>(taskCompletionSource.SetResult);
@@ -182,7 +185,18 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                 }
             });
 
-            var response = await Task.FromResult(task.Result);
+            response = await Task.FromResult(task.Result);
+            }
+            catch (Exception ex)
+            {
+                logger.Error("Connection to VSG is failed.", ex);
+                Message = Resources.ConnectionFailed;
+                Category = CommonInfoCategory.Error;
+                enableForm = true;
+                ConnectCommand.RaiseCanExecuteChanged();
+                rcpManager?.Dispose();
+                return;
+            }
             // Every failure re-enables the form. On success enableForm stays false until
             // RefreshView.
             if (!response.IsSuccess)
