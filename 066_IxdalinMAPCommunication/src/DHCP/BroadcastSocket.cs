@@ -74,8 +74,19 @@ namespace Ixdalin.MAP.Communication.DHCP
             }
             finally
             {
-                if (m_IsListening)
-                    m_UdpState.UdpClient.BeginReceive(AsyncRead, m_UdpState);
+                UdpState current = (UdpState)(ar.AsyncState);
+                if (m_IsListening && current.UdpClient != null && current.UdpClient == m_UdpState.UdpClient)
+                {
+                    try
+                    {
+                        current.UdpClient.BeginReceive(AsyncRead, current);
+                    }
+                    catch (Exception e)
+                    {
+                        if (m_IsListening && m_Logger.IsErrorEnabled)
+                            m_Logger.Error("Receive/BeginReceive Error", e);
+                    }
+                }
             }
         }
         #endregion
@@ -99,6 +110,7 @@ namespace Ixdalin.MAP.Communication.DHCP
                 // If there is an existing socket...
                 //
                 StopListener();
+                m_IsStopped = false;
 
                 //
                 // Initialize a new one.
@@ -123,8 +135,12 @@ namespace Ixdalin.MAP.Communication.DHCP
             {
                 if (m_UdpState.UdpClient == null)
                 {
-                    Thread.Sleep(1000);
-                    StartListener();
+                    ThreadPool.QueueUserWorkItem(delegate
+                    {
+                        Thread.Sleep(1000);
+                        if (!m_IsStopped)
+                            StartListener();
+                    });
                 }
             }
         }
@@ -146,6 +162,7 @@ namespace Ixdalin.MAP.Communication.DHCP
             // shutdown.
             //
             m_IsListening = false;
+            m_IsStopped = true;
 
             if (m_UdpState.UdpClient != null)
                 m_UdpState.UdpClient.Close();
@@ -189,6 +206,7 @@ namespace Ixdalin.MAP.Communication.DHCP
         private int m_PortToSendTo;
 
         private bool m_IsListening;
+        private bool m_IsStopped;
 
         private UdpState m_UdpState;
 
