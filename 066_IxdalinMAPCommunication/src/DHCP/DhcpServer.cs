@@ -55,6 +55,9 @@ namespace Ixdalin.MAP.Communication.DHCP
 
         private void DhcpSocket_DataReceived(object sender, byte[] data)
         {
+            if (data == null || data.Length < 240)
+                return;
+
             DhcpStruct dhcpStruct = ToDhcpStruct(data);
 
             //
@@ -207,14 +210,21 @@ namespace Ixdalin.MAP.Communication.DHCP
             leaseTimeBytes[0] = (byte)((dhcpData.LeaseTimeSeconds) >> 24);
 
             optionsAsBytes.AddRange(CreateOption(DhcpOptionTypes.IPAddressLeaseTime, leaseTimeBytes));
-            optionsAsBytes.AddRange(CreateOption(DhcpOptionTypes.RenewalTimeValue_T1, leaseTimeBytes));
-            optionsAsBytes.AddRange(CreateOption(DhcpOptionTypes.RebindingTimeValue_T2, leaseTimeBytes));
+            optionsAsBytes.AddRange(CreateOption(DhcpOptionTypes.RenewalTimeValue_T1,
+                                                 ToNetworkBytes((long)dhcpData.LeaseTimeSeconds / 2)));
+            optionsAsBytes.AddRange(CreateOption(DhcpOptionTypes.RebindingTimeValue_T2,
+                                                 ToNetworkBytes((long)dhcpData.LeaseTimeSeconds * 7 / 8)));
 
             optionsAsBytes.Add((byte)255);
 
             dhcpStruct.D_options = optionsAsBytes.ToArray();
 
             return;
+        }
+
+        private static byte[] ToNetworkBytes(long value)
+        {
+            return new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
         }
 
         private static byte[] CreateOption(DhcpOptionTypes code, byte[] data)
