@@ -513,7 +513,10 @@ namespace Ixdalin.MAP.Communication.Protocol
 		private void StopInactivityWatchdog()
 		{
 			if (m_InactivityWatchdog != null)
+			{
+				m_InactivityWatchdog.Dispose();
 				m_InactivityWatchdog = null;
+			}
 		}
 
 		private static SshSession CreateSshSession(string hostname, int sshPort, int connectionTimeout)
@@ -537,9 +540,18 @@ namespace Ixdalin.MAP.Communication.Protocol
             SessionLogger.Log("SSH", String.Format("Creating new session [{0}:{1}]", hostname, sshPort));
 
             SshSession sshSession = new SshSession();
+            sshSession.Parameters.HostKeyAlgorithms = SshHostKeyAlgorithm.RSA;
             sshSession.Timeout = connectionTimeout;
             // connect by IP address
             sshSession.Connect(new IPEndPoint(Dns.GetHostAddresses(hostname)[0], sshPort));
+            string sessionFingerprint = sshSession.Fingerprint.ToString();
+            if (fingerPrint != sessionFingerprint)
+            {
+                sshSession.Disconnect();
+                Exception ex = new Exception("Authentication failed as Panel host key is not matching");
+                ex.Data["PanelFingerPrint"] = sessionFingerprint;
+                throw ex;
+            }
             sshSession.Authenticate("rps", String.Empty);
 
             sshSession.Timeout = 0;
@@ -571,7 +583,7 @@ namespace Ixdalin.MAP.Communication.Protocol
         private static int CreateSshTunnel(SshSession sshSession, int port, ConnectionLostHandler connectionLostHandler)
 		{
 			Socket socket = null;
-			TcpListener tcpListener = new TcpListener(IPAddress.Any, 0);
+			TcpListener tcpListener = new TcpListener(IPAddress.Loopback, 0);
 			tcpListener.Start();
 			int localPort = (tcpListener.LocalEndpoint as IPEndPoint).Port;
 			SshChannel sshChannel = sshSession.OpenTcpIpTunnel("localhost", port);
@@ -891,6 +903,8 @@ namespace Ixdalin.MAP.Communication.Protocol
 			m_CurrentConfigurationPath = String.Empty;
 
 			// Add event handlers related to authentication
+			m_RtSocket.AuthenticationResponseReceived -= OnAuthenticationResponseReceived;
+			m_RtSocket.Disconnected -= OnRealTimeSocketDisconnected;
 			m_RtSocket.AuthenticationResponseReceived += OnAuthenticationResponseReceived;
 			m_RtSocket.Disconnected += OnRealTimeSocketDisconnected;
 
