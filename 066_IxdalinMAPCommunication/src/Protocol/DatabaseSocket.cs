@@ -725,13 +725,18 @@ namespace Ixdalin.MAP.Communication.Protocol
             {
                 if (lockKey == m_LockKey)
                 {
-                    status = GetResponseType(Send("UnlockDatabase();"));
+                    try
+                    {
+                        status = GetResponseType(Send("UnlockDatabase();"));
+                    }
+                    finally
+                    {
+                        // The local lock state is cleared whatever status the panel returns.
+                        m_Locked = false;
 
-                    // The local lock state is cleared whatever status the panel returns.
-                    m_Locked = false;
-
-                    m_LockedBy = string.Empty;
-                    m_LockKey = string.Empty;
+                        m_LockedBy = string.Empty;
+                        m_LockKey = string.Empty;
+                    }
                 }
                 else
                 {
@@ -825,11 +830,15 @@ namespace Ixdalin.MAP.Communication.Protocol
                 
             if (status == ResponseTypes.Ok)
             {
-                // If this Send throws on timeout or stop, the unlock below is skipped and the
-                // database stays locked.
-                rpcString = Send("ExportAsRPC();");
-
-                UnlockDatabase(lockKey, "ExportAsRPC");
+                // If this Send throws on timeout or stop, the unlock below still runs.
+                try
+                {
+                    rpcString = Send("ExportAsRPC();");
+                }
+                finally
+                {
+                    UnlockDatabase(lockKey, "ExportAsRPC");
+                }
             }
 
             return rpcString;
@@ -879,9 +888,14 @@ namespace Ixdalin.MAP.Communication.Protocol
             {
                 // The SQL text is sent as a GenericCommand. The text is inserted inside quotes
                 // with no escaping.
-                result = Send(string.Format("ExecuteSQLStatement(\"{0}\");", sqlCmd), CommandTypes.GenericCommand);
-
-                UnlockDatabase(lockKey, "ExecuteSQLStatement");
+                try
+                {
+                    result = Send(string.Format("ExecuteSQLStatement(\"{0}\");", sqlCmd), CommandTypes.GenericCommand);
+                }
+                finally
+                {
+                    UnlockDatabase(lockKey, "ExecuteSQLStatement");
+                }
             }
 
             return result;
