@@ -191,6 +191,7 @@ namespace Ixdalin.MAP.Communication.Protocol
             ConfigStatusUpdateFailedReceived += OnConfigStatusUpdateFailedReceived;
             TestAlarmRequestStatusReceived += OnTestAlarmRequestStatusReceived;
             SimPinStatusReceived += OnSimPinStatusReceived;
+            RSAkeySizeReceived += OnRsaKeySizeReceived;
         }
 
         #region Additional events
@@ -337,7 +338,10 @@ namespace Ixdalin.MAP.Communication.Protocol
             // Null on the first Open, before any thread has been started.
             if (_thread != null)
             {
-                _thread.Join();
+                if (_thread != Thread.CurrentThread)
+                {
+                    _thread.Join();
+                }
                 _thread = null;
             }
         }
@@ -349,6 +353,11 @@ namespace Ixdalin.MAP.Communication.Protocol
         private void OnSimPinStatusReceived(object sender, SimPinStatusReceivedEventArgs e)
         {
             EnqueueEvent(new EventItem(EventType.SimPinStatus, e));
+        }
+
+        private void OnRsaKeySizeReceived(object sender, RsaKeySizeReceivedEventArgs e)
+        {
+            EnqueueEvent(new EventItem(EventType.RsaKeySize, e));
         }
 
         private void OnTestAlarmRequestStatusReceived(object sender, TestAlarmRequestStatusReceivedEventArgs e)
