@@ -110,9 +110,10 @@ namespace Ixdalin.MAP.Communication.Protocol
                         state1.Buffer = buffer.Data;
                         state1.LogBuffer = buffer.LogData;
 
-                        // Writes are started without waiting for the previous one to finish;
+                        // Each write is waited on before the next one starts;
                         // completion and send logging happen in AsyncSend.
-                        stream.BeginWrite(buffer.Data, 0, buffer.Data.Length, new AsyncCallback(AsyncSend), state1);
+                        IAsyncResult result = stream.BeginWrite(buffer.Data, 0, buffer.Data.Length, new AsyncCallback(AsyncSend), state1);
+                        result.AsyncWaitHandle.WaitOne();
                     }
                 }
             }
@@ -244,9 +245,10 @@ namespace Ixdalin.MAP.Communication.Protocol
             // The stop event wakes the send loop so it exits before the client is released.
             if (IsConnected() && m_StopEvent != null)
                 m_StopEvent.Set();
-            if (IsConnected())
+            if (m_Client != null)
             {
-                m_Client.GetStream().Close();
+                if (IsConnected())
+                    m_Client.GetStream().Close();
                 m_Client.Close();
                 m_Client = null;
             }
