@@ -3589,7 +3589,7 @@ namespace Ixdalin.MAP.Communication.Protocol
             ResponseTypes result = this.LockDatabase(lockKey, "DeleteAllBlocklockUserData");
             if (result == ResponseTypes.Success)
             {
-                string response = String.Format("DeleteAllBlocklockUserData();");
+                string response = this.Send(String.Format("DeleteAllBlocklockUserData();"));
                 result = DatabaseSocket.GetResponseType(response);
 
                 this.UnlockDatabase(lockKey, "DeleteAllBlocklockUserData");
@@ -3609,7 +3609,7 @@ namespace Ixdalin.MAP.Communication.Protocol
             ResponseTypes result = this.LockDatabase(lockKey, "ResetUserDatabase");
             if (result == ResponseTypes.Success)
             {
-                string response = String.Format("ResetUserDatabase();");
+                string response = this.Send(String.Format("ResetUserDatabase();"));
                 result = DatabaseSocket.GetResponseType(response);
 
                 this.UnlockDatabase(lockKey, "ResetUserDatabase");
