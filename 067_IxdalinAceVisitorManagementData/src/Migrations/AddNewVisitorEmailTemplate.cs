@@ -38,14 +38,13 @@ namespace Ixdalin.Ace.VisitorManagement.Data.Migrations
         /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            // Matches on EmailTemplateTypeID rather than the EmailTemplateID key. Rollback
-            // therefore deletes every row whose type is 2, including any type-2 rows created after
-            // Up ran, not only the seeded one.
+            // Matches on the EmailTemplateID key, so rollback deletes only the seeded row that Up
+            // inserted and leaves any other type-2 rows in place.
             migrationBuilder.DeleteData(
                 table: "EmailTemplates",
-                keyColumn: "EmailTemplateTypeID",
-                keyColumnType: "int",
-                keyValue: 2);
+                keyColumn: "EmailTemplateID",
+                keyColumnType: "uniqueidentifier",
+                keyValue: new Guid("15272c06-3e0c-4ab5-9868-5050f3008090"));
         }
 
         /// <summary>
