@@ -76,49 +76,49 @@ namespace Ixdalin.Ace.VisitorManagement.Data.Migrations
             migrationBuilder.DeleteData(
                 table: "ConfigurationSystems",
                 keyColumns: new[] { "Group", "Key" },
-                keyColumnTypes: new[] { "string", "string" },
+                keyColumnTypes: new[] { "nvarchar(120)", "nvarchar(120)" },
                 keyValues: new object[] { "host", "IxdalinLogo" });
 
             migrationBuilder.DeleteData(
                 table: "ConfigurationSystems",
                 keyColumns: new[] { "Group", "Key" },
-                keyColumnTypes: new[] { "string", "string" },
+                keyColumnTypes: new[] { "nvarchar(120)", "nvarchar(120)" },
                 keyValues: new object[] { "host", "IxdalinSupergraphic" });
 
             migrationBuilder.DeleteData(
                 table: "ConfigurationSystems",
                 keyColumns: new[] { "Group", "Key" },
-                keyColumnTypes: new[] { "string", "string" },
+                keyColumnTypes: new[] { "nvarchar(120)", "nvarchar(120)" },
                 keyValues: new object[] { "receptionist", "BlacklistingReason" });
 
             migrationBuilder.DeleteData(
                 table: "ConfigurationSystems",
                 keyColumns: new[] { "Group", "Key" },
-                keyColumnTypes: new[] { "string", "string" },
+                keyColumnTypes: new[] { "nvarchar(120)", "nvarchar(120)" },
                 keyValues: new object[] { "receptionist", "IxdalinLogo" });
 
             migrationBuilder.DeleteData(
                 table: "ConfigurationSystems",
                 keyColumns: new[] { "Group", "Key" },
-                keyColumnTypes: new[] { "string", "string" },
+                keyColumnTypes: new[] { "nvarchar(120)", "nvarchar(120)" },
                 keyValues: new object[] { "receptionist", "IxdalinSupergraphic" });
 
             migrationBuilder.DeleteData(
                 table: "ConfigurationSystems",
                 keyColumns: new[] { "Group", "Key" },
-                keyColumnTypes: new[] { "string", "string" },
+                keyColumnTypes: new[] { "nvarchar(120)", "nvarchar(120)" },
                 keyValues: new object[] { "receptionist", "ReceptionistFirstSave" });
 
             migrationBuilder.DeleteData(
                 table: "ConfigurationSystems",
                 keyColumns: new[] { "Group", "Key" },
-                keyColumnTypes: new[] { "string", "string" },
+                keyColumnTypes: new[] { "nvarchar(120)", "nvarchar(120)" },
                 keyValues: new object[] { "visitor", "IxdalinLogo" });
 
             migrationBuilder.DeleteData(
                 table: "ConfigurationSystems",
                 keyColumns: new[] { "Group", "Key" },
-                keyColumnTypes: new[] { "string", "string" },
+                keyColumnTypes: new[] { "nvarchar(120)", "nvarchar(120)" },
                 keyValues: new object[] { "visitor", "IxdalinSupergraphic" });
 
             // Only Group and Key are supplied here. Value and AdditionalValue in the restored rows
@@ -126,7 +126,7 @@ namespace Ixdalin.Ace.VisitorManagement.Data.Migrations
             // before Up ran.
             migrationBuilder.InsertData(table: "ConfigurationSystems",
                 columns: new[] { "Group", "Key" },
-                columnTypes: new[] { "string", "string" },
+                columnTypes: new[] { "nvarchar(120)", "nvarchar(120)" },
                 values: new object[,]
                 {
                         { "receptionist", "Receptionist_FirstSave"},
