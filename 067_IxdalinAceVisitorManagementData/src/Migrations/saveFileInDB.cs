@@ -27,7 +27,10 @@ namespace Ixdalin.Ace.VisitorManagement.Data.Migrations
             // emptied, since PhotoID is a foreign key into Files. After this step every visit has
             // no photo until a new one is stored as binary data.
             migrationBuilder.Sql("UPDATE [Visits] SET [PhotoID] = null");
-            // This step runs only after both tables that point into Files are handled. Files must
+            // Visit cards keep their rows as well, but BadgeID is a non-cascading foreign key into
+            // Files, so it has to be cut before Files is emptied.
+            migrationBuilder.Sql("UPDATE [VisitCards] SET [BadgeID] = null");
+            // This step runs only after all tables that point into Files are handled. Files must
             // in turn be emptied before LegalDocuments, because File.LegalDocumentID is a foreign
             // key into LegalDocuments.
             migrationBuilder.Sql("DELETE FROM [Files]");
