@@ -145,6 +145,11 @@ namespace Ixdalin.Ace.VisitorManagement.Data.Migrations
                 nullable: false,
                 oldClrType: typeof(DateTimeOffset));
 
+            migrationBuilder.CreateIndex(
+                name: "IX_Visits_CreationDate",
+                table: "Visits",
+                column: "CreationDate");
+
             migrationBuilder.AlterColumn<DateTime>(
                 name: "Arrival",
                 table: "Visits",
