@@ -136,7 +136,8 @@ public class VMContext : DbContext
         foreach (var entry in ChangeTracker.Entries())
         {
             // Skip PreviewConfigurationSystem and PreviewConfigurationSystemText
-            if (!(entry.Entity is PreviewConfigurationSystem) && !(entry.Entity is PreviewConfigurationSystemText))
+            if (entry.State != EntityState.Unchanged && entry.State != EntityState.Detached
+                && !(entry.Entity is PreviewConfigurationSystem) && !(entry.Entity is PreviewConfigurationSystemText))
                 throwException = true;
         }
 
