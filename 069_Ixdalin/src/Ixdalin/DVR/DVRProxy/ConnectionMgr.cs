@@ -385,7 +385,10 @@ namespace Ixdalin.DVR.DVRProxy
             {
                 System.Diagnostics.Trace.WriteLine("TimeoutException: " + ex.Message);
                 // Can happen if device is offline
-                ConnectionState = ConnectionState.ConnectionState_Connecting;
+                if (!thread.IsShuttingdown)
+                {
+                    ConnectionState = ConnectionState.ConnectionState_Connecting;
+                }
                 // in this case, we try to disconnect and re-connect as soon as possible
                 thread.AbortChannel();
             }
@@ -400,14 +403,20 @@ namespace Ixdalin.DVR.DVRProxy
             {
                 System.Diagnostics.Trace.WriteLine("EndpointNotFoundException: " + ex.Message);
                 // Can happen if device is offline
-                ConnectionState = ConnectionState.ConnectionState_Connecting;
+                if (!thread.IsShuttingdown)
+                {
+                    ConnectionState = ConnectionState.ConnectionState_Connecting;
+                }
                 thread.AbortChannel();
             }
             catch (CommunicationException ex)
             {
                 System.Diagnostics.Trace.WriteLine("CommunicationException: " + ex.Message);
                 // Can happen if device is offline
-                ConnectionState = ConnectionState.ConnectionState_Connecting;
+                if (!thread.IsShuttingdown)
+                {
+                    ConnectionState = ConnectionState.ConnectionState_Connecting;
+                }
                 // in this case, we try to disconnect and re-connect as soon as possible
                 thread.AbortChannel();
             }
@@ -415,7 +424,10 @@ namespace Ixdalin.DVR.DVRProxy
             {
                 // We need to reconnect on ALL Exceptions!
                 System.Diagnostics.Trace.WriteLine("Exception: " + ex.Message);
-                ConnectionState = ConnectionState.ConnectionState_Connecting;
+                if (!thread.IsShuttingdown)
+                {
+                    ConnectionState = ConnectionState.ConnectionState_Connecting;
+                }
                 thread.CloseChannel();
             }
 
