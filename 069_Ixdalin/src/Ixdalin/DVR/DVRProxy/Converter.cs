@@ -437,8 +437,8 @@ namespace Ixdalin.DVR.DVRProxy
 		}
 
 		/// <summary>
-		/// Copies a _SYSTEMTIME field by field. wSecond is not in the initializer, so the copy
-		/// keeps its default and not the source seconds.
+		/// Copies a _SYSTEMTIME field by field. wSecond is in the initializer, so the copy
+		/// keeps the source seconds.
 		/// </summary>
 		public static Interop.DVRProxyInterfaces._SYSTEMTIME Convert(Interop.DVRProxyInterfaces._SYSTEMTIME value)
 		{
@@ -450,6 +450,7 @@ namespace Ixdalin.DVR.DVRProxy
 				wMilliseconds = value.wMilliseconds,
 				wMinute = value.wMinute,
 				wMonth = value.wMonth,
+				wSecond = value.wSecond,
 				wYear = value.wYear
 			};
 		} 
