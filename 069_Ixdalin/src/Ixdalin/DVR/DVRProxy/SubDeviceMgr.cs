@@ -284,6 +284,9 @@ namespace Ixdalin.DVR.DVRProxy
                     subDevice.DVRProxy = null;
                 }
                 subDevices.Clear();
+            }
+            lock (liveStreamRequests)
+            {
                 liveStreamRequests.Clear();
             }
         }
