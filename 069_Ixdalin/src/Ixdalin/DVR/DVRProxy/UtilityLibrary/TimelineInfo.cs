@@ -92,7 +92,7 @@ namespace Ixdalin.DVR.DVRProxy.UtilityLibrary
         {
             // Copies the whole array whatever bufferSize says, once bufferSize is at least
             // rawData.Length; the pointer arrives as an int.
-            if (bufferSize > this.rawData.Length) throw new ArgumentException("Wrong buffer size");
+            if (bufferSize < this.rawData.Length) throw new ArgumentException("Wrong buffer size");
             Marshal.Copy(this.rawData, 0, (IntPtr)rawDataPointer, this.rawData.Length);
         }
 
