@@ -186,6 +186,13 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                     saveVisitResult = await _visitService.AssignmentTempCardsAsync(visitId, new List<BusinessLibrary.Models.AceSDK.CardInfo>() { createCardResult.Model }, _currentUserInfo.ACEUserID);
                 }
 
+                if (saveVisitResult.ResultCode != Common.Enums.ResultCode.Success)
+                {
+                    await _aceService.RemoveCardMobile(createCardResult.Model.ACECardID).ConfigureAwait(false);
+
+                    return ResultModel<BusinessLibrary.Models.Visits.VisitCard>.FailureModelResult(saveVisitResult.ErrorCode, saveVisitResult.Errors, false);
+                }
+
                 // The push to ACE runs only when no visit was active before and the assignment
                 // succeeded. The visit is read again so ACE gets the state after card assignment,
                 // not the copy loaded at the start.
