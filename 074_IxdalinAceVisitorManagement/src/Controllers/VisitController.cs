@@ -1085,9 +1085,9 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                     continue;
                 }
 
-                if (visit.Cards.Any() || visit.TempCards.Any())
+                if (!visit.Cards.Any() && !visit.TempCards.Any())
                 {
-                    visits.Remove(visit);
+                    continue;
                 }
                 else
                 {
