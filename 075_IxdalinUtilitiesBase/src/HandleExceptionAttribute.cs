@@ -39,7 +39,7 @@ namespace Ixdalin.Utilities.Base
             logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
             logger.ErrorFormat("Excpetion of type {0} occured during execution of method {1} with message {2} and stack trace {3}",
                 expectedException, args.Method.Name, args.Exception.Message, args.Exception.StackTrace);
-            if (rethrowException)
+            if (rethrowException || !expectedException.IsInstanceOfType(args.Exception))
             {
                 args.FlowBehavior = FlowBehavior.RethrowException;
                 return;
