@@ -56,6 +56,9 @@ namespace Ixdalin.Utilities.WindowsForms.Controls
         [System.Runtime.InteropServices.DllImport("User32.dll")]
         internal static extern IntPtr GetDCEx(IntPtr hWnd, IntPtr hRgn, Int32 flags);
 
+        [System.Runtime.InteropServices.DllImport("User32.dll")]
+        internal static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
         private void GotFocus(object sender, EventArgs e)
         {
             currentValue = (sender as TextBox).Text;
@@ -70,7 +73,8 @@ namespace Ixdalin.Utilities.WindowsForms.Controls
                 IntPtr hdc = this.Handle;
                 IntPtr hRgn = IntPtr.Zero;
 
-                using (Graphics g = Graphics.FromHdc(GetDCEx(hdc, hRgn, (Int32)(0x00000400 | 0x00000002 | 0x00000001))))
+                IntPtr dc = GetDCEx(hdc, hRgn, (Int32)(0x00000400 | 0x00000002 | 0x00000001));
+                using (Graphics g = Graphics.FromHdc(dc))
                 {
 
                     // DrawRectangle covers one pixel more than its width and height, so
@@ -81,6 +85,7 @@ namespace Ixdalin.Utilities.WindowsForms.Controls
                     g.DrawRectangle(p, rec);
 
                 }
+                ReleaseDC(hdc, dc);
             }
         }
         #endregion
@@ -195,6 +200,7 @@ namespace Ixdalin.Utilities.WindowsForms.Controls
                 // Only the first field handles Ctrl+V. The whole clipboard goes through Text, so a
                 // full dotted address fills all four fields.
                 Text = Clipboard.GetText();
+                e.SuppressKeyPress = true;
             }
         }
 
