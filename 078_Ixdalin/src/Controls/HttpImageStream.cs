@@ -13,17 +13,18 @@ namespace Ixdalin.Controls
         #region public functions
 
         /// <summary>
-        /// Needed to download the video from the camera
+        /// Needed to download the video from the camera, which usually has a self-signed certificate
         /// </summary>
-        public static void InitiateSSLTrust()
+        public static void InitiateSSLTrust(Uri camera)
         {
             try
             {
                 ServicePointManager.ServerCertificateValidationCallback =
                    delegate(object se, X509Certificate cert, X509Chain chain, SslPolicyErrors sslerror)
                    {
-                       //Just blindly accept all certificates for now.  Obviously, this isn't the best way to do this.
-                       return true;
+                       //Accept any certificate of the camera's host; other hosts' must validate.
+                       HttpWebRequest request = se as HttpWebRequest;
+                       return sslerror == SslPolicyErrors.None || (request != null && request.RequestUri.Host == camera.Host);
                    };
             }
             catch (Exception)
@@ -37,7 +38,7 @@ namespace Ixdalin.Controls
             uri_ = uri;
             if (uri.OriginalString.StartsWith("https:"))
             {
-                InitiateSSLTrust();
+                InitiateSSLTrust(uri);
             }
             if (user == "cookie")
             {
@@ -76,7 +77,8 @@ namespace Ixdalin.Controls
                 error_ = null;
                 running_ = true;
                 numberOfImages_ = 0;
-                client_.DownloadDataAsync(uri_);
+                if (!client_.IsBusy)
+                    client_.DownloadDataAsync(uri_);
             }
             mutex_.ReleaseMutex();
         }
@@ -159,6 +161,13 @@ namespace Ixdalin.Controls
             mutex_.WaitOne();
             if (!running_)
             {
+                mutex_.ReleaseMutex();
+                return;
+            }
+            if (e.Cancelled)
+            {
+                if (!client_.IsBusy)
+                    client_.DownloadDataAsync(uri_);
                 mutex_.ReleaseMutex();
                 return;
             }
