@@ -58,7 +58,7 @@ namespace Ixdalin.Controls
                 // Each call makes a new copy, which the caller owns and must dispose. The cast
                 // succeeds only when img_ is a Bitmap, the same condition GetStatus checks.
                 bitmap = (Bitmap)img_.Clone();
-                return 1;
+                return 0;
             }
             // On failure bitmap stays null.
             return -1;
