@@ -320,7 +320,6 @@ public class SideBar : Panel
       }
       else
       {
-        UpdateBounds(0, lastMouseY, Width, e.Location.Y - lastMouseY);
         this.Cursor = Cursors.HSplit;
 
         // draw dotted line.
