@@ -157,9 +157,9 @@ namespace Ixdalin.SelfCalibration.Controls
             base.OnPaint (e);
             
             float range = (float)(max_-min_);
-            float x = (float)((Width-2*margin_)*(valueX_/range));
+            float x = (float)((Width-2*margin_)*((valueX_-min_)/range));
             // A locked Y is drawn at the middle of the range, which is half the height.
-            float y = (lockY_)?(range*0.5f):((float)valueY_);
+            float y = (lockY_)?(range*0.5f):((float)(valueY_-min_));
             y = (float)((Height-2*margin_)*(1.0f-y/range));
 
             Graphics graph = e.Graphics;
@@ -215,7 +215,7 @@ namespace Ixdalin.SelfCalibration.Controls
                 // This is the inverse of the painting map. For example, with Width 106 and a range
                 // of 1, e.X 53 gives (53-6)/94 = 0.5. Positions outside the margins are clamped to
                 // the range.
-                valueX_ = ((double)(e.X-margin_)/(double)(Width-2*margin_))*range;
+                valueX_ = ((double)(e.X-margin_)/(double)(Width-2*margin_))*range+min_;
                 if(valueX_<min_) valueX_=min_;
                 if(valueX_>max_) valueX_=max_;
                 
@@ -223,7 +223,7 @@ namespace Ixdalin.SelfCalibration.Controls
                 {
                     // Y is inverted, so the top edge gives the maximum and the bottom edge gives
                     // the minimum.
-                    valueY_ = (1.0-((double)(e.Y-margin_)/(double)(Height-2*margin_)))*range;
+                    valueY_ = (1.0-((double)(e.Y-margin_)/(double)(Height-2*margin_)))*range+min_;
                     if(valueY_<min_) valueY_=min_;
                     if(valueY_>max_) valueY_=max_;
                 }
