@@ -51,6 +51,9 @@ public class Line: IComparable<Line>
     if (len < 0) {
       CalcLen();
     }
+    if (other.len < 0) {
+      other.CalcLen();
+    }
     if (other.userLine && !userLine)
     {
       return 1;
@@ -83,11 +86,11 @@ public class Line: IComparable<Line>
         {
           Line l = new Line(
               new PointD(
-                a.X + adx * a_dist / 2,
-                a.Y + ady * a_dist / 2),
+                a.X - adx / 2,
+                a.Y - ady / 2),
               new PointD(
-                b.X + bdx * b_dist / 2,
-                b.Y + bdy * b_dist / 2));
+                b.X - bdx / 2,
+                b.Y - bdy / 2));
           return l;
         }
       }
