@@ -19,12 +19,13 @@ namespace Ixdalin.SelfCalibration
       int n = A.ColumnDimension ;
       SingularValueDecomposition svd = A.SVD();
       double[] sv = svd.SingularValues;
-      // The reciprocal diagonal is sized m x n and indexed by the row count m, so sv must hold at
-      // least m values.
-      double[][] _1Sv = new double[m][];
-      for (int i = 0; i < m; i++)
+      // The reciprocal diagonal is sized n x min(m, n) so it sits between V and U^T; only the
+      // first min(m, n) singular values are used.
+      double[][] _1Sv = new double[n][];
+      for (int i = 0; i < n; i++)
       {
-        _1Sv[i] = new double[n];
+        _1Sv[i] = new double[System.Math.Min(m, n)];
+        if (i >= m) continue;
         if (sv[i] > Double.Epsilon) sv[i] = 1.0 / sv[i]; else sv[i] = 0.0;
         _1Sv[i][i] = sv[i];
       }
@@ -46,7 +47,7 @@ namespace Ixdalin.SelfCalibration
       }
       else if (m.Array[1][0] < -0.999999999)
       {
-        angles[0] = System.Math.Atan2(m.Array[0][2], m.Array[0][0]);
+        angles[0] = System.Math.Atan2(m.Array[0][2], m.Array[2][2]);
         angles[2] = -System.Math.PI / 2;
         angles[1] = 0;
       }
@@ -134,7 +135,7 @@ namespace Ixdalin.SelfCalibration
       if (test < -0.499999999 * length)
       {
         result[0] = -2 * System.Math.Atan2(quat[0], quat[3]);
-        result[1] = System.Math.PI / 2;
+        result[1] = -System.Math.PI / 2;
         result[2] = 0;
         return result;
       }
