@@ -792,13 +792,13 @@ namespace Ixdalin.Ace.CredentialManagement.Data.Migrations
                         {
                             EmailTemplateID = new Guid("dc1bbf4e-57c6-4913-9df1-344579a37a2a"),
                             EmailTemplateTypeID = 0,
-                            Name = "Invite cardholder"
+                            Subject = "Invite cardholder"
                         },
                         new
                         {
                             EmailTemplateID = new Guid("f55a0f2d-30cf-4946-8ddd-2894519979bd"),
                             EmailTemplateTypeID = 1,
-                            Name = "Invite installer"
+                            Subject = "Invite installer"
                         });
                 });
 
