@@ -46,9 +46,11 @@ namespace Ixdalin.RcpProxy.Events
             if (Sources.GroupBy(s => s.MatchCondition).Count() > 1)
                 throw new RcpProxyException("Value of MatchCondition can not be different for same trigger object.");
 
-            // First() throws when Sources is empty, and a null Sources throws on the line above,
-            // so the later null check is never reached for null.
-            var eventSourceMatch = Sources.First().MatchCondition;
+            // With no sources the keys' mode, or else the default of 1, is used; a null Sources
+            // throws on the line above, so the later null check is never reached for null.
+            var eventSourceMatch = Sources.Select(s => s.MatchCondition)
+                .Concat(Keys.Select(k => k.MatchCondition))
+                .DefaultIfEmpty((EventMatch) 1).First();
             // Keys must share the sources' match mode.
             if(!Keys.All(k => k.MatchCondition == eventSourceMatch))
                 throw new RcpProxyException("Value of MatchCondition can not be different for same trigger object.");
