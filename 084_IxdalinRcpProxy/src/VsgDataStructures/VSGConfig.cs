@@ -497,12 +497,11 @@ namespace Ixdalin.RcpProxy.VsgDataStructures
         }
 
         /// <summary>
-        /// Stops early once one byte or less remains, so it never reads past the end but may leave
-        /// a single byte unread.
+        /// Stops early once no bytes remain, so it never reads past the end.
         /// </summary>
         public static void Skip(this IRcpInputStream responsePayload, int length)
         {
-            for (int i = 0; i < length && responsePayload.Available() > 1; i++)
+            for (int i = 0; i < length && responsePayload.Available() > 0; i++)
             {
                 responsePayload.ReadOctet();
             }
