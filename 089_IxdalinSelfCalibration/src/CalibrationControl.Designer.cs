@@ -92,6 +92,7 @@ namespace Ixdalin.SelfCalibration
 			{
 				return;
 			}
+			this.AbortAll();
 			for (int attempt = 0; attempt < 15; attempt++)
 			{
 				if (this.controller_ == null)
