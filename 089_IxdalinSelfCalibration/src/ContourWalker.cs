@@ -79,12 +79,16 @@ namespace Ixdalin.SelfCalibration {
     #endregion
 
     unsafe internal void SetImage(byte* data, int width, int stride, int height) {
+      bool sizeChanged = dimension_ != -1 && (width != width_ || height != height_);
       pixels_ = data;
       stride_ = stride;
       height_ = height;
       width_ = width;
-      if (window_.Width == 0 || window_.Height == 0) {
+      if (window_.Width == 0 || window_.Height == 0 || sizeChanged) {
         Window = new Rectangle(0, 0, width, height_);
+      }
+      else {
+        Window = window_;
       }
 
       int newDim = stride_ * height_;
@@ -131,12 +135,12 @@ namespace Ixdalin.SelfCalibration {
     unsafe internal int[] LabelConnectedPixels(byte threshold, out uint numObj) {
       uint graylevel = 1;
       uint[,] mask = null;
-      int[] idxBuf = new int[dimension_];
+      int[] idxBuf = new int[3 * dimension_];
       int num = 0;
       ClearBuffers(true);
       for (int i = 0; i < dimension_; i++) {
         byte curPixel = pixels_[i];
-        if (curPixel != 0 && predecessor_[i] == -1) {
+        if (curPixel != 0 && predecessor_[i] == -1 && IsInsideWindow(i)) {
           if (wrapValue_) {
             int min, max;
             min = curPixel - threshold;
