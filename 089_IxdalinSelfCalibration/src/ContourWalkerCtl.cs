@@ -250,7 +250,7 @@ namespace Ixdalin.SelfCalibration
                             }
 
                             // otherwise store min value and index of lf.
-                            if (lfMinIndex == -1 && ev < lfMinDist && inside)
+                            if (ev < lfMinDist && inside)
                             {
                                 lfMinIndex = m;
                                 lfMinDist = ev;
@@ -319,6 +319,9 @@ namespace Ixdalin.SelfCalibration
 
             int x = pnt.X / scale;
             int y = pnt.Y / scale;
+
+            if (pnt.X < 0 || pnt.Y < 0 || x >= stride_ || y >= height_)
+                return;
 
             pixBuf[w_.ToIndex(x, y)] = 0x99;
             Refresh();
