@@ -440,6 +440,9 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
                                             nullspace.GetElement(2, 5), nullspace.GetElement(3, 5),
                                             nullspace.GetElement(4, 5), nullspace.GetElement(5, 5) };
             DotNetMatrix.GeneralMatrix WMat;
+            if (omega[0] < 0)
+                for (int l = 0; l < 6; l++)
+                    omega[l] = -omega[l];
             if (!explicitCholesky_)
             {
                 double[][] Winv = new double[][] { new double[]{omega[0],omega[1],omega[3]}, 
@@ -448,14 +451,14 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
 
                 DotNetMatrix.GeneralMatrix WinvMat = new DotNetMatrix.GeneralMatrix(Winv);
 
-                WinvMat = WinvMat.Inverse();
                 DotNetMatrix.CholeskyDecomposition chol = WinvMat.chol();
 
                 DotNetMatrix.GeneralMatrix L = chol.GetL();
 
 
 
-                WMat = L.Transpose();
+                WMat = L.Transpose().Inverse();
+                WMat = WMat.Multiply(1.0 / WMat.Array[2][2]);
 
 
 
