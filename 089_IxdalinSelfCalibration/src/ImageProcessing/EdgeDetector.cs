@@ -37,6 +37,7 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
             // The grayscale copy is only an intermediate and is disposed once the edge image
             // exists.
             Bitmap tmpImage = grayFilter_.Apply(image);
+            image.Dispose();
             image = edgeFilter_.Apply(tmpImage);
             tmpImage.Dispose();
         }
