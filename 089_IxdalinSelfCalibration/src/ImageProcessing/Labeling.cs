@@ -83,9 +83,9 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
             int[] tmp = tracer_.LabelConnectedPixels(25, out numVerticies);
 
             int index = 0;
-            // The destination stride is taken as three times the 8-bit source stride, which
-            // assumes 24-bit rows are laid out exactly three times wider.
-            int st = image.Stride * 3;
+            // The destination stride is taken from the 24-bit output image, whose rows are
+            // padded independently of the 8-bit source rows.
+            int st = dstImage.Stride;
             for (int i = 0; i < tmp.Length; i++)
             {
                 if (tmp[i] > 0)
