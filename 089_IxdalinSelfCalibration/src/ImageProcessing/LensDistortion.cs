@@ -266,8 +266,8 @@ namespace Ixdalin.SelfCalibration.ImageProcessing {
         }
         else if (fit_ == AutoScaleMode.Full) {
           // Full measures to a point on the side opposite the centre offset.
-          double x = cx_ > 0 ? -ratio_ : ratio_;
-          double y = cy_ > 0 ? -1 : 1;
+          double x = cx_ > 0 ? -1 : 1;
+          double y = cy_ > 0 ? -ratio_ : ratio_;
           r2Max = (x - cx_) * (x - cx_) + (y - cy_) * (y - cy_);
         }
         if (fit_ == AutoScaleMode.None) {
