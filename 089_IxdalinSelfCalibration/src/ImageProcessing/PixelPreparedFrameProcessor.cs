@@ -90,7 +90,7 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
                 // open the images
                 BitmapData lockedImage = image.LockBits(
                     new Rectangle(0, 0, image.Width, image.Height),
-                    ImageLockMode.ReadOnly,
+                    this.processInPlace_ ? ImageLockMode.ReadWrite : ImageLockMode.ReadOnly,
                     image.PixelFormat);
                 byte* src = (byte*)(void*)lockedImage.Scan0;
 
@@ -114,6 +114,9 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
                     // dst is passed by ref and may be moved by ProcessPixels; unlocking goes
                     // through lockedDstImage.
                     dst = (byte*)(void*)lockedDstImage.Scan0;
+                } else if (this.processInPlace_) {
+                    dst = src;
+                    lockedDstImage = lockedImage;
                 }
 
                 // process the image
