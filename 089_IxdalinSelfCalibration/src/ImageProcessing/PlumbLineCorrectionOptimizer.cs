@@ -187,10 +187,10 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
                 if (weightByDistanceToCenter_)
                 {
                     // distance of the line to the distortion center
-                    ax += ctrx;
-                    ay += ctry;
-                    bx += ctrx;
-                    by += ctry;
+                    ax -= ctrx;
+                    ay -= ctry;
+                    bx -= ctrx;
+                    by -= ctry;
                     // Distance from the origin to the infinite line through the shifted ends. px
                     // projects -a onto the unit direction, and z is the foot of the perpendicular.
                     dirx = ax - bx;
