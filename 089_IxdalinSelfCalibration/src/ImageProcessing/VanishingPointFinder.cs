@@ -856,9 +856,9 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
                     error_ = error;
                     angleA_ = angle;
 
-                    // This accepts any angle below pi/2 plus the threshold, which is 0.1 radian,
+                    // This accepts an angle within the threshold of pi/2, which is 0.1 radian,
                     // about 5.7 degrees, as passed in by CheckOrthogoTriangle.
-                    anglesOk_ = (Math.PI / 2.0 > (angle - angleThreshold));
+                    anglesOk_ = (Math.Abs(Math.PI / 2.0 - angle) < angleThreshold);
                     
                     return true;
                 }
@@ -1040,7 +1040,7 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
         {
             // A pending clear hides the triangles at once, before the next frame clears the
             // points.
-            if ((triangles_.Count > 0) && (!triggerClearVps_))
+            if ((triangles_.Count > 0) && triangles_[0].IsValid() && (!triggerClearVps_))
             {
                 OrthoTriangle tri = triangles_[0];
                 infinite = new VanishingPoint[tri.inFinite_.Length];
