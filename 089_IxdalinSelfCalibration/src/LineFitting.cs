@@ -42,11 +42,12 @@ namespace Ixdalin.SelfCalibration
         }
 
         /// <summary>
-        /// Reset leaves n, the fit coefficients and the valid flag untouched, so a reused instance
-        /// keeps counting from its old n.
+        /// Reset leaves the valid flag untouched.
         /// </summary>
         internal void Reset()
         {
+            n = 0.0;
+            slope = intersept = slopeY = interseptY = 0.0;
             minX = minY = double.MaxValue;
             maxX = maxY = double.MinValue;
 
@@ -171,21 +172,20 @@ namespace Ixdalin.SelfCalibration
         }
 
         /// <summary>
-        /// Correlation as if (x, y) were added, but the sums are still divided by the old n rather
-        /// than n+1, so the result differs from GetCorrelation after AddPoint.
+        /// Correlation as if (x, y) were added, without changing any state.
         /// </summary>
         internal double CheckCorrelation(double x, double y)
         {
-            double ni = (n - 1.0) / n;
+            double ni = n / (n + 1.0);
             double x1 = x - Mean_x;
             double y1 = y - Mean_y;
             double Sum_sq_x_n = Sum_sq_x + x1 * x1 * ni;
             double Sum_sq_y_n = Sum_sq_y + y1 * y1 * ni;
             double Sum_coproduct_n = Sum_coproduct + x1 * y1 * ni;
             
-            double std_x_y = Math.Sqrt(Sum_sq_x_n / n);
-            double std_y_y = Math.Sqrt(Sum_sq_y_n / n);
-            double cov_x_y = Sum_coproduct_n / n;
+            double std_x_y = Math.Sqrt(Sum_sq_x_n / (n + 1.0));
+            double std_y_y = Math.Sqrt(Sum_sq_y_n / (n + 1.0));
+            double cov_x_y = Sum_coproduct_n / (n + 1.0);
 
             if (std_x_y == 0) return 1.0;
             if (std_y_y == 0) return 1.0;
