@@ -272,6 +272,7 @@ namespace Ixdalin.SelfCalibration
                     varY_ += (p.Y - uj.Y) * (p.Y - uj.Y);
                 }
 
+                if (points_.Count > 0)
                 {
                     double k = 0;
                     k = 1f / points_.Count;
@@ -316,17 +317,28 @@ namespace Ixdalin.SelfCalibration
                 double varLow = 0.5 * sum - sqrt;
 
                 double mult = 1;
-                // The eigenvector satisfies (varX - λ)x + cov·y = 0. The y value only sets the
-                // scale, which the normalisation removes.
-                yVec = (varHigh - cov) / varY;
-                xVec = cov * yVec / (varHigh - varX);
+                // The eigenvector satisfies (varX - λ)x + cov·y = 0, so (cov, λ - varX) solves it;
+                // when that is zero the second row gives (λ - varY, cov), and when both vanish any
+                // direction is an eigenvector. The normalisation removes the scale.
+                xVec = cov;
+                yVec = varHigh - varX;
+                if (xVec == 0 && yVec == 0)
+                {
+                    xVec = varHigh - varY;
+                    yVec = cov;
+                }
+                if (xVec == 0 && yVec == 0)
+                {
+                    xVec = 1;
+                }
                 mult = Math.Sqrt(xVec * xVec + yVec * yVec);
 
                 xVec /= mult;
                 yVec /= mult;
 
-                yVecLow = (varLow - cov) / varY;
-                xVecLow = cov * yVecLow / (varLow - varX);
+                // The matrix is symmetric, so the second eigenvector is perpendicular to the first.
+                xVecLow = -yVec;
+                yVecLow = xVec;
 
                 mult = Math.Sqrt(xVecLow * xVecLow + yVecLow * yVecLow);
 
