@@ -100,6 +100,9 @@ namespace Ixdalin.SelfCalibration {
         vx = vy * det;
         vy = temp * det;
       }
+      else if (Math.Abs(cov) > 0.0000000001) {
+        return false;
+      }
       double dis2 = 0;
       if (Math.Abs(cov) > 0.0000000001) {
         double dx = midPoint_.X - p.X;
@@ -168,8 +171,15 @@ namespace Ixdalin.SelfCalibration {
         double lx = 0.0;
         double ly = 0.0;
         double llen = 1;
-        ly = (l0 - cov_) / varY_;
-        lx = cov_ * ly / (l0 - varX_);
+        lx = cov_;
+        ly = l0 - varX_;
+        if (Math.Abs(l0 - varY_) > Math.Abs(ly)) {
+          lx = l0 - varY_;
+          ly = cov_;
+        }
+        if (lx == 0 && ly == 0) {
+          lx = 1;
+        }
         llen = Math.Sqrt((double)lx * (double)lx + (double)ly * (double)ly);
         lx /= llen;
         ly /= llen;
@@ -177,8 +187,15 @@ namespace Ixdalin.SelfCalibration {
         double l1x = 0.0;
         double l1y = 0.0;
         llen = 1;
-        l1y = (l1 - cov_) / varY_;
-        l1x = cov_ * l1y / (l1 - varX_);
+        l1x = cov_;
+        l1y = l1 - varX_;
+        if (Math.Abs(l1 - varY_) > Math.Abs(l1y)) {
+          l1x = l1 - varY_;
+          l1y = cov_;
+        }
+        if (l1x == 0 && l1y == 0) {
+          l1y = 1;
+        }
         llen = Math.Sqrt((double)l1x * (double)l1x + (double)l1y * (double)l1y);
         l1x /= llen;
         l1y /= llen;
