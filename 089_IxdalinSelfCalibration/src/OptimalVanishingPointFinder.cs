@@ -82,7 +82,7 @@ namespace Ixdalin.SelfCalibration
             tmp = (-u1 + 1.0 * a1);
             T = T + tmp * tmp;
             U = (-a2 * 1.0 + u2) * (u2 - b2 * 1.0) + (-u1 + 1.0 * a1) * (b1 * 1.0 - u1);
-            tmp = (u2 + b2 * 1.0);
+            tmp = (u2 - b2 * 1.0);
             V = tmp * tmp;
             tmp = (b1 * 1.0 - u1);
             V = V + tmp * tmp;
