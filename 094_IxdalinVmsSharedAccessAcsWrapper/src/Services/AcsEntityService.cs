@@ -132,11 +132,11 @@ namespace Ixdalin.Vms.Shared.Access.AcsWrapper.Imp.Services
 							var useParentIdNotParentIdOfParent = entityNode is AcsControllerInput || entityNode is AcsControllerRelay;
 							var parentId = useParentIdNotParentIdOfParent ? dictAmsDeviceId2AmsDevice[device.ParentId].ParentId : device.ParentId;
 							Device parentDevice;
-							// The parent is looked up in the raw map but then indexed in the
-							// entity map; a parent that is a device of unmapped type throws
-							// KeyNotFoundException. A parent id absent from the server list just
+							// The parent is looked up in the raw map and then in the
+							// entity map; a parent that is a device of unmapped type leaves
+							// the node out of the tree. A parent id absent from the server list just
 							// leaves the node out of the tree.
-							if (dictAmsDeviceId2AmsDevice.TryGetValue(parentId, out parentDevice))
+							if (dictAmsDeviceId2AmsDevice.TryGetValue(parentId, out parentDevice) && dictAmsDeviceId2GartevoEntity.ContainsKey(parentId))
 							{
 								dictAmsDeviceId2GartevoEntity[parentId].AddChild(entityNode);
 							}
