@@ -248,8 +248,13 @@ namespace Ixdalin.Vms.Shared.Access.AcsWrapper.Imp.Services
 				// re-inject the states into the down-stream GARTEVO entities.
 				foreach (var sourceId in entityIds)
 				{
-					// Initial states are fetched for every requested id, including ones reported
-					// invalid, and without the caller's cancellation token. A failing status is
+					if (invalidEntities.Contains(sourceId))
+					{
+						continue;
+					}
+
+					// Initial states are fetched for every requested id not reported invalid,
+					// without the caller's cancellation token. A failing status is
 					// only logged; an exception is wrapped as a communication error.
 					Microsoft.Rest.HttpOperationResponse<IList<State>> states = await client.States.GetWithHttpMessagesAsync(sourceId, null, null, default);
 					if (states.Response.IsSuccessStatusCode && states.Body != null)
