@@ -59,8 +59,8 @@ namespace Ixdalin.Ace.Authorization.Client.Services
             var fullyQualifiedHostName = entry.HostName;
             var indexOfSeparator = fullyQualifiedHostName.IndexOf('.');
 
-            // no separator => nothing to extract
-            if (indexOfSeparator == -1)
+            // no separator or no name but an address => nothing to extract
+            if (indexOfSeparator == -1 || IPAddress.TryParse(fullyQualifiedHostName, out _))
             {
                 return fullyQualifiedHostName;
             }
