@@ -23,7 +23,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.AttachedComands
       return (ICommand)obj?.GetValue(LostFocusCommandProperty);
     }
 
-    public static void SetLostFocusCommand(DependencyObject obj, bool value)
+    public static void SetLostFocusCommand(DependencyObject obj, ICommand value)
     {
       obj?.SetValue(LostFocusCommandProperty, value);
     }
