@@ -122,6 +122,10 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
             {
                 var parent = GetParent(d);
                 var parentBehaviour = GetInstance(parent);
+                if (parentBehaviour == null)
+                {
+                    return;
+                }
 
                 if ((e.NewValue as bool?) == true)
                 {
