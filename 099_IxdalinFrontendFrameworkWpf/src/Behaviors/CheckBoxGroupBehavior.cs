@@ -76,14 +76,19 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
                     checkBox.Unchecked += CheckBoxOnCheckedChange;
                 }
             }
+            else if (checkBox != null && GetIsAggregator(checkBox) && String.IsNullOrEmpty(e.OldValue as string) && e.NewValue is string aggregatorName && !String.IsNullOrEmpty(aggregatorName))
+            {
+                // An aggregator flagged before it had a name is filed now that the name is known.
+                OnIsAggregatorPropertyChangedCallback(checkBox, new DependencyPropertyChangedEventArgs(IsAggregatorProperty, false, true));
+            }
         }
 
         private static void OnIsAggregatorPropertyChangedCallback(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
-            if (sender is CheckBox checkBox && e.NewValue is bool isAggregator)
+            if (sender is CheckBox checkBox && e.NewValue is bool isAggregator && !String.IsNullOrEmpty(GetGroupName(checkBox)))
             {
                 // Reads the group name as it stands now. If IsAggregator is set before GroupName,
-                // the box is filed under a null key and never meets its members.
+                // the box is filed when GroupName is set.
                 var checkBoxesGroup = GetCheckBoxesGroup(GetGroupName(checkBox));
 
                 // The handlers are attached only when the stored aggregator is not already this
