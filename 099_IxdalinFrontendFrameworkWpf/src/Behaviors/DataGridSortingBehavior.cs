@@ -83,12 +83,34 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
 
             // register/un-register for changes in data
             if (e.OldValue != null)
+            {
                 dpd.RemoveValueChanged(grid, OnDataChanged);
+                grid.Loaded -= OnGridLoaded;
+                grid.Unloaded -= OnGridUnloaded;
+            }
             // OnDataChanged is a static method, so remove and add use equal delegates. Changing
             // the column from "Name" to "Date" leaves one subscription, and clearing it to null
             // leaves none.
             if (e.NewValue != null)
+            {
                 dpd.AddValueChanged(grid, OnDataChanged);
+                grid.Loaded += OnGridLoaded;
+                grid.Unloaded += OnGridUnloaded;
+            }
+        }
+
+        private static void OnGridLoaded(object sender, RoutedEventArgs e)
+        {
+            var dpd = DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(DataGrid));
+            if (dpd == null) return;
+            dpd.RemoveValueChanged(sender, OnDataChanged);
+            dpd.AddValueChanged(sender, OnDataChanged);
+        }
+
+        private static void OnGridUnloaded(object sender, RoutedEventArgs e)
+        {
+            var dpd = DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(DataGrid));
+            dpd?.RemoveValueChanged(sender, OnDataChanged);
         }
 
         /// <summary>
@@ -110,7 +132,12 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
             // The first match wins, and no match leaves every column unchanged.
             var sortColumn = grid.Columns.FirstOrDefault(c => c.SortMemberPath == columnName);
             if (sortColumn != null)
+            {
                 sortColumn.SortDirection = direction;
+                grid.Items.SortDescriptions.Clear();
+                if (direction.HasValue)
+                    grid.Items.SortDescriptions.Add(new SortDescription(sortColumn.SortMemberPath, direction.Value));
+            }
         }
     }
 }
