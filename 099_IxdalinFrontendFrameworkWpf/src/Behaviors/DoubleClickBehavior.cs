@@ -193,7 +193,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
 
         private static void OnMouseLeftButtonDown(object sender, MouseButtonEventArgs args)
         {
-            var source = args.Source;
+            var source = sender;
             var element = source as UIElement;
             // Only the second press of a double click arms the release handler. The command then
             // runs on the following button release instead of on the press.
@@ -211,9 +211,8 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
                 // by starting a drag.
                 args.Handled = true;
                 doubleClickTimer.Start();
-                // The handler is added to the event source, while the command is read from the
-                // sender of the release. These are the same only when the source carries the
-                // attached command.
+                // The handler is added to the element carrying the attached command, which is
+                // also the sender of the release the command is read from.
                 element.MouseLeftButtonUp += OnMouseLeftButtonUp;
             }
         }
