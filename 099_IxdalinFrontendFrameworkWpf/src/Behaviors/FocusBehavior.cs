@@ -249,13 +249,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
                 return;
             }
 
-            RoutedEventHandler gotFocusHandler = (sender, args) =>
-            {
-                // The command is read when focus arrives, so binding a new one takes effect
-                // without subscribing again. GotFocus bubbles, so this also runs when a descendant
-                // gains focus. Execute gets null, and CanExecute is not consulted.
-                GetExecuteOnFocus(element)?.Execute(null);
-            };
+            RoutedEventHandler gotFocusHandler = OnElementGotFocus;
 
             if (e.OldValue != null)
             {
@@ -280,12 +274,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
                 return;
             }
 
-            RoutedEventHandler lostFocusHandler = (sender, args) =>
-            {
-                // Unlike ExecuteOnFocus, the parameter is the element's DataContext at the moment
-                // focus leaves. LostFocus also bubbles up from descendants.
-                GetExecuteOnLostFocus(element)?.Execute(element.DataContext);
-            };
+            RoutedEventHandler lostFocusHandler = OnElementLostFocus;
 
             if (e.OldValue != null)
             {
@@ -295,6 +284,34 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
             if (e.NewValue != null)
             {
                 element.LostFocus += lostFocusHandler;
+            }
+        }
+
+        /// <summary>
+        /// Executes the <see cref="ExecuteOnFocusProperty"/> command when the element gets the focus.
+        /// </summary>
+        /// <param name="sender">The element the handler is attached to.</param>
+        /// <param name="args">The event data.</param>
+        private static void OnElementGotFocus(object sender, RoutedEventArgs args)
+        {
+            // The command is read when focus arrives, so binding a new one takes effect
+            // without subscribing again. GotFocus bubbles, so this also runs when a descendant
+            // gains focus. Execute gets null, and CanExecute is not consulted.
+            GetExecuteOnFocus(sender as DependencyObject)?.Execute(null);
+        }
+
+        /// <summary>
+        /// Executes the <see cref="ExecuteOnLostFocusProperty"/> command when the element loses the focus.
+        /// </summary>
+        /// <param name="sender">The element the handler is attached to.</param>
+        /// <param name="args">The event data.</param>
+        private static void OnElementLostFocus(object sender, RoutedEventArgs args)
+        {
+            // Unlike ExecuteOnFocus, the parameter is the element's DataContext at the moment
+            // focus leaves. LostFocus also bubbles up from descendants.
+            if (sender is FrameworkElement element)
+            {
+                GetExecuteOnLostFocus(element)?.Execute(element.DataContext);
             }
         }
 
