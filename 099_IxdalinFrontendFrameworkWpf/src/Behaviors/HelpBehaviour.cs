@@ -21,6 +21,12 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
         public static readonly DependencyProperty HelpIdProperty =
             DependencyProperty.RegisterAttached("HelpId", typeof(string), typeof(HelpBehaviour), new PropertyMetadata(null, OnHelpIdChanged));
 
+        private static readonly DependencyProperty KeyHandlerProperty =
+            DependencyProperty.RegisterAttached("KeyHandler", typeof(RoutedEventHandler), typeof(HelpBehaviour), new PropertyMetadata(null));
+
+        private static readonly DependencyProperty KeyHandlerOwnerProperty =
+            DependencyProperty.RegisterAttached("KeyHandlerOwner", typeof(FrameworkElement), typeof(HelpBehaviour), new PropertyMetadata(null));
+
         /// <summary>
         ///     Gets help Id
         /// </summary>
@@ -75,7 +81,18 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
             {
                 // The handler sits on the topmost visual ancestor and listens to the tunnelling
                 // preview event, so it sees F1 before the focused element does.
-                mainControl.AddHandler(Keyboard.PreviewKeyDownEvent, (RoutedEventHandler) ((s, a) => OnPreviewKeyDown(s, a as KeyEventArgs, helpId)));
+                // All handlers share that ancestor, so only the element with a help id nearest to
+                // the focused element shows its help.
+                RoutedEventHandler handler = (s, a) =>
+                {
+                    if (FindHelpOwner(a.OriginalSource as DependencyObject) == controlHavingHelp)
+                    {
+                        OnPreviewKeyDown(s, a as KeyEventArgs, helpId);
+                    }
+                };
+                mainControl.AddHandler(Keyboard.PreviewKeyDownEvent, handler);
+                controlHavingHelp.SetValue(KeyHandlerProperty, handler);
+                controlHavingHelp.SetValue(KeyHandlerOwnerProperty, mainControl);
             }
         }
 
@@ -83,12 +100,13 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
         {
             FrameworkElement controlHavingHelp = sender as FrameworkElement;
 
-            string helpId = GetHelpId(controlHavingHelp);
-
-            FrameworkElement mainControl = GetTopMostWpfControl(sender);
-            if (mainControl != null)
+            FrameworkElement mainControl = controlHavingHelp?.GetValue(KeyHandlerOwnerProperty) as FrameworkElement;
+            RoutedEventHandler handler = controlHavingHelp?.GetValue(KeyHandlerProperty) as RoutedEventHandler;
+            if (mainControl != null && handler != null)
             {
-                mainControl.RemoveHandler(Keyboard.PreviewKeyDownEvent, (RoutedEventHandler) ((s, a) => OnPreviewKeyDown(s, a as KeyEventArgs, helpId)));
+                mainControl.RemoveHandler(Keyboard.PreviewKeyDownEvent, handler);
+                controlHavingHelp.ClearValue(KeyHandlerProperty);
+                controlHavingHelp.ClearValue(KeyHandlerOwnerProperty);
             }
         }
 
@@ -114,6 +132,17 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
                     }
                 }
             }
+        }
+
+        private static DependencyObject FindHelpOwner(DependencyObject element)
+        {
+            while (element != null && string.IsNullOrWhiteSpace(GetHelpId(element)))
+            {
+                // The visual parent, else the logical one, as a routed event travels.
+                element = (element is ContentElement ? null : VisualTreeHelper.GetParent(element)) ?? LogicalTreeHelper.GetParent(element);
+            }
+
+            return element;
         }
 
         private static FrameworkElement GetTopMostWpfControl(object sender)
