@@ -130,9 +130,9 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
         {
             if (sender is Selector selector)
             {
-                // Restores the first removed item when a change leaves no SelectedValue although
-                // an item is still selected.
-                if (selector.SelectedValue == null && selector.SelectedItem != null && selector.HasItems && e.RemovedItems.Count > 0)
+                // Restores the first removed item when a change leaves no SelectedValue and no
+                // selected item.
+                if (selector.SelectedValue == null && selector.SelectedItem == null && selector.HasItems && e.RemovedItems.Count > 0)
                 {
                     selector.SetCurrentValue(Selector.SelectedValueProperty, e.RemovedItems[0]);
                 }
