@@ -72,6 +72,8 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
             // leaves the command's HasPermission as it was.
             if (!(bool)e.NewValue)
             {
+                OnEnforceChanged(d, e);
+
                 if (d is InputBinding inputBinding)
                 {
                     if (inputBinding.Command is IDelegateCommand delegateCommand)
@@ -131,8 +133,8 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
         }
 
         /// <summary>
-        /// Enforcement runs only when Enforce itself changes and only if HasPermission is already
-        /// false at that moment; a later HasPermission change does not re-run it.
+        /// Enforcement runs when Enforce changes while HasPermission is false, and again when
+        /// HasPermission changes to false.
         /// </summary>
         private static void OnEnforceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
