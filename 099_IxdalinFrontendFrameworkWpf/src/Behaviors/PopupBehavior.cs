@@ -16,6 +16,9 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
         public static readonly DependencyProperty CloseOnScrollingProperty =
             DependencyProperty.RegisterAttached("CloseOnScrolling", typeof(bool), typeof(PopupBehavior),
                 new PropertyMetadata(false, OnCloseOnScrollingPropertyChangedCallback));
+        private static readonly DependencyProperty CloseOnScrollingHandlersProperty =
+            DependencyProperty.RegisterAttached("CloseOnScrollingHandlers", typeof(Tuple<EventHandler, EventHandler, ScrollChangedEventHandler>), typeof(PopupBehavior),
+                new PropertyMetadata(null));
         public static bool GetCloseOnScrolling(DependencyObject obj)
         {
             ArgumentGuard.VerifyNullObject(obj, nameof(obj));
@@ -58,17 +61,24 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
                     ManageScrollingSubscription(popup, scrollingHandler, false);
                 };
 
-                // The handlers are new delegate instances on every callback, so the removals below
-                // never match the ones added earlier and do not detach them.
+                // The handlers added are stored on the popup, so the removals below detach the
+                // same instances that were added earlier.
                 if (subscribeClosingOnScrolling)
                 {
                     popup.Opened += openHandler;
                     popup.Closed += closeHandler;
+                    popup.SetValue(CloseOnScrollingHandlersProperty, Tuple.Create(openHandler, closeHandler, scrollingHandler));
                 }
                 else
                 {
-                    popup.Opened -= openHandler;
-                    popup.Closed -= closeHandler;
+                    var handlers = popup.GetValue(CloseOnScrollingHandlersProperty) as Tuple<EventHandler, EventHandler, ScrollChangedEventHandler>;
+                    if (handlers != null)
+                    {
+                        popup.Opened -= handlers.Item1;
+                        popup.Closed -= handlers.Item2;
+                        ManageScrollingSubscription(popup, handlers.Item3, false);
+                        popup.ClearValue(CloseOnScrollingHandlersProperty);
+                    }
                 }
             }
         }
