@@ -60,9 +60,9 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
 
         private static void Update(TextBlock textBlock)
         {
-            // Both strings are lower-cased, so matching ignores case but the displayed text is
-            // shown in lower case as well.
-            string content = GetContentText(textBlock)?.ToLower();
+            // The search words are matched against a lower-cased copy of the content, so matching
+            // ignores case while the displayed text keeps its casing.
+            string content = GetContentText(textBlock);
             string wordsToSearch = GetTextToSearch(textBlock)?.ToLower();
             textBlock.Inlines.Clear();
 
@@ -95,7 +95,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
         /// </summary>
         private static IEnumerable<(string content, bool isHighlighted)> SplitTextBySearch(string content, string[] wordsToSearch)
         {
-            bool[] marked = GetCharacterMarks(content, wordsToSearch);
+            bool[] marked = GetCharacterMarks(content.ToLower(), wordsToSearch);
 
             int current = 0;
             while (current < content.Length)
