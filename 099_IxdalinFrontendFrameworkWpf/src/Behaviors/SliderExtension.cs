@@ -36,10 +36,13 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
 
         private static void OnValueChangedCommandChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            // Handlers are added on each assignment of a command and never removed, so assigning a
-            // command again makes it run more than once per change.
+            // Handlers are removed before being added on each assignment of a command, so each
+            // slider holds at most one of each.
             if (d is Slider slider && e.NewValue is ICommand)
             {
+                slider.RemoveHandler(Thumb.DragStartedEvent, new RoutedEventHandler(OnDragStarted));
+                slider.RemoveHandler(Thumb.DragCompletedEvent, new RoutedEventHandler(OnDragCompleted));
+                slider.RemoveHandler(RangeBase.ValueChangedEvent, new RoutedEventHandler(OnValueChanged));
                 slider.AddHandler(Thumb.DragStartedEvent, new RoutedEventHandler(OnDragStarted));
                 slider.AddHandler(Thumb.DragCompletedEvent, new RoutedEventHandler(OnDragCompleted));
                 slider.AddHandler(RangeBase.ValueChangedEvent, new RoutedEventHandler(OnValueChanged));
