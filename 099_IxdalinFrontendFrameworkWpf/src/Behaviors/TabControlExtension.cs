@@ -1,5 +1,7 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 
 namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
 {
@@ -39,15 +41,51 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
                 return;
             }
 
+            tabControl.SelectionChanged -= OnTabControlSelectionChanged;
+            if ((bool)args.NewValue)
+            {
+                tabControl.SelectionChanged += OnTabControlSelectionChanged;
+            }
+
+            UpdateTabs(tabControl);
+        }
+
+        private static void OnTabControlSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (sender is TabControl tabControl && ReferenceEquals(e.OriginalSource, tabControl))
+            {
+                UpdateTabs(tabControl);
+            }
+        }
+
+        private static void UpdateTabs(TabControl tabControl)
+        {
+            if (tabControl.ItemContainerGenerator.Status != GeneratorStatus.ContainersGenerated)
+            {
+                EventHandler handler = null;
+                handler = (s, e) =>
+                {
+                    if (tabControl.ItemContainerGenerator.Status == GeneratorStatus.ContainersGenerated)
+                    {
+                        tabControl.ItemContainerGenerator.StatusChanged -= handler;
+                        UpdateTabs(tabControl);
+                    }
+                };
+                tabControl.ItemContainerGenerator.StatusChanged += handler;
+                return;
+            }
+
+            var disable = GetDisableInactiveTabs(tabControl);
+
             // Containers exist only for generated items, so tabs without one are skipped and tabs
-            // added later are not updated until the value changes again.
+            // added later are not updated until the value or the selection changes again.
             foreach (var tabItem in tabControl.Items)
             {
                 if (tabControl.ItemContainerGenerator.ContainerFromItem(tabItem) is TabItem item && !GetPreventAvailabilityChange(item))
                 {
                     // The selected tab always stays enabled. Turning the flag off re-enables every
                     // tab except those marked PreventAvailabilityChange.
-                    item.IsEnabled = item.IsSelected || !(bool)args.NewValue;
+                    item.IsEnabled = item.IsSelected || !disable;
                 }
             }
         }
