@@ -126,6 +126,10 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
                 return;
             }
 
+            textBox.PreviewKeyDown -= PreviewKeyDownHandler;
+            textBox.PreviewTextInput -= OnPreviewTextInput;
+            DataObject.RemovePastingHandler(textBox, OnDataPasting);
+
             if (args.NewValue as bool? == true)
             {
                 // Space is blocked at key level rather than through text input. The paste handler
