@@ -14,10 +14,10 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
         #region Public Static Members
 
         /// <summary>
-        /// Identifies the IsMultiSelection attached property.
+        /// Identifies the IsMultiSelectionActive attached property.
         /// </summary>
         public static readonly DependencyProperty IsMultiSelectionActiveProperty =
-            DependencyProperty.RegisterAttached("IsMultiSelection", typeof(bool), typeof(TreeViewMultipleSelectionBehavior), new PropertyMetadata(false, OnMultiSelectionActivePropertyChanged));
+            DependencyProperty.RegisterAttached("IsMultiSelectionActive", typeof(bool), typeof(TreeViewMultipleSelectionBehavior), new PropertyMetadata(false, OnMultiSelectionActivePropertyChanged));
 
         /// <summary>
         /// Identifies the IsItemSelected attached property.
@@ -304,6 +304,12 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
                     // get all items and deselect all existing selections
                     var index = new List<TreeViewItem>();
                     GetAllTreeViewItems(treeView, index);
+                    if (!index.Contains(lastSelectedItem))
+                    {
+                        // a stale anchor counts as no anchor
+                        SetLastSelectedItem(treeView, null);
+                        return;
+                    }
                     UnselectAll(treeView);
 
                     // select the continuously range
