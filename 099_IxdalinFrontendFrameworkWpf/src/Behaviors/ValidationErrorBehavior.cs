@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -97,15 +98,24 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
         /// </summary>
         private static void OnHandleInnerErrorsPropertyValueChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            // The handler reflects only the latest validation event. Added stores that error and
-            // sets HasErrors, while Removed clears both.
+            // The handler tracks the active validation errors. HasErrors is set while any remain,
+            // and ValidationError holds the most recently added one still active.
+            var activeErrors = new List<ValidationError>();
             EventHandler<ValidationErrorEventArgs> validationErrorHandler = (s, e) =>
             {
                 var dependencyObject = s as DependencyObject;
-                var hasError = e.Action == ValidationErrorEventAction.Added;
+                if (e.Action == ValidationErrorEventAction.Added)
+                {
+                    activeErrors.Add(e.Error);
+                }
+                else
+                {
+                    activeErrors.Remove(e.Error);
+                }
 
+                var hasError = activeErrors.Count > 0;
                 SetHasErrors(dependencyObject, hasError);
-                SetValidationError(dependencyObject, hasError ? e.Error : null);
+                SetValidationError(dependencyObject, hasError ? activeErrors[activeErrors.Count - 1] : null);
             };
 
             if (args.NewValue as bool? == true)
