@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using System.Windows.Threading;
 
 namespace Ixdalin.Frontend.Framework.Wpf.Controls
 {
@@ -179,7 +180,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
                 if (e.NewItems != null)
                 {
                     // Counters move by the size of the change; a Reset change carries no item
-                    // lists and leaves them unchanged.
+                    // lists, so it and removals are recounted from the tree after layout.
                     MaxNumberOfItems += e.NewItems.Count;
                 }
 
@@ -188,12 +189,31 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
                     MaxNumberOfItems -= e.OldItems.Count;
                 }
 
+                if (e.OldItems != null || e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
+                {
+                    Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(RecountItems));
+                }
+
                 // While everything is expanded, new items are counted as open so the all-expanded
                 // state still holds.
                 if (ExpandedState && e.NewItems != null)
                 {
                     NumberOfExpandedItems += e.NewItems.Count;
                 }
+            }
+        }
+
+        private void RecountItems()
+        {
+            MaxNumberOfItems = UiUtils.FindAllChilds<ToggleButton>(this, predicateExpandableTreeViewItems).Count();
+            NumberOfExpandedItems = UiUtils.FindAllChilds<ToggleButton>(this, t => predicateExpandableTreeViewItems(t) && t.IsChecked == true).Count();
+            if (NumberOfExpandedItems == 0)
+            {
+                ExpandedState = false;
+            }
+            else if (NumberOfExpandedItems == MaxNumberOfItems)
+            {
+                ExpandedState = true;
             }
         }
 
