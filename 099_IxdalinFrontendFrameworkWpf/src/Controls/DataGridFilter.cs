@@ -54,6 +54,12 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
                           }
 
                           dataGrid = UiUtils.FindParent<DataGrid>(columnHeader);
+
+                          // A filter set before the grid was known is applied now.
+                          if (!string.IsNullOrEmpty(CurrentFilter))
+                          {
+                              OnCurrentFilterChanged(this, new DependencyPropertyChangedEventArgs(CurrentFilterProperty, null, CurrentFilter));
+                          }
                       };
         }
 
@@ -86,7 +92,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
 
         private static void OnCurrentFilterChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (d is DataGridFilter dataGridFilter)
+            if (d is DataGridFilter dataGridFilter && dataGridFilter.dataGrid != null)
             {
                 DataGridColumn column =
                     UiUtils.FindParent<DataGridColumnHeader>(dataGridFilter)?.Column;
