@@ -47,19 +47,20 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls.DataGridHelper
         }
 
         /// <summary>
-        /// Rejects a keystroke when the current text with the new input appended no longer parses.
-        /// The input is always appended at the end, whatever the caret position or selection.
+        /// Rejects a keystroke when the current text with the new input applied no longer parses.
+        /// The input replaces the selection, or is inserted at the caret when nothing is selected.
         /// </summary>
         private void OnEditPreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             if (!(e.Source is TextBox textBox))
                 return;
 
-            var editText = textBox.Text + e.Text;
+            var editText = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength)
+                .Insert(textBox.SelectionStart, e.Text);
             switch (this.NumericType)
             {
                 case NumericType.AnInteger:
-                    if (!int.TryParse(editText, out int result))
+                    if (editText != NumberFormatInfo.CurrentInfo.NegativeSign && !int.TryParse(editText, out int result))
                     {
                         e.Handled = true;
                     }
