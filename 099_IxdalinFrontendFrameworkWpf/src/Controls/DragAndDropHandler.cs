@@ -132,7 +132,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
         {
             get => (Type[])this.GetValue(DataTypesProperty);
 
-            set => this.SetValue(DataTypesProperty, value);
+            set => this.SetValue(DataTypesProperty, value?.ToArray());
         }
 
         public static void SetAllowDrag(DependencyObject s, object value)
@@ -371,7 +371,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
                     // whole drag. Only Copy is offered.
                     DragDrop.DoDragDrop(
                         element,
-                        new DataObject(handler.DataFormat, data),
+                        string.IsNullOrEmpty(handler.DataFormat) ? new DataObject(data) : new DataObject(handler.DataFormat, data),
                         DragDropEffects.Copy);
                     SetIsDragging(element, false);
                 }
@@ -490,7 +490,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
             // Otherwise, each listed type found in the drag data adds one object to the list.
             // DropItemCommandParameter later flattens this list into Items.
             var results = new List<object>();
-            var dataTypes = handler?.DataTypes.ToArray();
+            var dataTypes = handler?.DataTypes?.ToArray();
 
             if (dataTypes?.Length > 0)
             {
@@ -503,7 +503,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
                 }
             }
 
-            return results;
+            return results.Count > 0 ? results : null;
         }
 
         private static void InitializeAdorner(UIElement element, object dragData, Point startPosition)
