@@ -29,7 +29,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
 
         public object Target { get; }
 
-        public object Item => this.Items?.First();
+        public object Item => this.Items?.FirstOrDefault();
 
         public IEnumerable<object> Items { get; }
     }
