@@ -271,9 +271,12 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
             }
         }
 
+        private Visibility latestDesiredVisibility;
+
         private void OnDesiredVisibilityChanged(DependencyPropertyChangedEventArgs e)
         {
             var visibility = (Visibility)e.NewValue;
+            this.latestDesiredVisibility = visibility;
 
             // Hiding waits until the fade-out finishes so the content stays visible during it;
             // before load there is nothing to animate, so it applies at once.
@@ -281,7 +284,10 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
             {
                 this.BeginFadeOutAnimation(() =>
                 {
-                    this.Visibility = visibility;
+                    if (this.latestDesiredVisibility == visibility)
+                    {
+                        this.Visibility = visibility;
+                    }
                 });
             }
             else
