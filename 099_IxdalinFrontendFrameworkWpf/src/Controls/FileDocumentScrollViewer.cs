@@ -34,7 +34,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
 
         private static void OnFileChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (d is FileDocumentScrollViewer viewer)
+            if (d is FileDocumentScrollViewer viewer && viewer.FilePath != null)
             {
                 var flowDocument = viewer.Document;
 
