@@ -182,6 +182,8 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
 
             // Handled events are also received, so chip deletes and reset clicks arrive even if an
             // inner control already marked them handled.
+            RemoveHandler(Chip.DeleteClickEvent, new RoutedEventHandler(OnChipDeleteClick));
+            RemoveHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnResetAllFiltersButtonClick));
             AddHandler(Chip.DeleteClickEvent, new RoutedEventHandler(OnChipDeleteClick), true);
             AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnResetAllFiltersButtonClick), true);
         }
