@@ -823,6 +823,10 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls.FlexibleGridControl
                 this.pendingItems.Add(item, position);
 
                 this.DefinePositionCommand?.Execute(new GridPositionChangedArgs(item, position));
+                if (!this.Items.Contains(item))
+                {
+                    this.pendingItems.Remove(item);
+                }
             }
 
             // When an existing item is moved onto an occupied cell the two swap places. Clearing
