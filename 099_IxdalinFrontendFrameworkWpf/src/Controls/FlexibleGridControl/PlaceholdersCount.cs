@@ -43,7 +43,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls.FlexibleGridControl
         {
             if (value is string text)
             {
-                var numbers = text.Split(',', ' ').Select(int.Parse).ToList();
+                var numbers = text.Split(new[] { ',', ' ' }, System.StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
                 switch (numbers.Count)
                 {
                     case 4:
