@@ -123,7 +123,10 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
         /// <inheritdoc/>
         protected override Size MeasureOverride(Size availableSize)
         {
-            return this.GetDrawingSize(availableSize);
+            Size size = this.GetDrawingSize(availableSize);
+            return new Size(
+                double.IsInfinity(size.Width) ? 0 : size.Width,
+                double.IsInfinity(size.Height) ? 0 : size.Height);
         }
 
         /// <inheritdoc/>
