@@ -48,6 +48,8 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
 
         private bool animationRunning;
 
+        private bool callbacksRemoved;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="ProgressIndicatorPie"/> class.
         /// </summary>
@@ -86,14 +88,42 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
                 Duration = new Duration(TimeSpan.FromSeconds(2))
             };
 
-            // The handler removes itself and all descriptor callbacks on the first unload, so an
-            // instance loaded again gets no more angle, visibility or color updates.
+            // The handler removes itself and all descriptor callbacks on unload; the Loaded
+            // handler adds them back when the instance is loaded again.
             Unloaded += ProgressIndicatorPieUnloaded;
+            Loaded += ProgressIndicatorPieLoaded;
+        }
+
+        private void ProgressIndicatorPieLoaded(object sender, RoutedEventArgs e)
+        {
+            if (this.callbacksRemoved)
+            {
+                this.callbacksRemoved = false;
+                Unloaded += ProgressIndicatorPieUnloaded;
+
+                if (this.propertyDescriptorAngle != null)
+                {
+                    this.propertyDescriptorAngle.AddValueChanged(this, this.OnAngleChanged);
+                }
+
+                if (this.propertyDescriptorVisibility != null)
+                {
+                    this.propertyDescriptorVisibility.AddValueChanged(this, this.OnVisibilityChanged);
+                }
+
+                if (this.propertyDescriptorColor != null)
+                {
+                    this.propertyDescriptorColor.AddValueChanged(this, this.OnColorChanged);
+                }
+            }
+
+            this.OnVisibilityChanged(this, EventArgs.Empty);
         }
 
         private void ProgressIndicatorPieUnloaded(object sender, RoutedEventArgs e)
         {
             Unloaded -= ProgressIndicatorPieUnloaded;
+            this.callbacksRemoved = true;
 
             if (this.propertyDescriptorAngle != null)
             {
@@ -154,7 +184,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
                 this.animationRunning = true;
                 this.rotatingBrush.Transform.BeginAnimation(RotateTransform.AngleProperty, this.rotateAnimation);
             }
-            else if (this.animationRunning)
+            else if (this.Visibility != Visibility.Visible && this.animationRunning)
             {
                 this.animationRunning = false;
                 this.rotatingBrush.Transform.BeginAnimation(RotateTransform.AngleProperty, null);
