@@ -11,7 +11,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
     public class RelativeCoordinateCanvas : Canvas
     {
         /// <summary>
-        /// AffectsMeasure makes a change to any fraction re-run MeasureOverride, which is the only
+        /// AffectsParentMeasure makes a change to any fraction re-run MeasureOverride, which is the only
         /// place the fractions are applied.
         /// </summary>
         public static readonly DependencyProperty RelativeLeftProperty =
@@ -19,28 +19,28 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
                 "RelativeLeft",
                 typeof(double),
                 typeof(RelativeCoordinateCanvas),
-                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsMeasure));
+                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsParentMeasure));
 
         public static readonly DependencyProperty RelativeTopProperty =
             DependencyProperty.RegisterAttached(
                 "RelativeTop",
                 typeof(double),
                 typeof(RelativeCoordinateCanvas),
-                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsMeasure));
+                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsParentMeasure));
         
         public static readonly DependencyProperty RelativeWidthProperty =
             DependencyProperty.RegisterAttached(
                 "RelativeWidth",
                 typeof(double),
                 typeof(RelativeCoordinateCanvas),
-                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsMeasure));
+                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsParentMeasure));
         
         public static readonly DependencyProperty RelativeHeightProperty =
             DependencyProperty.RegisterAttached(
                 "RelativeHeight",
                 typeof(double),
                 typeof(RelativeCoordinateCanvas),
-                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsMeasure));
+                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsParentMeasure));
 
         public static void SetRelativeLeft(DependencyObject s, double value)
         {
