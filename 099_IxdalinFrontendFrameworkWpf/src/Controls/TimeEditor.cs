@@ -339,10 +339,13 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
             if ((bool)e.NewValue && !(bool)e.OldValue)
             {
                 // open calendar only for the date selected this time - ignore last date selected before
-                editor.calendar.DisplayMode = CalendarMode.Month;
-                if (editor.calendar.SelectedDate.HasValue)
+                if (editor.calendar != null)
                 {
-                    editor.calendar.DisplayDate = editor.calendar.SelectedDate.Value;
+                    editor.calendar.DisplayMode = CalendarMode.Month;
+                    if (editor.calendar.SelectedDate.HasValue)
+                    {
+                        editor.calendar.DisplayDate = editor.calendar.SelectedDate.Value;
+                    }
                 }
 
                 // LayoutUpdated is subscribed only while the calendar is open. The edge test on
@@ -812,7 +815,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
             lock (internalValueChangeSync)
             {
                 isValueChangedInternally = true;
-                Value = newDateTimeValue.Kind == DateTimeKind.Local && TimeZone != null
+                Value = (newDateTimeValue.Kind == DateTimeKind.Local || currentDateTimeValue.Kind == DateTimeKind.Utc) && TimeZone != null
                     ? TimeZoneInfo.ConvertTimeToUtc(newDateTimeValue, TimeZone)
                     : newDateTimeValue;
                 isValueChangedInternally = false;
