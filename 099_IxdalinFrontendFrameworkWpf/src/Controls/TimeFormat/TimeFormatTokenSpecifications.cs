@@ -113,9 +113,9 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls.TimeFormat
                     // Keeps the current half of the day: typing "7" while the value is 15:00 gives
                     // 19:00. A blank hour yields 0 because the null falls through to
                     // GetValueOrDefault.
-                    var hour = ToNumber(s) == null ? (int?)null : hourOffset + ToNumber(s);
-                    // Mod 24 turns "12" in the afternoon (12+12) into 0; other values above 23
-                    // still throw.
+                    var hour = ToNumber(s) == null ? (int?)null : (ToNumber(s) == 12 ? hourOffset : hourOffset + ToNumber(s));
+                    // "12" maps to the start of the current half of the day (12 or 0); mod 24 wraps
+                    // larger sums, other values above 23 still throw.
                     return new DateTime(t.Year, t.Month, t.Day, hour.GetValueOrDefault() % 24, t.Minute, t.Second, t.Kind);
                 },
                 (t, d) => t.AddHours(d)),
