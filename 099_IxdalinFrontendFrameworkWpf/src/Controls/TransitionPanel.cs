@@ -110,6 +110,11 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
             foreach (object item in container.Items.OfType<object>().ToArray())
             {
                 var element = (FrameworkElement)container.ItemContainerGenerator.ContainerFromItem(item);
+                if (element == null)
+                {
+                    container.Items.Remove(item);
+                    continue;
+                }
                 // Outgoing items stop taking clicks and focus, so input goes only to the incoming
                 // content while they fade.
                 element.IsHitTestVisible = false;
@@ -117,7 +122,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
 
                 FadeControlHelper.FadeOutAndRemove(
                     element,
-                    () => { container.Items.Remove(element.DataContext); });
+                    () => { container.Items.Remove(item); });
             }
 
             if (newContent != null)
