@@ -223,6 +223,8 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
             if (this.GetTemplateChild("PART_TextBox") is TextBox textBoxTemplatePart)
             {
                 this.partTextBox = textBoxTemplatePart;
+                this.partTextBox.IsReadOnly = this.IsReadOnly;
+                this.partTextBox.IsEnabled = this.IsEnabled;
                 this.partTextBox.PreviewKeyDown += this.PreviewValueEntered;
                 this.partTextBox.TextChanged += this.TextValueChanged;
                 this.partTextBox.LostFocus += this.TextValueLostFocus;
