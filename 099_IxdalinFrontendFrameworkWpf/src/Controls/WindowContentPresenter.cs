@@ -180,7 +180,10 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
             // Child is used at the next opening.
             if (presenter.window?.IsVisible == true)
             {
-                presenter.window.Content = newContent;
+                if (presenter.window.Content is WindowContent wrapper && wrapper.Content == oldContent)
+                    wrapper.Content = newContent;
+                else
+                    presenter.window.Content = newContent;
             }
 
             presenter.RemoveLogicalChild(oldContent);
