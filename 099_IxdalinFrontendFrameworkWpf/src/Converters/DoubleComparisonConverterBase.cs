@@ -9,16 +9,16 @@ namespace Ixdalin.Frontend.Framework.Wpf.Converters
     {
         protected abstract bool Compare(double value, double comparand);
 
-        private double GetDouble(object o)
+        private double GetDouble(object o, IFormatProvider provider)
         {
             switch (o)
             {
                 case null:
                     return double.NaN;
                 case string _:
-                    // Strings are parsed with the current culture and throw on bad text, unlike
+                    // Strings are parsed with the given culture and throw on bad text, unlike
                     // other types, which become NaN.
-                    return double.Parse((string)o);
+                    return double.Parse((string)o, provider);
                 default:
                     try
                     {
@@ -35,7 +35,9 @@ namespace Ixdalin.Frontend.Framework.Wpf.Converters
         {
             // NaN on either side makes both comparisons false, so a null value or missing
             // parameter yields false.
-            var result = Compare(GetDouble(value), GetDouble(parameter));
+            // The XAML parameter is written in the invariant culture; a string value keeps the
+            // current culture.
+            var result = Compare(GetDouble(value, CultureInfo.CurrentCulture), GetDouble(parameter, CultureInfo.InvariantCulture));
             return result;
         }
 
