@@ -84,9 +84,9 @@ namespace Ixdalin.Frontend.Framework.Wpf.Converters
             // check if a parameter has been passed
             if (parameter != null)
             {
-                // The parameter multiplies the fixed factor rather than replacing it; with
-                // Multiplicator 2 and parameter 3 the value is multiplied by 6.
-                multiplicator *= System.Convert.ToDouble(parameter, (IFormatProvider)CultureInfo.InvariantCulture);
+                // The parameter replaces the fixed factor; with Multiplicator 2 and
+                // parameter 3 the value is multiplied by 3.
+                multiplicator = System.Convert.ToDouble(parameter, (IFormatProvider)CultureInfo.InvariantCulture);
             }
 
             // Integer targets round the result; 5 times 1.5 gives 7.5, which becomes 8 under
