@@ -89,6 +89,10 @@ namespace Ixdalin.Frontend.Framework.Wpf.Converters
             {
                 return DependencyProperty.UnsetValue;
             }
+            catch (OverflowException)
+            {
+                return DependencyProperty.UnsetValue;
+            }
 
             return DependencyProperty.UnsetValue;
         }
