@@ -172,11 +172,20 @@ namespace Ixdalin.Utilities
 					if (be != null && be.Name == bindingConfiguration)
 					{
 						Binding binding = GetBinding(be);
+						if (binding == null || binding.GetType() != bindingElementCollection.BindingType)
+						{
+							binding = (Binding)Activator.CreateInstance(bindingElementCollection.BindingType);
+						}
 						be.ApplyConfiguration(binding);
 
 						return binding;
 					}
 				}
+			}
+
+			if (string.IsNullOrEmpty(bindingConfiguration))
+			{
+				return (Binding)Activator.CreateInstance(bindingElementCollection.BindingType);
 			}
 
 			return null;
