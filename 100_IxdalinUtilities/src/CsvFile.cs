@@ -244,7 +244,7 @@ namespace Ixdalin.Utilities
         {
             // Use culture specific list separator, otherwise Excel will not use its 
             // own CSV parser, but it will import the whole line as one cell 
-            var separator = CultureInfo.InstalledUICulture.TextInfo.ListSeparator;
+            var separator = CultureInfo.CurrentCulture.TextInfo.ListSeparator;
             Write(writer, row, separator);
         }
 
