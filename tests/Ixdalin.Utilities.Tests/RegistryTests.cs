@@ -34,5 +34,20 @@ namespace Ixdalin.Utilities.Tests
             Assert.Equal(1, IxdalinRegistry.GetValue(Registry.CurrentUser, path, "NoSuchValue", 1));
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\IxdalinUtilitiesTests");
         }
+
+        [Fact]
+        public void NumbersWrittenThroughTheFacadeAreReadBack()
+        {
+            var path = @"Software\IxdalinUtilitiesNumberTests\" + Guid.NewGuid().ToString("N");
+            using (var key = new RegistryKeyFacade(Registry.CurrentUser).CreateSubKey(path))
+            {
+                key.SetValue("Retries", 3);
+                key.SetValue("Timeout", 30000u);
+                Assert.Equal(3, key.GetValue<int>("Retries"));
+                Assert.Equal(30000u, key.GetValue<uint>("Timeout"));
+            }
+
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\IxdalinUtilitiesNumberTests");
+        }
     }
 }

@@ -65,7 +65,7 @@ namespace Ixdalin.Utilities.Facades
                 case RegistryValueKind.MultiString:
                     return GetTypedValue<T>(name, typeof(string[]), defaultValue);
                 case RegistryValueKind.QWord:
-                    return GetTypedValue<T>(name, typeof(int), defaultValue);
+                    return GetTypedValue<T>(name, typeof(T) == typeof(long) ? typeof(long) : typeof(int), defaultValue);
                 case RegistryValueKind.Unknown:
                     return GetTypedValue<T>(name, typeof(object), defaultValue);
                 case RegistryValueKind.None:
@@ -250,7 +250,7 @@ namespace Ixdalin.Utilities.Facades
             {
                 try
                 {
-                    return (T)GetValue(valueName);
+                    return (T)ToMappedType(GetValue(valueName), castToType);
                 }
                 catch (Exception e) when (!ExceptionHandler.IsCritical(e))
                 {
@@ -260,6 +260,21 @@ namespace Ixdalin.Utilities.Facades
 
             result = defaultValue;
             return result;
+        }
+
+        private static object ToMappedType(object value, Type castToType)
+        {
+            if (value is int dword && castToType == typeof(uint))
+            {
+                return unchecked((uint)dword);
+            }
+
+            if (value is long qword && castToType == typeof(int))
+            {
+                return Convert.ToInt32(qword);
+            }
+
+            return value;
         }
     }
 }
