@@ -60,7 +60,7 @@ namespace Ixdalin.Utilities {
             // The exception's runtime type name becomes the id, so faults from the same exception
             // type share an id.
             var faultTypeName = exception.GetType().FullName;
-            var faultMessage = exception.Message ?? "Unknown error";
+            var faultMessage = string.IsNullOrWhiteSpace(exception.Message) ? "Unknown error" : exception.Message;
             IEnumerable<Fault> innerFaults;
             // AggregateException is checked first because its InnerException holds only the first
             // inner exception. This branch keeps all of them.
