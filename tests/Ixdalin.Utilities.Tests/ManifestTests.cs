@@ -55,6 +55,18 @@ namespace Ixdalin.Utilities.Tests
         }
 
         [Fact]
+        public void UnchangedFilesWithFractionalWriteTimesAreTheSameAge()
+        {
+            File.SetLastWriteTime(Path.Combine(directory, "a.cfg"), new DateTime(2024, 5, 6, 7, 8, 9, 500));
+            var manifest = new ManifestFile();
+            manifest.MakeManifest(directory);
+            Assert.True(Verify(manifest));
+
+            manifest.SetSearchPattern(@"a\.cfg", new DateTime(0), ManifestFile.MNFST_TIME_MASK);
+            Assert.Equal("a.cfg", manifest.GetFirst()?.Filename);
+        }
+
+        [Fact]
         public void SearchBeforeVerifyIsRefused()
         {
             Assert.Throws<Exception>(() => new ManifestFile().SetSearchPattern(".*", new DateTime(0), ManifestFile.MNFST_NO_FLAGS));

@@ -184,14 +184,15 @@ namespace Ixdalin.Utilities.Manifest
 						returnValue = false;
 					}
 
-					// Times loaded from the manifest carry whole seconds only, so a folder time
-					// with a fraction of a second never compares as Same.
-					if (fileManifestData.Time == dirManifestData.Time)
+					// Times loaded from the manifest carry whole seconds only, so the folder time
+					// is cut to whole seconds the same way before comparing.
+					DateTime dirTime = ConvertFromUtcTime(ConvertToUtcTime(dirManifestData.Time));
+					if (fileManifestData.Time == dirTime)
 					{
 						fileManifestData.AgeType = AgeTypes.Same;
 						dirManifestData.AgeType = AgeTypes.Same;
 					}
-					else if (fileManifestData.Time < dirManifestData.Time)
+					else if (fileManifestData.Time < dirTime)
 					{
 						fileManifestData.AgeType = AgeTypes.Older;
 						dirManifestData.AgeType = AgeTypes.Newer;
