@@ -19,7 +19,19 @@ namespace Ixdalin.Utilities
             if (string.IsNullOrEmpty(typeName))
                 throw new ArgumentException("Type name must be a non-empty string.");
 
-            return CreateObject<T>(GetType(typeName), args);
+            var type = GetType(typeName);
+            if (args == null)
+                return CreateObject<T>(type!, (object?)null);
+            try
+            {
+                BindingFlags flags = BindingFlags.CreateInstance | BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+                var invokedObject = type!.InvokeMember(string.Empty, flags, null!, null!, args, CultureInfo.CurrentCulture);
+                return (T)invokedObject;
+            }
+            catch (Exception ex)
+            {
+                throw new ObjectCreatorException("Failed by create object", ex);
+            }
         }
 
         public static T CreateObject<T>(string typeName)
