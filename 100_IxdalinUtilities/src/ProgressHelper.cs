@@ -106,7 +106,9 @@ namespace Ixdalin.Utilities
 				currentInputValue = maxInputValue;
 			}
 
-			int oldOutputValue = (currentInputValue - minInputValue)*outputRange/inputRange + minOutputValue;
+			int oldOutputValue = inputRange == 0
+				? minOutputValue
+				: (currentInputValue - minInputValue)*outputRange/inputRange + minOutputValue;
 			if (oldOutputValue != currentOutputValue)
 			{
 				currentOutputValue = oldOutputValue;
