@@ -124,7 +124,7 @@ namespace Ixdalin.Utilities.Reflection
 		{
 			// Compares full type names as strings, so same-named interfaces from different
 			// assemblies also match.
-			return typeObj.ToString() == criteriaObj.ToString();
+			return typeObj.FullName == criteriaObj.ToString();
 		}
 
 		/// <summary>
@@ -355,8 +355,12 @@ namespace Ixdalin.Utilities.Reflection
 									{
 										foreach (object currentObj in (propValue as IList))
 										{
-											// A null list item throws, and the catch abandons the
-											// rest of that list.
+											// Null list items are skipped.
+											if (currentObj == null)
+											{
+												continue;
+											}
+
 											if (currentObj.Equals(objToFind))
 											{
 												foundResults.Add(new FindResult(objToInterrogate, pInfo.Name));
