@@ -71,7 +71,7 @@ namespace Ixdalin.Utilities
 			}
 			for (var i = 0; i < parameters.Length; ++i)
 			{
-				if (!paramTypes[i].IsAssignableFrom(parameters[i].ParameterType))
+				if (!parameters[i].ParameterType.IsAssignableFrom(paramTypes[i]))
 				{
 					return false;
 				}
