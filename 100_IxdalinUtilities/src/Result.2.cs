@@ -22,9 +22,17 @@ namespace Ixdalin.Utilities
         public static async Task<Result<Unit, TException>> FromActionAsync<TException>(Func<Task> fn)
             where TException : Exception
         {
-            // Exceptions thrown by fn are not caught here, so they propagate out of the returned
-            // task instead of becoming a failure result.
-            await fn().ConfigureAwait(false);
+            // Exceptions of type TException thrown by fn become a failure result; other exceptions
+            // propagate out of the returned task.
+            try
+            {
+                await fn().ConfigureAwait(false);
+            }
+            catch (TException ex)
+            {
+                return FromFailure<TException>(ex);
+            }
+
             return Ok<TException>();
         }
 
@@ -155,10 +163,17 @@ namespace Ixdalin.Utilities
         public static async Task<Result<TValue, TException>> FromFuncAsync<TValue, TException>(Func<Task<TValue>> fn)
             where TException : Exception
         {
-            // As with FromActionAsync, an exception from fn propagates instead of being wrapped as
-            // a failure.
-            TValue value = await fn().ConfigureAwait(false);
-            return FromValue<TValue, TException>(value);
+            // As with FromActionAsync, an exception of type TException from fn is wrapped as a
+            // failure.
+            try
+            {
+                TValue value = await fn().ConfigureAwait(false);
+                return FromValue<TValue, TException>(value);
+            }
+            catch (TException ex)
+            {
+                return FromFailure<TValue, TException>(ex);
+            }
         }
 
         public static Task<Result<TValue, Exception>> FromFuncAsync<TValue>(Func<Task<TValue>> fn) => FromFuncAsync<TValue, Exception>(fn);

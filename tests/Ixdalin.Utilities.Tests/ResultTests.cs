@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Ixdalin.Utilities.Tests
@@ -12,6 +13,18 @@ namespace Ixdalin.Utilities.Tests
             Assert.Equal(42, Result.FromFunc(() => 42).OrElseThrow());
 
             var failed = Result.FromFunc<int>(() => throw new IOException("disk"));
+            Assert.False(failed.IsOk);
+            Assert.Equal("disk", failed.Failure.Message);
+        }
+
+        [Fact]
+        public async Task FromFuncAsyncGivesTheCaughtExceptionAsTheFailure()
+        {
+            var failed = await Result.FromFuncAsync<int>(async () =>
+            {
+                await Task.Yield();
+                throw new IOException("disk");
+            });
             Assert.False(failed.IsOk);
             Assert.Equal("disk", failed.Failure.Message);
         }
