@@ -107,12 +107,14 @@ namespace Ixdalin.Utilities
             // subscriptions are made, so a handler fired during subscription skips unsubscribing.
             Action unsubscribeAction = null;
 
+            cancellationToken.ThrowIfCancellationRequested();
+
             // When cancelled raise the event...
             CancellationTokenRegistration cancellationRegistration = cancellationToken.Register(() =>
             {
                 // The cancel action runs on the thread that cancels the token, and before the task
-                // is marked cancelled. If the token is already cancelled, Register runs this at
-                // once, before any subscription or start.
+                // is marked cancelled. A token that is already cancelled is rejected before
+                // registering, so nothing is subscribed or started.
                 cancelAction(obj);
                 // Cancellation does not unsubscribe the handlers; they stay attached to obj until
                 // the success or fail event fires.
