@@ -63,17 +63,18 @@ namespace Ixdalin.Utilities
             }
 
             string[] stringList = output.Split(new[] { StringSeparator }, StringSplitOptions.RemoveEmptyEntries);
-            timeZones = new TimeZoneInfo[stringList.Length / 2];
+            TimeZoneInfo[] result = new TimeZoneInfo[stringList.Length / 2];
 
             // Each time zone is provided on two lines: the display name followed by the
             // time zone id. Thus every second line holds the id of a time zone.
 
-            for (int i = 0; i < timeZones.Length; ++i)
+            for (int i = 0; i < result.Length; ++i)
             {
-                timeZones[i] = TimeZoneInfo.FindSystemTimeZoneById(stringList[i * 2 + 1]);
+                result[i] = TimeZoneInfo.FindSystemTimeZoneById(stringList[i * 2 + 1]);
             }
 
-            return timeZones;
+            timeZones = result;
+            return result;
         }
 
         public static TimeZoneInfo GetCurrentSystemTimeZone()
