@@ -192,6 +192,8 @@ namespace Ixdalin.Utilities
 
             Action unsubscribeAction = null;
 
+            cancellationToken.ThrowIfCancellationRequested();
+
             // When cancelled raise the event...
             CancellationTokenRegistration cancellationRegistration = cancellationToken.Register(() =>
             {
