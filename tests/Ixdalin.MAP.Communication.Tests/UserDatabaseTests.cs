@@ -106,6 +106,21 @@ namespace Ixdalin.MAP.Communication.Tests
         }
 
         [Fact]
+        public void ResetUserDatabase_SendsTheResetBetweenLockAndUnlock()
+        {
+            using (FakePanel panel = new FakePanel((type, data) => new[] { FakePanel.Rpc("OK") }))
+            {
+                UserDBSocket socket = Open(panel);
+
+                ResponseTypes result = socket.ResetUserDatabase("lock-1");
+                socket.Close();
+
+                Assert.Equal(ResponseTypes.Success, result);
+                Assert.Equal(new[] { "LockDatabase();", "ResetUserDatabase();", "UnlockDatabase();" }, panel.Commands());
+            }
+        }
+
+        [Fact]
         public void GetUser_StatusReply_GivesNoUser()
         {
             using (FakePanel panel = new FakePanel((type, data) => new[] { FakePanel.Rpc("RECORD_NOT_FOUND") }))
