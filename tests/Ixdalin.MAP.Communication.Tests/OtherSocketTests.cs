@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Ixdalin.MAP.Communication.Common;
 using Ixdalin.MAP.Communication.Protocol;
 using Xunit;
 
@@ -112,6 +113,18 @@ namespace Ixdalin.MAP.Communication.Tests
 
             Assert.Equal(new byte[] { 1, 2, 0x10, 0x07, 0x00, 0x7B, 0x00, 0x2D }, bytes);
             Assert.Equal("1.2.Point.000123.045", Protocol.Convert.ByteArrayToSiid(bytes));
+        }
+
+        [Fact]
+        public void LsnDiagnosticStatus_BlockAfterAnAutoDetectionStatusIsReadWhole()
+        {
+            byte[] data = { 2, (byte)LsnDiagnosticStructureTypes.AutoDetectionStatus, 0x01, 0x64,
+                            10, (byte)LsnDiagnosticStructureTypes.Value, 0x00, 0x2A, (byte)LsnDiagnosticValueDataTypes.UInt, 0, 0, 0, 0x00, 0x00, 0x01, 0x2C };
+
+            LSNDiagnosticStatusReceivedEventArgs status = new LSNDiagnosticStatusReceivedEventArgs("1.2.Point.000123.045", data);
+
+            Assert.Equal(new[] { LsnDiagnosticStructureTypes.AutoDetectionStatus, LsnDiagnosticStructureTypes.Value }, status.Blocks.Select(b => b.StructureType).ToArray());
+            Assert.Equal(new byte[] { 0x00, 0x00, 0x01, 0x2C }, ((DiagnosticValue)status.Blocks.Last().Structure).Value);
         }
 
         [Fact]
