@@ -175,7 +175,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
             {
                 bool updated = false;
                 bool referencesUpdated = false;
-                using (var db = _autoCadService.Database)
+                var db = _autoCadService.Database;
                 {
                     using (_autoCadService.ActiveDocument.LockDocument())
                     {
