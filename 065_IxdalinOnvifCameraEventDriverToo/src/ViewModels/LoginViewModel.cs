@@ -160,7 +160,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
         private async void Connect(VsgLoginDetail loginDetail)
         {
             // An exception from VerifyLogin is stored on the task instead of rethrown, and it then
-            // surfaces from task.Result.
+            // surfaces from awaiting the task.
             var taskCompletionSource = new TaskCompletionSource<RcpCallResponse>();
             IVsgRcpManager rcpManager = null;
             RcpCallResponse response;
@@ -185,7 +185,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
                 }
             });
 
-            response = await Task.FromResult(task.Result);
+            response = await task;
             }
             catch (Exception ex)
             {
