@@ -40,6 +40,26 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD.Tests
         }
 
         [Fact]
+        public void CreateBlocks_takes_a_product_block_that_its_drawing_defines_but_does_not_insert()
+        {
+            var drawing = Path.Combine(Path.GetTempPath(), $"product-{Guid.NewGuid():N}.dwg");
+            File.WriteAllLines(drawing, new[] { "BLOCK\tblock 2" });
+            var document = Core.Application.DocumentManager.Add("CreateBlocksUninserted.dwg");
+            document.Editor.Input.Enqueue(string.Empty);
+            document.Editor.Input.Enqueue(string.Empty);
+            var log = new RecordingLog();
+            var autoCad = new AutoCadService(log);
+
+            new LibraryService(log, new OneProductGateway { DrawingUrl = new Uri(drawing) }, autoCad, new LayerService(autoCad)).CreateBlocks();
+
+            Assert.Empty(log.Errors);
+            var saved = Path.GetTempFileName();
+            document.Database.SaveAs(saved);
+            Assert.Contains("BLOCK\tSmoke Detector - FAP-1", File.ReadAllLines(saved));
+            Core.Application.DocumentManager.CloseDocument(document);
+        }
+
+        [Fact]
         public void A_missing_library_drawing_is_reported_as_a_file_not_found_cad_error()
         {
             var log = new RecordingLog();
