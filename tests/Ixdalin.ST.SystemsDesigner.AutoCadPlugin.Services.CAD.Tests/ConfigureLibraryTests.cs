@@ -43,6 +43,23 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD.Tests
         }
 
         [Fact]
+        public void Relinking_a_block_whose_product_is_no_longer_offered_replaces_its_old_attributes()
+        {
+            var (library, document, block) = OpenDrawing("BLOCK\tDet", "ATTDEF\tSSD_ID\t3", "ATTDEF\tSSD_DESCRIPTION1\tHeat",
+                "INSERT\tDet\t0\t0", "ATTRIB\tSSD_ID\t3", "ATTRIB\tSSD_DESCRIPTION1\tHeat");
+
+            Assert.True(library.EnrichBlockWithSsdAttributes(block, new BlockModel { ProductId = 7 }, true));
+
+            var saved = Path.GetTempFileName();
+            document.Database.SaveAs(saved);
+            var lines = File.ReadAllLines(saved);
+            Assert.Contains("ATTRIB\tSSD_ID\t7", lines);
+            Assert.DoesNotContain("ATTDEF\tSSD_DESCRIPTION1\tHeat", lines);
+            Assert.DoesNotContain("ATTRIB\tSSD_DESCRIPTION1\tHeat", lines);
+            Core.Application.DocumentManager.CloseDocument(document);
+        }
+
+        [Fact]
         public void A_block_on_a_locked_layer_is_reported_as_a_locked_layer_cad_error_and_left_unchanged()
         {
             var (library, document, block) = OpenDrawing("LAYER\t0\t1", "BLOCK\tDet", "INSERT\tDet\t0\t0");
