@@ -278,15 +278,14 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     // Temp cards are removed outright while the visit itself is only flagged as
                     // deleted.
                     dbContext.TempCards.RemoveRange(visit.TempCards);
-                    // Cards are released and the visitor's active visit cleared only when at least
-                    // one card is still active. Otherwise ActiveVisitID is left as it is.
+                    // Cards are released only when at least one card is still active. The query
+                    // leaves out the visitor's active visit, so ActiveVisitID is left as it is.
                     if (visit.VisitCards.Any(vv => vv.IsActive))
                     {
                         foreach (var visitCards in visit.VisitCards)
                         {
                             visitCards.IsActive = false;
                         }
-                        visit.Visitor.ActiveVisitID = null;
                     }
                 }
                 // Nothing is saved when no visit matched, so an empty or stale id list still
