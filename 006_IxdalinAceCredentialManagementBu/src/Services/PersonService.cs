@@ -354,17 +354,19 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
                 if (numbers == null || !numbers.Any())
                     return ResultModel<List<string>>.SuccessModelResult(new List<string>());
 
-                // Each code is wrapped in seven zeros so that the database-side Contains matches a
-                // stored CODEDATA inside the joined string; for codes "12" and "345" the string is
+                // Each code (and each non-empty second code) is wrapped in seven zeros so that the
+                // database-side Contains matches a stored CODEDATA or CODEDATA2 inside the joined
+                // string; for codes "12" and "345" the string is
                 // "0000000120000000345" plus seven trailing zeros. This is only a coarse
                 // pre-filter, and the exact match happens in memory below.
-                String search_Card_CodeData_With_Zero = "0000000" + string.Join("0000000", numbers.Select(n => n.CodeData)) + "0000000";
+                String search_Card_CodeData_With_Zero = "0000000" + string.Join("0000000", numbers.Select(n => n.CodeData).Concat(numbers.Select(n => n.CodeData2).Where(c => !string.IsNullOrEmpty(c)))) + "0000000";
 
                 var persons = await dbContext.Persons.Include(c => c.PersonCards)
                     .ThenInclude(cc => cc.Card)
                     .Where(v => !v.IsDelete
                          && v.PersonID != skipPersonId
-                         && v.PersonCards.Any(vc => search_Card_CodeData_With_Zero.Contains(vc.Card.CODEDATA)))
+                         && v.PersonCards.Any(vc => search_Card_CodeData_With_Zero.Contains(vc.Card.CODEDATA) ||
+                             (vc.Card.CODEDATA2 != null && vc.Card.CODEDATA2 != "" && search_Card_CodeData_With_Zero.Contains(vc.Card.CODEDATA2))))
                     .ToListAsync();
 
                 foreach (var person in persons)
