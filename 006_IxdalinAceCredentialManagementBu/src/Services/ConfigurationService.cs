@@ -477,9 +477,13 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
                 await SaveConfigurationFields(group, data.ConfigurationSystems, data.IsPreviewMode, personID);
                 await SaveConfigurationTexts(group, data.ConfigurationSystemTexts, data.IsPreviewMode, personID);
                 // Preview mode records which role to preview as, always Operator, and which
-                // section to return to. Every call adds another pair of these rows.
+                // section to return to. Every call replaces the person's pair of these rows.
                 if (data.IsPreviewMode)
                 {
+                    dbContext.PreviewConfigurationSystems.RemoveRange(await dbContext.PreviewConfigurationSystems.Where(f => f.PersonID == personID
+                                                                                                                          && f.Group == "general"
+                                                                                                                          && (f.Key == "PreviewChosenRole" || f.Key == "PreviewRedirectSection"))
+                                                                                                                 .ToListAsync());
                     dbContext.PreviewConfigurationSystems.Add(new PreviewConfigurationSystem()
                     {
                         Group = "general",
