@@ -79,7 +79,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 // written back in one go.
                 using (StreamWriter writer = new StreamWriter(wordDoc.MainDocumentPart.GetStream(FileMode.Create)))
                 {
-                    textPlaceholders?.ForEach(item => docText = docText.Replace(item.Template, item.Value));
+                    textPlaceholders?.ForEach(item => docText = docText.Replace(item.Template, item.Value, StringComparison.CurrentCultureIgnoreCase));
                     writer.Write(docText);
                 }
 
