@@ -204,8 +204,9 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
             }
 
             // Rows in the "general" group are always included next to the requested group. When
-            // group is "", as it is for an unknown or null role, only "general" rows remain.
-            var settings = defaultSettings.Where(g => g.Group == group || g.Group == "general").Select(s => new ConfigurationSystemEdit()
+            // group is "", as it is for an unknown or null role, only "general" rows remain. When
+            // a key appears in both, the requested group's row wins.
+            var settings = defaultSettings.Where(g => g.Group == group || g.Group == "general").OrderBy(g => g.Group == group ? 0 : 1).GroupBy(g => g.Key).Select(g => g.First()).Select(s => new ConfigurationSystemEdit()
             {
                 Key = s.Key,
                 Value = s.Value,
