@@ -116,6 +116,17 @@ public class VisitServiceTests : IDisposable
     }
 
     [Fact]
+    public async Task DashboardCountsTodaysDepartureAsCheckedOut()
+    {
+        var visitId = await db.CreateVisitAsync("Gone", Today, Today.AddHours(8), "00000000000000V6");
+        await db.NewVisitService().AssignmentCardsAsync(visitId, "00000000000000V6", new List<CardInfo> { new() { ACECardID = "0000000000000C06", Number = "6", CODEDATA = "6" } }, "user-1");
+        await db.NewVisitService().DeassignmentCardsAsync(new List<VisitCard> { new("6", "6", null, CardTypeEnum.PlasticCard) }, null, "user-1");
+
+        var summary = (await db.NewVisitService().DashboardAsync(10)).Model;
+        Assert.Equal((1, 1, 100), (summary.CheckOutVisitorsFact, summary.CheckOutVisitorsPlan, summary.CheckOutVisitorsPercent));
+    }
+
+    [Fact]
     public async Task OverdueCardsAreReported()
     {
         var overdueId = await db.CreateVisitAsync("Late", Today.AddDays(-1), DateTimeOffset.Now.AddHours(-1), "00000000000000V2");
