@@ -125,15 +125,23 @@ namespace Ixdalin.SelfCalibration
       double v2;
       GetEigenvalues(out v1, out v2);
 
-      // Eigenvector components for v1 and v2, normalised to unit length. These divide by varY and
-      // by (v - varX), so a diagonal matrix gives NaN here.
-      double y1 = (v1 - cov) / varY;
-      double x = cov * y1 / (v1 - varX);
+      // Eigenvector components for v1 and v2, normalised to unit length. (cov, v1 - varX) solves
+      // (varX - v1)x + cov*y = 0; when it is zero (a diagonal matrix) (v1 - varY, cov) does. The
+      // second eigenvector of the symmetric matrix is perpendicular to the first.
+      double x = cov;
+      double y1 = v1 - varX;
+      if (x == 0 && y1 == 0)
+      {
+        x = v1 - varY;
+        y1 = cov;
+      }
+      if (x == 0 && y1 == 0)
+        x = 1; // a multiple of the identity: any direction is an eigenvector
       double mag = Math.Sqrt(x * x + y1 * y1);
       x /= mag;
       y1 /= mag;
-      double y2 = (v2 - cov) / varY;
-      double x3 = cov * y2 / (v2 - varX);
+      double y2 = x;
+      double x3 = -y1;
       mag = Math.Sqrt(x3 * x3 + y2 * y2);
       x3 /= mag;
       y2 /= mag;
