@@ -164,5 +164,27 @@ namespace Ixdalin.SelfCalibration.Tests
                 Assert.Equal(2, clusters.Count);
             }
         }
+
+        [Fact]
+        public void MahalanobisToolDrawsTheEllipseOfAHorizontalCluster()
+        {
+            using (MahalanobisCluster form = new MahalanobisCluster())
+            using (Bitmap shot = new Bitmap(500, 500))
+            {
+                form.Show();
+                MethodInfo click = typeof(MahalanobisCluster).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                foreach (int x in new[] { 100, 120, 140 })
+                {
+                    click.Invoke(form, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, 200, 0) });
+                }
+                form.DrawToBitmap(shot, new Rectangle(0, 0, 500, 500));
+
+                // Zero covariance: the cluster's ellipse shrinks to a segment along its row.
+                int drawn = 0;
+                for (int x = 0; x < 500; x++)
+                    if (shot.GetPixel(x, 200).ToArgb() == Color.LightGray.ToArgb()) drawn++;
+                Assert.True(drawn > 50);
+            }
+        }
     }
 }
