@@ -98,7 +98,8 @@ namespace Ixdalin.Ace.CredentialManagement.Data
                 {
                     foreach (var item in this.ChangeTracker.Entries())
                     {
-                        if (!(item.Entity is PreviewConfigurationSystem) && !(item.Entity is PreviewConfigurationSystemText))
+                        if (item.State != EntityState.Unchanged && item.State != EntityState.Detached
+                            && !(item.Entity is PreviewConfigurationSystem) && !(item.Entity is PreviewConfigurationSystemText))
                             res = true;
                     }
                     return res;
