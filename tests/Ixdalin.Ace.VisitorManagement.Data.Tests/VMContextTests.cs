@@ -80,4 +80,23 @@ public class VMContextTests : IDisposable
         Assert.False(await check.Visitors.AnyAsync());
         Assert.Equal("V", (await check.PreviewConfigurationSystems.SingleAsync()).Value);
     }
+
+    [Fact]
+    public async Task PreviewModeSavesPreviewConfiguration_NextToLoadedSettings()
+    {
+        httpContextAccessor.HttpContext = new DefaultHttpContext
+        {
+            User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim("IsActivePreviewMode", "1") }, "test"))
+        };
+        using (var db = NewContext())
+        {
+            // as ConfigurationService does: the current settings are loaded (tracked) before the preview rows are added
+            var setting = await db.ConfigurationSystems.FirstAsync();
+            db.PreviewConfigurationSystems.Add(new PreviewConfigurationSystem { Group = setting.Group, Key = setting.Key, PersonID = "P", Value = "V" });
+            await db.SaveChangesAsync();
+        }
+        httpContextAccessor.HttpContext = null;
+        using var check = NewContext();
+        Assert.Equal("V", (await check.PreviewConfigurationSystems.SingleAsync()).Value);
+    }
 }
