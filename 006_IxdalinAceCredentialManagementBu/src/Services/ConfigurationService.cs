@@ -204,8 +204,9 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
             }
 
             // Rows in the "general" group are always included next to the requested group. When
-            // group is "", as it is for an unknown or null role, only "general" rows remain.
-            var settings = defaultSettings.Where(g => g.Group == group || g.Group == "general").Select(s => new ConfigurationSystemEdit()
+            // group is "", as it is for an unknown or null role, only "general" rows remain. When
+            // a key appears in both, the requested group's row wins.
+            var settings = defaultSettings.Where(g => g.Group == group || g.Group == "general").OrderBy(g => g.Group == group ? 0 : 1).GroupBy(g => g.Key).Select(g => g.First()).Select(s => new ConfigurationSystemEdit()
             {
                 Key = s.Key,
                 Value = s.Value,
@@ -477,9 +478,13 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
                 await SaveConfigurationFields(group, data.ConfigurationSystems, data.IsPreviewMode, personID);
                 await SaveConfigurationTexts(group, data.ConfigurationSystemTexts, data.IsPreviewMode, personID);
                 // Preview mode records which role to preview as, always Operator, and which
-                // section to return to. Every call adds another pair of these rows.
+                // section to return to. Every call replaces the person's pair of these rows.
                 if (data.IsPreviewMode)
                 {
+                    dbContext.PreviewConfigurationSystems.RemoveRange(await dbContext.PreviewConfigurationSystems.Where(f => f.PersonID == personID
+                                                                                                                          && f.Group == "general"
+                                                                                                                          && (f.Key == "PreviewChosenRole" || f.Key == "PreviewRedirectSection"))
+                                                                                                                 .ToListAsync());
                     dbContext.PreviewConfigurationSystems.Add(new PreviewConfigurationSystem()
                     {
                         Group = "general",
