@@ -76,7 +76,7 @@ namespace Ixdalin.Frontend.Framework.Wpf
             }
         }
 
-        private static DependencyObject GetParent(DependencyObject child)
+        internal static DependencyObject GetParent(DependencyObject child)
         {
             if (child == null)
             {

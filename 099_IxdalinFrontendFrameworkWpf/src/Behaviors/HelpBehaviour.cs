@@ -139,7 +139,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
             while (element != null && string.IsNullOrWhiteSpace(GetHelpId(element)))
             {
                 // The visual parent, else the logical one, as a routed event travels.
-                element = (element is ContentElement ? null : VisualTreeHelper.GetParent(element)) ?? LogicalTreeHelper.GetParent(element);
+                element = UiUtils.GetParent(element);
             }
 
             return element;

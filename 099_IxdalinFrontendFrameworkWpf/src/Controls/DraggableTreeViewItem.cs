@@ -3,7 +3,6 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
-    using System.Windows.Media;
 
     public class DraggableTreeViewItem : TreeViewItem
     {
@@ -26,12 +25,8 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
 
         private bool IsFromThisItem(DependencyObject source)
         {
-            while (source != null && !(source is TreeViewItem))
-            {
-                source = source is Visual ? VisualTreeHelper.GetParent(source) : LogicalTreeHelper.GetParent(source);
-            }
-
-            return source == null || source == this;
+            var item = source as TreeViewItem ?? source?.FindParent<TreeViewItem>();
+            return item == null || item == this;
         }
 
         protected override DependencyObject GetContainerForItemOverride()
