@@ -11,7 +11,7 @@ namespace Ixdalin.Utilities.Tests
         [Fact]
         public void ValuesWrittenThroughTheFacadeAreReadBackAndMissingOnesGiveTheDefault()
         {
-            var path = @"Software\IxdalinUtilitiesTests\" + Guid.NewGuid().ToString("N");
+            var path = @"Software\IxdalinUtilitiesTests-" + Guid.NewGuid().ToString("N");
             // The root stays open: it is the process-wide CurrentUser key.
             var root = new RegistryKeyFacade(Registry.CurrentUser);
             using (var key = root.CreateSubKey(path))
@@ -32,13 +32,13 @@ namespace Ixdalin.Utilities.Tests
 
             Assert.Equal(6792, IxdalinRegistry.GetValue(Registry.CurrentUser, path, "Port", 1));
             Assert.Equal(1, IxdalinRegistry.GetValue(Registry.CurrentUser, path, "NoSuchValue", 1));
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\IxdalinUtilitiesTests");
+            Registry.CurrentUser.DeleteSubKeyTree(path);
         }
 
         [Fact]
         public void NumbersWrittenThroughTheFacadeAreReadBack()
         {
-            var path = @"Software\IxdalinUtilitiesNumberTests\" + Guid.NewGuid().ToString("N");
+            var path = @"Software\IxdalinUtilitiesNumberTests-" + Guid.NewGuid().ToString("N");
             using (var key = new RegistryKeyFacade(Registry.CurrentUser).CreateSubKey(path))
             {
                 key.SetValue("Retries", 3);
@@ -47,7 +47,7 @@ namespace Ixdalin.Utilities.Tests
                 Assert.Equal(30000u, key.GetValue<uint>("Timeout"));
             }
 
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\IxdalinUtilitiesNumberTests");
+            Registry.CurrentUser.DeleteSubKeyTree(path);
         }
     }
 }
