@@ -88,18 +88,18 @@ namespace Ixdalin.Utilities.Pipes
             var cmdLineArguments = new CmdLineArguments(environmentCommandLineArgs);
             pipeClientWriter = null;
             pipeClientreader = null;
-            if (cmdLineArguments.Options.TryGetValue(PipeDefinitions.ClientToServerPipeIdTag, out var value))
+            if (cmdLineArguments.Options.TryGetValue(PipeDefinitions.ClientToServerPipeIdTag, out var clientToServerPipeId))
             {
-                pipeClientWriter = CreateClinetWriter(value);
+                pipeClientWriter = CreateClinetWriter(clientToServerPipeId);
             }
             else
             {
                 return false;
             }
 
-            if (cmdLineArguments.Options.TryGetValue(PipeDefinitions.ServerToClientPipeIdTag, out var value2))
+            if (cmdLineArguments.Options.TryGetValue(PipeDefinitions.ServerToClientPipeIdTag, out var serverToClientPipeId))
             {
-                pipeClientreader = CreateClientReader(value2);
+                pipeClientreader = CreateClientReader(serverToClientPipeId);
             }
             else
             {
