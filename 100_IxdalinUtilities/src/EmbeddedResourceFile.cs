@@ -34,9 +34,9 @@ namespace Ixdalin.Utilities
         public EmbeddedResourceFile(Assembly assembly, string resourceFullName)
         {
             // The name must match a manifest resource exactly, including case.
-            if (!new List<string>((IEnumerable<string>)assembly.GetManifestResourceNames()).Contains(resourceFullName))
+            if (!new List<string>(assembly.GetManifestResourceNames()).Contains(resourceFullName))
             {
-                throw new System.ArgumentException(string.Format("Resource \"{0}\" was not found in assembly \"{1}\".", (object)resourceFullName, (object)assembly));
+                throw new System.ArgumentException(string.Format("Resource \"{0}\" was not found in assembly \"{1}\".", resourceFullName, assembly));
             }
             // GetTempFileName already creates an empty file, so it is opened rather than created.
             this.fileName = Path.GetTempFileName();
