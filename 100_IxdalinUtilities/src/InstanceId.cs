@@ -163,8 +163,7 @@ namespace Ixdalin.Utilities
 
 			var objectId = Guid.Parse(xElement.Attribute("objectId").Value);
 			var serviceId = Guid.Parse(xElement.Attribute("serverId").Value);
-			var result = new InstanceId(objectId, serviceId);
-			return result;
+			return new InstanceId(objectId, serviceId);
 		}
 	}
 }

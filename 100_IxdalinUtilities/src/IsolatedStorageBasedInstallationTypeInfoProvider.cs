@@ -35,8 +35,7 @@ namespace Ixdalin.Utilities {
                 if (store.FileExists(InstallationTypeStorageValueName)) {
                     using (var stream = new IsolatedStorageFileStream(InstallationTypeStorageValueName, FileMode.Open, store)) {
                         using (var streamReader = new StreamReader(stream)) {
-                            var installationType = streamReader.ReadLine();
-                            return installationType;
+                            return streamReader.ReadLine();
                         }
                     }
                 }

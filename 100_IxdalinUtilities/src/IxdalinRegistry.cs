@@ -38,8 +38,7 @@ namespace Ixdalin.Utilities
             {
                 if (key != null)
                 {
-                    int retVal = (int)key.GetValue(entryName, defaultValue);
-                    return retVal;
+                    return (int)key.GetValue(entryName, defaultValue);
                 }
             }
 

@@ -50,8 +50,7 @@ namespace Ixdalin.Utilities
             bool throwOnError = true;
             bool ignoreCase = false;
             // throwOnError is true, so an unknown type throws instead of returning null.
-            var retType = Type.GetType(typeName, ignoreCase: ignoreCase, throwOnError: throwOnError);
-            return retType;
+            return Type.GetType(typeName, ignoreCase: ignoreCase, throwOnError: throwOnError);
         }
 
         public static T CreateObject<T>(Type type, object? creationContext)

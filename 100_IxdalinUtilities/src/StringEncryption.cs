@@ -19,8 +19,7 @@ namespace Ixdalin.Utilities
                 throw new ArgumentException("The stringToEncrypt is null or empty.", "stringToEncrypt");
             }
 
-            string encryptedString = EncryptImp(stringToEncrypt, entropyInitValue, DataProtectionScope.CurrentUser);
-            return encryptedString;
+            return EncryptImp(stringToEncrypt, entropyInitValue, DataProtectionScope.CurrentUser);
         }
 
         public static string Decrypt(string encryptedString, Guid entropyInitValue)
@@ -32,8 +31,7 @@ namespace Ixdalin.Utilities
                 throw new ArgumentException("The encryptedString is null or empty.", "encryptedString");
             }
 
-            string decryptedString = DecryptImp(encryptedString, entropyInitValue, DataProtectionScope.CurrentUser);
-            return decryptedString;
+            return DecryptImp(encryptedString, entropyInitValue, DataProtectionScope.CurrentUser);
         }
 
         public static string Encrypt(string stringToEncrypt, Guid entropyInitValue, DataProtectionScope dataProtectionScope)
@@ -43,8 +41,7 @@ namespace Ixdalin.Utilities
                 throw new ArgumentException("The stringToEncrypt is null or empty.", "stringToEncrypt");
             }
 
-            string encryptedString = EncryptImp(stringToEncrypt, entropyInitValue, dataProtectionScope);
-            return encryptedString;
+            return EncryptImp(stringToEncrypt, entropyInitValue, dataProtectionScope);
         }
 
         public static string Decrypt(string encryptedString, Guid entropyInitValue, DataProtectionScope dataProtectionScope)
@@ -54,8 +51,7 @@ namespace Ixdalin.Utilities
                 throw new ArgumentException("The encryptedString is null or empty.", "encryptedString");
             }
 
-            string decryptedString = DecryptImp(encryptedString, entropyInitValue, dataProtectionScope);
-            return decryptedString;
+            return DecryptImp(encryptedString, entropyInitValue, dataProtectionScope);
         }
 
         /// <summary>
@@ -67,8 +63,7 @@ namespace Ixdalin.Utilities
             var tempEntroy = entropyInitValue.ToByteArray();
 
             var mySHA1 = new SHA1CryptoServiceProvider();
-            byte[] entropy = mySHA1.ComputeHash(tempEntroy);
-            return entropy;
+            return mySHA1.ComputeHash(tempEntroy);
         }
 
         private static string EncryptImp(string stringToEncrypt, Guid entropyInitValue, DataProtectionScope dataProtectionScope)
@@ -76,8 +71,7 @@ namespace Ixdalin.Utilities
             // UTF-8 here must match the UTF-8 decoding in DecryptImp.
             var stringToEncryptBytes = Encoding.UTF8.GetBytes(stringToEncrypt);
             var encryptedBytes = ProtectedData.Protect(stringToEncryptBytes, GetEntropy(entropyInitValue), dataProtectionScope);
-            var encryptedString = Convert.ToBase64String(encryptedBytes);
-            return encryptedString;
+            return Convert.ToBase64String(encryptedBytes);
         }
 
         private static string DecryptImp(string encryptedString, Guid entropyInitValue, DataProtectionScope dataProtectionScope)
@@ -86,8 +80,7 @@ namespace Ixdalin.Utilities
             // CryptographicException for a wrong user, scope or entropy.
             var encryptedBytes = Convert.FromBase64String(encryptedString);
             var decryptedBytes = ProtectedData.Unprotect(encryptedBytes, GetEntropy(entropyInitValue), dataProtectionScope);
-            var decryptedString = Encoding.UTF8.GetString(decryptedBytes);
-            return decryptedString;
+            return Encoding.UTF8.GetString(decryptedBytes);
         }
     }
 }
