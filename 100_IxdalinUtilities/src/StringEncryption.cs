@@ -60,10 +60,10 @@ namespace Ixdalin.Utilities
         /// </summary>
         private static byte[] GetEntropy(Guid entropyInitValue)
         {
-            var tempEntroy = entropyInitValue.ToByteArray();
+            var guidBytes = entropyInitValue.ToByteArray();
 
             var mySHA1 = new SHA1CryptoServiceProvider();
-            return mySHA1.ComputeHash(tempEntroy);
+            return mySHA1.ComputeHash(guidBytes);
         }
 
         private static string EncryptImp(string stringToEncrypt, Guid entropyInitValue, DataProtectionScope dataProtectionScope)
