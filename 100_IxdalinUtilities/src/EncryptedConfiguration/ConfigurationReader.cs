@@ -15,7 +15,7 @@ namespace Ixdalin.Utilities.EncryptedConfiguration
         public ReadResult Read(string path, out TConfiguration configuration)
         {
             var configurationState = ConfigurationState.Ok;
-            var list = new List<string>();
+            var errors = new List<string>();
             var warnings = new List<string>();
             configuration = default(TConfiguration);
             // A missing file is reported only through the state, not as an error. The
@@ -28,8 +28,8 @@ namespace Ixdalin.Utilities.EncryptedConfiguration
             {
                 try
                 {
-                    DataContainerEncryption.GetXmlDataFromFile(path, out var text);
-                    using (var memoryStream = new MemoryStream(Encoding.UTF8.GetBytes(text)))
+                    DataContainerEncryption.GetXmlDataFromFile(path, out var xmlData);
+                    using (var memoryStream = new MemoryStream(Encoding.UTF8.GetBytes(xmlData)))
                     {
                         var xmlSerializer = new XmlSerializer(typeof(TConfiguration));
                         configuration = (TConfiguration)xmlSerializer.Deserialize(memoryStream);
@@ -40,14 +40,14 @@ namespace Ixdalin.Utilities.EncryptedConfiguration
                     // Any failure, whether decrypting or parsing, gives Corrupted with the message
                     // in Errors. Warnings stays empty here.
                     configurationState = ConfigurationState.Corrupted;
-                    list.Add(ex.Message);
+                    errors.Add(ex.Message);
                 }
             }
 
             return new ReadResult
             {
                 ConfigurationState = configurationState,
-                Errors = list,
+                Errors = errors,
                 Warnings = warnings
             };
         }
