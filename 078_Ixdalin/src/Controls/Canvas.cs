@@ -247,7 +247,7 @@ namespace Ixdalin.Controls
                 float x = 0;
                 float y = 0;
 
-                int border = (int)(border_ / 2);
+                int border = border_ / 2;
                 g.FillRectangle(Brushes.WhiteSmoke, x - border, y - border,
                 (float)(currentImgWidth_ + 2 * border), (float)(currentImgHeight_ + 2 * border));
 

@@ -60,8 +60,8 @@ namespace Ixdalin.SelfCalibration
 
     public void Init(double x, double y, double varx, double vary, double cov)
     {
-      mx_ = (double)x;
-      my_ = (double)y;
+      mx_ = x;
+      my_ = y;
       varX_ = varx;
       varY_ = vary;
       cov_ = cov;
