@@ -50,8 +50,7 @@ namespace Ixdalin.SelfCalibration
       double dx, dy;
       dx = x_ - other.x_;
       dy = y_ - other.y_;
-      double result = dx * dx + dy * dy;
-      return result;
+      return dx * dx + dy * dy;
     }
 
     public double Distance(PointD other)
