@@ -131,7 +131,7 @@ namespace Ixdalin.SelfCalibration.Controls
             }
         }
 
-        private void OnChangePage(int idx, string p)
+        private void OnChangePage(int idx, string page)
         {
             if(provider_!=null)
             {
