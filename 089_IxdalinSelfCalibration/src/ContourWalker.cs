@@ -109,7 +109,7 @@ namespace Ixdalin.SelfCalibration {
     }
 
     internal int ToWindowY(int index) {
-      return (int)(index / stride_) - window_.Y;
+      return index / stride_ - window_.Y;
     }
     #endregion
 
@@ -223,7 +223,7 @@ namespace Ixdalin.SelfCalibration {
         // walk then steps back. Non-matching pixels are reset to unvisited so another path can
         // reach them.
         if (nextNeighbor_[nextInline] == 9 || !pxlEqual) {
-          if (mask != null) mask[ToWindowX(nextInline), ToWindowY(nextInline)] = (uint)(pxlEqual ? label : 0);
+          if (mask != null) mask[ToWindowX(nextInline), ToWindowY(nextInline)] = pxlEqual ? label : 0;
 
           neighbor = predecessor_[nextInline];
 

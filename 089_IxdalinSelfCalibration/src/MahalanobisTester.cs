@@ -163,7 +163,7 @@ namespace Ixdalin.SelfCalibration {
         varY_ *= scale;
 
         double xpy = varX_ + varY_;
-        double lm = Math.Sqrt((double)xpy * (double)xpy / 4 + (double)cov_ * (double)cov_ - (double)varX_ * (double)varY_);
+        double lm = Math.Sqrt(xpy * xpy / 4 + cov_ * cov_ - varX_ * varY_);
 
         double l0 = 0.5 * xpy + lm;
         double l1 = 0.5 * xpy - lm;
