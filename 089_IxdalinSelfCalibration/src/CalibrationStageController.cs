@@ -1250,8 +1250,7 @@ namespace Ixdalin.SelfCalibration
                 {
                     CovarianceMatrix c = new CovarianceMatrix();
                     c.Init(covar_.MedianX, covar_.MedianY, covar_.VarianceX, covar_.VarianceY, covar_.Covar);
-                    VanishingPointFinder.VanishingPoint vp = new VanishingPointFinder.VanishingPoint(c, inliers_, infinity_);
-                    return vp;
+                    return new VanishingPointFinder.VanishingPoint(c, inliers_, infinity_);
                 }
             }
 
@@ -1282,8 +1281,7 @@ namespace Ixdalin.SelfCalibration
 
                 public Ixdalin.SelfCalibration.Line ToLine()
                 {
-                    Ixdalin.SelfCalibration.Line l = new Ixdalin.SelfCalibration.Line(start_, end_);
-                    return l;
+                    return new Ixdalin.SelfCalibration.Line(start_, end_);
                 }
             }
 

@@ -617,8 +617,7 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
 
             public object Clone()
             {
-                VanishingPoint vp = new VanishingPoint(this.covariance_, this.nInliers_, this.isInfinite_);
-                return vp;
+                return new VanishingPoint(this.covariance_, this.nInliers_, this.isInfinite_);
             }
 
             #endregion
