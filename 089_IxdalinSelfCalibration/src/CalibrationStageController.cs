@@ -366,12 +366,12 @@ namespace Ixdalin.SelfCalibration
                 // referenceHeight_ 0.4 and scaleFactor_ 1 the result is 5.
                 if (R_ != null && K_ != null)
                 {
-                    double v = CalibrationUtil.GetCameraHeight(K_, R_);
-                    v -= this.calibVis_.GroundLevel;
-                    v -= this.calibVis_.ManualGroundPlaneOffset;
-                    v /= referenceHeight_;
-                    v *= scaleFactor_;
-                    return (float)v;
+                    double height = CalibrationUtil.GetCameraHeight(K_, R_);
+                    height -= this.calibVis_.GroundLevel;
+                    height -= this.calibVis_.ManualGroundPlaneOffset;
+                    height /= referenceHeight_;
+                    height *= scaleFactor_;
+                    return (float)height;
                 }
                 return 0;
             }
@@ -725,10 +725,10 @@ namespace Ixdalin.SelfCalibration
             // itself, including a negative one.
             if (i == 0)
             {
-                int o = calibration_.OrientationReferenceAxis;
-                o = o == ImageProcessing.Calibration.YAxis ? ImageProcessing.Calibration.ZAxis : ImageProcessing.Calibration.YAxis;
-                calibration_.OrientationReferenceAxis = o;
-                i = o;
+                int axis = calibration_.OrientationReferenceAxis;
+                axis = axis == ImageProcessing.Calibration.YAxis ? ImageProcessing.Calibration.ZAxis : ImageProcessing.Calibration.YAxis;
+                calibration_.OrientationReferenceAxis = axis;
+                i = axis;
             }
             else
             {
@@ -820,9 +820,9 @@ namespace Ixdalin.SelfCalibration
             }
         }
 
-        public void SetIgnoreLensCenter(bool p)
+        public void SetIgnoreLensCenter(bool ignore)
         {
-            calibration_.IgnoreLensCenter = p;           
+            calibration_.IgnoreLensCenter = ignore;           
         }
 
         public void SetLineSensitivity(float value)

@@ -136,7 +136,7 @@ namespace Ixdalin.SelfCalibration {
       uint graylevel = 1;
       uint[,] mask = null;
       int[] idxBuf = new int[3 * dimension_];
-      int num = 0;
+      int writePos = 0;
       ClearBuffers(true);
       for (int i = 0; i < dimension_; i++) {
         byte curPixel = pixels_[i];
@@ -158,10 +158,10 @@ namespace Ixdalin.SelfCalibration {
             minTraceColor_ = (byte)(curPixel > threshold ? curPixel - threshold : 0);
             maxTraceColor_ = (byte)(curPixel < 255 - threshold ? curPixel + threshold : 255);
           }
-          idxBuf[num++] = -(int)graylevel;
-          int num2 = Trace(i, graylevel, ref mask, num + 1, ref idxBuf);
-          idxBuf[num] = num2;
-          num += num2 + 1;
+          idxBuf[writePos++] = -(int)graylevel;
+          int numPixels = Trace(i, graylevel, ref mask, writePos + 1, ref idxBuf);
+          idxBuf[writePos] = numPixels;
+          writePos += numPixels + 1;
           graylevel++;
         }
       }
