@@ -73,7 +73,7 @@ namespace Ixdalin.Utilities.WindowsForms.Controls
                 IntPtr hdc = this.Handle;
                 IntPtr hRgn = IntPtr.Zero;
 
-                IntPtr dc = GetDCEx(hdc, hRgn, (Int32)(0x00000400 | 0x00000002 | 0x00000001));
+                IntPtr dc = GetDCEx(hdc, hRgn, 0x00000400 | 0x00000002 | 0x00000001);
                 using (Graphics g = Graphics.FromHdc(dc))
                 {
 
