@@ -70,10 +70,10 @@ namespace Ixdalin.Utilities.WindowsForms.Controls
             // The designer sets FixedSingle, so the border is drawn by default.
             if (this.BorderStyle == BorderStyle.FixedSingle)
             {
-                IntPtr hdc = this.Handle;
+                IntPtr hWnd = this.Handle;
                 IntPtr hRgn = IntPtr.Zero;
 
-                IntPtr dc = GetDCEx(hdc, hRgn, 0x00000400 | 0x00000002 | 0x00000001);
+                IntPtr dc = GetDCEx(hWnd, hRgn, 0x00000400 | 0x00000002 | 0x00000001);
                 using (Graphics g = Graphics.FromHdc(dc))
                 {
 
@@ -85,7 +85,7 @@ namespace Ixdalin.Utilities.WindowsForms.Controls
                     g.DrawRectangle(p, rec);
 
                 }
-                ReleaseDC(hdc, dc);
+                ReleaseDC(hWnd, dc);
             }
         }
         #endregion
