@@ -112,7 +112,7 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
             get { return hardconstraintSkew_; }
             set { hardconstraintSkew_ = value; }
         }
-        private int orientationUpAxis_ = 1;
+        private int orientationUpAxis_ = YAxis;
         public int OrientationReferenceAxis
         {
             get { return orientationUpAxis_; }
