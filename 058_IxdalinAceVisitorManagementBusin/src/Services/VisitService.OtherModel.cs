@@ -1,8 +1,8 @@
-// Not built (058 csproj <Compile Remove>): the first commit's methods of VisitService.cs and VisitService.5.cs that are
+// Not built (058 csproj <Compile Remove>): the first commit's methods of VisitService.cs and VisitService.CardReassignmentAndLookups.cs that are
 // written against another visit model (Visit.PersonalData*, TemplateVehicle, DetailsView, VisitorDetailsViews,
 // VisitReferences, VisitEdit.Visitor/PlannedStart, DuplicateVisit.Id/Status, DashboardSummary.Total*, StatusInOut,
 // VisitStatus, AceCreateVisitor ...), line for line, with the using lines of both files. The built VisitService has
-// stored-model methods of the same names in its other parts (.14, .16, .15, .10, .11, .17) and GetVisitorsAsync rewritten
+// stored-model methods of the same names in its other parts (.GetById, .GetVisitor, .NextVisit, .Duplicates, .Dashboard, .SyncFromAce) and GetVisitorsAsync rewritten
 // in VisitService.cs (README, "Parts left out of the build").
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Interfaces;
@@ -365,7 +365,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
             }
         }
 
-        // VisitService.5.cs
+        // VisitService.CardReassignmentAndLookups.cs
     public async Task<ResultModel<DuplicateVisit>> CheckDuplicatesAsync(VisitEdit model)
     {
         try
