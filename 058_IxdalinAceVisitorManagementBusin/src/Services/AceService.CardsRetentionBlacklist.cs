@@ -67,15 +67,15 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     var groupCards = cards.Where(v => v.IsUseByVisitor).Where(v => numbersInfo.Contains(v) && v.ACEVisitorID != skipVisitorID).GroupBy(v => v.ACEVisitorID);
                     foreach (var vCards in groupCards)
                     {
-                        var v = ObjectBuilder.GetACEVisitors(ae);
-                        var getVisitorResult = v.Get(vCards.Key);
+                        var aceVisitor = ObjectBuilder.GetACEVisitors(ae);
+                        var getVisitorResult = aceVisitor.Get(vCards.Key);
                         if (getVisitorResult == API_RETURN_CODES_CS.eOK)
                         {
                             foreach (var c in vCards)
                             {
                                 // The card ID is added to the result only when RemoveCard
                                 // succeeds; a failed removal is only logged.
-                                var removeCardResult = v.RemoveCard(c.ACECardID);
+                                var removeCardResult = aceVisitor.RemoveCard(c.ACECardID);
                                 if (removeCardResult != API_RETURN_CODES_CS.eOK)
                                 {
                                     Logger.LogWarning($"[Custom][ACE SDK] System can't remove card from visitor. Status: {removeCardResult}.  Numbers: {c.Number}.  CODEDATA: {c.CODEDATA}.  ACEUserID: {acePersonID}");
@@ -110,11 +110,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                 break;
                             }
                             // This runs even when the earlier Get on this visitor failed. In that
-                            // case v holds no loaded record when DEPARTDATE is set.
+                            // case aceVisitor holds no loaded record when DEPARTDATE is set.
                             if (!rowFound)
                             {
-                                v.DEPARTDATE = DateTime.Now;
-                                v.Update();
+                                aceVisitor.DEPARTDATE = DateTime.Now;
+                                aceVisitor.Update();
                             }
                         }
                     }
@@ -252,8 +252,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     var list = new List<string>();
                     foreach (var aceVisitorID in visitor)
                     {
-                        var v = ObjectBuilder.GetACEVisitors(ae);
-                        var getVisitorResult = v.Get(aceVisitorID);
+                        var aceVisitor = ObjectBuilder.GetACEVisitors(ae);
+                        var getVisitorResult = aceVisitor.Get(aceVisitorID);
                         // A visitor missing from the engine counts as already cleaned up and is
                         // returned with the rest. Any other error code leaves the ID out, so it is
                         // tried again on a later run.
@@ -266,16 +266,16 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             // A deleted date on or after 1900-01-01 means the visitor is already
                             // deleted in the engine. The ID is still reported as handled so the
                             // caller can clear its own data.
-                            if (v.GetDateDeleted() >= new DateTime(1900, 1, 1)) // Đã xóa, không cần kiểm tra system
+                            if (aceVisitor.GetDateDeleted() >= new DateTime(1900, 1, 1)) // Đã xóa, không cần kiểm tra system
                             {
                                 list.Add(aceVisitorID);
                             }
-                            else if (!(v.DATELASTCARD > date) && !(v.ARRIVALDATE > date) && !(v.DEPARTDATE > date) && !(v.GetDateUpdated() > date) && !(v.GetDateCreated() > date))
+                            else if (!(aceVisitor.DATELASTCARD > date) && !(aceVisitor.ARRIVALDATE > date) && !(aceVisitor.DEPARTDATE > date) && !(aceVisitor.GetDateUpdated() > date) && !(aceVisitor.GetDateCreated() > date))
                             {
                                 // The photo is deleted first, then the visitor. Neither return
                                 // code is checked before the ID is added.
-                                v.DeletePhoto();
-                                v.Delete();
+                                aceVisitor.DeletePhoto();
+                                aceVisitor.Delete();
                                 list.Add(aceVisitorID);
                             }
                         }
@@ -308,12 +308,12 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 Logger.LogInformation("[Custom][ACE SDK] To blacklist, visitorID: " + visit.ACEVisitorID + ". ACEUserID: " + acePersonID);
                 return AceApi.ExecuteAsync(IsActivePreviewMode(), ae =>
                 {
-                    var v = ObjectBuilder.GetACEVisitors(ae);
-                    var updateStatusResult = v.Get(visit.ACEVisitorID);
+                    var aceVisitor = ObjectBuilder.GetACEVisitors(ae);
+                    var updateStatusResult = aceVisitor.Get(visit.ACEVisitorID);
                     // Get may have failed, and this still reads the deleted date. A deleted
                     // visitor is treated as not found, and the call then fails with
                     // VisitorHasBeenDeleted.
-                    if (v.GetDateDeleted() > new DateTime(1900, 1, 1))
+                    if (aceVisitor.GetDateDeleted() > new DateTime(1900, 1, 1))
                     {
                         updateStatusResult = API_RETURN_CODES_CS.eRecordNotFound;
                     }
@@ -329,7 +329,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             // Cần có lockoutID trước mới gửi cho visitor
                             if (!String.IsNullOrEmpty(visit.ACELockoutID))
                             {
-                                updateStatusResult = GetLockouts(v, out var lockoutIds, out var size);
+                                updateStatusResult = GetLockouts(aceVisitor, out var lockoutIds, out var size);
                                 for (var i = 0; i < size; i++)
                                 {
                                     // The stored ACELockoutID is reused if any lockout ID on the
@@ -349,7 +349,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                                 // lockout.Id is read after AddLockout, so it relies on the SDK
                                 // filling in the ID. If AddLockout fails, the call reports
                                 // VisitorHasBeenDeleted.
-                                updateStatusResult = v.AddLockout(lockout);
+                                updateStatusResult = aceVisitor.AddLockout(lockout);
                                 lockoutID = lockout.Id;
                             }
                         }
@@ -394,9 +394,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 Logger.LogInformation("[Custom][ACE SDK] Remove blacklist, visitorID: " + visit.ACEVisitorID + ". ACEUserID: " + acePersonID);
                 return AceApi.ExecuteAsync(IsActivePreviewMode(), ae =>
                 {
-                    var v = ObjectBuilder.GetACEVisitors(ae);
-                    var updateStatusResult = v.Get(visit.ACEVisitorID);
-                    if (v.GetDateDeleted() > new DateTime(1900, 1, 1))
+                    var aceVisitor = ObjectBuilder.GetACEVisitors(ae);
+                    var updateStatusResult = aceVisitor.Get(visit.ACEVisitorID);
+                    if (aceVisitor.GetDateDeleted() > new DateTime(1900, 1, 1))
                     {
                         updateStatusResult = API_RETURN_CODES_CS.eRecordNotFound;
                     }
@@ -410,21 +410,21 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             if (visit.VisitID == visit.ActiveVisitID)
                             {
                                 // Nếu không tồn tại sẽ bị lỗi, nên mới kiểm tra.
-                                updateStatusResult = GetLockouts(v, out var lockoutIds, out var size);
+                                updateStatusResult = GetLockouts(aceVisitor, out var lockoutIds, out var size);
                                 for (var i = 0; i < size; i++)
                                 {
                                     // Failures from DeleteLockout are ignored.
-                                    v.DeleteLockout(lockoutIds[i]);
+                                    aceVisitor.DeleteLockout(lockoutIds[i]);
                                 }
                             }
                         }
                         // Không. Xóa tất cả các chuyến liên quan
                         else
                         {
-                            updateStatusResult = GetLockouts(v, out var lockoutIds, out var size);
+                            updateStatusResult = GetLockouts(aceVisitor, out var lockoutIds, out var size);
                             for (var i = 0; i < size; i++)
                             {
-                                v.DeleteLockout(lockoutIds[i]);
+                                aceVisitor.DeleteLockout(lockoutIds[i]);
                             }
                         }
                     }

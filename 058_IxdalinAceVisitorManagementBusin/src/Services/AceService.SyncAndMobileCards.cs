@@ -27,19 +27,19 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 return AceApi.ExecuteAsync(false, (ae) =>
                 {
                     using var query = ObjectBuilder.GetACEQuery(ae);
-                    const string htmlStatements = @"
+                    const string selectColumns = @"
        [VISITORS].[VISID]
       ,ISNULL([VISITORS].[DATEUPDATED] , [VISITORS].[DATECREATED]) [DATEUPDATED]
       ,ISNULL([PERSONS].[DATEUPDATED] , [PERSONS].[DATECREATED]) [PERSONS_DATEUPDATED]
       ,ISNULL([ACPERSONS].[DATEUPDATED] , [ACPERSONS].[DATECREATED]) [ACPERSONS_DATEUPDATED]
 ";
-                    const string htmlJoin = @"[VISITORS] inner join [PERSONS] on [PERSONS].[PERSID]=[VISITORS].[PERSID]
+                    const string selectTables = @"[VISITORS] inner join [PERSONS] on [PERSONS].[PERSID]=[VISITORS].[PERSID]
                        inner join [ACPERSONS] on [ACPERSONS].[PERSID]=[VISITORS].[PERSID]
 ";
                     // Single quotes are doubled before the ID is embedded in the SQL literal. A
                     // null ID produces an empty literal.
                     var whereEquals = $" [VISITORS].[VISID] = '{aceVisitorID?.Replace("'", "''")}'";
-                    var retCode = query.Select(htmlStatements, htmlJoin, whereEquals);
+                    var retCode = query.Select(selectColumns, selectTables, whereEquals);
                     if (retCode == API_RETURN_CODES_CS.eOK)
                     {
                         if (query.FetchNextRow())
@@ -88,7 +88,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     // At most 1000 rows are returned, ordered by the visitor change date passed to
                     // Select. One visitor with several undeleted cards yields one row per card, so
                     // the same VISID can repeat.
-                    const string htmlSelect = @" TOP 1000
+                    const string selectColumns = @" TOP 1000
        [VISITORS].[VISID]
       ,ISNULL([VISITORS].[DATEUPDATED] , [VISITORS].[DATECREATED]) [DATEUPDATED]
       ,ISNULL([PERSONS].[DATEUPDATED] , [PERSONS].[DATECREATED]) [PERSONS_DATEUPDATED]
@@ -127,7 +127,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
 
       ,CAST('2021-01-16 13:20:00.000' AS datetime) AS 'CHECKCULTUREINFO'
 ";
-                    const string htmlJoin = @"[VISITORS] inner join [PERSONS] on [PERSONS].[PERSID]=[VISITORS].[PERSID]
+                    const string selectTables = @"[VISITORS] inner join [PERSONS] on [PERSONS].[PERSID]=[VISITORS].[PERSID]
                        inner join [ACPERSONS] on [ACPERSONS].[PERSID]=[VISITORS].[PERSID]
 left join  [CARDS] on ([CARDS].[PERSID] = [VISITORS].[PERSID] and ([CARDS].[DATEDELETED] is null))
 left join  [PERSCLASSES] on [PERSCLASSES].[PERSCLASSID] = [PERSONS].[PERSCLASSID]
@@ -141,7 +141,7 @@ left join  [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETY
 
                     // The fourth argument is the sort expression. It orders by visitor change date
                     // only, not by the person dates.
-                    var retCode = query.Select(htmlSelect, htmlJoin, whereEquals, "ISNULL([VISITORS].[DATEUPDATED] , [VISITORS].[DATECREATED])");
+                    var retCode = query.Select(selectColumns, selectTables, whereEquals, "ISNULL([VISITORS].[DATEUPDATED] , [VISITORS].[DATECREATED])");
                     if (retCode == API_RETURN_CODES_CS.eOK)
                     {
                         var result = new List<AceUpdateVisitor>();
@@ -329,9 +329,9 @@ left join  [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETY
                     // An unapproved visitor gets a card created with an empty person ID, and the
                     // result is flagged IsTempCard.
                     var personID = isApproved ? query.GetPersonId() : "";
-                    var wi = ObjectBuilder.GetACEPersons(ae);
+                    var acePersons = ObjectBuilder.GetACEPersons(ae);
                     var cardID = "";
-                    retCode = wi.AutoCreateMobileCard(personID, ref cardID);
+                    retCode = acePersons.AutoCreateMobileCard(personID, ref cardID);
                     if (retCode != API_RETURN_CODES_CS.eOK)
                     {
                         var msg = $"[ACE SDK] Fetch data [AutoCreateMobileCard] got the result [{retCode}]";

@@ -76,9 +76,9 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
         {
           return ResultModel<FileData>.SuccessModelResult(file);
         }
-        var res = $"File {fileID} not found";
-        Logger.LogInformation(res);
-        return ResultModel<FileData>.FailureModelResultIsNotFound(ErrorCode.ItemNotFound, res);
+        var msg = $"File {fileID} not found";
+        Logger.LogInformation(msg);
+        return ResultModel<FileData>.FailureModelResultIsNotFound(ErrorCode.ItemNotFound, msg);
       }
       catch (Exception ex)
       {
@@ -233,8 +233,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
         var fileInfo = await dbContext.Files.Where(v => v.FileID == fileInfoData.FileID).FirstOrDefaultAsync();
         if (fileInfo == null)
         {
-          var res = $"File with ID:{fileInfoData.FileID} and fileName:{fileInfoData.FileName} not found";
-          Logger.LogInformation(res);
+          var msg = $"File with ID:{fileInfoData.FileID} and fileName:{fileInfoData.FileName} not found";
+          Logger.LogInformation(msg);
           return ResultModel.FailureResultIsNotFound(ErrorCode.GeneralException, "File " + fileInfoData.FileName + " not found");
         }
 
@@ -262,7 +262,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
       {
         // The copy points back through LegalDocumentID, which puts it under the daily
         // legal-document cleanup rather than the retention period. Size is left unset.
-        var cc = new File()
+        var fileCopy = new File()
         {
           FileID = Guid.NewGuid(),
           Comment = "",
@@ -274,11 +274,11 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
           LegalDocumentID = file.FileID
         };
 
-        dbContext.Add(cc);
+        dbContext.Add(fileCopy);
 
         await dbContext.SaveChangesAsync();
 
-        return ResultModel<FileData>.SuccessModelResult(new FileData(cc, true));
+        return ResultModel<FileData>.SuccessModelResult(new FileData(fileCopy, true));
       }
       catch (Exception ex)
       {

@@ -167,10 +167,10 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                     ace.CODEDATA = card.CODEDATA;
                     ace.CODEDATA2 = card.CODEDATA2;
 
-                    var x = visit.VisitCards.Where(c => c.Card.ACECardID == card.ACECardID).FirstOrDefault();
-                    if (x == null)
+                    var visitCard = visit.VisitCards.Where(c => c.Card.ACECardID == card.ACECardID).FirstOrDefault();
+                    if (visitCard == null)
                     {
-                        x = new Data.Models.VisitCard
+                        visitCard = new Data.Models.VisitCard
                         {
                             CardID = ace.CardID,
                             CreationDate = DateTimeOffset.UtcNow,
@@ -178,14 +178,14 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                             VisitID = visitId
 
                         };
-                        dbContext.Add(x);
+                        dbContext.Add(visitCard);
                     }
 
                     // Reactivating a card that was withdrawn earlier counts as a new assignment. A
                     // card that is already active leaves the last-assignment time unchanged.
-                    if (!x.IsActive)
+                    if (!visitCard.IsActive)
                     {
-                        x.IsActive = true;
+                        visitCard.IsActive = true;
                         visit.AssignmentLastCardTime = DateTimeOffset.Now;
                         visit.AssignmentLastCardUserID = userID;
                     }
