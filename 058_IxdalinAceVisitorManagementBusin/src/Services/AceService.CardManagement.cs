@@ -163,7 +163,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                         ACECardID = data["CARDID"],
                         PersonID = data["PERSID"],
                         ACEVisitorID = data["VISID"],
-                        CardTypeID = data["CARDTYPE"] == "6" ? 1 : 0
+                        CardTypeID = data["CARDTYPE"] == MobileCardType ? 1 : 0
                     };
                     if (card.PersonID == null || card.ACEVisitorID != null) // Check into the Visitor or got into free Card
                     {

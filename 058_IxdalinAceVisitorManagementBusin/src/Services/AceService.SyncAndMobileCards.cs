@@ -161,7 +161,7 @@ left join  [CARDUSAGETYPES] on [CARDS].[USAGETYPEID] = [CARDUSAGETYPES].[USAGETY
                                 CODEDATA2 = rowData["CODEDATA2"],
                                 CODEDATA3 = rowData["CODEDATA3"],
                                 CODEDATA4 = rowData["CODEDATA4"],
-                                CARDTYPE = rowData["CARDTYPE"] == "6" ? CardTypeEnum.MobileAccess : CardTypeEnum.PlasticCard,
+                                CARDTYPE = rowData["CARDTYPE"] == MobileCardType ? CardTypeEnum.MobileAccess : CardTypeEnum.PlasticCard,
                                 DateLastUpdate = rowData["DATEUPDATED"] + rowData["PERSONS_DATEUPDATED"] + rowData["ACPERSONS_DATEUPDATED"],
                             };
 
