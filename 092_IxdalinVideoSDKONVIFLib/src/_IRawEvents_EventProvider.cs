@@ -22,7 +22,7 @@ internal sealed partial class _IRawEvents_EventProvider : _IRawEvents_Event, IDi
     /// </summary>
     private void Init()
     {
-      IConnectionPoint ppCP = (IConnectionPoint) null;
+      IConnectionPoint ppCP = null;
       // Interface ID passed to FindConnectionPoint; the byte order follows the Guid(byte[])
       // constructor.
       Guid guid = new Guid(new byte[16]
@@ -45,7 +45,7 @@ internal sealed partial class _IRawEvents_EventProvider : _IRawEvents_Event, IDi
         (byte) 174
       });
       ((IConnectionPointContainer) this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref guid, out ppCP);
-      this.m_ConnectionPoint = (IConnectionPoint) ppCP;
+      this.m_ConnectionPoint = ppCP;
       this.m_aEventSinkHelpers = new ArrayList();
     }
 
@@ -59,22 +59,22 @@ internal sealed partial class _IRawEvents_EventProvider : _IRawEvents_Event, IDi
         {
           // Add and remove both lock this provider, so the sink list and connection point change
           // together.
-          Monitor.Enter((object) this, ref lockTaken);
+          Monitor.Enter(this, ref lockTaken);
           if (this.m_ConnectionPoint == null)
             this.Init();
           eventSinkHelper = new _IRawEvents_SinkHelper();
           int pdwCookie = 0;
           // Advise runs before the sink enters the list, so a throwing Advise leaves no sink
           // without a cookie.
-          this.m_ConnectionPoint.Advise((object) (_IRawEvents) eventSinkHelper, out pdwCookie);
+          this.m_ConnectionPoint.Advise(eventSinkHelper, out pdwCookie);
           eventSinkHelper.m_dwCookie = pdwCookie;
           eventSinkHelper.m_EventReceivedDelegate = value;
-          this.m_aEventSinkHelpers.Add((object) eventSinkHelper);
+          this.m_aEventSinkHelpers.Add(eventSinkHelper);
         }
         finally
         {
           if (lockTaken)
-            Monitor.Exit((object) this);
+            Monitor.Exit(this);
         }
       }
       remove
@@ -82,7 +82,7 @@ internal sealed partial class _IRawEvents_EventProvider : _IRawEvents_Event, IDi
         bool lockTaken = false;
         try
         {
-          Monitor.Enter((object) this, ref lockTaken);
+          Monitor.Enter(this, ref lockTaken);
           if (this.m_aEventSinkHelpers == null)
             return;
           int count = this.m_aEventSinkHelpers.Count;
@@ -93,7 +93,7 @@ internal sealed partial class _IRawEvents_EventProvider : _IRawEvents_Event, IDi
           {
             _IRawEvents_SinkHelper aEventSinkHelper = (_IRawEvents_SinkHelper) this.m_aEventSinkHelpers[index];
             // Only the first sink whose delegate equals value is detached, one per matching add.
-            if (aEventSinkHelper.m_EventReceivedDelegate != null && aEventSinkHelper.m_EventReceivedDelegate.Equals((object) value))
+            if (aEventSinkHelper.m_EventReceivedDelegate != null && aEventSinkHelper.m_EventReceivedDelegate.Equals(value))
             {
               this.m_aEventSinkHelpers.RemoveAt(index);
               this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
@@ -101,9 +101,9 @@ internal sealed partial class _IRawEvents_EventProvider : _IRawEvents_Event, IDi
               // released and the list dropped.
               if (count > 1)
                 break;
-              Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
-              this.m_ConnectionPoint = (IConnectionPoint) null;
-              this.m_aEventSinkHelpers = (ArrayList) null;
+              Marshal.ReleaseComObject(this.m_ConnectionPoint);
+              this.m_ConnectionPoint = null;
+              this.m_aEventSinkHelpers = null;
               break;
             }
             ++index;
@@ -113,7 +113,7 @@ internal sealed partial class _IRawEvents_EventProvider : _IRawEvents_Event, IDi
         finally
         {
           if (lockTaken)
-            Monitor.Exit((object) this);
+            Monitor.Exit(this);
         }
       }
     }
@@ -126,6 +126,6 @@ internal sealed partial class _IRawEvents_EventProvider : _IRawEvents_Event, IDi
     public void Dispose()
     {
       this.DetachAll();
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
   }
