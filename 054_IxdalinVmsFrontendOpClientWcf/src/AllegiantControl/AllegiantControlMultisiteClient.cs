@@ -41,8 +41,7 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.AllegiantControl
             ArgumentGuard.VerifyNullObject(cameraId, nameof(cameraId));
             ArgumentGuard.VerifyNullObject(monitorId, nameof(monitorId));
 
-            bool retVal = this.DoAction(cameraId.ServerId, single => single.TrySetCameraToMonitor(cameraId.ObjectId, monitorId.ObjectId));
-            return retVal;
+            return this.DoAction(cameraId.ServerId, single => single.TrySetCameraToMonitor(cameraId.ObjectId, monitorId.ObjectId));
         }
 
         public async Task<bool> TrySetCameraToMonitorAsync(InstanceId cameraId, InstanceId monitorId)
@@ -50,8 +49,7 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.AllegiantControl
             ArgumentGuard.VerifyNullObject(cameraId, nameof(cameraId));
             ArgumentGuard.VerifyNullObject(monitorId, nameof(monitorId));
 
-            bool retVal = await this.DoActionAsync(cameraId.ServerId, async single => await single.TrySetCameraToMonitorAsync(cameraId.ObjectId, monitorId.ObjectId));
-            return retVal;
+            return await this.DoActionAsync(cameraId.ServerId, async single => await single.TrySetCameraToMonitorAsync(cameraId.ObjectId, monitorId.ObjectId));
         }
 
         public void SendCommand(ICameraDeviceData camera, string command)
