@@ -168,10 +168,10 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf
                                             var exceptionAsAuthenticationException = exception as AuthenticationException;
                                             if (exceptionAsAuthenticationException != null)
                                             {
-                                                var exceptionAsMessageSecurityException2 = exceptionAsAuthenticationException.InnerException as MessageSecurityException;
-                                                if (exceptionAsMessageSecurityException2 != null)
+                                                var innerMessageSecurityException = exceptionAsAuthenticationException.InnerException as MessageSecurityException;
+                                                if (innerMessageSecurityException != null)
                                                 {
-                                                    var exceptionInnerException = exceptionAsMessageSecurityException2.InnerException;
+                                                    var exceptionInnerException = innerMessageSecurityException.InnerException;
 
                                                     var exceptionMsg = "Call failed with MessageSecurityException. InnerException: Type: " + exceptionInnerException?.GetType().Name +
                                                                        " - Message: " + exceptionInnerException?.Message;

@@ -87,16 +87,16 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.FaceRecognition
                 }
 
                 // If not found, get from server
-                FaceRecognitionAlarmData item2 = this.GetAlarmDataInternal(alarmId);
+                FaceRecognitionAlarmData serverItem = this.GetAlarmDataInternal(alarmId);
                 // Failures are not cached, so the next request for the same alarm calls the server
                 // again.
-                if (item2 == null)
+                if (serverItem == null)
                 {
                     return null;
                 }
 
                 // Put it in the cache
-                this.cache.Insert(0, item2);
+                this.cache.Insert(0, serverItem);
 
                 // Cap cache size
                 if (this.cache.Count > CacheSize)
@@ -108,7 +108,7 @@ namespace Ixdalin.Vms.Frontend.OpClient.Wcf.FaceRecognition
                 }
 
                 Logger.DebugFormat("Retrieved alarm data from server for {0}", alarmId);
-                return item2;
+                return serverItem;
             }
         }
 
