@@ -124,8 +124,8 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Models
             {
                 if (topic.IsValid)
                 {
-                    var t = new OnvifTopic(topic, useVariable);
-                    topicList.Add(t);
+                    var eventTopic = new OnvifTopic(topic, useVariable);
+                    topicList.Add(eventTopic);
                 }
             }
 

@@ -156,17 +156,17 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
             {
                 foreach (var device in devices)
                 {
-                    var d = new DeviceDetailsListItem(device);
-                    d.ConnectionStateChanged += OnDeviceConnectionStateChanged;
-                    d.TemplatedImporting += OnTemplatedImporting;
+                    var deviceItem = new DeviceDetailsListItem(device);
+                    deviceItem.ConnectionStateChanged += OnDeviceConnectionStateChanged;
+                    deviceItem.TemplatedImporting += OnTemplatedImporting;
 
                     foreach (var cameraConfig in device.Cameras)
                     {
                         // Acquire the device's camera name
-                        rcpManager.GetCameraName(d.CameraNameReceived, cameraConfig.CameraId);
+                        rcpManager.GetCameraName(deviceItem.CameraNameReceived, cameraConfig.CameraId);
                     }
 
-                    Devices.Add(d);
+                    Devices.Add(deviceItem);
                 }
 
                 logger.InfoFormat("Total Onvif devices received from VSG: {0}.", Devices.Count);
