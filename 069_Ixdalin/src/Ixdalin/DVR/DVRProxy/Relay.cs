@@ -127,8 +127,7 @@ namespace Ixdalin.DVR.DVRProxy
         private RelayServiceClient CreateRelayServiceClient()
         {
             EndpointAddress endpointAddress = new EndpointAddress(this.DVRProxy.ConnectionMgr.Uri + "/RelayService");
-            RelayServiceClient client = new RelayServiceClient(this.DVRProxy.ConnectionMgr.Binding, endpointAddress);
-            return client;
+            return new RelayServiceClient(this.DVRProxy.ConnectionMgr.Binding, endpointAddress);
         }
 
         #region IRelayAsync Members

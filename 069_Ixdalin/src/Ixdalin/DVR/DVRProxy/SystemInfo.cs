@@ -94,8 +94,7 @@ namespace Ixdalin.DVR.DVRProxy
         private SystemInfoClient CreateSystemInfoClient()
         {
             EndpointAddress address = new EndpointAddress(dvrProxy.ConnectionMgr.Uri + "/SystemInfo");
-            SystemInfoClient client = new SystemInfoClient(dvrProxy.ConnectionMgr.Binding, address);
-            return client;
+            return new SystemInfoClient(dvrProxy.ConnectionMgr.Binding, address);
         }
 
         private Interop.DVRProxyInterfaces._SYSTEMTIME Convert(SystemTime systemTime)
