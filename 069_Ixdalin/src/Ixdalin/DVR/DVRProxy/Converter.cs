@@ -104,27 +104,27 @@ namespace Ixdalin.DVR.DVRProxy
 		{
 			// Starting from OK means an input with none of the four tested bits set converts to
 			// OK. OR-ing flags onto it assumes OK adds no bits of its own.
-			var r = Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_OK;
+			var result = Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_OK;
 
 			// A test of "> 0" rather than "!= 0" is enough only while each flag value is positive.
 			if ((Quality & VideoInputSignalQuality.TooBright) > 0)
 			{
-				r |= Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_TooBright;
+				result |= Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_TooBright;
 			}
 			if ((Quality & VideoInputSignalQuality.TooDark) > 0)
 			{
-				r |= Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_TooDark;
+				result |= Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_TooDark;
 			}
 			if ((Quality & VideoInputSignalQuality.TooNoisy) > 0)
 			{
-				r |= Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_TooNoisy;
+				result |= Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_TooNoisy;
 			}
 			if ((Quality & VideoInputSignalQuality.TamperDetected) > 0)
 			{
-				r |= Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_TamperDetected;
+				result |= Ixdalin.VideoSDKs.DVR.DVRProxy.Live.VideoInputSignalQuality.VideoInputSignalQuality_TamperDetected;
 			}
 
-			return r;
+			return result;
 		}
 
 		public static Ixdalin.VideoSDKs.DVR.DVRProxy.Live.AlarmInputStatus Convert(AlarmInputStatus Status)

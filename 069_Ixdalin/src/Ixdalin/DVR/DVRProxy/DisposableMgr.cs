@@ -35,13 +35,13 @@ namespace Ixdalin.DVR.DVRProxy
         /// </summary>
         public void Add(object obj)
         {
-            IDisposable d = obj as IDisposable;
+            IDisposable disposable = obj as IDisposable;
 
-            if (d != null)
+            if (disposable != null)
             {
                 lock (syncRoot)
                 {
-                    objectsToDispose.Enqueue(d);
+                    objectsToDispose.Enqueue(disposable);
                     // Signalled while holding the lock, so the worker cannot miss an item added
                     // between its check and its return.
                     thread.Execute();
@@ -61,10 +61,10 @@ namespace Ixdalin.DVR.DVRProxy
                 {
                     foreach (var item in list)
                     {
-                        IDisposable d = item as IDisposable;
-                        if (d != null)
+                        IDisposable disposable = item as IDisposable;
+                        if (disposable != null)
                         {
-                            objectsToDispose.Enqueue(d);
+                            objectsToDispose.Enqueue(disposable);
                         }
                     }
                     if (objectsToDispose.Count > 0)
@@ -85,26 +85,26 @@ namespace Ixdalin.DVR.DVRProxy
         /// </summary>
         private void DisposingProc(object state)
         {
-            IDisposable obj = null;
+            IDisposable objectToDispose = null;
 
             lock (syncRoot)
             {
                 if (objectsToDispose.Count > 0)
                 {
-                    obj = objectsToDispose.Dequeue();
+                    objectToDispose = objectsToDispose.Dequeue();
                 }
                 if (objectsToDispose.Count > 0)
                 {
                     thread.Execute();
                 }
             }
-            if (obj != null)
+            if (objectToDispose != null)
             {
                 // A failing Dispose is written to the trace and the next item still gets
                 // processed.
                 try
                 {
-                    obj.Dispose();
+                    objectToDispose.Dispose();
                 }
                 catch (Exception e)
                 {
@@ -119,8 +119,8 @@ namespace Ixdalin.DVR.DVRProxy
         /// </summary>
         public void Dispose()
         {
-            IDisposable d = thread;
-            if (d != null) d.Dispose();
+            IDisposable worker = thread;
+            if (worker != null) worker.Dispose();
         }
     }
 }

@@ -109,23 +109,23 @@ namespace Ixdalin.DVR.DVRProxy
         {
             add
             {
-                EventHandler l, cmp;
-                l = ConfigurationChangedHandler;
+                EventHandler current, expected;
+                current = ConfigurationChangedHandler;
                 do
                 {
-                    cmp = l;
-                    l = System.Threading.Interlocked.CompareExchange(ref ConfigurationChangedHandler, (EventHandler)Delegate.Combine(cmp, value), cmp);
-                } while (cmp != l);
+                    expected = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref ConfigurationChangedHandler, (EventHandler)Delegate.Combine(expected, value), expected);
+                } while (expected != current);
             }
             remove
             {
-                EventHandler l, cmp;
-                l = ConfigurationChangedHandler;
+                EventHandler current, expected;
+                current = ConfigurationChangedHandler;
                 do
                 {
-                    cmp = l;
-                    l = System.Threading.Interlocked.CompareExchange(ref ConfigurationChangedHandler, (EventHandler)Delegate.Remove(cmp, value), cmp);
-                } while (cmp != l);
+                    expected = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref ConfigurationChangedHandler, (EventHandler)Delegate.Remove(expected, value), expected);
+                } while (expected != current);
 
             }
         } 
