@@ -591,24 +591,24 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
 
             foreach (var input in OnvifDevice.Inputs)
             {
-                OnvifInput ip = new OnvifInput()
+                OnvifInput inputMapping = new OnvifInput()
                 {
                     InputId = input.InputId
                 };
 
-                GetDeviceTopics(onvifMapping.Mapping, ip.Topics, DeviceType.Input);
-                deviceMapping.Inputs.Add(ip);
+                GetDeviceTopics(onvifMapping.Mapping, inputMapping.Topics, DeviceType.Input);
+                deviceMapping.Inputs.Add(inputMapping);
             }
 
             foreach (var relay in OnvifDevice.Relays)
             {
-                OnvifRelay ry = new OnvifRelay()
+                OnvifRelay relayMapping = new OnvifRelay()
                 {
                     RelayId = relay.RelayId,
                 };
 
-                GetDeviceTopics(onvifMapping.Mapping, ry.Topics, DeviceType.Relay);
-                deviceMapping.Relays.Add(ry);
+                GetDeviceTopics(onvifMapping.Mapping, relayMapping.Topics, DeviceType.Relay);
+                deviceMapping.Relays.Add(relayMapping);
             }
 
             return deviceMapping;
