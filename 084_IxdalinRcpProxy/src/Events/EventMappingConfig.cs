@@ -32,9 +32,9 @@ namespace Ixdalin.RcpProxy.Events
             if (OnvifDeviceMaps != null)
                 foreach (var onvifDevice in OnvifDeviceMaps)
                 {
-                    var x = onvifDevice.GetTags();
-                    var t = new TagNode(ConfigTag.DeviceGroup, x);
-                    list.Add(t);
+                    var deviceTags = onvifDevice.GetTags();
+                    var deviceGroupTag = new TagNode(ConfigTag.DeviceGroup, deviceTags);
+                    list.Add(deviceGroupTag);
                 }
             return list;
         }

@@ -133,14 +133,14 @@ namespace Ixdalin.RcpProxy.VsgDataStructures
         /// </summary>
         private void WriteFixedSizeString(string value, int length)
         {
-            string str = Encoding.ASCII.GetString(Encoding.ASCII.GetBytes(value));
+            string asciiValue = Encoding.ASCII.GetString(Encoding.ASCII.GetBytes(value));
 
             int i = 0;
-            if (str != null)
+            if (asciiValue != null)
             {
-                while (i < length && i < str.Length)
+                while (i < length && i < asciiValue.Length)
                 {
-                    payloadStream.Add((byte)str[i]);
+                    payloadStream.Add((byte)asciiValue[i]);
                     i++;
                 }
             }
