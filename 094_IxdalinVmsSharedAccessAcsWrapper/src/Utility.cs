@@ -29,8 +29,8 @@ namespace Ixdalin.Vms.Shared.Access.AcsWrapper.Imp
 		/// </summary>
 		public static bool IsUnauthorized(HttpOperationException ex)
 		{
-			HttpStatusCode? num = ex?.Response.StatusCode;
-			return num.GetValueOrDefault() == HttpStatusCode.Unauthorized && num.HasValue;
+			HttpStatusCode? statusCode = ex?.Response.StatusCode;
+			return statusCode.GetValueOrDefault() == HttpStatusCode.Unauthorized && statusCode.HasValue;
 		}
 
 		/// <summary>
@@ -38,8 +38,8 @@ namespace Ixdalin.Vms.Shared.Access.AcsWrapper.Imp
 		/// </summary>
 		public static bool IsUnauthorized(HttpException ex)
 		{
-			int? num = ex?.GetHttpCode();
-			return num.HasValue && num.GetValueOrDefault() == 401;
+			int? httpCode = ex?.GetHttpCode();
+			return httpCode.HasValue && httpCode.GetValueOrDefault() == 401;
 		}
 	}
 }

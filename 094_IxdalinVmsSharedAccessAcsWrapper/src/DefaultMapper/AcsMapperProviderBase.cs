@@ -290,31 +290,31 @@ namespace Ixdalin.Vms.Shared.Access.AcsWrapper.Imp.DefaultMapper
 			{
 				ILog logger = DefaultAcsMappingProvider.Logger;
 				string format = "Reader event | utc creation time '{0}' | ExpirationTime '{1}'";
-				string text = evt.CreationTime.UtcDateTime.ToString(CultureInfo.InvariantCulture);
-				string text2;
+				string creationTimeText = evt.CreationTime.UtcDateTime.ToString(CultureInfo.InvariantCulture);
+				string expirationTimeText;
 				if (!expirationTime.HasValue)
 				{
-					text2 = null;
+					expirationTimeText = null;
 				}
 				else
 				{
 					DateTimeOffset valueOrDefault = expirationTime.GetValueOrDefault();
-					text2 = valueOrDefault.UtcDateTime.ToString(CultureInfo.InvariantCulture);
+					expirationTimeText = valueOrDefault.UtcDateTime.ToString(CultureInfo.InvariantCulture);
 				}
 				// Debug output shows "<null>" instead of an empty value for a missing expiration
 				// time.
-				if (text2 == null)
+				if (expirationTimeText == null)
 				{
-					text2 = "<null>";
+					expirationTimeText = "<null>";
 				}
-				logger.DebugFormat(format, text, text2);
+				logger.DebugFormat(format, creationTimeText, expirationTimeText);
 			}
 			if (!expirationTime.HasValue)
 			{
 				return DateTime.UtcNow + DefaultExpirationTime;
 			}
-			DateTimeOffset valueOrDefault2 = expirationTime.GetValueOrDefault();
-			return valueOrDefault2.UtcDateTime;
+			DateTimeOffset expirationTimeValue = expirationTime.GetValueOrDefault();
+			return expirationTimeValue.UtcDateTime;
 		}
 
 		/// <summary>
