@@ -185,8 +185,8 @@ namespace Vcs.RcpPlus
                 registration.WriteByte(0);
                 registration.WriteByte((byte)(clientId >> 8));
                 registration.WriteByte((byte)clientId);
-                var text = Encoding.UTF8.GetBytes(credentials);
-                registration.Write(text, 0, text.Length);
+                var credentialBytes = Encoding.UTF8.GetBytes(credentials);
+                registration.Write(credentialBytes, 0, credentialBytes.Length);
                 registration.WriteByte(0);
                 var payload = registration.ToArray();
 
