@@ -100,7 +100,7 @@ namespace Ixdalin.VideoSdkApi
       {
         // DeviceType is filled in only for devices reporting the BSG ProgID; every other device
         // gets an empty string.
-        deviceType = deviceTypeId == 251 ? DeviceTypeEnum.dteBSG.ToString() : DeviceTypeEnum.dteUnknown.ToString();
+        deviceType = deviceTypeId == (int)DeviceTypeEnum.dteBSG ? DeviceTypeEnum.dteBSG.ToString() : DeviceTypeEnum.dteUnknown.ToString();
       }
 
       var deviceInfo2 = deviceInfo as IDeviceInfo2;
