@@ -9,18 +9,18 @@ namespace Ixdalin.VideoSdkApi
   /// </summary>
   public class VideoApiExceptionRaiser
   {
-    private static VideoApiExceptionRaiser me;
+    private static VideoApiExceptionRaiser instance;
     private IExceptionRaiser imp;
 
     internal VideoApiExceptionRaiser(IExceptionRaiser imp)
     {
       ArgumentGuard.VerifyNullObject(imp, "exception raiser imp");
-      if (me != null)
+      if (instance != null)
       {
         throw new InvalidOperationException("Second instance of the VideoApiExceptionRaiser is not allowed.");
       }
       this.imp = imp;
-      me = this;
+      instance = this;
     }
 
     private void RaiseImp(Exception ex)
@@ -31,9 +31,9 @@ namespace Ixdalin.VideoSdkApi
     public static void Raise(Exception ex)
     {
       // Before an instance exists, exceptions are dropped and the formatted message is discarded.
-      if (me != null)
+      if (instance != null)
       {
-        me.RaiseImp(ex);
+        instance.RaiseImp(ex);
       }
       else
       {
