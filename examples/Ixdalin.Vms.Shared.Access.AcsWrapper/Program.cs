@@ -91,25 +91,25 @@ namespace Ixdalin.Vms.Shared.Access.AcsWrapper.Example
                 string line;
                 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
                 {
-                    var w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Concat(new string[3]).ToArray();
-                    IAcsCommand command = w[0] == "lock" ? new AcsLockDoorCommand(w[1])
-                        : w[0] == "unlock" ? new AcsUnlockDoorCommand(w[1])
-                        : w[0] == "secure" ? new AcsSecureDoorCommand(w[1])
-                        : w[0] == "relay-open" ? new AcsOpenRelayCommand(w[1])
-                        : w[0] == "relay-close" ? new AcsCloseRelayCommand(w[1])
-                        : w[0] == "grant" ? new AcsReaderGrantAccess(w[1])
-                        : w[0] == "accept" ? new AcsReaderResponseGrantAccess(w[1], w[2])
-                        : w[0] == "deny" ? (IAcsCommand)new AcsReaderResponseDenyAccess(w[1], w[2]) : null;
+                    var words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Concat(new string[3]).ToArray();
+                    IAcsCommand command = words[0] == "lock" ? new AcsLockDoorCommand(words[1])
+                        : words[0] == "unlock" ? new AcsUnlockDoorCommand(words[1])
+                        : words[0] == "secure" ? new AcsSecureDoorCommand(words[1])
+                        : words[0] == "relay-open" ? new AcsOpenRelayCommand(words[1])
+                        : words[0] == "relay-close" ? new AcsCloseRelayCommand(words[1])
+                        : words[0] == "grant" ? new AcsReaderGrantAccess(words[1])
+                        : words[0] == "accept" ? new AcsReaderResponseGrantAccess(words[1], words[2])
+                        : words[0] == "deny" ? (IAcsCommand)new AcsReaderResponseDenyAccess(words[1], words[2]) : null;
                     try
                     {
                         if (command != null)
                         {
                             Console.WriteLine(command.InternalName + ": " + (commands.ExecuteAsync(command, none).Result ? "done" : "failed"));
                         }
-                        else if (w[0] == "holder")
+                        else if (words[0] == "holder")
                         {
-                            var holder = holders.GetCredentialHolderAsync(w[1], none).Result;
-                            Console.WriteLine(holder == null ? "no holder" : $"{holder.FirstName} {holder.LastName}, photo {holders.GetPhotoAsync(w[1], none).Result.Length} bytes");
+                            var holder = holders.GetCredentialHolderAsync(words[1], none).Result;
+                            Console.WriteLine(holder == null ? "no holder" : $"{holder.FirstName} {holder.LastName}, photo {holders.GetPhotoAsync(words[1], none).Result.Length} bytes");
                         }
                     }
                     catch (AggregateException ex)
