@@ -248,30 +248,30 @@ namespace Ixdalin.MAP.Communication.Common
 
                     case LsnDiagnosticValueDataTypes.Binary:
                         Int64 longValue = 0;
-                        int i2 = m_Value.Length - 1;
-                        int i3 = 0;
-                        while (i2 >= 0)
+                        int byteIndex = m_Value.Length - 1;
+                        int bytesToShift = 0;
+                        while (byteIndex >= 0)
                         {
-                            longValue += (Int64)m_Value[i2] << (1 * 8 * i3);
-                            i2--;
-                            i3++;
+                            longValue += (Int64)m_Value[byteIndex] << (1 * 8 * bytesToShift);
+                            byteIndex--;
+                            bytesToShift++;
                         }
                         return GetFormattedString(longValue);
 
                     case LsnDiagnosticValueDataTypes.Timestamp:
                         // Seconds since 1970-01-01; for example, 86400 gives 1970-01-02 00:00:00.
-                        uint uintValue2 = (uint)(m_Value[0] << 24) + (uint)(m_Value[1] << 16) + (uint)(m_Value[2] << 8) + m_Value[3];
+                        uint secondsSince1970 = (uint)(m_Value[0] << 24) + (uint)(m_Value[1] << 16) + (uint)(m_Value[2] << 8) + m_Value[3];
                         DateTime dateValue = new DateTime(1970, 1, 1);
-                        dateValue = dateValue.AddSeconds((double)uintValue2);
+                        dateValue = dateValue.AddSeconds((double)secondsSince1970);
                         return GetFormattedString(dateValue);
 
                     case LsnDiagnosticValueDataTypes.TimeSpan:
-                        uint uintValue3 = (uint)(m_Value[0] << 24) + (uint)(m_Value[1] << 16) + (uint)(m_Value[2] << 8) + m_Value[3];
+                        uint totalSeconds = (uint)(m_Value[0] << 24) + (uint)(m_Value[1] << 16) + (uint)(m_Value[2] << 8) + m_Value[3];
                         // Seconds split into hours, minutes and seconds; for example, 3725 gives
                         // 1:02:05. Hours may exceed 23, and TimeSpan then carries them into days.
-                        int hours = (int)(uintValue3 / 3600);
-                        int minutes = (int)((uintValue3 % 3600) / 60);
-                        int seconds = (int)((uintValue3 % 3600) % 60);
+                        int hours = (int)(totalSeconds / 3600);
+                        int minutes = (int)((totalSeconds % 3600) / 60);
+                        int seconds = (int)((totalSeconds % 3600) % 60);
 
                         var timeStampValue = new TimeSpan(hours, minutes, seconds);
                         return GetFormattedString(timeStampValue);

@@ -114,17 +114,17 @@ namespace Ixdalin.MAP.Communication.Common
 			}
 			if (parameters.Length > 3)
 			{
-				// If the text is not a number, result stays 0 and the authority becomes the enum's
+				// If the text is not a number, armAuthority stays 0 and the authority becomes the enum's
 				// zero value.
-				int result = 0;
-				int.TryParse(RemoveQuotes(parameters[3]), out result);
-				m_ArmAuthority = (SmartkeyArmAuthorityTypes)result;
+				int armAuthority = 0;
+				int.TryParse(RemoveQuotes(parameters[3]), out armAuthority);
+				m_ArmAuthority = (SmartkeyArmAuthorityTypes)armAuthority;
 			}
 			if (parameters.Length > 4)
 			{
-				int result2 = 0;
-				int.TryParse(RemoveQuotes(parameters[4]), out result2);
-				m_DisarmAuthority = (SmartkeyDisarmAuthorityTypes)result2;
+				int disarmAuthority = 0;
+				int.TryParse(RemoveQuotes(parameters[4]), out disarmAuthority);
+				m_DisarmAuthority = (SmartkeyDisarmAuthorityTypes)disarmAuthority;
 			}
 			if (parameters.Length > 5)
 			{
