@@ -89,8 +89,7 @@ namespace Ixdalin.MAP.Communication.Common
         public static PanelState GetPanelState(string xml)
         {
             // The MemoryStream only wraps an in-memory array, so it holds no external resource.
-            object dataOSXml = (object)XmlUtility.Deserialize(typeof(PanelState), new MemoryStream(Encoding.UTF8.GetBytes(xml)));
-            return (PanelState)dataOSXml;
+            return (PanelState)XmlUtility.Deserialize(typeof(PanelState), new MemoryStream(Encoding.UTF8.GetBytes(xml)));
         }
 
 
