@@ -106,13 +106,13 @@ namespace Ixdalin.MAP.Communication.Protocol
                     NetworkStream stream = m_Client.GetStream();
                     foreach (DataBuffer buffer in queue)
                     {
-                        StateObject state1 = new StateObject(stream);
-                        state1.Buffer = buffer.Data;
-                        state1.LogBuffer = buffer.LogData;
+                        StateObject writeState = new StateObject(stream);
+                        writeState.Buffer = buffer.Data;
+                        writeState.LogBuffer = buffer.LogData;
 
                         // Each write is waited on before the next one starts;
                         // completion and send logging happen in AsyncSend.
-                        IAsyncResult result = stream.BeginWrite(buffer.Data, 0, buffer.Data.Length, new AsyncCallback(AsyncSend), state1);
+                        IAsyncResult result = stream.BeginWrite(buffer.Data, 0, buffer.Data.Length, new AsyncCallback(AsyncSend), writeState);
                         result.AsyncWaitHandle.WaitOne();
                     }
                 }
@@ -135,11 +135,11 @@ namespace Ixdalin.MAP.Communication.Protocol
             try
             {
                 NetworkStream stream = m_Client.GetStream();
-                StateObject state1 = new StateObject(stream);
+                StateObject readState = new StateObject(stream);
 
                 // Reads up to 32767 bytes per call into the StateObject buffer; AsyncRead restarts
                 // the read each time.
-                stream.BeginRead(state1.Buffer, 0, 32767, new AsyncCallback(AsyncRead), state1);
+                stream.BeginRead(readState.Buffer, 0, 32767, new AsyncCallback(AsyncRead), readState);
             }
             catch (Exception e)
             {

@@ -3971,13 +3971,13 @@ namespace Ixdalin.MAP.Communication.Protocol
         public AreaBlockingTimeModel GetBlockingTimeModelForArea(Guid abtGuid)
         {
             string response = this.Send(String.Format("GetBlockingTimeModelForArea(\"{0}\");", Base64Encoder.ConvertGuidToBase64(abtGuid)));
-            AreaBlockingTimeModel bea = null;
+            AreaBlockingTimeModel blockingTimeModel = null;
             if ((response.Length > 0) && (DatabaseSocket.GetResponseType(response) == ResponseTypes.Data))
             {
-                bea = new AreaBlockingTimeModel();
-                bea.FromString(response);
+                blockingTimeModel = new AreaBlockingTimeModel();
+                blockingTimeModel.FromString(response);
             }
-            return bea;
+            return blockingTimeModel;
         }
 
 
@@ -3989,7 +3989,7 @@ namespace Ixdalin.MAP.Communication.Protocol
         public List<AreaBlockingTimeModel> GetAllBlockingTimeModelForArea()
         {
             string response = this.Send(String.Format("GetAllBlockingTimeModels();"));
-            List<AreaBlockingTimeModel> bea = new List<AreaBlockingTimeModel>();
+            List<AreaBlockingTimeModel> blockingTimeModels = new List<AreaBlockingTimeModel>();
             if ((response.Length > 0) && (DatabaseSocket.GetResponseType(response) == ResponseTypes.Data))
             {
                 string[] rows = response.Split(this.recordSeparator);
@@ -3998,10 +3998,10 @@ namespace Ixdalin.MAP.Communication.Protocol
                 {
                     AreaBlockingTimeModel r = new AreaBlockingTimeModel();
                     r.FromString(rows[i]);
-                    bea.Add(r);
+                    blockingTimeModels.Add(r);
                 }
             }
-            return bea;
+            return blockingTimeModels;
         }
 
 
@@ -4010,7 +4010,7 @@ namespace Ixdalin.MAP.Communication.Protocol
         public List<AreaBlockingTimeModel> GetModifiedBlockingTimeModels(DateTime timestamp)
         {
             string response = this.Send(String.Format("GetModifiedBlockingTimeModels(\"{0:yyyy-MM-dd HH:mm:ss}\");", timestamp));
-            List<AreaBlockingTimeModel> bea = new List<AreaBlockingTimeModel>();
+            List<AreaBlockingTimeModel> blockingTimeModels = new List<AreaBlockingTimeModel>();
             if ((response.Length > 0) && (DatabaseSocket.GetResponseType(response) == ResponseTypes.Data))
             {
                 string[] rows = response.Split(this.recordSeparator);
@@ -4019,10 +4019,10 @@ namespace Ixdalin.MAP.Communication.Protocol
                 {
                     AreaBlockingTimeModel r = new AreaBlockingTimeModel();
                     r.FromString(rows[i]);
-                    bea.Add(r);
+                    blockingTimeModels.Add(r);
                 }
             }
-            return bea;
+            return blockingTimeModels;
         }
 
 
