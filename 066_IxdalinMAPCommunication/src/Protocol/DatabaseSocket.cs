@@ -870,9 +870,7 @@ namespace Ixdalin.MAP.Communication.Protocol
             // The string result is discarded, and the returned table is always empty.
             this.ExecuteSQLStatement(sqlCmd, lockKey);
 
-            DataTable resultTable = new DataTable();
-
-            return resultTable;
+            return new DataTable();
         }
 
         /// <summary>

@@ -139,7 +139,7 @@ namespace Ixdalin.MAP.Communication.Protocol
 
                 // Reads up to 32767 bytes per call into the StateObject buffer; AsyncRead restarts
                 // the read each time.
-                stream.BeginRead(readState.Buffer, 0, 32767, new AsyncCallback(AsyncRead), readState);
+                stream.BeginRead(readState.Buffer, 0, StateObject.BUFFER_SIZE, new AsyncCallback(AsyncRead), readState);
             }
             catch (Exception e)
             {
@@ -198,7 +198,7 @@ namespace Ixdalin.MAP.Communication.Protocol
                     if (DataReceivedArg.AllowLogging == true)
                         SessionLogger.LogReceive(Ixdalin.Utilities.Convert.ByteArrayToString(DataReceivedArg.Data));
 
-                    state.Stream.BeginRead(state.Buffer, 0, 32767, new AsyncCallback(AsyncRead), state);
+                    state.Stream.BeginRead(state.Buffer, 0, StateObject.BUFFER_SIZE, new AsyncCallback(AsyncRead), state);
                 }
             }
             catch (Exception e)
