@@ -610,7 +610,7 @@ namespace Ixdalin.MAP.Interface
 		{
 			try
 			{
-				EventListener l = null;
+				EventListener listener = null;
 				try
 				{
 					ConnectionInfo conInfo = new ConnectionInfo();
@@ -629,10 +629,10 @@ namespace Ixdalin.MAP.Interface
 					if (connectionTemp != null)
 					{
 						QueueConnection = new QueueConnection(connectionTemp, this);
-						l = new EventListener(this);
+						listener = new EventListener(this);
 					
 						//Start the session for the connection to the panel						
-						SessionKey = QueueConnection.StartSession(l, conInfo);
+						SessionKey = QueueConnection.StartSession(listener, conInfo);
 						
 						logger.InfoFormat("Connection successfully established for panel {0}", this.Siid);
 						Connected = true;
@@ -652,9 +652,9 @@ namespace Ixdalin.MAP.Interface
 					logger.Error("Error during creation of connection destroying queue connection and eventlistener");
 					
 					QueueConnection = null;
-					if (l != null)
+					if (listener != null)
 					{
-						l.Stop();
+						listener.Stop();
 					}
 					Connected = false;
 				}

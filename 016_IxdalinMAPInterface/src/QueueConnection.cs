@@ -684,17 +684,17 @@ namespace Ixdalin.MAP.Interface
 
                         case ActionType.ChangeOutputState:
                             logger.DebugFormat("Execute queued action ChangeOutputState [actions left: {0}, thread counter: {1} and session key {2}]", actionsLeft, this.threadCounter, sessionKey);
-                            OutputPatternTypes condition1 = (OutputPatternTypes)queueAction.Parameters.ElementAt(0);
+                            OutputPatternTypes outputPatternType = (OutputPatternTypes)queueAction.Parameters.ElementAt(0);
                             string siidOutput = (string)queueAction.Parameters.ElementAt(1);
-                            this.Connection.RealTimeSocket.ChangeOutputState(condition1, siidOutput);
+                            this.Connection.RealTimeSocket.ChangeOutputState(outputPatternType, siidOutput);
                             break;
 
                         case ActionType.WalkTest:
                             logger.DebugFormat("Execute queued action WalkTest [actions left: {0}, thread counter: {1} and session key {2}]", actionsLeft, this.threadCounter, sessionKey);
-                            OnOffConditionTypes condition2 = (OnOffConditionTypes)queueAction.Parameters.ElementAt(0);
+                            OnOffConditionTypes walkTestConditionType = (OnOffConditionTypes)queueAction.Parameters.ElementAt(0);
                             areaSiid = (string)queueAction.Parameters.ElementAt(1);
                             pointSiid = (string)queueAction.Parameters.ElementAt(2);
-                            this.Connection.RealTimeSocket.WalkTest(condition2, areaSiid, pointSiid);
+                            this.Connection.RealTimeSocket.WalkTest(walkTestConditionType, areaSiid, pointSiid);
                             break;
 
                         case ActionType.SetHeartbeatTimes:
