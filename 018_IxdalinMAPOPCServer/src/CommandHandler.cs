@@ -442,21 +442,21 @@ namespace Ixdalin.MAP.OPC.Server
         /// </summary>
         private MapDevice GetMapDevice(ICombiItem address, Panel panel)
         {
-            int l;
+            int nameStart;
             //Get the name of the event from the combi item
             if (((OPCPanel)panel).UseTreeView)
             {
                 // In tree view the device name is everything after the last dot, so nested levels
-                // in the qualified name are skipped. With no dot, LastIndexOf returns -1 and l
+                // in the qualified name are skipped. With no dot, LastIndexOf returns -1 and nameStart
                 // becomes 0, so the whole name is used.
-                l = address.QualifiedName.LastIndexOf(".", StringComparison.Ordinal) + 1; //The first part contains the panel data, we want to split to get name
+                nameStart = address.QualifiedName.LastIndexOf(".", StringComparison.Ordinal) + 1; //The first part contains the panel data, we want to split to get name
             }
             else
             {
                 // In flat view only the first segment is the panel part, so the name is everything
-                // after the first dot and may itself contain dots. With no dot, l is 0 and the
+                // after the first dot and may itself contain dots. With no dot, nameStart is 0 and the
                 // whole name is used.
-                l = address.QualifiedName.IndexOf(".", StringComparison.Ordinal) + 1; //The first part contains the panel data, we want to split to get name
+                nameStart = address.QualifiedName.IndexOf(".", StringComparison.Ordinal) + 1; //The first part contains the panel data, we want to split to get name
             }
             int internalLength = 0;
             bool found = false;
@@ -473,9 +473,9 @@ namespace Ixdalin.MAP.OPC.Server
                     {
                         // For a ready-to-arm leaf the name ends before the "(ready to arm)"
                         // suffix; the extra -1 drops the single character before it, e.g.
-                        // "P1.Area1 (ready to arm)" with l = 3 gives length 17 - 1 - 3 = 5, so
+                        // "P1.Area1 (ready to arm)" with nameStart = 3 gives length 17 - 1 - 3 = 5, so
                         // "Area1".
-                        internalLength = address.QualifiedName.IndexOf("(ready to arm)", StringComparison.Ordinal) - 1 - l;
+                        internalLength = address.QualifiedName.IndexOf("(ready to arm)", StringComparison.Ordinal) - 1 - nameStart;
                         found = true;
                     }
                     else
@@ -492,12 +492,12 @@ namespace Ixdalin.MAP.OPC.Server
             {
                 // Used when the leaf is not a ready-to-arm area event or is not a leaf at all;
                 // takes the rest of the qualified name after the panel part.
-                internalLength = address.QualifiedName.Length - l;
+                internalLength = address.QualifiedName.Length - nameStart;
             }
 
             // Substring throws if internalLength is negative, which happens when the ready-to-arm
             // text sits before the computed start index.
-            string addressString = address.QualifiedName.Substring(l, internalLength);
+            string addressString = address.QualifiedName.Substring(nameStart, internalLength);
             // Lookup is by name only, so if two devices share a name the first one returned by the
             // panel wins.
             MapDevice mapDevice = panel.GetFirstDeviceByName(addressString);
