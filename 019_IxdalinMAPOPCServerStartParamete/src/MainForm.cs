@@ -1141,14 +1141,14 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
         /// </param>
         private void SaveCommands(string file)
         {
-            var clc = new CommandsXmlCreator();
+            var commandsXmlCreator = new CommandsXmlCreator();
             // If FillCommands never ran, the list held by commandsControl is written instead.
             if (commands == null)
             {
                 commands = commandsControl.Commands;
             }
 
-            clc.CreateCommandsXml(commands, doc);
+            commandsXmlCreator.CreateCommandsXml(commands, doc);
             doc.Save(file);
         }
 
@@ -1194,13 +1194,13 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
         {
             // Each Save method writes the whole document to file, so one save writes it several
             // times, and each pass carries the sections already updated.
-            var plc = new PanelXmlCreator(useTreeView);
-            plc.CreatePanelsXml(panels2Save, doc);
+            var panelXmlCreator = new PanelXmlCreator(useTreeView);
+            panelXmlCreator.CreatePanelsXml(panels2Save, doc);
             doc.Save(file);
             
             // ProblemDevices come from building the panel XML. They are shown and then written to
             // the problemsfile path from the application config, replacing any earlier list.
-            if (plc.ProblemDevices.Count > 0)
+            if (panelXmlCreator.ProblemDevices.Count > 0)
             {
                 // appSettings is read again from disk so that a path changed through
                 // OnProblemsFileClick is used.
@@ -1208,7 +1208,7 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
                 var problemsFile = ConfigurationManager.AppSettings["problemsfile"];
 
                 var problems = new StringBuilder();
-                foreach (var problem in plc.ProblemDevices)
+                foreach (var problem in panelXmlCreator.ProblemDevices)
                 {
                     problems.AppendFormat("{0}{1}", problem, Environment.NewLine);
                 }
@@ -1264,8 +1264,8 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
         /// </param>
         private void SaveSettings(string file)
         {
-            var slc = new SettingsXmlCreator();
-            slc.CreateSettingsXml(settings, doc);
+            var settingsXmlCreator = new SettingsXmlCreator();
+            settingsXmlCreator.CreateSettingsXml(settings, doc);
             doc.Save(file);
         }
 
@@ -1277,8 +1277,8 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
         /// </param>
         private void SaveStates(string file)
         {
-            var slc = new StatesXmlCreator();
-            slc.CreateStatesXml(states, ready2ArmStates, doc);
+            var statesXmlCreator = new StatesXmlCreator();
+            statesXmlCreator.CreateStatesXml(states, ready2ArmStates, doc);
             doc.Save(file);
         }
 
