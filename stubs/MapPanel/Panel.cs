@@ -62,9 +62,9 @@ namespace MapPanel
 
         private static string Text(string key)
         {
-            string[] h = key.Split('-');
-            Func<int, int> b = i => System.Convert.ToInt32(h[i], 16);
-            return String.Format("{0}.{1}.{2}.{3:000000}.{4:000}", b(0), b(1), (SIIDTypes)((b(2) << 8) + b(3)), (b(4) << 8) + b(5), (b(6) << 8) + b(7));
+            string[] hexBytes = key.Split('-');
+            Func<int, int> byteAt = i => System.Convert.ToInt32(hexBytes[i], 16);
+            return String.Format("{0}.{1}.{2}.{3:000000}.{4:000}", byteAt(0), byteAt(1), (SIIDTypes)((byteAt(2) << 8) + byteAt(3)), (byteAt(4) << 8) + byteAt(5), (byteAt(6) << 8) + byteAt(7));
         }
     }
 }

@@ -145,7 +145,7 @@ namespace MapPanel
                 stream.Write(bytes, 0, bytes.Length);
         }
 
-        private static byte[] B(params byte[] bytes)
+        private static byte[] Bytes(params byte[] bytes)
         {
             return bytes;
         }
@@ -180,21 +180,21 @@ namespace MapPanel
                 {
                     KeyValuePair<ushort, byte[]> packet = Read(stream);
                     CommandTypes command = (CommandTypes)packet.Key;
-                    byte[] d = packet.Value;
+                    byte[] payload = packet.Value;
 
                     if (command == CommandTypes.AuthenticatePasscode || command == CommandTypes.AuthenticatePasscodeDialup)
                     {
-                        string[] login = Texts(d, 0);
+                        string[] login = Texts(payload, 0);
                         authenticated = login.Length >= 2 && login[0] == m_UserID && login[1] == m_Passcode;
                         Write(stream, (ushort)(Reply | packet.Key), authenticated
-                            ? B((byte)AckTypes.ACK, 0)
-                            : B((byte)AckTypes.DNAK, (byte)AuthenticationErrorCodeTypes.InvalidLogin));
+                            ? Bytes((byte)AckTypes.ACK, 0)
+                            : Bytes((byte)AckTypes.DNAK, (byte)AuthenticationErrorCodeTypes.InvalidLogin));
                         if (authenticated)
                             lock (m_RealTimeStreams)
                                 m_RealTimeStreams.Add(stream);
                     }
                     else if (authenticated)
-                        RealTimeCommand(stream, command, d);
+                        RealTimeCommand(stream, command, payload);
                 }
             }
             finally
@@ -204,7 +204,7 @@ namespace MapPanel
             }
         }
 
-        private void RealTimeCommand(NetworkStream stream, CommandTypes command, byte[] d)
+        private void RealTimeCommand(NetworkStream stream, CommandTypes command, byte[] payload)
         {
             ushort reply = (ushort)(Reply | (ushort)command);
             lock (Panel.Sync)
@@ -216,20 +216,20 @@ namespace MapPanel
                         Write(stream, reply);
                         break;
                     case CommandTypes.RequestPanelStatus:
-                        Write(stream, reply, B((byte)PanelStatusTypes.RefreshRequestCompleted));
+                        Write(stream, reply, Bytes((byte)PanelStatusTypes.RefreshRequestCompleted));
                         break;
                     case CommandTypes.RequestBusyStatus:
-                        Write(stream, reply, B((byte)BusyStatusTypes.NotBusy));
+                        Write(stream, reply, Bytes((byte)BusyStatusTypes.NotBusy));
                         break;
                     case CommandTypes.RequestSystemTime:
                         {
                             DateTime now = DateTime.Now + Panel.TimeOffset;
-                            Write(stream, reply, B((byte)(now.Year >> 8), (byte)now.Year, (byte)now.Month, (byte)now.Day,
+                            Write(stream, reply, Bytes((byte)(now.Year >> 8), (byte)now.Year, (byte)now.Month, (byte)now.Day,
                                 (byte)now.Hour, (byte)now.Minute, (byte)now.Second));
                         }
                         break;
                     case CommandTypes.SetSystemTime:
-                        Panel.TimeOffset = new DateTime((d[0] << 8) | d[1], d[2], d[3], d[4], d[5], d[6]) - DateTime.Now;
+                        Panel.TimeOffset = new DateTime((payload[0] << 8) | payload[1], payload[2], payload[3], payload[4], payload[5], payload[6]) - DateTime.Now;
                         Console.WriteLine("Panel stand-in: system time set to {0:yyyy-MM-dd HH:mm:ss}", DateTime.Now + Panel.TimeOffset);
                         break;
                     case CommandTypes.RequestPendingAlarmStatus:
@@ -237,44 +237,44 @@ namespace MapPanel
                         // to this request, so with no alarm nothing is sent)
                         foreach (KeyValuePair<string, Panel.Point> point in Panel.Points)
                             if (point.Value.LogicalState == (byte)LogicalStateTypes.Alarm)
-                                Write(stream, (ushort)(Reply | (ushort)EventMessageTypes.AlarmPoint), B((byte)ConditionTypes.Active), Part(d, 0, 8), Siid(point.Key));
+                                Write(stream, (ushort)(Reply | (ushort)EventMessageTypes.AlarmPoint), Bytes((byte)ConditionTypes.Active), Part(payload, 0, 8), Siid(point.Key));
                         break;
                     case CommandTypes.RequestAreaStatus:
                         {
                             Panel.Area area;
-                            if (Panel.Areas.TryGetValue(Panel.Key(Part(d, 0, 8)), out area))
-                                Write(stream, reply, Part(d, 0, 8), B(area.ArmingState, area.ReadyToArm, 0, 0, 0,
-                                    (byte)Bypassed(Part(d, 0, 8)).Count, area.Mode, 0, 0, 0, 0, 0, 0));
+                            if (Panel.Areas.TryGetValue(Panel.Key(Part(payload, 0, 8)), out area))
+                                Write(stream, reply, Part(payload, 0, 8), Bytes(area.ArmingState, area.ReadyToArm, 0, 0, 0,
+                                    (byte)Bypassed(Part(payload, 0, 8)).Count, area.Mode, 0, 0, 0, 0, 0, 0));
                         }
                         break;
                     case CommandTypes.RequestPointStatus:
                         {
                             Panel.Point point;
-                            if (Panel.Points.TryGetValue(Panel.Key(Part(d, 0, 8)), out point))
-                                Write(stream, reply, Part(d, 0, 8), B(0, point.LogicalState, 0, 0, 0, 0));
+                            if (Panel.Points.TryGetValue(Panel.Key(Part(payload, 0, 8)), out point))
+                                Write(stream, reply, Part(payload, 0, 8), Bytes(0, point.LogicalState, 0, 0, 0, 0));
                         }
                         break;
                     case CommandTypes.RequestOutputStatus:
                         {
                             Panel.Output output;
-                            if (Panel.Outputs.TryGetValue(Panel.Key(Part(d, 0, 8)), out output))
-                                Write(stream, reply, Part(d, 0, 8), B(0, 0, 0, output.Pattern));
+                            if (Panel.Outputs.TryGetValue(Panel.Key(Part(payload, 0, 8)), out output))
+                                Write(stream, reply, Part(payload, 0, 8), Bytes(0, 0, 0, output.Pattern));
                         }
                         break;
                     case CommandTypes.RequestBypassStatus:
                         {
-                            List<byte[]> fields = new List<byte[]> { B(0), Part(d, 0, 8) };
-                            foreach (byte[] point in Bypassed(Part(d, 0, 8)))
+                            List<byte[]> fields = new List<byte[]> { Bytes(0), Part(payload, 0, 8) };
+                            foreach (byte[] point in Bypassed(Part(payload, 0, 8)))
                             {
                                 fields.Add(point);
-                                fields.Add(B(1));
+                                fields.Add(Bytes(1));
                             }
                             Write(stream, reply, fields.ToArray());
                         }
                         break;
                     case CommandTypes.RequestBlockStatus:
                         {
-                            List<byte[]> fields = new List<byte[]> { B(0), Part(d, 0, 8) };
+                            List<byte[]> fields = new List<byte[]> { Bytes(0), Part(payload, 0, 8) };
                             foreach (KeyValuePair<string, Panel.Point> point in Panel.Points)
                                 if (point.Value.Blocked)
                                     fields.Add(Siid(point.Key));
@@ -284,14 +284,14 @@ namespace MapPanel
                     case CommandTypes.Arm:
                         {
                             Panel.Area area;
-                            if (Panel.Areas.TryGetValue(Panel.Key(Part(d, 1, 8)), out area))
+                            if (Panel.Areas.TryGetValue(Panel.Key(Part(payload, 1, 8)), out area))
                             {
-                                ArmConditionTypes condition = (ArmConditionTypes)d[0];
+                                ArmConditionTypes condition = (ArmConditionTypes)payload[0];
                                 area.ArmingState = (byte)(condition == ArmConditionTypes.Disarm ? ArmingStateTypes.Disarmed
                                     : condition.ToString().Contains("Instant") ? ArmingStateTypes.Instant : ArmingStateTypes.Delayed);
                                 // armed: ready to disarm; disarmed: ready to arm (all instant, all delay)
                                 area.ReadyToArm = (byte)(condition == ArmConditionTypes.Disarm ? 0x03 : 0x04);
-                                Event(EventMessageTypes.ArmingStateChange, B(area.ArmingState, area.ReadyToArm), Part(d, 1, 8));
+                                Event(EventMessageTypes.ArmingStateChange, Bytes(area.ArmingState, area.ReadyToArm), Part(payload, 1, 8));
                             }
                         }
                         break;
@@ -299,78 +299,78 @@ namespace MapPanel
                     case CommandTypes.BlockPoint:
                         {
                             Panel.Point point;
-                            if (Panel.Areas.ContainsKey(Panel.Key(Part(d, 1, 8))) && Panel.Points.TryGetValue(Panel.Key(Part(d, 9, 8)), out point))
+                            if (Panel.Areas.ContainsKey(Panel.Key(Part(payload, 1, 8))) && Panel.Points.TryGetValue(Panel.Key(Part(payload, 9, 8)), out point))
                             {
-                                bool on = d[0] == (byte)ConditionTypes.Active;
+                                bool on = payload[0] == (byte)ConditionTypes.Active;
                                 if (command == CommandTypes.BypassPoint)
                                     point.Bypassed = on;
                                 else
                                     point.Blocked = on;
                                 Event(command == CommandTypes.BypassPoint ? EventMessageTypes.Bypass : EventMessageTypes.BlockedPoint,
-                                    B(d[0]), Part(d, 1, 8), Part(d, 9, 8));
+                                    Bytes(payload[0]), Part(payload, 1, 8), Part(payload, 9, 8));
                             }
                         }
                         break;
                     case CommandTypes.ChangeOutputState:
                         {
                             Panel.Output output;
-                            if (Panel.Outputs.TryGetValue(Panel.Key(Part(d, 1, 8)), out output))
+                            if (Panel.Outputs.TryGetValue(Panel.Key(Part(payload, 1, 8)), out output))
                             {
-                                output.Pattern = d[0];
-                                Event(EventMessageTypes.OutputState, B(d[0]), Part(d, 1, 8));
+                                output.Pattern = payload[0];
+                                Event(EventMessageTypes.OutputState, Bytes(payload[0]), Part(payload, 1, 8));
                             }
                         }
                         break;
                     case CommandTypes.GetSystemUserState:
                         {
                             KeyValuePair<bool, string> user;
-                            if (Panel.SystemUsers.TryGetValue(d[0], out user))
-                                Write(stream, reply, B(d[0], (byte)(user.Key ? UserStateTypes.Active : UserStateTypes.NotActive)));
+                            if (Panel.SystemUsers.TryGetValue(payload[0], out user))
+                                Write(stream, reply, Bytes(payload[0], (byte)(user.Key ? UserStateTypes.Active : UserStateTypes.NotActive)));
                             else
-                                Write(stream, reply, B(d[0], (byte)UserStateTypes.Fail));
+                                Write(stream, reply, Bytes(payload[0], (byte)UserStateTypes.Fail));
                         }
                         break;
                     case CommandTypes.SetSystemUserState:
                     case CommandTypes.SetSystemUserPasscode:
                         {
                             KeyValuePair<bool, string> user;
-                            bool known = Panel.SystemUsers.TryGetValue(d[0], out user);
+                            bool known = Panel.SystemUsers.TryGetValue(payload[0], out user);
                             if (known)
-                                Panel.SystemUsers[d[0]] = command == CommandTypes.SetSystemUserState
-                                    ? new KeyValuePair<bool, string>(d[1] == (byte)ActiveStateTypes.Active, user.Value)
-                                    : new KeyValuePair<bool, string>(user.Key, Texts(d, 1)[0]);
-                            Write(stream, reply, B(d[0], (byte)(known ? AckTypes.ACK : AckTypes.DNAK)));
+                                Panel.SystemUsers[payload[0]] = command == CommandTypes.SetSystemUserState
+                                    ? new KeyValuePair<bool, string>(payload[1] == (byte)ActiveStateTypes.Active, user.Value)
+                                    : new KeyValuePair<bool, string>(user.Key, Texts(payload, 1)[0]);
+                            Write(stream, reply, Bytes(payload[0], (byte)(known ? AckTypes.ACK : AckTypes.DNAK)));
                         }
                         break;
                     case CommandTypes.GetSystemUserPasscode:
                         {
                             KeyValuePair<bool, string> user;
-                            bool known = Panel.SystemUsers.TryGetValue(d[0], out user);
-                            Write(stream, reply, B(d[0], (byte)(known ? AckTypes.ACK : AckTypes.DNAK)), Text(known ? user.Value : String.Empty));
+                            bool known = Panel.SystemUsers.TryGetValue(payload[0], out user);
+                            Write(stream, reply, Bytes(payload[0], (byte)(known ? AckTypes.ACK : AckTypes.DNAK)), Text(known ? user.Value : String.Empty));
                         }
                         break;
                     case CommandTypes.RequestCurrentConfigPath:
                         Write(stream, reply, Text("/config/panel.xml"));
                         break;
                     case CommandTypes.FileReadRequest:
-                        if (Texts(d, 0)[0] == "/config/panel.xml")
-                            Write(stream, reply, B((byte)FileReadStatusTypes.Success), Encoding.UTF8.GetBytes(ConfigFile()));
+                        if (Texts(payload, 0)[0] == "/config/panel.xml")
+                            Write(stream, reply, Bytes((byte)FileReadStatusTypes.Success), Encoding.UTF8.GetBytes(ConfigFile()));
                         else
-                            Write(stream, reply, B((byte)FileReadStatusTypes.Failed));
+                            Write(stream, reply, Bytes((byte)FileReadStatusTypes.Failed));
                         break;
                     case CommandTypes.UserDatabaseConnectionRequest:
                         {
                             string key = m_Random.Next(100000000, 999999999).ToString();
                             lock (m_GrantedKeys)
                                 m_GrantedKeys.Add(key);
-                            Write(stream, reply, B((byte)DatabaseConnectionTypes.Granted), Text(key));
+                            Write(stream, reply, Bytes((byte)DatabaseConnectionTypes.Granted), Text(key));
                         }
                         break;
                     case CommandTypes.HistoryDatabaseConnectionRequest:
                     case CommandTypes.LanguageDatabaseConnectionRequest:
                     case CommandTypes.ReportingFormatDatabaseConnectionRequest:
                         // this stand-in has only the user database
-                        Write(stream, reply, B((byte)DatabaseConnectionTypes.NotGranted), Text(String.Empty));
+                        Write(stream, reply, Bytes((byte)DatabaseConnectionTypes.NotGranted), Text(String.Empty));
                         break;
                     default:
                         Console.WriteLine("Panel stand-in: command {0} not supported", command);
@@ -442,7 +442,7 @@ namespace MapPanel
                         loggedIn = key != null;
                         m_GrantedKeys.Remove(key);
                     }
-                    Write(stream, Reply | DatabaseLogin, B((byte)(loggedIn ? 1 : 0)));
+                    Write(stream, Reply | DatabaseLogin, Bytes((byte)(loggedIn ? 1 : 0)));
                 }
                 else if (packet.Key == RpcCommand || packet.Key == 0x0001)
                 {
