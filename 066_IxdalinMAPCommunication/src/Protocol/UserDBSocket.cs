@@ -3996,9 +3996,9 @@ namespace Ixdalin.MAP.Communication.Protocol
 
                 for (int i = 0; i < rows.Length; i++)
                 {
-                    AreaBlockingTimeModel r = new AreaBlockingTimeModel();
-                    r.FromString(rows[i]);
-                    blockingTimeModels.Add(r);
+                    AreaBlockingTimeModel blockingTimeModel = new AreaBlockingTimeModel();
+                    blockingTimeModel.FromString(rows[i]);
+                    blockingTimeModels.Add(blockingTimeModel);
                 }
             }
             return blockingTimeModels;
@@ -4017,9 +4017,9 @@ namespace Ixdalin.MAP.Communication.Protocol
 
                 for (int i = 0; i < rows.Length; i++)
                 {
-                    AreaBlockingTimeModel r = new AreaBlockingTimeModel();
-                    r.FromString(rows[i]);
-                    blockingTimeModels.Add(r);
+                    AreaBlockingTimeModel blockingTimeModel = new AreaBlockingTimeModel();
+                    blockingTimeModel.FromString(rows[i]);
+                    blockingTimeModels.Add(blockingTimeModel);
                 }
             }
             return blockingTimeModels;
