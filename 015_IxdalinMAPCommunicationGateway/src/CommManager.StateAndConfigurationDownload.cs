@@ -95,16 +95,16 @@ namespace Ixdalin.MAP.Communication.Gateway
                 m_Logger.InfoFormat("Start DownloadConfigurationFiles sessionKey={0}", sessionKey);
             }
 
-            Session s = GetSession(sessionKey);
-            if (m_ConfigFileRequestSessions.Contains(s) == false)
-                m_ConfigFileRequestSessions.Add(s);
+            Session session = GetSession(sessionKey);
+            if (m_ConfigFileRequestSessions.Contains(session) == false)
+                m_ConfigFileRequestSessions.Add(session);
 
             //Only 1 configuration download is allowed at one time.  When in progress, the event 
             //arguments by RaiseEvent will notify all registered clients of the results.
             if (m_FileProtocol != null)
                 return;
 
-            FileReconciliationProtocol protocol = new FileReconciliationProtocol(s.Connection);
+            FileReconciliationProtocol protocol = new FileReconciliationProtocol(session.Connection);
             m_FileProtocol = protocol;
 
             //create timer with no initial due time
@@ -123,7 +123,7 @@ namespace Ixdalin.MAP.Communication.Gateway
                     //do nothing in the event that the folder can't be deleted
                 }
 
-                this.RaiseEvent("OnConfigurationDownloadTimeout", new EventArgs(), s.Connection, m_ConfigFileRequestSessions);
+                this.RaiseEvent("OnConfigurationDownloadTimeout", new EventArgs(), session.Connection, m_ConfigFileRequestSessions);
                 m_ConfigFileRequestSessions.Clear();
                 m_FileProtocol = null;
 
@@ -155,7 +155,7 @@ namespace Ixdalin.MAP.Communication.Gateway
                     //do nothing in the event that the folder can't be deleted
                 }
 
-                this.RaiseEvent("OnConfigurationDownloadError", ex, s.Connection, m_ConfigFileRequestSessions);
+                this.RaiseEvent("OnConfigurationDownloadError", ex, session.Connection, m_ConfigFileRequestSessions);
 
                 m_ConfigFileRequestSessions.Clear();
                 m_FileProtocol = null;
@@ -203,9 +203,9 @@ namespace Ixdalin.MAP.Communication.Gateway
 
 
                 if (scanError != null)
-                    this.RaiseEvent("OnConfigurationDownloadError", scanError, s.Connection, m_ConfigFileRequestSessions);
+                    this.RaiseEvent("OnConfigurationDownloadError", scanError, session.Connection, m_ConfigFileRequestSessions);
                 else
-                    this.RaiseEvent("OnConfigurationDownloadSuccess", files, s.Connection, m_ConfigFileRequestSessions);
+                    this.RaiseEvent("OnConfigurationDownloadSuccess", files, session.Connection, m_ConfigFileRequestSessions);
                 
                 m_ConfigFileRequestSessions.Clear();
                 m_FileProtocol = null;
