@@ -103,7 +103,7 @@ namespace Ixdalin.MAP.OPC.Server
                             }
                         }
                         c = true;
-                        ((Panel)panel).Refresh(resetPoints);
+                        panel.Refresh(resetPoints);
                         break;
                     case "Reset":
                         c = true;
@@ -122,7 +122,7 @@ namespace Ixdalin.MAP.OPC.Server
                         // Connect sends nothing to the panel; it only zeroes the reconnect counter
                         // so the reconnect logic starts counting again. It runs whether or not
                         // the panel is connected.
-                        ResetPanelReconnectCounter(((MapItem)panel).Siid);
+                        ResetPanelReconnectCounter(panel.Siid);
                         break;
                     case "SetTime":
                         c = true;
@@ -153,19 +153,19 @@ namespace Ixdalin.MAP.OPC.Server
             }
             if (c)
             {
-                logger.DebugFormat("Executed command {0} on panel {1}", cmd, ((MapItem)panel).Siid);
+                logger.DebugFormat("Executed command {0} on panel {1}", cmd, panel.Siid);
                 return;
             }
             // Here c is false, so this branch means the panel is online but the name matched no
             // case.
             if (!c && panel.Connected)
             {
-                logger.DebugFormat("Command {0} doesn't exist for panel {1}", cmd, ((MapItem)panel).Siid);
+                logger.DebugFormat("Command {0} doesn't exist for panel {1}", cmd, panel.Siid);
                 return;
             }
             // Reached only when the panel is offline; every command, known or not, is dropped
             // without being queued.
-            logger.DebugFormat("Command not executed {0} on panel {1}, because panel not connected", cmd, ((MapItem)panel).Siid);
+            logger.DebugFormat("Command not executed {0} on panel {1}, because panel not connected", cmd, panel.Siid);
         }
 
         private void ResetPanelReconnectCounter(string siid)
@@ -184,7 +184,7 @@ namespace Ixdalin.MAP.OPC.Server
         private void HandleInternalProgramCommand(InternalProgram internalProgram, string cmdName)
         {
             bool c = false;
-            if (((MapDevice)internalProgram).Panel.Connected)
+            if (internalProgram.Panel.Connected)
             {
                 switch (cmdName)
                 {
@@ -200,21 +200,21 @@ namespace Ixdalin.MAP.OPC.Server
                     // RefreshPoints parameter.
                     case "RefreshDevice":
                         c = true;
-                        ((MapDevice)internalProgram).RefreshState();
+                        internalProgram.RefreshState();
                         break;
                 }
             }
             if (c)
             {
-                logger.DebugFormat("Executed command {0} on internal program {1}", cmdName, ((MapItem)internalProgram).Siid);
+                logger.DebugFormat("Executed command {0} on internal program {1}", cmdName, internalProgram.Siid);
                 return;
             }
-            if (!c && ((MapDevice)internalProgram).Panel.Connected)
+            if (!c && internalProgram.Panel.Connected)
             {
-                logger.DebugFormat("Command {0} doesn't exist for internal program {1}", cmdName, ((MapItem)internalProgram).Siid);
+                logger.DebugFormat("Command {0} doesn't exist for internal program {1}", cmdName, internalProgram.Siid);
                 return;
             }
-            logger.DebugFormat("Command not executed {0} on internal program {1}, because panel not connected", cmdName, ((MapItem)internalProgram).Siid);
+            logger.DebugFormat("Command not executed {0} on internal program {1}, because panel not connected", cmdName, internalProgram.Siid);
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace Ixdalin.MAP.OPC.Server
         private void HandleOutputCommand(Output output, string cmdName)
         {
             bool c = false;
-            if (((MapDevice)output).Panel.Connected)
+            if (output.Panel.Connected)
             {
                 switch (cmdName)
                 {
@@ -254,27 +254,27 @@ namespace Ixdalin.MAP.OPC.Server
                         break;
                     case "RefreshDevice":
                         c = true;
-                        ((MapDevice)output).RefreshState();
+                        output.RefreshState();
                         break;
                 }
             }
             if (c)
             {
-                logger.DebugFormat("Executed command {0} on output {1}", cmdName, ((MapItem)output).Siid);
+                logger.DebugFormat("Executed command {0} on output {1}", cmdName, output.Siid);
                 return;
             }
-            if (!c && ((MapDevice)output).Panel.Connected)
+            if (!c && output.Panel.Connected)
             {
-                logger.DebugFormat("Command {0} doesn't exist for output {1}", cmdName, ((MapItem)output).Siid);
+                logger.DebugFormat("Command {0} doesn't exist for output {1}", cmdName, output.Siid);
                 return;
             }
-            logger.DebugFormat("Command not executed {0} on output {1}, because panel not connected", cmdName, ((MapItem)output).Siid);
+            logger.DebugFormat("Command not executed {0} on output {1}, because panel not connected", cmdName, output.Siid);
         }
 
         private void HandlePointCommand(Point point, string cmdName)
         {
             bool c = false;
-            if (((MapDevice)point).Panel.Connected)
+            if (point.Panel.Connected)
             {
                 switch (cmdName)
                 {
@@ -296,27 +296,27 @@ namespace Ixdalin.MAP.OPC.Server
                         break;
                     case "RefreshDevice":
                         c = true;
-                        ((MapDevice)point).RefreshState();
+                        point.RefreshState();
                         break;
                 }
             }
             if (c)
             {
-                logger.DebugFormat("Executed command {0} on point {1}", cmdName, ((MapItem)point).Siid);
+                logger.DebugFormat("Executed command {0} on point {1}", cmdName, point.Siid);
                 return;
             }
-            if (!c && ((MapDevice)point).Panel.Connected)
+            if (!c && point.Panel.Connected)
             {
-                logger.DebugFormat("Command {0} doesn't exist for point {1}", cmdName, ((MapItem)point).Siid);
+                logger.DebugFormat("Command {0} doesn't exist for point {1}", cmdName, point.Siid);
                 return;
             }
-            logger.DebugFormat("Command not executed {0} on point {1}, because panel not connected", cmdName, ((MapItem)point).Siid);
+            logger.DebugFormat("Command not executed {0} on point {1}, because panel not connected", cmdName, point.Siid);
         }
 
         private void HandleSystemDeviceCommand(SystemDevice systemDevice, string cmdName)
         {
             bool c = false;
-            if (((MapDevice)systemDevice).Panel.Connected)
+            if (systemDevice.Panel.Connected)
             {
                 switch (cmdName)
                 {
@@ -338,21 +338,21 @@ namespace Ixdalin.MAP.OPC.Server
                         break;
                     case "RefreshDevice":
                         c = true;
-                        ((MapDevice)systemDevice).RefreshState();
+                        systemDevice.RefreshState();
                         break;
                 }
             }
             if (c)
             {
-                logger.DebugFormat("Executed command {0} on system device {1}", cmdName, ((MapItem)systemDevice).Siid);
+                logger.DebugFormat("Executed command {0} on system device {1}", cmdName, systemDevice.Siid);
                 return;
             }
-            if (!c && ((MapDevice)systemDevice).Panel.Connected)
+            if (!c && systemDevice.Panel.Connected)
             {
-                logger.DebugFormat("Command {0} doesn't exist for system device {1}", cmdName, ((MapItem)systemDevice).Siid);
+                logger.DebugFormat("Command {0} doesn't exist for system device {1}", cmdName, systemDevice.Siid);
                 return;
             }
-            logger.DebugFormat("Command not executed {0} on system device {1}, because panel not connected", cmdName, ((MapItem)systemDevice).Siid);
+            logger.DebugFormat("Command not executed {0} on system device {1}, because panel not connected", cmdName, systemDevice.Siid);
         }
 
         /// <summary>
@@ -362,7 +362,7 @@ namespace Ixdalin.MAP.OPC.Server
         private void HandleAreaCommand(Area area, ICommand command)
         {
             bool c = false;
-            if (((MapDevice)area).Panel.Connected)
+            if (area.Panel.Connected)
             {
                 string cmdName = command.Name;
                 switch (cmdName)
@@ -425,15 +425,15 @@ namespace Ixdalin.MAP.OPC.Server
             }
             if (c)
             {
-                logger.DebugFormat("Executed command {0} on area {1}", command.Name, ((MapItem)area).Siid);
+                logger.DebugFormat("Executed command {0} on area {1}", command.Name, area.Siid);
                 return;
             }
-            if (!c && ((MapDevice)area).Panel.Connected)
+            if (!c && area.Panel.Connected)
             {
-                logger.DebugFormat("Command {0} doesn't exist for area {1}", command.Name, ((MapItem)area).Siid);
+                logger.DebugFormat("Command {0} doesn't exist for area {1}", command.Name, area.Siid);
                 return;
             }
-            logger.DebugFormat("Command not executed {0} on area {1}, because panel not connected", command.Name, ((MapItem)area).Siid);
+            logger.DebugFormat("Command not executed {0} on area {1}, because panel not connected", command.Name, area.Siid);
         }
 
         /// <summary>
@@ -501,7 +501,7 @@ namespace Ixdalin.MAP.OPC.Server
             // Lookup is by name only, so if two devices share a name the first one returned by the
             // panel wins.
             MapDevice mapDevice = panel.GetFirstDeviceByName(addressString);
-            logger.DebugFormat("Found command address: {0} {1}", ((MapItem)panel).Name, addressString);
+            logger.DebugFormat("Found command address: {0} {1}", panel.Name, addressString);
             return mapDevice;
         }
     }
