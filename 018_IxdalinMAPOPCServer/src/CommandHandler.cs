@@ -69,23 +69,23 @@ namespace Ixdalin.MAP.OPC.Server
         }
 
         /// <summary>
-        /// Each handler sets c only when a case matched while the panel was connected, and logs one
+        /// Each handler sets commandMatched only when a case matched while the panel was connected, and logs one
         /// of three outcomes: executed, unknown command, or panel not connected.
         /// </summary>
         private void HandlePanelCommand(Panel panel, ICommand command)
         {
-            bool c = false;
+            bool commandMatched = false;
             string cmd = command.Name;
             if (panel.Connected || cmd == "Connect")
             {
                 switch (cmd)
                 {
                     case "Arm":
-                        c = true;
+                        commandMatched = true;
                         panel.Arm();
                         break;
                     case "Disarm":
-                        c = true;
+                        commandMatched = true;
                         panel.Disarm();
                         break;
                     case "Refresh":
@@ -102,30 +102,30 @@ namespace Ixdalin.MAP.OPC.Server
                                 resetPoints = false;
                             }
                         }
-                        c = true;
+                        commandMatched = true;
                         panel.Refresh(resetPoints);
                         break;
                     case "Reset":
-                        c = true;
+                        commandMatched = true;
                         panel.Reset();
                         break;
                     case "SilenceOn":
-                        c = true;
+                        commandMatched = true;
                         panel.Silence(true);
                         break;
                     case "SilenceOff":
-                        c = true;
+                        commandMatched = true;
                         panel.Silence(false);
                         break;
                     case "Connect":
-                        c = true;
+                        commandMatched = true;
                         // Connect sends nothing to the panel; it only zeroes the reconnect counter
                         // so the reconnect logic starts counting again. It runs whether or not
                         // the panel is connected.
                         ResetPanelReconnectCounter(panel.Siid);
                         break;
                     case "SetTime":
-                        c = true;
+                        commandMatched = true;
                         var time = command.GetParameterValue("Time");
                         // With no Time parameter the panel is set to the server's current local
                         // time.
@@ -151,14 +151,14 @@ namespace Ixdalin.MAP.OPC.Server
                         break;
                 }
             }
-            if (c)
+            if (commandMatched)
             {
                 logger.DebugFormat("Executed command {0} on panel {1}", cmd, panel.Siid);
                 return;
             }
-            // Here c is false, so this branch means the panel is online but the name matched no
+            // Here commandMatched is false, so this branch means the panel is online but the name matched no
             // case.
-            if (!c && panel.Connected)
+            if (!commandMatched && panel.Connected)
             {
                 logger.DebugFormat("Command {0} doesn't exist for panel {1}", cmd, panel.Siid);
                 return;
@@ -183,33 +183,33 @@ namespace Ixdalin.MAP.OPC.Server
         /// </summary>
         private void HandleInternalProgramCommand(InternalProgram internalProgram, string cmdName)
         {
-            bool c = false;
+            bool commandMatched = false;
             if (internalProgram.Panel.Connected)
             {
                 switch (cmdName)
                 {
                     case "Arm":
-                        c = true;
+                        commandMatched = true;
                         internalProgram.Arm();
                         break;
                     case "Disarm":
-                        c = true;
+                        commandMatched = true;
                         internalProgram.Disarm();
                         break;
                     // Devices use "RefreshDevice", while panels and areas use "Refresh" with the
                     // RefreshPoints parameter.
                     case "RefreshDevice":
-                        c = true;
+                        commandMatched = true;
                         internalProgram.RefreshState();
                         break;
                 }
             }
-            if (c)
+            if (commandMatched)
             {
                 logger.DebugFormat("Executed command {0} on internal program {1}", cmdName, internalProgram.Siid);
                 return;
             }
-            if (!c && internalProgram.Panel.Connected)
+            if (!commandMatched && internalProgram.Panel.Connected)
             {
                 logger.DebugFormat("Command {0} doesn't exist for internal program {1}", cmdName, internalProgram.Siid);
                 return;
@@ -223,47 +223,47 @@ namespace Ixdalin.MAP.OPC.Server
         /// </summary>
         private void HandleOutputCommand(Output output, string cmdName)
         {
-            bool c = false;
+            bool commandMatched = false;
             if (output.Panel.Connected)
             {
                 switch (cmdName)
                 {
                     case "BypassOn":
-                        c = true;
+                        commandMatched = true;
                         output.Bypass();
                         break;
                     case "BypassOff":
-                        c = true;
+                        commandMatched = true;
                         output.UnBypass();
                         break;
                     case "Enable":
-                        c = true;
+                        commandMatched = true;
                         output.Enable();
                         break;
                     case "Disable":
-                        c = true;
+                        commandMatched = true;
                         output.Disable();
                         break;
                     case "Activate":
-                        c = true;
+                        commandMatched = true;
                         output.Activate();
                         break;
                     case "Deactivate":
-                        c = true;
+                        commandMatched = true;
                         output.Deactivate();
                         break;
                     case "RefreshDevice":
-                        c = true;
+                        commandMatched = true;
                         output.RefreshState();
                         break;
                 }
             }
-            if (c)
+            if (commandMatched)
             {
                 logger.DebugFormat("Executed command {0} on output {1}", cmdName, output.Siid);
                 return;
             }
-            if (!c && output.Panel.Connected)
+            if (!commandMatched && output.Panel.Connected)
             {
                 logger.DebugFormat("Command {0} doesn't exist for output {1}", cmdName, output.Siid);
                 return;
@@ -273,39 +273,39 @@ namespace Ixdalin.MAP.OPC.Server
 
         private void HandlePointCommand(Point point, string cmdName)
         {
-            bool c = false;
+            bool commandMatched = false;
             if (point.Panel.Connected)
             {
                 switch (cmdName)
                 {
                     case "BypassOn":
-                        c = true;
+                        commandMatched = true;
                         point.Bypass();
                         break;
                     case "BypassOff":
-                        c = true;
+                        commandMatched = true;
                         point.UnBypass();
                         break;
                     case "Enable":
-                        c = true;
+                        commandMatched = true;
                         point.Enable();
                         break;
                     case "Disable":
-                        c = true;
+                        commandMatched = true;
                         point.Disable();
                         break;
                     case "RefreshDevice":
-                        c = true;
+                        commandMatched = true;
                         point.RefreshState();
                         break;
                 }
             }
-            if (c)
+            if (commandMatched)
             {
                 logger.DebugFormat("Executed command {0} on point {1}", cmdName, point.Siid);
                 return;
             }
-            if (!c && point.Panel.Connected)
+            if (!commandMatched && point.Panel.Connected)
             {
                 logger.DebugFormat("Command {0} doesn't exist for point {1}", cmdName, point.Siid);
                 return;
@@ -315,39 +315,39 @@ namespace Ixdalin.MAP.OPC.Server
 
         private void HandleSystemDeviceCommand(SystemDevice systemDevice, string cmdName)
         {
-            bool c = false;
+            bool commandMatched = false;
             if (systemDevice.Panel.Connected)
             {
                 switch (cmdName)
                 {
                     case "BypassOn":
-                        c = true;
+                        commandMatched = true;
                         systemDevice.Bypass();
                         break;
                     case "BypassOff":
-                        c = true;
+                        commandMatched = true;
                         systemDevice.UnBypass();
                         break;
                     case "Enable":
-                        c = true;
+                        commandMatched = true;
                         systemDevice.Enable();
                         break;
                     case "Disable":
-                        c = true;
+                        commandMatched = true;
                         systemDevice.Disable();
                         break;
                     case "RefreshDevice":
-                        c = true;
+                        commandMatched = true;
                         systemDevice.RefreshState();
                         break;
                 }
             }
-            if (c)
+            if (commandMatched)
             {
                 logger.DebugFormat("Executed command {0} on system device {1}", cmdName, systemDevice.Siid);
                 return;
             }
-            if (!c && systemDevice.Panel.Connected)
+            if (!commandMatched && systemDevice.Panel.Connected)
             {
                 logger.DebugFormat("Command {0} doesn't exist for system device {1}", cmdName, systemDevice.Siid);
                 return;
@@ -361,46 +361,46 @@ namespace Ixdalin.MAP.OPC.Server
         /// </summary>
         private void HandleAreaCommand(Area area, ICommand command)
         {
-            bool c = false;
+            bool commandMatched = false;
             if (area.Panel.Connected)
             {
                 string cmdName = command.Name;
                 switch (cmdName)
                 {
                     case "Arm":
-                        c = true;
+                        commandMatched = true;
                         area.Arm();
                         break;
                     case "Disarm":
-                        c = true;
+                        commandMatched = true;
                         area.Disarm();
                         break;
                     case "BypassOn":
-                        c = true;
+                        commandMatched = true;
                         area.Bypass();
                         break;
                     case "BypassOff":
-                        c = true;
+                        commandMatched = true;
                         area.UnBypass();
                         break;
                     case "Enable":
-                        c = true;
+                        commandMatched = true;
                         area.Enable();
                         break;
                     case "Disable":
-                        c = true;
+                        commandMatched = true;
                         area.Disable();
                         break;
                     case "WalktestOn":
-                        c = true;
+                        commandMatched = true;
                         area.WalkTestOn();
                         break;
                     case "WalktestOff":
-                        c = true;
+                        commandMatched = true;
                         area.WalkTestOff();
                         break;
                     case "Refresh":
-                        c = true;
+                        commandMatched = true;
                         bool resetPoints = true;
                         logger.Debug("Refreshing state for area");
                         ICommandParameterValue par = command.GetParameterValue("RefreshPoints");
@@ -418,17 +418,17 @@ namespace Ixdalin.MAP.OPC.Server
                         area.RefreshState(resetPoints);
                         break;
                     case "ClearEvents":
-                        c = true;
+                        commandMatched = true;
                         area.ClearEvents();
                         break;
                 }
             }
-            if (c)
+            if (commandMatched)
             {
                 logger.DebugFormat("Executed command {0} on area {1}", command.Name, area.Siid);
                 return;
             }
-            if (!c && area.Panel.Connected)
+            if (!commandMatched && area.Panel.Connected)
             {
                 logger.DebugFormat("Command {0} doesn't exist for area {1}", command.Name, area.Siid);
                 return;
