@@ -127,7 +127,7 @@ namespace Ixdalin.MAP.Interface
             // parts are copied unchanged.
             for (int i = 0; i < (siidparts.Length); i++)
             {
-                string tempString;
+                string normalizedPart;
                 if (i == siidparts.Length - 2)
                 {
                     // Device part
@@ -135,7 +135,7 @@ namespace Ixdalin.MAP.Interface
                     {
                         // The area is the card not the int. device with rising address
                         //2.01.1.0 -> Trimm only first 0
-                        tempString = siidparts[i].TrimStart('0');
+                        normalizedPart = siidparts[i].TrimStart('0');
                     }
                     else
                     {
@@ -144,15 +144,15 @@ namespace Ixdalin.MAP.Interface
                         // loses leading zeros ("017" -> "17").
                         if (siidparts[i].Length == 5)
                         {
-                            tempString = siidparts[i];
+                            normalizedPart = siidparts[i];
                         }
                         else if (siidparts[i].Length > 5)
                         {
-                            tempString = siidparts[i].Remove(0, siidparts[i].Length - 5);
+                            normalizedPart = siidparts[i].Remove(0, siidparts[i].Length - 5);
                         }
                         else
                         {
-                            tempString = siidparts[i].TrimStart('0');
+                            normalizedPart = siidparts[i].TrimStart('0');
                         }
                     }
                 }
@@ -160,20 +160,20 @@ namespace Ixdalin.MAP.Interface
                 {
                     // Subaddress of an area, only remove first 0
                     //2.01.1.0.17 -> do not remove postfix zeros
-                    tempString = siidparts[i].TrimStart('0');
+                    normalizedPart = siidparts[i].TrimStart('0');
                 }
                 else
                 {
-                    tempString = siidparts[i];
+                    normalizedPart = siidparts[i];
                 }
                 // Each part gets a trailing dot; the last one is removed below. Split always
                 // returns at least one element, so the builder is never empty at that point.
                 // An all-zero part stays "0", so the SIID can still be turned into bytes.
-                if (tempString.Length == 0 && siidparts[i].Length > 0)
+                if (normalizedPart.Length == 0 && siidparts[i].Length > 0)
                 {
-                    tempString = "0";
+                    normalizedPart = "0";
                 }
-                builder.AppendFormat("{0}.", tempString);
+                builder.AppendFormat("{0}.", normalizedPart);
             }
             builder.Remove(builder.Length - 1, 1);
             return builder.ToString();
