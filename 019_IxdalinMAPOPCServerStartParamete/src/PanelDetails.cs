@@ -36,18 +36,18 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
                     doc.Load(filePath);
                     foreach (System.Xml.XmlNode node in doc.SelectNodes("mapopc/panels/panel"))
                     {
-                        ConfigPanelDetails temp = new ConfigPanelDetails();
+                        ConfigPanelDetails details = new ConfigPanelDetails();
                         if (node.Attributes["ipaddress"] != null)
                         {
-                            temp.IPAddress = node.Attributes["ipaddress"].Value;
+                            details.IPAddress = node.Attributes["ipaddress"].Value;
                         }
                         if (node.Attributes["serialno"] != null)
                         {
-                            temp.SerialNumber = node.Attributes["serialno"].Value;
+                            details.SerialNumber = node.Attributes["serialno"].Value;
                         }
                         if (node.Attributes["name"] != null)
                         {
-                            temp.PanelName = node.Attributes["name"].Value;
+                            details.PanelName = node.Attributes["name"].Value;
                         }
                         // A panel lacking fingerprint leaves its SSH key size empty.
                         string fingerPrint = node.Attributes["fingerprint"] != null ? node.Attributes["fingerprint"].Value : null;
@@ -58,13 +58,13 @@ namespace Ixdalin.MAP.OPC.Server.StartParametersEditor
                         // shows 2048.
                         if (fingerPrint != null && fingerPrint.Split(separator, StringSplitOptions.RemoveEmptyEntries).Length != 0 && fingerPrint.Contains(":"))
                         {
-                            temp.SSHKeysize = "1024";
+                            details.SSHKeysize = "1024";
                         }
                         else if (fingerPrint != null)
                         {
-                            temp.SSHKeysize = "2048";
+                            details.SSHKeysize = "2048";
                         }
-                        panelDetailsList.Add(temp);
+                        panelDetailsList.Add(details);
                     }
                 }
                 catch
