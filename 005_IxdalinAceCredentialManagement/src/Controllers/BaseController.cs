@@ -52,8 +52,7 @@ public class BaseController<T> : ControllerBase
             throw new InvalidOperationException("Resource string not found");
         }
 
-        var result = string.Format(selectedLanguage, extracted, args);
-        return result;
+        return string.Format(selectedLanguage, extracted, args);
     }
 
     protected CultureInfo GetLanguage()

@@ -60,8 +60,7 @@ namespace Ixdalin.Ace.CredentialManagement.Controllers
             // Labels are chosen by the caller's role and preview flag as well as the culture, so
             // two callers asking for the same language can receive different text.
             var configModels = await _configurationService.GetConfigurationTextByRoleAsync(cult, CurrentUserInfo.UserRole, CurrentUserInfo.IsPreviewUserID);
-            var resource = ResourcesSerializer.ResourcesAsJson(cult, configModels.Model);
-            return resource;
+            return ResourcesSerializer.ResourcesAsJson(cult, configModels.Model);
         }
     }
 }

@@ -131,7 +131,7 @@ namespace Ixdalin.Ace.CredentialManagement.Controllers
                 }
             }
 
-            var data = ResultModel<IdentityServerConfig>.SuccessModelResult(new IdentityServerConfig
+            return ResultModel<IdentityServerConfig>.SuccessModelResult(new IdentityServerConfig
             {
                 authority = _settingsConfig.IdentityServer.authority,
                 client_id = _settingsConfig.IdentityServer.client_id,
@@ -145,7 +145,6 @@ namespace Ixdalin.Ace.CredentialManagement.Controllers
                 checkSessionInterval = _settingsConfig.IdentityServer.checkSessionInterval,
                 silentRequestTimeout = _settingsConfig.IdentityServer.silentRequestTimeout,
             });
-            return data;
         }
 
         [HttpPost("GetPersons")]
