@@ -755,8 +755,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Services
             // active, this gives 10. Only active versions are passed in, and int.Parse throws on a
             // non-numeric version.
             var maxVersion = oldLegalDocuments.Max(a => a.VersionNumber);
-            var newVersion = (int.Parse(maxVersion) + 1).ToString();
-            return newVersion;
+            return (int.Parse(maxVersion) + 1).ToString();
         }
 
         public async Task<T> GetSettingAsync<T>(Guid settingID)
