@@ -100,9 +100,8 @@ public class FileController : BaseController<FileController>
         {
             _logger.LogInformation(
                                 $"[Custom] Expiration Date file: {fileData.FileID}. ACEUserID: {_currentUserInfo.ACEUserID}");
-            var result = await _fileService.UpdateFileInfoAsync(fileData)
+            return await _fileService.UpdateFileInfoAsync(fileData)
  .ConfigureAwait(false);
-            return result;
 
         }
 

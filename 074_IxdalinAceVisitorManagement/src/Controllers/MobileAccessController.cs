@@ -312,8 +312,7 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
                 return ResultModel<List<BusinessLibrary.Models.MobileAccess.MobileAccessStatus>>.FailureModelResult(ErrorCode.AceApiError, _currentUserInfo.AceApiError);
             }
 
-            var result = await _mobileAccessService.GetMobileAccessStatus(visitId).ConfigureAwait(false);
-            return result;
+            return await _mobileAccessService.GetMobileAccessStatus(visitId).ConfigureAwait(false);
         }
 
         /// <summary>
