@@ -404,24 +404,24 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.MobileAccess
             }
 
             var installers = new List<Installer>();
-            foreach (var v in result.Model)
+            foreach (var invite in result.Model)
             {
-                var i = new Installer
+                var installer = new Installer
                 {
-                    LastName = v.LastName,
-                    CompanyName = v.CompanyName,
-                    Email = v.Email,
-                    FirstName = v.FirstName,
-                    InstallerID = v.InviteId.ToString(),
-                    PhoneNumber = v.PhoneNumber,
-                    Notes = v.Notes,
-                    IsInviteAccepted = v.InviteStatus != InviteStatusEnum.New,
-                    ValidTo = v.ValidTo,
-                    InviteStatusID = (int)v.InviteStatus,
-                    InviteLink = v.InviteLink
+                    LastName = invite.LastName,
+                    CompanyName = invite.CompanyName,
+                    Email = invite.Email,
+                    FirstName = invite.FirstName,
+                    InstallerID = invite.InviteId.ToString(),
+                    PhoneNumber = invite.PhoneNumber,
+                    Notes = invite.Notes,
+                    IsInviteAccepted = invite.InviteStatus != InviteStatusEnum.New,
+                    ValidTo = invite.ValidTo,
+                    InviteStatusID = (int)invite.InviteStatus,
+                    InviteLink = invite.InviteLink
                 };
 
-                installers.Add(i);
+                installers.Add(installer);
             }
 
             return ResultModel<List<Installer>>.SuccessModelResult(installers, ErrorCode.Undefined);
