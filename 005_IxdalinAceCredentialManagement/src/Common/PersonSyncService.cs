@@ -179,8 +179,8 @@ public class PersonSyncService
         // Each batch gets its own scope and DbContext, so tracked entities do not pile up across
         // batches. It also means a batch that fails to save loses only its own changes, while
         // earlier batches stay committed.
-        await using var sp = _scopeFactory.CreateAsyncScope();
-        await using var dbContext = sp.ServiceProvider.GetRequiredService<CMContext>();
+        await using var scope = _scopeFactory.CreateAsyncScope();
+        await using var dbContext = scope.ServiceProvider.GetRequiredService<CMContext>();
 
         for (var i = 0; i < batchSize; i++)
         {
