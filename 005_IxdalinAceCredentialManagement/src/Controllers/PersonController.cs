@@ -105,9 +105,9 @@ public class PersonController : BaseController<PersonController>
                 return result;
             }
 
-            ResultModel<string> tmp = await _aceService.GetPersonDateUpdateAsync(model.ACEPersonID);
+            ResultModel<string> aceUpdateDateResult = await _aceService.GetPersonDateUpdateAsync(model.ACEPersonID);
             
-            aceUpdateDate = tmp.Model;
+            aceUpdateDate = aceUpdateDateResult.Model;
 
             // Optimistic concurrency check against both stores: the client's UpdateDate must match
             // the local record and the stored ACE update date must match what ACE reports now. If
@@ -194,8 +194,8 @@ public class PersonController : BaseController<PersonController>
         // set ace update date for person
         if (status.ResultCode == ResultCode.Success && !string.IsNullOrEmpty(modelEdit.Model.ACEPersonID))
         {
-            ResultModel<string> tmp = await _aceService.GetPersonDateUpdateAsync(modelEdit.Model.ACEPersonID);
-            await _personService.SaveACEUpdateDateAsync(modelEdit.Model.ACEPersonID, tmp.Model);
+            ResultModel<string> aceUpdateDateResult = await _aceService.GetPersonDateUpdateAsync(modelEdit.Model.ACEPersonID);
+            await _personService.SaveACEUpdateDateAsync(modelEdit.Model.ACEPersonID, aceUpdateDateResult.Model);
         }
         
         await _hubContext.Clients.All.SendAsync("personUpdated");
