@@ -19,13 +19,13 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
             "CircleColor",
             typeof(Color),
             typeof(ProgressIndicatorPie),
-            new PropertyMetadata(Color.FromArgb((byte)255, (byte)10, (byte)10, (byte)200)));
+            new PropertyMetadata(Color.FromArgb(255, 10, 10, 200)));
 
         private readonly DoubleAnimation rotateAnimation;
         private GradientStopCollection gradientStopCollection = new GradientStopCollection
         {
-            new GradientStop(Color.FromArgb((byte)255, (byte)10, (byte)10, (byte)200), 0.0),
-            new GradientStop(Color.FromArgb((byte)255, (byte)90, (byte)90, (byte)200), 1.0),
+            new GradientStop(Color.FromArgb(255, 10, 10, 200), 0.0),
+            new GradientStop(Color.FromArgb(255, 90, 90, 200), 1.0),
         };
 
         private LinearGradientBrush rotatingBrush;

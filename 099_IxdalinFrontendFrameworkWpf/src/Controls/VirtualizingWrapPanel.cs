@@ -125,7 +125,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
             ViewportHeight = availableSize.Height;
 
             // Assumes this panel is the items host of an ItemsControl.
-            int itemCount = ((ItemsControl)ItemsControl.GetItemsOwner(this)).Items.Count;
+            int itemCount = ItemsControl.GetItemsOwner(this).Items.Count;
 
             // Determine the visible items just to figure out how
             // many items probably are actually in view

@@ -37,8 +37,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Converters
             // parameter yields false.
             // The XAML parameter is written in the invariant culture; a string value keeps the
             // current culture.
-            var result = Compare(GetDouble(value, CultureInfo.CurrentCulture), GetDouble(parameter, CultureInfo.InvariantCulture));
-            return result;
+            return Compare(GetDouble(value, CultureInfo.CurrentCulture), GetDouble(parameter, CultureInfo.InvariantCulture));
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

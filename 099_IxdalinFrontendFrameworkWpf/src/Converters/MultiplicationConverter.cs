@@ -76,7 +76,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Converters
             }
 
             // convert the initial value
-            var init = System.Convert.ToDouble(value, (IFormatProvider)CultureInfo.InvariantCulture);
+            var init = System.Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
             // use the multiplicator from the current instance
             var multiplicator = Multiplicator;
@@ -86,12 +86,12 @@ namespace Ixdalin.Frontend.Framework.Wpf.Converters
             {
                 // The parameter replaces the fixed factor; with Multiplicator 2 and
                 // parameter 3 the value is multiplied by 3.
-                multiplicator = System.Convert.ToDouble(parameter, (IFormatProvider)CultureInfo.InvariantCulture);
+                multiplicator = System.Convert.ToDouble(parameter, CultureInfo.InvariantCulture);
             }
 
             // Integer targets round the result; 5 times 1.5 gives 7.5, which becomes 8 under
             // banker's rounding.
-            return System.Convert.ChangeType(operation(init, multiplicator), type, (IFormatProvider)CultureInfo.InvariantCulture);
+            return System.Convert.ChangeType(operation(init, multiplicator), type, CultureInfo.InvariantCulture);
         }
 
         #endregion
