@@ -126,7 +126,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
                 // next GetCheckBoxesGroup.
                 if (checkBoxGroups.Contains(checkBoxGroupName) && checkBoxGroups[checkBoxGroupName] is CheckBoxesGroup checkBoxesGroup)
                 {
-                    CleanupCheckBoxesGroupGroup(checkBoxesGroup);
+                    CleanupCheckBoxesGroup(checkBoxesGroup);
 
                     if (checkBoxesGroup.Aggregator == null && checkBoxesGroup.CheckBoxesCollection.Count == 0)
                     {
@@ -213,13 +213,13 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
             else
             {
                 checkBoxesGroup = (CheckBoxesGroup)checkBoxGroups[groupName];
-                CleanupCheckBoxesGroupGroup(checkBoxesGroup);
+                CleanupCheckBoxesGroup(checkBoxesGroup);
             }
 
             return checkBoxesGroup;
         }
 
-        private static void CleanupCheckBoxesGroupGroup(CheckBoxesGroup group)
+        private static void CleanupCheckBoxesGroup(CheckBoxesGroup group)
         {
             if (group.Aggregator != null && !group.Aggregator.TryGetTarget(out _))
             {

@@ -31,7 +31,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
         /// The change focus on enter property
         /// </summary>
         public static readonly DependencyProperty ChangeFocusOnEnterProperty =
-            DependencyProperty.RegisterAttached("ChangeFocusOnEnter", typeof(bool), typeof(TextBoxExtensions), new PropertyMetadata(false, OnSUpdateSourceOnEnterChange));
+            DependencyProperty.RegisterAttached("ChangeFocusOnEnter", typeof(bool), typeof(TextBoxExtensions), new PropertyMetadata(false, OnChangeFocusOnEnterChange));
 
         /// <summary>
         /// Gets the allow numeric flag
@@ -227,15 +227,15 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
             }
 
             // The selected range is replaced by the inserted text. Example: Text "12345",
-            // SelectionStart 1, SelectionLength 2 gives index 3, str1 "1" and str2 "45", so
-            // inserting "9" yields "1945". When the selection reaches the end, str2 is empty.
+            // SelectionStart 1, SelectionLength 2 gives index 3, textBefore "1" and textAfter "45", so
+            // inserting "9" yields "1945". When the selection reaches the end, textAfter is empty.
             var selectionStart = textBox.SelectionStart;
             var index = selectionStart + textBox.SelectionLength;
 
-            var str1 = textBox.Text.Substring(0, textBox.SelectionStart);
-            var str2 = (index <= textBox.Text.Length - 1) ? textBox.Text.Substring(index) : string.Empty;
+            var textBefore = textBox.Text.Substring(0, textBox.SelectionStart);
+            var textAfter = (index <= textBox.Text.Length - 1) ? textBox.Text.Substring(index) : string.Empty;
 
-            return str1 + textToInsert + str2;
+            return textBefore + textToInsert + textAfter;
         }
 
         /// <summary>
@@ -306,7 +306,7 @@ namespace Ixdalin.Frontend.Framework.Wpf.Behaviors
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.Windows.DependencyPropertyChangedEventArgs" /> instance containing the event data.</param>
-        private static void OnSUpdateSourceOnEnterChange(object sender, DependencyPropertyChangedEventArgs e)
+        private static void OnChangeFocusOnEnterChange(object sender, DependencyPropertyChangedEventArgs e)
         {
             if (!(sender is TextBox textBox))
             {

@@ -102,8 +102,8 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
         {
             // Only FrameworkElement children are placed relatively. Any other child is measured by
             // the base canvas alone.
-            var fChildren = Children.OfType<FrameworkElement>().ToArray();
-            foreach (var child in fChildren)
+            var frameworkElementChildren = Children.OfType<FrameworkElement>().ToArray();
+            foreach (var child in frameworkElementChildren)
             {
                 // Example: RelativeLeft 0.25 and RelativeWidth 0.5 on an 800-wide canvas give
                 // Canvas.Left 200 and Width 400.

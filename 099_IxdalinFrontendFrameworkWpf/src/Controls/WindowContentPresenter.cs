@@ -385,14 +385,14 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls
         /// </summary>
         public void InitIsOpenBinding(params string[] propertyPathParts)
         {
-            var myBinding = new Binding(string.Join(".", propertyPathParts))
+            var isOpenBinding = new Binding(string.Join(".", propertyPathParts))
             {
                 Source = DataContext,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
 
-            BindingOperations.SetBinding(this, IsOpenProperty, myBinding);
+            BindingOperations.SetBinding(this, IsOpenProperty, isOpenBinding);
         }
 
         private Window window;

@@ -189,10 +189,10 @@ namespace Ixdalin.Frontend.Framework.Wpf.Controls.TimeFormat
                 else if (ch.Next == '"' || ch.Next == '\'')
                 {
                     // Apply quotation rules...
-                    var c = ch.Next;
+                    var quote = ch.Next;
                     // Collects characters up to the matching quote of the same kind; an
                     // unterminated quote consumes the rest of the input as literal text.
-                    while (ch.Proceed() && ch.Next != c)
+                    while (ch.Proceed() && ch.Next != quote)
                     {
                         literal += ch.Next;
                     }
