@@ -57,8 +57,7 @@ namespace Ixdalin.ST.SystemDesigner.Setup.InstallerUI
             try
             {
                 var json = File.ReadAllText(filePath);
-                var data = JsonConvert.DeserializeObject<T>(json);
-                return data;
+                return JsonConvert.DeserializeObject<T>(json);
             }
             catch (Exception e)
             {
