@@ -18,13 +18,13 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Converters
         /// <param name="culture">culture</param>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            bool r = false;
+            bool inverted = false;
             if (value is bool)
             {
-                r = !(bool)value;
+                inverted = !(bool)value;
             }
 
-            return r;
+            return inverted;
         }
 
         /// <summary>

@@ -28,13 +28,13 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Converters
             }
 
             var format = values[0] as string;
-            var fparams = new string[values.Length - 1];
+            var formatArguments = new string[values.Length - 1];
             for (int i = 1; i < values.Length; i++)
             {
-                fparams[i - 1] = values[i] as string;
+                formatArguments[i - 1] = values[i] as string;
             }
 
-            return string.Format(format, fparams);
+            return string.Format(format, formatArguments);
         }
 
         /// <summary>
