@@ -17,13 +17,13 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Components
         {
             // Surrounding quotes are stripped from the backend value before it is used as a
             // culture name.
-            var sLanguage = _gatewayService.GetLanguage().Trim('"');
+            var language = _gatewayService.GetLanguage().Trim('"');
 
             // copy the current numberformat on the new culture - because of localized decimal symbols
             var numberFormat = CultureInfo.CurrentCulture.NumberFormat;
             // GetCultureInfo returns a read-only cached culture, so it is cloned before its
             // NumberFormat is replaced; an unknown language name throws CultureNotFoundException.
-            var newCulture = (CultureInfo)CultureInfo.GetCultureInfo(sLanguage).Clone();
+            var newCulture = (CultureInfo)CultureInfo.GetCultureInfo(language).Clone();
             newCulture.NumberFormat = numberFormat;
 
             // apply new culture
