@@ -126,26 +126,26 @@ namespace Ixdalin.ST.SystemsDesigner.Runtime.Designer
 
         private void SetupLanguage(IConfiguration config)
         {
-            var val = config.GetValue<string>(LanguageConfigParamName);
-            if (string.IsNullOrEmpty(val))
+            var language = config.GetValue<string>(LanguageConfigParamName);
+            if (string.IsNullOrEmpty(language))
             {
-                val = DefaultLanguage;
+                language = DefaultLanguage;
             }
 
             // Strips surrounding double quotes, so a value stored as "de" still names a culture.
             // An unknown name makes GetCultureInfo throw.
-            val = val.Trim('\"');
+            language = language.Trim('\"');
 
-            var formatter = CultureInfo.CurrentCulture.NumberFormat;
+            var numberFormat = CultureInfo.CurrentCulture.NumberFormat;
             // Cloned because GetCultureInfo returns a read-only culture whose NumberFormat cannot
             // be replaced.
-            var ci = (CultureInfo)CultureInfo.GetCultureInfo(val).Clone();
+            var culture = (CultureInfo)CultureInfo.GetCultureInfo(language).Clone();
             // Keeps the current number format, so only language text changes while decimal and
             // group separators stay as they were.
-            ci.NumberFormat = formatter;
-            CultureInfo.CurrentCulture = ci;
-            CultureInfo.CurrentUICulture = ci;
-            Thread.CurrentThread.CurrentUICulture = ci;
+            culture.NumberFormat = numberFormat;
+            CultureInfo.CurrentCulture = culture;
+            CultureInfo.CurrentUICulture = culture;
+            Thread.CurrentThread.CurrentUICulture = culture;
         }
 
         #endregion
