@@ -80,7 +80,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
 
                 // Only these two statuses become CadException; every other runtime error is
                 // rethrown unchanged after logging.
-                if ((int)exception.ErrorStatus == 433 || exception.ErrorStatus == ErrorStatus.FileNotFound)
+                if ((int)exception.ErrorStatus == (int)CadErrorStatus.InvalidDwgVersion || exception.ErrorStatus == ErrorStatus.FileNotFound)
                 {
                     throw new CadException((CadErrorStatus)exception.ErrorStatus, exception.Message, exception);
                 }
