@@ -156,7 +156,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
 
                     using (var blockReference = trans.GetObject(blockId, OpenMode.ForRead) as BlockTableRecord)
                     {
-                        previewIcon = ImageSourceToGDI(CMLContentSearchPreviews.GetBlockTRThumbnail(blockReference) as BitmapSource);
+                        previewIcon = ImageSourceToBitmapImage(CMLContentSearchPreviews.GetBlockTRThumbnail(blockReference) as BitmapSource);
                     }
                 }
             }
@@ -319,7 +319,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
             return productId;
         }
 
-        private static BitmapImage ImageSourceToGDI(BitmapSource src)
+        private static BitmapImage ImageSourceToBitmapImage(BitmapSource src)
         {
             // The stream is not disposed because the BitmapImage reads from it; with OnLoad
             // caching the pixels are copied during EndInit.
