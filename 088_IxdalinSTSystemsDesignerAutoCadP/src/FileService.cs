@@ -25,8 +25,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.CrossCutting
             try
             {
                 using var sr = new StreamReader(dllPath);
-                var text = sr.ReadToEnd();
-                return text;
+                return sr.ReadToEnd();
             }
             catch(FileNotFoundException fnfEx)
             {
