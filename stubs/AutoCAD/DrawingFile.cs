@@ -28,9 +28,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             BlockReference reference = null;
             foreach (var line in File.ReadAllLines(fileName).Where(l => l.Length > 0))
             {
-                var f = line.Split('\t');
-                string Field(int i) => i < f.Length ? f[i] : string.Empty;
-                switch (f[0])
+                var fields = line.Split('\t');
+                string Field(int i) => i < fields.Length ? fields[i] : string.Empty;
+                switch (fields[0])
                 {
                     case "LAYER" when layers.Has(Field(1)):
                         ((LayerTableRecord)database.Find(layers[Field(1)].HandleValue)).IsLocked = Field(2) == "1";
