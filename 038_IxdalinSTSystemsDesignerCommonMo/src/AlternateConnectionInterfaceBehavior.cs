@@ -32,19 +32,19 @@ internal class AlternateConnectionInterfaceBehavior : IRuntimeInterfaceBehavior
     // The attribute names the alternate root interface; First throws if that name matches no
     // interface.
     InterfaceInfo alternateRoot = this._modelHelper.GetInterfaceByName(interfaceInfo.Attributes[this._alternateConnectionRootAttributeId]).First<InterfaceInfo>();
-    Node node1 = node.Connections[((Entity) alternateRoot.Model).Id].Nodes.FirstOrDefault<Node>();
+    Node alternateRootNode = node.Connections[((Entity) alternateRoot.Model).Id].Nodes.FirstOrDefault<Node>();
     InterfaceInfo interfaceBetween;
     Node parent = this._modelHelper.GetParent(node, out interfaceBetween);
     // Without a parent or an alternate-root connection the interface stays unsatisfied.
-    if (parent == null || node1 == null)
+    if (parent == null || alternateRootNode == null)
       return false;
-    if (!this.GetAllChildren(node1).Any<Node>((Func<Node, bool>) (c => c.ProductInfo == parent.ProductInfo)))
+    if (!this.GetAllChildren(alternateRootNode).Any<Node>((Func<Node, bool>) (c => c.ProductInfo == parent.ProductInfo)))
     {
       ProductInfo product = interfaceInfo.Products.First<ProductInfo>();
       // The new product hangs off the parent through its first tree down interface, then this node
       // connects to it.
-      Node node2 = this._runtimeHelper.CreateNewAndConnect(product, 1, product.DownInterfaces.First<InterfaceInfo>((Func<InterfaceInfo, bool>) (inter => inter.IsTree)), parent, context);
-      this._runtimeHelper.Connect(node, interfaceInfo, node2, context);
+      Node created = this._runtimeHelper.CreateNewAndConnect(product, 1, product.DownInterfaces.First<InterfaceInfo>((Func<InterfaceInfo, bool>) (inter => inter.IsTree)), parent, context);
+      this._runtimeHelper.Connect(node, interfaceInfo, created, context);
     }
     return true;
   }

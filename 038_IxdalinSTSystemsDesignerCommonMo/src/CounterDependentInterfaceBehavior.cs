@@ -52,18 +52,18 @@ internal class CounterDependentInterfaceBehavior : IRuntimeInterfaceBehavior, IR
     // For example a property of 3 on a node with count 2 gives 6; the property must hold an int or
     // the cast throws.
     int count = (int) node.PropertyBag.GetProperty(propertyId) * node.Count;
-    Node node1 = node.Connections[interfaceInfo.Id].Nodes.FirstOrDefault<Node>();
+    Node dependent = node.Connections[interfaceInfo.Id].Nodes.FirstOrDefault<Node>();
     // Zero removes an existing dependent, a missing one is created, and a differing count is
     // overwritten.
     if (count == 0)
     {
-      if (node1 != null)
-        this._runtimeHelper.Remove(node1, context);
+      if (dependent != null)
+        this._runtimeHelper.Remove(dependent, context);
     }
-    else if (node1 == null)
+    else if (dependent == null)
       this._runtimeHelper.CreateNewAndConnect(interfaceInfo.Products[0], count, interfaceInfo, node, context);
-    else if (node1.Count != count)
-      node1.PropertyBag.SetProperty("Count", (object) count);
+    else if (dependent.Count != count)
+      dependent.PropertyBag.SetProperty("Count", (object) count);
     return true;
   }
 }

@@ -58,7 +58,7 @@ internal class CountryAvailabilityFilterRule : IAvailabilityFilterPropertyRule, 
   {
     string productNames = "";
     string property = this._runtime.Root.PropertyBag.GetProperty<string>("ProjectCountry");
-    string str1 = this._localizationService[property];
+    string countryName = this._localizationService[property];
     // Generic products have no concrete part number, so they are named by up to their first two
     // taxonomy aspects.
     if (product.Model.Type == ProductTypes.Generic)
@@ -83,7 +83,7 @@ internal class CountryAvailabilityFilterRule : IAvailabilityFilterPropertyRule, 
       // empty, and several names are joined with "; ".
       productNames = string.Join("; ", list.Select<Node, string>((Func<Node, string>) (n => ((IEnumerable<ProductInfo>) this._modelHelper.AllProducts).FirstOrDefault<ProductInfo>((Func<ProductInfo, bool>) (ap => ap.Id == n.ProductInfo.Id)).Ctn ?? "")));
     }
-    return string.Format(TextResources.Resources.PortfolioError, (object) str1, (object) productNames);
+    return string.Format(TextResources.Resources.PortfolioError, (object) countryName, (object) productNames);
   }
 
   private void OnFilter(RuntimeChange change, bool isUndo = false, bool calledFromUndo = false)

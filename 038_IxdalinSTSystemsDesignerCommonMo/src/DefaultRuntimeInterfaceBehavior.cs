@@ -10,9 +10,9 @@ internal class DefaultRuntimeInterfaceBehavior : IRuntimeInterfaceBehavior
   public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
   {
     // Connects to an existing available node; without one the interface reports unsatisfied.
-    Node node1 = this._runtimeHelper.FindAvailable(node, interfaceInfo, context, true);
-    if (node1 != null)
-      this._runtimeHelper.Connect(node, interfaceInfo, node1, context);
-    return node1 != null;
+    Node available = this._runtimeHelper.FindAvailable(node, interfaceInfo, context, true);
+    if (available != null)
+      this._runtimeHelper.Connect(node, interfaceInfo, available, context);
+    return available != null;
   }
 }

@@ -14,9 +14,9 @@ internal class FindOrCreateInterfaceBehavior : IRuntimeInterfaceBehavior
   {
     ArgumentChecker.ThrowIfNullFast((object) node);
     ArgumentChecker.ThrowIfNullFast((object) interfaceInfo);
-    Node node1 = this._runtimeHelper.FindAvailable(node, interfaceInfo, context, true);
-    if (node1 != null)
-      this._runtimeHelper.Connect(node, interfaceInfo, node1, context);
+    Node target = this._runtimeHelper.FindAvailable(node, interfaceInfo, context, true);
+    if (target != null)
+      this._runtimeHelper.Connect(node, interfaceInfo, target, context);
     else
     {
       // A new node can only be created when the interface lists exactly one product; otherwise
@@ -24,8 +24,8 @@ internal class FindOrCreateInterfaceBehavior : IRuntimeInterfaceBehavior
       if (interfaceInfo.Products.Count != 1)
         throw new InvalidOperationException();
       // The created node takes the requesting node's count.
-      node1 = this._runtimeHelper.CreateNewAndConnect(interfaceInfo.Products[0], node.Count, interfaceInfo, node, context);
+      target = this._runtimeHelper.CreateNewAndConnect(interfaceInfo.Products[0], node.Count, interfaceInfo, node, context);
     }
-    return node1 != null;
+    return target != null;
   }
 }

@@ -90,8 +90,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       // group is attached. A negative multiplicity disables the check.
       if (interfaceInfo.Attributes.ContainsString(this._behaviorPropertiesId))
       {
-        bool flag = this.AllLimitGroupsPresent(interfaceInfo, host);
-        if (multiplicity < 0 || quantity <= multiplicity || !flag)
+        bool allLimitGroupsPresent = this.AllLimitGroupsPresent(interfaceInfo, host);
+        if (multiplicity < 0 || quantity <= multiplicity || !allLimitGroupsPresent)
           this._modelErrorRegister.Unregister(host, errorSourceId);
         else
           this._modelErrorRegister.Register(host, (string) null, errorSourceId, this._errorMessageProvider.GetMessage(connection.Nodes.First<Node>(), connection.InterfaceInfo), ErrorTypes.Node | ErrorTypes.Warning, (INavigationalView) null, DistributionActionTypes.NavigateToBoundary);
@@ -107,16 +107,16 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
         // nodes of Count 1 and 2, the first node and the second node's first unit are within the
         // limit, while its second unit is over.
         HashSet<Node> hashSet = new HashSet<Node>((IEnumerable<Node>) connection.Nodes);
-        int num = 0;
+        int unitNumber = 0;
         foreach (Node key in hashSet)
         {
           int units = this.SupportsQuantity(key) ? key.Count : 1;
           for (int index = 0; index < units; ++index)
           {
-            ++num;
+            ++unitNumber;
             // A node spanning the boundary is first unregistered and then registered, so it ends
             // up flagged when any of its units is over the limit.
-            if (num <= multiplicity)
+            if (unitNumber <= multiplicity)
               this._modelErrorRegister.Unregister(key, errorSourceId);
             else
               this._modelErrorRegister.Register(key, (string) null, errorSourceId, this._errorMessageProvider.GetMessage(key, interfaceInfo), ErrorTypes.Node | ErrorTypes.Warning, (INavigationalView) null, DistributionActionTypes.NavigateToSource);

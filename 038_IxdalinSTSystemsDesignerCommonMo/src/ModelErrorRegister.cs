@@ -164,10 +164,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
     public void NodeChanged(RuntimeChangeNode change, SearchContext context)
     {
       ArgumentChecker.ThrowIfNullFast((object) change);
-      int num = change.Add ? 1 : -1;
+      int netAdds = change.Add ? 1 : -1;
       if (this._nodeChanges.ContainsKey(change.Node))
-        num += this._nodeChanges[change.Node];
-      this._nodeChanges[change.Node] = num;
+        netAdds += this._nodeChanges[change.Node];
+      this._nodeChanges[change.Node] = netAdds;
     }
 
     public void RuntimeChanged(IRuntimeTransaction transaction)
@@ -213,10 +213,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       Dictionary<Node, int> changedNodes = new Dictionary<Node, int>();
       LinqExtensions.ForEach<RuntimeChangeNode>(changes.History.OfType<RuntimeChangeNode>(), (Action<RuntimeChangeNode>) (c =>
       {
-        int num = c.Add ? 1 : -1;
+        int netAdds = c.Add ? 1 : -1;
         if (changedNodes.ContainsKey(c.Node))
-          num += changedNodes[c.Node];
-        changedNodes[c.Node] = num;
+          netAdds += changedNodes[c.Node];
+        changedNodes[c.Node] = netAdds;
       }));
       HashSet<Node> delNodeHs = new HashSet<Node>(changedNodes.Where<KeyValuePair<Node, int>>((Func<KeyValuePair<Node, int>, bool>) (m => m.Value < 0)).Select<KeyValuePair<Node, int>, Node>((Func<KeyValuePair<Node, int>, Node>) (m => m.Key)));
       foreach (KeyValuePair<Node, ModelErrorNodeInfo> error1 in this._errors)

@@ -44,8 +44,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
         inter = i
       }).Where(s => s.inter.Model.Behavior != null && "PropertyDependentInterfaceBehavior".StartsWith(s.inter.Model.Behavior)).Where(s =>
       {
-        string str;
-        return s.inter.Attributes.TryGet(this._behaviorPropertiesAttribute, out str) && ((IEnumerable<string>) str.Split(new[] { ',' }, StringSplitOptions.None)).Any<string>((Func<string, bool>) (t => t == change.PropertyId));
+        string behaviorProperties;
+        return s.inter.Attributes.TryGet(this._behaviorPropertiesAttribute, out behaviorProperties) && ((IEnumerable<string>) behaviorProperties.Split(new[] { ',' }, StringSplitOptions.None)).Any<string>((Func<string, bool>) (t => t == change.PropertyId));
       }).ToList();
       if (!list.Any())
         return;

@@ -88,9 +88,9 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       }
       else
       {
-        Node node1 = node.Connections[interfaceInfo.Id].Nodes.FirstOrDefault<Node>();
-        if (node1 != null)
-          this._runtimeHelper.Remove(node1, context);
+        Node redundantTwin = node.Connections[interfaceInfo.Id].Nodes.FirstOrDefault<Node>();
+        if (redundantTwin != null)
+          this._runtimeHelper.Remove(redundantTwin, context);
       }
       return true;
     }
@@ -100,7 +100,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       InterfaceInfo interfaceInfo,
       ProductInfo redundantProduct)
     {
-      Node node1 = (Node) null;
+      Node redundantParent = (Node) null;
       Node parent = this._modelHelper.GetParent(node);
       if (parent == null)
         return (Node) null;
@@ -108,17 +108,17 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       // Prefers the parent's own redundant counterpart; otherwise the parent itself, but only if
       // the twin's tree interface accepts it.
       if (parent.Connections.TryGetValue(interfaceInfo.Id, out connection) && connection.Nodes.Count > 0)
-        node1 = connection.Nodes.First<Node>();
+        redundantParent = connection.Nodes.First<Node>();
       else if (redundantProduct.DownInterfaces.First<InterfaceInfo>((Func<InterfaceInfo, bool>) (i => i.IsTree)).Products.Contains(parent.ProductInfo))
-        node1 = parent;
-      return node1;
+        redundantParent = parent;
+      return redundantParent;
     }
 
     private string GetNameOfRedundantMirror(ProductInfo product)
     {
-      string str;
+      string mirrorName;
       // Products without the attribute yield an empty name.
-      return !product.Attributes.TryGet(this._productMirrorsAttributeId, out str) ? string.Empty : str;
+      return !product.Attributes.TryGet(this._productMirrorsAttributeId, out mirrorName) ? string.Empty : mirrorName;
     }
   }
 }

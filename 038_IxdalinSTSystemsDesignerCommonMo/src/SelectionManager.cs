@@ -49,16 +49,16 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                 var parent = _state.InputNode;
                 var isExpanded = (bool)change.NewValue;
                 // True when the changed node is an ancestor of the current selection.
-                var flag = _helper.GetScopedParents(parent).Contains(node);
+                var isAncestorOfSelection = _helper.GetScopedParents(parent).Contains(node);
                 if (isExpanded)
                 {
                     // Expanding a node that is neither the selection nor one of its ancestors
                     // selects it; collapsing an ancestor selects the collapsed node, since the
                     // selection would be hidden.
-                    if (!flag && parent != node)
+                    if (!isAncestorOfSelection && parent != node)
                         SetSelected(node);
                 }
-                else if (flag)
+                else if (isAncestorOfSelection)
                     SetSelected(node);
             }
         }
