@@ -63,10 +63,10 @@ internal class DataProjectionExporter :
 
   public void Export()
   {
-    string str1 = this._localizationService.GetValue(this._dataProjectionService.Value.LanguageCode, this._dataProjectionService.Value.CurrentTemplate.Id);
+    string templateName = this._localizationService.GetValue(this._dataProjectionService.Value.LanguageCode, this._dataProjectionService.Value.CurrentTemplate.Id);
     string outputFileName;
     // A null file name means the user cancelled, so nothing is written.
-    if ((outputFileName = this.GetOutputFileName(this._projectMetadataService.ProjectName, str1, this._fileFilter)) == null)
+    if ((outputFileName = this.GetOutputFileName(this._projectMetadataService.ProjectName, templateName, this._fileFilter)) == null)
       return;
     try
     {
