@@ -194,73 +194,73 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         InterfaceInfo downTreeInterface = mainElement.ProductInfo.DownInterfaces.First<InterfaceInfo>((Func<InterfaceInfo, bool>) (i => i.IsTree));
         // Reuses a node on the target line that already belongs to this main element, or an
         // unowned one with the same Count. A new one is created only when neither exists.
-        Node node1 = lineToConnect.Connections[downTreeInterface.Model.Id].Nodes.FirstOrDefault<Node>((Func<Node, bool>) (n => n.Connections.ContainsKey(interfaceInfo.Model.Id) && (n.PropertyBag.GetProperty(FireModelDefinitions.AdditionalElementMainNode) as Node == mainElement || n.PropertyBag.GetProperty(FireModelDefinitions.AdditionalElementMainNode) == null && n.Count == node.Count)));
-        if (node1 == null)
+        Node companion = lineToConnect.Connections[downTreeInterface.Model.Id].Nodes.FirstOrDefault<Node>((Func<Node, bool>) (n => n.Connections.ContainsKey(interfaceInfo.Model.Id) && (n.PropertyBag.GetProperty(FireModelDefinitions.AdditionalElementMainNode) as Node == mainElement || n.PropertyBag.GetProperty(FireModelDefinitions.AdditionalElementMainNode) == null && n.Count == node.Count)));
+        if (companion == null)
         {
           string attributeValue;
           // Without the additional element attribute on the main product, nothing is created and
-          // node1 stays null.
+          // companion stays null.
           if (mainElement.ProductInfo.Attributes.TryGet<string>(this._additionalElementAttributeId, out attributeValue))
           {
             ProductInfo product = this._modelHelper.FindProduct(attributeValue);
-            node1 = this._runtimeHelper.Create(product, node.Count, context, lineToConnect);
-            node1.CalculatedNode = true;
+            companion = this._runtimeHelper.Create(product, node.Count, context, lineToConnect);
+            companion.CalculatedNode = true;
             if (mainElement.RuntimeContext.Selector.GeneralSettings.IsAddAnimationEnabled)
-              node1.PropertyBag.SetProperty("JustAdded", mainElement.PropertyBag.GetProperty("JustAdded"));
-            Node node2 = lineToConnect.Connections[downTreeInterface.Model.Id].Nodes.LastOrDefault<Node>((Func<Node, bool>) (n => n.ProductInfo.UpInterfaces.Any<InterfaceInfo>((Func<InterfaceInfo, bool>) (i => i.Model.Behavior == this._modelBehaviorName)) || this.IsElementWithAdditionalHead(n) && this.FindNextLine(n) == this._modelHelper.GetParentOrTemp(mainElement)));
+              companion.PropertyBag.SetProperty("JustAdded", mainElement.PropertyBag.GetProperty("JustAdded"));
+            Node insertAfter = lineToConnect.Connections[downTreeInterface.Model.Id].Nodes.LastOrDefault<Node>((Func<Node, bool>) (n => n.ProductInfo.UpInterfaces.Any<InterfaceInfo>((Func<InterfaceInfo, bool>) (i => i.Model.Behavior == this._modelBehaviorName)) || this.IsElementWithAdditionalHead(n) && this.FindNextLine(n) == this._modelHelper.GetParentOrTemp(mainElement)));
             // Insertion goes right after the last companion, or after the last head element
             // pointing back at this line. With no match the index is -1, so the new node is
             // inserted at position 0.
-            int continuityConnectionIndex = node2 != null ? lineToConnect.Connections[downTreeInterface.Model.Id].Nodes.IndexOf(node2) : -1;
-            this._runtimeHelper.Connect(node1, downTreeInterface, lineToConnect, context, continuityConnectionIndex + 1);
-            this._runtimeHelper.Connect(node, interfaceInfo, node1, context);
+            int continuityConnectionIndex = insertAfter != null ? lineToConnect.Connections[downTreeInterface.Model.Id].Nodes.IndexOf(insertAfter) : -1;
+            this._runtimeHelper.Connect(companion, downTreeInterface, lineToConnect, context, continuityConnectionIndex + 1);
+            this._runtimeHelper.Connect(node, interfaceInfo, companion, context);
           }
         }
         else
-          this._runtimeHelper.Connect(node, interfaceInfo, node1, context);
-        if (node1 == null)
+          this._runtimeHelper.Connect(node, interfaceInfo, companion, context);
+        if (companion == null)
           return;
         // The current override is set only when the companion has exactly one connection on this
         // interface, that is, when it was just created or adopted. Later connections must not
         // overwrite its figures.
-        if (node1.Connections[interfaceInfo.Model.Id].Nodes.Count == 1)
+        if (companion.Connections[interfaceInfo.Model.Id].Nodes.Count == 1)
         {
           if (mainElement.ProductInfo.Interfaces.Values.Any<InterfaceInfo>((Func<InterfaceInfo, bool>) (i => i.Model.Name == FireModelDefinitions.Fireray5000AccessoryHead)))
           {
             // A fixed current is used for accessory-head products instead of the product's primary
             // line data.
-            node1.PropertyBag.SetProperty(FireModelDefinitions.PowerSchemeCurrentOverride, (object) new PowerSchemeCurrentData(new PowerSchemeCurrent(2.5M, 2.5M, 2.5M), PowerSchemeCurrent.Zero));
+            companion.PropertyBag.SetProperty(FireModelDefinitions.PowerSchemeCurrentOverride, (object) new PowerSchemeCurrentData(new PowerSchemeCurrent(2.5M, 2.5M, 2.5M), PowerSchemeCurrent.Zero));
           }
           else
           {
             PowerSchemeProductInfo productInfo = this._powerSchemeDataService.GetProductInfo(node.ProductInfo);
-            node1.PropertyBag.SetProperty(FireModelDefinitions.PowerSchemeCurrentOverride, (object) new PowerSchemeCurrentData(productInfo.CurrentData.PrimaryLine, PowerSchemeCurrent.Zero));
+            companion.PropertyBag.SetProperty(FireModelDefinitions.PowerSchemeCurrentOverride, (object) new PowerSchemeCurrentData(productInfo.CurrentData.PrimaryLine, PowerSchemeCurrent.Zero));
           }
         }
         // Owner and companion reference each other. The same-line branch of PropertyChanged relies
         // on AdditionalElementMainNode to clear the owner's link before removal.
-        mainElement.PropertyBag.SetProperty(FireModelDefinitions.AdditionalElementNode, (object) node1);
-        node1.PropertyBag.SetProperty(FireModelDefinitions.AdditionalElementMainNode, (object) mainElement);
+        mainElement.PropertyBag.SetProperty(FireModelDefinitions.AdditionalElementNode, (object) companion);
+        companion.PropertyBag.SetProperty(FireModelDefinitions.AdditionalElementMainNode, (object) mainElement);
         Node parentOrTemp = this._modelHelper.GetParentOrTemp(mainElement);
         int position = parentOrTemp.Connections[downTreeInterface.Model.Id].Nodes.IndexOf(mainElement);
         // Only nodes before the main element are searched, for the last one already tied to the
         // same target line. Either it is a main element whose companion sits on lineToConnect, or
         // it is a companion that is unowned or whose owner's line is lineToConnect.
-        Node node3 = parentOrTemp.Connections[downTreeInterface.Model.Id].Nodes.Take<Node>(position).LastOrDefault<Node>((Func<Node, bool>) (n =>
+        Node anchor = parentOrTemp.Connections[downTreeInterface.Model.Id].Nodes.Take<Node>(position).LastOrDefault<Node>((Func<Node, bool>) (n =>
         {
           if (n.ProductInfo.Attributes.ContainsString(this._additionalElementAttributeId) && n.PropertyBag.GetProperty<Node>(FireModelDefinitions.AdditionalElementNode) != null && this._modelHelper.GetParentOrTemp(n.PropertyBag.GetProperty<Node>(FireModelDefinitions.AdditionalElementNode)) == lineToConnect)
             return true;
           return n.ProductInfo.UpInterfaces.Any<InterfaceInfo>((Func<InterfaceInfo, bool>) (i => i.Model.Behavior == this._modelBehaviorName)) && (n.PropertyBag.GetProperty(FireModelDefinitions.AdditionalElementMainNode) == null || n.PropertyBag.GetProperty<Node>(FireModelDefinitions.AdditionalElementMainNode) != null && this._modelHelper.GetParentOrTemp(n.PropertyBag.GetProperty<Node>(FireModelDefinitions.AdditionalElementMainNode)) == lineToConnect);
         }));
-        int num = node3 != null ? parentOrTemp.Connections[downTreeInterface.Model.Id].Nodes.IndexOf(node3) : -1;
+        int anchorIndex = anchor != null ? parentOrTemp.Connections[downTreeInterface.Model.Id].Nodes.IndexOf(anchor) : -1;
         // Takes the nodes strictly between that anchor and the main element. Example: anchor at
         // index 1 and main at index 5 gives Skip(2).Take(3), which is indices 2 to 4. With no
         // anchor (-1), it takes indices 0 to 4.
-        IEnumerable<Node> collection = parentOrTemp.Connections[downTreeInterface.Model.Id].Nodes.Skip<Node>(num + 1).Take<Node>(position - num - 1);
+        IEnumerable<Node> collection = parentOrTemp.Connections[downTreeInterface.Model.Id].Nodes.Skip<Node>(anchorIndex + 1).Take<Node>(position - anchorIndex - 1);
         // The nodes found between the anchor and the main element are stored as padding on the
         // companion, presumably so that its placement on the other line can line up with the main
         // element.
-        node1.PropertyBag.SetProperty(FireModelDefinitions.ElementsPaddingProperty, (object) new List<Node>(collection));
+        companion.PropertyBag.SetProperty(FireModelDefinitions.ElementsPaddingProperty, (object) new List<Node>(collection));
       }
     }
 

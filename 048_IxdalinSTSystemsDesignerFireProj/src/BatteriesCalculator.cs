@@ -397,18 +397,18 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 			Connection bcmConnection = panel.Connections[_panelToBcmId];
 			if (bcmConfigured > bcmRequired)
 			{
-				int num = bcmConfigured - bcmRequired;
+				int surplusBcmCount = bcmConfigured - bcmRequired;
 				// The first BCMs in the connection are the ones removed.
-				bcmConnection.Nodes.Take(num).ToList().ForEach(delegate (Node bcm)
+				bcmConnection.Nodes.Take(surplusBcmCount).ToList().ForEach(delegate (Node bcm)
 				{
 					_runtimeHelper.Remove(bcm, context);
 				});
 				return;
 			}
 
-			int num2 = bcmRequired - bcmConfigured;
+			int missingBcmCount = bcmRequired - bcmConfigured;
 			ProductInfo bcmProduct = bcmConnection.InterfaceInfo.Products.First();
-			Enumerable.Repeat(panel, num2).ForEach(delegate (Node _)
+			Enumerable.Repeat(panel, missingBcmCount).ForEach(delegate (Node _)
 			{
 				_runtimeHelper.CreateNewAndConnect(bcmProduct, 1, _modelHelper.GetBackwardInterface(bcmConnection.InterfaceInfo), panel, context);
 			});

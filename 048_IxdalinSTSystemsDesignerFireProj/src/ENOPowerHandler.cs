@@ -94,7 +94,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             Connection connection =
                 node.Connections.Values.First(
                     s => s.InterfaceInfo.Attributes.ContainsInt(_modulesToChildrenInterfacesAttribute));
-            int num = connection.InterfaceInfo.Multiplicity;
+            int multiplicity = connection.InterfaceInfo.Multiplicity;
             // Counts connected units whose product this interface accepts, summed over their
             // Count.
             int provider = nodes.Where(s => connection.InterfaceInfo.Products.Contains(s.ProductInfo)).Sum(s => s.Count);
@@ -107,7 +107,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             // Interpolates between standby and alarm by the filled share, e.g. standby 10, alarm
             // 50, 2 of 4 filled gives 10 + 40 × 2 / 4 = 30. A multiplicity of 0 throws.
             var primary = current.PrimaryLine.Standby +
-                (current.PrimaryLine.Alarm - current.PrimaryLine.Standby) * provider / num;
+                (current.PrimaryLine.Alarm - current.PrimaryLine.Standby) * provider / multiplicity;
             // The same value is used for standby and alarm, aux from non-primary connections is
             // added on the primary line, and the module reports no aux current of its own.
             return new PowerSchemeCurrentData(new PowerSchemeCurrent(primary, primary) + aux, PowerSchemeCurrent.Zero);

@@ -75,8 +75,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         return;
       // Only checks the panel on the changed connection. A panel that is not redundant triggers
       // nothing, even if other panels are.
-      bool flag = PanelRedundancyHelper.IsRedundant(change.Node);
-      if (!(this.RuleApplies() & flag))
+      bool isRedundantPanel = PanelRedundancyHelper.IsRedundant(change.Node);
+      if (!(this.RuleApplies() & isRedundantPanel))
         return;
       this._runtime.AddToPipeline((IPipelineCalculator) this, this._runtime.Root);
     }
@@ -104,22 +104,22 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         // manually removed.
         if (!(change.PropertyId == "NeedsRedundancy") || change.Initialization)
           return;
-        bool flag1 = this.RuleApplies() && this.HasRedundantPanels();
+        bool redundancyRequired = this.RuleApplies() && this.HasRedundantPanels();
         bool newValue = (bool) change.NewValue;
         // A user who clears NeedsRedundancy while it is required gets the
         // RedundancyManuallyRemoved flag. Calculate then reports an error instead of setting the
         // flag back to true.
-        if (flag1 && !newValue)
+        if (redundancyRequired && !newValue)
           change.Node.PropertyBag.SetProperty("RedundancyManuallyRemoved", (object) true);
         else
           change.Node.PropertyBag.SetProperty("RedundancyManuallyRemoved", (object) false);
         // Recalculates whenever the rule currently requires redundancy, so the node shows the
         // error for a manual removal.
-        if (flag1 || !newValue && this.RuleApplies() && this.HasRedundantPanels())
+        if (redundancyRequired || !newValue && this.RuleApplies() && this.HasRedundantPanels())
           this._runtime.AddToPipeline((IPipelineCalculator) this, this._runtime.Root);
         // From here on, the rule does not require redundancy and the user switched it off. The
         // node already matches, so only the stale message is cleared.
-        if (flag1 || newValue)
+        if (redundancyRequired || newValue)
           return;
         Connection connection = this._runtime.Root.Connections.Where<KeyValuePair<int, Connection>>((Func<KeyValuePair<int, Connection>, bool>) (c => c.Value.InterfaceInfo.Behavior == this)).Select<KeyValuePair<int, Connection>, Connection>((Func<KeyValuePair<int, Connection>, Connection>) (c => c.Value)).FirstOrDefault<Connection>();
         if (connection == null)

@@ -78,8 +78,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             ArgumentChecker.ThrowIfNullFast(change);
             // Nodes plugged in through an accessory interface are skipped; their counts do not
             // trigger a re-check here.
-            bool flag = !change.Node.ProductInfo.UpInterfaces.Any((InterfaceInfo i) => _modelHelper.IsAccessoryInterface(i));
-            if (change.PropertyId == "Count" && change.Node.IsRooted && flag)
+            bool isNotAccessory = !change.Node.ProductInfo.UpInterfaces.Any((InterfaceInfo i) => _modelHelper.IsAccessoryInterface(i));
+            if (change.PropertyId == "Count" && change.Node.IsRooted && isNotAccessory)
             {
                 Node node = Get4Con(change.Node);
                 if (node != null)
@@ -96,10 +96,10 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             // On connect the changed node sits below the parent; on disconnect only the remote end
             // is still in the tree.
             Node node = ((!change.Connect) ? change.RemoteNode : change.Node);
-            Node node2 = Get4Con(node);
-            if (node2 != null)
+            Node fourConNode = Get4Con(node);
+            if (fourConNode != null)
             {
-                CheckLimits(node2);
+                CheckLimits(fourConNode);
             }
         }
 
@@ -124,14 +124,14 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             {
                 // The parent and accessory adapters are left out; e.g. children with counts 3, 4
                 // and 2 give 9, an error when the backward multiplicity is 8.
-                int num = children.Where((Node n) => n != forCon).Where((Node n) => n.ProductInfo.Model.Type != ProductTypes.AccessoryAdapter).ToList().Sum(delegate (Node n)
+                int childUnits = children.Where((Node n) => n != forCon).Where((Node n) => n.ProductInfo.Model.Type != ProductTypes.AccessoryAdapter).ToList().Sum(delegate (Node n)
                 {
                     return n.PropertyBag.GetProperty<int>("Count");
                 });
                 InterfaceInfo intrinsicallyInf = forCon.Connections[_flameDetectorIntrinsicallyInterfaceId].InterfaceInfo;
                 int multiplicity = _modelHelper.GetBackwardInterface(intrinsicallyInf).Multiplicity;
                 // Equal to capacity is allowed; only a strictly larger sum is an error.
-                if (num > multiplicity)
+                if (childUnits > multiplicity)
                 {
                     RegisterMessage(forCon, multiplicity);
                 }

@@ -109,16 +109,16 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             // registered.
             UnregisterElementErros(panel);
 
-            Node node1 = panel.Connections[this.FppPowerOfPanelId].Nodes.FirstOrDefault<Node>();
+            Node fppPowerNode = panel.Connections[this.FppPowerOfPanelId].Nodes.FirstOrDefault<Node>();
             ObservableCollection<Node> nodes = panel.Connections[FppToPanelId].Nodes;
-            if (node1 != null)
+            if (fppPowerNode != null)
             {
-                InitializeInterfaceInfo(node1, panel);
+                InitializeInterfaceInfo(fppPowerNode, panel);
 
-                List<AuxConsumer> list1 = AuxHelper.GetList(_powerSchemeDataService.GetPowerUpConnections(node1).SelectMany(s => s.Nodes), _modelHelper, _powerSchemeCalculator);
+                List<AuxConsumer> consumers = AuxHelper.GetList(_powerSchemeDataService.GetPowerUpConnections(fppPowerNode).SelectMany(s => s.Nodes), _modelHelper, _powerSchemeCalculator);
                 List<IFppRepresentation> representationList = new List<IFppRepresentation>();
                 List<Node> loops;
-                if (list1.Count > 0 && GetLoops(panel, out loops))
+                if (consumers.Count > 0 && GetLoops(panel, out loops))
                 {
                     // The panel's large battery capacity is scaled by 1000 so it matches the unit
                     // of the alarm and standby products in CheckFppLimits. For example, 24 becomes
@@ -129,17 +129,17 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                     AuxHelper.GetTimes(panel, out alarmTime, out standbyTime);
                     // Consumers are distributed zone by zone, so one unit never mixes zones. Every
                     // zone starts with at least one unit of its own.
-                    foreach (KeyValuePair<string, AuxConsumer[]> pair in list1.GroupBy(s => s.Zone).ToDictionary(s => s.Key, s => s.ToArray()))
+                    foreach (KeyValuePair<string, AuxConsumer[]> pair in consumers.GroupBy(s => s.Zone).ToDictionary(s => s.Key, s => s.ToArray()))
                     {
-                        List<IFppRepresentation> list2 = GetDistribution(panel, pair, batteryCapacity, alarmTime, standbyTime);
-                        list2.ForEach(s => FindLoop(s, loops));
-                        representationList.AddRange(list2);
+                        List<IFppRepresentation> zoneDistribution = GetDistribution(panel, pair, batteryCapacity, alarmTime, standbyTime);
+                        zoneDistribution.ForEach(s => FindLoop(s, loops));
+                        representationList.AddRange(zoneDistribution);
                     }
                 }
 
                 // Peak current is saved even when there are no consumers or no loops, so it is
                 // based on the full consumer list.
-                _peakCurrentHandler.CalcAndSaveAuxIncPeakCurrent(panel, list1, GetPeakProperties());
+                _peakCurrentHandler.CalcAndSaveAuxIncPeakCurrent(panel, consumers, GetPeakProperties());
                 // When no loops exist, the representation list is empty and ApplyChanges removes
                 // every configured unit.
                 ApplyChanges(nodes.ToList(), representationList, panel, context);
@@ -168,24 +168,24 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             {
                 // Each counted instance of a consumer is placed on its own. A consumer with Count
                 // 3 may end up spread over several outputs or units.
-                for (int index1 = 0; index1 < element.Node.Count; ++index1)
+                for (int instance = 0; instance < element.Node.Count; ++instance)
                 {
-                    bool flag = false;
+                    bool placed = false;
                     // First fit: each instance goes to the first unit and output that still has
                     // room, in creation order. A new unit is opened only when none fits.
-                    for (int index2 = 0; index2 < distribution.Count && !flag; ++index2)
+                    for (int unitIndex = 0; unitIndex < distribution.Count && !placed; ++unitIndex)
                     {
                         // The output count is read from the first representation. This relies on
                         // every representation coming from NewRepresentation with the same number
                         // of outputs.
-                        for (int index3 = 0; index3 < distribution[0].Auxs.Length && !flag; ++index3)
+                        for (int outputIndex = 0; outputIndex < distribution[0].Auxs.Length && !placed; ++outputIndex)
                         {
-                            if (Added(element, distribution[index2], distribution[index2].Auxs[index3], alarmTime, standbyTime))
-                                flag = true;
+                            if (Added(element, distribution[unitIndex], distribution[unitIndex].Auxs[outputIndex], alarmTime, standbyTime))
+                                placed = true;
                         }
                     }
 
-                    if (!flag)
+                    if (!placed)
                     {
                         IFppRepresentation representation = NewRepresentation(batteryCapacity, alarmTime, standbyTime, zone);
                         distribution.Add(representation);
@@ -209,8 +209,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         {
             // Configured units and planned units are paired by index. Extra configured units are
             // removed, and missing ones are created.
-            int num = Math.Max(configured.Count, fpps.Count);
-            for (int q = 0; q < num; ++q)
+            int pairCount = Math.Max(configured.Count, fpps.Count);
+            for (int q = 0; q < pairCount; ++q)
             {
                 Node node = q < configured.Count ? configured[q] : (Node)null;
                 IFppRepresentation fpp;
@@ -282,21 +282,21 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
           SearchContext context)
         {
             InterfaceInfo fppAuxOutputToFpp = FppProduct.Interfaces[FppAuxOutputToFppId];
-            ObservableCollection<Node> nodes1 = node.Connections[FppAuxOutputToFppId].Nodes;
+            ObservableCollection<Node> outputNodes = node.Connections[FppAuxOutputToFppId].Nodes;
             // The number of outputs equals the number of outputs in the representation that have
             // at least one consumer assigned.
-            int count1 = fpp.Auxs.Where<AuxRepresentation>(a => a.Assigned.Any<AuxConsumer>()).Count<AuxRepresentation>();
+            int usedOutputCount = fpp.Auxs.Where<AuxRepresentation>(a => a.Assigned.Any<AuxConsumer>()).Count<AuxRepresentation>();
             // Surplus outputs are removed from the end, so the outputs that remain keep their
             // index and their names.
-            while (nodes1.Count > count1)
-                _runtimeHelper.Remove(nodes1.Last<Node>(), context);
-            for (int index = 0; index < count1; ++index)
+            while (outputNodes.Count > usedOutputCount)
+                _runtimeHelper.Remove(outputNodes.Last<Node>(), context);
+            for (int index = 0; index < usedOutputCount; ++index)
             {
-                Node node1 = nodes1.Count > index ? nodes1[index] : _runtimeHelper.CreateNewAndConnect(fppAuxOutputToFpp.Products.First<ProductInfo>(), 1, fppAuxOutputToFpp, node, context);
-                node1.CalculatedNode = true;
+                Node outputNode = outputNodes.Count > index ? outputNodes[index] : _runtimeHelper.CreateNewAndConnect(fppAuxOutputToFpp.Products.First<ProductInfo>(), 1, fppAuxOutputToFpp, node, context);
+                outputNode.CalculatedNode = true;
                 AuxProviderInfo auxProviderInfo = new AuxProviderInfo(fppIdx + 1, AuxPowerName, (index + 1).ToString(), 0);
-                node1.PropertyBag.SetProperty(FireModelDefinitions.CalculatedName, auxProviderInfo);
-                node1.PropertyBag.SetProperty("GivenName", string.Format("{0} {1} {2} {3}", AuxPowerProviderName, fppIdx + 1, AuxPowerOutputProviderName, index + 1));
+                outputNode.PropertyBag.SetProperty(FireModelDefinitions.CalculatedName, auxProviderInfo);
+                outputNode.PropertyBag.SetProperty("GivenName", string.Format("{0} {1} {2} {3}", AuxPowerProviderName, fppIdx + 1, AuxPowerOutputProviderName, index + 1));
                 // Instances of the same node are merged into one entry that carries their count.
                 var list = fpp.Auxs[index].Assigned.GroupBy(s => s.Node).Select(s => new
                 {
@@ -304,7 +304,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                     Count = s.Count<AuxConsumer>()
                 }).ToList();
                 AuxAssignments property = new AuxAssignments(null, list.Select(s => new AuxConsumerInfo(s.Node.ProductInfo.Id, s.Count)));
-                node1.PropertyBag.SetProperty(FireModelDefinitions.AuxAssignments, property);
+                outputNode.PropertyBag.SetProperty(FireModelDefinitions.AuxAssignments, property);
             }
         }
 
@@ -329,22 +329,22 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
           decimal standbyTime)
         {
             decimal inrushCurrent = GetTemporaryInrushCurrent(element, fpp);
-            decimal num1 = inrushCurrent > 0M ? inrushCurrent : element.SingleMaxInrushAlarm;
+            decimal outputInrushCurrent = inrushCurrent > 0M ? inrushCurrent : element.SingleMaxInrushAlarm;
             // The overall unit limit is always charged with SingleMaxInrushAlarm. The output limit
             // is charged with the temporary inrush when that is positive, and with
             // SingleMaxInrushAlarm otherwise.
-            if (fpp.OverallLimit >= element.SingleMaxInrushAlarm && fppAux.Limit >= num1)
+            if (fpp.OverallLimit >= element.SingleMaxInrushAlarm && fppAux.Limit >= outputInrushCurrent)
             {
                 // Battery draw is alarmTime × alarm current + standbyTime × standby current. For
                 // example, 0.5 × 200 + 72 × 10 = 820, which is then taken off CapacityLimit.
-                decimal num2 = alarmTime * element.SingleCurrent.Alarm + standbyTime * element.SingleCurrent.Standby;
+                decimal batteryDraw = alarmTime * element.SingleCurrent.Alarm + standbyTime * element.SingleCurrent.Standby;
                 // Limits are reduced only after all three checks pass. A rejected consumer leaves
                 // the representation unchanged.
-                if (fpp.CapacityLimit >= num2)
+                if (fpp.CapacityLimit >= batteryDraw)
                 {
-                    fpp.CapacityLimit -= num2;
+                    fpp.CapacityLimit -= batteryDraw;
                     fpp.OverallLimit -= element.SingleMaxInrushAlarm;
-                    fppAux.Limit -= num1;
+                    fppAux.Limit -= outputInrushCurrent;
                     fppAux.Assigned.Add(element);
                     return true;
                 }

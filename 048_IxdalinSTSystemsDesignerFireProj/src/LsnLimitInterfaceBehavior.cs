@@ -72,11 +72,11 @@ internal class LsnLimitInterfaceBehavior : IRuntimeInterfaceBehavior, IRuntimeCh
 
     public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
     {
-        Node node2 = _runtimeHelper.FindAvailable(node, interfaceInfo, context, false);
-        if (node2 != null)
+        Node available = _runtimeHelper.FindAvailable(node, interfaceInfo, context, false);
+        if (available != null)
         {
-            _runtimeHelper.Connect(node, interfaceInfo, node2, context);
-            RefreshErrors(node2);
+            _runtimeHelper.Connect(node, interfaceInfo, available, context);
+            RefreshErrors(available);
         }
 
         // Returns true even when nothing was found to connect.
@@ -96,8 +96,8 @@ internal class LsnLimitInterfaceBehavior : IRuntimeInterfaceBehavior, IRuntimeCh
         int capacity = GetCapacity(host);
         // Each attached module weighs by its Count, so the total is module units, not nodes:
         // Counts 1 and 2 against a capacity of 2 give 3, which is over.
-        int num = connection.Nodes.Sum((Node d) => d.Count);
-        if (num <= capacity)
+        int moduleUnits = connection.Nodes.Sum((Node d) => d.Count);
+        if (moduleUnits <= capacity)
         {
             connection.Nodes.ForEach(delegate (Node s)
             {
@@ -110,11 +110,11 @@ internal class LsnLimitInterfaceBehavior : IRuntimeInterfaceBehavior, IRuntimeCh
         // that still fit are cleared and the rest are flagged. With Counts 1, 1, 1 and capacity 2,
         // only the third is flagged. Duplicates in the connection are visited once.
         HashSet<Node> hashSet = new HashSet<Node>(connection.Nodes);
-        int num2 = 0;
+        int runningCount = 0;
         foreach (Node item in hashSet)
         {
-            num2 += item.Count;
-            if (num2 <= capacity)
+            runningCount += item.Count;
+            if (runningCount <= capacity)
             {
                 _modelErrorRegister.Unregister(item, "LsnLimitInterfaceBehaviorError");
                 continue;

@@ -65,20 +65,20 @@ internal class PremiumExtensionsAndAvenarKeypadInterfaceBehavior : IRuntimeInter
     {
         // The check always works on the whole system from the root, whichever node triggered it.
         // Premium extensions on any panel or keypad can make other panels invalid.
-        Node node2 = node.RuntimeContext.Runtime.Root;
-        bool flag = SystemHasPremiumExtensions(node2);
-        bool flag2 = FirmwareHelper.IsSystemLegacyForFpaPanels(node2);
-        foreach (Node allPanel in PanelHelper.GetAllPanels(node2, _panelToSystemId))
+        Node root = node.RuntimeContext.Runtime.Root;
+        bool hasPremiumExtensions = SystemHasPremiumExtensions(root);
+        bool isLegacyFirmware = FirmwareHelper.IsSystemLegacyForFpaPanels(root);
+        foreach (Node allPanel in PanelHelper.GetAllPanels(root, _panelToSystemId))
         {
             // Each panel's mix error is cleared first so that resolved conflicts disappear.
             // Nothing is registered when no panel or keypad in the system has premium extensions.
             _modelErrorRegister.Unregister(allPanel, "MixStandardAndPremiumErrorMsgLatestVersion");
-            if (flag)
+            if (hasPremiumExtensions)
             {
                 // On legacy firmware, any FPA panel in a system that uses premium extensions gets
                 // the error against the firmware property. On newer firmware, only Avenar panels
                 // without a premium licence get the error, and it is tied to the licence property.
-                if (PanelHelper.IsFpaPanel(allPanel) && flag2)
+                if (PanelHelper.IsFpaPanel(allPanel) && isLegacyFirmware)
                 {
                     ShowErrorMixPanelsForLegacyVersion(allPanel);
                 }

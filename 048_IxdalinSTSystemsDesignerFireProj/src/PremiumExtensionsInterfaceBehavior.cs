@@ -30,15 +30,15 @@ internal class PremiumExtensionsInterfaceBehavior : IRuntimeInterfaceBehavior, I
             return true;
         }
 
-        Node node2 = _runtimeHelper.FindAvailable(node, interfaceInfo, context, false);
-        if (node2 == null)
+        Node available = _runtimeHelper.FindAvailable(node, interfaceInfo, context, false);
+        if (available == null)
         {
             return true;
         }
 
-        _runtimeHelper.Connect(node, interfaceInfo, node2, context);
+        _runtimeHelper.Connect(node, interfaceInfo, available, context);
         // The rule is evaluated on the node that was just connected.
-        RefreshErrors(node2);
+        RefreshErrors(available);
         return true;
     }
 

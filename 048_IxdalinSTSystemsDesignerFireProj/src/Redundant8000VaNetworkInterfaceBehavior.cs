@@ -30,14 +30,14 @@ internal class Redundant8000VaNetworkInterfaceBehavior : IRuntimeInterfaceBehavi
             return true;
         }
 
-        Node node2 = _runtimeHelper.FindAvailable(node, interfaceInfo, context, false);
-        if (node2 == null)
+        Node available = _runtimeHelper.FindAvailable(node, interfaceInfo, context, false);
+        if (available == null)
         {
             return true;
         }
 
-        _runtimeHelper.Connect(node, interfaceInfo, node2, context);
-        RefreshErrors(node2);
+        _runtimeHelper.Connect(node, interfaceInfo, available, context);
+        RefreshErrors(available);
         return true;
     }
 

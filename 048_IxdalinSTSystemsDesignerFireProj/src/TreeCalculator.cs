@@ -211,8 +211,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         {
             while (parent != null)
             {
-                var num = parent.PropertyBag.GetProperty<int>(property);
-                parent.PropertyBag.SetProperty(property, num + delta);
+                var currentValue = parent.PropertyBag.GetProperty<int>(property);
+                parent.PropertyBag.SetProperty(property, currentValue + delta);
                 parent = _helper.GetParent(parent, out InterfaceInfo interfaceInfo);
             }
         }
