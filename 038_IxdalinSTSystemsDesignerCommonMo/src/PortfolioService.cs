@@ -95,8 +95,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 		public string GetAvailabilityStatus(ProductInfo product)
 		{
 			var country = this.CurrentCountry();
-			var availabilityStatus = this.GetProductStatusByCountry(country, product.Id);
-			return availabilityStatus;
+			return this.GetProductStatusByCountry(country, product.Id);
 		}
 
 		public void NodeChanged(RuntimeChangeNode change, SearchContext context)

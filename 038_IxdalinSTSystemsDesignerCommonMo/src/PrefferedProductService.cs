@@ -50,8 +50,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
 			var filtered = _historyProductFilter.Filter(parent, preffered, interfacesInfo, false, false);
 			var selector = _historyProductFilter.GetSelector(filtered);
-			var result = selector.SelectProduct(parent, filtered, interfacesInfo);
-			return result;
+			return selector.SelectProduct(parent, filtered, interfacesInfo);
 		}
 
 		public void StoreProperty<T>(InterfaceInfo[] interfacesInfo, string propertyId, T value, Node parent = null)
