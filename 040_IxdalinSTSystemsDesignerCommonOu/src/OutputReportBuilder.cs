@@ -801,8 +801,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Output.Imp
         private Cell GetCell(string cellPosition)
         {
             var worksheetPart = GetWorksheetPart();
-            var cell = worksheetPart.Worksheet.Descendants<Cell>().FirstOrDefault(c => c.CellReference == cellPosition);
-            return cell;
+            return worksheetPart.Worksheet.Descendants<Cell>().FirstOrDefault(c => c.CellReference == cellPosition);
         }
 
         /// <summary>
