@@ -43,8 +43,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Converters
 
 		private bool CompareDoublesWithEps(double v1, double v2 )
 		{
-			var result = Math.Abs(v1 - v2) < Eps;
-			return result;
+			return Math.Abs(v1 - v2) < Eps;
 		}
 
 		/// <inheritdoc/>
