@@ -45,8 +45,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Updater
 
         private string GetURL(string path, string applicationId)
         {
-            string url = _baseUrl + path + "?Application=" + Uri.EscapeDataString(applicationId);
-            return url;
+            return _baseUrl + path + "?Application=" + Uri.EscapeDataString(applicationId);
         }
 
         private async Task<T> ExecuteRequestAsync<T>(Func<HttpClient, Task<HttpResponseMessage>> getResponseMessage) where T : class
