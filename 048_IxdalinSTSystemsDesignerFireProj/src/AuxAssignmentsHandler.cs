@@ -23,8 +23,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 var list = new List<string> { GetProviders(auxAssignments.Providers, languageCode), GetConsumers(auxAssignments.Consumers) };
                 // Empty provider or consumer parts are dropped so the result never starts or ends
                 // with a stray ";".
-                var s = string.Join(";", list.Where(s => !string.IsNullOrEmpty(s)));
-                return s;
+                return string.Join(";", list.Where(s => !string.IsNullOrEmpty(s)));
             }
 
             if (value is AuxProviderInfo auxProviderInfo)

@@ -125,8 +125,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             var parents = this._modelHelper.GetScopedParents(node);
             // The nearest scoped parent that carries this interface is taken; if none exists the
             // result is null, and CheckLimits would then fail.
-            var module = parents.FirstOrDefault(i => i.Connections.Any(c => c.Value.InterfaceInfo.Id == InterfaceId));
-            return module;
+            return parents.FirstOrDefault(i => i.Connections.Any(c => c.Value.InterfaceInfo.Id == InterfaceId));
         }
 
         /// <summary>

@@ -34,8 +34,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
             // Membership is fixed at construction; products added to these interfaces later are
             // not recognised.
-            var isFourWireDevice = _4wireDevices.Contains(node.ProductInfo.Id);
-            return isFourWireDevice;
+            return _4wireDevices.Contains(node.ProductInfo.Id);
         }
     }
 }

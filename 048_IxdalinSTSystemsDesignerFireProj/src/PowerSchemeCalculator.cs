@@ -335,8 +335,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         private PowerSchemeCurrentData CalculateNode(Node node)
         {
             var data = _data.GetProductInfo(node.ProductInfo);
-            var current = data.Handler.Calculate(node);
-            return current;
+            return data.Handler.Calculate(node);
         }
 
         /// <summary>
