@@ -46,8 +46,7 @@ namespace Ixdalin.ST.SystemsDesigner.Foundation.Imp
         public async Task<PopupResults> ShowDialog(IPopupModel popup)
         {
             ShowInternal(popup);
-            var result = await GetPopupResultWaiter(popup);
-            return result;
+            return await GetPopupResultWaiter(popup);
         }
 
         private void ShowInternal(IPopupModel popup)
