@@ -27,8 +27,8 @@ internal class AlternateConnectionInterfaceBehavior : IRuntimeInterfaceBehavior
 
   public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
   {
-    ArgumentChecker.ThrowIfNullFast((object) node);
-    ArgumentChecker.ThrowIfNullFast((object) interfaceInfo);
+    ArgumentChecker.ThrowIfNullFast(node);
+    ArgumentChecker.ThrowIfNullFast(interfaceInfo);
     // The attribute names the alternate root interface; First throws if that name matches no
     // interface.
     InterfaceInfo alternateRoot = this._modelHelper.GetInterfaceByName(interfaceInfo.Attributes[this._alternateConnectionRootAttributeId]).First<InterfaceInfo>();

@@ -17,7 +17,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public SAPItem Get(Node node, string languageCode)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
+      ArgumentChecker.ThrowIfNullFast(node);
       // While grouping by Category, the brief name is used; otherwise the full name. The number is
       // always empty.
       string fullName = node.RuntimeContext.BomService.ActiveGroupings.Any<PropertyDefinition>((Func<PropertyDefinition, bool>) (s => s.PropertyId == "Category")) ? this._productNameHander.GetBriefName(node, languageCode) : this._productNameHander.GetFullName(node, languageCode);

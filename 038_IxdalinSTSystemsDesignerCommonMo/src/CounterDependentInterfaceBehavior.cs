@@ -45,7 +45,7 @@ internal class CounterDependentInterfaceBehavior : IRuntimeInterfaceBehavior, IR
   {
     ArgumentChecker.ThrowIfNull<Node>((() => node));
     ArgumentChecker.ThrowIfNull<InterfaceInfo>((() => interfaceInfo));
-    string propertyId = (string) null;
+    string propertyId = null;
     interfaceInfo.Attributes.TryGet(this._behaviorPropertiesAttributeId, out propertyId);
     // Subscribes on every call, so later changes to the property resize the dependent product.
     this._runtimeChange.SubscribePropertyChanged(propertyId, (IRuntimeChangePropertyObserver) this);

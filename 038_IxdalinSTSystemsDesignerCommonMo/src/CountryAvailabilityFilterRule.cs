@@ -83,12 +83,12 @@ internal class CountryAvailabilityFilterRule : IAvailabilityFilterPropertyRule, 
       // empty, and several names are joined with "; ".
       productNames = string.Join("; ", list.Select<Node, string>((Func<Node, string>) (n => ((IEnumerable<ProductInfo>) this._modelHelper.AllProducts).FirstOrDefault<ProductInfo>((Func<ProductInfo, bool>) (ap => ap.Id == n.ProductInfo.Id)).Ctn ?? "")));
     }
-    return string.Format(TextResources.Resources.PortfolioError, (object) countryName, (object) productNames);
+    return string.Format(TextResources.Resources.PortfolioError, countryName, productNames);
   }
 
   private void OnFilter(RuntimeChange change, bool isUndo = false, bool calledFromUndo = false)
   {
-    ArgumentChecker.ThrowIfNullFast((object) change);
+    ArgumentChecker.ThrowIfNullFast(change);
     RuntimeChangeProperty runtimeChangeProperty = (RuntimeChangeProperty) change;
     string? str;
     if (!isUndo)
@@ -113,7 +113,7 @@ internal class CountryAvailabilityFilterRule : IAvailabilityFilterPropertyRule, 
       return;
     IAvailabilityFilterRule availabilityFilterRule = (IAvailabilityFilterRule) this;
     UnavailableProductsChangedEventArgs e = new UnavailableProductsChangedEventArgs(runtimeChangeProperty!.Node, calledFromUndo, availabilityFilterRule);
-    filterChanged((object) this, e);
+    filterChanged(this, e);
   }
 
   private HashSet<int> FindUnavailableProducts(string currentCountry)

@@ -21,8 +21,8 @@ internal class FindInterfaceBehavior : IRuntimeInterfaceBehavior
   /// </summary>
   public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
   {
-    ArgumentChecker.ThrowIfNullFast((object) node);
-    ArgumentChecker.ThrowIfNullFast((object) interfaceInfo);
+    ArgumentChecker.ThrowIfNullFast(node);
+    ArgumentChecker.ThrowIfNullFast(interfaceInfo);
     Node parent = this._modelHelper.GetParent(node);
     while (parent != null)
     {

@@ -12,8 +12,8 @@ internal class FindOrCreateInterfaceBehavior : IRuntimeInterfaceBehavior
 
   public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
   {
-    ArgumentChecker.ThrowIfNullFast((object) node);
-    ArgumentChecker.ThrowIfNullFast((object) interfaceInfo);
+    ArgumentChecker.ThrowIfNullFast(node);
+    ArgumentChecker.ThrowIfNullFast(interfaceInfo);
     Node target = this._runtimeHelper.FindAvailable(node, interfaceInfo, context, true);
     if (target != null)
       this._runtimeHelper.Connect(node, interfaceInfo, target, context);

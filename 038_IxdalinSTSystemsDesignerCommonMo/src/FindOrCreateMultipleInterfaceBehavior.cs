@@ -14,8 +14,8 @@ internal class FindOrCreateMultipleInterfaceBehavior : IRuntimeInterfaceBehavior
 
   public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
   {
-    ArgumentChecker.ThrowIfNullFast((object) node);
-    ArgumentChecker.ThrowIfNullFast((object) interfaceInfo);
+    ArgumentChecker.ThrowIfNullFast(node);
+    ArgumentChecker.ThrowIfNullFast(interfaceInfo);
     // Each listed product is topped up to its own multiplicity on this interface, reusing free
     // nodes before creating new ones.
     foreach (ProductInfo product in (IEnumerable<ProductInfo>) interfaceInfo.Products)

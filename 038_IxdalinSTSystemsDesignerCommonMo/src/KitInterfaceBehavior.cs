@@ -28,7 +28,7 @@ public class KitInterfaceBehavior : IRuntimeInterfaceBehavior, IRuntimeChangeNod
 
   public void NodeChanged(RuntimeChangeNode change, SearchContext context)
   {
-    ArgumentChecker.ThrowIfNullFast((object) change);
+    ArgumentChecker.ThrowIfNullFast(change);
     // Only additions are handled; removals change nothing.
     if (!change.Add)
       return;

@@ -29,8 +29,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       IRuntimeChangeController changeController,
       IModelHelper helper)
     {
-      ArgumentChecker.ThrowIfNullFast((object) changeController);
-      ArgumentChecker.ThrowIfNullFast((object) helper);
+      ArgumentChecker.ThrowIfNullFast(changeController);
+      ArgumentChecker.ThrowIfNullFast(helper);
       this._runtimeHelper = runtimeHelper;
       this._modelErrorRegister = modelErrorRegister;
       this._errorMessageProvider = errorMessageProvider;
@@ -42,7 +42,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void Disconnected(Node node, InterfaceInfo interfaceInfo, Node host)
     {
-      ArgumentChecker.ThrowIfNullFast((object) interfaceInfo);
+      ArgumentChecker.ThrowIfNullFast(interfaceInfo);
       // Must match the error source id built in RefreshErrors, or the warning registered there is
       // never removed.
       string errorSourceId = "LimitInterfaceBehavior" + interfaceInfo.Model.Name;
@@ -52,7 +52,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void PropertyChanged(RuntimeChangeProperty change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       // Only down-direction connections owned by this behavior with a connected host are
       // re-checked; the first node is used as the host.
       change.Node.Connections.Values.Where<Connection>((Func<Connection, bool>) (c => c.InterfaceInfo.IsDownDirection && c.InterfaceInfo.Behavior == (IRuntimeInterfaceBehavior) this && c.Nodes.Count > 0)).ForEach<Connection>((Action<Connection>) (c => this.RefreshErrors(change.Node, c.InterfaceInfo, c.Nodes.First<Node>())));

@@ -58,13 +58,13 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       this.Unregister(node, sourceId);
       if (!condition)
         return;
-      ArgumentChecker.ThrowIfNullFast((object) message);
+      ArgumentChecker.ThrowIfNullFast(message);
       this.Register(node, property, sourceId, message(), ErrorTypes.Warning | ErrorTypes.Error, view, action);
     }
 
     public void UnregisterUnrootedNode(Node node)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
+      ArgumentChecker.ThrowIfNullFast(node);
       if (node.IsRooted)
         return;
       this.UnregisterAll(node);
@@ -79,13 +79,13 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       INavigationalView view = null,
       DistributionActionTypes action = DistributionActionTypes.None)
     {
-      ArgumentChecker.ThrowIfNullFast((object) sourceId);
+      ArgumentChecker.ThrowIfNullFast(sourceId);
       if (view == null)
         view = this.GetNavigationalView(node);
       ModelErrorNodeInfo errorNodeInfo1;
       if (!this._errors.TryGetValue(node, out errorNodeInfo1))
       {
-        ArgumentChecker.ThrowIfNullFast((object) node);
+        ArgumentChecker.ThrowIfNullFast(node);
         ModelErrorNodeInfo errorNodeInfo2 = new ModelErrorNodeInfo();
         // Copying keeps the node's own list untouched until CommitErrors compares the two.
         errorNodeInfo2.Errors = new List<ErrorEntry>((IEnumerable<ErrorEntry>) node.Errors.ErrorsList);
@@ -106,8 +106,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       string message,
       string viewName = null)
     {
-      INavigationalView view = (INavigationalView) null;
-      ArgumentChecker.ThrowIfNullFast((object) sourceId);
+      INavigationalView view = null;
+      ArgumentChecker.ThrowIfNullFast(sourceId);
       if (!string.IsNullOrEmpty(viewName))
         view = this._views.Value.First<INavigationalView>((Func<INavigationalView, bool>) (s => s.GetType().Name == viewName));
       this.Register(node, propertyId, sourceId, message, ErrorTypes.Warning | ErrorTypes.Error, view);
@@ -148,7 +148,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       }
       else
       {
-        ArgumentChecker.ThrowIfNullFast((object) node);
+        ArgumentChecker.ThrowIfNullFast(node);
         // With no pending list and no committed errors there is nothing to remove, so no pending
         // list is created.
         if (node.Errors.ErrorsList.Count <= 0)
@@ -163,7 +163,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void NodeChanged(RuntimeChangeNode change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       int netAdds = change.Add ? 1 : -1;
       if (this._nodeChanges.ContainsKey(change.Node))
         netAdds += this._nodeChanges[change.Node];
@@ -172,7 +172,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void RuntimeChanged(IRuntimeTransaction transaction)
     {
-      ArgumentChecker.ThrowIfNullFast((object) transaction);
+      ArgumentChecker.ThrowIfNullFast(transaction);
       foreach (KeyValuePair<Node, int> nodeChange in this._nodeChanges)
       {
         // Nodes that ended up removed lose their pending errors.
@@ -190,7 +190,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
     public void Dispose()
     {
       this.Dispose(true);
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
 
     private void Dispose(bool disposing)

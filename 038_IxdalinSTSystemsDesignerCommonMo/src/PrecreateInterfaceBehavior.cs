@@ -18,8 +18,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
-      ArgumentChecker.ThrowIfNullFast((object) interfaceInfo);
+      ArgumentChecker.ThrowIfNullFast(node);
+      ArgumentChecker.ThrowIfNullFast(interfaceInfo);
       // The behavior needs exactly one candidate product, since it cannot choose between several.
       if (interfaceInfo.Products.Count != 1)
         throw new InvalidOperationException();

@@ -35,7 +35,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void PropertyChanged(RuntimeChangeProperty change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       // Collects, for this node and its in-scope children, the down interfaces owned by this
       // behavior whose BehaviorProperties comma list names the changed property.
       var list = this._modelHelper.GetInScopeChildrenWithSelf(change.Node).SelectMany((Func<Node, IEnumerable<InterfaceInfo>>) (s => (IEnumerable<InterfaceInfo>) s.ProductInfo.DownInterfaces), (s, i) => new
@@ -66,7 +66,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
+      ArgumentChecker.ThrowIfNullFast(node);
       IEnumerable<ProductInfo> products;
       this._propertyDependentHandler.GetPossibleProducts(node, interfaceInfo, out products, (Node) null, false);
       // Takes the first possible product; an empty result throws here.

@@ -30,7 +30,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void PropertyChanged(RuntimeChangeProperty change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       // Changes raised during initialization are ignored, so loading a model does not trigger
       // propagation.
       if (change.Initialization)
@@ -40,7 +40,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void ConnectionChanged(RuntimeChangeConnection change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       if (change.Connect)
       {
         this.SyncNodes(change.Node, context);
@@ -61,7 +61,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
+      ArgumentChecker.ThrowIfNullFast(node);
       // Connection subscriptions are added lazily, when an interface is first satisfied.
       this.SubscribeConnectionChangesOfRedundant(interfaceInfo);
       // Setting the property raises PropertyChanged, which propagates the flag further through

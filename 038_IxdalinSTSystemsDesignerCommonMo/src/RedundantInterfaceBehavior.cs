@@ -31,7 +31,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void PropertyChanged(RuntimeChangeProperty change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       // Changes raised during initialization are skipped, so loading a model does not create or
       // delete mirrors.
       if (change.Initialization)
@@ -42,7 +42,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void Disconnected(Node node, InterfaceInfo interfaceInfo, Node host)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
+      ArgumentChecker.ThrowIfNullFast(node);
       // Removing the twin on disconnect keeps mirrors from outliving their original; it runs in
       // the current transaction.
       this._runtimeHelper.Remove(host, node.RuntimeContext.Runtime.CurrentTransaction.Context);
@@ -50,9 +50,9 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
-      ArgumentChecker.ThrowIfNullFast((object) interfaceInfo);
-      ArgumentChecker.ThrowIfNullFast((object) context);
+      ArgumentChecker.ThrowIfNullFast(node);
+      ArgumentChecker.ThrowIfNullFast(interfaceInfo);
+      ArgumentChecker.ThrowIfNullFast(context);
       // Unrooted nodes are treated as satisfied and get no twin until they are rooted.
       if (!node.IsRooted)
         return true;
@@ -100,7 +100,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       InterfaceInfo interfaceInfo,
       ProductInfo redundantProduct)
     {
-      Node redundantParent = (Node) null;
+      Node redundantParent = null;
       Node parent = this._modelHelper.GetParent(node);
       if (parent == null)
         return (Node) null;
