@@ -95,7 +95,7 @@ internal class DataProjectionExporter :
     }
     catch (IOException ex)
     {
-      this.ErrorsRegistry.Register((object) this, string.Format(Resources.FailedToSaveFile, (object) outputFileName), (object) ex, ErrorTypes.SaveFailure, (IErrorContext) null, "Export");
+      this.ErrorsRegistry.Register((object) this, string.Format(Resources.FailedToSaveFile, outputFileName), (object) ex, ErrorTypes.SaveFailure, (IErrorContext) null, "Export");
     }
   }
 
