@@ -112,7 +112,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
     private void RegisterMessage()
     {
       string keypadTaxonomy = this.GetKeypadTaxonomy();
-      string errorMessage = string.Format(TextResources.Resources.FireBrigadeKeypadRedundancyError, (object) keypadTaxonomy);
+      string errorMessage = string.Format(TextResources.Resources.FireBrigadeKeypadRedundancyError, keypadTaxonomy);
       // Keyed by the same id that UnRegisterMessage removes, so both must stay in step.
       this._modelErrorRegister.Register(this._runtime.Root, (string) null, "FireBrigadeKeypadRedundancyError", errorMessage, (ErrorTypes) 770, (INavigationalView) null, (DistributionActionTypes) 0);
     }

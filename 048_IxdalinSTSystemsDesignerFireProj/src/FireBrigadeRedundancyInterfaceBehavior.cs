@@ -35,8 +35,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
       IProductNameHander productNameHandler,
       Vde0833Helper vdeHelper)
     {
-      ArgumentChecker.ThrowIfNullFast((object) modelHelper);
-      ArgumentChecker.ThrowIfNullFast((object) runtimeChangeController);
+      ArgumentChecker.ThrowIfNullFast(modelHelper);
+      ArgumentChecker.ThrowIfNullFast(runtimeChangeController);
       this._localizedRules = localizedRules;
       this._runtime = runtime;
       this._runtimeHelper = runtimeHelper;
@@ -54,7 +54,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
     public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
+      ArgumentChecker.ThrowIfNullFast(node);
       if (node.IsRooted)
       {
         // Every rooted node with this interface is attached to the runtime root. Calculate finds
@@ -70,7 +70,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
     public void ConnectionChanged(RuntimeChangeConnection change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       if (change.Interface.Id != this._panelToSystemId)
         return;
       // Only checks the panel on the changed connection. A panel that is not redundant triggers
@@ -83,7 +83,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
     public void PropertyChanged(RuntimeChangeProperty change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       if (change.PropertyId == FireModelDefinitions.RedundantPanelProperty)
       {
         if (!this.RuleApplies())
@@ -184,7 +184,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
       // that handler sees it as not a manual removal.
       node.PropertyBag.SetProperty("NeedsRedundancy", (object) true);
       string name = this.GetName(node);
-      string formattedIndexText = string.Format(Resources.RedundancyAddedDueToRedundantPanel, (object) name);
+      string formattedIndexText = string.Format(Resources.RedundancyAddedDueToRedundantPanel, name);
       this._modelErrorRegister.Register(node, (string) null, "RedundancyAddedDueToRedundantPanel", formattedIndexText, ErrorTypes.Parameter | ErrorTypes.Runtime | ErrorTypes.Design, (INavigationalView) null);
     }
 
@@ -193,7 +193,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
       this._modelErrorRegister.Unregister(node, "RedundancyAddedDueToRedundantPanel");
       this._modelErrorRegister.Unregister(node, "RedundancyCanBeRemovedDueToRedundantPanel");
       string name = this.GetName(node);
-      string formattedIndexText = string.Format(Resources.RedundancyCanBeRemovedDueToRedundantPanel, (object) name);
+      string formattedIndexText = string.Format(Resources.RedundancyCanBeRemovedDueToRedundantPanel, name);
       this._modelErrorRegister.Register(node, (string) null, "RedundancyCanBeRemovedDueToRedundantPanel", formattedIndexText, ErrorTypes.Parameter | ErrorTypes.Runtime | ErrorTypes.Design, (INavigationalView) null);
     }
 
@@ -202,7 +202,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
       this._modelErrorRegister.Unregister(node, "RedundancyAddedDueToRedundantPanel");
       this._modelErrorRegister.Unregister(node, "RedundancyCanBeRemovedDueToRedundantPanel");
       string name = this.GetName(node);
-      string formattedIndexText = string.Format(Resources.RedundancyMustBeAddedDueToRedundantPanel, (object) name);
+      string formattedIndexText = string.Format(Resources.RedundancyMustBeAddedDueToRedundantPanel, name);
       // Uses the same key as the can-remove info but with Error severity and must-add text.
       // Clearing that key removes either one.
       this._modelErrorRegister.Register(node, (string) null, "RedundancyCanBeRemovedDueToRedundantPanel", formattedIndexText, ErrorTypes.Error | ErrorTypes.Design, (INavigationalView) null);

@@ -31,8 +31,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
       IRuntimeChangeController runtimeChangeController,
       IProductNameHander productNameHandler)
     {
-      ArgumentChecker.ThrowIfNullFast((object) modelHelper);
-      ArgumentChecker.ThrowIfNullFast((object) runtimeChangeController);
+      ArgumentChecker.ThrowIfNullFast(modelHelper);
+      ArgumentChecker.ThrowIfNullFast(runtimeChangeController);
       this._runtimeHelper = runtimeHelper;
       this._modelErrorRegister = modelErrorRegister;
       this._modelHelper = modelHelper;
@@ -44,9 +44,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
     public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
-      ArgumentChecker.ThrowIfNullFast((object) context);
-      ArgumentChecker.ThrowIfNullFast((object) interfaceInfo);
+      ArgumentChecker.ThrowIfNullFast(node);
+      ArgumentChecker.ThrowIfNullFast(context);
+      ArgumentChecker.ThrowIfNullFast(interfaceInfo);
       if (node.IsRooted)
       {
         Node parent = this._modelHelper.GetParent(node);
@@ -58,8 +58,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
     public void ConnectionChanged(RuntimeChangeConnection change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
-      ArgumentChecker.ThrowIfNullFast((object) context);
+      ArgumentChecker.ThrowIfNullFast(change);
+      ArgumentChecker.ThrowIfNullFast(context);
       Node remoteNode = change.RemoteNode;
       // Runs on both connect and disconnect, so errors are recomputed from the line's remaining
       // clients after a removal.
@@ -107,7 +107,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
       {
         "Category"
       });
-      string formattedIndexText = string.Format(Resources.DevicesCannotBeMixed, (object) nameByAspects);
+      string formattedIndexText = string.Format(Resources.DevicesCannotBeMixed, nameByAspects);
       // One fixed error id per device lets UnRegisterMessage remove the message without knowing
       // its text.
       this._modelErrorRegister.Register(device, (string) null, this._errorId, formattedIndexText, ErrorTypes.Error | ErrorTypes.Design, (INavigationalView) null);
