@@ -63,14 +63,14 @@ public class KitInterfaceBehavior : IRuntimeInterfaceBehavior, IRuntimeChangeNod
         Node node = enumerator.Current;
         if (storableProducts.Contains(node.ProductInfo))
         {
-          InterfaceInfo interfaceInfo1 = kitInterfaces.First<InterfaceInfo>((Func<InterfaceInfo, bool>) (s => s.Products.Contains(node.ProductInfo)));
+          InterfaceInfo kitInterface = kitInterfaces.First<InterfaceInfo>((Func<InterfaceInfo, bool>) (s => s.Products.Contains(node.ProductInfo)));
           ProductInfo pi = newNode.ProductInfo;
-          int multiplicity = interfaceInfo1.Multiplicity;
+          int multiplicity = kitInterface.Multiplicity;
           // Connects the new node to the first accepting node that still holds fewer than the
           // multiplicity of this product, then stops.
-          if (node.Connections[interfaceInfo1.Id].Nodes.Where<Node>((Func<Node, bool>) (s => s.ProductInfo == pi)).Count<Node>() < multiplicity)
+          if (node.Connections[kitInterface.Id].Nodes.Where<Node>((Func<Node, bool>) (s => s.ProductInfo == pi)).Count<Node>() < multiplicity)
           {
-            this._runtimeHelper.Connect(newNode, interfaceInfo1, node, context);
+            this._runtimeHelper.Connect(newNode, kitInterface, node, context);
             break;
           }
         }

@@ -82,21 +82,21 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       ArgumentChecker.ThrowIfNullFast(sourceId);
       if (view == null)
         view = this.GetNavigationalView(node);
-      ModelErrorNodeInfo errorNodeInfo1;
-      if (!this._errors.TryGetValue(node, out errorNodeInfo1))
+      ModelErrorNodeInfo pending;
+      if (!this._errors.TryGetValue(node, out pending))
       {
         ArgumentChecker.ThrowIfNullFast(node);
-        ModelErrorNodeInfo errorNodeInfo2 = new ModelErrorNodeInfo();
+        ModelErrorNodeInfo created = new ModelErrorNodeInfo();
         // Copying keeps the node's own list untouched until CommitErrors compares the two.
-        errorNodeInfo2.Errors = new List<ErrorEntry>((IEnumerable<ErrorEntry>) node.Errors.ErrorsList);
-        errorNodeInfo1 = errorNodeInfo2;
-        this._errors[node] = errorNodeInfo1;
+        created.Errors = new List<ErrorEntry>((IEnumerable<ErrorEntry>) node.Errors.ErrorsList);
+        pending = created;
+        this._errors[node] = pending;
       }
       ErrorEntry newError = new ErrorEntry(node, sourceId, propertyId, message, type, (object) view, action);
       // An entry equal to one already pending is ignored.
-      if (((IEnumerable<ErrorEntry>) errorNodeInfo1.Errors).Any<ErrorEntry>((Func<ErrorEntry, bool>) (s => s.Equals((object) newError))))
+      if (((IEnumerable<ErrorEntry>) pending.Errors).Any<ErrorEntry>((Func<ErrorEntry, bool>) (s => s.Equals((object) newError))))
         return;
-      errorNodeInfo1.Errors.Add(newError);
+      pending.Errors.Add(newError);
     }
 
     public void RegisterErrorForceView(
@@ -153,10 +153,10 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
         // list is created.
         if (node.Errors.ErrorsList.Count <= 0)
           return;
-        ModelErrorNodeInfo errorNodeInfo1 = new ModelErrorNodeInfo();
+        ModelErrorNodeInfo created = new ModelErrorNodeInfo();
         // Seeds the pending list from the committed one, minus this source's entries.
-        errorNodeInfo1.Errors = sourceId == null ? new List<ErrorEntry>() : ((IEnumerable<ErrorEntry>) node.Errors.ErrorsList).Where<ErrorEntry>((Func<ErrorEntry, bool>) (s => s.SourceId != sourceId)).ToList<ErrorEntry>();
-        errorNodeInfo = errorNodeInfo1;
+        created.Errors = sourceId == null ? new List<ErrorEntry>() : ((IEnumerable<ErrorEntry>) node.Errors.ErrorsList).Where<ErrorEntry>((Func<ErrorEntry, bool>) (s => s.SourceId != sourceId)).ToList<ErrorEntry>();
+        errorNodeInfo = created;
         this._errors[node] = errorNodeInfo;
       }
     }
@@ -219,26 +219,26 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
         changedNodes[c.Node] = netAdds;
       }));
       HashSet<Node> delNodeHs = new HashSet<Node>(changedNodes.Where<KeyValuePair<Node, int>>((Func<KeyValuePair<Node, int>, bool>) (m => m.Value < 0)).Select<KeyValuePair<Node, int>, Node>((Func<KeyValuePair<Node, int>, Node>) (m => m.Key)));
-      foreach (KeyValuePair<Node, ModelErrorNodeInfo> error1 in this._errors)
+      foreach (KeyValuePair<Node, ModelErrorNodeInfo> pendingEntry in this._errors)
       {
-        Node node = error1.Key;
+        Node node = pendingEntry.Key;
         if (!delNodeHs.Contains(node))
         {
           List<ErrorEntry> initial = node.Errors.ErrorsList;
-          List<ErrorEntry> final = error1.Value.Errors;
-          // list1 holds committed errors that are no longer pending (to remove); list2 holds
+          List<ErrorEntry> final = pendingEntry.Value.Errors;
+          // toRemove holds committed errors that are no longer pending (to remove); toAdd holds
           // pending errors not yet committed (to add). Both compare with Equals.
-          List<ErrorEntry> list1 = ((IEnumerable<ErrorEntry>) initial).Where<ErrorEntry>((Func<ErrorEntry, bool>) (s => !((IEnumerable<ErrorEntry>) final).Any<ErrorEntry>((Func<ErrorEntry, bool>) (r => r.Equals((object) s))))).ToList<ErrorEntry>();
-          List<ErrorEntry> list2 = ((IEnumerable<ErrorEntry>) final).Where<ErrorEntry>((Func<ErrorEntry, bool>) (s => !((IEnumerable<ErrorEntry>) initial).Any<ErrorEntry>((Func<ErrorEntry, bool>) (r => r.Equals((object) s))))).ToList<ErrorEntry>();
-          if (list2.Count != 0 || list1.Count != 0)
+          List<ErrorEntry> toRemove = ((IEnumerable<ErrorEntry>) initial).Where<ErrorEntry>((Func<ErrorEntry, bool>) (s => !((IEnumerable<ErrorEntry>) final).Any<ErrorEntry>((Func<ErrorEntry, bool>) (r => r.Equals((object) s))))).ToList<ErrorEntry>();
+          List<ErrorEntry> toAdd = ((IEnumerable<ErrorEntry>) final).Where<ErrorEntry>((Func<ErrorEntry, bool>) (s => !((IEnumerable<ErrorEntry>) initial).Any<ErrorEntry>((Func<ErrorEntry, bool>) (r => r.Equals((object) s))))).ToList<ErrorEntry>();
+          if (toAdd.Count != 0 || toRemove.Count != 0)
           {
-            list1.ForEach((Action<ErrorEntry>) (s =>
+            toRemove.ForEach((Action<ErrorEntry>) (s =>
             {
               this._errorRegistry.Unregister((object) s);
               // Each error change is recorded in the transaction so Undo can reverse it.
               changes.Add((RuntimeChange) new RuntimeChangeError(node, false, s));
             }));
-            list2.ForEach((Action<ErrorEntry>) (s =>
+            toAdd.ForEach((Action<ErrorEntry>) (s =>
             {
               // If the registry did not accept the entry it is dropped from the final list. The
               // change is still recorded.
@@ -311,8 +311,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
         return;
       this._navigationService.Navigate(entity);
       // Selects the scoped parent, or the node itself when there is none.
-      Node node1 = node.RuntimeContext.Helper.GetScopedParentOrSelf(node) ?? node;
-      node.RuntimeContext.SelectionManager.SetSelected(node1, (string) null);
+      Node toSelect = node.RuntimeContext.Helper.GetScopedParentOrSelf(node) ?? node;
+      node.RuntimeContext.SelectionManager.SetSelected(toSelect, (string) null);
     }
   }
 }

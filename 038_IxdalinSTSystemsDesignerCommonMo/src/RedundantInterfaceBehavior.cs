@@ -70,8 +70,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             // in the same position.
             int index = this._modelHelper.GetChildren(redundantParent, 1).ToList<Node>().IndexOf(node);
             Node nodeToConnect = this._runtimeHelper.Create(product, node.Count, context, redundantParent);
-            InterfaceInfo interfaceInfo1 = nodeToConnect.ProductInfo.DownInterfaces.First<InterfaceInfo>((Func<InterfaceInfo, bool>) (s => s.IsTree));
-            this._runtimeHelper.Connect(nodeToConnect, interfaceInfo1, redundantParent, context, index);
+            InterfaceInfo treeInterface = nodeToConnect.ProductInfo.DownInterfaces.First<InterfaceInfo>((Func<InterfaceInfo, bool>) (s => s.IsTree));
+            this._runtimeHelper.Connect(nodeToConnect, treeInterface, redundantParent, context, index);
             this._runtimeHelper.Connect(node, interfaceInfo, nodeToConnect, context);
             // Direct storage write, which sets the value without going through SetProperty.
             nodeToConnect.PropertyBag.InternalStorage["CtnSuffix"] = (object) " ";
