@@ -98,9 +98,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             // Counts connected units whose product this interface accepts, summed over their
             // Count.
             int provider = nodes.Where(s => connection.InterfaceInfo.Products.Contains(s.ProductInfo)).Sum(s => s.Count);
-            IEnumerable<Node> nodes1 = powerUpConnections.Where(s => !_data.IsPrimary(s.InterfaceInfo)).SelectMany(s => s.Nodes);
+            IEnumerable<Node> secondaryNodes = powerUpConnections.Where(s => !_data.IsPrimary(s.InterfaceInfo)).SelectMany(s => s.Nodes);
             PowerSchemeCurrent aux = PowerSchemeCurrent.Zero;
-            nodes1.ForEach(s =>
+            secondaryNodes.ForEach(s =>
             {
                 aux += _calculator.GetOutputCurrent(s).AuxLine;
             });

@@ -87,16 +87,16 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         return;
       // A device counts as limited only when it already has a connection on the limit interface,
       // not merely because of its type.
-      List<Node> list1 = nodes.Where<Node>((Func<Node, bool>) (n => n.Connections.ContainsKey(this._fireEquipPerI2m1LimitInterfaceId))).ToList<Node>();
-      List<Node> list2 = nodes.Where<Node>((Func<Node, bool>) (n => !n.Connections.ContainsKey(this._fireEquipPerI2m1LimitInterfaceId))).ToList<Node>();
-      foreach (Node device in list1)
+      List<Node> limitedDevices = nodes.Where<Node>((Func<Node, bool>) (n => n.Connections.ContainsKey(this._fireEquipPerI2m1LimitInterfaceId))).ToList<Node>();
+      List<Node> unrestrictedDevices = nodes.Where<Node>((Func<Node, bool>) (n => !n.Connections.ContainsKey(this._fireEquipPerI2m1LimitInterfaceId))).ToList<Node>();
+      foreach (Node device in limitedDevices)
       {
         // The old message is cleared first so a device never holds two copies. Once the line holds
         // only limited devices, every message is gone.
         this.UnRegisterMessage(device);
         // Example: a line with 2 limited devices and 1 unrestricted device gives both limited
         // devices the error, and the unrestricted one gets none.
-        if (list2.Count != 0)
+        if (unrestrictedDevices.Count != 0)
           this.RegisterMessage(i2m1, device);
       }
     }

@@ -37,13 +37,13 @@ internal class PremiumExtensionsAndAvenarKeypadInterfaceBehavior : IRuntimeInter
             return true;
         }
 
-        Node node2 = _runtimeHelper.FindAvailable(node, interfaceInfo, context, false);
-        if (node2 == null)
+        Node available = _runtimeHelper.FindAvailable(node, interfaceInfo, context, false);
+        if (available == null)
         {
             return true;
         }
 
-        _runtimeHelper.Connect(node, interfaceInfo, node2, context);
+        _runtimeHelper.Connect(node, interfaceInfo, available, context);
         // The check is run on the requesting node, not the connected one. It still covers the
         // whole system because the check starts from the root.
         CheckMixPanels(node);
