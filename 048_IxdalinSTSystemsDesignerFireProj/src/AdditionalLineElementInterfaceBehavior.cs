@@ -297,20 +297,18 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
     {
       // The stored override, when present, is the running total for the node; product data is only
       // the starting point before any override has been written.
-      PowerSchemeCurrentData schemeCurrentData1 = main.PropertyBag.GetProperty<PowerSchemeCurrentData>(FireModelDefinitions.PowerSchemeCurrentOverride) ?? this._powerSchemeDataService.GetProductInfo(main.ProductInfo).CurrentData;
-      PowerSchemeCurrentData schemeCurrentData2 = additional.PropertyBag.GetProperty<PowerSchemeCurrentData>(FireModelDefinitions.PowerSchemeCurrentOverride) ?? this._powerSchemeDataService.GetProductInfo(additional.ProductInfo).CurrentData;
-      PowerSchemeCurrentData schemeCurrentData3;
+      PowerSchemeCurrentData mainCurrent = main.PropertyBag.GetProperty<PowerSchemeCurrentData>(FireModelDefinitions.PowerSchemeCurrentOverride) ?? this._powerSchemeDataService.GetProductInfo(main.ProductInfo).CurrentData;
+      PowerSchemeCurrentData additionalCurrent = additional.PropertyBag.GetProperty<PowerSchemeCurrentData>(FireModelDefinitions.PowerSchemeCurrentOverride) ?? this._powerSchemeDataService.GetProductInfo(additional.ProductInfo).CurrentData;
+      PowerSchemeCurrentData newCurrent;
       if (add)
       {
-        PowerSchemeCurrentData schemeCurrentData4 = schemeCurrentData1;
-        schemeCurrentData3 = schemeCurrentData4 + schemeCurrentData2;
+        newCurrent = mainCurrent + additionalCurrent;
       }
       else
       {
-        PowerSchemeCurrentData schemeCurrentData5 = schemeCurrentData1;
-        schemeCurrentData3 = schemeCurrentData5 - schemeCurrentData2;
+        newCurrent = mainCurrent - additionalCurrent;
       }
-      main.PropertyBag.SetProperty(FireModelDefinitions.PowerSchemeCurrentOverride, (object) schemeCurrentData3);
+      main.PropertyBag.SetProperty(FireModelDefinitions.PowerSchemeCurrentOverride, (object) newCurrent);
     }
   }
 }
