@@ -90,18 +90,18 @@ internal class CountryAvailabilityFilterRule : IAvailabilityFilterPropertyRule, 
   {
     ArgumentChecker.ThrowIfNullFast(change);
     RuntimeChangeProperty runtimeChangeProperty = (RuntimeChangeProperty) change;
-    string? str;
+    string? propertyValue;
     if (!isUndo)
     {
       object? newValue = (runtimeChangeProperty != null ? runtimeChangeProperty.NewValue : (object?) null);
-      str = newValue != null ? newValue.ToString() : (string?) null;
+      propertyValue = newValue != null ? newValue.ToString() : (string?) null;
     }
     else
     {
       object? oldValue = (runtimeChangeProperty != null ? runtimeChangeProperty.OldValue : (object?) null);
-      str = oldValue != null ? oldValue.ToString() : (string?) null;
+      propertyValue = oldValue != null ? oldValue.ToString() : (string?) null;
     }
-    string? currentCountry = str;
+    string? currentCountry = propertyValue;
     // A null country value leaves the previous filter in place and raises no event.
     if (currentCountry == null)
       return;

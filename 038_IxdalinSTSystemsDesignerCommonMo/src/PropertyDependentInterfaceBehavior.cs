@@ -52,14 +52,14 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       // All removals and re-backlogging share one transaction, so the swap is applied as a unit.
       using (IRuntimeTransaction runtimeTransaction = change.Node.RuntimeContext.Runtime.StartTransaction("PropertyChanged"))
       {
-        foreach (var fval in list)
+        foreach (var dependent in list)
         {
           // The list is copied because removing a host modifies the connection's node collection
           // while it is being iterated.
-          fval.node.Connections[fval.inter.Id].Nodes.ToList<Node>().ForEach((Action<Node>) (host => this._runtimeHelper.Remove(host, runtimeTransaction.Context)));
+          dependent.node.Connections[dependent.inter.Id].Nodes.ToList<Node>().ForEach((Action<Node>) (host => this._runtimeHelper.Remove(host, runtimeTransaction.Context)));
           // Backlogging the owner makes SatisfyBacklog run again and connect the product that fits
           // the new property value.
-          runtimeTransaction.Context.AddBacklog(fval.node);
+          runtimeTransaction.Context.AddBacklog(dependent.node);
         }
       }
     }
