@@ -143,11 +143,11 @@ internal class DataProjectionExporter :
     if (!(projectionColumn is ProjectionColumnProperty key))
     {
       // Indents two spaces per level, e.g. level 2 gives four leading spaces.
-      string str = new string(' ', projectionGroup.Level * 2) + projectionGroup.DisplayName;
+      string indentedName = new string(' ', projectionGroup.Level * 2) + projectionGroup.DisplayName;
       return (object) new CellInfo()
       {
         Template = "[Grouping_Group]",
-        Value = str
+        Value = indentedName
       };
     }
     string empty1 = string.Empty;

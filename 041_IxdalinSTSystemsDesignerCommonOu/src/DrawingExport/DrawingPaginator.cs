@@ -456,12 +456,12 @@ public partial class DrawingPaginator
     /// </summary>
     private void Estimate()
     {
-        int temp = 55;
+        int a3WidthMargin = 55;
         if (_items.Any())
         {
             if (_hasA3Size)
             {
-                _estimatedWidth = A3Width - temp;
+                _estimatedWidth = A3Width - a3WidthMargin;
             }
 
             foreach (object item in _items)
@@ -481,9 +481,9 @@ public partial class DrawingPaginator
                 _estimatedWidthPerItem[item] = size.Width;
                 _estimatedWidth = Math.Max(_estimatedWidth, size.Width);
 
-                if (_hasA3Size && _estimatedWidth > A3Width - temp)
+                if (_hasA3Size && _estimatedWidth > A3Width - a3WidthMargin)
                 {
-                    _estimatedWidth = A3Width - temp;
+                    _estimatedWidth = A3Width - a3WidthMargin;
                 }
             }
         }
