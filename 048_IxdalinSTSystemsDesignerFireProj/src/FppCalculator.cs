@@ -317,8 +317,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         {
             // A null result means the rule gives no verdict, and the current limits decide. The
             // rule itself can only reject, never accept.
-            bool? nullable = CheckLocalizedRule(element, fppAux);
-            return nullable.HasValue ? nullable.Value : CheckFppLimits(element, fpp, fppAux, alarmTime, standbyTime);
+            bool? localizedRuleResult = CheckLocalizedRule(element, fppAux);
+            return localizedRuleResult.HasValue ? localizedRuleResult.Value : CheckFppLimits(element, fpp, fppAux, alarmTime, standbyTime);
         }
 
         private bool CheckFppLimits(
