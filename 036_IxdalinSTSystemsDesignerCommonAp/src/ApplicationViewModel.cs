@@ -74,9 +74,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Application.UI
 
             for (int i = 0, n = _startupCheckers.Count; result && i < n; i++)
             {
-                bool b = result;
                 bool checkResult = await _startupCheckers[i].Value.Check();
-                result = b && checkResult;
+                result = result && checkResult;
             }
 
             return result;
