@@ -79,8 +79,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                 if (IsActive)
                 {
                     // Lazy defers building the log text until the logger actually reads it.
-                    var c = new Lazy<string>(() => string.Format(LogFormatDrawing, "Format", value));
-                    _logger.UserAction(c);
+                    var logText = new Lazy<string>(() => string.Format(LogFormatDrawing, "Format", value));
+                    _logger.UserAction(logText);
                 }
 
                 _currentExportFormat = value;
@@ -102,8 +102,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                 ArgumentChecker.ThrowIfNullFast(value);
                 if (IsActive)
                 {
-                    var c = new Lazy<string>(() => string.Format(LogFormatDrawing, "Template", value.Name));
-                    _logger.UserAction(c);
+                    var logText = new Lazy<string>(() => string.Format(LogFormatDrawing, "Template", value.Name));
+                    _logger.UserAction(logText);
                 }
 
                 _currentExportTemplate = value;
@@ -130,8 +130,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
                 {
                     if (IsActive)
                     {
-                        var c = new Lazy<string>(() => string.Format(LogFormatDrawing, "Language", value.Value));
-                        _logger.UserAction(c);
+                        var logText = new Lazy<string>(() => string.Format(LogFormatDrawing, "Language", value.Value));
+                        _logger.UserAction(logText);
                     }
 
                     _languageService.CurrentLanguage = value;
