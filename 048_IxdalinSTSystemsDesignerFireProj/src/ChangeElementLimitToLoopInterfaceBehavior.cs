@@ -167,9 +167,9 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         {
             // First throws if no child of the loop carries the loop-limitations attribute. The
             // attribute is read twice because the predicate discards its value.
-            var s = _modelHelper.GetChildren(loop).First(node =>
+            var limitedChild = _modelHelper.GetChildren(loop).First(node =>
                 node.ProductInfo.Attributes.TryGet(_productLoopLimitationsAttributeId, out int _));
-            s.ProductInfo.Attributes.TryGet(_productLoopLimitationsAttributeId, out int limit);
+            limitedChild.ProductInfo.Attributes.TryGet(_productLoopLimitationsAttributeId, out int limit);
             // This is the limit of the first matching child only; later children with other limits
             // are ignored.
             return limit;

@@ -151,14 +151,14 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         {
             ArgumentChecker.ThrowIfNullFast(propertyDefinition);
             // The choices are still listed but disabled while no primary line is loaded.
-            bool c = GetLoadedPrimaryLines(node).Count() > 0;
+            bool hasLoadedPrimaryLines = GetLoadedPrimaryLines(node).Count() > 0;
             if (propertyDefinition.PropertyId == FireModelDefinitions.EolResistorProperty)
             {
-                return Translate(new[] {FireModelDefinitions.EolResistor22, FireModelDefinitions.EolResistor39},c);
+                return Translate(new[] {FireModelDefinitions.EolResistor22, FireModelDefinitions.EolResistor39},hasLoadedPrimaryLines);
             }
             if (propertyDefinition.PropertyId == FireModelDefinitions.AlarmDependencyProperty)
             {
-                return Translate(new[] { FireModelDefinitions.AlarmDependencyOneDeviceInAlarm, FireModelDefinitions.AlarmDependencyDualDetectorDependency }, c);
+                return Translate(new[] { FireModelDefinitions.AlarmDependencyOneDeviceInAlarm, FireModelDefinitions.AlarmDependencyDualDetectorDependency }, hasLoadedPrimaryLines);
             }
             // Only the EOL resistor and alarm dependency properties have value lists here.
             throw new InvalidOperationException("Not supported definition");

@@ -91,10 +91,10 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
             ArgumentChecker.ThrowIfNullFast(node);
             if (node.IsRooted)
             {
-                var m = UpdateMaximum(node);
-                if (m > 0)
+                var maximum = UpdateMaximum(node);
+                if (maximum > 0)
                 {
-                    ValidateLimit(node, m);
+                    ValidateLimit(node, maximum);
                 }
             }
         }

@@ -89,12 +89,12 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                         .Any(p => p == fchNode.NodeId)
                          == true
             );
-            var c = districtNode.Connections.First(i =>
+            var primaryLineConnection = districtNode.Connections.First(i =>
                     i.InterfaceId == _interface4ConPrimaryLineClients);
-            var existingNodes = c.Nodes.ToList();
+            var existingNodes = primaryLineConnection.Nodes.ToList();
             // Only this detector's id is taken out; other clients on the same line stay connected.
             existingNodes.Remove(fchNode.NodeId);
-            c.Nodes = existingNodes.ToArray();
+            primaryLineConnection.Nodes = existingNodes.ToArray();
             var fConNode = Get4Con(districtNode, allNodes);
             // The error is attached to the 4-CON node above the line, not to the line node itself.
             RegisterErrorMessage(fConNode);
