@@ -72,8 +72,8 @@ internal class DataProjectionExporter :
     {
       // The template path is resolved relative to the executing assembly's folder, not the working
       // directory.
-      string newFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..\\Resources\\ExportTemplates\\Grid_Template.xlsx");
-      using (IOutputReportBuilder outputReportBuilder = this._reportBuilderFactory.Create(this.Service.LanguageCode, string.Empty, "Sheet1", newFilePath))
+      string newFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), TemplateFileName);
+      using (IOutputReportBuilder outputReportBuilder = this._reportBuilderFactory.Create(this.Service.LanguageCode, string.Empty, ExcelSheetName, newFilePath))
       {
         outputReportBuilder.ReplacePlaceHolders(this.GetPlaceHoldersMapping());
         // A leading null item produces the header row; GetPropertyValue treats a null item as the
@@ -177,7 +177,7 @@ internal class DataProjectionExporter :
     {
       ProjectionPropertyDefinition property = projectionColumnProperty.Property;
       projectionColumnInfo.Id = property.PropertyId;
-      projectionColumnInfo.Width = (double) property.Definition.TemplateDefinition.DataProjectionWidth * 0.2;
+      projectionColumnInfo.Width = (double) property.Definition.TemplateDefinition.DataProjectionWidth * ColumnWidthFactor;
     }
     return projectionColumnInfo;
   }
