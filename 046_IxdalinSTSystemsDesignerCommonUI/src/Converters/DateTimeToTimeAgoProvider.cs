@@ -35,7 +35,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.UI.Converters
 		            dtDiff);
             }
             // days
-            dtDiff /= 24;
+            dtDiff /= _hoursInDay;
 			return string.Format(dtDiff == 1? Resources.DaysAgoStringFormatSingle : Resources.DaysAgoStringFormatPlural, dtDiff);
 
 		}			  
