@@ -157,20 +157,20 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 foreach (var property in value.Split(splitChar).ToList())
                 {
                     var p = property.Split(splitChar2);
-                    var property2 = p[0];
-                    var value2 = p[1];
+                    var propertyName = p[0];
+                    var propertyValues = p[1];
 
                     // Only the first entry for each interface and property pair is kept; later
                     // duplicates are ignored.
                     if (!_propertiesForDependentPropertyLimitList.Any(
                         c => c.InterfaceId == interfaceInfo.Id
-                        && c.Property == property2))
+                        && c.Property == propertyName))
                     {
                         _propertiesForDependentPropertyLimitList.Add(new PropertiesForDependentPropertyLimitStruct
                         {
                             InterfaceId = interfaceInfo.Id,
-                            Property = property2,
-                            Value = value2
+                            Property = propertyName,
+                            Value = propertyValues
                         });
                     }
                 }

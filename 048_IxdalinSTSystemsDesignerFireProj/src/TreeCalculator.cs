@@ -138,12 +138,12 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
                 // Clearing the flag makes the next connect of this parent recalculate its subtree
                 // from scratch.
                 parent.PropertyBag.SetProperty(initProperty, false);
-                var value1 = parent.PropertyBag.GetProperty<int>(property);
-                if (value1 != 0)
+                var parentTotal = parent.PropertyBag.GetProperty<int>(property);
+                if (parentTotal != 0)
                 {
                     // The parent's whole total is subtracted from the remote node and all nodes
                     // above it.
-                    PropogateDown(change.RemoteNode, property, -value1);
+                    PropogateDown(change.RemoteNode, property, -parentTotal);
                 }
             }
         }
