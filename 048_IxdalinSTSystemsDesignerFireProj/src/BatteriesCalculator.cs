@@ -325,26 +325,26 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 			// Housings are ordered by price so the cheapest one that can hold the pair is chosen.
 			var possibleHousings = batteriesToHousings.SelectMany(r => r.Products, (i, p) => new { inter = i, product = p }).OrderBy(r => r.product.Model.Price).ToList();
 
-			foreach (Node battery in bcmCollection)
+			foreach (Node currentBcm in bcmCollection)
 			{
-				Node pair2 = battery.Connections[_bcmToBatteryPairId].Nodes.First();
+				Node batteryPair = currentBcm.Connections[_bcmToBatteryPairId].Nodes.First();
 
-				var target = availableSlots.FirstOrDefault(h => _runtimeHelper.CanConnect(pair2.ProductInfo, pair2.Count, h.inter, h.node));
+				var target = availableSlots.FirstOrDefault(h => _runtimeHelper.CanConnect(batteryPair.ProductInfo, batteryPair.Count, h.inter, h.node));
 				if (target != null)
 				{
 					availableSlots.Remove(target);
-					Accomodate(battery, pair2, target.inter, target.node, context);
+					Accomodate(currentBcm, batteryPair, target.inter, target.node, context);
 				}
 				else
 				{
 					// Throws if no housing can hold this many batteries.
-					var housingProduct = possibleHousings.First(s => s.product.Interfaces[s.inter.Id].Multiplicity >= pair2.Count);
+					var housingProduct = possibleHousings.First(s => s.product.Interfaces[s.inter.Id].Multiplicity >= batteryPair.Count);
 
 					Node housing = _runtimeHelper.CreateNewAndConnect(housingProduct.product, 1, null, panel, context);
 					InterfaceInfo psToHousing = housingProduct.product.Interfaces[_psHousingInterfaceId];
 					_runtimeHelper.Connect(housing, psToHousing, panel, context, -1);
 
-					Accomodate(battery, pair2, housingProduct.inter, housing, context);
+					Accomodate(currentBcm, batteryPair, housingProduct.inter, housing, context);
 				}
 			}
 		}
