@@ -119,52 +119,52 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Models
             {
                 // Split on every '=', so a value that itself contains '=' gives more than two
                 // parts and the whole argument is skipped.
-                string[] array = commandLineArg.Split('=');
-                if (array.Length != 2)
+                string[] parts = commandLineArg.Split('=');
+                if (parts.Length != 2)
                 {
                     engine.Log(LogLevel.Error, "[ACE] Invalid command line argument: " + commandLineArg);
                     continue;
                 }
-                string text = array[0];
-                string text2 = array[1];
-                if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(text2))
+                string key = parts[0];
+                string value = parts[1];
+                if (string.IsNullOrEmpty(key) || string.IsNullOrEmpty(value))
                 {
                     engine.Log(LogLevel.Error, "[ACE] Invalid command line argument: " + commandLineArg);
                 }
-                else if (string.Equals("exclude", text.ToLowerInvariant()))
+                else if (string.Equals("exclude", key.ToLowerInvariant()))
                 {
                     // Entries are split on commas or semicolons and added as given, so empty
                     // entries from doubled separators are kept.
-                    string[] array2 = text2.Split(',', ';');
-                    if (array2.Length != 0)
+                    string[] excludedPackageIds = value.Split(',', ';');
+                    if (excludedPackageIds.Length != 0)
                     {
-                        InstallStrategy.ExcludePackageIds.AddRange(array2);
+                        InstallStrategy.ExcludePackageIds.AddRange(excludedPackageIds);
                     }
                 }
                 else
                 {
-                    CommandLineArguments.Add(text, text2);
-                    string text3 = "<not set>";
-                    if (engine.StringVariables.Contains(text))
+                    CommandLineArguments.Add(key, value);
+                    string loggedOldValue = "<not set>";
+                    if (engine.StringVariables.Contains(key))
                     {
-                        text3 = engine.StringVariables[text];
+                        loggedOldValue = engine.StringVariables[key];
                     }
-                    else if (engine.SecureStringVariables.Contains(text))
+                    else if (engine.SecureStringVariables.Contains(key))
                     {
-                        text3 = "*****";
+                        loggedOldValue = "*****";
                     }
-                    string text4 = text2;
+                    string loggedNewValue = value;
                     // Any key containing "password", in any case, has both its old and new values
                     // masked in the log, even when the old value is a plain string variable.
-                    if (text.IndexOf("password", 0, StringComparison.OrdinalIgnoreCase) != -1)
+                    if (key.IndexOf("password", 0, StringComparison.OrdinalIgnoreCase) != -1)
                     {
-                        text3 = "*****";
-                        text4 = "*****";
+                        loggedOldValue = "*****";
+                        loggedNewValue = "*****";
                     }
-                    engine.Log(LogLevel.Standard, "Using '" + text + "' from command line: " + text3 + " > " + text4);
+                    engine.Log(LogLevel.Standard, "Using '" + key + "' from command line: " + loggedOldValue + " > " + loggedNewValue);
                     // The value is written as a plain string variable, even when the old value was
                     // a secure string variable.
-                    engine.StringVariables[text] = text2;
+                    engine.StringVariables[key] = value;
                 }
             }
         }
