@@ -7,9 +7,7 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Models
         public Bundle GetBundle()
         {
             // The bundle is parsed anew on every call; nothing is cached.
-            var rtnVal = BootstrapperUtil.ParseBootstrapperApplicationData();
-
-            return rtnVal;
+            return BootstrapperUtil.ParseBootstrapperApplicationData();
         }
     }
 }
