@@ -29,9 +29,7 @@ namespace Ixdalin.Ace.PeripheralDeviceAddon.Hardware.Controllers
 
             try
             {
-                var result = await _cardAppService.ReadCardAsync(cancellationToken);
-
-                return result;
+                return await _cardAppService.ReadCardAsync(cancellationToken);
             }
             catch (Exception ex)
             {

@@ -29,9 +29,7 @@ namespace Ixdalin.Ace.PeripheralDeviceAddon.Hardware.Controllers
             _logger.LogInformation("Invoking scan document...");
             try
             {
-                var documentScanResult = await _documentScannerAppService.ReadDocumentAsync(cancellationToken);
-
-                return documentScanResult;
+                return await _documentScannerAppService.ReadDocumentAsync(cancellationToken);
             }
             catch (Exception e)
             {
