@@ -60,8 +60,7 @@ namespace Ixdalin.VALVOZA.Controllers
                 // On success the response is a fresh read of the whole hierarchy through the same
                 // query as GET, not the command's own result, so the client gets the stored state.
                 // A failure in that read still yields 400 even though the save went through.
-                var okResult = await GetTree(cancellationToken);
-                return okResult;
+                return await GetTree(cancellationToken);
             }
 
             // Any result code other than Success maps to 400 with only the error text.

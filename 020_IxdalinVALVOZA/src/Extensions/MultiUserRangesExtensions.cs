@@ -12,12 +12,10 @@ internal static class MultiUserRangesExtensions
         if (userRanges == null) return new List<int>();
 
         // Overlapping ranges contribute each id once, e.g. 1-3 and 2-4 give 1,2,3,4.
-        var multiUserIds = userRanges
+        return userRanges
         .SelectMany(range => range.GetRange())
         .Distinct()
         .Select(static x => (int)x)
         .ToList();
-
-        return multiUserIds;
     }
 }

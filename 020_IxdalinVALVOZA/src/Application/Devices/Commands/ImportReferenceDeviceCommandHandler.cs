@@ -228,9 +228,7 @@ internal sealed class ImportReferenceDeviceCommandHandler(
         }
 
         // The database cannot see the unsaved imported profiles, so they are searched in memory.
-        var accessProfile = await Task.FromResult(_importedAccessProfiles.FirstOrDefault(x => x.Name == user.AccessModel));
-
-        return accessProfile;
+        return await Task.FromResult(_importedAccessProfiles.FirstOrDefault(x => x.Name == user.AccessModel));
     }
 
     private async Task<PersonSmartKey?> GetPersonSmartKeyAsync(MapUserModelListModel user, CancellationToken cancellationToken)
