@@ -109,8 +109,7 @@ internal sealed class BackupFileInterpreter : IBackupFileInterpreter
         ArgumentNullException.ThrowIfNull(file);
 
         using Stream safeStream = GetSafeStream(file);
-        var header = ReadHeader(safeStream);
-        return header;
+        return ReadHeader(safeStream);
     }
 
     /// <summary>
