@@ -42,9 +42,7 @@ internal sealed class Encryption : IEncryption
 
         var encryptedData = FromBase64String(data);
         var unprotected = ProtectedData.Unprotect(encryptedData, _entropyProvider.Entropy, DataProtectionScope.LocalMachine);
-        var result = Unicode.GetString(unprotected);
-
-        return result;
+        return Unicode.GetString(unprotected);
     }
 
     public string Encrypt(string data)
@@ -53,25 +51,19 @@ internal sealed class Encryption : IEncryption
 
         var dataBytes = Unicode.GetBytes(data);
         var protectedBytes = ProtectedData.Protect(dataBytes, _entropyProvider.Entropy, DataProtectionScope.LocalMachine);
-        var result = ToBase64String(protectedBytes);
-
-        return result;
+        return ToBase64String(protectedBytes);
     }
 
     public byte[] EncryptWithAuthentication(string password, byte[] plainData)
     {
         var passwordBytes = ConvertToBytes(password);
-        var result = EncryptWithAuthentication(passwordBytes, plainData);
-
-        return result;
+        return EncryptWithAuthentication(passwordBytes, plainData);
     }
 
     public byte[] DecryptWithAuthentication(string password, byte[] encryptedData)
     {
         var passwordBytes = ConvertToBytes(password);
-        var result = DecryptWithAuthentication(passwordBytes, encryptedData);
-
-        return result;
+        return DecryptWithAuthentication(passwordBytes, encryptedData);
     }
 
     // WARNING! If you modify some code of these two methods, modifyng the constant values here below will be mandatory
@@ -85,8 +77,7 @@ internal sealed class Encryption : IEncryption
         uint keySizeBytes)
     {
         using var rfc2898 = new Rfc2898DeriveBytes(password.ToArray(), salt.ToArray(), (int)_iterations, HashAlgorithmName.SHA256);
-        var key = rfc2898.GetBytes((int)keySizeBytes);
-        return key;
+        return rfc2898.GetBytes((int)keySizeBytes);
     }
 
     private byte[] ConvertToBytes(string value) => _encoding.Encode(value);

@@ -35,8 +35,6 @@ internal sealed class Hashing : IHashing
         using HMACSHA256 hmac = new(_entropyProvider.Entropy);
 
         byte[] dataToHash = _encoding.Encode(input);
-        string hashed = Convert.ToBase64String(hmac.ComputeHash(dataToHash));
-
-        return hashed;
+        return Convert.ToBase64String(hmac.ComputeHash(dataToHash));
     }
 }
