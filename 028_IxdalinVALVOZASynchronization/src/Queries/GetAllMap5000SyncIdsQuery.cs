@@ -84,9 +84,8 @@ internal sealed record GetAllMap5000SyncIdsQueryHandler
 
             // Keys come straight from request.Devices, so a device listed twice makes ToDictionary
             // throw; an empty device list yields an empty dictionary.
-            var result = (await Task.WhenAll(tasks))
+            return (await Task.WhenAll(tasks))
                 .ToDictionary(x => x.Key, x => x.Value);
-            return result;
         }
         catch (Exception ex)
         {
