@@ -506,22 +506,22 @@ public class ScannerServiceArh : IScannerService<ScannerServiceArh>
     {
         Logger.LogInformation("Method called: PrintBinary");
 
-        string ret = "";
-        string text = "";
+        string hex = "";
+        string ascii = "";
         int i;
         for (i = pos; i < arr.Length && i < pos + sz; i++)
         {
-            ret += arr[i].ToString("X2") + " ";
+            hex += arr[i].ToString("X2") + " ";
             // Only visible ASCII (0x21 to 0x7E) is printed; every other byte, space included,
             // shows as '.'.
-            text += (char)(arr[i] >= 0x21 && arr[i] <= 0x7E ? arr[i] : 0x2E);
+            ascii += (char)(arr[i] >= 0x21 && arr[i] <= 0x7E ? arr[i] : 0x2E);
         }
         // Pads short data so every dump has the same width.
         for (; i < pos + sz; i++)
         {
-            ret += "   ";
-            text += " ";
+            hex += "   ";
+            ascii += " ";
         }
-        return ret + text;
+        return hex + ascii;
     }
 }
