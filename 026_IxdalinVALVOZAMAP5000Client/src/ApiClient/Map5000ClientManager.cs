@@ -236,11 +236,11 @@ public sealed class Map5000ClientManager : IMap5000ClientManager
       // each other's connection.
       if (connection is null || connection.ConnectionDataChanged(deviceOptions))
       {
-        var tmp = CreateClientCacheRepresentation(deviceOptions, connection);
+        var newConnection = CreateClientCacheRepresentation(deviceOptions, connection);
         // The entry expires three hours after it is set, not after last use. A busy panel still
         // gets a new connection once the entry has expired.
-        _ = _cache.Set(deviceKey, tmp, _cacheDuration);
-        connection = tmp;
+        _ = _cache.Set(deviceKey, newConnection, _cacheDuration);
+        connection = newConnection;
       }
 
       return connection ?? throw new ArgumentNullException("Error obtaining client for panel with IP: " + deviceKey);
