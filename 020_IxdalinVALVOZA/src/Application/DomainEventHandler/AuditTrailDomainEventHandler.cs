@@ -160,17 +160,17 @@ internal sealed class AuditTrailDomainEventHandler :
 
         // "???" is used whenever the person, its Access or its LoginID is null, so the text and
         // the "loginID" property always have a value.
-        var person = assignment.Person?.Access?.LoginID ?? "???";
+        var loginId = assignment.Person?.Access?.LoginID ?? "???";
 
         var text = id.Replace(
             oldValue: "<loginID>",
-            newValue: person,
+            newValue: loginId,
             comparisonType: StringComparison.CurrentCultureIgnoreCase
         );
 
         var properties = new Dictionary<string, string>()
         {
-            { "loginID", person }
+            { "loginID", loginId }
         };
 
         // Device and person go to the first overload positionally, so the device name and the
