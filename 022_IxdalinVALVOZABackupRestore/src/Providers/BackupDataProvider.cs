@@ -108,13 +108,13 @@ namespace Ixdalin.VALVOZA.BackupRestore.Providers
                 .Include(x => x.DeviceAssignments.Where(x => x.Id == Guid.Empty))
                 .Include(x => x.DeviceGroup)
                 .OrderBy(x => x.Id)
-                .PaginatedResultAsync(500, cancellationToken);
+                .PaginatedResultAsync(Constants.DefaultBackupPageSize, cancellationToken);
 
         private Task<IEnumerable<IEnumerable<DeviceGroup>>> GetDeviceGroupAsync(CancellationToken cancellationToken) =>
             _deviceGroupRepository.AllDeviceGroups.AsNoTracking()
                 .Include(x => x.ParentDeviceGroup)
                 .OrderBy(x => x.Id)
-                .PaginatedResultAsync(500, cancellationToken);
+                .PaginatedResultAsync(Constants.DefaultBackupPageSize, cancellationToken);
 
         private Task<IEnumerable<IEnumerable<DeviceAssignment>>> GetDeviceAssignmentsAsync(CancellationToken cancellationToken) =>
             _deviceAssignmentRepository.AllDeviceAssignments.AsNoTracking()
@@ -137,7 +137,7 @@ namespace Ixdalin.VALVOZA.BackupRestore.Providers
                 .AsSplitQuery()
                 .Where(x => x.Person.IsMultiDeviceUser != true)
                 .OrderBy(x => x.Id)
-                .PaginatedResultAsync(5000, cancellationToken);
+                .PaginatedResultAsync(Constants.DeviceAssigmentsPageSize, cancellationToken);
 
         /// <summary>
         /// Persons are loaded with name, keys, access, passcode and language so the snapshot is
@@ -160,26 +160,26 @@ namespace Ixdalin.VALVOZA.BackupRestore.Providers
                 .OrderBy(x => x.Id)
                 .Where(x => x.IsMultiDeviceUser != true)
                 .Include(x => x.DeviceAssignments.Where(x => x.Id == Guid.Empty))
-                .PaginatedResultAsync(500, cancellationToken);
+                .PaginatedResultAsync(Constants.DefaultBackupPageSize, cancellationToken);
 
         private Task<IEnumerable<IEnumerable<AccessProfile>>> GetAccessProfilesAsync(CancellationToken cancellationToken) =>
             _accessProfileRepository.AllAccessProfiles.AsNoTracking()
                 .OrderBy(x => x.Id)
-                .PaginatedResultAsync(500, cancellationToken);
+                .PaginatedResultAsync(Constants.DefaultBackupPageSize, cancellationToken);
 
         private Task<IEnumerable<IEnumerable<SmartKeyProfile>>> GetSmartKeyProfilesAsync(CancellationToken cancellationToken) =>
             _smartKeyProfileRepository.AllSmartKeyProfiles.AsNoTracking()
                 .OrderBy(x => x.Id)
-                .PaginatedResultAsync(500, cancellationToken);
+                .PaginatedResultAsync(Constants.DefaultBackupPageSize, cancellationToken);
 
         private Task<IEnumerable<IEnumerable<PersonToSync>>> GetPersonsToSyncAsync(CancellationToken cancellationToken) =>
             _personToSyncRepository.AllPersons2Sync.AsNoTracking()
                 .OrderBy(x => x.Id)
-                .PaginatedResultAsync(500, cancellationToken);
+                .PaginatedResultAsync(Constants.DefaultBackupPageSize, cancellationToken);
 
         private Task<IEnumerable<IEnumerable<Configuration>>> GetConfigurationsAsync(CancellationToken cancellationToken) =>
             _configurationRepository.AllConfigurations.AsNoTracking()
                 .OrderBy(x => x.Id)
-                .PaginatedResultAsync(500, cancellationToken);
+                .PaginatedResultAsync(Constants.DefaultBackupPageSize, cancellationToken);
     }
 }
