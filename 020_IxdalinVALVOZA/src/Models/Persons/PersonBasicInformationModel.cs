@@ -1,5 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using Ixdalin.VALVOZA.Common.Enums;
+using Ixdalin.VALVOZA.Constants;
 using Ixdalin.VALVOZA.Models.AccessProfiles;
 
 namespace Ixdalin.VALVOZA.Models.Persons;
@@ -16,10 +17,10 @@ public sealed record PersonBasicInformationModel
     public Guid ValvozaPersonID { get; set; }
     public string LoginID { get; set; }
 
-    [MaxLength(32)]
+    [MaxLength(RuleConstants.PersonFirstnameMaximumLength)]
     public string? FirstName { get; set; }
 
-    [MaxLength(32)]
+    [MaxLength(RuleConstants.PersonLastnameMaximumLength)]
     public string? LastName { get; set; }
 
     public UserType UserType { get; set; }

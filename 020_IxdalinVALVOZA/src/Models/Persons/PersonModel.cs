@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 
 using Ixdalin.VALVOZA.Common.Enums;
+using Ixdalin.VALVOZA.Constants;
 using Ixdalin.VALVOZA.Models.AccessProfiles;
 using Ixdalin.VALVOZA.Models.SmartKeyProfiles;
 
@@ -41,13 +42,13 @@ public sealed record PersonModel
     /// <summary>
     /// Gets or sets first name.
     /// </summary>
-    [MaxLength(32)]
+    [MaxLength(RuleConstants.PersonFirstnameMaximumLength)]
     public string FirstName { get; set; }
 
     /// <summary>
     /// Gets or sets last name.
     /// </summary>
-    [MaxLength(32)]
+    [MaxLength(RuleConstants.PersonLastnameMaximumLength)]
     public string LastName { get; set; }
 
     /// <summary>
@@ -68,7 +69,7 @@ public sealed record PersonModel
     /// <summary>
     /// Gets or sets language.
     /// </summary>
-    [MaxLength(5)]
+    [MaxLength(RuleConstants.LanguageLength)]
     public string Language { get; set; }
 
     /// <summary>
