@@ -142,10 +142,10 @@ public class CardService : ICardService<CardService>
             // Both parts are parsed as decimal and printed as hex; only the last 8 hex digits of
             // each are kept. Example: card number 0000000255 gives "000000FF" as the second half.
             // If either part is not numeric, CodeData stays unset and falls back to CodeData2.
-            if (ulong.TryParse(codeData1 + codeData2 + codeData3, out var customer) && ulong.TryParse(card.CardNumber, out var card2))
+            if (ulong.TryParse(codeData1 + codeData2 + codeData3, out var customer) && ulong.TryParse(card.CardNumber, out var cardNumber))
             {
                 var customerCode = customer.ToString("X8");
-                var cardIssueCode = card2.ToString("X8");
+                var cardIssueCode = cardNumber.ToString("X8");
                 card.CodeData = customerCode.Substring(customerCode.Length - 8) + cardIssueCode.Substring(cardIssueCode.Length - 8);
             }
 
