@@ -313,7 +313,7 @@ public class ScannerServiceArh : IScannerService<ScannerServiceArh>
 
     void Analyze()
     {
-        var date0 = DateTime.UtcNow;
+        var analyzeStart = DateTime.UtcNow;
         Logger.LogInformation("Method called: Analyze");
         OnStateChanged?.Invoke(ScannerState.Analyzing);
 
@@ -457,7 +457,7 @@ public class ScannerServiceArh : IScannerService<ScannerServiceArh>
         // session and the client must connect again.
         OnAnalyzeResult?.Invoke(fieldsInfo);
 
-        Logger.LogInformation($"!!!! ~~~~ Method end: Analyze {((DateTime.UtcNow - date0).TotalMilliseconds)}");
+        Logger.LogInformation($"!!!! ~~~~ Method end: Analyze {((DateTime.UtcNow - analyzeStart).TotalMilliseconds)}");
 
         Finish();
     }
