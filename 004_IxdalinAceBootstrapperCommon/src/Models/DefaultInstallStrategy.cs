@@ -259,8 +259,8 @@ namespace Ixdalin.Ace.Bootstrapper.Common.Models
             var packages = new List<Package>();
             foreach (var dependentId in packagesIds)
             {
-                var p = _model.Packages.Where(e => e.Id.Equals(dependentId));
-                packages.AddRange(p);
+                var dependentPackages = _model.Packages.Where(e => e.Id.Equals(dependentId));
+                packages.AddRange(dependentPackages);
             }
 
             return packages.ToArray();
