@@ -76,26 +76,26 @@ internal sealed class SaveTreeCommandHandler(
         foreach (var device in devices ?? [])
         {
             // Devices and groups whose IDs are not found are skipped and take no number.
-            var ed = existingDevices.Find(ed => ed.Id == device.MapDeviceID);
-            if (ed != null)
+            var existingDevice = existingDevices.Find(ed => ed.Id == device.MapDeviceID);
+            if (existingDevice != null)
             {
-                ed.UpdatePosition(order, parent);
+                existingDevice.UpdatePosition(order, parent);
                 order++;
             }
         }
 
         foreach (var group in groups ?? [])
         {
-            var eg = existingGroups.Find(eg => eg.Id == group.DeviceGroupID);
-            if (eg != null)
+            var existingGroup = existingGroups.Find(eg => eg.Id == group.DeviceGroupID);
+            if (existingGroup != null)
             {
-                eg.UpdatePosition(order, parent);
+                existingGroup.UpdatePosition(order, parent);
                 order++;
 
                 if (group.Devices is { Count: > 0 } || group.Groups is { Count: > 0 })
                 {
                     // Children get the matched group as their parent.
-                    SaveTree(group.Devices, group.Groups, existingDevices, existingGroups, eg, order);
+                    SaveTree(group.Devices, group.Groups, existingDevices, existingGroups, existingGroup, order);
                 }
             }
         }

@@ -71,8 +71,8 @@ internal sealed class UpdatePersonCommandValidator : AbstractValidator<UpdatePer
         
         // The text is parsed with the current culture. Valid values are 5 to 998 inclusive: "4"
         // and "999" fail, "5" and "998" pass.
-        var isParsed = int.TryParse(loginId, NumberStyles.Number, null, out int lId);
-        return isParsed && (lId > 4 && lId <= 998);
+        var isParsed = int.TryParse(loginId, NumberStyles.Number, null, out int loginIdNumber);
+        return isParsed && (loginIdNumber > 4 && loginIdNumber <= 998);
     }
     
     private Task<bool> ValidateExistsAsync(Guid personId, CancellationToken cancellationToken) =>
