@@ -6,19 +6,19 @@ namespace Ixdalin.VALVOZA.BackupRestore.Queries;
 
 public sealed record GetBackupToDownloadQuery : IRequest<ResultModel<BackupDownloadModel>>
 {
-    private readonly string bn;
+    private readonly string _backupName;
     public GetBackupToDownloadQuery(string backupName)
     {
         // Null throws ArgumentNullException; empty or whitespace names throw ArgumentException, so
         // handlers never see blank names.
         ArgumentException.ThrowIfNullOrWhiteSpace(backupName);
-        bn = backupName;
+        _backupName = backupName;
     }
     public string BackupName
     {
         get
         {
-            return bn;
+            return _backupName;
         }
     }
 }
