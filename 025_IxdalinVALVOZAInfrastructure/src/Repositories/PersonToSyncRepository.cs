@@ -77,11 +77,11 @@ sealed class PersonToSyncRepository : IPersonToSyncRepository
 
         // Matches by Id instead of removing the given instance, so an untracked copy with the same
         // Id also works. When no row matches, nothing happens.
-        var p2s = await _context.Persons2Sync.FirstOrDefaultAsync(x => x.Id == person.Id, cancellationToken);
+        var personToSync = await _context.Persons2Sync.FirstOrDefaultAsync(x => x.Id == person.Id, cancellationToken);
 
-        if (p2s != null)
+        if (personToSync != null)
         {
-            _context.Persons2Sync.Remove(p2s);
+            _context.Persons2Sync.Remove(personToSync);
         }
     }
 
