@@ -69,23 +69,23 @@ namespace Ixdalin.MAP.OPC.Server
         }
 
         /// <summary>
-        /// Each handler sets c only when a case matched while the panel was connected, and logs one
+        /// Each handler sets commandMatched only when a case matched while the panel was connected, and logs one
         /// of three outcomes: executed, unknown command, or panel not connected.
         /// </summary>
         private void HandlePanelCommand(Panel panel, ICommand command)
         {
-            bool c = false;
+            bool commandMatched = false;
             string cmd = command.Name;
             if (panel.Connected || cmd == "Connect")
             {
                 switch (cmd)
                 {
                     case "Arm":
-                        c = true;
+                        commandMatched = true;
                         panel.Arm();
                         break;
                     case "Disarm":
-                        c = true;
+                        commandMatched = true;
                         panel.Disarm();
                         break;
                     case "Refresh":
@@ -102,30 +102,30 @@ namespace Ixdalin.MAP.OPC.Server
                                 resetPoints = false;
                             }
                         }
-                        c = true;
-                        ((Panel)panel).Refresh(resetPoints);
+                        commandMatched = true;
+                        panel.Refresh(resetPoints);
                         break;
                     case "Reset":
-                        c = true;
+                        commandMatched = true;
                         panel.Reset();
                         break;
                     case "SilenceOn":
-                        c = true;
+                        commandMatched = true;
                         panel.Silence(true);
                         break;
                     case "SilenceOff":
-                        c = true;
+                        commandMatched = true;
                         panel.Silence(false);
                         break;
                     case "Connect":
-                        c = true;
+                        commandMatched = true;
                         // Connect sends nothing to the panel; it only zeroes the reconnect counter
                         // so the reconnect logic starts counting again. It runs whether or not
                         // the panel is connected.
-                        ResetPanelReconnectCounter(((MapItem)panel).Siid);
+                        ResetPanelReconnectCounter(panel.Siid);
                         break;
                     case "SetTime":
-                        c = true;
+                        commandMatched = true;
                         var time = command.GetParameterValue("Time");
                         // With no Time parameter the panel is set to the server's current local
                         // time.
@@ -151,21 +151,21 @@ namespace Ixdalin.MAP.OPC.Server
                         break;
                 }
             }
-            if (c)
+            if (commandMatched)
             {
-                logger.DebugFormat("Executed command {0} on panel {1}", cmd, ((MapItem)panel).Siid);
+                logger.DebugFormat("Executed command {0} on panel {1}", cmd, panel.Siid);
                 return;
             }
-            // Here c is false, so this branch means the panel is online but the name matched no
+            // Here commandMatched is false, so this branch means the panel is online but the name matched no
             // case.
-            if (!c && panel.Connected)
+            if (!commandMatched && panel.Connected)
             {
-                logger.DebugFormat("Command {0} doesn't exist for panel {1}", cmd, ((MapItem)panel).Siid);
+                logger.DebugFormat("Command {0} doesn't exist for panel {1}", cmd, panel.Siid);
                 return;
             }
             // Reached only when the panel is offline; every command, known or not, is dropped
             // without being queued.
-            logger.DebugFormat("Command not executed {0} on panel {1}, because panel not connected", cmd, ((MapItem)panel).Siid);
+            logger.DebugFormat("Command not executed {0} on panel {1}, because panel not connected", cmd, panel.Siid);
         }
 
         private void ResetPanelReconnectCounter(string siid)
@@ -183,38 +183,38 @@ namespace Ixdalin.MAP.OPC.Server
         /// </summary>
         private void HandleInternalProgramCommand(InternalProgram internalProgram, string cmdName)
         {
-            bool c = false;
-            if (((MapDevice)internalProgram).Panel.Connected)
+            bool commandMatched = false;
+            if (internalProgram.Panel.Connected)
             {
                 switch (cmdName)
                 {
                     case "Arm":
-                        c = true;
+                        commandMatched = true;
                         internalProgram.Arm();
                         break;
                     case "Disarm":
-                        c = true;
+                        commandMatched = true;
                         internalProgram.Disarm();
                         break;
                     // Devices use "RefreshDevice", while panels and areas use "Refresh" with the
                     // RefreshPoints parameter.
                     case "RefreshDevice":
-                        c = true;
-                        ((MapDevice)internalProgram).RefreshState();
+                        commandMatched = true;
+                        internalProgram.RefreshState();
                         break;
                 }
             }
-            if (c)
+            if (commandMatched)
             {
-                logger.DebugFormat("Executed command {0} on internal program {1}", cmdName, ((MapItem)internalProgram).Siid);
+                logger.DebugFormat("Executed command {0} on internal program {1}", cmdName, internalProgram.Siid);
                 return;
             }
-            if (!c && ((MapDevice)internalProgram).Panel.Connected)
+            if (!commandMatched && internalProgram.Panel.Connected)
             {
-                logger.DebugFormat("Command {0} doesn't exist for internal program {1}", cmdName, ((MapItem)internalProgram).Siid);
+                logger.DebugFormat("Command {0} doesn't exist for internal program {1}", cmdName, internalProgram.Siid);
                 return;
             }
-            logger.DebugFormat("Command not executed {0} on internal program {1}, because panel not connected", cmdName, ((MapItem)internalProgram).Siid);
+            logger.DebugFormat("Command not executed {0} on internal program {1}, because panel not connected", cmdName, internalProgram.Siid);
         }
 
         /// <summary>
@@ -223,136 +223,136 @@ namespace Ixdalin.MAP.OPC.Server
         /// </summary>
         private void HandleOutputCommand(Output output, string cmdName)
         {
-            bool c = false;
-            if (((MapDevice)output).Panel.Connected)
+            bool commandMatched = false;
+            if (output.Panel.Connected)
             {
                 switch (cmdName)
                 {
                     case "BypassOn":
-                        c = true;
+                        commandMatched = true;
                         output.Bypass();
                         break;
                     case "BypassOff":
-                        c = true;
+                        commandMatched = true;
                         output.UnBypass();
                         break;
                     case "Enable":
-                        c = true;
+                        commandMatched = true;
                         output.Enable();
                         break;
                     case "Disable":
-                        c = true;
+                        commandMatched = true;
                         output.Disable();
                         break;
                     case "Activate":
-                        c = true;
+                        commandMatched = true;
                         output.Activate();
                         break;
                     case "Deactivate":
-                        c = true;
+                        commandMatched = true;
                         output.Deactivate();
                         break;
                     case "RefreshDevice":
-                        c = true;
-                        ((MapDevice)output).RefreshState();
+                        commandMatched = true;
+                        output.RefreshState();
                         break;
                 }
             }
-            if (c)
+            if (commandMatched)
             {
-                logger.DebugFormat("Executed command {0} on output {1}", cmdName, ((MapItem)output).Siid);
+                logger.DebugFormat("Executed command {0} on output {1}", cmdName, output.Siid);
                 return;
             }
-            if (!c && ((MapDevice)output).Panel.Connected)
+            if (!commandMatched && output.Panel.Connected)
             {
-                logger.DebugFormat("Command {0} doesn't exist for output {1}", cmdName, ((MapItem)output).Siid);
+                logger.DebugFormat("Command {0} doesn't exist for output {1}", cmdName, output.Siid);
                 return;
             }
-            logger.DebugFormat("Command not executed {0} on output {1}, because panel not connected", cmdName, ((MapItem)output).Siid);
+            logger.DebugFormat("Command not executed {0} on output {1}, because panel not connected", cmdName, output.Siid);
         }
 
         private void HandlePointCommand(Point point, string cmdName)
         {
-            bool c = false;
-            if (((MapDevice)point).Panel.Connected)
+            bool commandMatched = false;
+            if (point.Panel.Connected)
             {
                 switch (cmdName)
                 {
                     case "BypassOn":
-                        c = true;
+                        commandMatched = true;
                         point.Bypass();
                         break;
                     case "BypassOff":
-                        c = true;
+                        commandMatched = true;
                         point.UnBypass();
                         break;
                     case "Enable":
-                        c = true;
+                        commandMatched = true;
                         point.Enable();
                         break;
                     case "Disable":
-                        c = true;
+                        commandMatched = true;
                         point.Disable();
                         break;
                     case "RefreshDevice":
-                        c = true;
-                        ((MapDevice)point).RefreshState();
+                        commandMatched = true;
+                        point.RefreshState();
                         break;
                 }
             }
-            if (c)
+            if (commandMatched)
             {
-                logger.DebugFormat("Executed command {0} on point {1}", cmdName, ((MapItem)point).Siid);
+                logger.DebugFormat("Executed command {0} on point {1}", cmdName, point.Siid);
                 return;
             }
-            if (!c && ((MapDevice)point).Panel.Connected)
+            if (!commandMatched && point.Panel.Connected)
             {
-                logger.DebugFormat("Command {0} doesn't exist for point {1}", cmdName, ((MapItem)point).Siid);
+                logger.DebugFormat("Command {0} doesn't exist for point {1}", cmdName, point.Siid);
                 return;
             }
-            logger.DebugFormat("Command not executed {0} on point {1}, because panel not connected", cmdName, ((MapItem)point).Siid);
+            logger.DebugFormat("Command not executed {0} on point {1}, because panel not connected", cmdName, point.Siid);
         }
 
         private void HandleSystemDeviceCommand(SystemDevice systemDevice, string cmdName)
         {
-            bool c = false;
-            if (((MapDevice)systemDevice).Panel.Connected)
+            bool commandMatched = false;
+            if (systemDevice.Panel.Connected)
             {
                 switch (cmdName)
                 {
                     case "BypassOn":
-                        c = true;
+                        commandMatched = true;
                         systemDevice.Bypass();
                         break;
                     case "BypassOff":
-                        c = true;
+                        commandMatched = true;
                         systemDevice.UnBypass();
                         break;
                     case "Enable":
-                        c = true;
+                        commandMatched = true;
                         systemDevice.Enable();
                         break;
                     case "Disable":
-                        c = true;
+                        commandMatched = true;
                         systemDevice.Disable();
                         break;
                     case "RefreshDevice":
-                        c = true;
-                        ((MapDevice)systemDevice).RefreshState();
+                        commandMatched = true;
+                        systemDevice.RefreshState();
                         break;
                 }
             }
-            if (c)
+            if (commandMatched)
             {
-                logger.DebugFormat("Executed command {0} on system device {1}", cmdName, ((MapItem)systemDevice).Siid);
+                logger.DebugFormat("Executed command {0} on system device {1}", cmdName, systemDevice.Siid);
                 return;
             }
-            if (!c && ((MapDevice)systemDevice).Panel.Connected)
+            if (!commandMatched && systemDevice.Panel.Connected)
             {
-                logger.DebugFormat("Command {0} doesn't exist for system device {1}", cmdName, ((MapItem)systemDevice).Siid);
+                logger.DebugFormat("Command {0} doesn't exist for system device {1}", cmdName, systemDevice.Siid);
                 return;
             }
-            logger.DebugFormat("Command not executed {0} on system device {1}, because panel not connected", cmdName, ((MapItem)systemDevice).Siid);
+            logger.DebugFormat("Command not executed {0} on system device {1}, because panel not connected", cmdName, systemDevice.Siid);
         }
 
         /// <summary>
@@ -361,46 +361,46 @@ namespace Ixdalin.MAP.OPC.Server
         /// </summary>
         private void HandleAreaCommand(Area area, ICommand command)
         {
-            bool c = false;
-            if (((MapDevice)area).Panel.Connected)
+            bool commandMatched = false;
+            if (area.Panel.Connected)
             {
                 string cmdName = command.Name;
                 switch (cmdName)
                 {
                     case "Arm":
-                        c = true;
+                        commandMatched = true;
                         area.Arm();
                         break;
                     case "Disarm":
-                        c = true;
+                        commandMatched = true;
                         area.Disarm();
                         break;
                     case "BypassOn":
-                        c = true;
+                        commandMatched = true;
                         area.Bypass();
                         break;
                     case "BypassOff":
-                        c = true;
+                        commandMatched = true;
                         area.UnBypass();
                         break;
                     case "Enable":
-                        c = true;
+                        commandMatched = true;
                         area.Enable();
                         break;
                     case "Disable":
-                        c = true;
+                        commandMatched = true;
                         area.Disable();
                         break;
                     case "WalktestOn":
-                        c = true;
+                        commandMatched = true;
                         area.WalkTestOn();
                         break;
                     case "WalktestOff":
-                        c = true;
+                        commandMatched = true;
                         area.WalkTestOff();
                         break;
                     case "Refresh":
-                        c = true;
+                        commandMatched = true;
                         bool resetPoints = true;
                         logger.Debug("Refreshing state for area");
                         ICommandParameterValue par = command.GetParameterValue("RefreshPoints");
@@ -418,22 +418,22 @@ namespace Ixdalin.MAP.OPC.Server
                         area.RefreshState(resetPoints);
                         break;
                     case "ClearEvents":
-                        c = true;
+                        commandMatched = true;
                         area.ClearEvents();
                         break;
                 }
             }
-            if (c)
+            if (commandMatched)
             {
-                logger.DebugFormat("Executed command {0} on area {1}", command.Name, ((MapItem)area).Siid);
+                logger.DebugFormat("Executed command {0} on area {1}", command.Name, area.Siid);
                 return;
             }
-            if (!c && ((MapDevice)area).Panel.Connected)
+            if (!commandMatched && area.Panel.Connected)
             {
-                logger.DebugFormat("Command {0} doesn't exist for area {1}", command.Name, ((MapItem)area).Siid);
+                logger.DebugFormat("Command {0} doesn't exist for area {1}", command.Name, area.Siid);
                 return;
             }
-            logger.DebugFormat("Command not executed {0} on area {1}, because panel not connected", command.Name, ((MapItem)area).Siid);
+            logger.DebugFormat("Command not executed {0} on area {1}, because panel not connected", command.Name, area.Siid);
         }
 
         /// <summary>
@@ -442,21 +442,21 @@ namespace Ixdalin.MAP.OPC.Server
         /// </summary>
         private MapDevice GetMapDevice(ICombiItem address, Panel panel)
         {
-            int l;
+            int nameStart;
             //Get the name of the event from the combi item
             if (((OPCPanel)panel).UseTreeView)
             {
                 // In tree view the device name is everything after the last dot, so nested levels
-                // in the qualified name are skipped. With no dot, LastIndexOf returns -1 and l
+                // in the qualified name are skipped. With no dot, LastIndexOf returns -1 and nameStart
                 // becomes 0, so the whole name is used.
-                l = address.QualifiedName.LastIndexOf(".", StringComparison.Ordinal) + 1; //The first part contains the panel data, we want to split to get name
+                nameStart = address.QualifiedName.LastIndexOf(".", StringComparison.Ordinal) + 1; //The first part contains the panel data, we want to split to get name
             }
             else
             {
                 // In flat view only the first segment is the panel part, so the name is everything
-                // after the first dot and may itself contain dots. With no dot, l is 0 and the
+                // after the first dot and may itself contain dots. With no dot, nameStart is 0 and the
                 // whole name is used.
-                l = address.QualifiedName.IndexOf(".", StringComparison.Ordinal) + 1; //The first part contains the panel data, we want to split to get name
+                nameStart = address.QualifiedName.IndexOf(".", StringComparison.Ordinal) + 1; //The first part contains the panel data, we want to split to get name
             }
             int internalLength = 0;
             bool found = false;
@@ -473,9 +473,9 @@ namespace Ixdalin.MAP.OPC.Server
                     {
                         // For a ready-to-arm leaf the name ends before the "(ready to arm)"
                         // suffix; the extra -1 drops the single character before it, e.g.
-                        // "P1.Area1 (ready to arm)" with l = 3 gives length 17 - 1 - 3 = 5, so
+                        // "P1.Area1 (ready to arm)" with nameStart = 3 gives length 17 - 1 - 3 = 5, so
                         // "Area1".
-                        internalLength = address.QualifiedName.IndexOf("(ready to arm)", StringComparison.Ordinal) - 1 - l;
+                        internalLength = address.QualifiedName.IndexOf("(ready to arm)", StringComparison.Ordinal) - 1 - nameStart;
                         found = true;
                     }
                     else
@@ -492,16 +492,16 @@ namespace Ixdalin.MAP.OPC.Server
             {
                 // Used when the leaf is not a ready-to-arm area event or is not a leaf at all;
                 // takes the rest of the qualified name after the panel part.
-                internalLength = address.QualifiedName.Length - l;
+                internalLength = address.QualifiedName.Length - nameStart;
             }
 
             // Substring throws if internalLength is negative, which happens when the ready-to-arm
             // text sits before the computed start index.
-            string addressString = address.QualifiedName.Substring(l, internalLength);
+            string addressString = address.QualifiedName.Substring(nameStart, internalLength);
             // Lookup is by name only, so if two devices share a name the first one returned by the
             // panel wins.
             MapDevice mapDevice = panel.GetFirstDeviceByName(addressString);
-            logger.DebugFormat("Found command address: {0} {1}", ((MapItem)panel).Name, addressString);
+            logger.DebugFormat("Found command address: {0} {1}", panel.Name, addressString);
             return mapDevice;
         }
     }

@@ -58,7 +58,7 @@ internal class CountryAvailabilityFilterRule : IAvailabilityFilterPropertyRule, 
   {
     string productNames = "";
     string property = this._runtime.Root.PropertyBag.GetProperty<string>("ProjectCountry");
-    string str1 = this._localizationService[property];
+    string countryName = this._localizationService[property];
     // Generic products have no concrete part number, so they are named by up to their first two
     // taxonomy aspects.
     if (product.Model.Type == ProductTypes.Generic)
@@ -83,25 +83,25 @@ internal class CountryAvailabilityFilterRule : IAvailabilityFilterPropertyRule, 
       // empty, and several names are joined with "; ".
       productNames = string.Join("; ", list.Select<Node, string>((Func<Node, string>) (n => ((IEnumerable<ProductInfo>) this._modelHelper.AllProducts).FirstOrDefault<ProductInfo>((Func<ProductInfo, bool>) (ap => ap.Id == n.ProductInfo.Id)).Ctn ?? "")));
     }
-    return string.Format(TextResources.Resources.PortfolioError, (object) str1, (object) productNames);
+    return string.Format(TextResources.Resources.PortfolioError, countryName, productNames);
   }
 
   private void OnFilter(RuntimeChange change, bool isUndo = false, bool calledFromUndo = false)
   {
-    ArgumentChecker.ThrowIfNullFast((object) change);
+    ArgumentChecker.ThrowIfNullFast(change);
     RuntimeChangeProperty runtimeChangeProperty = (RuntimeChangeProperty) change;
-    string? str;
+    string? propertyValue;
     if (!isUndo)
     {
       object? newValue = (runtimeChangeProperty != null ? runtimeChangeProperty.NewValue : (object?) null);
-      str = newValue != null ? newValue.ToString() : (string?) null;
+      propertyValue = newValue != null ? newValue.ToString() : (string?) null;
     }
     else
     {
       object? oldValue = (runtimeChangeProperty != null ? runtimeChangeProperty.OldValue : (object?) null);
-      str = oldValue != null ? oldValue.ToString() : (string?) null;
+      propertyValue = oldValue != null ? oldValue.ToString() : (string?) null;
     }
-    string? currentCountry = str;
+    string? currentCountry = propertyValue;
     // A null country value leaves the previous filter in place and raises no event.
     if (currentCountry == null)
       return;
@@ -113,7 +113,7 @@ internal class CountryAvailabilityFilterRule : IAvailabilityFilterPropertyRule, 
       return;
     IAvailabilityFilterRule availabilityFilterRule = (IAvailabilityFilterRule) this;
     UnavailableProductsChangedEventArgs e = new UnavailableProductsChangedEventArgs(runtimeChangeProperty!.Node, calledFromUndo, availabilityFilterRule);
-    filterChanged((object) this, e);
+    filterChanged(this, e);
   }
 
   private HashSet<int> FindUnavailableProducts(string currentCountry)

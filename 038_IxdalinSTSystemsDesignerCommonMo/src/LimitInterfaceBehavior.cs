@@ -29,8 +29,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       IRuntimeChangeController changeController,
       IModelHelper helper)
     {
-      ArgumentChecker.ThrowIfNullFast((object) changeController);
-      ArgumentChecker.ThrowIfNullFast((object) helper);
+      ArgumentChecker.ThrowIfNullFast(changeController);
+      ArgumentChecker.ThrowIfNullFast(helper);
       this._runtimeHelper = runtimeHelper;
       this._modelErrorRegister = modelErrorRegister;
       this._errorMessageProvider = errorMessageProvider;
@@ -42,7 +42,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void Disconnected(Node node, InterfaceInfo interfaceInfo, Node host)
     {
-      ArgumentChecker.ThrowIfNullFast((object) interfaceInfo);
+      ArgumentChecker.ThrowIfNullFast(interfaceInfo);
       // Must match the error source id built in RefreshErrors, or the warning registered there is
       // never removed.
       string errorSourceId = "LimitInterfaceBehavior" + interfaceInfo.Model.Name;
@@ -52,7 +52,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void PropertyChanged(RuntimeChangeProperty change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       // Only down-direction connections owned by this behavior with a connected host are
       // re-checked; the first node is used as the host.
       change.Node.Connections.Values.Where<Connection>((Func<Connection, bool>) (c => c.InterfaceInfo.IsDownDirection && c.InterfaceInfo.Behavior == (IRuntimeInterfaceBehavior) this && c.Nodes.Count > 0)).ForEach<Connection>((Action<Connection>) (c => this.RefreshErrors(change.Node, c.InterfaceInfo, c.Nodes.First<Node>())));
@@ -90,8 +90,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       // group is attached. A negative multiplicity disables the check.
       if (interfaceInfo.Attributes.ContainsString(this._behaviorPropertiesId))
       {
-        bool flag = this.AllLimitGroupsPresent(interfaceInfo, host);
-        if (multiplicity < 0 || quantity <= multiplicity || !flag)
+        bool allLimitGroupsPresent = this.AllLimitGroupsPresent(interfaceInfo, host);
+        if (multiplicity < 0 || quantity <= multiplicity || !allLimitGroupsPresent)
           this._modelErrorRegister.Unregister(host, errorSourceId);
         else
           this._modelErrorRegister.Register(host, (string) null, errorSourceId, this._errorMessageProvider.GetMessage(connection.Nodes.First<Node>(), connection.InterfaceInfo), ErrorTypes.Node | ErrorTypes.Warning, (INavigationalView) null, DistributionActionTypes.NavigateToBoundary);
@@ -107,16 +107,16 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
         // nodes of Count 1 and 2, the first node and the second node's first unit are within the
         // limit, while its second unit is over.
         HashSet<Node> hashSet = new HashSet<Node>((IEnumerable<Node>) connection.Nodes);
-        int num = 0;
+        int unitNumber = 0;
         foreach (Node key in hashSet)
         {
           int units = this.SupportsQuantity(key) ? key.Count : 1;
           for (int index = 0; index < units; ++index)
           {
-            ++num;
+            ++unitNumber;
             // A node spanning the boundary is first unregistered and then registered, so it ends
             // up flagged when any of its units is over the limit.
-            if (num <= multiplicity)
+            if (unitNumber <= multiplicity)
               this._modelErrorRegister.Unregister(key, errorSourceId);
             else
               this._modelErrorRegister.Register(key, (string) null, errorSourceId, this._errorMessageProvider.GetMessage(key, interfaceInfo), ErrorTypes.Node | ErrorTypes.Warning, (INavigationalView) null, DistributionActionTypes.NavigateToSource);

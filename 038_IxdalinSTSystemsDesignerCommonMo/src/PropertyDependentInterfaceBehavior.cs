@@ -35,7 +35,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void PropertyChanged(RuntimeChangeProperty change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       // Collects, for this node and its in-scope children, the down interfaces owned by this
       // behavior whose BehaviorProperties comma list names the changed property.
       var list = this._modelHelper.GetInScopeChildrenWithSelf(change.Node).SelectMany((Func<Node, IEnumerable<InterfaceInfo>>) (s => (IEnumerable<InterfaceInfo>) s.ProductInfo.DownInterfaces), (s, i) => new
@@ -44,29 +44,29 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
         inter = i
       }).Where(s => s.inter.Model.Behavior != null && "PropertyDependentInterfaceBehavior".StartsWith(s.inter.Model.Behavior)).Where(s =>
       {
-        string str;
-        return s.inter.Attributes.TryGet(this._behaviorPropertiesAttribute, out str) && ((IEnumerable<string>) str.Split(new[] { ',' }, StringSplitOptions.None)).Any<string>((Func<string, bool>) (t => t == change.PropertyId));
+        string behaviorProperties;
+        return s.inter.Attributes.TryGet(this._behaviorPropertiesAttribute, out behaviorProperties) && ((IEnumerable<string>) behaviorProperties.Split(new[] { ',' }, StringSplitOptions.None)).Any<string>((Func<string, bool>) (t => t == change.PropertyId));
       }).ToList();
       if (!list.Any())
         return;
       // All removals and re-backlogging share one transaction, so the swap is applied as a unit.
       using (IRuntimeTransaction runtimeTransaction = change.Node.RuntimeContext.Runtime.StartTransaction("PropertyChanged"))
       {
-        foreach (var fval in list)
+        foreach (var dependent in list)
         {
           // The list is copied because removing a host modifies the connection's node collection
           // while it is being iterated.
-          fval.node.Connections[fval.inter.Id].Nodes.ToList<Node>().ForEach((Action<Node>) (host => this._runtimeHelper.Remove(host, runtimeTransaction.Context)));
+          dependent.node.Connections[dependent.inter.Id].Nodes.ToList<Node>().ForEach((Action<Node>) (host => this._runtimeHelper.Remove(host, runtimeTransaction.Context)));
           // Backlogging the owner makes SatisfyBacklog run again and connect the product that fits
           // the new property value.
-          runtimeTransaction.Context.AddBacklog(fval.node);
+          runtimeTransaction.Context.AddBacklog(dependent.node);
         }
       }
     }
 
     public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
+      ArgumentChecker.ThrowIfNullFast(node);
       IEnumerable<ProductInfo> products;
       this._propertyDependentHandler.GetPossibleProducts(node, interfaceInfo, out products, (Node) null, false);
       // Takes the first possible product; an empty result throws here.

@@ -31,7 +31,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void PropertyChanged(RuntimeChangeProperty change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       // Changes raised during initialization are skipped, so loading a model does not create or
       // delete mirrors.
       if (change.Initialization)
@@ -42,7 +42,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public void Disconnected(Node node, InterfaceInfo interfaceInfo, Node host)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
+      ArgumentChecker.ThrowIfNullFast(node);
       // Removing the twin on disconnect keeps mirrors from outliving their original; it runs in
       // the current transaction.
       this._runtimeHelper.Remove(host, node.RuntimeContext.Runtime.CurrentTransaction.Context);
@@ -50,9 +50,9 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
 
     public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
-      ArgumentChecker.ThrowIfNullFast((object) interfaceInfo);
-      ArgumentChecker.ThrowIfNullFast((object) context);
+      ArgumentChecker.ThrowIfNullFast(node);
+      ArgumentChecker.ThrowIfNullFast(interfaceInfo);
+      ArgumentChecker.ThrowIfNullFast(context);
       // Unrooted nodes are treated as satisfied and get no twin until they are rooted.
       if (!node.IsRooted)
         return true;
@@ -70,8 +70,8 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
             // in the same position.
             int index = this._modelHelper.GetChildren(redundantParent, 1).ToList<Node>().IndexOf(node);
             Node nodeToConnect = this._runtimeHelper.Create(product, node.Count, context, redundantParent);
-            InterfaceInfo interfaceInfo1 = nodeToConnect.ProductInfo.DownInterfaces.First<InterfaceInfo>((Func<InterfaceInfo, bool>) (s => s.IsTree));
-            this._runtimeHelper.Connect(nodeToConnect, interfaceInfo1, redundantParent, context, index);
+            InterfaceInfo treeInterface = nodeToConnect.ProductInfo.DownInterfaces.First<InterfaceInfo>((Func<InterfaceInfo, bool>) (s => s.IsTree));
+            this._runtimeHelper.Connect(nodeToConnect, treeInterface, redundantParent, context, index);
             this._runtimeHelper.Connect(node, interfaceInfo, nodeToConnect, context);
             // Direct storage write, which sets the value without going through SetProperty.
             nodeToConnect.PropertyBag.InternalStorage["CtnSuffix"] = (object) " ";
@@ -88,9 +88,9 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       }
       else
       {
-        Node node1 = node.Connections[interfaceInfo.Id].Nodes.FirstOrDefault<Node>();
-        if (node1 != null)
-          this._runtimeHelper.Remove(node1, context);
+        Node redundantTwin = node.Connections[interfaceInfo.Id].Nodes.FirstOrDefault<Node>();
+        if (redundantTwin != null)
+          this._runtimeHelper.Remove(redundantTwin, context);
       }
       return true;
     }
@@ -100,7 +100,7 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       InterfaceInfo interfaceInfo,
       ProductInfo redundantProduct)
     {
-      Node node1 = (Node) null;
+      Node redundantParent = null;
       Node parent = this._modelHelper.GetParent(node);
       if (parent == null)
         return (Node) null;
@@ -108,17 +108,17 @@ namespace Ixdalin.ST.SystemsDesigner.Common.Model.Imp
       // Prefers the parent's own redundant counterpart; otherwise the parent itself, but only if
       // the twin's tree interface accepts it.
       if (parent.Connections.TryGetValue(interfaceInfo.Id, out connection) && connection.Nodes.Count > 0)
-        node1 = connection.Nodes.First<Node>();
+        redundantParent = connection.Nodes.First<Node>();
       else if (redundantProduct.DownInterfaces.First<InterfaceInfo>((Func<InterfaceInfo, bool>) (i => i.IsTree)).Products.Contains(parent.ProductInfo))
-        node1 = parent;
-      return node1;
+        redundantParent = parent;
+      return redundantParent;
     }
 
     private string GetNameOfRedundantMirror(ProductInfo product)
     {
-      string str;
+      string mirrorName;
       // Products without the attribute yield an empty name.
-      return !product.Attributes.TryGet(this._productMirrorsAttributeId, out str) ? string.Empty : str;
+      return !product.Attributes.TryGet(this._productMirrorsAttributeId, out mirrorName) ? string.Empty : mirrorName;
     }
   }
 }

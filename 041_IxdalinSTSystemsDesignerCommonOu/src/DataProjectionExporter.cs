@@ -63,17 +63,17 @@ internal class DataProjectionExporter :
 
   public void Export()
   {
-    string str1 = this._localizationService.GetValue(this._dataProjectionService.Value.LanguageCode, this._dataProjectionService.Value.CurrentTemplate.Id);
+    string templateName = this._localizationService.GetValue(this._dataProjectionService.Value.LanguageCode, this._dataProjectionService.Value.CurrentTemplate.Id);
     string outputFileName;
     // A null file name means the user cancelled, so nothing is written.
-    if ((outputFileName = this.GetOutputFileName(this._projectMetadataService.ProjectName, str1, this._fileFilter)) == null)
+    if ((outputFileName = this.GetOutputFileName(this._projectMetadataService.ProjectName, templateName, this._fileFilter)) == null)
       return;
     try
     {
       // The template path is resolved relative to the executing assembly's folder, not the working
       // directory.
-      string newFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..\\Resources\\ExportTemplates\\Grid_Template.xlsx");
-      using (IOutputReportBuilder outputReportBuilder = this._reportBuilderFactory.Create(this.Service.LanguageCode, string.Empty, "Sheet1", newFilePath))
+      string newFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), TemplateFileName);
+      using (IOutputReportBuilder outputReportBuilder = this._reportBuilderFactory.Create(this.Service.LanguageCode, string.Empty, ExcelSheetName, newFilePath))
       {
         outputReportBuilder.ReplacePlaceHolders(this.GetPlaceHoldersMapping());
         // A leading null item produces the header row; GetPropertyValue treats a null item as the
@@ -95,7 +95,7 @@ internal class DataProjectionExporter :
     }
     catch (IOException ex)
     {
-      this.ErrorsRegistry.Register((object) this, string.Format(Resources.FailedToSaveFile, (object) outputFileName), (object) ex, ErrorTypes.SaveFailure, (IErrorContext) null, "Export");
+      this.ErrorsRegistry.Register((object) this, string.Format(Resources.FailedToSaveFile, outputFileName), (object) ex, ErrorTypes.SaveFailure, (IErrorContext) null, "Export");
     }
   }
 
@@ -143,11 +143,11 @@ internal class DataProjectionExporter :
     if (!(projectionColumn is ProjectionColumnProperty key))
     {
       // Indents two spaces per level, e.g. level 2 gives four leading spaces.
-      string str = new string(' ', projectionGroup.Level * 2) + projectionGroup.DisplayName;
+      string indentedName = new string(' ', projectionGroup.Level * 2) + projectionGroup.DisplayName;
       return (object) new CellInfo()
       {
         Template = "[Grouping_Group]",
-        Value = str
+        Value = indentedName
       };
     }
     string empty1 = string.Empty;
@@ -177,7 +177,7 @@ internal class DataProjectionExporter :
     {
       ProjectionPropertyDefinition property = projectionColumnProperty.Property;
       projectionColumnInfo.Id = property.PropertyId;
-      projectionColumnInfo.Width = (double) property.Definition.TemplateDefinition.DataProjectionWidth * 0.2;
+      projectionColumnInfo.Width = (double) property.Definition.TemplateDefinition.DataProjectionWidth * ColumnWidthFactor;
     }
     return projectionColumnInfo;
   }

@@ -35,8 +35,8 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
       IProductNameHander productNameHandler,
       Vde0833Helper vdeHelper)
     {
-      ArgumentChecker.ThrowIfNullFast((object) modelHelper);
-      ArgumentChecker.ThrowIfNullFast((object) runtimeChangeController);
+      ArgumentChecker.ThrowIfNullFast(modelHelper);
+      ArgumentChecker.ThrowIfNullFast(runtimeChangeController);
       this._localizedRules = localizedRules;
       this._runtime = runtime;
       this._runtimeHelper = runtimeHelper;
@@ -54,7 +54,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
     public bool SatisfyBacklog(Node node, InterfaceInfo interfaceInfo, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) node);
+      ArgumentChecker.ThrowIfNullFast(node);
       if (node.IsRooted)
       {
         // Every rooted node with this interface is attached to the runtime root. Calculate finds
@@ -70,20 +70,20 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
 
     public void ConnectionChanged(RuntimeChangeConnection change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       if (change.Interface.Id != this._panelToSystemId)
         return;
       // Only checks the panel on the changed connection. A panel that is not redundant triggers
       // nothing, even if other panels are.
-      bool flag = PanelRedundancyHelper.IsRedundant(change.Node);
-      if (!(this.RuleApplies() & flag))
+      bool isRedundantPanel = PanelRedundancyHelper.IsRedundant(change.Node);
+      if (!(this.RuleApplies() & isRedundantPanel))
         return;
       this._runtime.AddToPipeline((IPipelineCalculator) this, this._runtime.Root);
     }
 
     public void PropertyChanged(RuntimeChangeProperty change, SearchContext context)
     {
-      ArgumentChecker.ThrowIfNullFast((object) change);
+      ArgumentChecker.ThrowIfNullFast(change);
       if (change.PropertyId == FireModelDefinitions.RedundantPanelProperty)
       {
         if (!this.RuleApplies())
@@ -104,22 +104,22 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
         // manually removed.
         if (!(change.PropertyId == "NeedsRedundancy") || change.Initialization)
           return;
-        bool flag1 = this.RuleApplies() && this.HasRedundantPanels();
+        bool redundancyRequired = this.RuleApplies() && this.HasRedundantPanels();
         bool newValue = (bool) change.NewValue;
         // A user who clears NeedsRedundancy while it is required gets the
         // RedundancyManuallyRemoved flag. Calculate then reports an error instead of setting the
         // flag back to true.
-        if (flag1 && !newValue)
+        if (redundancyRequired && !newValue)
           change.Node.PropertyBag.SetProperty("RedundancyManuallyRemoved", (object) true);
         else
           change.Node.PropertyBag.SetProperty("RedundancyManuallyRemoved", (object) false);
         // Recalculates whenever the rule currently requires redundancy, so the node shows the
         // error for a manual removal.
-        if (flag1 || !newValue && this.RuleApplies() && this.HasRedundantPanels())
+        if (redundancyRequired || !newValue && this.RuleApplies() && this.HasRedundantPanels())
           this._runtime.AddToPipeline((IPipelineCalculator) this, this._runtime.Root);
         // From here on, the rule does not require redundancy and the user switched it off. The
         // node already matches, so only the stale message is cleared.
-        if (flag1 || newValue)
+        if (redundancyRequired || newValue)
           return;
         Connection connection = this._runtime.Root.Connections.Where<KeyValuePair<int, Connection>>((Func<KeyValuePair<int, Connection>, bool>) (c => c.Value.InterfaceInfo.Behavior == this)).Select<KeyValuePair<int, Connection>, Connection>((Func<KeyValuePair<int, Connection>, Connection>) (c => c.Value)).FirstOrDefault<Connection>();
         if (connection == null)
@@ -184,7 +184,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
       // that handler sees it as not a manual removal.
       node.PropertyBag.SetProperty("NeedsRedundancy", (object) true);
       string name = this.GetName(node);
-      string formattedIndexText = string.Format(Resources.RedundancyAddedDueToRedundantPanel, (object) name);
+      string formattedIndexText = string.Format(Resources.RedundancyAddedDueToRedundantPanel, name);
       this._modelErrorRegister.Register(node, (string) null, "RedundancyAddedDueToRedundantPanel", formattedIndexText, ErrorTypes.Parameter | ErrorTypes.Runtime | ErrorTypes.Design, (INavigationalView) null);
     }
 
@@ -193,7 +193,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
       this._modelErrorRegister.Unregister(node, "RedundancyAddedDueToRedundantPanel");
       this._modelErrorRegister.Unregister(node, "RedundancyCanBeRemovedDueToRedundantPanel");
       string name = this.GetName(node);
-      string formattedIndexText = string.Format(Resources.RedundancyCanBeRemovedDueToRedundantPanel, (object) name);
+      string formattedIndexText = string.Format(Resources.RedundancyCanBeRemovedDueToRedundantPanel, name);
       this._modelErrorRegister.Register(node, (string) null, "RedundancyCanBeRemovedDueToRedundantPanel", formattedIndexText, ErrorTypes.Parameter | ErrorTypes.Runtime | ErrorTypes.Design, (INavigationalView) null);
     }
 
@@ -202,7 +202,7 @@ namespace Ixdalin.ST.SystemsDesigner.Fire.Projects.UI
       this._modelErrorRegister.Unregister(node, "RedundancyAddedDueToRedundantPanel");
       this._modelErrorRegister.Unregister(node, "RedundancyCanBeRemovedDueToRedundantPanel");
       string name = this.GetName(node);
-      string formattedIndexText = string.Format(Resources.RedundancyMustBeAddedDueToRedundantPanel, (object) name);
+      string formattedIndexText = string.Format(Resources.RedundancyMustBeAddedDueToRedundantPanel, name);
       // Uses the same key as the can-remove info but with Error severity and must-add text.
       // Clearing that key removes either one.
       this._modelErrorRegister.Register(node, (string) null, "RedundancyCanBeRemovedDueToRedundantPanel", formattedIndexText, ErrorTypes.Error | ErrorTypes.Design, (INavigationalView) null);

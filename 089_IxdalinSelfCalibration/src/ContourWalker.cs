@@ -109,7 +109,7 @@ namespace Ixdalin.SelfCalibration {
     }
 
     internal int ToWindowY(int index) {
-      return (int)(index / stride_) - window_.Y;
+      return index / stride_ - window_.Y;
     }
     #endregion
 
@@ -136,7 +136,7 @@ namespace Ixdalin.SelfCalibration {
       uint graylevel = 1;
       uint[,] mask = null;
       int[] idxBuf = new int[3 * dimension_];
-      int num = 0;
+      int writePos = 0;
       ClearBuffers(true);
       for (int i = 0; i < dimension_; i++) {
         byte curPixel = pixels_[i];
@@ -158,10 +158,10 @@ namespace Ixdalin.SelfCalibration {
             minTraceColor_ = (byte)(curPixel > threshold ? curPixel - threshold : 0);
             maxTraceColor_ = (byte)(curPixel < 255 - threshold ? curPixel + threshold : 255);
           }
-          idxBuf[num++] = -(int)graylevel;
-          int num2 = Trace(i, graylevel, ref mask, num + 1, ref idxBuf);
-          idxBuf[num] = num2;
-          num += num2 + 1;
+          idxBuf[writePos++] = -(int)graylevel;
+          int numPixels = Trace(i, graylevel, ref mask, writePos + 1, ref idxBuf);
+          idxBuf[writePos] = numPixels;
+          writePos += numPixels + 1;
           graylevel++;
         }
       }
@@ -223,7 +223,7 @@ namespace Ixdalin.SelfCalibration {
         // walk then steps back. Non-matching pixels are reset to unvisited so another path can
         // reach them.
         if (nextNeighbor_[nextInline] == 9 || !pxlEqual) {
-          if (mask != null) mask[ToWindowX(nextInline), ToWindowY(nextInline)] = (uint)(pxlEqual ? label : 0);
+          if (mask != null) mask[ToWindowX(nextInline), ToWindowY(nextInline)] = pxlEqual ? label : 0;
 
           neighbor = predecessor_[nextInline];
 

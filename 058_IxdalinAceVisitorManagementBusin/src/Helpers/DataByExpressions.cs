@@ -1,38 +1,31 @@
-using Ixdalin.Ace.VisitorManagement.Data.Models;
-using Microsoft.EntityFrameworkCore;
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Linq.Expressions;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Helpers
 {
     /// <summary>
-    /// Builds a query from the DbSet of an entity type by applying each expression as its own
-    /// Where, so all of them must hold (logical AND).
+    /// Builds a deferred EF Core query; nothing runs until the result is enumerated.
     /// </summary>
     public static class DataByExpressions
     {
         /// <summary>
-        /// Get a query of data with multiple linq expressions
+        /// Получить данные из таблицы
         /// </summary>
-        /// <typeparam name="TEntity"></typeparam>
-        /// <param name="dbContext"></param>
+        /// <typeparam name="T"></typeparam>
+        /// <param name="datacontext"></param>
         /// <param name="expressions"></param>
         /// <returns></returns>
-        public static IQueryable<TEntity> GetDataByExpressions<TEntity>(
-            DbContext dbContext
-            , List<Expression<Func<TEntity, bool>>> expressions) where TEntity : class
+        public static IQueryable<T> GetDataByExpressions<T>(this Microsoft.EntityFrameworkCore.DbContext datacontext, IEnumerable<Expression<Func<T, bool>>> expressions) where T : class
         {
+            var res = datacontext.Set<T>().AsQueryable();
 
-            // An empty list leaves the query unfiltered, returning every row of the set.
-            IQueryable<TEntity> query = dbContext.Set<TEntity>();
-            foreach (var item in expressions)
+            foreach (var expr in expressions)
             {
-                query = query.Where(item);
+                // Each filter is added as another Where, so they combine with AND; no filters
+                // returns the whole table.
+                res = res.Where(expr);
             }
 
-            return query;
+            return res;
         }
     }
 }

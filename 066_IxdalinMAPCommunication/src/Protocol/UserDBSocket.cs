@@ -3971,13 +3971,13 @@ namespace Ixdalin.MAP.Communication.Protocol
         public AreaBlockingTimeModel GetBlockingTimeModelForArea(Guid abtGuid)
         {
             string response = this.Send(String.Format("GetBlockingTimeModelForArea(\"{0}\");", Base64Encoder.ConvertGuidToBase64(abtGuid)));
-            AreaBlockingTimeModel bea = null;
+            AreaBlockingTimeModel blockingTimeModel = null;
             if ((response.Length > 0) && (DatabaseSocket.GetResponseType(response) == ResponseTypes.Data))
             {
-                bea = new AreaBlockingTimeModel();
-                bea.FromString(response);
+                blockingTimeModel = new AreaBlockingTimeModel();
+                blockingTimeModel.FromString(response);
             }
-            return bea;
+            return blockingTimeModel;
         }
 
 
@@ -3989,19 +3989,19 @@ namespace Ixdalin.MAP.Communication.Protocol
         public List<AreaBlockingTimeModel> GetAllBlockingTimeModelForArea()
         {
             string response = this.Send(String.Format("GetAllBlockingTimeModels();"));
-            List<AreaBlockingTimeModel> bea = new List<AreaBlockingTimeModel>();
+            List<AreaBlockingTimeModel> blockingTimeModels = new List<AreaBlockingTimeModel>();
             if ((response.Length > 0) && (DatabaseSocket.GetResponseType(response) == ResponseTypes.Data))
             {
                 string[] rows = response.Split(this.recordSeparator);
 
                 for (int i = 0; i < rows.Length; i++)
                 {
-                    AreaBlockingTimeModel r = new AreaBlockingTimeModel();
-                    r.FromString(rows[i]);
-                    bea.Add(r);
+                    AreaBlockingTimeModel blockingTimeModel = new AreaBlockingTimeModel();
+                    blockingTimeModel.FromString(rows[i]);
+                    blockingTimeModels.Add(blockingTimeModel);
                 }
             }
-            return bea;
+            return blockingTimeModels;
         }
 
 
@@ -4010,19 +4010,19 @@ namespace Ixdalin.MAP.Communication.Protocol
         public List<AreaBlockingTimeModel> GetModifiedBlockingTimeModels(DateTime timestamp)
         {
             string response = this.Send(String.Format("GetModifiedBlockingTimeModels(\"{0:yyyy-MM-dd HH:mm:ss}\");", timestamp));
-            List<AreaBlockingTimeModel> bea = new List<AreaBlockingTimeModel>();
+            List<AreaBlockingTimeModel> blockingTimeModels = new List<AreaBlockingTimeModel>();
             if ((response.Length > 0) && (DatabaseSocket.GetResponseType(response) == ResponseTypes.Data))
             {
                 string[] rows = response.Split(this.recordSeparator);
 
                 for (int i = 0; i < rows.Length; i++)
                 {
-                    AreaBlockingTimeModel r = new AreaBlockingTimeModel();
-                    r.FromString(rows[i]);
-                    bea.Add(r);
+                    AreaBlockingTimeModel blockingTimeModel = new AreaBlockingTimeModel();
+                    blockingTimeModel.FromString(rows[i]);
+                    blockingTimeModels.Add(blockingTimeModel);
                 }
             }
-            return bea;
+            return blockingTimeModels;
         }
 
 

@@ -1,11 +1,10 @@
-namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess;
-
-/// <summary>
-/// Holds the backend service and front channel addresses as plain strings.
-/// </summary>
-public class IxdalinBackendConfig
+namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
 {
-    public string BackendUrl { get; set; }
-
-    public string FrontChannelUrl { get; set; }
+    /// <summary>
+    /// Holds the server address that mobile access connects to; it is null until assigned.
+    /// </summary>
+    public class IxdalinBackendConfig
+    {
+        public string BackendUrl { get; set; }
+    }
 }
