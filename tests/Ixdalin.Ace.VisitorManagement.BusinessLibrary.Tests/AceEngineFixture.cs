@@ -59,8 +59,10 @@ INSERT INTO CARDS (CARDID, CARDNO, CODEDATA, USAGETYPEID, STATUS, DATECREATED) V
     public AceService NewAceService(string password = "secret") => new(NullLogger<AceService>.Instance,
         Options.Create(new AceSDKConfig { Host = "localhost", Username = "vmservice", Password = password }),
         null, new MemoryCache(new MemoryCacheOptions()),
-        Options.Create(new SettingsConfig { IdentityServer = new IdentityServerConfig { authority = tokenServer.Urls.First(), client_id = "visitormanagement", scope = "aceapi" } }),
+        Options.Create(new SettingsConfig { IdentityServer = IdentityServer }),
         new AceObjectBuilder());
+
+    public IdentityServerConfig IdentityServer => new() { authority = tokenServer.Urls.First(), client_id = "visitormanagement", scope = "aceapi" };
 
     public void Dispose() => tokenServer.StopAsync().GetAwaiter().GetResult();
 }

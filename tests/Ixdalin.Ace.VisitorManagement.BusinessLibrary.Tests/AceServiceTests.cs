@@ -5,6 +5,11 @@ using Ixdalin.Ace.VisitorManagement.Common.Enums;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Retention;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging.Abstractions;
+using Microsoft.Extensions.Options;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AppConfig;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services;
+using Ixdalin.Ace.VisitorManagement.Common.Models;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Tests;
 
@@ -34,6 +39,19 @@ public class AceServiceTests : IClassFixture<AceEngineFixture>
         // the product lets the request pass (null) while the engine cannot be logged in
         using var service = engine.NewAceService(password: "wrong");
         Assert.Null(service.LicenseVerification());
+    }
+
+    [Fact]
+    public async Task LostSessionWhoseReLoginFailsGivesAFailedResult()
+    {
+        var config = new AceSDKConfig { Host = "localhost", Username = "vmservice", Password = "secret" };
+        using var api = new AceApi(Options.Create(config), NullLogger.Instance, engine.IdentityServer, new AceObjectBuilder(), () => null);
+        await api.ExecuteAsync(false, ae => { ae.Logout(); return new ResultModel(); });
+        config.Password = "wrong";
+
+        var result = await api.ExecuteAsync(false, ae => new ResultModel { ResultCode = ResultCode.Success });
+
+        Assert.Equal(ResultCode.Failure, result.ResultCode);
     }
 
     [Fact]

@@ -73,15 +73,15 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.AceSDK
 
             return _taskFactory.StartNew(() =>
             {
-                // A new engine logs in while it is created, so only an engine that was already
-                // created and has lost its session is logged in here.
-                if (_accessEngine.IsValueCreated && !_accessEngine.Value.IsLogged())
-                {
-                    Login(_accessEngine.Value);
-                }
-
                 try
                 {
+                    // A new engine logs in while it is created, so only an engine that was already
+                    // created and has lost its session is logged in here.
+                    if (_accessEngine.IsValueCreated && !_accessEngine.Value.IsLogged())
+                    {
+                        Login(_accessEngine.Value);
+                    }
+
                     // Goes through the catch below, so the caller gets a Failure result and the
                     // operation never runs.
                     if (skipChange)
