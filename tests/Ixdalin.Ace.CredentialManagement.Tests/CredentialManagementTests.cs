@@ -4,10 +4,16 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using Ixdalin.Ace.CredentialManagement.BusinessLibrary.Enums;
 using Ixdalin.Ace.CredentialManagement.BusinessLibrary.Interfaces;
+using Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.AceSDK;
+using Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.AppConfig;
+using Ixdalin.Ace.CredentialManagement.Common.Enums;
+using Ixdalin.Ace.CredentialManagement.Common.Models;
 using Ixdalin.Ace.CredentialManagement.Common;
 using Ixdalin.Ace.CredentialManagement.Data;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging.Abstractions;
+using Microsoft.Extensions.Options;
 using Xunit;
 
 namespace Ixdalin.Ace.CredentialManagement.Tests;
@@ -158,6 +164,20 @@ public class CredentialManagementTests : IClassFixture<CredentialManagementFacto
 
         Assert.Equal(HttpStatusCode.OK, response.StatusCode);
         Assert.Contains("connectionToken", await response.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task AceApi_LostSessionWhoseReLoginFails_GivesAFailedResult()
+    {
+        var config = new AceSDKConfig { Host = "localhost", Username = "cmservice", Password = "secret" };
+        using var api = new AceApi(Options.Create(config), NullLogger.Instance,
+            new IdentityServerConfig { authority = factory.Authority, client_id = "credentialmanagement", scope = "aceapi" }, new AceObjectBuilder(), () => null);
+        await api.ExecuteAsync(false, ae => { ae.Logout(); return new ResultModel(); });
+        config.Password = "wrong";
+
+        var result = await api.ExecuteAsync(false, ae => new ResultModel { ResultCode = ResultCode.Success });
+
+        Assert.Equal(ResultCode.Failure, result.ResultCode);
     }
 
     [Fact]

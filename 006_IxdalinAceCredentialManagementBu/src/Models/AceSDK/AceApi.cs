@@ -65,15 +65,15 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Models.AceSDK
 
             return _taskFactory.StartNew(() =>
             {
-                // Re-logs an engine that exists but has lost its session; a fresh engine already
-                // logged in during creation.
-                if (_accessEngine.IsValueCreated && !_accessEngine.Value.IsLogged())
-                {
-                    Login(_accessEngine.Value);
-                }
-
                 try
                 {
+                    // Re-logs an engine that exists but has lost its session; a fresh engine already
+                    // logged in during creation.
+                    if (_accessEngine.IsValueCreated && !_accessEngine.Value.IsLogged())
+                    {
+                        Login(_accessEngine.Value);
+                    }
+
                     // With skipChange set, the operation never runs and a failed result with the
                     // invalid-params code is returned.
                     if (skipChange)
