@@ -335,8 +335,8 @@ public class EmailTemplateService : BaseService<EmailTemplateService>, IEmailTem
         {
             DateTime currentDate = DateTime.Now;
             TimeZoneInfo cdt = TimeZoneInfo.Local;
-            // Only the first adjustment rule of the local zone is used; in a zone without rules
-            // this is null and the VTIMEZONE lines below throw.
+            // Only the first adjustment rule of the local zone is used; a zone without rules (such
+            // as UTC) gets a STANDARD block with its base offset and no DAYLIGHT block.
             var comparingDates = TimeZoneInfo.Local.GetAdjustmentRules()?.FirstOrDefault();
 
             var dtfi = cultureInfo.DateTimeFormat;
@@ -360,17 +360,21 @@ public class EmailTemplateService : BaseService<EmailTemplateService>, IEmailTem
             builder.AppendLine("BEGIN:VTIMEZONE");
             builder.AppendLine($"TZID:{cdt.StandardName}");
             builder.AppendLine("BEGIN:STANDARD");
-            builder.AppendLine($"DTSTART:{comparingDates.DaylightTransitionEnd.TimeOfDay:yyyyMMddTHHmmss}");
-            builder.AppendLine(GetParametersByAdjustmentRules(comparingDates.DaylightTransitionEnd, dtfi));
+            builder.AppendLine($"DTSTART:{(comparingDates?.DaylightTransitionEnd.TimeOfDay ?? DateTime.MinValue):yyyyMMddTHHmmss}");
+            if (comparingDates != null)
+                builder.AppendLine(GetParametersByAdjustmentRules(comparingDates.DaylightTransitionEnd, dtfi));
             builder.AppendLine($"TZOFFSETFROM:{localTimezone}");
             builder.AppendLine($"TZOFFSETTO:{currentTimezone}");
             builder.AppendLine("END:STANDARD");
-            builder.AppendLine("BEGIN:DAYLIGHT");
-            builder.AppendLine($"DTSTART:{comparingDates.DaylightTransitionStart.TimeOfDay:yyyyMMddTHHmmss}");
-            builder.AppendLine(GetParametersByAdjustmentRules(comparingDates.DaylightTransitionStart, dtfi));
-            builder.AppendLine($"TZOFFSETFROM:{currentTimezone}");
-            builder.AppendLine($"TZOFFSETTO:{localTimezone}");
-            builder.AppendLine("END:DAYLIGHT");
+            if (comparingDates != null)
+            {
+                builder.AppendLine("BEGIN:DAYLIGHT");
+                builder.AppendLine($"DTSTART:{comparingDates.DaylightTransitionStart.TimeOfDay:yyyyMMddTHHmmss}");
+                builder.AppendLine(GetParametersByAdjustmentRules(comparingDates.DaylightTransitionStart, dtfi));
+                builder.AppendLine($"TZOFFSETFROM:{currentTimezone}");
+                builder.AppendLine($"TZOFFSETTO:{localTimezone}");
+                builder.AppendLine("END:DAYLIGHT");
+            }
             builder.AppendLine("END:VTIMEZONE");
 
             builder.AppendLine("BEGIN:VEVENT");
