@@ -70,8 +70,10 @@ public class TemplateAndExportTests : IDisposable
         Assert.Contains("Sheet", texts);
     }
 
-    [Fact]
-    public async Task VisitorPassIsFilledFromTheDocxTemplate()
+    [Theory]
+    [InlineData("Passholder")]
+    [InlineData("Bell&Co")]
+    public async Task VisitorPassIsFilledFromTheDocxTemplate(string lastName)
     {
         var folder = Path.Combine(AppContext.BaseDirectory, "ClientApp", "build", "static_files");
         Directory.CreateDirectory(folder);
@@ -82,7 +84,7 @@ public class TemplateAndExportTests : IDisposable
                 new Run(new Text("Pass of {{FirstName}} {{LastName}}, host {{HostLastName}}") { Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve }),
                 new ProofError { Type = ProofingErrorValues.SpellEnd })));
         }
-        var visitId = await db.CreateVisitAsync("Passholder", Today, Today.AddHours(1));
+        var visitId = await db.CreateVisitAsync(lastName, Today, Today.AddHours(1));
         var visitService = db.NewVisitService();
         var service = new DocumentTemplateService(new FileService(NullLogger<FileService>.Instance, db.NewContext()), visitService,
             NullLogger<DocumentTemplateService>.Instance, db.NewContext());
@@ -92,7 +94,7 @@ public class TemplateAndExportTests : IDisposable
         Assert.Equal(ResultCode.Success, pass.ResultCode);
         Assert.StartsWith("VisitorPass-", pass.Model.FileName);
         using var document = WordprocessingDocument.Open(new MemoryStream(pass.Model.FileValue), false);
-        Assert.Equal("Pass of Fay Passholder, host Example", string.Join(" ", document.MainDocumentPart.Document.Body.InnerText.Split(" ", StringSplitOptions.RemoveEmptyEntries)));
+        Assert.Equal($"Pass of Fay {lastName}, host Example", string.Join(" ", document.MainDocumentPart.Document.Body.InnerText.Split(" ", StringSplitOptions.RemoveEmptyEntries)));
         Assert.Empty(document.MainDocumentPart.Document.Descendants<ProofError>());
 
         var missingVisit = await service.GetTemplateForVisitAsync(null, Guid.NewGuid(), CultureInfo.InvariantCulture, "yyyy-MM-dd", DocumentTemplateTypeEnum.VisitorPass, typeof(ExportTexts));

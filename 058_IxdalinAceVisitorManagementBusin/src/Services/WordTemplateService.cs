@@ -53,8 +53,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
         }
 
         /// <summary>
-        /// Text placeholders are plain string replacements on the main part's XML, applied in the
-        /// given order, so an earlier value can hold a later template.
+        /// Text placeholders are plain string replacements on the main part's XML (values XML-escaped),
+        /// applied in the given order, so an earlier value can hold a later template.
         /// </summary>
         public MemoryStream CreateDocument(IEnumerable<TextPlaceholder> textPlaceholders = null, IEnumerable<ImagePlaceholder> imagePlaceholders = null)
         {
@@ -79,7 +79,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services
                 // written back in one go.
                 using (StreamWriter writer = new StreamWriter(wordDoc.MainDocumentPart.GetStream(FileMode.Create)))
                 {
-                    textPlaceholders?.ForEach(item => docText = docText.Replace(item.Template, item.Value, StringComparison.CurrentCultureIgnoreCase));
+                    textPlaceholders?.ForEach(item => docText = docText.Replace(item.Template, System.Security.SecurityElement.Escape(item.Value), StringComparison.CurrentCultureIgnoreCase));
                     writer.Write(docText);
                 }
 
