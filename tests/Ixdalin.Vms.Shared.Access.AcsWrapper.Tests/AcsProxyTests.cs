@@ -37,6 +37,7 @@ namespace Ixdalin.Vms.Shared.Access.AcsWrapper.Tests
 
                 proxy.CloseConnection();
                 Assert.Equal(ProxyConnectionState.Disconnected, proxy.ConnectionState);
+                site.WaitForState(ProxyConnectionState.Disconnected);
             }
         }
 
@@ -129,9 +130,9 @@ namespace Ixdalin.Vms.Shared.Access.AcsWrapper.Tests
             await AmsSite.Service<IAcsEventAndStatesService>(proxy).SubscribeEventsAsync(new List<string> { "rdr1" }, new Receiver(), None);
             site.Dispose();
 
-            // The state event is queued while the proxy disposes itself, which drops queued events; the
-            // state itself is what stays.
+            // The state event is queued while the proxy disposes itself, and still reaches the subscriber.
             Assert.True(SpinWait.SpinUntil(() => proxy.ConnectionState == ProxyConnectionState.LostConnection, 10000));
+            site.WaitForState(ProxyConnectionState.LostConnection);
             await Assert.ThrowsAsync<ProxyCommunicationException>(() => AmsSite.Service<IAcsEntityService>(proxy).GetEntityTreeAsync(None));
         }
 

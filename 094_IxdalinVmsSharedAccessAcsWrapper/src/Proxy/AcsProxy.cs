@@ -163,9 +163,10 @@ namespace Ixdalin.Vms.Shared.Access.AcsWrapper.Imp.Proxy
                 CloseConnection();
             }
 
-            // Cancelling first stops queued events from running while the services are being
-            // disposed.
-            this.orderedExecution.Cancel();
+            // Cancelling through the queue lets the events queued so far, the final Disconnected or
+            // LostConnection among them, reach subscribers, and stops those queued later while the
+            // services are being disposed.
+            this.orderedExecution.Add(this.orderedExecution.Cancel);
 
             try
             {

@@ -51,9 +51,11 @@ namespace Ixdalin.Vms.Infrastructure.Threading.Utilities
             cts.Cancel();
         }
 
+        /// <summary>
+        /// Takes no further action; those already added still run unless canceled.
+        /// </summary>
         public void Dispose()
         {
-            cts.Cancel();
             queue.CompleteAdding();
         }
 
