@@ -843,7 +843,9 @@ namespace Ixdalin.Ace.VisitorManagement.Controllers
             _logger.LogInformation($"[Custom] Try to found old visitor. UniqueID: {uniqueID}. AceVisitorId {aceVisitorId}. ACEUserID: {_currentUserInfo.ACEUserID}");
             var notFound = ResultModel<VisitFull>.SuccessModelResult(null);
             notFound.IsNotFound = true;
-            if (string.IsNullOrEmpty(uniqueID) && string.IsNullOrEmpty(aceVisitorId))
+            // Anonymous callers (self-registration) find a visitor only by the unique id of the
+            // invitation; a lookup by the ACE visitor id alone needs a signed-in user.
+            if (string.IsNullOrEmpty(uniqueID) && (string.IsNullOrEmpty(aceVisitorId) || !_currentUserInfo.IsAuthorized))
             {
                 return notFound;
             }
