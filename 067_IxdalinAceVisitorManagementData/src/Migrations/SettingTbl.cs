@@ -52,14 +52,13 @@ END
 		}
 
         /// <summary>
-        /// Down drops Settings whether or not Up created it. Rolling back therefore also removes a
-        /// table that existed before this migration, along with all of its rows.
+        /// Down cannot tell whether Up created Settings, so it drops the table only while it holds
+        /// no rows. A table that existed before this migration keeps its rows.
         /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-		  // DropTable fails if no Settings table exists when the rollback runs.
-		  migrationBuilder.DropTable(
-                name: "Settings");
+		  // The statement fails if no Settings table exists when the rollback runs.
+		  migrationBuilder.Sql(@"IF NOT EXISTS (SELECT * FROM [Settings]) DROP TABLE [Settings]", false);
         }
 
         /// <summary>
