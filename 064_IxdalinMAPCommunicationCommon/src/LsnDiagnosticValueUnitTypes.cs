@@ -9,9 +9,9 @@ namespace Ixdalin.MAP.Communication.Common
     public enum LsnDiagnosticValueUnitTypes : byte
     {
         /// <summary>
-        /// Units are grouped by scale: base units from 0x01, milli from 0x1F, micro from 0x3D. The
-        /// offset within a group stays the same, for example Volt 0x02, Millivolt 0x20 = 0x1E +
-        /// 0x02, Microvolt 0x3E.
+        /// Units are grouped by scale: base units from 0x01, milli from 0x1F, micro from 0x3D, nano
+        /// from 0x5B. The offset within a group stays the same, for example Volt 0x02, Millivolt
+        /// 0x20 = 0x1E + 0x02, Microvolt 0x3E, Nanoovolt 0x5C.
         /// </summary>
         None = 0x00,
 
@@ -31,9 +31,9 @@ namespace Ixdalin.MAP.Communication.Common
         Microohm = 0x3F,
         Microsecond = 0x41,
 
-        Nanoampere = 0x3D,
-        Nanoovolt = 0x3E,
-        Nanoohm = 0x3F,
-        Nanosecond = 0x41,
+        Nanoampere = 0x5B,
+        Nanoovolt = 0x5C,
+        Nanoohm = 0x5D,
+        Nanosecond = 0x5F,
     }
 }

@@ -128,6 +128,18 @@ namespace Ixdalin.MAP.Communication.Tests
         }
 
         [Fact]
+        public void LsnDiagnosticValue_NanoReadingIsShownInNanoUnits()
+        {
+            byte[] data = { 10, (byte)LsnDiagnosticStructureTypes.Value, 0x00, 0x2A, (byte)LsnDiagnosticValueDataTypes.UInt, 0xF7,
+                            (byte)LsnDiagnosticValueUnitTypes.Ampere, (byte)LsnDiagnosticValueDisplayHintTypes.Decimal1Digits, 0x00, 0x00, 0x04, 0xD2 };
+
+            DiagnosticValue value = (DiagnosticValue)new LSNDiagnosticStatusReceivedEventArgs("1.2.Point.000123.045", data).Blocks.Single().Structure;
+            Assert.NotEmpty(value.ValueString);
+
+            Assert.Equal(LsnDiagnosticValueUnitTypes.Nanoampere, value.ConvertedUnit);
+        }
+
+        [Fact]
         public void HttpSocket_DownloadsTheBody_AndRefusesAnErrorStatus()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
