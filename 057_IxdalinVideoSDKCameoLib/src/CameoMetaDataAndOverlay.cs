@@ -45,9 +45,9 @@ namespace Ixdalin.VideoSDK.CameoLib
 
     /// <summary>
     /// Methods bind by vtable position, not DispId; keep Zoom, CaptureSingleFrame, TrackPosition in
-    /// this order.
+    /// this order. IID not in these sources (a placeholder): ICameoOverlay's IID names another layout.
     /// </summary>
-    [Guid("0EFCD6A5-535D-4348-ACF1-27346DD30000")]
+    [Guid("53B8182F-0004-4FD9-8FCB-930199CB2725")]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface _ICameoOverlay
