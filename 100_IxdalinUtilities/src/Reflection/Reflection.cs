@@ -176,9 +176,8 @@ namespace Ixdalin.Utilities.Reflection
 
 		public static bool ImplementsInterface(Type classType, Type interfaceType)
 		{
-			// Rebuilds the full implementer list on every call, and returns false for abstract
-			// classes and for classes in other assemblies.
-			return (GetInterfaceClassList(interfaceType).Contains(classType));
+			// Matches by full name, as GetInterfaceClassList does, on the class itself.
+			return classType.FindInterfaces(new TypeFilter(InterfaceFilter), interfaceType.FullName).Length != 0;
 		}
 
 		/// <summary>
