@@ -61,9 +61,8 @@ namespace Ixdalin.ST.SystemsDesigner.Foundation.Imp
                 var toClose = PopupsCollection.First();
                 PopupsCollection.Remove(toClose);
 
-                // The displaced popup is removed directly, so its Closed event is not raised and a
-                // ShowDialog waiting on it does not finish.
-                OnPopupClosed(toClose, null);
+                // The displaced popup is closed, so a ShowDialog waiting on it finishes with Close.
+                toClose.Close();
             }
 
             PopupsCollection.Add(popup);

@@ -85,6 +85,21 @@ namespace Ixdalin.ST.SystemsDesigner.Foundation.Imp.Tests
         }
 
         [Fact]
+        public void ADialogDisplacedByAnotherPopupAnswersClose()
+        {
+            using (var container = FoundationContainer.Build(b => b.RegisterType<PopupProvider>().As<IPopupModelProvider>()))
+            {
+                var popups = (PopupManager)container.Resolve<IPopupManager>();
+                var answer = popups.ShowDialog(new Popup("question"));
+
+                var next = popups.Show("next");
+                Assert.True(answer.Wait(5000));
+                Assert.Equal(PopupResults.Close, answer.Result);
+                Assert.Same(next, popups.PopupsCollection.Single());
+            }
+        }
+
+        [Fact]
         public void OptionsPageIsShownAsAPopupOfTheRegisteredItemsInOrder()
         {
             using (var container = FoundationContainer.Build(b => b.RegisterType<PopupProvider>().As<IPopupModelProvider>()))
