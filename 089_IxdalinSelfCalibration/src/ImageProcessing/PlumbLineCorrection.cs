@@ -133,8 +133,8 @@ namespace Ixdalin.SelfCalibration.ImageProcessing
                     lensDistortion_ = p as LensDistortion;
                 }
             }
-            lensOptimizer_.lineParameterizer_ = lineParameterizer_;
             lensOptimizer_ = new PlumbLineCorrectionOptimizer(lensDistortion_);
+            lensOptimizer_.lineParameterizer_ = lineParameterizer_;
         }
 
         internal override void DrawUserInterfaceOverlay(Graphics overlay, FrameProcessor.ToolStates state)
