@@ -1,5 +1,6 @@
 using System.Net;
 using System.Text.Json;
+using Autofac;
 using Ixdalin.MessageBroker.Contracts.Commands.Versions;
 using Ixdalin.MessageBroker.Contracts.Facts.Versions;
 using Ixdalin.MessageBroker.Contracts.Payloads.Valvoza;
@@ -9,10 +10,14 @@ using Ixdalin.MessageBroker.Contracts.RequestResponse.DeviceTypes;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.EventTypes;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.Valvoza;
 using Ixdalin.VALVOZA.BackupRestore.Commands;
+using Ixdalin.VALVOZA.BackupRestore.Events;
 using Ixdalin.VALVOZA.Common.Services;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceGroupAggregate;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.BackupRestoreHistoryAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceHistoryAggregate;
+using Ixdalin.VALVOZA.Domain.Exceptions.Database;
+using Ixdalin.VALVOZA.Domain.Services;
 using Ixdalin.VALVOZA.Domain.Events.Synchronization;
 using Ixdalin.VALVOZA.Infrastructure;
 using Ixdalin.VALVOZA.Synchronization.Commands;
@@ -124,6 +129,22 @@ public sealed class ValvozaTests(LicensedValvozaFixture fixture)
             context.RemoveRange(await context.Devices.FindAsync(device.Id), await context.DeviceGroups.FindAsync(room.Id), await context.DeviceGroups.FindAsync(floor.Id));
             await context.SaveChangesAsync();
         }
+    }
+
+    [Fact]
+    public async Task Failed_restore_reaches_the_clients_although_its_history_entry_is_not_written()
+    {
+        var received = new TaskCompletionSource<JsonElement>(TaskCreationOptions.RunContinuationsAsynchronously);
+        await using var connection = fixture.CreateHubConnection("/api/backupRestoreHub", await fixture.GetTokenAsync());
+        connection.On<JsonElement>("OnRestore", notification => received.TrySetResult(notification));
+        await connection.StartAsync();
+
+        await using var scope = fixture.Factory.Services.GetRequiredService<ILifetimeScope>()
+            .BeginLifetimeScope(builder => builder.RegisterInstance(new UnwritableHistory()).As<IBackupRestoreHistoryService>());
+        await scope.Resolve<IMediator>().Publish(new RestoreFailedDomainEvent(new IOException("The backup file is damaged.")));
+
+        var notification = await received.Task.WaitAsync(TimeSpan.FromSeconds(20));
+        Assert.Contains("The backup file is damaged.", notification.ToString());
     }
 
     [Theory]
@@ -325,6 +346,27 @@ public sealed class ValvozaTests(LicensedValvozaFixture fixture)
             Assert.Equal(new[] { "1", "0" }, states.Take(2));
         }
     }
+}
+
+/// <summary>A history whose entries cannot be written: the database save fails after it began.</summary>
+internal sealed class UnwritableHistory : IBackupRestoreHistoryService
+{
+    public async Task CreateAsync(DateTimeOffset historyTime, BackupRestoreAction action, string username = null, string errorLocalizationKey = null,
+        string errorMessage = null, DateTimeOffset? backupDate = null, CancellationToken cancellationToken = default)
+    {
+        await Task.Yield();
+        throw new DatabaseException();
+    }
+
+    public Task<IReadOnlyList<BackupRestoreHistory>> GetAsync(int entriesToSkip, int maxEntries, CancellationToken cancellationToken) => throw new NotSupportedException();
+
+    public Task<int> GetTotalNumberOfRecordsAsync(CancellationToken cancellationToken) => throw new NotSupportedException();
+
+    public Task AcknowledgeAsync(Guid backupHistoryId, byte[] concurrencyToken, CancellationToken cancellationToken) => throw new NotSupportedException();
+
+    public Task AcknowledgeAllAsync(CancellationToken cancellationToken) => throw new NotSupportedException();
+
+    public int NumberOfUnacknowledged() => throw new NotSupportedException();
 }
 
 /// <summary>VALVOZA as AMS leaves it: no licence.</summary>

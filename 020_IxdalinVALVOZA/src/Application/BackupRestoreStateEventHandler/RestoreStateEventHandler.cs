@@ -151,7 +151,7 @@ internal sealed class RestoreStateEventHandler :
                                        BackupRestoreNotification<T> notification)
         => _hubContext.Clients.All.SendAsync($"On{entity}", notification);
 
-    private Task CreateHistoryAsync(BackupRestoreAction action,
+    private async Task CreateHistoryAsync(BackupRestoreAction action,
                                     UserContext? userContext = null,
                                     string? resourceKey = null,
                                     string? message = null,
@@ -160,7 +160,7 @@ internal sealed class RestoreStateEventHandler :
         try
         {
             // A missing user context is stored as an empty user name, not null.
-            return _backupRestoreHistoryService.CreateAsync(historyTime: _dateTimeProvider.DateTimeOffsetUtcNow,
+            await _backupRestoreHistoryService.CreateAsync(historyTime: _dateTimeProvider.DateTimeOffsetUtcNow,
                                                             action: action,
                                                             username: userContext?.UserName ?? string.Empty,
                                                             errorLocalizationKey: resourceKey,
@@ -172,7 +172,5 @@ internal sealed class RestoreStateEventHandler :
         {
             _logger.LogError(exception, "Failed to create restore history.");
         }
-
-        return Task.CompletedTask;
     }
 }
