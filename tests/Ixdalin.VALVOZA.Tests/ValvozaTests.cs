@@ -1,6 +1,7 @@
 using System.Net;
 using System.Text.Json;
 using Autofac;
+using AutoMapper;
 using Ixdalin.MessageBroker.Contracts.Commands.Versions;
 using Ixdalin.MessageBroker.Contracts.Facts.Versions;
 using Ixdalin.MessageBroker.Contracts.Payloads.Valvoza;
@@ -11,6 +12,7 @@ using Ixdalin.MessageBroker.Contracts.RequestResponse.EventTypes;
 using Ixdalin.MessageBroker.Contracts.RequestResponse.Valvoza;
 using Ixdalin.VALVOZA.BackupRestore.Commands;
 using Ixdalin.VALVOZA.BackupRestore.Events;
+using Ixdalin.VALVOZA.Common.Models;
 using Ixdalin.VALVOZA.Common.Services;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceGroupAggregate;
@@ -20,6 +22,7 @@ using Ixdalin.VALVOZA.Domain.Exceptions.Database;
 using Ixdalin.VALVOZA.Domain.Services;
 using Ixdalin.VALVOZA.Domain.Events.Synchronization;
 using Ixdalin.VALVOZA.Infrastructure;
+using Ixdalin.VALVOZA.Models.Devices;
 using Ixdalin.VALVOZA.Synchronization.Commands;
 using MassTransit;
 using MediatR;
@@ -127,6 +130,39 @@ public sealed class ValvozaTests(LicensedValvozaFixture fixture)
             using var scope = fixture.Factory.Services.CreateScope();
             var context = scope.ServiceProvider.GetRequiredService<VALVOZAContext>();
             context.RemoveRange(await context.Devices.FindAsync(device.Id), await context.DeviceGroups.FindAsync(room.Id), await context.DeviceGroups.FindAsync(floor.Id));
+            await context.SaveChangesAsync();
+        }
+    }
+
+    [Fact]
+    public async Task Device_group_update_stores_the_order_asked_for()
+    {
+        var hall = new DeviceGroup("Hall", 1);
+        using (var scope = fixture.Factory.Services.CreateScope())
+        {
+            var context = scope.ServiceProvider.GetRequiredService<VALVOZAContext>();
+            context.Add(hall);
+            await context.SaveEntitiesAsync(); // gives the row version
+        }
+
+        try
+        {
+            // The client's group, made into the update command as VALVOZA's mapping does.
+            using var scope = fixture.Factory.Services.CreateScope();
+            var commandType = typeof(Program).Assembly.GetType("Ixdalin.VALVOZA.Application.DeviceGroups.Commands.UpdateDeviceGroupCommand");
+            var command = scope.ServiceProvider.GetRequiredService<IMapper>().Map(
+                new Group { DeviceGroupID = hall.Id, Name = "Lobby", Order = 4, ConcurrencyToken = hall.RowVersion }, typeof(Group), commandType);
+
+            var updated = (ResultModel<Group>)await scope.ServiceProvider.GetRequiredService<IMediator>().Send(command);
+
+            Assert.True(updated.ResultCode == Common.Enums.ResultCode.Success, updated.Exception?.ToString());
+            Assert.Equal(("Lobby", 4), (updated.Model.Name, updated.Model.Order));
+        }
+        finally
+        {
+            using var scope = fixture.Factory.Services.CreateScope();
+            var context = scope.ServiceProvider.GetRequiredService<VALVOZAContext>();
+            context.Remove(await context.DeviceGroups.FindAsync(hall.Id));
             await context.SaveChangesAsync();
         }
     }

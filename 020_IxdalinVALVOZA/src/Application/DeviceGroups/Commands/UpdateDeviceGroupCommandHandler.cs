@@ -58,9 +58,9 @@ internal sealed class UpdateDeviceGroupCommandHandler : IRequestHandler<UpdateDe
                 return ResultModel<Group>.FailureModelResult(new DeviceGroupWithSameNameAlreadyExistsException(request.Name), false);
             }
 
-            // Only the name comes from the request. The order and parent are passed back from the
-            // stored entity.
-            existingGroup.Update(request.Name, existingGroup.Order, existingGroup.ParentDeviceGroup);
+            // The name and order come from the request. The parent is passed back from the stored
+            // entity.
+            existingGroup.Update(request.Name, request.Order, existingGroup.ParentDeviceGroup);
 
             // The client's token goes with the update so that a save against a row changed since
             // the client read it ends as an unsuccessful response.
