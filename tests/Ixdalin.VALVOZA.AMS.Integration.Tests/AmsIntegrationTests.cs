@@ -1,5 +1,6 @@
 using System.Net;
 using System.Security.Claims;
+using System.Text.Json;
 using Ixdalin.VALVOZA.AMS.Integration.Events;
 using Ixdalin.VALVOZA.AMS.Integration.Provider;
 using Ixdalin.VALVOZA.Common.Models.Persons;
@@ -72,6 +73,19 @@ public sealed class AmsIntegrationTests(ValvozaFixture valvoza) : IClassFixture<
         var recorded = await EventuallyAsync(() => valvoza.Ams.Directory.Events.SingleOrDefault(x => x.ExternId == externId));
         Assert.Equal(("Valvoza person created", "operator", "VALVOZA"), (recorded.Text, recorded.UserName, recorded.DomainId));
         Assert.DoesNotContain(valvoza.Ams.Directory.Events, x => x.ExternId == "anonymous-" + externId);
+    }
+
+    [Fact]
+    public void EventTypesCarryTheCategoryTheirCategoryKeyNames()
+    {
+        // The key names the category ("AmsEventCategories.<number>.EventCategoryJson"); its JSON must declare the same number.
+        var number = EventTypeConstants.EventCategoryJson.Split('.')[1];
+
+        Assert.All(valvoza.Factory.Services.GetRequiredService<IEventTypeProvider>().GetEventTypes(), eventType =>
+        {
+            using var category = JsonDocument.Parse(eventType.Properties[EventTypeConstants.EventCategoryJson]);
+            Assert.Equal(number, category.RootElement.GetProperty("Number").GetString());
+        });
     }
 
     [Fact]

@@ -60,7 +60,7 @@ internal sealed class EventTypeProvider : IEventTypeProvider
                 // never replaced.
                 eventType.Properties.Add(
                     EventTypeConstants.EventCategoryJson,
-                    $"{{\"Symbol\":\"VALVOZA\",\"Name\":\"{Resources.EventTypesCategoryName}\",\"Number\":\"7777\",\"IsVisible\":true}}");
+                    $"{{\"Symbol\":\"VALVOZA\",\"Name\":\"{Resources.EventTypesCategoryName}\",\"Number\":\"6666\",\"IsVisible\":true}}");
             }
         }
         // ToDictionary throws on a duplicate Id, so two event types sharing one constant make
