@@ -171,6 +171,25 @@ public sealed class BackupRestoreTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task RestoreQueuedBehindABackupIsReportedOnlyOnceItRuns()
+    {
+        await using var scope = _valvoza.BeginRequest();
+        var backupRestoreLock = scope.Resolve<IBackupRestoreLock>();
+        var backup = await backupRestoreLock.RequestAsync(new BackupBag { Password = Password }, CancellationToken.None);
+        var restore = backupRestoreLock.RequestAsync(new RestoreBag { Password = Password }, CancellationToken.None);
+
+        var state = Ok(await _valvoza.SendAsync(new CheckBackupRestoreIsRunningQuery())).Model;
+        Assert.Equal((false, true, BackupRestoreMode.Backup), (restore.IsCompleted, state.IsRunning, state.RunningMode));
+
+        await backup.DisposeAsync();
+        await using (await restore)
+        {
+            state = Ok(await _valvoza.SendAsync(new CheckBackupRestoreIsRunningQuery())).Model;
+            Assert.Equal((true, BackupRestoreMode.Restore), (state.IsRunning, state.RunningMode));
+        }
+    }
+
+    [Fact]
     public async Task ConfigurationIsRefusedForBadRetentionMissingFolderOrShortPassword()
     {
         var retention = await _valvoza.SendAsync(new UpdateBackupConfigurationCommand(Password, 24, 12, true, _valvoza.Folder, null));

@@ -35,10 +35,9 @@ internal sealed class BackupRestoreLock : IBackupRestoreLock
 
     public async Task<IAsyncDisposable?> RequestAsync(Bag bag, CancellationToken cancellationToken)
     {
-        // Set before waiting, so a queued caller overwrites the bag of the running holder until
-        // the running one releases.
-        _bag = bag;
+        // Set once the slot is taken, so a queued caller leaves the running holder's bag alone.
         await _mutexSemaphore.WaitAsync(cancellationToken);
+        _bag = bag;
         // Disposing the returned handle releases the slot; it must be disposed exactly once, or
         // the semaphore throws on the extra release.
         return new Disposable(() => Release());
