@@ -239,6 +239,13 @@ namespace Ixdalin.MAP.Interface
                             {
                                 logger.DebugFormat("Panel {0} busy for the {1}. time", panel.Siid, panelBusyCounter);
                             }
+
+                            if (panelBusyCounter > 1200)
+                            {
+                                logger.DebugFormat("Panel busy counter = {0}, resetting panel busy counter for panel {1}", panelBusyCounter, panel.Siid);
+                                panelBusyCounter = 0;
+                                panel.RefreshInProgress = false;
+                            }
                         }
                         else
                         {
@@ -309,13 +316,6 @@ namespace Ixdalin.MAP.Interface
                             if (refreshsQueue.Count == 0)
                             {
                                 ResetPanelBusyState(DateTime.MinValue);
-                            }
-
-                            if (panelBusyCounter > 1200)
-                            {
-                                logger.DebugFormat("Panel busy counter = {0}, resetting panel busy counter for panel {1}", panelBusyCounter, panel.Siid);
-                                panelBusyCounter = 0;
-                                panel.RefreshInProgress = false;
                             }
                         }
                         else
