@@ -359,9 +359,11 @@ namespace Ixdalin.MAP.Interface
                         {
                             nextActionPossiblePriority = false;
 
-                            // The commands queue is read here without queueActionCommandLock,
-                            // while AddQueueAction enqueues under that lock from other threads.
-                            QueueAction action = commandsQueue.Peek();
+                            QueueAction action;
+                            lock (queueActionCommandLock)
+                            {
+                                action = commandsQueue.Peek();
+                            }
                             CheckDurationTime(action.ActionTime);
 
                             try
