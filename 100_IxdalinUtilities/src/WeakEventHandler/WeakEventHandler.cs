@@ -18,6 +18,8 @@ namespace Ixdalin.Utilities.WeakEventHandler
 
         public object Target => weakReference.Target;
 
+        public System.Reflection.MethodInfo Method => openEventHandler.Method;
+
         public WeakEventHandler(EventHandler<TEventArgs> eventHandler, Action<EventHandler<TEventArgs>> unregisterCallback)
         {
             weakReference = new WeakReference(eventHandler.Target);

@@ -93,9 +93,9 @@ namespace Ixdalin.Utilities.WeakEventHandler
 
             foreach (var item in linkedList)
             {
-                // Matches on the subscriber object only, not the method. The first wrapper with
-                // this TEventArgs wins.
-                if (!(item.Target is IWeakEventHandler<TEventArgs> weakEventHandler) || weakEventHandler.Target != eventHandler.Target)
+                // Matches on the subscriber object and the method, so each of a subscriber's
+                // handlers finds its own wrapper.
+                if (!(item.Target is IWeakEventHandler<TEventArgs> weakEventHandler) || weakEventHandler.Target != eventHandler.Target || weakEventHandler.Method != eventHandler.Method)
                 {
                     continue;
                 }
