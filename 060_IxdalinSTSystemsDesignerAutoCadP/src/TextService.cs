@@ -6,7 +6,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD
     { 
         private static readonly string[] _forbiddenCharacters =
         {
-            "\"|,|/|:|;|<|=|>|\\|`|||;|ℂ|ℇ",
+            "\"|,|/|:|;|<|=|>|\\\\|`|||;|ℂ|ℇ",
             "ℊ|ℋ|ℌ|ℍ|ℎ|ℏ|ℐ|ℑ|ℒ|ℓ|ℕ|ℙ|ℚ|ℛ",
             "ℜ|ℝ|ℤ|Ω|ℨ|K|Å|ℬ|ℭ|ℯ|ℰ|ℱ|Ⅎ|ℳ",
             "ℴ|ℵ|ℶ|ℷ|ℸ|ℹ|ℼ|ℽ|ℾ|ℿ|ⅅ|ⅆ|ⅇ|ⅈ",

@@ -75,6 +75,7 @@ namespace Ixdalin.ST.SystemsDesigner.AutoCadPlugin.Services.CAD.Tests
         public void Block_names_keep_letters_and_lose_forbidden_characters()
         {
             Assert.Equal("Smoke Detector - FAP1", TextService.FilterForbiddenCharacters("Smoke Detector - FAP/1"));
+            Assert.Equal("Smoke Detector - FAP1", TextService.FilterForbiddenCharacters("Smoke Detector - FAP\\1"));
         }
     }
 }
