@@ -36,6 +36,22 @@ namespace Ixdalin.OnvifCameraEventDriverTool.Tests
         }
 
         [Fact]
+        public void PasswordWithAnAtSignAndASlashLogsIn()
+        {
+            using (var gateway = new VsgListener("service", "p@ss/w0rd"))
+            {
+                var login = new LoginViewModel(new RcpProxyFactory());
+                var succeeded = new TaskCompletionSource<LoginSuccessEventArgs>();
+                login.LoginSucceeded += (s, e) => succeeded.TrySetResult(e);
+
+                login.SetLoginDetailAndConnect(new VsgLoginDetail("127.0.0.1", gateway.Port, "service", Secure("p@ss/w0rd")));
+
+                Assert.True(succeeded.Task.Wait(10000), login.Message);
+                succeeded.Task.Result.RcpManager.Dispose();
+            }
+        }
+
+        [Fact]
         public void WrongPasswordShowsTheCredentialWarning()
         {
             var login = new LoginViewModel(new RcpProxyFactory());

@@ -254,7 +254,7 @@ namespace Ixdalin.OnvifCameraEventDriverTool.ViewModels
         private IRcpClientProvider CreateRcpClient(string protocol, string ipAddress, int port, string username, SecureString password)
         {
             string passwordString = SecureStringToString(password);
-            string url = (!string.IsNullOrEmpty(protocol) ? protocol + "://" : string.Empty) + username + ":" + passwordString + "@" + ipAddress + ":" + port.ToString();
+            string url = (!string.IsNullOrEmpty(protocol) ? protocol + "://" : string.Empty) + Uri.EscapeDataString(username) + ":" + Uri.EscapeDataString(passwordString) + "@" + ipAddress + ":" + port.ToString();
             return rcpProxyFactory.CreateRcpClientProvider(url);
         }
 
