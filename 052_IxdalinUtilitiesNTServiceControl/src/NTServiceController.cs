@@ -29,7 +29,7 @@ namespace Ixdalin.Utilities.NTServiceController
         /// </summary>
         public NTServiceController()
         {
-            // No service name is set here, so ServiceName and Status cannot be used until one is.
+            // No service name is set here, so ServiceName and Status cannot be used until ServiceName is set.
             // The debug log in SetPrivateMembers reads ServiceName.
             serviceController = new ServiceController();
             SetPrivateMembers();
@@ -95,11 +95,12 @@ namespace Ixdalin.Utilities.NTServiceController
         }
 
         /// <summary>
-        /// Returns the name of the service with which the controller has been instantiated.
+        /// Returns the name of the service with which the controller has been instantiated, or that has been set since.
         /// </summary>
         public string ServiceName
         {
             get { return serviceController.ServiceName; }
+            set { serviceController.ServiceName = value; }
         }
 
         /// <summary>
