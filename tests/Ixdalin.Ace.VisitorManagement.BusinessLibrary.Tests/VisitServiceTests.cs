@@ -157,4 +157,16 @@ public class VisitServiceTests : IDisposable
         Assert.Single((await db.NewVisitService().GetVisitorsAsync("findme@example.com", null, 5)).Model);
         Assert.Empty((await db.NewVisitService().GetVisitorsAsync("nobody", null, 5)).Model);
     }
+
+    [Fact]
+    public async Task VisitorWhoHasNotSignedTheLegalDocumentHasNoSignedDocument()
+    {
+        var visitId = await db.CreateVisitAsync("Unsigned", Today, null);
+        var uniqueId = (await db.NewVisitService().GetAsync(visitId)).Model.VisitorUniqueID;
+
+        var signed = await db.NewVisitService().CheckSignedLegalDocumentAsync(uniqueId, Guid.NewGuid());
+
+        Assert.Equal(ResultCode.Success, signed.ResultCode);
+        Assert.False(signed.Model.HasValue);
+    }
 }

@@ -242,9 +242,9 @@ public partial class VisitService : BaseService<VisitService>, IVisitService
         {
             var currentDateTime = DateTimeOffset.UtcNow;
             // A signature counts only while its file has no expiration date or the date is still
-            // in the future. With no match, FirstOrDefaultAsync yields an empty Guid, not null,
-            // because FileID is selected directly.
-            var legalDoc = await dbContext.VisitorFiles.Where(v => v.Visitor.UniqueID == uniqueID && v.File.LegalDocumentID == legalDocumentID).Where(ff => !ff.File.ExpirationDate.HasValue || ff.File.ExpirationDate > currentDateTime).Select(vv => vv.FileID).FirstOrDefaultAsync();
+            // in the future. With no match, FirstOrDefaultAsync yields null (FileID is selected as
+            // Guid?), so callers can test HasValue.
+            var legalDoc = await dbContext.VisitorFiles.Where(v => v.Visitor.UniqueID == uniqueID && v.File.LegalDocumentID == legalDocumentID).Where(ff => !ff.File.ExpirationDate.HasValue || ff.File.ExpirationDate > currentDateTime).Select(vv => (Guid?)vv.FileID).FirstOrDefaultAsync();
             return ResultModel<Guid?>.SuccessModelResult(legalDoc, ErrorCode.NoError);
         }
         catch (Exception ex)
