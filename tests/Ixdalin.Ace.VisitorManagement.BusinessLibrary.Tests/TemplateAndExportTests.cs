@@ -1,12 +1,15 @@
 using System.Globalization;
 using System.Text;
 using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Validation;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Enums;
+using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Export;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Configurations;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.Visits;
 using Ixdalin.Ace.VisitorManagement.BusinessLibrary.Services;
 using Ixdalin.Ace.VisitorManagement.Common.Enums;
+using Ixdalin.Ace.VisitorManagement.Data.Models;
 using Microsoft.Extensions.Logging.Abstractions;
 
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Tests;
@@ -68,6 +71,21 @@ public class TemplateAndExportTests : IDisposable
         var texts = workbook.WorkbookPart.WorksheetParts.Single().Worksheet.InnerText + workbook.WorkbookPart.SharedStringTablePart?.SharedStringTable.InnerText;
         Assert.Contains("Last name", texts);
         Assert.Contains("Sheet", texts);
+    }
+
+    [Fact]
+    public void ExcelExportWithTheDefaultConfigurationIsAValidWorkbook()
+    {
+        using var provider = new ExcelExportSourceProvider<ConfigurationSystem>(db.NewContext().ConfigurationSystems, CancellationToken.None);
+        provider.Write();
+        var bytes = new MemoryStream();
+        var buffer = new byte[4096];
+        for (int read; (read = provider.Read(buffer, 0, buffer.Length)) > 0;)
+            bytes.Write(buffer, 0, read);
+
+        using var workbook = SpreadsheetDocument.Open(new MemoryStream(bytes.ToArray()), false);
+        var errors = new OpenXmlValidator().Validate(workbook).Select(e => e.Description).ToList();
+        Assert.True(errors.Count == 0, string.Join("\n", errors));
     }
 
     [Theory]

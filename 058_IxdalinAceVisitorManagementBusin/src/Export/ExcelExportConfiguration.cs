@@ -7,8 +7,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Export
         public ExcelExportConfiguration() { }
 
         /// <summary>
-        /// Copies only the shared settings; DefaultColumnWidth keeps its default, and SheetName and
-        /// ColumnsWidth stay unset.
+        /// Copies only the shared settings; DefaultColumnWidth and SheetName keep their defaults,
+        /// and ColumnsWidth stays unset.
         /// </summary>
         public ExcelExportConfiguration(ExportConfiguration exportConfiguration)
         {
@@ -19,7 +19,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Export
             GetHeader = exportConfiguration.GetHeader;
         }
 
-        public string? SheetName { get; set; }
+        public string? SheetName { get; set; } = "Sheet1";
         /// <summary>
         /// Widths by column position. When set, it needs at least as many entries as there are
         /// exported columns.

@@ -9,7 +9,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Export.Configuration
         }
 
         /// <summary>
-        /// Copies the shared settings. SheetName and ColumnsWidth stay unset.
+        /// Copies the shared settings. SheetName keeps its default and ColumnsWidth stays unset.
         /// </summary>
         public ExcelExportConfiguration(ExportConfiguration exportConfiguration)
         {
@@ -20,7 +20,7 @@ namespace Ixdalin.Ace.CredentialManagement.BusinessLibrary.Export.Configuration
             GetHeader = exportConfiguration.GetHeader;
         }
 
-        public string SheetName { get; set; }
+        public string SheetName { get; set; } = "Sheet1";
         /// <summary>
         /// Widths by column position. When null, DefaultColumnWidth applies to all.
         /// </summary>
