@@ -12,6 +12,9 @@ using Microsoft.Extensions.Logging.Abstractions;
 namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Tests;
 
 /// <summary>Mails sent with their e-mail templates over SMTP: the pending-cards notification and the visitor invite.</summary>
+/// <remarks>One test sets the process's local time zone, so these run apart from the other tests.</remarks>
+[CollectionDefinition(nameof(NotificationTests), DisableParallelization = true)]
+[Collection(nameof(NotificationTests))]
 public class NotificationTests : IDisposable
 {
     private readonly VisitorDatabase db = new();
@@ -68,6 +71,67 @@ public class NotificationTests : IDisposable
         var mail = await message.WaitAsync(TimeSpan.FromSeconds(10));
         Assert.Contains("fay@example.com", mail);
         Assert.Contains("text/calendar", mail);
+    }
+
+    [Fact]
+    public async Task InviteCalendarGivesTheDaylightOffsetOfTheLocalZone()
+    {
+        // a zone at UTC+1 with daylight time (+2) from the 2nd Sunday of the month three months ahead to the 1st Sunday
+        // of the month six months ahead: now is standard time there
+        int daylightMonth = (DateTime.Now.Month + 2) % 12 + 1, standardMonth = (DateTime.Now.Month + 5) % 12 + 1;
+        var zoneFile = Path.GetTempFileName();
+        System.IO.File.WriteAllBytes(zoneFile, ZoneFile($"XST-1XDT,M{daylightMonth}.2.0,M{standardMonth}.1.0"));
+        var tz = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", zoneFile);
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            var folder = Path.Combine(AppContext.BaseDirectory, "ClientApp", "build", "static_files");
+            Directory.CreateDirectory(folder);
+            System.IO.File.WriteAllText(Path.Combine(folder, "VisitorInvite.html"), "<p>Welcome {{FirstName}}{{LastName}}</p>");
+            var message = await StartSmtpAsync();
+            var arrival = DateTimeOffset.Now.Date.AddDays(1).AddHours(9);
+            await NewEmailTemplateService(db.NewContext()).SendEmailByTemplateOption("fay@example.com", new CultureInfo("de-DE"), new EmailUserTemplate
+            {
+                FirstName = "Fay", LastName = "Guest", ExpArrivalDate = arrival, ExpDepartureDate = arrival.AddHours(2),
+                EmailTemplateType = EmailTemplateTypeEnum.InviteVisitor, IsAttachedICalendarFile = true
+            }, "yyyy-MM-dd HH:mm");
+
+            var mail = MimeKit.MimeMessage.Load(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(await message.WaitAsync(TimeSpan.FromSeconds(10)))));
+            using var ics = new MemoryStream();
+            ((MimeKit.MimePart)mail.Attachments.Single(a => a.ContentType.MimeType == "text/calendar")).Content.DecodeTo(ics);
+            var lines = System.Text.Encoding.UTF8.GetString(ics.ToArray()).Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+            var daylight = lines.SkipWhile(l => l != "BEGIN:DAYLIGHT").TakeWhile(l => l != "END:DAYLIGHT").ToList();
+            var standard = lines.SkipWhile(l => l != "BEGIN:STANDARD").TakeWhile(l => l != "END:STANDARD").ToList();
+            Assert.Contains("TZOFFSETFROM:+0100", daylight);
+            Assert.Contains("TZOFFSETTO:+0200", daylight);
+            Assert.Contains("TZOFFSETFROM:+0200", standard);
+            Assert.Contains("TZOFFSETTO:+0100", standard);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", tz);
+            TimeZoneInfo.ClearCachedData();
+            System.IO.File.Delete(zoneFile);
+        }
+    }
+
+    /// <summary>A TZif file of one zone at UTC+1 whose rules after 1970 are the given POSIX TZ string.</summary>
+    private static byte[] ZoneFile(string rule)
+    {
+        var data = new MemoryStream();
+        foreach (var is64 in new[] { false, true })
+        {
+            data.Write("TZif2"u8);
+            data.Write(new byte[15]);
+            foreach (var count in new[] { 0, 0, 0, 1, 1, 4 })
+                data.Write(new byte[] { 0, 0, 0, (byte)count });
+            data.Write(new byte[is64 ? 9 : 5]);
+            data.Write(new byte[] { 0, 0, 0x0E, 0x10, 0, 0 });
+            data.Write("XST\0"u8);
+        }
+        data.Write(System.Text.Encoding.ASCII.GetBytes("\n" + rule + "\n"));
+        return data.ToArray();
     }
 
     /// <summary>SMTP settings of group "general" pointing at a fresh SmtpCatcher; returns its message.</summary>

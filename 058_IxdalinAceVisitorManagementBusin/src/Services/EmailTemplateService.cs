@@ -340,9 +340,9 @@ public class EmailTemplateService : BaseService<EmailTemplateService>, IEmailTem
             var comparingDates = TimeZoneInfo.Local.GetAdjustmentRules()?.FirstOrDefault();
 
             var dtfi = cultureInfo.DateTimeFormat;
-            // The offset in effect now, not at the visit date, becomes the daylight offset of the
-            // VTIMEZONE block.
-            var currectOffset = cdt.GetUtcOffset(currentDate);
+            // The base offset plus the rule's daylight delta becomes the daylight offset of the
+            // VTIMEZONE block, whether the server is in standard or daylight time now.
+            var currectOffset = cdt.BaseUtcOffset + (comparingDates?.DaylightDelta ?? TimeSpan.Zero);
             string localTimezone = GetTimezoneOffset(currectOffset);
             string currentTimezone = GetTimezoneOffset(cdt.BaseUtcOffset);
             // Visit times are written as local wall-clock times and tied to the zone's standard
