@@ -74,13 +74,13 @@ public class NotificationTests : IDisposable
     }
 
     [Fact]
-    public async Task InviteCalendarGivesTheDaylightOffsetOfTheLocalZone()
+    public async Task InviteCalendarDescribesTheDaylightTimeOfTheLocalZone()
     {
-        // a zone at UTC+1 with daylight time (+2) from the 2nd Sunday of the month three months ahead to the 1st Sunday
+        // a zone at UTC+1 with daylight time (+2) from the 2nd Sunday of the month three months ahead to the last Sunday
         // of the month six months ahead: now is standard time there
         int daylightMonth = (DateTime.Now.Month + 2) % 12 + 1, standardMonth = (DateTime.Now.Month + 5) % 12 + 1;
         var zoneFile = Path.GetTempFileName();
-        System.IO.File.WriteAllBytes(zoneFile, ZoneFile($"XST-1XDT,M{daylightMonth}.2.0,M{standardMonth}.1.0"));
+        System.IO.File.WriteAllBytes(zoneFile, ZoneFile($"XST-1XDT,M{daylightMonth}.2.0,M{standardMonth}.5.0"));
         var tz = Environment.GetEnvironmentVariable("TZ");
         Environment.SetEnvironmentVariable("TZ", zoneFile);
         TimeZoneInfo.ClearCachedData();
@@ -107,6 +107,8 @@ public class NotificationTests : IDisposable
             Assert.Contains("TZOFFSETTO:+0200", daylight);
             Assert.Contains("TZOFFSETFROM:+0200", standard);
             Assert.Contains("TZOFFSETTO:+0100", standard);
+            Assert.Contains($"RRULE:FREQ=YEARLY;BYDAY=2SU;BYMONTH={daylightMonth}", daylight);
+            Assert.Contains($"RRULE:FREQ=YEARLY;BYDAY=-1SU;BYMONTH={standardMonth}", standard);
         }
         finally
         {

@@ -339,7 +339,9 @@ public class EmailTemplateService : BaseService<EmailTemplateService>, IEmailTem
             // as UTC) gets a STANDARD block with its base offset and no DAYLIGHT block.
             var comparingDates = TimeZoneInfo.Local.GetAdjustmentRules()?.FirstOrDefault();
 
-            var dtfi = cultureInfo.DateTimeFormat;
+            // RRULE day codes (SU, MO …) are the invariant culture's shortest day names, whatever
+            // the mail's culture.
+            var dtfi = DateTimeFormatInfo.InvariantInfo;
             // The base offset plus the rule's daylight delta becomes the daylight offset of the
             // VTIMEZONE block, whether the server is in standard or daylight time now.
             var currectOffset = cdt.BaseUtcOffset + (comparingDates?.DaylightDelta ?? TimeSpan.Zero);
@@ -426,9 +428,9 @@ public class EmailTemplateService : BaseService<EmailTemplateService>, IEmailTem
 
     private static string GetParametersByAdjustmentRules(TimeZoneInfo.TransitionTime transitionTime, DateTimeFormatInfo dtfi)
     {
-        // Example: Day 5, Sunday, March, English culture gives "BYDAY=-5SU;BYMONTH=3"; the minus
-        // sign counts weeks from the end of the month.
-        return $"RRULE:FREQ=YEARLY;BYDAY=-{transitionTime.Day}{dtfi.GetShortestDayName(transitionTime.DayOfWeek).ToUpper()};BYMONTH={transitionTime.Month}";
+        // Example: Week 2, Sunday, March gives "BYDAY=2SU;BYMONTH=3"; week 5 (the last one) gives
+        // -1, which counts from the end of the month.
+        return $"RRULE:FREQ=YEARLY;BYDAY={(transitionTime.Week == 5 ? -1 : transitionTime.Week)}{dtfi.GetShortestDayName(transitionTime.DayOfWeek).ToUpper()};BYMONTH={transitionTime.Month}";
     }
 
     private string GetTimezoneOffset(TimeSpan currentOffset)
