@@ -28,7 +28,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
     {
         /// <summary>
         /// Marker for an invite that has not been accepted. It is written as the user's state on
-        /// create and compared with the address field on read.
+        /// create and compared with the state field on read.
         /// </summary>
         public const string NotAcceptedInvite = "pending";
         private MobileAccessConfig mobileAccessConfig;
@@ -326,8 +326,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
                     FirstName = installer.f_name,
                     InstallerID = installer.id,
                     PhoneNumber = installer.phone,
-                    IsInviteAccepted = (installer.address != NotAcceptedInvite),
-                    InviteStatusID = installer.address == NotAcceptedInvite ? 0 : 1,
+                    IsInviteAccepted = (installer.state != NotAcceptedInvite),
+                    InviteStatusID = installer.state == NotAcceptedInvite ? 0 : 1,
                 };
 
                 // Only Regid comes from the stored user. UserToken and DelegatorToken are not kept
@@ -387,8 +387,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
                 FirstName = installerResult.Model.f_name,
                 InstallerID = installerResult.Model.id,
                 PhoneNumber = installerResult.Model.phone,
-                IsInviteAccepted = (installerResult.Model.address != NotAcceptedInvite),
-                InviteStatusID = installerResult.Model.address == NotAcceptedInvite ? 0 : 1,
+                IsInviteAccepted = (installerResult.Model.state != NotAcceptedInvite),
+                InviteStatusID = installerResult.Model.state == NotAcceptedInvite ? 0 : 1,
                 InviteLink = CreateMobileLink(new InviteTokenYPTOKEY()
                 {
                     BcId = settingsConfig.BcId,
@@ -418,8 +418,8 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
         }
 
         /// <summary>
-        /// Read-modify-write: fetches the stored user, so id, address and registrationId are kept.
-        /// It overwrites only the editable fields and posts the whole object back.
+        /// Read-modify-write: fetches the stored user, so id, address, state and registrationId are
+        /// kept. It overwrites only the editable fields and posts the whole object back.
         /// </summary>
         private async Task<ResultModel<Installer>> UpdateInstaller(Installer model)
         {
@@ -441,7 +441,7 @@ namespace Ixdalin.Ace.VisitorManagement.BusinessLibrary.Models.MobileAccess
             get_res.Model.phone = model.PhoneNumber;
 
             // The status is taken from the stored record, not from the caller's model.
-            model.InviteStatusID = get_res.Model.address == NotAcceptedInvite ? 0 : 1;
+            model.InviteStatusID = get_res.Model.state == NotAcceptedInvite ? 0 : 1;
 
             var userInfoResult = await SendToBackend<SimpleYPTOKEYBackendResult>(settingsConfig, get_res.Model, "/api/users/update");
             if (userInfoResult.ResultCode != ResultCode.Success || string.IsNullOrEmpty(userInfoResult.Model.Result))
