@@ -19,6 +19,7 @@ using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceGroupAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.BackupRestoreHistoryAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceHistoryAggregate;
 using Ixdalin.VALVOZA.Domain.Exceptions.Database;
+using Ixdalin.VALVOZA.Domain.Models;
 using Ixdalin.VALVOZA.Domain.Services;
 using Ixdalin.VALVOZA.Domain.Events.Synchronization;
 using Ixdalin.VALVOZA.Infrastructure;
@@ -382,6 +383,39 @@ public sealed class ValvozaTests(LicensedValvozaFixture fixture)
             Assert.Equal(new[] { "1", "0" }, states.Take(2));
         }
     }
+
+    [Fact]
+    public async Task Background_synchronization_goes_on_when_its_settings_cannot_be_read()
+    {
+        var idle = new SemaphoreSlim(0);
+        var valvoza = new ValvozaFixture
+        {
+            ConfigureContainer = container =>
+            {
+                container.RegisterInstance(new UnreadableSynchronizationSettings()).As<ISynchronizationConfigurationService>();
+                container.RegisterInstance(new IdleStates(idle)).As<INotificationHandler<SynchronizationProcessDomainEvent>>();
+            },
+        };
+        await valvoza.InitializeAsync();
+        try
+        {
+            // Idle at start, then at the end of the round at start, which waits for the next one.
+            Assert.True(await idle.WaitAsync(TimeSpan.FromSeconds(30)));
+            Assert.True(await idle.WaitAsync(TimeSpan.FromSeconds(30)));
+
+            using (var scope = valvoza.Factory.Services.CreateScope())
+            {
+                Assert.Null((await scope.ServiceProvider.GetRequiredService<IMediator>().Send(new InitOnDemandSynchronizationCommand())).Exception);
+            }
+
+            // The round asked for runs and ends.
+            Assert.True(await idle.WaitAsync(TimeSpan.FromSeconds(30)));
+        }
+        finally
+        {
+            await valvoza.DisposeAsync();
+        }
+    }
 }
 
 /// <summary>A history whose entries cannot be written: the database save fails after it began.</summary>
@@ -472,5 +506,28 @@ public sealed class LicenceRefusedTests(ValvozaFixture fixture) : IClassFixture<
         {
             await fixture.Ams.StartAsync();
         }
+    }
+}
+
+/// <summary>Synchronization settings that cannot be read: the database is unavailable.</summary>
+internal sealed class UnreadableSynchronizationSettings : ISynchronizationConfigurationService
+{
+    public Task<(SynchronizationConfiguration, byte[])> GetAsync(CancellationToken cancellationToken) => throw new DatabaseException();
+
+    public Task<(DomainResponse, byte[])> UpdateAsync(SynchronizationConfiguration config, byte[] concurrencyToken, CancellationToken cancellationToken) =>
+        throw new NotSupportedException();
+}
+
+/// <summary>Counts the Idle states VALVOZA's background synchronization publishes.</summary>
+internal sealed class IdleStates(SemaphoreSlim idle) : INotificationHandler<SynchronizationProcessDomainEvent>
+{
+    public Task Handle(SynchronizationProcessDomainEvent notification, CancellationToken cancellationToken)
+    {
+        if (notification.ProcessState == SynchronizationProcessState.Idle)
+        {
+            idle.Release();
+        }
+
+        return Task.CompletedTask;
     }
 }

@@ -58,8 +58,15 @@ namespace Ixdalin.VALVOZA.Services
         {
             await Task.Yield();
 
-            //Notify no synchronization after startup
-            await _mediator.Publish(new SynchronizationProcessDomainEvent(SynchronizationProcessState.Idle), stoppingToken).ConfigureAwait(continueOnCapturedContext: false);
+            try
+            {
+                //Notify no synchronization after startup
+                await _mediator.Publish(new SynchronizationProcessDomainEvent(SynchronizationProcessState.Idle), stoppingToken).ConfigureAwait(continueOnCapturedContext: false);
+            }
+            catch (Exception ex) when (ex is not OperationCanceledException)
+            {
+                _logger.LogError(ex, "Failed to notify the synchronization state.");
+            }
 
             while (!stoppingToken.IsCancellationRequested)
             {
@@ -117,8 +124,15 @@ namespace Ixdalin.VALVOZA.Services
                     await StartPendingAutomaticBackupAsync(cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
                 }
 
-                //Notify no synchronization
-                await _mediator.Publish(new SynchronizationProcessDomainEvent(SynchronizationProcessState.Idle), cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+                try
+                {
+                    //Notify no synchronization
+                    await _mediator.Publish(new SynchronizationProcessDomainEvent(SynchronizationProcessState.Idle), cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+                }
+                catch (Exception ex) when (ex is not OperationCanceledException)
+                {
+                    _logger.LogError(ex, "Failed to notify the synchronization state.");
+                }
 
                 await SynchronizationSleep(cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
             }
@@ -155,7 +169,18 @@ namespace Ixdalin.VALVOZA.Services
 
         private async Task SynchronizationSleep(CancellationToken cancellationToken)
         {
-            var config = await GetSynchronizationConfigurationAsync(cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+            SynchronizationConfiguration config;
+            try
+            {
+                config = await GetSynchronizationConfigurationAsync(cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+            }
+            catch (Exception ex) when (ex is not OperationCanceledException)
+            {
+                // Settings that cannot be read (e.g. database unavailable) give the default interval.
+                _logger.LogError(ex, "Failed to read the synchronization configuration.");
+                config = SynchronizationConfiguration.Default;
+            }
+
             var delay = TimeSpan.FromMinutes(config.SynchronizationInterval);
 
             using var combinedSource = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
