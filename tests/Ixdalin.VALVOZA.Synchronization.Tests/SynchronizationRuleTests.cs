@@ -4,6 +4,7 @@ using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceHistoryAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
 using Ixdalin.VALVOZA.Domain.Events.Synchronization;
+using Ixdalin.VALVOZA.Domain.Exceptions.Database;
 using Ixdalin.VALVOZA.Domain.Exceptions.PersonToSync;
 using Ixdalin.VALVOZA.Domain.Models;
 using Ixdalin.VALVOZA.Domain.Services;
@@ -68,6 +69,28 @@ public sealed class SynchronizationRuleTests : IAsyncLifetime
         Assert.NotEqual(true, imported.IsMultiDeviceUser);
         Assert.Equal(device.Id, Assert.Single(imported.DeviceAssignments).Device!.Id);
         Assert.Empty(_world.Problems);
+    }
+
+    [Fact]
+    public async Task A_local_user_whose_link_to_the_panel_cannot_be_made_is_imported_once_by_a_later_synchronization()
+    {
+        await _world.SetRangesAsync(new MultiUserRange(20, 30));
+        await _world.AddPanelAsync();
+        _world.PanelState.PostUser(JsonNode.Parse("""
+            {"cmd": "CREATE", "id": "050", "firstName": "Bob", "lastName": "Local", "passcode": "505050", "userType": "User:Standard",
+             "accessModel": "Staff", "active": true, "activeFrom": "2026-01-01", "activeUntil": "", "language": "en-US"}
+            """)!.AsObject());
+        _world.PanelLinkFailure = new DatabaseException();
+
+        await _world.RunBackgroundSynchronizationAsync();
+        _world.PanelLinkFailure = null;
+        await _world.RunBackgroundSynchronizationAsync();
+
+        // One person, linked to the panel: the failed import left nothing behind.
+        using var scope = _world.BeginRequest();
+        var imported = await scope.Resolve<IPersonRepository>().AllPersons.Include(x => x.DeviceAssignments)
+            .Where(x => x.Access!.LoginID == "050").ToListAsync();
+        Assert.Single(Assert.Single(imported).DeviceAssignments);
     }
 
     [Fact]

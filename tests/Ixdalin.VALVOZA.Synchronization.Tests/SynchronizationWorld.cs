@@ -1,5 +1,6 @@
 using Autofac;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAggregate;
+using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceAssignmentAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.DeviceGroupAggregate;
 using Ixdalin.VALVOZA.Domain.AggregatesModel.PersonAggregate;
 using Ixdalin.VALVOZA.Domain.Events.Synchronization;
@@ -46,6 +47,9 @@ public sealed class SynchronizationWorld(int cooldownInMinutes = 0) : IAsyncLife
 
     public AmsResponder Ams => _valvoza.Ams;
 
+    /// <summary>When set, linking a person to a panel device fails with it (e.g. the database is unavailable).</summary>
+    public Exception? PanelLinkFailure { get; set; }
+
     /// <summary>Warnings and errors that VALVOZA's code logged (its handlers log and swallow most failures).</summary>
     public System.Collections.Concurrent.ConcurrentQueue<string> Problems { get; } = new();
 
@@ -76,6 +80,7 @@ public sealed class SynchronizationWorld(int cooldownInMinutes = 0) : IAsyncLife
         container.RegisterInstance(new PassThroughEncryption()).As<IEncryptionProvider>();
         container.RegisterInstance(new RoundEnd(_roundsEnded)).As<INotificationHandler<SynchronizationProcessDomainEvent>>();
         container.RegisterDecorator<ISynchronizationContextBuilder>((_, _, inner) => new WhileRunning(inner, () => _whileRunning?.Invoke() ?? Task.CompletedTask));
+        container.RegisterDecorator<IDeviceAssignmentService>((_, _, inner) => new FailingPanelLinks(inner, () => PanelLinkFailure));
     }
 
     public async Task DisposeAsync()
@@ -179,6 +184,35 @@ public sealed class SynchronizationWorld(int cooldownInMinutes = 0) : IAsyncLife
             await hook();
             return await inner.BuildAsync(cancellationToken);
         }
+    }
+
+    private sealed class FailingPanelLinks(IDeviceAssignmentService inner, Func<Exception?> failure) : IDeviceAssignmentService
+    {
+        public Task<DeviceAssignment> CreateDeviceAssignmentAsync(Person person, Device device, bool effectivateChanges = false, CancellationToken cancellationToken = default) =>
+            failure() is { } exception ? throw exception : inner.CreateDeviceAssignmentAsync(person, device, effectivateChanges, cancellationToken);
+
+        public Task<IReadOnlyList<DeviceAssignment>> GetDeviceAssignmentForSpecificPersonAsync(Person person, CancellationToken cancellationToken) => inner.GetDeviceAssignmentForSpecificPersonAsync(person, cancellationToken);
+
+        public Task<DeviceAssignment?> GetAssignmentContainingDeviceAsync(IEnumerable<DeviceAssignment> deviceAssignments, Device device, CancellationToken cancellationToken) =>
+            inner.GetAssignmentContainingDeviceAsync(deviceAssignments, device, cancellationToken);
+
+        public Task<DeviceAssignment> CreateDeviceAssignmentAsync(Person person, DeviceGroup deviceGroup, bool effectivateChanges = false, CancellationToken cancellationToken = default) =>
+            inner.CreateDeviceAssignmentAsync(person, deviceGroup, effectivateChanges, cancellationToken);
+
+        public Task UpdateDeviceAssignmentAsync(DeviceAssignment deviceAssignment, DeviceGroup deviceGroup, bool effectivateChanges = false, CancellationToken cancellationToken = default) =>
+            inner.UpdateDeviceAssignmentAsync(deviceAssignment, deviceGroup, effectivateChanges, cancellationToken);
+
+        public Task UpdateDeviceAssignmentAsync(DeviceAssignment deviceAssignment, Device device, bool effectivateChanges = false, CancellationToken cancellationToken = default) =>
+            inner.UpdateDeviceAssignmentAsync(deviceAssignment, device, effectivateChanges, cancellationToken);
+
+        public Task DeleteDeviceAssignmentAsync(DeviceAssignment deviceAssignment, bool effectivateChanges = false, CancellationToken cancellationToken = default) =>
+            inner.DeleteDeviceAssignmentAsync(deviceAssignment, effectivateChanges, cancellationToken);
+
+        public Task DeleteDeviceAssignmentsAsync(IEnumerable<DeviceAssignment> deviceAssignments, bool effectivateChanges = false, CancellationToken cancellationToken = default) =>
+            inner.DeleteDeviceAssignmentsAsync(deviceAssignments, effectivateChanges, cancellationToken);
+
+        public Task<bool> IsLocalDeviceLoginIdAlreadyInUseAsync(string loginId, Guid personId, CancellationToken cancellationToken) =>
+            inner.IsLocalDeviceLoginIdAlreadyInUseAsync(loginId, personId, cancellationToken);
     }
 
     private sealed class ProblemLog(System.Collections.Concurrent.ConcurrentQueue<string> problems) : ILoggerProvider, ILogger

@@ -121,9 +121,10 @@ internal sealed class SynchronizeLocalUsersCommandHandler : IRequestHandler<Sync
     /// </summary>
     private async Task<SynchronizationResult> NewPersonAndDeviceAssingnmentAsync(Domain.AggregatesModel.DeviceAggregate.Device device, MAP5000.Integration.Models.Maps.MapUserModelListModel user, CancellationToken cancellationToken)
     {
+        Person? newPerson = null;
         try
         {
-            var newPerson = await CreatePersonAsync(user, cancellationToken);
+            newPerson = await CreatePersonAsync(user, cancellationToken);
 
             await _deviceAssignmentService.CreateDeviceAssignmentAsync(newPerson, device, false, cancellationToken);
 
@@ -134,6 +135,14 @@ internal sealed class SynchronizeLocalUsersCommandHandler : IRequestHandler<Sync
         catch (Exception e)
         {
             _logger.LogError(e, "Error when trying to import local user with login ID {LoginId} from the panel {Panel}.", user?.Id, device.Name);
+
+            // A person whose link to the panel was not staged is not saved either, so the next
+            // synchronization imports the user once more instead of a second person.
+            if (newPerson is not null)
+            {
+                await _personRepository.DeleteAsync(newPerson.Id, newPerson.RowVersion, cancellationToken);
+            }
+
             return SynchronizationResult.Failed(SynchronizationAction.ImportLocalUser, SynchronizationErrorType.DatabaseError, e);
         }
     }
