@@ -128,11 +128,13 @@ public sealed class Map5000ClientManager : IMap5000ClientManager
     // This waits on the per-panel lock of the connection currently held for the key, or of the
     // cached connection when none is held, not on the short-lived key lock. Every LockAsync must
     // be paired with exactly one Unlock for the same device key, or later calls to that panel block.
+    // A cached connection made with other options is taken as it is: only a caller holding the
+    // panel lock replaces it, so no running call has its connection disposed.
     while (true)
     {
       if (!_heldConnections.TryGetValue(deviceKey, out ClientConnection? clientConnection))
       {
-        clientConnection = await GetClientConnectionAsync(deviceOptions, cancellationToken).ConfigureAwait(false);
+        clientConnection = await GetClientConnectionAsync(deviceOptions, cancellationToken, replaceChanged: false).ConfigureAwait(false);
       }
 
       await clientConnection.PanelLock.WaitAsync(cancellationToken).ConfigureAwait(false);
@@ -200,8 +202,8 @@ public sealed class Map5000ClientManager : IMap5000ClientManager
 
   private ClientConnection CreateClientCacheRepresentation(DeviceOptions deviceOptions, ClientConnection? clientConnection)
   {
-    // The previous connection is disposed before its replacement is cached. A caller still holding
-    // the old instance keeps using a disposed object.
+    // The previous connection is disposed before its replacement is cached. Only the caller holding
+    // the panel lock replaces a connection, so no other call is using it; its lock stays usable.
     clientConnection?.Dispose();
 
     // Timeout.Seconds is the seconds component only, so a timeout of 90 seconds is logged as 30.
@@ -218,7 +220,7 @@ public sealed class Map5000ClientManager : IMap5000ClientManager
     return await clientConnection.GetClientAsync(cancellationToken).ConfigureAwait(false);
   }
 
-  private async Task<ClientConnection> GetClientConnectionAsync(DeviceOptions deviceOptions, CancellationToken cancellationToken)
+  private async Task<ClientConnection> GetClientConnectionAsync(DeviceOptions deviceOptions, CancellationToken cancellationToken, bool replaceChanged = true)
   {
     ArgumentNullException.ThrowIfNull(deviceOptions);
 
@@ -231,10 +233,10 @@ public sealed class Map5000ClientManager : IMap5000ClientManager
     {
       _ = _cache.TryGetValue(deviceKey, out ClientConnection? connection);
 
-      // The connection is rebuilt when none is cached or when the options passed in differ from
-      // the ones it was created with. Callers using the same key with different settings replace
-      // each other's connection.
-      if (connection is null || connection.ConnectionDataChanged(deviceOptions))
+      // The connection is rebuilt when none is cached or, unless replaceChanged is false, when the
+      // options passed in differ from the ones it was created with. Callers using the same key with
+      // different settings replace each other's connection.
+      if (connection is null || (replaceChanged && connection.ConnectionDataChanged(deviceOptions)))
       {
         var newConnection = CreateClientCacheRepresentation(deviceOptions, connection);
         // The entry expires three hours after it is set, not after last use. A busy panel still
