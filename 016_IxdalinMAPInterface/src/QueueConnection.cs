@@ -239,6 +239,13 @@ namespace Ixdalin.MAP.Interface
                             {
                                 logger.DebugFormat("Panel {0} busy for the {1}. time", panel.Siid, panelBusyCounter);
                             }
+
+                            if (panelBusyCounter > 1200)
+                            {
+                                logger.DebugFormat("Panel busy counter = {0}, resetting panel busy counter for panel {1}", panelBusyCounter, panel.Siid);
+                                panelBusyCounter = 0;
+                                panel.RefreshInProgress = false;
+                            }
                         }
                         else
                         {
@@ -310,13 +317,6 @@ namespace Ixdalin.MAP.Interface
                             {
                                 ResetPanelBusyState(DateTime.MinValue);
                             }
-
-                            if (panelBusyCounter > 1200)
-                            {
-                                logger.DebugFormat("Panel busy counter = {0}, resetting panel busy counter for panel {1}", panelBusyCounter, panel.Siid);
-                                panelBusyCounter = 0;
-                                panel.RefreshInProgress = false;
-                            }
                         }
                         else
                         {
@@ -359,9 +359,11 @@ namespace Ixdalin.MAP.Interface
                         {
                             nextActionPossiblePriority = false;
 
-                            // The commands queue is read here without queueActionCommandLock,
-                            // while AddQueueAction enqueues under that lock from other threads.
-                            QueueAction action = commandsQueue.Peek();
+                            QueueAction action;
+                            lock (queueActionCommandLock)
+                            {
+                                action = commandsQueue.Peek();
+                            }
                             CheckDurationTime(action.ActionTime);
 
                             try
