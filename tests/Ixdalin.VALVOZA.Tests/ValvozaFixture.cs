@@ -6,6 +6,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.AspNetCore.SignalR.Client;
+using Microsoft.Extensions.DependencyInjection;
 using Ixdalin.VALVOZA.Infrastructure.Cryptography;
 using Ixdalin.VALVOZA.Infrastructure.Models;
 using Ixdalin.VALVOZA.Infrastructure.Services;
@@ -127,6 +128,8 @@ public class ValvozaFixture : IAsyncLifetime
                 container.RegisterInstance(new PassThroughEncryption()).As<IEncryptionProvider>();
                 fixture.ConfigureContainer(container);
             });
+            // The start waits for VALVOZA's bus: a bus stopped while its endpoints are still being set up can wait for them for ever.
+            builder.ConfigureServices((_, services) => services.Configure<MassTransitHostOptions>(options => options.WaitUntilStarted = true));
             return base.CreateHost(builder);
         }
     }
